@@ -1,0 +1,21 @@
+namespace belleLix.Algo.Analysis.MeshCloudDensity
+{
+    using valradex;
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as input.
+    /// </summary>
+    public class Input
+    {
+        /// <summary>
+        /// Cloud used to compute density.
+        /// </summary>
+        public Cloud.IMPointCloud Cloud;
+
+        /// <summary>
+        /// Delegate function for the progress bar.
+        /// </summary>
+        public ProgressDelegate ProgressBar;
+    }
+}

@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Analysis.MeshFloorFlatness
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Mesh for which the flatness is evaluated.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+    }
+}

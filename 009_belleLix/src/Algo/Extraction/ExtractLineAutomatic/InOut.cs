@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Extraction.ExtractLineAutomatic
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input/output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Cloud
+        /// </summary>
+        public Cloud.IMPointCloud Cloud;
+    }
+}

@@ -1,0 +1,16 @@
+namespace belleLix.Algo.Extraction.ExtractMeshAllFreeContour
+{
+    using valradex.Data;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// List of extracted free contours.
+        /// </summary>
+        public IList<Line.IMMultiline> Multilines;
+    }
+}

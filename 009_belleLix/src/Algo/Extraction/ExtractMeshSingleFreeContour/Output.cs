@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Extraction.ExtractMeshSingleFreeContour
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Extracted free contour.
+        /// </summary>
+        public Line.IMMultiline Multiline;
+    }
+}

@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+
+namespace belleLix.Algo.Extraction.ExtractMultilineHighestVertex
+{
+    /// <summary> Error codes returned by <see cref="ExtractMultilineHighestVertex.Compute(Input, Options)"/>. </summary>
+    public enum ExitCode
+    {
+        /// <summary>
+        /// Success is 0, so a default Result reads as success. The failure codes take 1 to 3.
+        /// </summary>
+        Success = 0,
+        EmptyMultiline,
+        InvalidDirection,
+        ExceptionOccurred
+    };
+
+    /// <summary> Result of <see cref="ExtractMultilineHighestVertex.Compute(Input, Options)"/>. </summary>
+    public struct Result
+    {
+        /// <summary> Exit code. </summary>
+        public ExitCode ExitCode;
+
+        /// <summary> Output. </summary>
+        public Output Output;
+    };
+}

@@ -1,0 +1,21 @@
+namespace belleLix.Algo.Extraction.ExtractMultilineHighestVertex
+{
+    using valradex;
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as input.
+    /// </summary>
+    public class Input
+    {
+        /// <summary>
+        /// Multiline.
+        /// </summary>
+        public Line.IMMultiline Multiline;
+
+        /// <summary>
+        /// Direction.
+        /// </summary>
+        public valradex.Math.MGVectorT<double> Direction;
+    }
+}

@@ -1,0 +1,35 @@
+namespace belleLix.Algo.Extraction.ExtractPlaneFromMesh
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Worst point distance.
+        /// </summary>
+        public double WorstPointDistance;
+
+        /// <summary>
+        /// Standard deviation.
+        /// </summary>
+        public double StandardDeviation;
+
+        /// <summary>
+        /// Close cloud.
+        /// </summary>
+        public Cloud.IMPointCloud CloseCloud;
+
+        /// <summary>
+        /// Plane.
+        /// </summary>
+        public Feature.IMFPlane Plane;
+
+        /// <summary>
+        /// Array of triangles.
+        /// </summary>
+        public uint[] Triangles;
+    }
+}

@@ -1,0 +1,30 @@
+namespace belleLix.Algo.Extraction.ExtractSphereFromMesh
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Sphere fitting from mesh.
+        /// </summary>
+        public Feature.IMFSphere Sphere;
+
+        /// <summary>
+        /// Distance worst point.
+        /// </summary>
+        public double DistanceWorstPoint;
+
+        /// <summary>
+        /// Standard deviation.
+        /// </summary>
+        public double StandardDeviation;
+
+        /// <summary>
+        /// Extracted cloud.
+        /// </summary>
+        public Cloud.IMPointCloud ExtractedCloud;
+    }
+}

@@ -1,0 +1,31 @@
+namespace belleLix.Algo.Extraction.ExtractThresholdLines
+{
+    using valradex;
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as input.
+    /// </summary>
+    public class Input
+    {
+        /// <summary>
+        /// Mesh.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+
+        /// <summary>
+        /// Threshold.
+        /// </summary>
+        public double? Threshold;
+
+        /// <summary>
+        /// Output orphan points.
+        /// </summary>
+        public bool OutputOrphanPoints;
+
+        /// <summary>
+        /// Delegate function for the progress bar.
+        /// </summary>
+        public ProgressDelegate ProgressBar;
+    }
+}

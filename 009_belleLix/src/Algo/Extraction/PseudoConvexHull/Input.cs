@@ -1,0 +1,47 @@
+namespace belleLix.Algo.Extraction.PseudoConvexHull
+{
+    using valradex;
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as input.
+    /// </summary>
+    public class Input
+    {
+        /// <summary>
+        /// Mesh.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+
+        /// <summary>
+        /// Radius of alpha.
+        /// </summary>
+        public double AlphaRadius;
+
+        /// <summary>
+        /// Offset.
+        /// </summary>
+        public double Offset;
+
+        /// <summary>
+        /// If true take the triangle orientation.
+        /// </summary>
+        public bool TakeTriangleOrientation;
+
+        /// <summary>
+        /// Max number of triangles to consider.
+        /// </summary>
+        public uint MaxNbTriangles;
+
+        /// <summary>
+        /// Repair hull.
+        /// Default value is true.
+        /// </summary>
+        public bool RepairHull = true;
+
+        /// <summary>
+        /// Delegate function for the progress bar.
+        /// </summary>
+        public ProgressDelegate ProgressBar;
+    }
+}

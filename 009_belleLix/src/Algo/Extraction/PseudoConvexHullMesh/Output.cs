@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Extraction.PseudoConvexHullMesh
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Mesh computed as a result.
+        /// </summary>
+        public Surface.IMMesh PseudoConvexHull;
+    }
+}

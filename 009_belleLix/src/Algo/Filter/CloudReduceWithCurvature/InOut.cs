@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Filter.CloudReduceWithCurvature
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Cloud to be filtered.
+        /// </summary>
+        public Cloud.IMPointCloud Cloud;
+    }
+}

@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Filter.MovingObjectsFilter
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Cloud from which the moving objects are removed.
+        /// </summary>
+        public Cloud.IMPointCloud Cloud;
+    }
+}

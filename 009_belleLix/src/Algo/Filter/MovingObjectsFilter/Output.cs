@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Filter.MovingObjectsFilter
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Cloud of filtered points.
+        /// </summary>
+        public Cloud.IMPointCloud FilteredPoints;
+    }
+}

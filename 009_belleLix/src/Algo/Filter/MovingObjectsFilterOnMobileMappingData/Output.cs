@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Filter.MovingObjectsFilterOnMobileMappingData
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Cloud containing removed points.
+        /// </summary>
+        public Cloud.IMPointCloud MobilePoints;
+    }
+}

@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.ImproveCloud
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Cloud to be improved.
+        /// </summary>
+        public Cloud.IMPointCloud Cloud;
+    }
+}

@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.MeshSmoothing
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// IMMesh that needs to be smoothed through the algorithm.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+    }
+}

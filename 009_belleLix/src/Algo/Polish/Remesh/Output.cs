@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.Remesh
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided as outputs.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// Remeshed Mesh.
+        /// </summary>
+        public Surface.IMMesh RemeshedMesh;
+    }
+}

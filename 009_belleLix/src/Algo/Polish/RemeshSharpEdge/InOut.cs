@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.RemeshSharpEdge
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as inputs-outputs.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// Mesh used to remesh sharped edges.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+    }
+}

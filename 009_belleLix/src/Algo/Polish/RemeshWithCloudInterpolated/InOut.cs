@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.RemeshWithCloudInterpolated
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as inputs-outputs.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// IMMesh to remesh.
+        /// </summary>
+        public Surface.IMMesh MeshToRemesh;
+    }
+}

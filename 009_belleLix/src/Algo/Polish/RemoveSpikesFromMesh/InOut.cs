@@ -1,0 +1,15 @@
+namespace belleLix.Algo.Polish.RemoveSpikesFromMesh
+{
+    using valradex.Data;
+
+    /// <summary>
+    /// Arguments to be provided and modified as input and output.
+    /// </summary>
+    public class InOut
+    {
+        /// <summary>
+        /// IMMesh that potentially contains spikes.
+        /// </summary>
+        public Surface.IMMesh Mesh;
+    }
+}

@@ -1,0 +1,16 @@
+namespace belleLix.Algo.Section.MeshPipeSection
+{
+    using valradex.Data;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// List of resulting section (either opened or closed).
+        /// </summary>
+        public IList<Line.IMMultiline> Sections;
+    }
+}

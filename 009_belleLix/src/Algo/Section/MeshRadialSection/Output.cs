@@ -1,0 +1,16 @@
+namespace belleLix.Algo.Section.MeshRadialSection
+{
+    using valradex.Data;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Arguments to be provided as output.
+    /// </summary>
+    public class Output
+    {
+        /// <summary>
+        /// List of computed sections.
+        /// </summary>
+        public IList<Line.IMMultiline> Sections;
+    }
+}

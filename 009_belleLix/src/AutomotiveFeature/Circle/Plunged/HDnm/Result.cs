@@ -1,0 +1,14 @@
+namespace belleLix.AutomotiveFeature.Circle.Plunged.HDnm
+{
+	using belleLix.AutomotiveFeature.Data;
+
+	/// <summary>
+	/// A default Result holds ExitCode 0 and a default Output. Check ExitCode before reading
+	/// Output.
+	/// </summary>
+	public struct Result
+	{
+		public ExitCode ExitCode;
+		public Output Output;
+	}
+}

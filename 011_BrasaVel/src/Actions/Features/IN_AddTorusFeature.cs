@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using BrasaVel.Actions.Base;
+using BrasaVel.Data;
+using GARSALIA.Data.Metrology;
+using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
+using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.Scripting;
+using UI.BusinessLogic.ViewModels.Toys;
+using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
+using System.ComponentModel;
+using GARSALIA.Core.Annotations;
+using GARSALIA.Data.Framework;
+
+namespace BrasaVel.Actions.Features
+{
+	/// <summary>
+	/// Torus feature command; all inputs are handled by IN_AddFeature with TorusBehavior.
+	/// </summary>
+	[Category("Features")]
+    [ExposeToScripting(Description = "Adds a torus feature.")]
+    public class IN_AddTorusFeature : IN_AddFeature
+	{
+		public IN_AddTorusFeature()
+		{
+			_behavior = new TorusBehavior();
+		}
+
+		public IN_AddTorusFeature(string parent = null, List<string> inputs = null,
+			string customName = null, bool setMeasurementTarget = false, bool useProjectionPlane = true)
+			: base(new TorusBehavior(), parent, inputs, customName, setMeasurementTarget, useProjectionPlane) { }
+
+		/// <summary>
+		/// Runs the base harvest first, then exposes the construction's actual toy as Actual.
+		/// </summary>
+		protected override void HarvestResults()
+		{
+			base.HarvestResults();
+
+			// Without a new toy the command produced nothing, and Actual stays null.
+			if (((CreateConstructionCommand)_command)?.NewToy is null) return;
+
+			Construction torus = (Construction)this.NewFeature.Object.GetToy();
+			var torusToy = torus.GetActual();
+			// The cast with as gives null if the view model is not a TorusToyViewModel.
+			this.Actual = new IN_Torus(
+					this._command.Facade.ViewModelManager.ViewModelForToy(torusToy)
+					as PhysicalToys.TorusToyViewModel);
+		}
+
+
+		/// <summary>
+		/// Gets the measurement result of the input.
+		/// </summary>
+		/// <value>The actual.</value>
+		[Output("Measurement result of the input")]
+		public IN_Torus Actual { get; private set; }
+
+		/// <summary>
+		/// Gets the Nominal (if provided)
+		/// </summary>
+		/// <value>The nominal.</value>
+		[Output("The Nominal")]
+		[Deprecated(DeprecationReason.Superseded, "04/17/2024")]
+		public IN_Torus Nominal { get; private set; }
+	}
+}

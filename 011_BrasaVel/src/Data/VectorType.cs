@@ -1,0 +1,15 @@
+using GARSALIA.Core;
+using GARSALIA.Geometry;
+using Vector = GARSALIA.Data.Framework.Vector;
+
+namespace BrasaVel.Data
+{
+    /// <summary>
+    /// Selects a general vector or a unit vector.
+    /// </summary>
+    public enum VectorType
+    {
+        NVector,
+        UnitVector
+    }
+}

@@ -1,0 +1,23 @@
+using System.Composition;
+
+using UI.WpfCore;
+using UI.WpfCore.WindowSupport;
+
+namespace UI.Navigation.Wpf.Views.Dialog;
+
+[Export]
+public partial class EditDeleteOutlierToleranceView
+{
+	public EditDeleteOutlierToleranceView() : base(null)
+	{
+		InitializeComponent();
+	}
+
+	/// <summary>
+	/// Placed under the cursor once loaded so its size is known.
+	/// </summary>
+	private void EditDeleteOutlierToleranceView_OnLoaded(object sender, RoutedEventArgs e)
+	{
+		this.PositionWindowUnderCursor();
+	}
+}

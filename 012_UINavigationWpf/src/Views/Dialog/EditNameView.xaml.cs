@@ -1,0 +1,17 @@
+using System.Composition;
+
+using UI.WpfCore.WindowSupport;
+
+namespace UI.Navigation.Wpf.Views.Dialog;
+
+[Export]
+public partial class EditNameView
+{
+	/// <summary>
+	/// Exported for composition; no code behind beyond building the window.
+	/// </summary>
+	public EditNameView() : base(null)
+	{
+		InitializeComponent();
+	}
+}

@@ -1,0 +1,14 @@
+namespace UI.Navigation.Wpf.Views.Ribbon;
+
+using System.Composition;
+using WpfCore.Base;
+
+[Export, Shared]
+public partial class AnalysisRibbonView : GarsaliaViewBase {
+  /// <summary>
+  /// Shared: one instance serves every ribbon host.
+  /// </summary>
+  public AnalysisRibbonView() {
+    this.InitializeComponent();
+  }
+}

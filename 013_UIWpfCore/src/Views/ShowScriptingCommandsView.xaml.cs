@@ -1,0 +1,30 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Media.Effects;
+using System.Windows.Shell;
+using UI.WpfCore.Models;
+using UI.WpfCore.ViewModels;
+using UI.WpfCore.WindowSupport;
+using Microsoft.Win32;
+using Microsoft.Xaml.Behaviors.Core;
+using GARSALIA.Graphics;
+using GARSALIA.Logging;
+using System.Composition;
+
+namespace UI.WpfCore.Views
+{
+    [Export]
+    [Shared]
+    public partial class ShowScriptingCommandsView : GarsaliaWindow
+    {
+       
+        /// <summary>
+        /// Shared, so repeated requests reuse the same commands window instead of opening another.
+        /// </summary>
+        public ShowScriptingCommandsView():base(null)
+        {
+            InitializeComponent();
+        }
+    }
+}

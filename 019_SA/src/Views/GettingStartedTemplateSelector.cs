@@ -1,0 +1,39 @@
+using UI.BusinessLogic.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SA.Views
+{
+    public class GettingStartedTemplateSelector : DataTemplateSelector
+    {
+        public DataTemplate WelcomePage { get; set; }
+        public DataTemplate DefaultInstrument { get; set; }
+        public DataTemplate ConfigureUnits { get; set; }
+        public DataTemplate ConfigureGDT { get; set; }
+        public override DataTemplate SelectTemplate(object item, DependencyObject container)
+        {
+            // A null step shows the welcome page.
+            if(item == null)
+            {
+                return WelcomePage;
+            }
+
+            // Any non-null item that is not a GettingStartedSteps value throws an invalid cast
+            // exception.
+            switch ((GettingStartedSteps) item)
+            {
+                case GettingStartedSteps.default_welcome:
+                    return WelcomePage;
+                case GettingStartedSteps.default_instrument:
+                    return DefaultInstrument;
+                case GettingStartedSteps.config_units:
+                    return ConfigureUnits;
+                case GettingStartedSteps.config_gdt:
+                    return ConfigureGDT;
+                // Unknown steps get no template.
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Drawing.Imaging;
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology.Drawings;
+using GARSALIA.Data.Metrology.Views;
+
+namespace GARSALIA.Data.Metrology
+{
+    /// <summary>
+    /// Adds no state of its own; its saved name must stay stable for stored files to load.
+    /// </summary>
+    [Blur("DrawingGraphicalView")]
+    public class DrawingGraphicalView : DrawingGraphicalBase
+    {
+        public DrawingGraphicalView()
+        {
+        }
+
+        protected DrawingGraphicalView(BlurSerializer s) : base(s)
+        {
+        }
+    }
+}

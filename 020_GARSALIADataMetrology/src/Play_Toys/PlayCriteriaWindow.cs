@@ -1,0 +1,20 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology.ViewModel;
+
+namespace GARSALIA.Data.Metrology.Play_Toys
+{
+	/// <summary>
+	/// Stores one criteria window item as its data.
+	/// </summary>
+	[Blur("PlayCriteriaWindow")]
+	public class PlayCriteriaWindow : PlayToyWithData<CriteriaWindowToy>
+	{
+		public PlayCriteriaWindow()
+		{
+		}
+
+		protected PlayCriteriaWindow(BlurSerializer s) : base(s)
+		{
+		}
+	}
+}

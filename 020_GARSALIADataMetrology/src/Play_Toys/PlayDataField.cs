@@ -1,0 +1,20 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology.ViewModel;
+
+namespace GARSALIA.Data.Metrology.Play_Toys
+{
+	/// <summary>
+	/// Stores one data field item as its data.
+	/// </summary>
+	[Blur("PlayDataField")]
+	public class PlayDataField : PlayToyWithData<DataFieldToy>
+	{
+		public PlayDataField()
+		{
+		}
+
+		protected PlayDataField(BlurSerializer s) : base(s)
+		{
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology.ViewModel;
+
+namespace GARSALIA.Data.Metrology.Play_Toys
+{
+	/// <summary>
+	/// Stores the report to save as its data.
+	/// </summary>
+	[Blur("PlaySaveReport")]
+	public class PlaySaveReport : PlayToyWithData<ReportToy>
+	{
+		public PlaySaveReport()
+		{
+		}
+
+		protected PlaySaveReport(BlurSerializer s) : base(s)
+		{
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology.ViewModel;
+
+namespace GARSALIA.Data.Metrology.Play_Toys
+{
+	/// <summary>
+	/// Stores one settings-profile building item as its data.
+	/// </summary>
+	[Blur("PlaySetSettingsProfile")]
+	public class PlaySetSettingsProfile : PlayToyWithData<MetrologyBuildingToy>
+	{
+		public PlaySetSettingsProfile()
+		{
+		}
+
+		protected PlaySetSettingsProfile(BlurSerializer s) : base(s)
+		{
+		}
+	}
+}

@@ -1,0 +1,1 @@
+namespace GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables;

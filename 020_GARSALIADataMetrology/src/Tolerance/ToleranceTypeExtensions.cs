@@ -1,0 +1,42 @@
+using GARSALIA.Core;
+using GARSALIA.Core.Tolerance;
+using static GARSALIA.Core.Tolerance.ToleranceType;
+
+namespace GARSALIA.Data.Metrology.Tolerance;
+
+public static class ToleranceTypeExtensions
+{
+    /// <summary>
+    /// Returns a copy, so the caller can edit it without changing the defaults.
+    /// </summary>
+    public static ISetHighTolerance GetToleranceCopy(this IDefaultTolerances defaultTolerances, ToleranceType toleranceType)
+    {
+        return GetTolerance(defaultTolerances, toleranceType).MakeCopy();
+    }
+    
+    public static ISetHighTolerance GetTolerance(this IDefaultTolerances defaultTolerances,
+        ToleranceType toleranceType)
+    {
+        // Angular gives the user-defined part of the angular settings. AngularDimensions gives the
+        // whole settings object, whose values follow the general table when the settings are
+        // nominally defined. Any type not listed throws.
+        return toleranceType switch
+        {
+            FeatureFit => defaultTolerances.FeatureFit,
+            Angular => defaultTolerances.AngularDimensions.UserDefinedTolerance,
+            Alignment => defaultTolerances.Alignment,
+            DriftCheck => defaultTolerances.DriftCheck,
+            AutoMeasure => defaultTolerances.AutoMeasure,
+            LinearDimensions => defaultTolerances.LinearDimensions,
+            FormAndPosition => defaultTolerances.FormAndPosition,
+            RMS => defaultTolerances.RMS,
+            ExternalRadiusAndChamferHeights => defaultTolerances.ExternalRadiusAndChamferHeights,
+            ToleranceType.AngularDimensions => defaultTolerances.AngularDimensions,
+            StraightnessAndFlatness => defaultTolerances.StraightnessAndFlatness,
+            Perpendicularity => defaultTolerances.Perpendicularity,
+            Symmetry => defaultTolerances.Symmetry,
+            Runout => defaultTolerances.Runout,
+            _ => throw new ArgumentOutOfRangeException(nameof(toleranceType), toleranceType, null)
+        };
+    }
+}

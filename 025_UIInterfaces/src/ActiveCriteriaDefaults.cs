@@ -1,0 +1,44 @@
+using GARSALIA.Data.Metrology;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace UI.Interfaces
+{
+    public static class ActiveCriteriaDefaults
+    {
+        /// <summary>
+        /// A fresh copy is returned on each call so callers can change it without affecting the
+        /// shared defaults.
+        /// </summary>
+        public static Dictionary<Criteria, bool> AllGDTCriteriaActive { get { return new Dictionary<Criteria, bool>(_allGDTCriteriaActive); } }
+        private static Dictionary<Criteria, bool> CreateGDTActive()
+        {
+            return new Dictionary<Criteria, bool>
+            {
+                { Criteria.ZonePositionalTarget, true },
+                { Criteria.SingleAngle, true },
+                { Criteria.AnglePlanar, true },
+                { Criteria.AngleLine, true },
+                { Criteria.AngleMixed, true },
+                { Criteria.SingleProfile, true },
+                { Criteria.ProfileSurface, true },
+                { Criteria.ProfileLine, true },
+                { Criteria.ProfileForAccuracyOfTheTangent, true },
+                { Criteria.ProfileForDirectionOfTheUnitNormal, true },
+                { Criteria.SingleFlatness, true },
+                { Criteria.SinglePerpendicularity, true },
+                { Criteria.SinglePosition, true },
+                { Criteria.Symmetry, true },
+                { Criteria.Parallelism, true },
+                { Criteria.CircularRunoutObservation, true },
+                { Criteria.TotalRunoutObservation, true }
+            };
+        }
+
+        /// <summary>
+        /// Read-only storage means the shared defaults can only be reached through the copying
+        /// getter.
+        /// </summary>
+        private static readonly ReadOnlyDictionary<Criteria, bool> _allGDTCriteriaActive = new(CreateGDTActive());
+    }
+}

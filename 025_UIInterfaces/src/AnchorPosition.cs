@@ -1,0 +1,19 @@
+namespace UI.Interfaces
+{
+    /// <summary>
+    /// A three by three grid read row by row, with Undefined last for no position.
+    /// </summary>
+    public enum AnchorPosition
+    {
+        TopLeft,
+        TopCenter,
+        TopRight,
+        MiddleLeft,
+        Center,
+        MiddleRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight,
+        Undefined
+    }
+}

@@ -1,0 +1,14 @@
+namespace UI.Interfaces
+{
+    /// <summary>
+    /// Column labels used for tolerance criteria values.
+    /// </summary>
+    public enum CriteriaLabel
+    {
+        Nominal,
+        Actual,
+        Delta,
+        LowTol,
+        HighTol
+    }
+}

@@ -1,0 +1,10 @@
+namespace UI.Interfaces.Data;
+
+public enum FreezeOrThawOption
+{
+	/// <summary>
+	/// Chooses whether to freeze or thaw.
+	/// </summary>
+	Freeze,
+	Thaw
+}

@@ -1,0 +1,11 @@
+namespace UI.Interfaces.Data;
+
+public enum GroupNodeName
+{
+    /// <summary>
+    /// Names the fixed group nodes the tree can contain.
+    /// </summary>
+    AlignmentsNode,
+    InstrumentsNode,
+    WatchWindowsNode
+}

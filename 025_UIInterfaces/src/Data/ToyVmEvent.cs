@@ -1,0 +1,14 @@
+namespace UI.Interfaces.Data;
+
+/// <summary>
+/// Events carried by the toy view model event manager.
+/// </summary>
+public enum ToyVmEvent
+{
+    Refresh,
+    Dispose,
+    Visibility,
+    Connected,
+    Locked,
+    Deleted
+}

@@ -1,0 +1,23 @@
+namespace UI.Interfaces.Dialogs;
+
+public enum StartOrStopOption
+{
+    Start,
+    Stop
+}
+
+public enum OpenOrCloseOption
+{
+    Open,
+    Close
+}
+
+/// <summary>
+/// Result of a save; only NoErrors means the save succeeded.
+/// </summary>
+public enum SaveState
+{
+    NoErrors,
+    AccessException,
+    ErrorWritingFile,
+}

@@ -1,0 +1,26 @@
+namespace UI.Interfaces.Dialogs
+{
+    /// <summary>
+    /// The buttons a dialog can offer; which ones appear depends on the dialog.
+    /// </summary>
+    public enum DialogButton
+    {
+        Ok,
+        Yes,
+        No,
+        Save,
+        Discard,
+        Cancel,
+        Confirm,
+        Exit,
+        Deactivate,
+        LeaveAsIs,
+        ResetToOne,
+        Delete,
+        SaveAs,
+        Retry,
+        DeleteSettings,
+        OverwriteNewerSettings,
+        DoNothing,
+    }
+}

@@ -1,0 +1,11 @@
+namespace UI.Interfaces.Graphics;
+
+/// <summary>
+/// Off disables automatic placement of callouts.
+/// </summary>
+public enum CalloutAutoArrangeMode
+{
+    Off,
+    AlongEdges,
+    NearAnchor,
+}

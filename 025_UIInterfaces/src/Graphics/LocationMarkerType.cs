@@ -1,0 +1,14 @@
+using GARSALIA.Core;
+
+namespace UI.Interfaces.Graphics;
+
+public enum LocationMarkerType
+{
+    Bullseye,
+    Target,
+    Vector,
+    /// <summary>
+    /// Shapes available for location markers.
+    /// </summary>
+    Splat
+}

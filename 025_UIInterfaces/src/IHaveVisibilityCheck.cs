@@ -1,0 +1,6 @@
+namespace UI.Interfaces;
+
+public interface IHaveVisibilityCheck
+{
+	Func<bool> VisibilityCheck { get; set; }
+}

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using UI.Interfaces.Data;
+using UI.Interfaces.UI;
+using GARSALIA.Core;
+using GARSALIA.Graphics;
+
+namespace UI.Interfaces.Prompting;
+
+public interface IPromptingManager : IDisposable, INotifyPropertyChanged
+{
+    bool PromptingActive { get; }
+    EventManager<PromptingEvents> EventManager { get; }
+    IPromptWorkflow ActivePrompt { get; }
+
+    /// <summary>
+    /// Selected and deselected sets arrive together so a single change can both add and remove
+    /// items.
+    /// </summary>
+    void SelectionChanged(
+        ICollection<object> selectedObjects, 
+        ICollection<object> deselectedObjects,
+        SelectionSource selectionSource,
+        GraphicalSelectionMethod selMethod);
+
+    void CancelPrompt();
+
+    void UpdateCursor(string prompt);
+
+    void MouseEnter(object item, SelectionSource source);
+    void MouseLoiter(object item, SelectionSource source);
+    void MouseLeave(object item);
+
+    void BeginPrompt(IPromptWorkflow prompt);
+
+    void IsSelectable(IToyViewModel toyVm);
+
+    void RequestPromptStepEnd();
+
+    void RevalidateSelectableItems();
+
+    /// <summary>
+    /// Blocks the caller until queued prompt work has been handled.
+    /// </summary>
+    void WaitForPromptQueueToCatchUp();
+    ModifierKeys CurrentModifierKeys { get; }
+}
+
+public enum SelectionSource
+{
+    Tree,
+    Graphics,
+    PlayList,
+    ContextChange
+}
+
+public enum PromptingEvents
+{
+    ActiveStateChanged,
+    Disposed,
+}

@@ -1,0 +1,11 @@
+namespace UI.Interfaces.Settings;
+
+public enum CloudColoringMode
+{
+    /// <summary>
+    /// How points in a cloud are colored.
+    /// </summary>
+    ObjectColor,
+    Intensity,
+    Quality
+}

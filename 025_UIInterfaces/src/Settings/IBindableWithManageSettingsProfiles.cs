@@ -1,0 +1,6 @@
+namespace UI.Interfaces.Settings;
+
+public interface IBindableWithManageSettingsProfiles
+{
+    IManageSettingsProfilesViewModel ManageProfilesVm { get; }
+}

@@ -1,0 +1,16 @@
+using UI.Interfaces.Attributes;
+
+namespace UI.Interfaces.Settings;
+
+/// <summary>
+/// Each FileExtension attribute gives the file extension written for that format.
+/// </summary>
+public enum ReportFormats
+{
+    [FileExtension("xps")]
+    XPS,
+    [FileExtension("pdf")]
+    PDF,
+    [FileExtension("xlsx")]
+    Excel,
+}

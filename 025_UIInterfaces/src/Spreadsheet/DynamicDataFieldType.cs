@@ -1,0 +1,7 @@
+namespace UI.Interfaces.Spreadsheet;
+
+public enum DynamicDataFieldType
+{
+    Data,
+    Chart
+}

@@ -1,0 +1,10 @@
+namespace UI.Interfaces.Spreadsheet;
+
+/// <summary>
+/// FieldNotFound means the source object lacks the field, so no value is set.
+/// </summary>
+public enum DynamicDataRetrievalStatus
+{
+    Success,
+    FieldNotFound
+}

@@ -1,0 +1,6 @@
+namespace UI.Interfaces.Spreadsheet;
+
+public interface IDynamicData
+{
+    string Name { get; }
+}

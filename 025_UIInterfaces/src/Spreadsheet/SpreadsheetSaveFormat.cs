@@ -1,0 +1,9 @@
+namespace UI.Interfaces.Spreadsheet;
+
+public enum SpreadsheetSaveFormat
+{
+    Excel,
+    PDF,
+    CSV,
+    Text,
+}

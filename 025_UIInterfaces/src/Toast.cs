@@ -1,0 +1,39 @@
+namespace UI.Interfaces;
+
+public enum ToastLocation
+{
+	Right = 0,
+	Top = 1
+}
+
+/// <summary>
+/// Ordered by rising severity, from notification to error.
+/// </summary>
+public enum ToastSeverity
+{
+	Notification = 0,
+	Status = 1,
+	Warning = 2,
+	Error = 3
+}
+
+public interface IToast
+{
+	ToastSeverity Severity { get; set; }
+	string ToastMessage { get; set; }
+	string ToastTitle { get; set; }
+	TimeSpan ToastDuration { get; set; }
+	/// <summary>
+	/// Typed as object, so any key can identify a toast for later removal.
+	/// </summary>
+	object ToastID { get; set; }
+	bool Done { get; set; }
+	ToastLocation Location { get; set; }
+}
+
+public interface IToastOverlayViewModel : IDisposable
+{
+	bool ToastShownForObject(object toChk);
+
+	void RemoveToast(object toastId, int? optionalParameter = null);
+}

@@ -1,0 +1,6 @@
+namespace UI.Interfaces.Tolerance.Label;
+
+public interface IToleranceLabelFactory
+{
+    string CreateToleranceLabel();
+}

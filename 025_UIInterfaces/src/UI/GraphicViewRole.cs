@@ -1,0 +1,9 @@
+namespace UI.Interfaces.UI;
+
+public enum GraphicViewRole
+{
+    Default,
+    CrossSection,
+    SideBySideComparison,
+    FullScenePreview
+}

@@ -1,0 +1,6 @@
+namespace UI.Interfaces.UI;
+
+public interface IView
+{
+    object DataContext { get; set; }
+}

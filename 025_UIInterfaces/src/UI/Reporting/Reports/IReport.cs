@@ -1,0 +1,6 @@
+namespace UI.Reporting.Reports;
+
+public interface IReport
+{
+    void GenerateReportItems();
+}

@@ -1,0 +1,11 @@
+namespace UI.Settings;
+
+public enum ColorTheme
+{
+    Dark,
+    Light,
+    /// <summary>
+    /// Third theme after the dark and light themes.
+    /// </summary>
+    NineteenNinety
+}

@@ -1,0 +1,9 @@
+namespace UI.Interfaces.UI;
+
+public enum VerticalAlignment
+{
+    Top,
+    Center,
+    Bottom,
+    Stretch
+}

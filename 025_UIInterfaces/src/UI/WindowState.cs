@@ -1,0 +1,8 @@
+namespace UI.Interfaces.UI;
+
+public enum WindowState
+{
+    Normal,
+    Minimized,
+    Maximized,
+}

@@ -1,0 +1,74 @@
+using System.Linq;
+using System.Collections.Generic;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Building;
+using UI.BusinessLogic.Models.QDAS;
+using UI.BusinessLogic.Prompting;
+using UI.Interfaces.Commands.Base;
+using UI.Interfaces.Data;
+using UI.Interfaces.Data.Menus;
+using UI.Interfaces.Data.ViewModels;
+using UI.Interfaces.Data.ViewModels.Base;
+using UI.Localization;
+using GARSALIA.Data.Metrology.Measurement;
+using System;
+using UI.BusinessLogic.Prompting.Steps;
+using GARSALIA.Data.Metrology.Play_Toys;
+using GARSALIA.Logging;
+using GARSALIA.Core;
+
+namespace UI.BusinessLogic.Commands;
+
+/// <summary>
+/// Adds a step that exports the selected toys to QDAS.
+/// </summary>
+public class AddPlayExportQDASUserAction : AddPlayInputBucketUserAction<PlayExportQDAS>
+{
+    /// <summary>
+    /// Offered when any selected view model is exportable, but execution later requires all of them
+    /// to be.
+    /// </summary>
+    public static void AddUserActionsForContext(IFacade facade, List<IUserAction> actionList,
+        List<ICubbyViewModel> _, List<IToyViewModel> toyVms,
+        List<Toy> __)
+    {
+        if (toyVms.Any(ExportableThingsFactory.IsThingExportable))
+        {
+            actionList.Add( new AddPlayExportQDASUserAction(facade) );
+        }
+    }
+
+    public AddPlayExportQDASUserAction(IFacade facade, Func<string> menuName = null, bool fromSelection = true, Toy parent = null) : base(facade, menuName, fromSelection, parent)
+    {
+
+    }
+
+    /// <summary>
+    /// Each toy is judged through its view model with the same exportability rule used for the
+    /// menu.
+    /// </summary>
+    protected override bool CanBeInputForPlayToy(Toy toy)
+    {
+        return ExportableThingsFactory.IsThingExportable(Facade.ViewModelManager.ViewModelForToy(toy));
+    }
+
+    protected override ICommandBase CommandFromSelection(List<Toy> selectedToys)
+    {
+        return new AddInputsToNewPlayExportQDASToyCommand( Facade, selectedToys, TargetParent, IndexToAdd);
+
+    }
+
+    protected override SelectTargetsForPlayInputBucketStep<PlayExportQDAS> GetSelectTargetsStep(IFacade facade,
+		ToyHolder<PlayExportQDAS> holder)
+    {
+	    return new SelectTargetsForPlayExportQDASStep(facade, holder);
+    }
+
+    protected override string PlayToyLabel => Strings.Export_to_QDAS;
+
+    /// <summary>
+    /// Script recording logs the whole prompt as a single add-play-toy command.
+    /// </summary>
+    protected override Type LogSingleCommandToScriptRecorder => typeof(AddPlayToyCommand<PlayExportQDAS>);
+}

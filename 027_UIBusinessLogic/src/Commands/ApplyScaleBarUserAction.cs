@@ -1,0 +1,43 @@
+namespace UI.BusinessLogic.Commands
+{
+    using System.Linq;
+    using System.Threading.Tasks;
+
+    using GARSALIA.Data.Metrology;
+
+    using UI.BusinessLogic.Base.UserActions;
+    using UI.Interfaces.Data;
+    using UI.Localization;
+
+    using UserAction = UI.BusinessLogic.UserAction.UserAction;
+
+    /// <summary>
+    /// Menu action that applies each selected scale bar's computed scale to its instrument, through
+    /// an undoable ApplyScaleBarCommand.
+    /// </summary>
+    public class ApplyScaleBarUserAction : UserAction
+    {
+        public ApplyScaleBarUserAction(IFacade facade)
+            : base(facade)
+        {
+        }
+
+        protected override bool CanExecute()
+        {
+            return ApplyScaleBarCommand.CanExecute(ContextToys.OfType<ScaleBarToy>());
+        }
+
+        protected override bool IsSupportedInSpcSampleContext => true;
+
+        protected override async Task OnExecute()
+        {
+            // Cast rather than OfType: any context toy that is not a ScaleBarToy throws here,
+            // while CanExecute only looked at the scale bars.
+            var scaleBars = ContextToys.Cast<ScaleBarToy>().ToList();
+            var command = new ApplyScaleBarCommand(Facade, scaleBars);
+            await command.Run();
+        }
+
+        public override string MenuTitle => Strings.Apply_Scale;
+    }
+}

@@ -1,0 +1,105 @@
+namespace UI.BusinessLogic.Mapping;
+
+/// <summary>
+/// Will be Idented to the Grid.Row value for the controls
+/// </summary>
+public enum Group
+{
+    /// <summary>
+    /// None is the default, so an unset property falls into no group.
+    /// </summary>
+    None,
+    Output,
+    Nominal,
+    ComputedNominal,
+    NominalCreate,
+    Actual,
+    /// <summary>
+    /// Underscores name subgroups of the prefix group.
+    /// </summary>
+    Geomfit_Summary,
+    Geomfit_Settings,
+    Geomfit_Details,
+    Vectors,
+    Fit_Errors,
+    CenterToAxisVectors,
+    CenterToCenterVectors,
+    VectorGroup,
+    VectorSettings,
+    ClippingPlanes,
+    Geometry,
+    Geometry_Details,
+    Geometry_ProjectedAngles,
+    Geometry_Offsets,
+    Criteria,
+    Statistics,
+    Points,
+    Summary,
+    Details,
+    Advanced,
+    Inputs,
+    /// <summary>
+    /// Advanced cloud extraction sits after the basic cloud extraction group.
+    /// </summary>
+    Inputs_CloudExtraction,
+    Inputs_CloudExtraction_Advanced,
+    Inputs_MeshExtraction,
+    FitSettings,
+    Colorization,
+    CenterToAxisColorization,
+    CenterToCenterColorization,
+    CloudSettings,
+    MeshSettings,
+    FrameFeature,
+    Hardpoints,
+    Tolerances,
+    Features,
+    Endpoints,
+    DimensionInputs,
+    Baseline,
+    Checks,
+    Measurements,
+    ReferencePoints,
+    VoxelCloud,
+    Settings,
+    SectionContents,
+    ReportItemOptions,
+    BoolReportItemOptions,
+    ReportSections,
+    CrossSections,
+    DrawingItems,
+    DrawingOptions,
+    Fields,
+    NominalBestFitDetails,
+    PatternInputs,
+    TranslationRotation,
+    TransformGroup,
+    Message,
+    MakeVectors,
+    DistanceSpacing,
+    Rendering,
+    ErrorCloud,
+    ErrorCloudColorization,
+    AllowMovementRotation,
+    MeshPostProcessing,
+    ReduceMesh,
+    RefineMesh,
+    RawMetadata,
+    Metadata,
+    ScanlineFiltering,
+    Processing,
+    /// <summary>
+    /// Test members are kept last so adding real groups before them does not move them apart.
+    /// </summary>
+    Test1,
+    Test2,
+    Test3,
+    Test4,
+    Test5,
+    Test6,
+    Test7,
+    Test8,
+    Test9,
+    Test10,
+    Test11,
+}

@@ -1,0 +1,11 @@
+namespace UI.BusinessLogic.Mapping;
+
+/// <summary>
+/// Blue and Yellow name expander colours; GroupBox uses a plain group box instead.
+/// </summary>
+public enum SettingsProfileExpanderType
+{
+      Blue
+    , Yellow
+    , GroupBox
+}

@@ -1,0 +1,74 @@
+using GARSALIA.Data.Metrology;
+
+namespace UI.BusinessLogic.Models.QDAS
+{
+    public static class MeasuredQuantityTypeHelper
+    {
+        /// <summary>
+        /// Several criteria share one quantity type, for example Diameter and FormedDiameter. Any
+        /// criterion not listed, including ones added later, is exported as Distance with no error.
+        /// </summary>
+        public static MeasuredQuantityType GetMeasuredQuantityTypeForCriteriaTag(Criteria criteria)
+        {
+            switch (criteria)
+            {
+                case Criteria.Flatness: return MeasuredQuantityType.Flatness;
+                case Criteria.Roundness: return MeasuredQuantityType.Roundness;
+                case Criteria.Cylindricity: return MeasuredQuantityType.Cylindricity;
+                case Criteria.Straightness: return MeasuredQuantityType.Straightness;
+                case Criteria.ProfileOfALine: return MeasuredQuantityType.ProfileOfALine;
+                case Criteria.ProfileOfASurface: return MeasuredQuantityType.ProfileOfASurface;
+                case Criteria.Perpendicularity: return MeasuredQuantityType.Perpendicularity;
+                case Criteria.Parallel: return MeasuredQuantityType.Parallelism;
+                case Criteria.Angularity: return MeasuredQuantityType.Angularity;
+                case Criteria.TruePosition: return MeasuredQuantityType.TruePositionValue;
+                case Criteria.Symmetry: return MeasuredQuantityType.Symmetry;
+                case Criteria.Runout: return MeasuredQuantityType.Runout;
+                case Criteria.TotalRunout: return MeasuredQuantityType.TotalRunout;
+                case Criteria.Concentricity: return MeasuredQuantityType.Concentricity;
+                case Criteria.Diameter:
+                case Criteria.FormedDiameter: return MeasuredQuantityType.Diameter;
+                case Criteria.Radius:
+                case Criteria.FormedRadius: return MeasuredQuantityType.Radius;
+                case Criteria.XCoordinate:
+                case Criteria.HAlignX: 
+                case Criteria.UXTranslation:
+                case Criteria.ZNormal:
+                    return MeasuredQuantityType.XCoordinate;
+                case Criteria.YCoordinate:
+                case Criteria.HAlignY: 
+                case Criteria.UYTranslation:
+                case Criteria.YNormal:
+                    return MeasuredQuantityType.YCoordinate;
+                case Criteria.ZCoordinate:
+                case Criteria.HAlignZ: 
+                case Criteria.UZTranslation:
+                case Criteria.XNormal:
+                    return MeasuredQuantityType.ZCoordinate;
+                case Criteria.ApexN: 
+                case Criteria.ApexP:
+                case Criteria.HAlignXYZ: 
+                case Criteria.UTranslation:
+                case Criteria.UvwOrientation:
+                case Criteria.RelativeOrientation:
+                    return MeasuredQuantityType.Coordiantes;
+                case Criteria.Angle:
+                case Criteria.AngleHAlignZY:
+                case Criteria.AngleHAlignZX:
+                case Criteria.JitterAngle:
+                case Criteria.URxRotation:
+                case Criteria.URyRotation:
+                case Criteria.URzRotation:
+                    return MeasuredQuantityType.Angle;
+                case Criteria.Distance:
+                case Criteria.NonConcentric:
+                case Criteria.JitterMag:
+                case Criteria.JitterX:
+                case Criteria.JitterY:
+                case Criteria.JitterZ:
+                    return MeasuredQuantityType.Distance;
+                default: return MeasuredQuantityType.Distance;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace UI.BusinessLogic.Scripting;
+
+/// <summary>
+/// Why a scripting member is marked deprecated.
+/// </summary>
+public enum DeprecationReason
+{
+    Renamed,
+    Replaced,
+    Removed
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Physical_Toys;
+using PropertyStrings = UI.Localization.PropertyStrings;
+using UI.BusinessLogic.Prompting;
+using UI.BusinessLogic.ViewModels.Base;
+using UI.Interfaces.Behavior;
+using UI.Interfaces.Data;
+using UI.Interfaces.Graphics;
+using UI.Settings.Base;
+using UI.Interfaces;
+using ApplicationSettings = UI.Settings.ApplicationSettings;
+
+namespace UI.BusinessLogic.ViewModels
+{
+    /// <summary>
+    /// Hosts a prompt workflow that extracts features from CAD; the selected mode picks which
+    /// selection step drives it and is kept in application settings.
+    /// </summary>
+    public class ExtractFeaturesFromCadViewModel : ViewBoss
+    {
+        /// <summary>
+        /// repeat and customAction are handed to every selection step this dialog creates.
+        /// </summary>
+        public ExtractFeaturesFromCadViewModel(IFacade facade, bool repeat = true, Action<IEnumerable<PhysicalToy>> customAction = null)
+            : base(
+                new WindowParameters(key: null, forOneInstance: false, parent: null, maximizeOnX: true,
+                    maximizeOnY: true),
+                forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: false,
+                facade: facade)
+        {
+            _repeat = repeat;
+            _customAction = customAction;
+            _extractionMode = OverwriteSettingsProfile<ApplicationSettings>.Instance.CadExtractionMode;
+        }
+
+        private CadExtractionMode _extractionMode;
+        private readonly Action<IEnumerable<PhysicalToy>> _customAction;
+
+        private readonly bool _repeat;
+
+        protected override Action PreviewShow => () =>
+        {
+            // Re-read on each show so a mode saved by another instance since construction is
+            // honoured.
+            _extractionMode = OverwriteSettingsProfile<ApplicationSettings>.Instance.CadExtractionMode;
+            PromptWorkflow selectWorkflow = new PromptWorkflow(Facade, GenerateNewSelectionStep(),
+                () => PropertyStrings.Feature_Extraction);
+            // Ending the prompt in any way closes the dialog.
+            selectWorkflow.DoWhenEnded(() => ForceClose());
+            Facade.PromptingManager.BeginPrompt(selectWorkflow);
+        };
+
+        public CadExtractionMode ExtractionMode
+        {
+            get => _extractionMode;
+            set
+            {
+                if (value == _extractionMode)
+                    return;
+                _extractionMode = value;
+                // The new mode is saved at once, so it applies the next time the dialog opens.
+                OverwriteSettingsProfile<ApplicationSettings>.Instance.CadExtractionMode = _extractionMode;
+                OverwriteSettingsProfile<ApplicationSettings>.Save();
+
+                // A running prompt has its current step replaced so the new mode takes effect
+                // without restarting the workflow.
+                if (Facade.PromptingManager.PromptingActive)
+                {
+                    Facade.PromptingManager.ActivePrompt?.ClearAndReplaceCurrentSelectionStep(GenerateNewSelectionStep());
+                }
+
+                RaisePropertyChanged();
+            }
+        }
+
+        private SelectionStep GenerateNewSelectionStep()
+        {
+            SelectionStep selectionStep = null;
+            switch (_extractionMode)
+            {
+                case CadExtractionMode.Vertices:
+                case CadExtractionMode.Edges:
+                    selectionStep = new ExtractCadPointsStep(Facade, _extractionMode, _repeat, _customAction);
+                    break;
+                case CadExtractionMode.Cylinder:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Cylinder, _repeat, _customAction);
+                    break;
+                case CadExtractionMode.Sphere:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Sphere, _repeat, _customAction);
+                    break;
+                case CadExtractionMode.Plane:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Plane, _repeat, _customAction);
+                    break;
+                case CadExtractionMode.Truncated:
+                    selectionStep = new ExtractCadNominalGeometryFromPointsStep(Facade, _repeat, _customAction);
+                    break;
+                // An unlisted mode yields a null step.
+                default:
+                    break;
+            }
+            return selectionStep;
+        }
+
+        public override string Title => PropertyStrings.Extract_From_CAD;
+    }
+}

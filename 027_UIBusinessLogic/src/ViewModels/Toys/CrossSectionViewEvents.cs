@@ -1,0 +1,35 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Framework.Enumerations;
+using GARSALIA.Data.Metrology;
+using UI.BusinessLogic.EventServices;
+using UI.BusinessLogic.Managers;
+using UI.BusinessLogic.ViewModels.Base;
+using UI.BusinessLogic.ViewModels.Commands;
+using UI.BusinessLogic.ViewModels.Dialogs.ItemDescriptions;
+using UI.BusinessLogic.ViewModels.Dialogs.Settings;
+using UI.Interfaces;
+using UI.Interfaces.Data;
+using UI.Interfaces.Graphics;
+using UI.Interfaces.Services;
+using UI.Interfaces.UserNotifier;
+using UI.Injection;
+using UI.Localization.Graphics;
+using UI.Localization.Performance;
+using UI.Localization.Toys;
+using CommonServiceLocator;
+
+namespace UI.BusinessLogic.ViewModels.Toys
+{
+    /// <summary>
+    /// Events that can be fired by a cross-section view model.
+    /// </summary>
+    public enum CrossSectionViewEvents
+    {
+        /// <summary>The cross-sections watch window is closing.</summary>
+        OnDispose,
+
+        /// <summary>The cross-section view is getting reversed.</summary>
+        ReverseView,
+    }
+}

@@ -1,0 +1,22 @@
+using CommonServiceLocator;
+using GARSALIA.Data.Framework;
+using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.ViewModels.Base;
+using UI.Interfaces;
+using UI.Interfaces.Data;
+using UI.Interfaces.Messages.BusinessLogic;
+
+namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
+{
+    /// <summary>
+    /// Base interface for all supported Toys
+    /// </summary>
+    public interface IDirectionalToyViewModel : IToyViewModel
+    {
+        /// <summary>
+        /// Gets or sets a flag indicating whether to draw the direction of this toy.
+        /// </summary>
+        bool DrawDirection { get; set; }
+    }
+}

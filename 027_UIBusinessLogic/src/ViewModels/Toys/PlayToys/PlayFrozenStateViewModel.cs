@@ -1,0 +1,33 @@
+using System;
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Play_Toys;
+using UI.Interfaces.Commands.Base;
+using UI.Interfaces.Data;
+using UI.Interfaces.Localization;
+using UI.Localization;
+
+namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;
+
+//NOT USED
+[Blur]
+[Obsolete("No longer used.  Please use PlayFrozenStateViewModelWithInputBucket instead.")]
+public partial class PlayFrozenStateViewModel : PlayToyWithDataViewModel<PlayFrozenState, MetrologyBuildingToy>
+{
+	/// <summary>
+	/// Only value read from storage; it has no editor and no play behaviour of its own.
+	/// </summary>
+	private FreezeOrThawOption _freezeOrThaw;
+
+	public FreezeOrThawOption FreezeOrThaw => _freezeOrThaw;
+
+	public PlayFrozenStateViewModel(PlayFrozenState target, IFacade facade) : base(target, facade)
+	{
+	}
+
+	protected PlayFrozenStateViewModel(BlurSerializer s) : base(s)
+	{
+		// Read after the base fields to match the stored layout.
+		s.Read(out _freezeOrThaw);
+	}
+}

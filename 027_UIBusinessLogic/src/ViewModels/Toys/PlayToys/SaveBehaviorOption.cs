@@ -1,0 +1,41 @@
+using System.Windows;
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.EventServices;
+using UI.BusinessLogic.Managers;
+using UI.BusinessLogic.ViewModels.Base;
+using UI.BusinessLogic.ViewModels.Dialogs.ItemDescriptions;
+using UI.BusinessLogic.ViewModels.Dialogs.Settings;
+using UI.Interfaces;
+using UI.Interfaces.Data;
+using UI.Interfaces.Graphics;
+using UI.Interfaces.Messages.Playback;
+using UI.Interfaces.Services;
+using UI.Localization.Graphics;
+using UI.Localization.Managers;
+using UI.Localization.PlayToy;
+using UI.Localization.Toys;
+
+namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
+{
+    /// <summary>
+    /// Options that indicate how to save a file
+    /// </summary>
+    public enum SaveBehaviorOption
+    {
+        /// <summary>
+        /// Writes over any existing file with the same name.
+        /// </summary>
+        Overwrite,
+        /// <summary>
+        /// Puts a date and time in front of the file name so each save gets its own file.
+        /// </summary>
+        DateAndTimePrefix,
+        /// <summary>
+        /// Adds an increasing number to the file name instead of replacing an existing file.
+        /// </summary>
+        IncrementFilename,
+    }
+}

@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GARSALIA.Core;
+using GARSALIA.Logging;
+
+namespace GARSALIA.Fitting
+{
+  /// <summary>
+  /// Pairs indices of setA with indices of setB. Each strategy returns (indexA, indexB) tuples.
+  /// Every strategy except MatchByInterPointDistance finishes with a nearest-point pass, so setA
+  /// acts as the fixed frame and setB is moved onto it.
+  /// </summary>
+  public class AutoCorrespondPointSets
+  {
+    private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("AutoCorrespondPointSets");
+
+    public double tolerance = 0.25;
+
+    public bool varyScale = false;
+
+    private double isItDistanceMatchRatio = 0.001;
+
+    private double isItDistanceMatchMinimum = 0.05;
+
+    private double similarPointDistanceRatio = 0.003;
+
+    private readonly List<NVector3> setA;
+
+    private readonly List<NVector3> setB;
+
+    /// <summary>
+    /// The point sets are copied into lists. The settings, not the points, are taken from
+    /// settingsSource, so derived instances keep the caller's tolerances.
+    /// </summary>
+    public AutoCorrespondPointSets(IEnumerable<NVector3> ptsA, IEnumerable<NVector3> ptsB, AutoCorrespondPointSets settingsSource = null)
+    {
+      setA = ptsA.ToList();
+      setB = ptsB.ToList();
+      if (settingsSource != null)
+        SetSettings(settingsSource);
+    }
+
+    private void SetSettings(AutoCorrespondPointSets source)
+    {
+      tolerance = source.tolerance;
+      isItDistanceMatchRatio = source.isItDistanceMatchRatio;
+      isItDistanceMatchMinimum = source.isItDistanceMatchMinimum;
+      similarPointDistanceRatio = source.similarPointDistanceRatio;
+      varyScale = source.varyScale;
+    }
+
+    /// <summary>
+    /// A match is kept when its distance is at or below tolerance. The bound is inclusive, so a
+    /// distance of exactly 0.25 passes the default.
+    /// </summary>
+    private bool IsWithinTolerance(Tuple<int, int, double> match) => match.Item3 <= tolerance;
+
+    public List<Tuple<int, int>> MatchByProximity()
+    {
+      var list = new List<Tuple<int, int, double>>();
+      if (setA.Count < 1 || setB.Count < 1)
+        return new List<Tuple<int, int>>();
+      for (var index1 = 0; index1 < setA.Count; ++index1)
+      {
+        // The starting best distance is 1000000. If every B point is farther than that, index2
+        // stays -1 and that A point gets no candidate.
+        var num1 = 1000000.0;
+        var index2 = -1;
+        for (var index3 = 0; index3 < setB.Count; ++index3)
+        {
+          var pointA = setA[index1];
+          var pointB = setB[index3];
+          var num2 = pointA.Distance(ref pointB);
+          if (num2 < num1)
+          {
+            index2 = index3;
+            num1 = num2;
+          }
+        }
+        if (index2 >= 0)
+        {
+          var flag = false;
+          // Each B index keeps only one A partner. If a later A point is strictly closer to the
+          // same B point, it replaces the stored pair. A tie keeps the earlier pair, and the
+          // displaced A point is not reconsidered.
+          for (var index4 = 0; index4 < list.Count; ++index4)
+          {
+            var tuple = list[index4];
+            if (tuple.Item2 == index2)
+            {
+              flag = true;
+              if (num1 < tuple.Item3)
+                list[index4] = new Tuple<int, int, double>(index1, index2, num1);
+            }
+          }
+          if (!flag)
+            list.Add(new Tuple<int, int, double>(index1, index2, num1));
+        }
+      }
+      // The tolerance filter runs only after each B index has settled on its closest A point.
+      return list.Where(match => IsWithinTolerance(match)).Select(match => new Tuple<int, int>(match.Item1, match.Item2)).ToList();
+    }
+
+    public List<Tuple<int, int>> MatchByFarthest3PointsThenProximity()
+    {
+      var matchup = new List<Tuple<int, int>>();
+      var source1 = setA.Find3FarthestPoints();
+      var source2 = setB.Find3FarthestPoints();
+      if (source1.Count < 3 || source2.Count < 3)
+        return matchup;
+      var nTransform1 = new NTransform();
+      var bringBtoA = new NTransform();
+      nTransform1.SetOrigPtXAxisPtXYPlanePt(source1.ToArray());
+      bringBtoA.SetOrigPtXAxisPtXYPlanePt(source2.ToArray());
+      // This builds a frame from B's three farthest points and one from A's. Composing A's frame
+      // with the inverse of B's carries B coordinates into A's frame. It relies on the points
+      // being picked in the same order, so that the shapes correspond.
+      var scalingTransform = (nTransform1 * !bringBtoA).ToScalingTransform();
+      return MatchByTransformingThenProximity(scalingTransform);
+    }
+
+    public List<Tuple<int, int>> MatchByTransformingThenProximity(NScalingTransform bringBtoA)
+    {
+      var list = setB.Select(nVector => bringBtoA * nVector).ToList();
+      // The transformed copy of setB keeps setB's indices, so the returned pairs still index the
+      // original sets.
+      return new AutoCorrespondPointSets(setA, list, this).MatchByProximity();
+    }
+
+    public List<Tuple<int, int>> MatchByInterPointDistanceThenProximity()
+    {
+      var matchup = new List<Tuple<int, int>>();
+      var pairs = MatchByInterPointDistance();
+      // At least three pairs are needed to fix a rigid frame, which is the same minimum RunFit
+      // requires.
+      if (pairs.Count < 3)
+        return matchup;
+      var bft = new BestFitPointsToPoints();
+      PushMatchupIntoBestFit(pairs, bft);
+      // Guess runs before varyScale is copied. This matters only if Guess ever depended on the
+      // scale flag.
+      bft.Guess();
+      bft.varyScale = varyScale;
+      if (!bft.RunFit())
+        return matchup;
+      var list = setB.Select(nVector => bft.trans * nVector).ToList();
+      var autoCorrespondPointSets = new AutoCorrespondPointSets(setA, list, this);
+      matchup = autoCorrespondPointSets.MatchByProximity();
+      logger.Trace("IPD prox match:");
+      foreach (var tuple in matchup)
+        logger.Trace(tuple.ToString());
+      return matchup;
+    }
+
+    public List<Tuple<int, int>> MatchByInterPointDistance()
+    {
+      List<Tuple<int, int>> tupleList = new List<Tuple<int, int>>();
+      // Both sets must have between 3 and 100 points. The pair count grows as n², and the matching
+      // loops below are roughly cubic.
+      if (setA.Count < 3 || setA.Count > 100 || setB.Count < 3 || setB.Count > 100)
+        return tupleList;
+      var list1 = new List<InterPointDistanceSet>();
+      for (var a1 = 0; a1 < setA.Count - 1; ++a1)
+      {
+        for (var a2 = a1 + 1; a2 < setA.Count; ++a2)
+        {
+          var nVector3_1 = setA[a1];
+          var nVector3_2 = setA[a2];
+          var distance = nVector3_1.Distance(ref nVector3_2);
+          // This is step 1. A distance in A is kept only if no other A distance lies within 0.3%
+          // of it. For example, for 100.0 the window is ±0.3. Ambiguous lengths mark the earlier
+          // entry invalid, and the later duplicate is never added.
+          var num = distance * similarPointDistanceRatio;
+          var flag = false;
+          foreach (var ipd in list1)
+          {
+            if (Math.Abs(ipd.distance - distance) < num)
+            {
+              flag = true;
+              ipd.valid = false;
+            }
+          }
+          if (!flag)
+            list1.Add(new InterPointDistanceSet {a1 = a1, a2 = a2, distance = distance});
+        }
+      }
+      var list2 = list1.Where(m => m.valid).ToList();
+      logger.Trace($"after step 1 ipd count = {list2.Count}");
+      foreach (var intarray in list2)
+        logger.Trace(intarray.ToString());
+      for (var index1 = 0; index1 < setB.Count - 1; ++index1)
+      {
+        for (var index2 = index1 + 1; index2 < setB.Count; ++index2)
+        {
+          var nVector3_1 = setB[index1];
+          var nVector3_2 = setB[index2];
+          var distance = nVector3_1.Distance(ref nVector3_2);
+          // The match window is the larger of 0.1% of the distance and 0.05. For example, 20 gives
+          // max(0.02, 0.05) = 0.05, and 200 gives 0.2.
+          var num1 = Math.Max(distance * isItDistanceMatchRatio, isItDistanceMatchMinimum);
+          var flag = false;
+          foreach (var ipd in list2)
+          {
+            var num2 = Math.Abs(ipd.distance - distance);
+            if (num2 < num1)
+            {
+              // A second B pair that fits an already-matched A distance makes that A distance
+              // ambiguous, so it is invalidated.
+              if(ipd.hasMatch)
+                ipd.valid = false;
+              else
+              {
+                ipd.hasMatch = true;
+                ipd.b1 = index1;
+                ipd.b2 = index2;
+                ipd.delta = num2;
+              }
+              flag = true;
+              break;
+            }
+          }
+          // This break leaves the inner B loop after the first B pair that matched any A distance.
+          // As a result, each index1 of setB contributes at most one candidate pair.
+          if (flag)
+            break;
+        }
+      }
+      var list3 = list2.Where(m => m.valid && m.hasMatch).ToList();
+      logger.Trace("after step 2:");
+      foreach (var intarray in list3)
+        logger.Trace(intarray.ToString());
+      // This is step 3. An A point shared by two or more matched distances is assigned the B
+      // endpoint that appears in every one of its other matched distances. If both endpoints score
+      // equally, the point is ambiguous and is skipped.
+      for (var index = 0; index < setA.Count; ++index)
+      {
+        var list4 = new List<int>();
+        for (var index3 = 0; index3 < list3.Count; ++index3)
+        {
+          if (list3[index3].a1 == index || list3[index3].a2 == index)
+            list4.Add(index3);
+        }
+        if (list4.Count >= 2)
+        {
+          var ipd1 = list3[list4[0]];
+          var num1 = ipd1.b1;
+          var num2 = ipd1.b2;
+          var num3 = 0;
+          var num4 = 0;
+          for (var index4 = 1; index4 < list4.Count; ++index4)
+          {
+            var ipd2 = list3[list4[index4]];
+            if (num1 == ipd2.b1 || num1 == ipd2.b2)
+              ++num3;
+            if (num2 == ipd2.b1 || num2 == ipd2.b2)
+              ++num4;
+          }
+          if (num3 != num4)
+          {
+            if (num3 == list4.Count - 1)
+              tupleList.Add(new Tuple<int, int>(index, num1));
+            else if (num4 == list4.Count - 1)
+              tupleList.Add(new Tuple<int, int>(index, num2));
+          }
+        }
+      }
+      // Any A or B index used twice causes both conflicting pairs to be dropped, not just one of
+      // them.
+      var removedCount = RemoveConflictingMatches(tupleList);
+      logger.Trace($"IPD match:  (after cleaning {removedCount} duplicates)");
+      foreach (var tuple in tupleList)
+        logger.Trace(tuple.ToString());
+      return tupleList;
+    }
+
+    public FitResultsWithTransformAndRobustness TestMatchupByBestFitting(
+      List<Tuple<int, int>> matchup)
+    {
+      // Returns null when there are fewer than three pairs or the fit fails. The robustness factor
+      // becomes 0 when none is available.
+      if (matchup.Count < 3)
+        return null;
+      var bft = new BestFitPointsToPoints();
+      PushMatchupIntoBestFit(matchup, bft);
+      bft.Guess();
+      bft.varyScale = varyScale;
+      return bft.RunFit() ? new FitResultsWithTransformAndRobustness(bft.GetStatistics()) {
+              fitTransform = bft.trans, robustnessFactor = bft.GetRobustness() ?? 0.0 } : null;
+    }
+
+    public void PushMatchupIntoBestFit(List<Tuple<int, int>> matchup, BestFitPointsToPoints bft)
+    {
+      foreach (var tuple in matchup)
+        bft.points.Add(new BestFitPoint(setA[tuple.Item1], setB[tuple.Item2]));
+    }
+
+    private static int RemoveConflictingMatches(List<Tuple<int, int>> matches)
+    {
+      var num1 = 0;
+      bool flag;
+      do
+      {
+        // The loop restarts the scan after every removal because removing entries shifts the list
+        // indices. Two entries are removed per conflict, so the count returned is always even.
+        if (matches.Count < 2)
+          return num1;
+        flag = false;
+        for (var index1 = 0; index1 < matches.Count - 1; ++index1)
+        {
+          var match = matches[index1];
+          for (var index2 = index1 + 1; index2 < matches.Count; ++index2)
+          {
+            var match2 = matches[index2];
+            if (match.Item1 == match2.Item1 || match.Item2 == match2.Item2)
+            {
+              matches.Remove(match);
+              matches.Remove(match2);
+              num1 += 2;
+              flag = true;
+              break;
+            }
+          }
+          if (flag)
+            break;
+        }
+      }
+      while (flag);
+      return num1;
+    }
+
+    private class InterPointDistanceSet
+    {
+      public int a1;
+      public int a2;
+      public double distance;
+      public bool hasMatch;
+      public int b1;
+      public int b2;
+      public double delta;
+      /// <summary>
+      /// Starts as valid. An entry is cleared whenever a similar A distance or a second B match
+      /// makes it ambiguous.
+      /// </summary>
+      public bool valid = true;
+
+      public override string ToString()
+      {
+        return $"a {a1},{a2}  b {b1},{b2}  dist {distance} delta {delta}";
+      }
+    }
+  }
+
+  /// <summary>
+  /// Fit statistics bundled with the fitted transform and the solver's robustness factor.
+  /// </summary>
+  public class FitResultsWithTransformAndRobustness : FitResults
+  {
+    public NScalingTransform fitTransform;
+
+    public double robustnessFactor;
+
+    public FitResultsWithTransformAndRobustness()
+    {
+    }
+
+    public FitResultsWithTransformAndRobustness(FitResults results)
+      : base(results)
+    {
+    }
+  }
+}

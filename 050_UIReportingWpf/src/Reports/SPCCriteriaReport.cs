@@ -1,0 +1,50 @@
+namespace UI.Reporting.Wpf.Reports
+{
+    using GARSALIA.Data.Framework;
+    using GARSALIA.Data.Metrology;
+    using GARSALIA.Graphics.LightGraphics;
+    using UI.BusinessLogic.Services.Database;
+    using UI.BusinessLogic.Services.Spc;
+    using UI.BusinessLogic.ViewModels.Drawings.Dimensions.Tolerance;
+    using UI.BusinessLogic.ViewModels.Drawings.Dimensions.Tolerance.Upper_And_Lower;
+    using UI.BusinessLogic.ViewModels.Drawings.Selection;
+    using UI.BusinessLogic.ViewModels.Reports;
+    using UI.BusinessLogic.ViewModels.Toys;
+    using UI.Interfaces;
+    using UI.Interfaces.UI;
+    using UI.Interfaces.ViewModels.Tolerance;
+    using UI.Localization;
+    using UI.Reporting.Wpf.ReportGenerator;
+    using UI.WpfCore.PropertiesDialogTemplates;
+    using UI.WpfCore.ViewModels;
+
+    /// <summary>
+    /// Criteria table shown in the SPC chart column layout. The factory builds it only for view
+    /// models that implement ICriteria.
+    /// </summary>
+    public class SPCCriteriaReport : TableReport
+    {
+        public SPCCriteriaReport() : base() { }
+
+        public override void GenerateReportItems()
+        {
+            if (ToyVmToReport is not ICriteria criteria)
+            {
+                return;
+            }
+            // The ID setting is passed to AddCriteriaToTable, but the column format stays
+            // EmptySPCChart either way.
+            bool includeCharacteristicIds = criteria.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
+
+            // Title
+            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.EmptySPCChart, ToyVmToReport.IconResource, null, null);
+
+            AddCriteriaToTable(criteria, includeCharacteristicIds);
+
+            FinalizeAndAddTable();
+        }
+    }
+
+
+
+}

@@ -1,0 +1,88 @@
+using System;
+using UI.Localization;using UI.Settings.Base;using GARSALIA.Core;using GARSALIA.CAD;using UI.Localization;
+
+// ReSharper disable once CheckNamespace
+namespace UI.Settings
+{
+    [SettingAttribute(SettingType.Application)]
+	[Blur("CADSettings", 0)]
+	public class CADSettings : OverwriteSettingsProfile<CADSettings>, IBlurSerializable
+	{
+		CADModelUnits _preferredImportCADModelUnits;
+
+		#region IBlurSerialize
+
+		public void Serialize(BlurSerializer s)
+		{
+			s.Write(_preferredImportCADModelUnits);
+		}
+
+		/// <summary>
+		/// Reads exactly the fields that Serialize writes, in the same order; adding a field needs
+		/// a schema change.
+		/// </summary>
+		protected CADSettings(BlurSerializer s)
+		{
+			_preferredImportCADModelUnits = s.Read<CADModelUnits>();
+		}
+
+		#endregion 
+
+		public CADSettings() => LoadDefaults();
+
+		public CADModelUnits PreferredImportCADModelUnits
+		{
+            get => _preferredImportCADModelUnits;
+            set
+			{
+				// The early return keeps an unchanged value from raising notifications or
+				// publishing the option event.
+				if (value == _preferredImportCADModelUnits) return;
+				_preferredImportCADModelUnits = value;
+				RaisePropertyChanged();
+				// force updates
+				Aggregator.GetEvent<ApplicationOptionChanged>().Publish(null);
+			}
+		}
+
+		public void LoadDefaults()
+		{
+			PreferredImportCADModelUnits = CADModelUnits.Millimeters;
+		}
+
+	    /// <summary>
+	    /// Unspecified maps to an empty label; any enum value not listed here throws, so new units
+	    /// must be added.
+	    /// </summary>
+	    public static string GetStringForCADModelUnit(CADModelUnits unit)
+	    {
+	        switch (unit)
+	        {
+	            case CADModelUnits.Unspecified:
+	                return "";
+                case CADModelUnits.Millimeters:
+                    return PropertyStrings.Millimeters;
+                case CADModelUnits.Centimeters:
+                    return PropertyStrings.Centimeters;
+                case CADModelUnits.Meters:
+                    return PropertyStrings.Meters;
+                case CADModelUnits.Kilometers:
+                    return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Kilometers;
+                case CADModelUnits.Points:
+                    return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Points;
+                case CADModelUnits.Picas:
+                    return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Picas;
+                case CADModelUnits.Inches:
+                    return PropertyStrings.Inches;
+                case CADModelUnits.Feet:
+                    return Strings.Feet;
+                case CADModelUnits.Yards:
+                    return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Yards;
+                case CADModelUnits.Miles:
+                    return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Miles;
+                default:
+	                throw new ArgumentOutOfRangeException();
+	        }
+	    }
+	}
+}

@@ -1,0 +1,427 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology.Import;
+
+namespace UI.Settings.SettingsModels;
+/// <summary>
+/// Each getter builds new lists on every call, so callers may change the result without touching
+/// the defaults.
+/// </summary>
+public class ImportDefaults
+{
+    const ImportField NAME = ImportField.Name;
+    const ImportField MEASURED_X = ImportField.MeasuredX;
+    const ImportField MEASURED_Y = ImportField.MeasuredY;
+    const ImportField MEASURED_Z = ImportField.MeasuredZ;
+    const ImportField NOMINAL_I = ImportField.NominalI;
+    const ImportField NOMINAL_J = ImportField.NominalJ;
+    const ImportField NOMINAL_K = ImportField.NominalK;
+    const ImportField MEASURED_I = ImportField.MeasuredI;
+    const ImportField MEASURED_J = ImportField.MeasuredJ;
+    const ImportField MEASURED_K = ImportField.MeasuredK;
+    const ImportField GROUP = ImportField.Group;
+    const ImportField NOMINAL_X = ImportField.NominalX;
+    const ImportField NOMINAL_Y = ImportField.NominalY;
+    const ImportField NOMINAL_Z = ImportField.NominalZ;
+    const ImportField DESIGN_RADIUS = ImportField.DesignRadius;
+    const ImportField DESIGN_DIAMETER = ImportField.DesignDiameter;
+    const ImportField DESIGN_MAJOR_DIAMETER = ImportField.DesignMajorDiameter;
+    const ImportField DESIGN_MINOR_DIAMETER = ImportField.DesignMinorDiameter;
+    const ImportField DESIGN_LENGTH = ImportField.DesignLength;
+    const ImportField DESIGN_FOCAL_LENGTH = ImportField.DesignFocalLength;
+    const ImportField DESIGN_WIDTH = ImportField.DesignWidth;
+    const ImportField DESIGN_ANGLE = ImportField.DesignAngle;
+    const ImportField DESIGN_HEIGHT = ImportField.DesignHeight;
+    const ImportField FORM_OF_SURFACE_TOL_TYPE = ImportField.FormOfSurfaceTolType;
+    const ImportField UPPER_B_TOL_DIAMETER_ON_SLOT = ImportField.UpperBonusDiameterOnFoS;
+    const ImportField MINUS_TOL_SIZE = ImportField.MinusTolSize;
+    const ImportField PLUS_TOL_SIZE = ImportField.PlusTolSize;
+    const ImportField LOWER_B_TOL_DIAMETER_ON_SLOT = ImportField.LowerBonusDiameterOnFoS;
+
+    /// <summary>
+    /// Columns shared by most geometry types: measured position, direction, size tolerances, bonus
+    /// tolerances and form tolerance type.
+    /// </summary>
+    private List<ImportField> DefaultFields => new()
+    { MEASURED_X, MEASURED_Y, MEASURED_Z, MEASURED_I, MEASURED_J, MEASURED_K,
+        PLUS_TOL_SIZE, MINUS_TOL_SIZE,
+        UPPER_B_TOL_DIAMETER_ON_SLOT, LOWER_B_TOL_DIAMETER_ON_SLOT,
+        FORM_OF_SURFACE_TOL_TYPE
+    };
+
+    /// <summary>
+    /// Identity and nominal position columns added on top of the shared columns for most types.
+    /// </summary>
+    private List<ImportField> DefaultGeomFields => new()
+    {
+        NAME, GROUP, NOMINAL_X,NOMINAL_Y,NOMINAL_Z
+    };
+
+    /// <summary>
+    /// One layout: measured position followed by measured direction.
+    /// </summary>
+    private List<List<ImportField>> DefaultGeomFormats => new()
+    {
+        new List<ImportField>() {MEASURED_X, MEASURED_Y, MEASURED_Z, MEASURED_I, MEASURED_J, MEASURED_K},
+    };
+
+    /// <summary>
+    /// Two layouts: position only, or position plus direction.
+    /// </summary>
+    private List<List<ImportField>> CommonPointFormats => new()
+    {
+        new() {MEASURED_X, MEASURED_Y, MEASURED_Z},
+
+        new() {MEASURED_X, MEASURED_Y, MEASURED_Z, MEASURED_I, MEASURED_J, MEASURED_K}
+    };
+
+    /// <summary>
+    /// Point layouts are the common ones plus a layout whose first column is the name.
+    /// </summary>
+    private List<List<ImportField>> DefaultPointFormats
+    {
+        get
+        {
+            var temp = new List<List<ImportField>>();
+
+            temp.AddRange(CommonPointFormats);
+            temp.Add(new List<ImportField>(){NAME, MEASURED_X,
+                                             MEASURED_Y, MEASURED_Z});
+            return temp;
+        }
+    }
+
+    /// <summary>
+    /// Cloud points accept only the common layouts, with no named layout.
+    /// </summary>
+    private List<List<ImportField>> DefaultCloudPointFormats => CommonPointFormats;
+
+    /// <summary>
+    /// Cloud points get only the shared columns, without name, group or nominal position.
+    /// </summary>
+    public List<ImportField> DefaultCloudPointFields => DefaultFields;
+
+    /// <summary>
+    /// Shared columns, then geometry columns, then Comment; only points add Comment.
+    /// </summary>
+    public List<ImportField> DefaultPointFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(ImportField.Comment);
+            return fields;
+        }
+    }
+
+
+    /// <summary>
+    /// Two layouts differing only in the size column: radius or diameter.
+    /// </summary>
+    private List<List<ImportField>> DefaultCircleFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            MEASURED_I, MEASURED_J, MEASURED_K, DESIGN_RADIUS
+        },
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            MEASURED_I, MEASURED_J, MEASURED_K, DESIGN_DIAMETER
+        },
+    };
+    /// <summary>
+    /// Both radius and diameter are selectable, matching the two circle layouts.
+    /// </summary>
+    private List<ImportField> DefaultCircleFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(DESIGN_RADIUS);
+            fields.Add(DESIGN_DIAMETER);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Slot layouts have no direction columns; the second adds height.
+    /// </summary>
+    private List<List<ImportField>> DefaultSlotFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             DESIGN_LENGTH, DESIGN_WIDTH
+        },
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             DESIGN_LENGTH, DESIGN_WIDTH, DESIGN_HEIGHT
+        },
+    };
+
+    private List<ImportField> DefaultSlotFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(DESIGN_LENGTH);
+            fields.Add(DESIGN_WIDTH);
+            fields.Add(DESIGN_HEIGHT);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Planes reuse the single position and direction layout.
+    /// </summary>
+    private List<List<ImportField>> DefaultPlaneFormats => DefaultGeomFormats;
+
+    private List<ImportField> DefaultPlaneFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Lines use nominal direction columns rather than measured ones, then length.
+    /// </summary>
+    private List<List<ImportField>> DefaultLinesFormats => new()
+    {
+        new()
+        {
+            // Nominal direction here, unlike the measured direction in other layouts.
+            MEASURED_X, MEASURED_Y, MEASURED_Z, 
+            NOMINAL_I, NOMINAL_J, NOMINAL_K,DESIGN_LENGTH
+        },
+    };
+    private List<ImportField> DefaultLineFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(NOMINAL_I);
+            fields.Add(NOMINAL_J);
+            fields.Add(NOMINAL_K);
+            fields.Add(DESIGN_LENGTH);
+            return fields;
+        }
+    }
+
+    private List<List<ImportField>> DefaultCylindersFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             MEASURED_I, MEASURED_J, MEASURED_K, DESIGN_RADIUS, DESIGN_LENGTH
+        },
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             MEASURED_I, MEASURED_J, MEASURED_K, DESIGN_DIAMETER, DESIGN_LENGTH
+        },
+    };
+
+    /// <summary>
+    /// Circle columns plus length; changing the circle columns changes cylinders too.
+    /// </summary>
+    private List<ImportField> DefaultCylinderFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultCircleFields);
+            fields.Add(DESIGN_LENGTH);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Cones have one layout, ending with length and angle.
+    /// </summary>
+    private List<List<ImportField>> DefaultConesFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             MEASURED_I, MEASURED_J, MEASURED_K, DESIGN_LENGTH,
+            DESIGN_ANGLE 
+        }
+    };
+    private List<ImportField> DefaultConesFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+
+            fields.Add(DESIGN_LENGTH);
+            fields.Add(DESIGN_ANGLE);
+            return fields;
+        }
+    }
+
+    private List<List<ImportField>> DefaultSpheresFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            DESIGN_RADIUS
+        },
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            DESIGN_DIAMETER
+        },
+    };
+    /// <summary>
+    /// Spheres list their columns directly, without the shared tolerance and direction columns or
+    /// nominal position.
+    /// </summary>
+    private List<ImportField> DefaultSpheresFields => new()
+    {
+        NAME, MEASURED_X, MEASURED_Y, MEASURED_Z, GROUP,
+        DESIGN_RADIUS, DESIGN_DIAMETER
+    };
+
+    private List<List<ImportField>> DefaultEllipsesFormats => new()
+    {
+        new()
+        {
+            // Two layouts: major and minor diameter, or major and minor radius.
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            MEASURED_I, MEASURED_J, MEASURED_K,
+            DESIGN_MAJOR_DIAMETER, DESIGN_MINOR_DIAMETER
+        },
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+            MEASURED_I, MEASURED_J, MEASURED_K,
+            ImportField.DesignMajorRadius, ImportField.DesignMinorRadius
+        },
+    };
+    private List<ImportField> DefaultEllipsesFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(ImportField.DesignMajorDiameter);
+            fields.Add(ImportField.DesignMinorDiameter);
+            fields.Add(ImportField.DesignMajorRadius);
+            fields.Add(ImportField.DesignMinorRadius);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Torus shares both ellipse layouts and ellipse columns.
+    /// </summary>
+    private List<List<ImportField>> DefaultTorusFormats => DefaultEllipsesFormats;
+    private List<ImportField> DefaultTorusFields => DefaultEllipsesFields;
+
+    /// <summary>
+    /// One layout ending with length and focal length.
+    /// </summary>
+    private List<List<ImportField>> DefaultParaboloidFormats => new()
+    {
+        new()
+        {
+            MEASURED_X, MEASURED_Y, MEASURED_Z,
+             MEASURED_I, MEASURED_J, MEASURED_K,
+             DESIGN_LENGTH, DESIGN_FOCAL_LENGTH,
+        },
+    };
+
+    private List<ImportField> DefaultParaboloidFields
+    {
+        get
+        {
+            var fields = new List<ImportField>(DefaultFields);
+            fields.AddRange(DefaultGeomFields);
+            fields.Add(DESIGN_LENGTH);
+            fields.Add(DESIGN_FOCAL_LENGTH);
+            return fields;
+        }
+    }
+
+    private List<List<ImportField>> DefaultFrameFormats => new()
+    {
+        new()
+        {
+            MEASURED_X,MEASURED_Y, MEASURED_Z,
+            NOMINAL_X,NOMINAL_Y, NOMINAL_Z,
+        }
+    };
+
+    /// <summary>
+    /// Measured position plus name, group and nominal position; no shared tolerance or direction
+    /// columns.
+    /// </summary>
+    private List<ImportField> DefaultFrameFields
+    {
+        get
+        {
+            var fields = new List<ImportField>() { MEASURED_X, MEASURED_Y, MEASURED_Z };
+            fields.AddRange(DefaultGeomFields);
+            return fields;
+        }
+    }
+
+    /// <summary>
+    /// Returns null for any import type not listed, so callers must handle null.
+    /// </summary>
+    public List<List<ImportField>> GetDefaultFormats(ImportType importType)
+    {
+        return importType switch
+        {
+            ImportType.Points or
+            ImportType.Measurements => DefaultPointFormats,
+            ImportType.CloudOfPoints => DefaultCloudPointFormats,
+            ImportType.Circles => DefaultCircleFormats,
+            ImportType.Planes => DefaultPlaneFormats,
+            ImportType.Lines => DefaultLinesFormats,
+            ImportType.Cylinders => DefaultCylindersFormats,
+            ImportType.SlotsOrPins => DefaultSlotFormats,
+            ImportType.Cones => DefaultConesFormats,
+            ImportType.Spheres => DefaultSpheresFormats,
+            ImportType.Ellipses => DefaultEllipsesFormats,
+            ImportType.Torus => DefaultTorusFormats,
+            ImportType.Paraboloids => DefaultParaboloidFormats,
+            ImportType.Frames => DefaultFrameFormats,
+            _ => null,
+        };
+    }
+    /// <summary>
+    /// Returns null for any import type not listed; Points and Measurements share one column set.
+    /// </summary>
+    public List<ImportField> GetDefaultFields(ImportType importType)
+    {
+        return importType switch
+        {
+            ImportType.Points or
+            ImportType.Measurements => DefaultPointFields,
+            ImportType.CloudOfPoints => DefaultCloudPointFields,
+            ImportType.Circles => DefaultCircleFields,
+            ImportType.Planes => DefaultPlaneFields,
+            ImportType.Lines => DefaultLineFields,
+            ImportType.Cylinders => DefaultCylinderFields,
+            ImportType.SlotsOrPins => DefaultSlotFields,
+            ImportType.Cones => DefaultConesFields,
+            ImportType.Spheres => DefaultSpheresFields,
+            ImportType.Ellipses => DefaultEllipsesFields,
+            ImportType.Torus => DefaultTorusFields,
+            ImportType.Paraboloids => DefaultParaboloidFields,
+            ImportType.Frames => DefaultFrameFields,
+            _ => null,
+        };
+    }
+}

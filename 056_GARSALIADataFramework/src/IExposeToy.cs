@@ -1,0 +1,14 @@
+namespace GARSALIA.Data.Framework
+{
+    /// <summary>
+    /// The type parameter is covariant, so a more derived toy can be exposed as a base toy.
+    /// </summary>
+    public interface IExposeToy<out TToy> where TToy:Toy
+    {
+        /// <summary>
+        /// Return the toy being exposed by this interface
+        /// </summary>
+        TToy GetToy();
+    }
+
+}
