@@ -488,7 +488,7 @@ public class GDTIndicator
     /// Logs nothing for a null or empty list. Each indicator goes on its own line, indented one
     /// step deeper than the label.
     /// </summary>
-    public static void Dump(List<GDTIndicator> Indicators, string indent, GARSALIA.Core.LogMethod logger)
+    public static void Dump(List<GDTIndicator> Indicators, string indent, LogMethod logger)
     {
         if (Indicators == null || Indicators.Count == 0)
         {
@@ -530,7 +530,7 @@ public static class ISOCombinationSpecification
     /// Logs nothing for null or empty input. Otherwise it writes one line using the ToString
     /// format.
     /// </summary>
-    public static void Dump(IEnumerable<ISOCombinationSpecification.Element> items, string indent, GARSALIA.Core.LogMethod logger)
+    public static void Dump(IEnumerable<ISOCombinationSpecification.Element> items, string indent, LogMethod logger)
     {
         if (items == null || items.Count() == 0)
         {

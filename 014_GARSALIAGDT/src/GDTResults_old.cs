@@ -55,7 +55,7 @@ public class GDTResults_old: IBlurSerializable
         {
             evalTrans = new EvalTransforms(EvalTransform, EvalNominalDatum, EvalFitFromActualDatum, EvalActualDatum);
         }
-        GDTEvalAttempt ret = new GDTEval(AllowedTolerance.Value, MeasuredDeviation.Value, evalTrans);
+        GDTEval ret = new GDTEval(AllowedTolerance.Value, MeasuredDeviation.Value, evalTrans);
         
         // Composite
         var all = new List<double?>() { AllowedToleranceUpperTier, AllowedToleranceLowerTier, MeasuredDeviationUpperTier, MeasuredDeviationLowerTier };

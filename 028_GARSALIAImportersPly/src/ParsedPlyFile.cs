@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using GARSALIA.Core.UnitOfLength;
+using GARSALIA.Core;
 
 namespace GARSALIA.Importers.Ply
 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
 
 namespace GARSALIA.Importers.Ply
 {

@@ -1,5 +1,5 @@
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using GARSALIA.CAD;
 
 namespace GARSALIA.Meshing;

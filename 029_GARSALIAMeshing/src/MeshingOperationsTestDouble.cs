@@ -1,6 +1,6 @@
 using GARSALIA.CAD;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using System;
 using System.Collections.Generic;
 using System.Runtime;

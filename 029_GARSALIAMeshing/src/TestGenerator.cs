@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
 
 namespace GARSALIA.Meshing
 {

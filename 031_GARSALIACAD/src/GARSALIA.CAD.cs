@@ -214,6 +214,12 @@ namespace GARSALIA.CAD
 
                         return points;
                     }
+
+                    public void Scale(double s)
+                    {
+                        if (Points.HasElements())
+                            Points = Points.Select(p => p * s).ToList();
+                    }
                 }
             }
         }

@@ -30,7 +30,7 @@ using UI.Settings;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Import;
 using GARSALIA.Core.Metrology;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using UI.Settings.Base;
 using static UI.Interfaces.Dialogs.DialogButton;
 using GARSALIA.Data.Metrology;

@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;

@@ -1,5 +1,5 @@
 using System;
-using Shafer;
+using static SHAFERLib.Shafer;
 
 namespace GARSALIA.Licensing
 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Web;
 using System.Xml;
 using GARSALIA.Core.Interfaces;
+using SHAFERLib;
 
 namespace GARSALIA.Licensing
 {

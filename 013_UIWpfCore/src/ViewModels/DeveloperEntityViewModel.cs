@@ -15,7 +15,6 @@ using Microsoft.Win32;
 using GARSALIA.Backplane;
 using GARSALIA.CAD;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfAngle;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;

@@ -3,7 +3,7 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using System;
 using System.Threading;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.ViewModels.Toys;

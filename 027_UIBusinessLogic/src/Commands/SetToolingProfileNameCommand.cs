@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading;
-using GARSALIA.Core.UnitOfLength;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Bindables.Instruments;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using GARSALIA.Core.UnitOfLength;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Bindables.Instruments;

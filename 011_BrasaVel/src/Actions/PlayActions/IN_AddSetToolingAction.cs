@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using GARSALIA.Core;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Bindables.Prescribed;
 using UI.BusinessLogic.Commands;

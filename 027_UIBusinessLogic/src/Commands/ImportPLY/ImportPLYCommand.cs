@@ -1,7 +1,7 @@
 using System;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Core.UnitOfLength;
+using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;

@@ -1,0 +1,43 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// Tolerant comparisons and safe math on doubles.
+    /// </summary>
+    public static class DoubleExtensionMethods
+    {
+        /// <summary>Default tolerance of the comparisons.</summary>
+        public const double DefaultTolerance = 1e-10;
+
+        /// <summary>
+        /// True when a and b differ by at most tolerance. Equal values (including infinities) always
+        /// match; two NaNs match only when checkForNanDupes is set.
+        /// </summary>
+        public static bool IsEqualWithinTolerance(this double a, double b, double tolerance = DefaultTolerance, bool checkForNanDupes = true)
+        {
+            if (a == b)
+                return true;
+            if (double.IsNaN(a) || double.IsNaN(b))
+                return checkForNanDupes && double.IsNaN(a) && double.IsNaN(b);
+            return Math.Abs(a - b) <= tolerance;
+        }
+
+        /// <summary>Two nulls match; a null never matches a value.</summary>
+        public static bool IsEqualWithinTolerance(this double? a, double? b, double tolerance = DefaultTolerance, bool checkForNanDupes = true)
+        {
+            if (!a.HasValue || !b.HasValue)
+                return a.HasValue == b.HasValue;
+            return a.Value.IsEqualWithinTolerance(b.Value, tolerance, checkForNanDupes);
+        }
+
+        public static bool IsZeroWithinTolerance(this double a, double tolerance = DefaultTolerance)
+        {
+            return Math.Abs(a) <= tolerance;
+        }
+
+        /// <summary>Square root that treats small negative round-off (and any negative) as 0.</summary>
+        public static double SafeSqrt(double value)
+        {
+            return value > 0 ? Math.Sqrt(value) : 0.0;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// Sequence helpers.
+    /// </summary>
+    public static class IEnumerableExtensions
+    {
+        /// <summary>A sequence holding just the item.</summary>
+        public static IEnumerable<T> Yield<T>(this T item)
+        {
+            yield return item;
+        }
+
+        /// <summary>A new list holding just the item.</summary>
+        public static List<T> YieldList<T>(this T item) => new List<T> { item };
+
+        /// <summary>True when the sequence is not null and has at least one element.</summary>
+        public static bool HasElements<T>(this IEnumerable<T> source) => source != null && source.Any();
+
+        /// <summary>Arithmetic mean; NaN for an empty sequence.</summary>
+        public static double Avg(this IEnumerable<double> source)
+        {
+            double sum = 0;
+            int count = 0;
+            foreach (var value in source)
+            {
+                sum += value;
+                count++;
+            }
+            return count == 0 ? double.NaN : sum / count;
+        }
+
+        /// <summary>Mean point (centroid); NaN components for an empty sequence.</summary>
+        public static NVector3 Avg(this IEnumerable<NVector3> source)
+        {
+            var sum = NVector3.Zero;
+            int count = 0;
+            foreach (var v in source)
+            {
+                sum += v;
+                count++;
+            }
+            return sum / count;
+        }
+
+        /// <summary>Mean of single-precision vectors; NaN components for an empty sequence.</summary>
+        public static NVector3f Avg(this IEnumerable<NVector3f> source)
+        {
+            double x = 0, y = 0, z = 0;
+            int count = 0;
+            foreach (var v in source)
+            {
+                x += v.x;
+                y += v.y;
+                z += v.z;
+                count++;
+            }
+            return new NVector3f((float)(x / count), (float)(y / count), (float)(z / count));
+        }
+
+        public static GarsaliaThreadSafeDictionary<TKey, TValue> ToGarsaliaThreadSafeDictionary<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> source)
+            => new GarsaliaThreadSafeDictionary<TKey, TValue>(source);
+
+        public static GarsaliaThreadSafeDictionary<TKey, TValue> ToGarsaliaThreadSafeDictionary<TSourceKey, TSourceValue, TKey, TValue>(
+            this IEnumerable<KeyValuePair<TSourceKey, TSourceValue>> source, Func<TSourceKey, TKey> keySelector, Func<TSourceValue, TValue> valueSelector)
+            => new GarsaliaThreadSafeDictionary<TKey, TValue>(source.Select(p => new KeyValuePair<TKey, TValue>(keySelector(p.Key), valueSelector(p.Value))));
+    }
+}

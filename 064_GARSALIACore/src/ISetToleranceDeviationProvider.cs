@@ -1,0 +1,10 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// Gives an editable two-sided tolerance.
+    /// </summary>
+    public interface ISetToleranceDeviationProvider : ISetToleranceProvider, IToleranceProvider<ISetToleranceDeviation>
+    {
+        new ISetToleranceDeviation GetTolerance();
+    }
+}

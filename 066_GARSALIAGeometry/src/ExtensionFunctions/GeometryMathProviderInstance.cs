@@ -1,0 +1,10 @@
+namespace GARSALIA.Geometry.ExtensionFunctions
+{
+    /// <summary>
+    /// Holds the geometry math provider chosen at start-up.
+    /// </summary>
+    public static class GeometryMathProviderInstance
+    {
+        public static IGeometryMathProvider geomMathProvider;
+    }
+}

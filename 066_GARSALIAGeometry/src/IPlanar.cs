@@ -1,0 +1,12 @@
+namespace GARSALIA.Geometry
+{
+    /// <summary>
+    /// Something that lies in, or defines, a plane.
+    /// </summary>
+    public interface IPlanar
+    {
+        Plane GetPlane();
+
+        void ReverseNormalDirection();
+    }
+}

@@ -1,0 +1,10 @@
+namespace GARSALIA.Geometry
+{
+    /// <summary>
+    /// Something with a radius.
+    /// </summary>
+    public interface IRadius
+    {
+        double Radius { get; }
+    }
+}
