@@ -8,7 +8,7 @@ namespace GARSALIA.Logging
     /// </summary>
     public class LogIt : ILogIt
     {
-        private readonly Logger _logger;
+        private readonly NLog.Logger _logger;
 
         public LogIt(string name)
         {

@@ -36,8 +36,6 @@ namespace GARSALIA.Geometry
         /// <summary>Boundary polygons in the plane frame; null or empty when unbounded.</summary>
         public List<List<NVector3>> BoundingXYSetsInPlaneFrame { get; set; }
 
-        public override Plane GetPlane() => new Plane(Frame);
-
         /// <summary>Bounds the plane by a rectangle of the given half widths along frame X and Y.</summary>
         public void SetBoundingPoints(double halfX, double halfY)
         {

@@ -75,6 +75,9 @@ namespace GARSALIA.Geometry
             SetEndPoints(b, a);
         }
 
+        /// <summary>Same as <see cref="ReverseDirection"/>.</summary>
+        public void Reverse() => ReverseDirection();
+
         /// <summary>Moves the start by <paramref name="startDelta"/> and the end by <paramref name="endDelta"/> along the axis.</summary>
         public void StretchLength(double startDelta, double endDelta)
         {

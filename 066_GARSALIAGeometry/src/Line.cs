@@ -72,6 +72,9 @@ namespace GARSALIA.Geometry
             SetFromEndpoints(b, a);
         }
 
+        /// <summary>Same as <see cref="ReverseDirection"/>.</summary>
+        public void Reverse() => ReverseDirection();
+
         public Ray GetRay() => new Ray(GetOrigin(), GetAxis(), Length);
 
         public void Set(Ray ray)

@@ -44,7 +44,7 @@ namespace GARSALIA.Geometry
 
         public void ReverseDirection() => FlipZAxisWhilePreservingXAxis();
 
-        public virtual Plane GetPlane() => this;
+        public Plane GetPlane() => this;
 
         public void ReverseNormalDirection() => FlipZAxisWhilePreservingXAxis();
 

@@ -2,15 +2,16 @@ namespace GARSALIA.Core.Octrees
 {
     /// <summary>
     /// A batch of cloud points with optional parallel lists of directions, errors, intensities and
-    /// qualities, plus the indices (into this batch) of boundary points.
+    /// qualities, plus the indices (into this batch) of boundary points. Lists passed in are kept
+    /// by reference; other sequences are copied.
     /// </summary>
     public class CloudData
     {
-        public CloudData(List<NVector3> allpoints, List<NVector3f> allnormals = null, IEnumerable<double> errors = null,
+        public CloudData(IEnumerable<NVector3> allpoints, IEnumerable<NVector3f> allnormals = null, IEnumerable<double> errors = null,
             HashSet<int> boundaries = null, List<byte> intensities = null, List<byte> qualities = null)
         {
-            Points = allpoints ?? new List<NVector3>();
-            Directions = allnormals;
+            Points = allpoints as List<NVector3> ?? allpoints?.ToList() ?? new List<NVector3>();
+            Directions = allnormals as List<NVector3f> ?? allnormals?.ToList();
             Errors = errors as List<double> ?? errors?.ToList();
             Boundaries = boundaries;
             Intensities = intensities;
