@@ -39,5 +39,7 @@ namespace GARSALIA.Core
         {
             return value > 0 ? Math.Sqrt(value) : 0.0;
         }
+
+        public static double Square(double value) => value * value;
     }
 }

@@ -30,6 +30,23 @@ namespace GARSALIA.Core
             return count == 0 ? double.NaN : sum / count;
         }
 
+        /// <summary>Root mean square; NaN for an empty sequence.</summary>
+        public static double RMS(this IEnumerable<double> source) => Math.Sqrt(source.Select(v => v * v).Avg());
+
+        /// <summary>The largest absolute value; 0 for an empty sequence.</summary>
+        public static double MaxAbs(this IEnumerable<double> source) => source.Select(Math.Abs).DefaultIfEmpty().Max();
+
+        /// <summary>Mean of the absolute values; NaN for an empty sequence.</summary>
+        public static double AvgAbs(this IEnumerable<double> source) => source.Select(Math.Abs).Avg();
+
+        /// <summary>Population standard deviation; NaN for an empty sequence.</summary>
+        public static double StandardDeviation(this IEnumerable<double> source)
+        {
+            var values = source.ToList();
+            double mean = values.Avg();
+            return Math.Sqrt(values.Select(v => (v - mean) * (v - mean)).Avg());
+        }
+
         /// <summary>Mean point (centroid); NaN components for an empty sequence.</summary>
         public static NVector3 Avg(this IEnumerable<NVector3> source)
         {

@@ -16,11 +16,16 @@ namespace GARSALIA.Core
         }
 
         /// <summary>Removes the item at the index in O(1) by moving the last item into its place (order is not kept).</summary>
-        public static void FastRemove<T>(this IList<T> list, int index)
+        public static void FastRemove<T>(this IList<T> list, int index) => list.FastRemove(index, list.Count - 1);
+
+        /// <summary>As <see cref="FastRemove{T}(IList{T}, int)"/>, with the index of the last item given.</summary>
+        public static void FastRemove<T>(this IList<T> list, int index, int last)
         {
-            int last = list.Count - 1;
             list[index] = list[last];
             list.RemoveAt(last);
         }
+
+        /// <summary>True when the index lies inside the list.</summary>
+        public static bool HasIndex<T>(this IList<T> list, int index) => index >= 0 && index < list.Count;
     }
 }

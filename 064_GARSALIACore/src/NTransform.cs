@@ -270,10 +270,12 @@ namespace GARSALIA.Core
         }
 
         /// <summary>Origin at pts[0], X toward pts[1], XY plane through pts[2].</summary>
-        public void SetOrigPtXAxisPtXYPlanePt(NVector3[] pts)
+        public void SetOrigPtXAxisPtXYPlanePt(NVector3[] pts) => SetOrigPtXAxisPtXYPlanePt(pts[0], pts[1], pts[2]);
+
+        public void SetOrigPtXAxisPtXYPlanePt(NVector3 origin, NVector3 xAxisPt, NVector3 xyPlanePt)
         {
-            _t = pts[0];
-            SetRotationXAxisYAxis(pts[1] - pts[0], pts[2] - pts[0]);
+            _t = origin;
+            SetRotationXAxisYAxis(xAxisPt - origin, xyPlanePt - origin);
         }
 
         /// <summary>Exchanges the X and Z axes; Y is negated to stay right-handed.</summary>

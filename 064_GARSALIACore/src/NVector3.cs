@@ -92,6 +92,8 @@ namespace GARSALIA.Core
 
         public double LengthSquared() => x * x + y * y + z * z;
 
+        public double[] ToArray() => new[] { x, y, z };
+
         public double MagnitudeXYZ() => Length();
 
         /// <summary>Unit vector in the same direction; the zero vector stays zero.</summary>

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// Frame mapping and point-spread helpers for lists of points and directions.
+    /// </summary>
+    public static class NVectorListExtensions
+    {
+        #region Frame mapping
+
+        /// <summary>Points given in the frame, expressed in world; a new list (computed in parallel when asked).</summary>
+        public static List<NVector3> MapPointsToWorld(this List<NVector3> points, NTransform frame, bool parallel = true) =>
+            Map(points, p => frame.TransformPoint(p), parallel);
+
+        public static List<NVector3> MapPointsFromWorld(this List<NVector3> points, NTransform frame, bool parallel = true) =>
+            MapPointsToWorld(points, frame.Inverse(), parallel);
+
+        /// <summary>Directions given in the frame, expressed in world: rotated, never shifted.</summary>
+        public static List<NVector3f> MapDirectionsToWorld(this List<NVector3f> directions, NTransform frame, bool parallel = true) =>
+            Map(directions, d => frame.MultiplyRot(d), parallel);
+
+        public static List<NVector3f> MapDirectionsFromWorld(this List<NVector3f> directions, NTransform frame, bool parallel = true) =>
+            MapDirectionsToWorld(directions, frame.Inverse(), parallel);
+
+        private static List<T> Map<T>(List<T> items, Func<T, T> map, bool parallel)
+        {
+            if (items == null)
+                return null;
+            var result = new T[items.Count];
+            if (parallel)
+                Parallel.For(0, items.Count, i => result[i] = map(items[i]));
+            else
+                for (int i = 0; i < items.Count; i++)
+                    result[i] = map(items[i]);
+            return result.ToList();
+        }
+
+        #endregion
+
+        #region Farthest points
+
+        /// <summary>The point farthest from the given one; false for an empty list.</summary>
+        public static bool FindFarthestPoint(this List<NVector3> points, NVector3 from, out int index)
+        {
+            index = -1;
+            double best = -1;
+            for (int i = 0; i < points.Count; i++)
+            {
+                double d = (points[i] - from).LengthSquared();
+                if (d > best)
+                {
+                    best = d;
+                    index = i;
+                }
+            }
+            return index >= 0;
+        }
+
+        /// <summary>Two points spanning the list: the one farthest from the centroid, then the one farthest from it.</summary>
+        public static bool Find2FarthestPoints(List<NVector3> points, out int from, out int to)
+        {
+            to = -1;
+            if (points.Count < 2 || !points.FindFarthestPoint(points.Avg(), out from))
+            {
+                from = -1;
+                return false;
+            }
+            return points.FindFarthestPoint(points[from], out to) && to != from;
+        }
+
+        /// <summary>Two spanning points and the point farthest from the line through them, e.g. to build a frame.</summary>
+        public static bool Find3FarthestPoints(this List<NVector3> points, out int first, out int second, out int third)
+        {
+            third = -1;
+            if (!Find2FarthestPoints(points, out first, out second))
+                return false;
+            var axis = (points[second] - points[first]).Normalize();
+            double best = 0;
+            for (int i = 0; i < points.Count; i++)
+            {
+                double d = (points[i] - points[first]).Cross(axis).LengthSquared();
+                if (d > best)
+                {
+                    best = d;
+                    third = i;
+                }
+            }
+            return third >= 0;
+        }
+
+        /// <summary>The three points of <see cref="Find3FarthestPoints(List{NVector3}, out int, out int, out int)"/>, or fewer when there are none.</summary>
+        public static List<NVector3> Find3FarthestPoints(this List<NVector3> points) =>
+            points.Find3FarthestPoints(out int a, out int b, out int c) ? new List<NVector3> { points[a], points[b], points[c] } : new List<NVector3>();
+
+        /// <summary>Up to count points spread over the list: each next one is the farthest from those already taken.</summary>
+        public static bool FindFarthestPoints(this List<NVector3> points, int count, out List<NVector3> farthest)
+        {
+            farthest = new List<NVector3>();
+            if (points.Count < count || !Find2FarthestPoints(points, out int a, out int b))
+                return false;
+            farthest.Add(points[a]);
+            farthest.Add(points[b]);
+            var distance = points.Select(p => Math.Min((p - points[a]).LengthSquared(), (p - points[b]).LengthSquared())).ToArray();
+            while (farthest.Count < count)
+            {
+                int next = Array.IndexOf(distance, distance.Max());
+                farthest.Add(points[next]);
+                for (int i = 0; i < points.Count; i++)
+                    distance[i] = Math.Min(distance[i], (points[i] - points[next]).LengthSquared());
+            }
+            return true;
+        }
+
+        public static List<NVector3> FindFarthestPointsOrAll(this List<NVector3> points, int count) =>
+            points.Count > count && points.FindFarthestPoints(count, out var farthest) ? farthest : points.ToList();
+
+        /// <summary>The largest distance between any two of the points; null for fewer than two.</summary>
+        public static double? FindMaxDistanceBetweenPoints(this List<NVector3> points)
+        {
+            if (points == null || points.Count < 2)
+                return null;
+            double best = 0;
+            for (int i = 0; i < points.Count; i++)
+                for (int j = i + 1; j < points.Count; j++)
+                    best = Math.Max(best, (points[i] - points[j]).LengthSquared());
+            return Math.Sqrt(best);
+        }
+
+        #endregion
+
+        /// <summary>Thins the list in place to at most max points, evenly spaced, dropping the same entries of the companion list.</summary>
+        public static void GetLimitedSubsetWithCompanionList<T>(this List<NVector3> points, List<T> companion, int max)
+        {
+            if (points.Count <= max || max <= 0)
+                return;
+            var keep = Enumerable.Range(0, max).Select(i => (int)((long)i * points.Count / max)).ToList();
+            var kept = keep.Select(i => points[i]).ToList();
+            points.Clear();
+            points.AddRange(kept);
+            if (companion == null)
+                return;
+            var keptCompanion = keep.Where(i => i < companion.Count).Select(i => companion[i]).ToList();
+            companion.Clear();
+            companion.AddRange(keptCompanion);
+        }
+
+        /// <summary>The smallest and the largest x, y and z over the points.</summary>
+        public static void GetMinMaxComponents(this IEnumerable<NVector3> points, out NVector3 min, out NVector3 max)
+        {
+            min = new NVector3(double.MaxValue, double.MaxValue, double.MaxValue);
+            max = new NVector3(double.MinValue, double.MinValue, double.MinValue);
+            foreach (var p in points)
+            {
+                min = new NVector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+                max = new NVector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+            }
+        }
+    }
+}
