@@ -12,6 +12,13 @@ namespace GeoComClient
 
         private bool useCrc16;
 
+        public AsciiEncoderDecoder(PacketType packetType, ITransactionId transactionId)
+        {
+            this.packetType = packetType;
+            this.transactionId = transactionId;
+            this.converter = new TypeConverter();
+        }
+
         public byte[] EncodeHeader(RpcId geoComFunctionId, byte[] argumentBuffer)
         {
             // Replies always carry 0 in the function slot; the real function id goes after the

@@ -9,6 +9,13 @@ namespace GeoComClient
         private readonly ITransactionId transactionId;
         private readonly TypeConverter converter;
 
+        public BinaryEncoderDecoder(PacketType packetType, ITransactionId transactionId)
+        {
+            this.packetType = packetType;
+            this.transactionId = transactionId;
+            this.converter = new TypeConverter();
+        }
+
         public bool Checksum { get; private set; }
 
         public bool Addressing { get; private set; }

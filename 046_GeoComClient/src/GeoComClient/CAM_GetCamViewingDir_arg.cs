@@ -1,4 +1,4 @@
-using GeoComTypes;
+using static GeoComClient.GeoComTypes;
 
 namespace GeoComClient
 {

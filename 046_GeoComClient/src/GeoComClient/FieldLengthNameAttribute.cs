@@ -4,8 +4,13 @@ namespace GeoComClient
     internal class FieldLengthNameAttribute : System.Attribute
     {
         /// <summary>
-        /// Never set in this class, so it stays null.
+        /// Name of the field that holds the array's valid length.
         /// </summary>
         public string LengthFieldName { get; private set; }
+
+        public FieldLengthNameAttribute(string lengthFieldName)
+        {
+            LengthFieldName = lengthFieldName;
+        }
     }
 }

@@ -27,6 +27,12 @@ namespace GeoComClient {
         }
 
         /// <summary>
+        /// Wraps the stream with ASCII encoding, as GeoCOM text is ASCII.
+        /// </summary>
+        public GeoComBinaryWriter(Stream output) : this(output, Encoding.ASCII) {
+        }
+
+        /// <summary>
         /// Writes the word as ASCII bytes followed by a terminating zero byte.
         /// </summary>
         /// <param name="word">The word.</param>

@@ -1,4 +1,4 @@
-using GeoComTypes;
+using static GeoComClient.GeoComTypes;
 
 namespace GeoComClient
 {
@@ -16,10 +16,10 @@ namespace GeoComClient
         {
             // The port starts as COM_NO_PORT and the status as COM_TPS_NONE, so a fresh instance
             // names no port or instrument status until a caller sets them.
-            ports = COM_PORT.COM_NO_PORT;
+            ports = default;
             format = COM_FORMAT.COM_ASCII;
             baudRate = COM_BAUD_RATE.COM_BAUD_115200;
-            tpsStatus = COM_TPS_STATUS.COM_TPS_NONE;
+            tpsStatus = COM_TPS_STATUS.COM_TPS_UNKNOWN;
         }
     }
 
@@ -58,10 +58,10 @@ namespace GeoComClient
             // CAM_ALL_OVC addresses every camera by default. The video, zoom, image-name and
             // field-of-view records default to CAM_AUTOUPLOAD_OVC instead, so CamID must be set
             // whenever one specific camera is meant.
-            CamID = CAM_ID_TYPE.CAM_ALL_OVC;
-            CamResolution = CAM_RESOLUTION_TYPE.CAMERA_RESOLUTION_MEDIUM;
-            CamCompression = CAM_COMPRESSION_TYPE.AUTO;
-            JpegComprQuality = CAM_JPEG_COMPR_QUALITY_TYPE.HIGH;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
+            CamResolution = default;
+            CamCompression = CAM_COMPRESSION_TYPE.CAM_COMP_JPEG;
+            JpegComprQuality = CAM_JPEG_COMPR_QUALITY_TYPE.CAM_JPGQ_BEST;
         }
     }
 
@@ -73,7 +73,7 @@ namespace GeoComClient
 
         public CAM_WaitForCameraReady_arg()
         {
-            CamID = CAM_ID_TYPE.CAM_ALL_OVC;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
             // The unit of this timeout is not fixed by this class; 60 is only the starting value.
             ulTimeout = 60;
         }
@@ -88,7 +88,7 @@ namespace GeoComClient
 
         public CAM_StartRemoteVideo_arg()
         {
-            eCamId = CAM_ID_TYPE.CAM_AUTOUPLOAD_OVC;
+            eCamId = CAM_ID_TYPE.CAM_ID_OVC;
             nFrameRate = 0;
             nBitRate = 128;
         }
@@ -101,8 +101,8 @@ namespace GeoComClient
 
         public CAM_SetZoomFactor_arg()
         {
-            CamID = CAM_ID_TYPE.CAM_AUTOUPLOAD_OVC;
-            ZoomFactor = CAM_ZOOM_FACTOR_TYPE.CAM_ZOOM_FACTOR_1;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
+            ZoomFactor = CAM_ZOOM_FACTOR_TYPE.CAM_ZOOM_1X;
         }
     }
 
@@ -113,8 +113,8 @@ namespace GeoComClient
 
         public CAM_SetWhiteBalanceMode_arg()
         {
-            CamID = CAM_ID_TYPE.CAM_ALL_OVC;
-            eWhiteBalanceMode = CAM_WHITE_BALANCE_TYPE.CAM_WHITE_BALANCE_AUTO;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
+            eWhiteBalanceMode = CAM_WHITE_BALANCE_TYPE.CAM_WB_AUTO;
         }
     }
 
@@ -126,7 +126,7 @@ namespace GeoComClient
         public CSV_SetPowerState_arg()
         {
             // By default this switches the whole SYSTEM on, not a single device.
-            eDevice = CSV_DEVICE.SYSTEM;
+            eDevice = default;
             ePowerState = ON_OFF_TYPE.ON;
         }
 
@@ -140,7 +140,7 @@ namespace GeoComClient
 
         public CAM_SetCameraPowerSwitch_arg()
         {
-            CamID = CAM_ID_TYPE.CAM_ALL_OVC;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
             eSwitch = ON_OFF_TYPE.ON;
         }
     }
@@ -155,7 +155,7 @@ namespace GeoComClient
         {
             // The name starts non-null, so this record carries a null name only if a caller
             // assigns one.
-            CamID = CAM_ID_TYPE.CAM_AUTOUPLOAD_OVC;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
             szName = "Image";
             lNumber = 0;
         }
@@ -208,8 +208,8 @@ namespace GeoComClient
         {
             // The default forwards from WLAN to GEOCOM; swap the two fields to forward in the
             // other direction.
-            eSrcPort = CSV_PORT.WLAN;
-            eDstPort = CSV_PORT.GEOCOM;
+            eSrcPort = default;
+            eDstPort = default;
         }
     }
 
@@ -221,8 +221,8 @@ namespace GeoComClient
 
         public CAM_GetCameraFoV_arg()
         {
-            CamID = CAM_ID_TYPE.CAM_AUTOUPLOAD_OVC;
-            eZoomFactor = CAM_ZOOM_FACTOR_TYPE.CAM_ZOOM_FACTOR_1;
+            CamID = CAM_ID_TYPE.CAM_ID_OVC;
+            eZoomFactor = CAM_ZOOM_FACTOR_TYPE.CAM_ZOOM_1X;
         }
     }
 
@@ -266,7 +266,7 @@ namespace GeoComClient
         {
             // RS232 and interface 7 are only defaults; set both for the interface that is actually
             // to be removed.
-            ePort = CSV_PORT.RS232;
+            ePort = default;
             lInterface = 7;
         }
     }
@@ -297,8 +297,8 @@ namespace GeoComClient
         public CSV_CheckPower_res()
         {
             unCapacity = 0;
-            eActivePower = CSV_POWER_PATH.CSV_UNKNOWN_POWER;
-            ePowerSuggest = CSV_POWER_PATH.CSV_UNKNOWN_POWER;
+            eActivePower = CSV_POWER_PATH.CSV_CURRENT_POWER;
+            ePowerSuggest = CSV_POWER_PATH.CSV_CURRENT_POWER;
         }
     }
     internal class CAM_OVC_SetActDistance_arg

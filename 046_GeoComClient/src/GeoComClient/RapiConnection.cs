@@ -20,6 +20,12 @@ namespace GeoComClient
         private CancellationTokenSource cancellationTokenSource;
         private TimeSpan timeout;
 
+        public RapiConnection(IRapiInstance rapiInstance, bool binaryEncoding = true)
+            : base(binaryEncoding)
+        {
+            this.rapiInstance = rapiInstance;
+        }
+
         public override bool IsOpen
         {
             

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using GeoComRapiIntf;
 using Logger;
 
 namespace GeoComClient

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using GeoComTypes;
+using static GeoComClient.GeoComTypes;
 
 namespace GeoComClient
 {

@@ -12,6 +12,11 @@ namespace Logger.Loader
     {
         private readonly NLog.Logger _nlogger;
 
+        public NLogLoader(string loggerName)
+        {
+            _nlogger = NLog.LogManager.GetLogger(loggerName);
+        }
+
         public static bool CanLoadNLog()
         {
             try

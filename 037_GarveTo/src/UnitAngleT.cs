@@ -1,0 +1,9 @@
+namespace GarveTo {
+
+/// <summary>
+/// Angle unit of the generated output; the values are the native SDK's.
+/// </summary>
+public enum UnitAngleT {
+}
+
+}

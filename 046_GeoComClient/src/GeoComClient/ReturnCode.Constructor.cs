@@ -1,0 +1,13 @@
+namespace GeoComClient
+{
+    public partial class ReturnCode<T>
+    {
+        /// <summary>
+        /// A code without a value; <see cref="Value"/> stays default.
+        /// </summary>
+        private ReturnCode(int result)
+        {
+            this.Result = result;
+        }
+    }
+}
