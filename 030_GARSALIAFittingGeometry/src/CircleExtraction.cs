@@ -439,7 +439,7 @@ public class CircleExtraction : GeometryExtraction
         var circGeom = new Circle() { Radius = typedNominal.Radius };
         var planeGeom = new GARSALIA.Geometry.Plane();
         // The plane initial value fixes the fit plane at the nominal XY plane.
-        PushDataIntoFit(ptsInCircle, dirsInCircle, circFit, MaxPointCountInFit, _planeInits: planeGeom);
+        PushDataIntoFit(ptsInCircle, dirsInCircle, circFit, MaxPointCountInFit, projectionPlane: planeGeom);
         circFit.SetParamsFromGeometry(circGeom);
         circFit.SetDesiredPlaneDirection(circGeom.Frame.GetZAxis());
 

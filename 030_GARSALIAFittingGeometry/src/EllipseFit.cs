@@ -5,7 +5,7 @@ using GARSALIA.Logging;
 
 namespace GARSALIA.Fitting.Geometry;
 
-public class EllipseFit : PlanarGeometryFit
+public partial class EllipseFit : PlanarGeometryFit
 {
     protected override bool ValidateGeometry()
     {

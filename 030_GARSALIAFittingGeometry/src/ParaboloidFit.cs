@@ -6,7 +6,7 @@ namespace GARSALIA.Fitting.Geometry
     /// <summary>
     /// Paraboloid defined by a local focal point, an axis direction and a focal length.
     /// </summary>
-    public class ParaboloidFit : GeometryFit
+    public partial class ParaboloidFit : GeometryFit
     {
         // Local focus point and direction define the paraboloid shape
         private double focalLength;

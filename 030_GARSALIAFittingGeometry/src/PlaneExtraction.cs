@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Geometry;
 using GARSALIA.Fitting;
 using GARSALIA.Fitting.PointsGeneration;
 using GARSALIA.Geometry;

@@ -12,7 +12,7 @@ namespace GARSALIA.Fitting.Geometry;
 /// - A local coordinate system is used to get direction to avoid singularities in x
 /// - Function errors are signed, with increasing, and decreasing representing going off the plane in the +z or -z direction
 /// </summary>
-public class PlaneFit : PlanarGeometryFit
+public partial class PlaneFit : PlanarGeometryFit
 {
     public PlaneFit() => SetMeasuredOutsideAutomatically = false;// Planes don't generally use offset (not useful)
 

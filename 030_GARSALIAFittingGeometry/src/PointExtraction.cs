@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
-using GARSALIA.Core.Values;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Fitting.Geometry;

@@ -8,7 +8,7 @@ namespace GARSALIA.Fitting.Geometry;
 /// The slot fit is delegated to the shared fit provider. Direction is read back from the groups,
 /// never kept here.
 /// </summary>
-public class SlotFit : PlanarGeometryFit
+public partial class SlotFit : PlanarGeometryFit
 {
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotFit");
     public Slot ResultingSlot { get; set; } = new Slot(); //DO NOT STORE direction in this class. always go back to groups to get direction!

@@ -3,7 +3,7 @@ using GARSALIA.Geometry;
 
 namespace GARSALIA.Fitting.Geometry;
 
-public class SphereFit : GeometryFit
+public partial class SphereFit : GeometryFit
 {
     private NVector3 localOrigin;
     private double radius;

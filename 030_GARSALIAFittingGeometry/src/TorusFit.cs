@@ -3,7 +3,7 @@ using GARSALIA.Geometry;
 
 namespace GARSALIA.Fitting.Geometry;
 
-public class TorusFit : GeometryFit
+public partial class TorusFit : GeometryFit
 {
     private Torus torusGeom = new Torus();
 

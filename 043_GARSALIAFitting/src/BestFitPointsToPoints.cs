@@ -11,7 +11,7 @@ namespace GARSALIA.Fitting
   /// Fits a scaling transform to carry actual points onto nominal ones through SystemSolver. The
   /// unknowns are the enabled translations, rotations and scale, in a fixed order.
   /// </summary>
-  public class BestFitPointsToPoints : ISolveable
+  public partial class BestFitPointsToPoints : ISolveable
   {
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("BestFitPointsToPoints");
 

@@ -2,7 +2,7 @@ namespace GARSALIA.Fitting
 {
     using Core;
     using Optimization;
-    using Geometry;
+    using GARSALIA.Geometry;
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;

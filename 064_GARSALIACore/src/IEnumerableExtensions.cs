@@ -17,6 +17,9 @@ namespace GARSALIA.Core
         /// <summary>True when the sequence is not null and has at least one element.</summary>
         public static bool HasElements<T>(this IEnumerable<T> source) => source != null && source.Any();
 
+        /// <summary>Each item's ToString().</summary>
+        public static IEnumerable<string> ToStrings<T>(this IEnumerable<T> source) => source.Select(item => item?.ToString());
+
         /// <summary>Arithmetic mean; NaN for an empty sequence.</summary>
         public static double Avg(this IEnumerable<double> source)
         {

@@ -125,6 +125,9 @@ namespace GARSALIA.Core
         }
 
         /// <summary>Axis and angle (degrees) of the rotation part.</summary>
+        public void GetRotation(out NVector3 axis, out double angle) => (axis, angle) = GetAxisAngle();
+
+        /// <summary>Axis and angle (degrees) of the rotation part.</summary>
         public (NVector3 axis, double angle) GetAxisAngle()
         {
             var x = _x.Normalize();

@@ -19,6 +19,10 @@ namespace GARSALIA.Core
         public static List<NVector3> MapPointsFromWorld(this List<NVector3> points, NTransform frame, bool parallel = true) =>
             MapPointsToWorld(points, frame.Inverse(), parallel);
 
+        /// <summary>Points scaled about the origin; a new list (computed in parallel when asked).</summary>
+        public static List<NVector3> ScalePoints(this List<NVector3> points, double scale, bool parallel = true) =>
+            Map(points, p => p.ScalePoint(scale), parallel);
+
         /// <summary>Directions given in the frame, expressed in world: rotated, never shifted.</summary>
         public static List<NVector3f> MapDirectionsToWorld(this List<NVector3f> directions, NTransform frame, bool parallel = true) =>
             Map(directions, d => frame.MultiplyRot(d), parallel);

@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Part of a circle: starts on the frame X axis and sweeps <see cref="SpanDeg"/> degrees anticlockwise about Z.
     /// </summary>
     [Blur("Arc")]
-    public class Arc : Circle, INominalValueProvider
+    public class Arc : Circle, INominalValueProvider, IIntersectionFinder
     {
         public Arc()
         {

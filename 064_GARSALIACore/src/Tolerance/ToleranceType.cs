@@ -22,6 +22,13 @@ namespace GARSALIA.Core.Tolerance
         Perpendicularity,
         Symmetry,
         Runout,
+        /// <summary>How a criteria's deviation is checked (Criteria.cs): not toleranced, radially, on both sides, as an angle, squared, about a centerline.</summary>
+        Irrelevant,
+        Radial,
+        TwoSided,
+        Theta,
+        Squared,
+        Centerline,
 
         GeometryFit = FeatureFit,
         Automeasure = AutoMeasure,

@@ -1,0 +1,42 @@
+using GARSALIA.Core;
+using GARSALIA.Geometry;
+
+namespace GARSALIA.Fitting.Geometry;
+
+/// <summary>
+/// The solver view of the fit: the frame of the torus (origin, axis angles) and its sizes. The fit
+/// itself runs in the geometry fit provider; these serve residual evaluation.
+/// </summary>
+public partial class TorusFit
+{
+    public override void GetSystemSize(out int variablesX, out int numberOfEquations)
+    {
+        variablesX = FitSystemHelper.FrameVariables + 2;
+        numberOfEquations = points.Count;
+    }
+
+    public override void GetPerturbationValues(double[] dx)
+    {
+        FitSystemHelper.GetPerturbation(dx, PerturbLength, PerturbAngle);
+        dx[5] = dx[6] = PerturbLength;
+    }
+
+    public override void GetXFromObject(double[] x)
+    {
+        FitSystemHelper.GetFrameX(torusGeom.Frame, x);
+        (x[5], x[6]) = (torusGeom.MajorRadius, torusGeom.MinorRadius);
+    }
+
+    public override void SetObjectFromX(double[] x)
+    {
+        FitSystemHelper.SetFrameX(torusGeom.Frame, x);
+        (torusGeom.MajorRadius, torusGeom.MinorRadius) = (x[5], x[6]);
+    }
+
+    /// <summary>Probe-compensated signed distances from the current torus.</summary>
+    public override void EvaluateSystem(double[] rhsResult, bool finalEvaluation = false, CancellationToken cancelToken = default)
+    {
+        cancelToken.ThrowIfCancellationRequested();
+        FitSystemHelper.ComputeErrors(points, torusGeom, p => IgnoreOffset ? 0 : p.offset, ProbeCompDirectionDiffersFromInwardPositiveOverride(), rhsResult);
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtAngularity (angularity).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtAngularity : GdtOrientation
+    {
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtCompositeSurfaceProfile (composite surface profile).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtCompositeSurfaceProfile : GdtSurfaceProfile
+    {
+        public double OuterToleranceValueLowerTier { get; set; }
+        public double ToleranceLowerTier { get; set; }
+        public bool PrimaryInLowerTier { get; set; }
+        public bool SecondaryInLowerTier { get; set; }
+        public bool TertiaryInLowerTier { get; set; }
+
+        protected readonly List<object> _resultsLowerTier = new List<object>();
+        /// <summary>Per-feature results of the lower tier; empty when not evaluated.</summary>
+        public List<object> GetResultsLowerTier() => _resultsLowerTier;
+    }
+}

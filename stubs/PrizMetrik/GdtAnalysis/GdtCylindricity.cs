@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtCylindricity (cylindricity).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtCylindricity : GdtAnnotation
+    {
+    }
+}

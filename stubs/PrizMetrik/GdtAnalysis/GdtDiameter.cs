@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtDiameter (diameter).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtDiameter : GdtDimensionTolerance
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtPerpendicularity (perpendicularity).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtPerpendicularity : GdtOrientation
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtRadius (radius).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtRadius : GdtDimensionTolerance
+    {
+    }
+}

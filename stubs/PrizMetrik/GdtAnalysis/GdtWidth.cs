@@ -1,0 +1,7 @@
+// Stand-in for PrizMetrik.GdtAnalysis.GdtWidth (width).
+namespace PrizMetrik.GdtAnalysis
+{
+    public class GdtWidth : GdtDimensionTolerance
+    {
+    }
+}

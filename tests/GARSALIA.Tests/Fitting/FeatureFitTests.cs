@@ -1,0 +1,80 @@
+using System.ComponentModel;
+using GARSALIA.Core;
+using GARSALIA.Fitting.Geometry;
+using GARSALIA.Geometry;
+using GARSALIA.Optimization;
+
+namespace GARSALIA.Tests.Fitting
+{
+    /// <summary>
+    /// Feature fits with the providers the Bootstrapper installs. Cylinders (and the other shapes the
+    /// fit provider serves) are fitted by the PrizMetrik provider; planes, circles and spheres are
+    /// solved by SystemSolver on the Extreme Optimization math provider, whose licence check refuses
+    /// the placeholder key, so those fits fail and report no results.
+    /// </summary>
+    public class FeatureFitTests
+    {
+        private readonly NTransform _frame = FitTestData.TiltedFrame();
+
+        public FeatureFitTests() => FitTestData.InstallBootstrapperProviders();
+
+        [Fact]
+        public void CylinderFitFindsAxisAndRadius()
+        {
+            var fit = new CylinderFit { points = FitTestData.AroundAxis(_frame, 5, 36, [0, 4, 8, 12]) };
+
+            Assert.True(fit.GuessAndRunFit());
+            var cylinder = (Cylinder)fit.GetGeometryFromParams();
+            Assert.Equal(5, cylinder.Radius, 0.002);
+            Assert.Equal(1, Math.Abs(cylinder.GetAxis().Dot(_frame.GetZAxis())), 1e-4);
+            Assert.True(_frame.GetTranslation().DistanceFromAxisToPointGivenStartAndDirection(cylinder.GetOrigin(), cylinder.GetAxis()) < 0.002);
+            Assert.True(fit.GetFitResults().Rms < FitTestData.Noise);
+        }
+
+        [Fact]
+        public void ProviderFitsPlaneAndCircle()
+        {
+            IGeomFitProvider provider = GeomFitProviderInstance.geomFitProvider;
+
+            Assert.True(provider.DoPlaneFit(null, FitTestData.OnPlane(_frame, 20), PlaneFitMethod.LeastSquares, new UnitsProfile(), false, out Plane plane));
+            Assert.Equal(1, Math.Abs(plane.GetAxis().Dot(_frame.GetZAxis())), 1e-4);
+            Assert.Equal(0, plane.GetAxis().Dot(plane.GetOrigin() - _frame.GetTranslation()), 0.002);
+
+            Assert.True(provider.DoCircleFit(null, false, FitTestData.AroundAxis(_frame, 12.5, 24, [0]), CircleFitMethod.LeastSquares,
+                new UnitsProfile(), false, out Circle circle));
+            Assert.Equal(12.5, circle.Radius, 0.002);
+            Assert.True(circle.GetOrigin().Distance(_frame.GetTranslation()) < 0.002);
+        }
+
+        [Fact]
+        public void SolverFitsStopAtTheLicenceCheck()
+        {
+            var plane = new PlaneFit { points = FitTestData.OnPlane(_frame, 20) };
+            var circle = new CircleFit { points = FitTestData.AroundAxis(_frame, 12.5, 24, [0]) };
+            var sphere = new SphereFit { points = FitTestData.OnSphere(new NVector3(1, 2, 3), 8, 40) };
+
+            foreach (GeometryFit fit in new GeometryFit[] { plane, circle, sphere })
+            {
+                Assert.True(fit.Guess());
+                Assert.False(fit.RunFit());
+                Assert.False(fit.FitSuccessful);
+                Assert.Null(fit.GetFitResults());
+            }
+
+            var solver = new SystemSolver(sphere);
+            Assert.False(solver.Solve());
+            Assert.IsType<LicenseException>(solver.CaughtException);
+        }
+
+        [Fact]
+        public void TooFewPointsFail()
+        {
+            var points = FitTestData.AroundAxis(_frame, 5, 4, [0, 4]);
+
+            Assert.False(new CylinderFit { points = points }.GuessAndRunFit());
+            Assert.False(GeomFitProviderInstance.geomFitProvider.DoCylinderFit(new Cylinder { Radius = 5 }, false, points,
+                CylinderFitMethod.LeastSquares, new UnitsProfile(), false, false, out Cylinder cylinder));
+            Assert.Null(cylinder);
+        }
+    }
+}
