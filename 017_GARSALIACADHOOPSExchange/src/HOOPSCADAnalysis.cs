@@ -274,7 +274,7 @@ internal class HOOPSCADAnalysis : ICADAnalysis
 
     public CADModel CreateCADModelFromFaces(IEnumerable<CADModelEntity> sourceFaces, out CADAnalysisErrorCode errCode)
     {
-        errCode = CADAnalysisErrorCode.NoError;
+        errCode = CADAnalysisErrorCode.None;
 
         // Faces from models in different units cannot be combined into one model.
         List<CADModelUnits> unitsList = sourceFaces.Select(sf => sf.Owner.Units).Distinct().ToList();
@@ -305,7 +305,7 @@ internal class HOOPSCADAnalysis : ICADAnalysis
         // remain.
         if(faceEntityPtrs.Count == 0 || faceEntityPtrs.Count != faceEntityPaths.Count)
         {
-            errCode = CADAnalysisErrorCode.NullInputs;
+            errCode = CADAnalysisErrorCode.InvalidArgs;
             return null;
         }
 
@@ -313,7 +313,7 @@ internal class HOOPSCADAnalysis : ICADAnalysis
 
         if (cadModelEntityPtr == nint.Zero)
         {
-            errCode = CADAnalysisErrorCode.OperationError;
+            errCode = CADAnalysisErrorCode.FailedToCreateCADModelFromFaces;
             return null;
         }
 
@@ -324,7 +324,7 @@ internal class HOOPSCADAnalysis : ICADAnalysis
         // Check the result status
         if (notifier.Status() != HPS.IOResult.Success)
         {
-            errCode = CADAnalysisErrorCode.CADException;
+            errCode = CADAnalysisErrorCode.FailedToLoadNewCADModel;
             return null;
         }
 

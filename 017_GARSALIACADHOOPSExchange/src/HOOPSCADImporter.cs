@@ -179,7 +179,7 @@ namespace GARSALIA.CAD.HOOPSExchange
 
             // The out parameters are assigned up front so that every early return leaves them
             // defined. The error defaults to Unknown until a more specific code or None is set.
-            importError = CADImportError.Unknown;
+            importError = CADImportError.Unspecified;
             badDataFilterResults = new CADImportBadDataFilterResults();
 
             Stopwatch timer = new Stopwatch();
@@ -201,32 +201,32 @@ namespace GARSALIA.CAD.HOOPSExchange
                 JalriLor.Operations.ExchangeInitError initError = default;
                 // Init runs outside the global lock and must succeed before any Exchange call. Its
                 // failure reason is translated into the importer's own error codes.
-                if (!JalriLor.Operations.Init(ref initError))
+                if (!JalriLor.Operations.Init(out initError))
                 {
                     switch (initError)
                     {
-                        case JalriLor.Operations.ExchangeInitError.None:
-                            importError = CADImportError.None;
+                        case JalriLor.Operations.ExchangeInitError.NoError:
+                            importError = CADImportError.NoError;
 
                             break;
-                        case JalriLor.Operations.ExchangeInitError.NotSetup:
-                            importError = CADImportError.Unknown;
+                        case JalriLor.Operations.ExchangeInitError.Unspecified:
+                            importError = CADImportError.Unspecified;
 
                             break;
-                        case JalriLor.Operations.ExchangeInitError.MissingDLL:
-                            importError = CADImportError.MissingDLL;
+                        case JalriLor.Operations.ExchangeInitError.LoadLibraryFailure:
+                            importError = CADImportError.LoadLibraryFailure;
 
                             break;
-                        case JalriLor.Operations.ExchangeInitError.MissingLicense:
-                            importError = CADImportError.MissingLicense;
+                        case JalriLor.Operations.ExchangeInitError.License:
+                            importError = CADImportError.License;
 
                             break;
-                        case JalriLor.Operations.ExchangeInitError.ExpiredLicense:
-                            importError = CADImportError.ExpiredLicense;
+                        case JalriLor.Operations.ExchangeInitError.LibraryVersion:
+                            importError = CADImportError.LibraryVersion;
 
                             break;
-                        case JalriLor.Operations.ExchangeInitError.LimitedFailure:
-                            importError = CADImportError.LimitedFailure;
+                        case JalriLor.Operations.ExchangeInitError.InternalInit:
+                            importError = CADImportError.InternalInit;
 
                             break;
                     }
@@ -251,7 +251,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                     // touching the listener's progress beyond its initial value.
                     if (format == HPS.Exchange.File.Format.Invalid)
                     {
-                        importError = CADImportError.UnsupportedFileFormat;
+                        importError = CADImportError.InvalidFileFormat;
                         return null;
                     }
                     else if (format == HPS.Exchange.File.Format.JT)
@@ -291,7 +291,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                             // import cannot start while this one is still running.
                             importNotifier.Cancel();
                             importNotifier.Wait();
-                            importError = CADImportError.Cancelled;
+                            importError = CADImportError.UserCancelled;
                             logger.Trace("ImportCADFile: import cancelled");
                             return null;
                         }
@@ -321,7 +321,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                         // see if we've been asked to cancel the operation, if so do it...
                         if (listener.CancelToken.IsCancellationRequested)
                         {
-                            importError = CADImportError.Cancelled;
+                            importError = CADImportError.UserCancelled;
                             logger.Trace("ImportCADFile: import cancelled");
                             return null;
                         }
@@ -330,7 +330,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                         hoopsCADModel = CreateCADModelFromImportResults(fileName, preferredCadModelUnitsInUnitTypeUnknown, ref wasUnknownType, importNotifier);
                         if (hoopsCADModel == null)
                         {
-                            importError = CADImportError.Unknown;
+                            importError = CADImportError.Unspecified;
                             return null;
                         }
                         model = hoopsCADModel;
@@ -344,7 +344,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                             // see if we've been asked to cancel the operation, if so do it...
                             if (listener.CancelToken.IsCancellationRequested)
                             {
-                                importError = CADImportError.Cancelled;
+                                importError = CADImportError.UserCancelled;
                                 logger.Trace("ImportCADFile: import cancelled");
                                 return null;
                             }
@@ -356,7 +356,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                             // as an empty file rather than returned as a model with no geometry.
                             if(hoopsCADModel.GetNumBrepsAndPolyBreps() == 0)
                             {
-                                importError = CADImportError.EmptyFile;
+                                importError = CADImportError.BadDataFilterResultedInEmptyModel;
                                 return null;
                             }
 
@@ -385,7 +385,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                         // see if we've been asked to cancel the operation, if so do it...
                         if (listener.CancelToken.IsCancellationRequested)
                         {
-                            importError = CADImportError.Cancelled;
+                            importError = CADImportError.UserCancelled;
                             logger.Trace("ImportCADFile: import cancelled");
                             return null;
                         }
@@ -393,51 +393,51 @@ namespace GARSALIA.CAD.HOOPSExchange
                         switch (importNotifier.Status())
                         {
                             case HPS.IOResult.Failure:
-                                importError = CADImportError.Unknown;
+                                importError = CADImportError.Unspecified;
 
                                 break;
                             case HPS.IOResult.FileNotFound:
-                                importError = CADImportError.FileNotFound;
+                                importError = CADImportError.BadFilename;
 
                                 break;
                             case HPS.IOResult.UnableToOpenFile:
-                                importError = CADImportError.BadFile;
+                                importError = CADImportError.FileAccess;
 
                                 break;
                             case HPS.IOResult.InvalidOptions:
-                                importError = CADImportError.BadConfiguration;
+                                importError = CADImportError.ReadSettings;
 
                                 break;
                             case HPS.IOResult.InvalidSegment:
-                                importError = CADImportError.BadReference;
+                                importError = CADImportError.LoadModel;
 
                                 break;
                             case HPS.IOResult.Canceled:
-                                importError = CADImportError.Cancelled;
+                                importError = CADImportError.UserCancelled;
 
                                 break;
                             case HPS.IOResult.UnableToLoadLibraries:
-                                importError = CADImportError.MissingDLL;
+                                importError = CADImportError.LoadLibraryFailure;
 
                                 break;
                             case HPS.IOResult.VersionIncompatibility:
-                                importError = CADImportError.MissingLicense;
+                                importError = CADImportError.LibraryVersion;
 
                                 break;
                             case HPS.IOResult.InitializationFailed:
-                                importError = CADImportError.LimitedFailure;
+                                importError = CADImportError.InternalInit;
 
                                 break;
                             case HPS.IOResult.UnsupportedFormat:
-                                importError = CADImportError.UnsupportedFileFormat;
+                                importError = CADImportError.InvalidFileFormat;
 
                                 break;
                             case HPS.IOResult.TargetNotFound:
-                                importError = CADImportError.BadReference;
+                                importError = CADImportError.LoadModel;
 
                                 break;
                             default:
-                                importError = CADImportError.Unknown;
+                                importError = CADImportError.Unspecified;
 
                                 break;
                         }
@@ -462,7 +462,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             // return keeps whatever error code was set before it.
             if (model != null)
             {
-                importError = CADImportError.None;
+                importError = CADImportError.NoError;
                 return model;
             }
             return null;
@@ -490,7 +490,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             CADModelUnits modelUnits = UnitsFromString(unitStr);
 
             // if the units are unknown ask the caller for what preferred units to use, if any
-            if (modelUnits == CADModelUnits.UnitsUnknown)
+            if (modelUnits == CADModelUnits.Unknown)
             {
                 wasUnknownType = true;
                 try
@@ -507,7 +507,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                     {
                         // user canceled the import, return null model
                         logger.Trace("ImportCADFile: user canceled the CAD import during the unitless prompt");
-                        // A null result makes ImportCADFile report CADImportError.Unknown.
+                        // A null result makes ImportCADFile report CADImportError.Unspecified.
                         return null;
                     }
                     logger.Trace($"ImportCADFile: unknown units returned as {promptResult.Units}");
@@ -518,7 +518,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                     logger.Error("ImportCADFile: exception while invoking callback to get unknown units preference, " + ex.Message, ex);
                     // Any exception from the callback leads to millimetres rather than failing the
                     // import.
-                    modelUnits = CADModelUnits.Units_mm;
+                    modelUnits = CADModelUnits.Millimeter;
                     logger.Warn($"ImportCADFile: unable to ask for unknown units, will default to {modelUnits}");
                 }
             }
@@ -686,29 +686,29 @@ namespace GARSALIA.CAD.HOOPSExchange
         /// <returns>converted units</returns>
         private static CADModelUnits UnitsFromString(String unitStr)
         {
-            CADModelUnits modelUnits = CADModelUnits.UnitsUnknown;
+            CADModelUnits modelUnits = CADModelUnits.Unknown;
             // Comparisons ignore case. A null string matches nothing and gives UnitsUnknown, which
             // triggers the units prompt.
             if (String.Compare(unitStr, "Millimeter", true) == 0)
-                modelUnits = CADModelUnits.Units_mm;
+                modelUnits = CADModelUnits.Millimeter;
             else if (String.Compare(unitStr, "Centimeter", true) == 0)
-                modelUnits = CADModelUnits.Units_cm;
+                modelUnits = CADModelUnits.Centimeter;
             else if (String.Compare(unitStr, "Meter", true) == 0)
-                modelUnits = CADModelUnits.Units_m;
+                modelUnits = CADModelUnits.Meter;
             else if (String.Compare(unitStr, "Kilometer", true) == 0)
-                modelUnits = CADModelUnits.Units_km;
+                modelUnits = CADModelUnits.Kilometer;
             else if (String.Compare(unitStr, "Point", true) == 0)
-                modelUnits = CADModelUnits.Units_pt;
+                modelUnits = CADModelUnits.Point;
             else if (String.Compare(unitStr, "Pica", true) == 0)
-                modelUnits = CADModelUnits.Units_pi;
+                modelUnits = CADModelUnits.Pica;
             else if (String.Compare(unitStr, "Inch", true) == 0)
-                modelUnits = CADModelUnits.Units_in;
+                modelUnits = CADModelUnits.Inch;
             else if (String.Compare(unitStr, "Foot", true) == 0)
-                modelUnits = CADModelUnits.Units_ft;
+                modelUnits = CADModelUnits.Foot;
             else if (String.Compare(unitStr, "Yard", true) == 0)
-                modelUnits = CADModelUnits.Units_yd;
+                modelUnits = CADModelUnits.Yard;
             else if (String.Compare(unitStr, "", true) == 0)
-                modelUnits = CADModelUnits.UnitsNotSet; // explicitly unset metadata
+                modelUnits = CADModelUnits.Unknown; // explicitly unset metadata
             return modelUnits;
         }
     }

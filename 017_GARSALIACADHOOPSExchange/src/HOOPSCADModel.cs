@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using FaceEditOperation = global::FaceEditOperation;
 using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Geometry;
@@ -120,7 +119,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                 var t = s.PeekNextType();
                 if (t == typeof(GARSALIA.Core.NTransform))
                 {
-                    PrepForAnalysisState = AnalysisPrepState.NotApplicable;
+                    PrepForAnalysisState = AnalysisPrepState.Invalid;
                     return;
                 }
                 serBuf = s.ReadArray<byte>();
@@ -130,7 +129,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             // round-trips to a model that needs no analysis preparation.
             if (serBuf.Length == 0)
             {
-                PrepForAnalysisState = AnalysisPrepState.NotApplicable;
+                PrepForAnalysisState = AnalysisPrepState.Invalid;
                 return;
             }
 
@@ -146,13 +145,13 @@ namespace GARSALIA.CAD.HOOPSExchange
                     var filePtr = Operations.DeserializeCADModelFromByteArray(serBuf);
                     if (filePtr == IntPtr.Zero)
                     {
-                        PrepForAnalysisState = AnalysisPrepState.NotApplicable;
+                        PrepForAnalysisState = AnalysisPrepState.Invalid;
                         return;
                     }
 
                     if (!Operations.IsValidModelFile(filePtr))
                     {
-                        PrepForAnalysisState = AnalysisPrepState.NotApplicable;
+                        PrepForAnalysisState = AnalysisPrepState.Invalid;
                         return;
                     }
                     var myOptions = global::HPS.Exchange.ModelFileImportOptionsKit.GetDefault();
@@ -200,7 +199,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             var filePtr = GetModelFilePointer();
             if (filePtr == IntPtr.Zero)
                 return;
-            Operations.EnumerateCADPaths(filePtr, ref pathsInOrder, ref pathTypes, facesOnly);
+            Operations.EnumerateCADPaths(filePtr, out pathsInOrder, out pathTypes, facesOnly);
         }
         public override void DumpModelTree(out List<string> results)
         {
@@ -208,7 +207,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             var filePtr = GetModelFilePointer();
             if (filePtr == IntPtr.Zero)
                 return;
-            Operations.DumpModelTree(filePtr, ref results);
+            Operations.DumpModelTree(filePtr, out results);
         }
 
         public override List<nint> GetEntityPointersFromPath(string entityPath)
@@ -238,7 +237,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             // mesh is scaled back afterwards. For example, with a profile in inches and a model in
             // mm, a factor of 25.4 turns 0.1 into 2.54.
             tParams.MaxTriangleEdgeLength *= GetScaleFromUnitsProfileToCAD(unitsProfile);
-            var mesh = Operations.CreateMeshFromCADTessellation(filePtr, tParams, forceReTessellationToMatchParams, specificBrep, ref specificBrepTransform, includeHidden, ref oneOrMoreFailed, cancelToken);
+            var mesh = Operations.CreateMeshFromCADTessellation(filePtr, tParams, forceReTessellationToMatchParams, specificBrep, out specificBrepTransform, includeHidden, out oneOrMoreFailed, cancelToken);
             if (mesh == null)
                 return null;
             mesh.Scale(GetScaleFromCADToUnitsProfile(unitsProfile));
@@ -318,7 +317,7 @@ namespace GARSALIA.CAD.HOOPSExchange
 
         public override List<GDTBase> ExtractGDTFromCAD(UnitsProfile unitsProfile, bool proceedOnIgnorableError)
         {
-            return ExtractGDTFromCAD(unitsProfile, proceedOnIgnorableError, ProcessingFlags.FilterModelsAndDimensions);
+            return ExtractGDTFromCAD(unitsProfile, proceedOnIgnorableError, ProcessingFlags.FacesAndEdges);
         }
 
         public override List<GDTBase> ExtractGDTFromCAD(UnitsProfile unitsProfile, bool proceedOnIgnorableError, ProcessingFlags processingFlags)
@@ -445,7 +444,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                 return false;
 
             FlushCachedData();
-            JalriLor.Operations.EditFaces(filePtr, facesToReverse, FaceEditOperation.ReverseNormal);
+            JalriLor.Operations.EditFaces(filePtr, facesToReverse, FaceEditOperation.FlipNormal);
             em.Reload().Wait();
             
             GenerateCaches(cancelToken);
@@ -473,7 +472,7 @@ namespace GARSALIA.CAD.HOOPSExchange
         {
             // The state stays InProgress when generateCaches is false, for example during the
             // cleanup in Dispose.
-            PrepForAnalysisState = AnalysisPrepState.InProgress;
+            PrepForAnalysisState = AnalysisPrepState.None;
 
             if (flushCachedData)
             {
@@ -490,12 +489,12 @@ namespace GARSALIA.CAD.HOOPSExchange
             {
                 if (!GenerateCaches(cancelToken))
                 {
-                    PrepForAnalysisState = AnalysisPrepState.Failed;
+                    PrepForAnalysisState = AnalysisPrepState.Fail;
                     logger.Error("failed to generate caches for CAD model");
                 }
                 else
                 {
-                    PrepForAnalysisState = AnalysisPrepState.Completed;
+                    PrepForAnalysisState = AnalysisPrepState.Success;
                 }
             }
         }

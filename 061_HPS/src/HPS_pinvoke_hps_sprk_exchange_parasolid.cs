@@ -109,7 +109,7 @@ namespace HPS
     public static extern IntPtr HPS_ExchangeParasolid_ImportNotifier_ImportNotifier_2(HandleRef in_that);
     
     [DllImportAttribute(HPSDLL, EntryPoint="CSharp_HPS_ExchangeParasolid_ImportNotifier_ObjectType", CharSet=CHARSET)]
-    public static extern System.Type HPS_ExchangeParasolid_ImportNotifier_ObjectType(HandleRef obj);
+    public static extern Type HPS_ExchangeParasolid_ImportNotifier_ObjectType(HandleRef obj);
     
     [DllImportAttribute(HPSDLL, EntryPoint="CSharp_HPS_ExchangeParasolid_ImportNotifier_Assign", CharSet=CHARSET)]
     public static extern void HPS_ExchangeParasolid_ImportNotifier_Assign(HandleRef obj, HandleRef in_that);

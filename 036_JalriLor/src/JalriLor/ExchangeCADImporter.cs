@@ -32,6 +32,18 @@ namespace JalriLor
             return false;
         }
 
+        /// <summary>
+        /// Like FileIsSupported, imports nothing: every file is reported as not readable here.
+        /// </summary>
+        public virtual CADModel ImportCADFile(string fileName, bool enableSewing, double sewingTolerance, UnitsProfile sewingToleranceUnits, bool importConstructionAndReferences, ICADImportListener listener,
+                                              System.Func<UnitlessPromptResult> preferredCadModelUnitsInUnitTypeUnknown, out bool wasUnknownType, out CADImportError importError, bool filterOutBadData, out CADImportBadDataFilterResults badDataFilterResults)
+        {
+            wasUnknownType = false;
+            importError = CADImportError.ReaderNotImplemented;
+            badDataFilterResults = new CADImportBadDataFilterResults();
+            return null;
+        }
+
         public virtual Task ImportFile(string filepath)
         {
             // Returns null whether or not the importer is active.

@@ -154,7 +154,7 @@ namespace JalriLor
         {
             // Reset up front so every early return leaves NOTSET rather than a stale PASSED or
             // FAILED from an earlier run.
-            PrepForAnalysisState = CADModel.AnalysisPrepState.NOTSET;
+            PrepForAnalysisState = CADModel.AnalysisPrepState.None;
 
             if (!Operations.Init())
             {
@@ -179,11 +179,11 @@ namespace JalriLor
                 {
                     if (!JalriLor.Operations.GenerateCachesForModel(this, cadModelImpl.MFP, cancelToken))
                     {
-                        PrepForAnalysisState = CADModel.AnalysisPrepState.FAILED;
+                        PrepForAnalysisState = CADModel.AnalysisPrepState.Fail;
                     }
                     else
                     {
-                        PrepForAnalysisState = CADModel.AnalysisPrepState.PASSED;
+                        PrepForAnalysisState = CADModel.AnalysisPrepState.Success;
                     }
                 }
             }
@@ -293,7 +293,7 @@ namespace JalriLor
         public override List<GARSALIA.GDT.GDTBase> ExtractGDTFromCAD(UnitsProfile unitsProfile, bool proceedOnIgnorableError)
         {
             // Defaults to extracting MBD annotations only.
-            return ExtractGDTFromCAD(unitsProfile, proceedOnIgnorableError, ProcessingFlags.ExtractMBD);
+            return ExtractGDTFromCAD(unitsProfile, proceedOnIgnorableError, ProcessingFlags.FacesAndEdges);
         }
         public override List<GARSALIA.GDT.GDTBase> ExtractGDTFromCAD(UnitsProfile unitsProfile, bool proceedOnIgnorableError, ProcessingFlags processingFlags)
         {

@@ -1,0 +1,154 @@
+using System.Reflection;
+using GARSALIA.CAD;
+using GARSALIA.CAD.HOOPSExchange;
+using GARSALIA.Core;
+using JalriLor;
+
+namespace GARSALIA.Tests.CAD;
+
+/// <summary>
+/// CAD import through HOOPS Exchange (017 over 036): what the importer decides on its own before and
+/// after the CAD library, and how an import the absent library cannot do reaches the caller.
+/// </summary>
+public class HOOPSExchangeImportTests : IDisposable
+{
+    private readonly string _dir = Path.Combine(Path.GetTempPath(), "hoops-tests-" + Guid.NewGuid().ToString("N"));
+
+    public HOOPSExchangeImportTests() => Directory.CreateDirectory(_dir);
+
+    public void Dispose() => Directory.Delete(_dir, true);
+
+    private string WriteFile(string name, string content = "ISO-10303-21;")
+    {
+        var path = Path.Combine(_dir, name);
+        File.WriteAllText(path, content);
+        return path;
+    }
+
+    private static readonly Type ImporterType = typeof(CADImporterFactoryHOOPSExchange).Assembly.GetType("GARSALIA.CAD.HOOPSExchange.HOOPSCADImporter");
+
+    private static object CallPrivate(object target, string method, params object[] args) =>
+        ImporterType.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, args);
+
+    [Fact]
+    public void TheFactoryHandsOutOneSharedImporter()
+    {
+        ICADImporter importer = CADImporterFactoryHOOPSExchange.GetInstance();
+        Assert.NotNull(importer);
+        Assert.Same(importer, CADImporterFactoryHOOPSExchange.GetInstance());
+        Assert.Equal(ImporterType, importer.GetType());
+    }
+
+    [Theory]
+    [InlineData("points.csv")]
+    [InlineData("notes.TXT")]
+    [InlineData("photo.jpeg")]
+    [InlineData("project.sai")]
+    [InlineData("layout.inp")]
+    [InlineData("table.int")]
+    public void KnownNonCADExtensionsAreRejectedBeforeExchangeIsAsked(string name)
+    {
+        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(WriteFile(name)));
+    }
+
+    [Fact]
+    public void AMissingFileIsNotSupported()
+    {
+        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(Path.Combine(_dir, "missing.stp")));
+    }
+
+    [Fact]
+    public void ACADFileIsNotSupportedWhileExchangeCannotBeLoaded()
+    {
+        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(WriteFile("part.stp")));
+    }
+
+    [Fact]
+    public void ExchangeInitReportsTheMissingLibrary()
+    {
+        Assert.False(Operations.Init(out Operations.ExchangeInitError err));
+        Assert.Equal(Operations.ExchangeInitError.LoadLibraryFailure, err);
+        Assert.False(Operations.Init());
+    }
+
+    [Fact]
+    public void AnImportTheLibraryCannotDoIsReportedAsMissingLibraryAndReleasesTheListener()
+    {
+        var listener = new CADImportListenerTestDouble();
+        listener.CompletedEvent.Set();
+        var path = WriteFile("bracket.step");
+        bool prompted = false;
+
+        CADModel model = CADImporterFactoryHOOPSExchange.GetInstance().ImportCADFile(path, true, 0.01, new UnitsProfile(), false, listener,
+            () => { prompted = true; return new UnitlessPromptResult { Units = CADModelUnits.Millimeter }; },
+            out bool wasUnknownType, out CADImportError importError, true, out CADImportBadDataFilterResults filterResults);
+
+        Assert.Null(model);
+        Assert.Equal(CADImportError.LoadLibraryFailure, importError);
+        Assert.False(wasUnknownType);
+        Assert.False(prompted);
+        Assert.NotNull(filterResults);
+        Assert.Equal(0, filterResults.NumBreps);
+        Assert.Equal(path, listener.FileName);
+        Assert.Equal(1, listener.Completed);
+        Assert.True(listener.CompletedEvent.WaitOne(0));
+    }
+
+    [Fact]
+    public void ImportOptionsFollowTheSettingsWithTheLaterOverridesWinning()
+    {
+        var importer = CADImporterFactoryHOOPSExchange.GetInstance();
+        var withRefs = (HPS.Exchange.ImportOptionsKit)CallPrivate(importer, "InitializeImportOptions", true, true, 0.01, new UnitsProfile());
+        var withoutRefs = (HPS.Exchange.ImportOptionsKit)CallPrivate(importer, "InitializeImportOptions", false, false, 0.0, new UnitsProfile());
+
+        Assert.Equal(true, withRefs.GetOption("ConstructionAndReferences")[0]);
+        Assert.Equal(false, withoutRefs.GetOption("ConstructionAndReferences")[0]);
+        Assert.Equal(HPS.Exchange.BRepMode.BRepAndTessellation, withRefs.GetOption("BRepMode")[0]);
+        Assert.Equal(true, withRefs.GetOption("Attributes")[0]);
+        Assert.Equal(false, withRefs.GetOption("HiddenObjects")[0]);
+        Assert.Equal(true, withRefs.GetOption("ExternalProductOccurrence")[0]);
+        Assert.Equal(true, withRefs.GetOption("ProEDimensionTolerance")[0]);
+        Assert.Equal(true, withRefs.GetOption("PMI")[0]);
+        // Sewing is done after the import, so the options never carry a sewing tolerance.
+        Assert.Null(withRefs.GetOption("SewingTolerance"));
+        Assert.False(withRefs.ShowConfiguration(out _));
+    }
+
+    [Fact]
+    public void AMultiConfigurationFileImportsTheFirstConfigurationChain()
+    {
+        var configurations = new[]
+        {
+            new HPS.Exchange.Configuration("A", new[] { new HPS.Exchange.Configuration("B", new[] { new HPS.Exchange.Configuration("C") }) }),
+            new HPS.Exchange.Configuration("D"),
+        };
+
+        var chain = (string[])CallPrivate(CADImporterFactoryHOOPSExchange.GetInstance(), "GetFirstConfiguration", new object[] { configurations });
+
+        Assert.Equal(new[] { "A", "B", "C" }, chain);
+        Assert.Null(CallPrivate(CADImporterFactoryHOOPSExchange.GetInstance(), "GetFirstConfiguration", new object[] { new HPS.Exchange.Configuration[0] }));
+    }
+
+    [Theory]
+    [InlineData("Millimeter", CADModelUnits.Millimeter)]
+    [InlineData("inch", CADModelUnits.Inch)]
+    [InlineData("FOOT", CADModelUnits.Foot)]
+    [InlineData("Pica", CADModelUnits.Pica)]
+    [InlineData("furlong", CADModelUnits.Unknown)]
+    [InlineData(null, CADModelUnits.Unknown)]
+    public void ModelUnitsAreReadFromTheUnitsMetadata(string units, CADModelUnits expected)
+    {
+        Assert.Equal(expected, (CADModelUnits)CallPrivate(null, "UnitsFromString", units));
+    }
+
+    [Fact]
+    public void ExportFormatsAndAnExportTheLibraryCannotDo()
+    {
+        var formats = Operations.GetSupportedCADExportFormats();
+        Assert.Equal(15, formats.Count);
+        Assert.All(formats, f => Assert.Contains("*" + f.DefaultExtension, f.FileDialogFilterString));
+
+        var bundle = new ExportBundle { Title = "export" };
+        Assert.False(Operations.ExportToCADFile(Path.Combine(_dir, "out.stp"), new UnitsProfile(), bundle, new UnitsProfile(), new NTransform()));
+    }
+}
