@@ -1,0 +1,21 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// How a limit (end) stop of a dynamic colour map is placed.
+    /// </summary>
+    public interface IStopLimitValueSetting
+    {
+        StopLimitValueBehavior Behavior { get; set; }
+
+        /// <summary>The stop value for <see cref="StopLimitValueBehavior.UserSpecified"/>.</summary>
+        double UserSpecifiedValue { get; set; }
+
+        /// <summary>The distance beyond the tolerance limit, in percent of the tolerance range, for <see cref="StopLimitValueBehavior.PercentOfTolerance"/>.</summary>
+        double PercentOfTolerance { get; set; }
+
+        IStopLimitValueSetting MakeCopy();
+
+        /// <summary>Takes the values of <paramref name="other"/>.</summary>
+        void Set(IStopLimitValueSetting other);
+    }
+}
