@@ -1,5 +1,5 @@
 using System.Threading;
-using RSHProgressDelegate = rsh.ProgressDelegate;
+using RSHProgressDelegate = valradex.ProgressDelegate;
 
 namespace GARSALIA.Reshaper.Common
 {
@@ -28,7 +28,7 @@ namespace GARSALIA.Reshaper.Common
         /// increment is in the same units as the engine's step values. For example 20 gives traces
         /// at or after 0, 20, 40 and so on.
         /// </summary>
-        public RSProgressCancelHandler(CancellationToken cancelToken, string title, double increment, bool publish = false)
+        public RSProgressCancelHandler(CancellationToken cancelToken, string title = "", double increment = 20, bool publish = false)
         {
             LocalCancelToken = cancelToken;
             ProgressIncrement = increment;

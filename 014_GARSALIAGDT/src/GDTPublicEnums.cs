@@ -22,6 +22,23 @@ public enum GDTEvaluationMethods
     ISO2004,
     ISO2012,
     ISO2017,
+    ASME_Y14_5M_1994 = ASME1994,
+    ASME_Y14_5_2009 = ASME2009,
+    ASME_Y14_5_2018 = ASME2018,
+    ASME = ASME2018,
+    Default = ISO2017 + 1,
+    ASME_Y14_5,
+    ASME_Y14_5_Magnified,
+    ASME_M816,
+    ISO,
+    ISO_1101,
+    ISO_5459,
+    ISO_2692,
+    ISO_3040,
+    Unimeasure,
+    UnimeasureOnePlusApprox,
+    Unimeasure85,
+    Unimeasure97,
 }
 
 /// <summary>
@@ -37,6 +54,12 @@ public enum GDTMatMod
     RFS,             // Regardless of Feature Size; no dependency on feature size.
     MMC,             // Maximum Material Condition; allocates tolerance as the part deviates from maximum material size.
     LMC,             //	Least Material Condition; allocates tolerance to ensure the part stays within its least material dimensions.
+    Implicit = None,
+    RegardlessOfFeatureSize = RFS,
+    MaximumMatSize = MMC,
+    LeastMatSize = LMC,
+    MaxMatCondition = MMC,
+    LeastMatCondition = LMC,
 }
 
 /// <summary>
@@ -50,7 +73,8 @@ public enum GDTDatumOrder
 	Invalid = 0,
 	Primary = 1,
 	Secondary = 2,
-	Tertiary = 3
+	Tertiary = 3,
+	None = Invalid
 }
 
 /// <summary>
@@ -65,7 +89,9 @@ public enum GDTZoneType
 	Cylindrical = 0,
 	Spherical = 1,
 	Planar = 2,
-	Surface = 3
+	Surface = 3,
+	TwoParallelPlanes = Planar,
+	SpreadCylindrical = 4
 }
 
 /// <summary>
@@ -102,7 +128,8 @@ public enum FitType
 	LeastSquaresMaxPoint = 2,
     LeastSquaresMinPoint = 3,
 	MinCircumscribe = 4,
-	MaxInscribe = 5
+	MaxInscribe = 5,
+	IntrinsicFeatureOfSize = 6
 }
 
 /// <summary>
@@ -163,5 +190,10 @@ public enum GDTFlatnessPerUnitAreaType
 	None,
 	Rectangular,
 	Circular,
-	Square
+	Square,
+	LengthByWidth = Rectangular,
+	Diameter = Circular,
+	RectangularArea = Rectangular,
+	CircularArea = Circular,
+	SquareArea = Square
 }

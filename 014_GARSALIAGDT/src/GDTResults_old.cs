@@ -121,7 +121,8 @@ public class GDTResults_old: IBlurSerializable
         /// </summary>
         Unknown = 0, //Results not yet assigned
         Pass = 1,
-        Fail = 2
+        Fail = 2,
+        Untested = Unknown
     }
 
     public string WarningMessages { get; set; } = null;

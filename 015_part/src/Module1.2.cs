@@ -5,10 +5,10 @@ using RshDllNet;
 
 using valradex.Math.Algebra;
 using valradex.Data.Cloud;
-using rsh.Collection;
+using valradex.Collection;
 using valradex.Data.Cloud.Component;
 using valradex.Data.Cloud.Details;
-using rsh.IO;
+using valradex.IO;
 using valradex.Data;
 
 internal partial class Module1 {

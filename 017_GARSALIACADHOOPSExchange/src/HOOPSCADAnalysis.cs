@@ -149,17 +149,18 @@ internal class HOOPSCADAnalysis : ICADAnalysis
             // Each index writes only its own result, so the parallel loop needs no locking.
             Parallel.For(0, projRes.Results.Count, i =>
             {
-                Result res = projRes.Results[i];
+                PointProjectionResult res = projRes.Results[i];
                 // Points with no projection (distance zero or less) get the caller's original
                 // point back, so the result keeps its index for index match with pts.
                 if (res.Distance > 0)
                 {
-                    res.FacePt = res.FacePt.ScalePoint(scaleFromCAD);
+                    res.ProjPoint = res.ProjPoint.ScalePoint(scaleFromCAD);
                 }
                 else
                 {
-                    res.FacePt = pts[i];
+                    res.ProjPoint = pts[i];
                 }
+                projRes.Results[i] = res;
             });
 
 

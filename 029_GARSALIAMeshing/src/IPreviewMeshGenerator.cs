@@ -25,5 +25,8 @@ public interface IPreviewMeshGenerator
 public enum PreviewMeshSettingInfluence
 {
     LiveMesh,
-    RawMesh
+    RawMesh,
+    Initial,
+    Stitching,
+    Meshing
 }

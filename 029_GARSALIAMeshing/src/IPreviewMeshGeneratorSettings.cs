@@ -30,5 +30,8 @@ public enum PreviewMeshFinalizeMode
 {
     Precise,
     Normal,
-    Smooth
+    Smooth,
+    NearestNeighbour,
+    Volume,
+    EvenOddFill
 }

@@ -24,7 +24,8 @@ public enum ProcessingFlags : byte
 	None = 0,
 	Faces = 1,
 	Edges = 2,
-	FacesAndEdges = 3
+	FacesAndEdges = 3,
+	ParseTolerance = 4
 }
 
 /// <summary>
@@ -37,6 +38,10 @@ public struct PointProjectionResult
 	public bool IsEdge;
 	public CADModel Model;
 	public string FeatPath;
+	/// <summary>
+	/// From the point to ProjPoint; zero or less when the point was not projected.
+	/// </summary>
+	public double Distance;
 }
 
 public interface ICADAnalysis

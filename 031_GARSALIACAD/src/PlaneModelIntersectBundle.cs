@@ -17,6 +17,11 @@ public class PlaneModelIntersectBundle : IBlurSerializable
 
 		public GeometryBase ExtractedGeom { get; set; }
 
+		/// <summary>
+		/// The pieces of the curve keyed by the CAD entity path they lie on; not saved.
+		/// </summary>
+		public Dictionary<string, Curve> EdgePaths { get; set; }
+
 		public void Serialize(BlurSerializer s)
 		{
 			s.Write(Points);
@@ -51,11 +56,13 @@ public class PlaneModelIntersectBundle : IBlurSerializable
 			}
 			// The read order must match Serialize: points, then geometry.
 			ExtractedGeom = (GeometryBase)s.ReadObject();
+			EdgePaths = new Dictionary<string, Curve>();
 		}
 
 		public Curve()
 		{
 			Points = new List<NVector3>();
+			EdgePaths = new Dictionary<string, Curve>();
 		}
 	}
 

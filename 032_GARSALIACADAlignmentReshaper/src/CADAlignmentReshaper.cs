@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using GARSALIA.Core;
-using rsh.Common;
 using valradex.Data;
 using valradex.Data.Cloud;
 using GARSALIA.Logging;
@@ -47,7 +46,7 @@ namespace GARSALIA.CADAlignment.Reshaper
 
             // Both native objects are released only on this path; an exception thrown before this
             // point leaves them undisposed.
-            referenceDrep.Dispose();
+            referenceDrep?.Dispose();
             measuredCloud.Dispose();
 
             return result;
@@ -66,8 +65,8 @@ namespace GARSALIA.CADAlignment.Reshaper
 
             // Disposal happens after alignment because DoMeshAlignment works on these objects
             // directly.
-            measuredDrep.Dispose();
-            referenceDrep.Dispose();
+            measuredDrep?.Dispose();
+            referenceDrep?.Dispose();
 
             return result;
         }

@@ -9,6 +9,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using GARSALIA.Reshaper.Common;
 using belleLix.MeshingService;
+using MeshingServiceExecutor = belleLix.MeshingService.MeshingServiceExecutor;
 
 namespace GARSALIA.Meshing.Reshaper
 {
@@ -66,7 +67,7 @@ namespace GARSALIA.Meshing.Reshaper
                         MeshingServiceExecutor.Result result = MMeshingServiceExecutor.Compute(input, inOut);
 
                         // Any exit code other than Ok counts as a failure.
-                        if (result.ExitCode != MeshingServiceExecutor.ExitCode.Ok)
+                        if (result.ExitCode != MeshingServiceExecutor.ExitCode.Success)
                         {
                             reasonForFailure = Strings.Mesh_algorithm_failed;
                             return null;

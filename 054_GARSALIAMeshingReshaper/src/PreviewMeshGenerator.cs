@@ -147,7 +147,7 @@ namespace GARSALIA.Meshing.Reshaper
             // Special case
             var retCompatible = _gridTable.IsCompatible(stripe, _config.GridMaxAngle);
             // A stripe scanned in the opposite direction is reversed once and then tested again.
-            if (retCompatible == MGridElementInsertion.IncompatibleDirection)
+            if (retCompatible == MGridElementInsertion.IncompatibleElementDirection)
             {
                 stripe.Reverse();
                 retCompatible = _gridTable.IsCompatible(stripe, _config.GridMaxAngle);
@@ -371,7 +371,7 @@ namespace GARSALIA.Meshing.Reshaper
                     progress.ResetProgress();
                     _gridTable.ValidateCurrentGrid(null, progress.GetThermometer());
                     // Conversion happens before the finally block disposes every retrieved mesh.
-                    return _retrievedPolys.Last().ConvertPolyToNMesh(false, cancelThread: cancelToken);
+                    return Operations.ConvertPolyToNMesh(_retrievedPolys.Last(), false, cancelToken);
                 }
                 else
                     return null;

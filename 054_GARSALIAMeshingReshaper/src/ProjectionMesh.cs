@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Threading;
 
 using GARSALIA.Core;
-using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using GARSALIA.Reshaper.Common;
 
 using valradex;
 using valradex.Data.Cloud;
-using valradex.Data.IO;
 using valradex.Data.Surface;
 using valradex.Point;
 using valradex.Math;

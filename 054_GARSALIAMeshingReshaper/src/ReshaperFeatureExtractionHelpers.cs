@@ -380,7 +380,7 @@ namespace GARSALIA.Meshing.Reshaper
             var doBoundary = useBoundaryPoints && boundaryPoints.HasElements();
             // Starts as Failed so the status check after the try reports failure if Compute throws
             // before the first assignment.
-            var rshResult = new belleLix.AutomotiveFeature.Circle.Hole.CAnm.Result { ExitCode = ExitCode.Failed };
+            var rshResult = new belleLix.AutomotiveFeature.Circle.Hole.CAnm.Result { ExitCode = ExitCode.UnknownError };
             MFCircle winningReshaperCircle;
             try
             {
@@ -500,7 +500,7 @@ namespace GARSALIA.Meshing.Reshaper
             };
 
             var doBoundary = useBoundaryPoints && boundaryPoints.HasElements();
-            var rshResult = new belleLix.AutomotiveFeature.RoundSlot.Hole.DGnm.Result { ExitCode = ExitCode.Failed };
+            var rshResult = new belleLix.AutomotiveFeature.RoundSlot.Hole.DGnm.Result { ExitCode = ExitCode.UnknownError };
             MFRoundSlot winningSlot;
             try
             {
@@ -590,7 +590,7 @@ namespace GARSALIA.Meshing.Reshaper
             };
 
             var doBoundary = useBoundaryPoints && boundaryPoints.HasElements();
-            var rshResult = new belleLix.AutomotiveFeature.SquareSlot.EGnm.Result { ExitCode = ExitCode.Failed };
+            var rshResult = new belleLix.AutomotiveFeature.SquareSlot.EGnm.Result { ExitCode = ExitCode.UnknownError };
             MFSquareSlot winningSlot;
             try
             {
@@ -884,7 +884,7 @@ namespace GARSALIA.Meshing.Reshaper
             {
                 ResetProgressExtract("Plane Extract");
 
-                ret = cloud.ExtractPlane(planeTolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, ref filenameDebug, null);
+                ret = cloud.ExtractPlane(planeTolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, out filenameDebug, null);
             }
             catch (Exception ex)
             {
@@ -1192,7 +1192,7 @@ namespace GARSALIA.Meshing.Reshaper
             {
                 ResetProgressExtract("Plane Extract for Circles");
 
-                ret = cloud.ExtractPlane(PlaneTolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, ref filenameDebug, null);
+                ret = cloud.ExtractPlane(PlaneTolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, out filenameDebug, null);
             }
             catch (Exception ex)
             {
@@ -1408,7 +1408,7 @@ namespace GARSALIA.Meshing.Reshaper
             {
                 ResetProgressExtract("Plane Extract for Slots");
 
-                ret = cloud.ExtractPlane(Tolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, ref filenameDebug, null);
+                ret = cloud.ExtractPlane(Tolerance, arrayOfPoints, 0, ref planeOrigin, ref planeNormal, ref WorstPointDistanceToPlane1, ref StandardDeviation1, closeCloud, null, ExtractProgressCallback, out filenameDebug, null);
             }
             catch (Exception ex)
             {

@@ -7,7 +7,6 @@ using GARSALIA.Core;
 using GARSALIA.Reshaper.Common;
 
 using valradex;
-using valradex.Data.IO;
 using valradex.Data.Surface;
 using valradex.Math;
 

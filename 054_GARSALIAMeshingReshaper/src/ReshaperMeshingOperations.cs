@@ -11,8 +11,7 @@ using GARSALIA.Fitting.Geometry;
 using valradex;
 using valradex.Data.Cloud;
 using valradex.Data.Surface;
-using rsh.Security;
-using rshGARSALIA.Features;
+using valradex.Security;
 using GARSALIA.Logging;
 
 using Strings = GARSALIA.Data.Metrology.Strings;
@@ -249,7 +248,7 @@ namespace GARSALIA.Meshing.Reshaper
             
             // Tessellates the CAD model, limiting triangle edges to maxEdgeLength. oneOrMoreFailed
             // reports parts that did not tessellate.
-            var returnVal = cadModel.CreateMeshFromCADTessellation(units, tessellation, true, IntPtr.Zero, ref transform, true, out oneOrMoreFailed, cancelToken);
+            var returnVal = cadModel.CreateMeshFromCADTessellation(units, tessellation, true, IntPtr.Zero, out transform, true, out oneOrMoreFailed, cancelToken);
 
             return returnVal;
         }

@@ -150,6 +150,13 @@ public static class A3DApi
         coordinates = null;
         return NotLoaded(out triangles);
     }
+    /// <summary>One datum of a semantic feature control frame row: its label, modifier and the next datum of a compound reference (A-B).</summary>
+    public static A3DStatus A3DMDFCFRowDatumGet(IntPtr rowDatum, out string datum, out A3DEMDGDTModifierType modifier, out IntPtr next)
+    {
+        datum = null;
+        modifier = A3DEMDGDTModifierType.A3DMD_NONE;
+        return NotLoaded(out next);
+    }
     /// <summary>Closest points (xyz triples) on a face or an edge, with the normals there.</summary>
     public static A3DStatus A3DComputePointsProjection(IntPtr entity, double[] points, out double[] projected, out double[] normals)
     {

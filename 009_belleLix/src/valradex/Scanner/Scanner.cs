@@ -288,7 +288,7 @@ namespace valradex.Scanner
 	}
 
 	/// <summary>
-	/// EmptyElement sits apart at 255, outside the 0 to 6 sequence. Do not treat the values as a
+	/// EmptyElement sits apart at 255, outside the 0 to 9 sequence. Do not treat the values as a
 	/// dense range.
 	/// </summary>
 	public enum MGridElementInsertion : int
@@ -300,6 +300,9 @@ namespace valradex.Scanner
 		IncompatibleRevertedStripe = 4,
 		WarningImmobileScanningPosition = 5,
 		IncompatibleAcquisitionType = 6,
+		Error = 7,
+		PreviousSupersedeNewStandAlone = 8,
+		PreviousSupersedeNewStandAlone2 = 9,
 		EmptyElement = 255
 	}
 
@@ -312,7 +315,8 @@ namespace valradex.Scanner
 		SkipMergingStep = 1,
 		InsertPointsOnBorder = 2,
 		DetectHolesDuringInterpolation = 4,
-		DisableCurvatureComputation = 8
+		DisableCurvatureComputation = 8,
+		HasSameVectorDirection = 16
 	}
 
 	public enum MSensorDataTypeEnum : int

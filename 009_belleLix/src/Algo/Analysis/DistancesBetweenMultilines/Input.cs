@@ -2,6 +2,7 @@ namespace belleLix.Algo.Analysis.DistancesBetweenMultilines
 {
     using valradex;
     using valradex.Data;
+    using Line = valradex.Data.Line;
 
     /// <summary>
     /// Arguments to be provided as input.

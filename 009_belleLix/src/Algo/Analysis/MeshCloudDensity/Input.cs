@@ -2,6 +2,7 @@ namespace belleLix.Algo.Analysis.MeshCloudDensity
 {
     using valradex;
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
 
     /// <summary>
     /// Arguments to be provided as input.

@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Analysis.MeshCloudRMSE
 {
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
 
     /// <summary>
     /// Arguments to be provided and modified as input and output.

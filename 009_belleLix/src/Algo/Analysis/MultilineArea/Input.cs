@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Analysis.MultilineArea
 {
     using valradex.Data;
+    using Line = valradex.Data.Line;
 
     /// <summary>
     /// Arguments to be provided as input.

@@ -1,6 +1,4 @@
 using System.Runtime.CompilerServices;
-using valradex.Geometry.Algebra;
-using valradex.Data.Elements.Primitives;
 
 namespace belleLix.Algo.Extraction.ExtractCylinderFromMesh
 {

@@ -1,6 +1,8 @@
 namespace belleLix.Algo.Extraction.ExtractLineAutomatic
 {
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
+    using Line = valradex.Data.Line;
     using System.Collections.Generic;
 
     /// <summary>

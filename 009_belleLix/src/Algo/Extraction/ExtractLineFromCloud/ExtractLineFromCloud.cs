@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using valradex.Geometry.Algebra;
 
 namespace belleLix.Algo.Extraction.ExtractLineFromCloud
 {

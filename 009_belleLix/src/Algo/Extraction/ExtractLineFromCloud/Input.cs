@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractLineFromCloud
 {
     using valradex;
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
     using valradex.Math;
     using valradex.Point;
     using System;

@@ -1,6 +1,9 @@
 namespace belleLix.Algo.Extraction.ExtractLineSection
 {
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
+    using Feature = valradex.Data.Feature;
+    using Line = valradex.Data.Line;
     using System.Collections.Generic;
 
     /// <summary>

@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractMeshAllFreeContour
 {
     using valradex;
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
 
     /// <summary>
     /// Arguments to be provided as input.

@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Extraction.ExtractMeshContourFromView
 {
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
     using valradex;
     using Unit;
 

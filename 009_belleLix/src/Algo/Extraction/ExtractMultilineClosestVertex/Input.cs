@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractMultilineClosestVertex
 {
     using valradex;
     using valradex.Data;
+    using Line = valradex.Data.Line;
     using System;
 
     /// <summary>

@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractMultilineHighestVertex
 {
     using valradex;
     using valradex.Data;
+    using Line = valradex.Data.Line;
 
     /// <summary>
     /// Arguments to be provided as input.

@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractPlaneFromCloud
 {
     using valradex;
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
     using System;
 
     /// <summary>

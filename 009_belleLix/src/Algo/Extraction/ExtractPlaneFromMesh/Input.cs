@@ -2,6 +2,7 @@ namespace belleLix.Algo.Extraction.ExtractPlaneFromMesh
 {
     using valradex;
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
     using System;
 
     /// <summary>

@@ -1,6 +1,8 @@
 namespace belleLix.Algo.Extraction.ExtractSphereFromMesh
 {
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
+    using Feature = valradex.Data.Feature;
 
     /// <summary>
     /// Arguments to be provided as output.

@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Extraction.PseudoConvexHull
 {
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
 
     /// <summary>
     /// Arguments to be provided as output.

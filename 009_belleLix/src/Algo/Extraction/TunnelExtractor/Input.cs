@@ -2,6 +2,8 @@ namespace belleLix.Algo.Extraction.TunnelExtractor
 {
     using valradex;
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
+    using Line = valradex.Data.Line;
 
     /// <summary>
     /// Arguments to be provided as input.

@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Extraction.TunnelExtractor
 {
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
 
     /// <summary>
     /// Arguments to be provided as output.

@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Filter.MovingObjectsFilterOnMobileMappingData
 {
     using valradex.Data;
+    using Cloud = valradex.Data.Cloud;
 
     /// <summary>
     /// Arguments to be provided and modified as input and output.

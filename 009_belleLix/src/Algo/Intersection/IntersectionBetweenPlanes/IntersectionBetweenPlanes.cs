@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using valradex.Data.Elements.Primitives;
 
 namespace belleLix.Algo.Intersection.IntersectionBetweenPlanes
 {

@@ -1,7 +1,9 @@
 namespace belleLix.Algo.Polish.RemeshSharpEdge
 {
     using valradex;
+    using Point = valradex.Point;
     using valradex.Data;
+    using Line = valradex.Data.Line;
     using System.Collections.Generic;
 
     /// <summary>

@@ -2,6 +2,7 @@ namespace belleLix.Algo.Section.MeshCylindricSection
 {
     using valradex;
     using valradex.Data;
+    using Surface = valradex.Data.Surface;
     using valradex.Point;
     using System;
 

@@ -2,6 +2,8 @@ namespace belleLix.Algo.Section.MeshPipeSection
 {
     using valradex;
     using valradex.Data;
+    using Line = valradex.Data.Line;
+    using Surface = valradex.Data.Surface;
     using valradex.Point;
     using System.Collections.Generic;
 

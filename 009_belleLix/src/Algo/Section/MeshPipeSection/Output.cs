@@ -1,6 +1,7 @@
 namespace belleLix.Algo.Section.MeshPipeSection
 {
     using valradex.Data;
+    using Line = valradex.Data.Line;
     using System.Collections.Generic;
 
     /// <summary>

@@ -2,6 +2,8 @@ namespace belleLix.Algo.Section.MeshSectionAlongMultiline
 {
     using valradex;
     using valradex.Data;
+    using Line = valradex.Data.Line;
+    using Surface = valradex.Data.Surface;
     using System;
 
     /// <summary>

@@ -164,7 +164,7 @@ namespace valradex.Data.Cloud
         /// Tolerance defaults to -1.0 and iAngle to 90.0 degrees. Clean and bad points go into
         /// separate caller-owned clouds.
         /// </summary>
-        int CleanWithObjectOrientation(valradex.Data.Cloud.IMGComp iComp, valradex.Data.Cloud.IMGCloud CleanPoints, valradex.Data.Cloud.IMGCloud BadPoints, int iOptions = 0, double iAngle = 90.0, double Tolerance = -1.0, ProgressDelegate iThermo = null);
+        int CleanWithObjectOrientation(valradex.Data.IMGComp iComp, valradex.Data.Cloud.IMGCloud CleanPoints, valradex.Data.Cloud.IMGCloud BadPoints, int iOptions = 0, double iAngle = 90.0, double Tolerance = -1.0, ProgressDelegate iThermo = null);
         int CleanWithLocalNormal(double iAngle, valradex.Data.Cloud.IMGCloud oCleanPoints, valradex.Data.Cloud.IMGCloud oBadPoints, ProgressDelegate iThermo = null);
         /// <summary>
         /// PtChange is ref, so the method can report a change back to the caller.

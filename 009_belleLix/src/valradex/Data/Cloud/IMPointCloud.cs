@@ -47,7 +47,7 @@ namespace valradex.Data.Cloud
         /// <param name="iCloud">The point cloud that contains the points to add</param>
         /// <param name="iThermo">The thermometer managing the operation</param>
         /// <returns>True if the points have been added, false otherwise</returns>
-        bool AddCloud(valradex.Data.Cloud.IMPointCloud iCloud, valradex.Data.ProgressDelegate iThermo = null);
+        bool AddCloud(valradex.Data.Cloud.IMPointCloud iCloud, valradex.ProgressDelegate iThermo = null);
 
         /// <summary>
         /// Memory compaction of the target cloud.
@@ -84,7 +84,7 @@ namespace valradex.Data.Cloud
         /// <param name="iOnlyUndefinedNormal">Compute normal only for undefined normal default is unused</param>
         /// <param name="iThermo">The thermometer managing the operation</param>
         /// <returns>Exit code</returns>
-        valradex.Data.Cloud.MPointCloudExitCodeComputeNormal ComputeNormals(double iNeighborhoodSearchRadius = 0, bool iPatchByPatch = false, bool iLastPatch = false, bool iOnlyUndefinedNormal = false, valradex.Data.ProgressDelegate iThermo = null);
+        valradex.Data.Cloud.MPointCloudExitCodeComputeNormal ComputeNormals(double iNeighborhoodSearchRadius = 0, bool iPatchByPatch = false, bool iLastPatch = false, bool iOnlyUndefinedNormal = false, valradex.ProgressDelegate iThermo = null);
 
         /// <summary>
         /// Defines a patch in a point cloud.

@@ -1,0 +1,11 @@
+namespace belleLix.AutomotiveFeature.Circle.Plunged.HAm
+{
+	/// <summary>
+	/// Circle computed by this check, with the shared diagnostics.
+	/// </summary>
+	public class Output
+	{
+		public valradex.Data.Feature.IMFCircle ComputedCircle;
+		public belleLix.AutomotiveFeature.Data.AdditionalOutput OptionalData;
+	}
+}

@@ -1,0 +1,11 @@
+namespace belleLix.AutomotiveFeature.Contour.HighestPoint.BF
+{
+	/// <summary>
+	/// Point computed by this check, with the shared diagnostics.
+	/// </summary>
+	public class Output
+	{
+		public valradex.Data.Feature.IMFSurfacePoint ComputedPoint;
+		public belleLix.AutomotiveFeature.Data.AdditionalOutput OptionalData;
+	}
+}

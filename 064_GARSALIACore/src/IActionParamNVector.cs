@@ -1,0 +1,9 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A point action parameter.
+    /// </summary>
+    public interface IActionParamNVector : IActionParameter<NVector3>
+    {
+    }
+}

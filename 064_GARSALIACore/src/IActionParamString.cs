@@ -1,0 +1,10 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A string action parameter; as an option of a string list it can be the selected one.
+    /// </summary>
+    public interface IActionParamString : IActionParameter<string>
+    {
+        bool selected { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A ranged angle.
+    /// </summary>
+    public interface IAngleRangedDouble : IRangedDoubleWithUnits<UnitOfAngle.UnitType>
+    {
+    }
+}

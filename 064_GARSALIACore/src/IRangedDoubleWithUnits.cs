@@ -1,0 +1,9 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A ranged double action parameter in units.
+    /// </summary>
+    public interface IRangedDoubleWithUnits : IActionParameter<double>, IRangedDouble, IHaveUnits, IScalableParameter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A ranged temperature.
+    /// </summary>
+    public interface ITemperatureRangedDouble : IRangedDoubleWithUnits<UnitOfTemperature.UnitType>
+    {
+    }
+}

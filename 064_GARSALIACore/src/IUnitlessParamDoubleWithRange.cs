@@ -1,0 +1,9 @@
+namespace GARSALIA.Core
+{
+    /// <summary>
+    /// A ranged double without units.
+    /// </summary>
+    public interface IUnitlessParamDoubleWithRange : IActionParamDoubleWithRange
+    {
+    }
+}
