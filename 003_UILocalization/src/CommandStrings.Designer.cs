@@ -1633,6 +1633,12 @@ namespace UI.Localization {
             }
         }
         
+        public static string LicenseNoCloudOperations {
+            get {
+                return ResourceManager.GetString("LicenseNoCloudOperations", resourceCulture);
+            }
+        }
+        
         public static string Load_Layout_Template {
             get {
                 return ResourceManager.GetString("Load_Layout_Template", resourceCulture);
