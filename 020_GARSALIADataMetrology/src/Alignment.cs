@@ -6,7 +6,6 @@ using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Data_Framework;
 using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.Data.Metrology.Properties;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.Fitting;
 using GARSALIA.Geometry;
@@ -722,7 +721,7 @@ public class Alignment
 		{
 			var vg = GetVectorGroupOrAdd();
 			Behavior.OnVectorGroupOptionEnabled(this);
-			bld.AddNotificationToQueue(new ToyCleaned(vg));
+			bld.AddNotificationToQueue(new ToyUpdated(vg));
 		}
 		else
 		{
@@ -821,7 +820,7 @@ public class Alignment
 		return new List<NVector3>();
 	}
 
-	public (bool x, bool y, bool z) GetComponentsInUse()
+	public (bool X, bool Y, bool Z) GetComponentsInUse()
 	{
 		// Without a regional behavior, all three components count as in use.
 		return ((Behavior as IComputeRegionalValuesOutput)?

@@ -69,7 +69,7 @@ namespace GARSALIA.Data.Metrology
 		public StatisticsDouble LastFitStatsZ { get; set; }
 		public StatisticsDouble LastFitStatsMag { get; set; }
 
-		public override (NScalingTransform valuesSequence, Dictionary<Instrument, NTransform> contribs, string errorMessage) PerformAlignment(ComputeInformation computeInfo, Alignment align)
+		public override (NScalingTransform, Dictionary<Instrument, NTransform>, string) PerformAlignment(ComputeInformation computeInfo, Alignment align)
 		{
 			// Every run starts from empty pairs, residuals and statistics, so an early return
 			// never leaves values from an earlier run looking current.
@@ -161,7 +161,7 @@ namespace GARSALIA.Data.Metrology
 					?? WeightToyFactory.CreateDefault<WeightVectorValue>()).IsZero())
 						continue;
 
-				nominals.Add(nominalFeatAndCubby.toy);
+				nominals.Add((IPointReducible)nominalFeatAndCubby.toy);
 			}
 
 			// Every row starts as unused here. Rows rebuilt after a successful fit are set to

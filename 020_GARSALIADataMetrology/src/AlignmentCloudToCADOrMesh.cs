@@ -1,8 +1,6 @@
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
-using GARSALIA.Core.MutableTriangles;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Tolerancing;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Data.Metrology.Physical_Toys;
@@ -106,7 +104,7 @@ namespace GARSALIA.Data.Metrology
         /// This method modifies the results container when at the end of the computation
         /// No changes are made to the building. Marking things false dirty is handled in some other place.
         /// </summary>
-        public override (NScalingTransform tf, Dictionary<Instrument, NTransform> actualInstrumentSnapshots, string errormsg) PerformAlignment(ComputeInformation computeInfo, Alignment align)
+        public override (NScalingTransform, Dictionary<Instrument, NTransform>, string) PerformAlignment(ComputeInformation computeInfo, Alignment align)
         {
             // Clear out any projection tasks from the previous iteration
             this._projectionTask = null;
@@ -485,7 +483,7 @@ namespace GARSALIA.Data.Metrology
 
         #region IFitOutput Members
 
-        public (bool outr, bool outtheta, bool outPhi) GetComponentsInUse()
+        public (bool X, bool Y, bool Z) GetComponentsInUse()
         {
             return (true, true, true);
         }

@@ -42,7 +42,7 @@ namespace GARSALIA.Data.Metrology
 			align.GetPrescribedChildsToyOrAdd(PrescribedChild.Datum_Inputs);
 		}
 
-		public override (NScalingTransform computedTransform, Dictionary<Instrument, NTransform> computedInstrumentTransforms, string errors) PerformAlignment(ComputeInformation computeInfo, Alignment align)
+		public override (NScalingTransform, Dictionary<Instrument, NTransform>, string) PerformAlignment(ComputeInformation computeInfo, Alignment align)
 		{
 			HashSet<GDTCheckToy> checkChildToys = align.GetInputBucket(false).GetChildToysOfTypeAndDrillContainers<GDTCheckToy>();
 

@@ -24,8 +24,8 @@ public class AlignmentFrameToFrame : AlignmentBehavior
 
 public override string DescriptiveName => Strings.Frame_Alignment;
 
-    public override (NScalingTransform snapshotTrans, Dictionary<Instrument, NTransform> cadTrans,
-        string computeError) PerformAlignment(ComputeInformation computeInfo, Alignment align)
+    public override (NScalingTransform, Dictionary<Instrument, NTransform>,
+        string) PerformAlignment(ComputeInformation computeInfo, Alignment align)
     {
         var bldg = (MetrologyBuilding)computeInfo.Building;
         NTransform result = null;

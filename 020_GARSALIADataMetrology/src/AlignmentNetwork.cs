@@ -226,7 +226,7 @@ private static readonly ILogIt logger = LogItFactory.Instance.GetLogger(nameof(A
             if (!fitToNominal.Guess() || !fitToNominal.RunFit(default))
                 return ComputationFailed(Strings.Failed_to_compute_nominal_alignment, computeInfo);
 
-            NominalFitResults = fitToNominal.GetStatistics(returnCloudStats: false);
+            NominalFitResults = fitToNominal.GetStatistics();
             NominalErrorSet = BestFitPointsHelper.GetErrorSetFromFit(fitToNominal);
             nominalAlignTrans = fitToNominal.trans;
         }

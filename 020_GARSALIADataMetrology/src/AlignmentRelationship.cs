@@ -123,7 +123,7 @@ namespace GARSALIA.Data.Metrology
 
         InstrumentVariableCoupler instCoupler;
 
-        public override (NScalingTransform scaling, Dictionary<Instrument, NTransform> transforms, string failMessage) PerformAlignment
+        public override (NScalingTransform, Dictionary<Instrument, NTransform>, string) PerformAlignment
             (
             ComputeInformation computeInfo,
             Alignment align

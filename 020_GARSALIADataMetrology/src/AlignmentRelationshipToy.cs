@@ -11,7 +11,6 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.Fitting;
 using GARSALIA.GDT;
-using GARSALIA.GDT.Helpers;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
 using GARSALIA.Optimization;

@@ -1,7 +1,6 @@
 using GARSALIA.Data.Framework;
 using GARSALIA.Geometry;
 using GARSALIA.Core;
-using GARSALIA.Data.Framework.Utilities;
 
 namespace GARSALIA.Data.Metrology
 {

@@ -264,7 +264,7 @@ public abstract class CADBehaviorBase : GeometryBehavior
         // A warning is queued whenever filtering succeeds; its last argument follows whether the
         // fit inside the filter succeeded.
         GeneralMessage message = new GeneralMessage(string.Format(Strings.Surface_Filter_Warning, parentConstruction.Name), TimeSpan.Zero, false, parentConstruction, !result.fitFailed);
-        this.parentConstruction.AsThing().GetBuilding()!.AddNotificationToQueue(message);
+        this.parentConstruction.GetBuilding()!.AddNotificationToQueue(message);
 
 
         // Projects the filtered nominal points again, which replaces ProjectionTask.Results.

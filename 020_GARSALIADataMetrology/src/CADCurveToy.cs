@@ -7,7 +7,6 @@ using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Core.ExtensionMethods;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Utilities;
 using GARSALIA.Geometry;
 using GARSALIA.Optimization;
 using Point = System.Drawing.Point;

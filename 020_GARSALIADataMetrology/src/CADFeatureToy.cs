@@ -4,7 +4,6 @@ using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Geometry;
-using GARSALIA.Core.Log;
 using System.Threading;
 using GARSALIA.Optimization;
 

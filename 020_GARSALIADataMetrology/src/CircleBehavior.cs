@@ -4,7 +4,6 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Geometry;
-using GARSALIA.Core.Output;
 using GARSALIA.Fitting.Geometry;
 using static GARSALIA.Geometry.CircleFactory;
 using GARSALIA.Logging;

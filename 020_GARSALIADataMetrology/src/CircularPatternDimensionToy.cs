@@ -7,7 +7,6 @@ using GARSALIA.CADAlignment;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Tolerance.Criteria;
-using GARSALIA.Data.Metrology_Polymath;
 using GARSALIA.Fitting;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;

@@ -5,7 +5,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Configuration;
-using GARSALIA.Data.Metrology.Garrolor;
 
 namespace GARSALIA.Data.Metrology
 {

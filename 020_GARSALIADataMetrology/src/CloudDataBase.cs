@@ -69,7 +69,7 @@ namespace GARSALIA.Data.Metrology
             throw new NotImplementedException();
         }
 
-        public (bool xInUse, bool yInUse, bool zInUse) GetComponentsInUse()
+        public (bool X, bool Y, bool Z) GetComponentsInUse()
         {
             throw new NotImplementedException();
         }

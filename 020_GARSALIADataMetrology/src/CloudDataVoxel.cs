@@ -149,5 +149,11 @@ namespace GARSALIA.Data.Metrology
 				return cloud.GetDirectionsByIndex(indices);
 			}
 		}
+
+		public override void EnableRegionalValues()
+		{
+			// AddData drops values, so a voxel cloud cannot hold regional values.
+			throw new NotSupportedException("A voxel cloud keeps no point values.");
+		}
 	}
 }

@@ -9,7 +9,6 @@ using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Data_Framework;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting;
-using GARSALIA.GDT.Helpers;
 using GARSALIA.Logging;
 
 namespace GARSALIA.Data.Metrology

@@ -2,7 +2,6 @@ using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Callouts;
 using GARSALIA.Data.Metrology.Extensions;
 using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.Data.Metrology.Tolerance;
@@ -208,7 +207,7 @@ namespace GARSALIA.Data.Metrology
 		{
 			return (MyComputable as IComputeRegionalValuesOutput)?.GetDeltasForRegion(center, radius);
 		}
-		public (bool useX, bool useY, bool useZ) GetComponentsInUse()
+		public (bool X, bool Y, bool Z) GetComponentsInUse()
 		{
 			// With no regional-values computable, all three axes count as in use.
 			return (MyComputable as IComputeRegionalValuesOutput)?.GetComponentsInUse() ?? (true, true, true);
@@ -252,7 +251,7 @@ namespace GARSALIA.Data.Metrology
 		[CanBeNull]
 		public ISetToleranceDeviation GetTolerance()
 		{
-			return this.GetTolerance<CloudToy>();
+			return OutputToyToleranceHelper.GetTolerance<CloudToy>(this);
 		}
 
 		ISetHighTolerance IToleranceProvider<ISetHighTolerance>.GetTolerance()

@@ -15,10 +15,9 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.Data;
 using GARSALIA.Core.ExtensionMethods;
-using GARSALIA.Data.Metrology.Output_Toys;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Geometry;
-using Strings = GARSALIA.Data.Localization.Strings;
+using Strings = GARSALIA.Data.Metrology.Strings;
 using GARSALIA.Fitting;
 using GARSALIA.CADAlignment;
 
@@ -259,7 +258,7 @@ namespace GARSALIA.Data.Metrology
             return deltas;
         }
 
-        public (bool UseX, bool UseY, bool UseZ) GetComponentsInUse() =>
+        public (bool X, bool Y, bool Z) GetComponentsInUse() =>
             (Settings.UseX, Settings.UseY, Settings.UseZ);
 
         /// <summary>
@@ -617,7 +616,7 @@ namespace GARSALIA.Data.Metrology
                     foreach (var cad in cads)
                     {
                         var refMeshWasReparied = false;
-                        var refMesh = ProviderStubHub.MeshingOperations.MakeMeshFromCAD(cad.Model, GetBuildingUnits(), Settings.MeshMaxEdgeLength, ref refMeshWasReparied, cancelToken);
+                        var refMesh = ProviderStubHub.MeshingOperations.MakeMeshFromCAD(cad.Model, GetBuildingUnits(), Settings.MeshMaxEdgeLength, out refMeshWasReparied, cancelToken);
                         referenceMesh.Append(refMesh);
                     }
                 }
@@ -847,7 +846,7 @@ namespace GARSALIA.Data.Metrology
                     _meshForOutput.Valid = false;
                     return _meshForOutput;
                 case PrescribedChild.CloudOutput:
-                    _cloudForOutput ??= new Cloud(string.Empty,Physical_Toys.CloudType.Error);
+                    _cloudForOutput ??= new Cloud(string.Empty,global::CloudType.Error);
                     _cloudForOutput.Valid = false;
                     return _cloudForOutput;
             }

@@ -1,7 +1,7 @@
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Framework;
-using Criteria = GARSALIA.Data.Framework.Criteria;
+using Criteria = GARSALIA.Data.Metrology.Criteria;
 
 namespace GARSALIA.Data.Metrology
 {

@@ -51,6 +51,7 @@ namespace GARSALIA.Data.Metrology
 
 		public void GetEndPoints(out NVector3 ptA, out NVector3 ptB)
 		{
+			ptA = ptB = NVector3.Invalid;
 			this.ConeGeom.GetEndPoints(ref ptA, ref ptB);
 		}
 

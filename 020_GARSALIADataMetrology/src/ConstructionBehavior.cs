@@ -1,3 +1,9 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Framework.Interfaces;
+using GARSALIA.Data.Metrology.Tolerance;
+using GARSALIA.Fitting;
+
 namespace GARSALIA.Data.Metrology;
 
 /// <summary>

@@ -1,3 +1,7 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology.Interfaces;
+
 namespace GARSALIA.Data.Metrology;
 
 [Blur("ConstructionBehaviorSettings", 1)]

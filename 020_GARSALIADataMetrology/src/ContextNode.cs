@@ -32,7 +32,7 @@ namespace GARSALIA.Data.Metrology
             base.MakeRequiredChildren();
             // The data node and measurement order are required children, so DataNode and PlayList
             // can cast their prescribed child without a null check.
-            AddChild(new Cubby(new Node(ExcludeFromPath: false) { Name = "Metrology Data" }, PrescribedChild.MetrologyDataWrapper), true, true);
+            AddChild(new Cubby(new Node(false) { Name = "Metrology Data" }, PrescribedChild.MetrologyDataWrapper), true, true);
             AddChild(new Cubby(new PlayList() { Name = "Measurement Order" }, PrescribedChild.PlayList), true, true);
         }
 

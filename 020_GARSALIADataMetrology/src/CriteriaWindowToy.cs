@@ -23,7 +23,7 @@ public class CriteriaWindowToy : MetrologyBuildingToy, IUpdateWhenWalked
 	{
 		base.Serialize(s);
 		// Criteria are written as a list and read back with ReadList in the same position.
-		s.Write<Criteria>(WindowCriteriaList);
+		s.Write(WindowCriteriaList);
 	}
 
 	protected CriteriaWindowToy(BlurSerializer s)

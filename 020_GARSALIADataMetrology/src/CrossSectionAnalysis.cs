@@ -9,7 +9,7 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.Geometry;
-using Strings = GARSALIA.Data.Metrology.Properties.Resources;
+using Strings = GARSALIA.Data.Metrology.Strings;
 
 namespace GARSALIA.Data.Metrology
 {
@@ -325,7 +325,7 @@ namespace GARSALIA.Data.Metrology
                     return AddPrescribedChild(new InputBucket(), pc);
 
                 case PrescribedChild.Output_SectionCut:
-                    return AddPrescribedChild(new Node(canHaveDataOrBeDeleted: true), pc);
+                    return AddPrescribedChild(new Node(true), pc);
             }
             return base.MakePrescribedChild(pc);
         }

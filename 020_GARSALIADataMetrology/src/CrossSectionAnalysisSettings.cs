@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Tolerance;
-using GARSALIA.Data.Metrology.Toys;
 
 namespace GARSALIA.Data.Metrology
 {

@@ -9,7 +9,6 @@ using GARSALIA.Core;
 using GARSALIA.Core.Octrees;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Metrology.Icons;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Geometry;

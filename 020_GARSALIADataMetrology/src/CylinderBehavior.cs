@@ -8,7 +8,7 @@ using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
-using Criteria = GARSALIA.Data.Framework.Criteria;
+using Criteria = GARSALIA.Data.Metrology.Criteria;
 
 namespace GARSALIA.Data.Metrology
 {

@@ -1,7 +1,7 @@
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using Criteria = GARSALIA.Data.Framework.Criteria;
+using Criteria = GARSALIA.Data.Metrology.Criteria;
 
 namespace GARSALIA.Data.Metrology
 {

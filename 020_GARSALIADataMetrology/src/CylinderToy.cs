@@ -59,6 +59,7 @@ namespace GARSALIA.Data.Metrology
 
 		public void GetEndPoints(out NVector3 ptA, out NVector3 ptB)
 		{
+			ptA = ptB = NVector3.Invalid;
 			this.CylinderGeom.GetEndPoints(ref ptA, ref ptB);
 		}
 

@@ -1,9 +1,7 @@
 using System.Drawing.Imaging;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Building;
 using GARSALIA.Data.Metrology.Drawings;
-using GARSALIA.Data.Metrology.Views;
 
 namespace GARSALIA.Data.Metrology
 {

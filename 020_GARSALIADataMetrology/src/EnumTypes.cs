@@ -72,7 +72,11 @@ public enum ConstructionMethod
     ExtractFromMesh,
     AtPointWithRadius,
     FromTangentLinesAtRadius,
-    MeasuredGeometry
+    MeasuredGeometry,
+    ExtractFromPoints,
+    /// <summary>No construction has run yet.</summary>
+    Empty = Unknown,
+    Invalid = Unknown
 }
 
 #endregion
@@ -214,6 +218,8 @@ public enum Criteria
     /// </summary>
     CustomLength = 300,
     CustomAngle = 301,
+    Distance = CustomLength,
+    Angle = CustomAngle,
 }
 
 /// <summary>

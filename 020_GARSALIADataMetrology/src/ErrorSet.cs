@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 using GARSALIA.Fitting;
 using GARSALIA.Geometry;
 
@@ -133,7 +134,7 @@ namespace GARSALIA.Data.Metrology
         /// <summary>
         /// Sources are matched to errors by index, so both lists must be in the same order.
         /// </summary>
-        public void SetSourceEntities(List<object> sources, bool setNames)
+        public void SetSourceEntities(List<object> sources, bool setNames = false)
         {
             if (sources==null)
                 return;

@@ -1,12 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Import;
-using GARSALIA.Data.Framework.Notifications;
-using GARSALIA.Data.Framework.Notifications.Notifications;
-using GARSALIA.Data.Framework.Undo;
-using GARSALIA.Data.Metrology.Building;
-using GARSALIA.Data.Metrology.Datums;
-using GARSALIA.Data.Metrology.NominalAlignment;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.GDT;
 using GARSALIA.Geometry;

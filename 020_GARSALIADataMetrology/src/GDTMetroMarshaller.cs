@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Core.Tolerance;
-using GARSALIA.CoreUtilities;
 using GARSALIA.CADAlignment;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Constructions;

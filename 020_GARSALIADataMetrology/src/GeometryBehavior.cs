@@ -79,7 +79,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 	public GeometryConstruction TypedConstruction => (GeometryConstruction)parentConstruction;
 	public GeometryConstructionBehaviorSettings TypedSettings => (GeometryConstructionBehaviorSettings)Settings;
 
-	GeometryBase GeometryType => this.MakeToy().PhysicalToyOrNull()?.GetGeometry();
+	GeometryBase GeometryType => (this.MakeToy() as PhysicalToy)?.GetGeometry();
 
 	#region Outputs and Visualization
 
@@ -849,7 +849,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 				if (ib.AllToys.Count < 1) { return Strings.Insufficient_Data; }
 				if (ib.AllToys.Count != 1 || ib.PhysicalToys.Count != 1) { return Strings.Invalid_inputs; }
 				var geom = ib.PhysicalToys[0].GetGeometry();
-				var selfToy = this.MakeToy().PhysicalToyOrNull();
+				var selfToy = this.MakeToy() as PhysicalToy;
 				// MeasuredGeometry needs one physical input whose geometry has exactly the runtime
 				// type this behavior produces.
 				if (geom == null || selfToy!.GetGeometry().GetType() != geom.GetType())

@@ -4,7 +4,9 @@ using System.Collections;
 using System.Collections.Concurrent;
 using System.Linq;
 using Core;
+using Core.ExtensionMethods;
 using Data.Framework;
+using Data.Framework.Interfaces;
 using Fitting.Geometry;
 using Geometry;
 using Logging;
@@ -361,7 +363,7 @@ public class GeometryConstruction
 		if (GetNominal() == null)
 		{
 			var bld = (MetrologyBuilding)computeInfo.Building;
-			if (beh.AutoExtractNearbyNominal(GetActualPhysicalToy().GetGeometry(), bld))
+			if (beh.AutoExtractNearbyNominal(GetActualPhysicalToy().GetGeometry(), bld, computeInfo.ToyRemover))
 			{
 				logger.Info($"Spawned change triggered -- we extracted a nominal for {this}");
 				bld.AddNotificationToQueue(new MetrologyBuildingGeometryConstructionNominalAutoExtracted(GetNominalCubby()));
@@ -405,7 +407,7 @@ public class GeometryConstruction
 		return pc switch
 		{
 			PrescribedChild.GdtBucket => AddPrescribedChild(new GdtNode(), pc),
-			PrescribedChild.CardinalPointsParent => AddPrescribedChild(new Node(canHoldItems: true), pc),
+			PrescribedChild.CardinalPointsParent => AddPrescribedChild(new Node(true), pc),
 			_ => base.MakePrescribedChild(pc),
 		};
 	}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Fitting.Geometry;
-using GARSALIA.GDT.CMM.Implementation;
 
 namespace GARSALIA.Data.Metrology
 {

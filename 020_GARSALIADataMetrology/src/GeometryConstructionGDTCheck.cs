@@ -134,7 +134,7 @@ namespace GARSALIA.Data.Metrology
                 case PrescribedChild.DatumA:
                 case PrescribedChild.DatumB:
                 case PrescribedChild.DatumC:
-                    return this.AddPrescribedChild(new Node(isFrozen: true), pc, false);
+                    return this.AddPrescribedChild(new Node(true), pc, false);
                 case PrescribedChild.DirectionFeaturesBucket:
                     return this.AddPrescribedChild(new InputBucket(), pc);
                 default:
@@ -196,7 +196,7 @@ namespace GARSALIA.Data.Metrology
             {
                 foreach(var cubbyWhoHoldsMe in ((Toy)owningFeature).GetCubbiesWhoHoldMe())
                 {
-                    var theBucketWhoHoldsMe = cubbyWhoHoldsMe.Parent.GetFirstHolderOfMe();
+                    var theBucketWhoHoldsMe = cubbyWhoHoldsMe.Parent.GetToy().GetFirstHolderOfMe();
                     switch(theBucketWhoHoldsMe.ChildTag)
                     {
                         case PrescribedChild.DatumA:

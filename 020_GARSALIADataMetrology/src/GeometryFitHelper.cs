@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 using GARSALIA.Core.ExtensionMethods;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;

@@ -1,6 +1,6 @@
+using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Constructions;
-using GARSALIA.Data.Metrology.Instances;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Metrology

@@ -217,7 +217,7 @@ namespace GARSALIA.Data.Metrology
         public void AddScaleToInstrument( double scaleFactor )
         {
             var trans = InstTrans.MakeCopy();
-            _ = trans.PostMultiplyScale( scaleFactor );
+            trans.PostMultiplyScale( scaleFactor );
             InstTrans = trans;
         }
 

@@ -91,7 +91,7 @@ namespace GARSALIA.Data.Metrology
                 // The step from the previous delta to the new one, new times inverse of old, is
                 // only stored when storeDelta is true.
                 InstrumentDeltaTransInWorldFromLastPosition = trans * !DeltaTrans;
-                _ = InstrumentDeltaTransInWorldFromLastPosition.Normalize();
+                InstrumentDeltaTransInWorldFromLastPosition.Normalize();
             }
             DeltaTrans = trans;
             foreach (var instrument in OriginalInstrumentTransforms.Keys)
@@ -99,7 +99,7 @@ namespace GARSALIA.Data.Metrology
                 // Every coupled instrument is reset to its original transform with the same delta
                 // applied, so all of them move as one rigid group.
                 instrument.InstTrans = DeltaTrans * OriginalInstrumentTransforms[instrument];
-                _ = instrument.InstTrans.Normalize();
+                instrument.InstTrans.Normalize();
             }
         }
 

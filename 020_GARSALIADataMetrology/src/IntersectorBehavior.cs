@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
+using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Constructions.Intersector;
-using GARSALIA.Data.Metrology.Instances;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Metrology

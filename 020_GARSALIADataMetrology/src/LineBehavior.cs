@@ -4,9 +4,7 @@ using System.Linq;
 using GARSALIA.CADAlignment;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Building;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Framework.Undo;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Fitting;
 using GARSALIA.Fitting.Geometry;
@@ -354,8 +352,8 @@ namespace GARSALIA.Data.Metrology
       }
 
       var t = DataExtractionHelpers.GetNominalAndActualToys(objectToys);
-      var pointToysNominal = t.nominal;
-      var pointToys = t.actual.GetSpecificToys<Toy>();
+      var pointToysNominal = t.Nominal;
+      var pointToys = t.Actual.GetSpecificToys<Toy>();
 
       List<NVector3> pointToyNormal = pointToysNominal.GetSpecificToys<Toy>().OfType<PointToy>().Select(pt => pt.Normal).Where(n => n.IsValid()).ToList();
       if (pointToyNormal.HasElements())

@@ -328,7 +328,7 @@ public class MeshMaker : MetrologyBuildingToy, IComputableTransformable, IComput
             _shouldDetermineSettingsFromDataNextCompute = false;
         }
 
-        var newMesh = generator.CreateGeneralMesh(allPoints, allDirections, Settings.GeneratorSettings, out errMsg,
+        var newMesh = generator.CreateGeneralMesh(allPoints, allDirections, Settings.GeneratorSettings, ref errMsg,
             cancelToken);
         if (newMesh == null)
         {

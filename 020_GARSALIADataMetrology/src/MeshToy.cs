@@ -268,7 +268,7 @@ namespace GARSALIA.Data.Metrology
             return _meshData;
         }
 
-        public NMesh GetMeshDataInWorld(bool asReferenceIfPossible)
+        public NMesh GetMeshDataInWorld(bool asReferenceIfPossible = false)
         {
             if (this.Transform.IsIdentity() && asReferenceIfPossible)
             {

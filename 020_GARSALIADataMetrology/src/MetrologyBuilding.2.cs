@@ -4,12 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using GARSALIA.CloudOperations.Threading;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Metrology.Alignments;
-using GARSALIA.Data.Metrology.Calcs;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Instruments;
@@ -223,7 +220,7 @@ namespace GARSALIA.Data.Metrology
                         List<PointToy> kids = null;
 
                         // all centerpoints are defined in the detector space... push them principal space.
-                        if (trig.OutputMode == LinkedOutputMode.Nested)
+                        if (trig.OutputMode == MeasurementTriggerOutputMode.AllTogether)
                         {
                             var complete = trig.GetOutputNode().GetDirectChildToys();
                             kids = complete.OfType<PointToy>().ToList();
@@ -572,7 +569,7 @@ namespace GARSALIA.Data.Metrology
                         {
                             if (priorPoint.MyComputable != null)
                             {
-                                ComputeEngine.MarkDirty(priorPoint.MyComputable);
+                                ComputeEngine.MarkDirty((Thing)priorPoint.MyComputable);
                             }
                         }
                         ComputeEngine.MarkDirty(gf);
@@ -1733,24 +1730,24 @@ namespace GARSALIA.Data.Metrology
                                             foreach (var ob in targ.GetObservations())
                                             {
                                                 ob.SetInstrument(bathroom);
-                                                if (hasXform != null)
+                                                if (hasXform != null && ob is ObservationXyz xyz)
                                                 {
                                                     // Invalid measurements and directions are left
                                                     // unchanged. Directions are transformed by rotation
                                                     // only.
-                                                    if (ob.Measurement.IsValid())
+                                                    if (xyz.Measurement.IsValid())
                                                     {
-                                                        ob.Measurement = hasXform * ob.Measurement;
+                                                        xyz.Measurement = hasXform * xyz.Measurement;
                                                     }
 
-                                                    if (ob.ApproachDirection.IsValid())
+                                                    if (xyz.ApproachDirection.IsValid())
                                                     {
-                                                        ob.ApproachDirection = hasXform.MultiplyRot(ob.ApproachDirection);
+                                                        xyz.ApproachDirection = hasXform.MultiplyRot(xyz.ApproachDirection);
                                                     }
 
-                                                    if (ob.ProbingDirection.IsValid())
+                                                    if (xyz.ProbingDirection.IsValid())
                                                     {
-                                                        ob.ProbingDirection = hasXform.MultiplyRot(ob.ProbingDirection);
+                                                        xyz.ProbingDirection = hasXform.MultiplyRot(xyz.ProbingDirection);
                                                     }
                                                 }
                                             }

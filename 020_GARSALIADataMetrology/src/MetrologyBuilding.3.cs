@@ -8,25 +8,17 @@ using GARSALIA.CloudOperations;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Core.Interfaces;
-using GARSALIA.Core.Units;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Constructions.Builtins.ContextToys;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
-using GARSALIA.Data.Metrology.Constructions.TransformationConstructions;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.GDT.GdtCheckTypes;
 using GARSALIA.Logging;
-using GARSALIA.Meshing.BuildingMeshers;
 
 namespace GARSALIA.Data.Metrology
 {
     public partial class MetrologyBuilding : Building
     {
-        private readonly DisplayConverter converter;
-        private SettingsRepository settingsBucket;
-
         public bool FixHierarchyIfNeeded()
         {
             bool corruptionFound = false;

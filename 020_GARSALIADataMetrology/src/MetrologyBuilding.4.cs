@@ -6,7 +6,7 @@ using GARSALIA.Data.Metrology.Data_Framework;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
-using static GARSALIA.Core.ProviderStubHub;
+using static GARSALIA.Data.Metrology.ProviderStubHub;
 
 namespace GARSALIA.Data.Metrology;
 
@@ -398,7 +398,7 @@ public partial class MetrologyBuilding : Building
     /// A alignment is not allowed to active, if any of the existing active alignments contain the same instrumens, because
     /// alignments based on same instruments will override each other.
     /// </summary>
-    public List<Alignment> SetAlignmentActive(Alignment alignmentToSet, bool active)
+    public List<Alignment> SetAlignmentActive(Alignment alignmentToSet, bool active = true)
     {
         List<Alignment> alignmentsWithConflictingInstruments = new();
         if (active)

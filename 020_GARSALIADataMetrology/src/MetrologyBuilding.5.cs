@@ -1,5 +1,4 @@
 using GARSALIA.CAD;
-using GARSALIA.CAD.Step.FeatureHolders;
 using GARSALIA.CADAlignment;
 using GARSALIA.CloudOperations;
 using GARSALIA.Core;
@@ -7,31 +6,18 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Instruments;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Data.Metrology.MetrologyBuilding_Views.WPF;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.Data.Metrology.Reporting_Toys;
-using GARSALIA.Data.Metrology.Reporting_Toys.Drawing_Toys;
-using GARSALIA.Exceptions;
 using GARSALIA.Geometry;
 using GARSALIA.GDT;
 using GARSALIA.Logging;
 using GARSALIA.Meshing;
-using GARSALIA.Meshing.Decimation;
-using GARSALIA.Meshing.Mesh_Holders;
-using GARSALIA.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using GARSALIA.Data.Metrology.Reporting_Toys.Calc_Reportable_Toys;
-using GARSALIA.Data.Framework.Variables;
-using GARSALIA.Optimization.ConstraintSolver;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Optimization;
 using GARSALIA.Fitting;
-using GARSALIA.Data.Metrology.Toy_Agents_and_Helpers;
-using GARSALIA.Data.Metrology.Toy_Helpers;
-using GARSALIA.Core.Core_Classes;
 using System.Numerics;
 
 namespace GARSALIA.Data.Metrology
@@ -765,7 +751,7 @@ namespace GARSALIA.Data.Metrology
             // Settings are copied into a metrology-specific object so the measurement deletion
             // mode can be read even from the base settings type.
             settings.Set(tracker.settings);
-            if (settings.measDeletionMode == MeasDeletionMode.Remove)
+            if (settings.measDeletionMode == DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.RemoveTarget)
             {
                 //We're removing the target, so it will disappear, meaning everyone who held it is likely gone.
                 additionalCubbiesAffectedByTargetLoss.AddRange(tracker.GetRemainingHoldersOfToy(target));
@@ -807,7 +793,7 @@ namespace GARSALIA.Data.Metrology
             List<Cubby> additionalCubbies = new();
             // This cast requires the tracker's settings to be the metrology-specific type; any
             // other settings type throws here.
-            if(((DeletionTrackerMetrologyBuildingSettings)tracker.settings).measDeletionMode == MeasDeletionMode.Remove)
+            if(((DeletionTrackerMetrologyBuildingSettings)tracker.settings).measDeletionMode == DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.RemoveTarget)
             {
                 additionalCubbies.AddRange(tracker.GetRemainingHoldersOfToy(physToy));
             }

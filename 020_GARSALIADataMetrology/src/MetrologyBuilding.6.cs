@@ -8,33 +8,20 @@ using GARSALIA.CAD;
 using GARSALIA.CADAlignment;
 using GARSALIA.Catching;
 using GARSALIA.CloudOperations;
-using GARSALIA.CloudOperations.DatumSystems;
 using GARSALIA.Core;
-using GARSALIA.Core.Metadata;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
-using GARSALIA.Data.Metrology.Evaluations;
-using GARSALIA.Data.Metrology.GeoTols;
 using GARSALIA.Data.Metrology.Import;
 using GARSALIA.Data.Metrology.Import.ImportServices;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.GeoTols;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
 using GARSALIA.Optimization;
-using Strings=GARSALIA.Data.Metrology.Constructions.Strings;
-using GARSALIA.Data.Metrology.Alignment.Alignment_Functions;
-using GARSALIA.Data.Metrology.FailHandling;
-using GARSALIA.Data.Metrology.Cloud_Stuff.Meshing;
-using GARSALIA.Data.Metrology.BundleIterators;
-using LineToy = GARSALIA.Data.Metrology.Constructions.GeometryConstructions.LineToy;
-using SlotToy = GARSALIA.Data.Metrology.Constructions.GeometryConstructions.SlotToy;
-using ConstructionToy = GARSALIA.Data.Framework.ConstructionToy;
-using GARSALIA.Data.Metrology.LinearTemperatureCompensation;
-using GARSALIA.Data.BatchAlignment;
-using GARSALIA.PlugIn;
+using Strings=GARSALIA.Data.Metrology.Strings;
+using LineToy = GARSALIA.Data.Metrology.LineToy;
+using SlotToy = GARSALIA.Data.Metrology.SlotToy;
 
 namespace GARSALIA.Data.Metrology
 {
@@ -47,8 +34,6 @@ namespace GARSALIA.Data.Metrology
     #endregion
 
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("MetrologyBuilding");
-
-    private bool _disposed;
 
     /// <summary>
     /// This has all the logic necessary for the cleanup after the user agreed to delete something

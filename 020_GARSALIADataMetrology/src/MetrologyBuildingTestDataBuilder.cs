@@ -2,7 +2,6 @@ using GARSALIA.CAD;
 using GARSALIA.CADAlignment;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Attributes;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;

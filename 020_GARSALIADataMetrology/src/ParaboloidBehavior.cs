@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Building;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Fitting.Geometry;

@@ -2,7 +2,6 @@ using GARSALIA.Core;
 using GARSALIA.CADAlignment;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Metrology.Cloud_Operations;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting;

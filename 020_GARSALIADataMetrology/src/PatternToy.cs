@@ -4,7 +4,6 @@ namespace GARSALIA.Data.Metrology
     using System.Collections.Generic;
     using System.Linq;
     using GARSALIA.Core;
-    using GARSALIA.Core.Desktop;
     using GARSALIA.Data.Framework;
     using GARSALIA.Data.Metrology.GDT;
     using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;

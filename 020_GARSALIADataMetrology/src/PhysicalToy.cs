@@ -361,7 +361,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
     /// The existing CAD child is always removed first, so passing a null cadToy unlinks the CAD and
     /// clears the paths.
     /// </summary>
-    public void SetCadModelInfo(CADToy cadToy, List<string> theElementPaths)
+    public void SetCadModelInfo(CADToy cadToy, List<string> theElementPaths = null)
     {
         CADAnalysisErrorCode retCode = default;
         // First remove the existing CAD model.
@@ -400,7 +400,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
 
             // Each path is treated as a face of the full model. The subset is built from those
             // faces.
-            subCadModel = ProviderStubHub.CADAnalysis.CreateCADModelFromFaces(cadEntities, ref retCode);
+            subCadModel = ProviderStubHub.CADAnalysis.CreateCADModelFromFaces(cadEntities, out retCode);
             if (subCadModel == null || retCode != CADAnalysisErrorCode.SUCCESS)
             {
                 // Treat Error as a Warning and resume.
@@ -536,7 +536,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
         return offsets.Offset;
     }
 
-    public virtual double? GetProximityToFeature(TargetToy target, bool useRadialOffset)
+    public virtual double? GetProximityToFeature(TargetToy target, bool useRadialOffset = false)
     {
         GeometryBase geo = this.GetGeometry();
         if (geo == null)
@@ -577,7 +577,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
         }
 
         // Return a vector from the point to the projection.
-        return new Ray(tgt.Point, pn.point);
+        return new Ray(tgt.Point, pn.point - tgt.Point);
     }
 
     /// <summary>

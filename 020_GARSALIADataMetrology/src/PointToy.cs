@@ -205,9 +205,9 @@ namespace GARSALIA.Data.Metrology
 				// Take it back out of that coordinate system
 				NVector3 destFromTip = tipToTarget.MapPointToWorld (normalTrans);
 				// Return a ray from the tgtPt to that point
-				vec = new Ray (tgt.Point, destFromTip);
+				vec = new Ray (tgt.Point, destFromTip - tgt.Point);
 			} else {
-				vec = new Ray (tgt.Point, this.Point);	// Results in a zero-length vector
+				vec = new Ray (tgt.Point, this.Point - tgt.Point);	// Results in a zero-length vector
 			}
 			return vec;
 		}

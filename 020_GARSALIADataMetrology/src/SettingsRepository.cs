@@ -4,9 +4,6 @@ using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.GDT;
-using GARSALIA.Geometry.Surface;
-using GARSALIA.MetrologyAnalysis;
-using GARSALIA.Units;
 
 namespace GARSALIA.Data.Metrology
 {
@@ -306,6 +303,6 @@ namespace GARSALIA.Data.Metrology
             FilterMeltaRio = false;
         }
 
-        private IDefaultTolerances defaultTolerances = DefaultTolerances.CreateUsingDefaults(0.005);
+        private IDefaultTolerances defaultTolerances = GARSALIA.Data.Metrology.Tolerance.DefaultTolerances.CreateUsingDefaults(0.005);
     }
 }

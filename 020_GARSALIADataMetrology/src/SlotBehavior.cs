@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using GARSALIA.Core;
-using GARSALIA.Core.Collections;
 using GARSALIA.Data.Framework;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Logging;
 using GARSALIA.Geometry;
 using GARSALIA.CloudOperations;
-using GARSALIA.Core.Exceptions;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Fitting;
 using System.Threading;

@@ -2,11 +2,9 @@ using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Logging;
-using GARSALIA.Core.Collections;
 using GARSALIA.Fitting;
 using GARSALIA.CloudOperations;
 using GARSALIA.Optimization;
-using GARSALIA.Core.Exceptions;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Metrology

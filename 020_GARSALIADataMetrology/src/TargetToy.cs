@@ -159,7 +159,7 @@ namespace GARSALIA.Data.Metrology
 		}
 
 		public HashSet<Observation> GetObservations () {
-			Cubby contents = GetContributorsBucket ();
+			Thing contents = GetContributorsBucket ();
 			return contents?.GetDirectChildToysOfType<Observation>();
 		}
 
@@ -208,7 +208,7 @@ namespace GARSALIA.Data.Metrology
 		}
 
 		public override HashSet<INTransform> GetDirectContributors () {
-			Cubby contents = GetContributorsBucket ();
+			Thing contents = GetContributorsBucket ();
 			return contents?.GetDescendentToysOfType<INTransform> ();
 		}
 		#endregion

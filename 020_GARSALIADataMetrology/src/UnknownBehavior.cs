@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
+using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Constructions;
-using GARSALIA.Data.Metrology.Instances;
 using GARSALIA.Geometry;
 using GARSALIA.Fitting.Geometry;
 

@@ -267,7 +267,7 @@ namespace GARSALIA.Data.Framework
                             canDeleteAnyway = true;
                         }
 
-                        if (canBeDeleted == DeleteQueryResultType.DeleteOK || canDeleteAnyway)
+                        if (canBeDeleted == DeleteQueryResultType.Allowed || canDeleteAnyway)
                         {
                             HashSet<Cubby> visitedCubbies = tracker.MapDeletion(curCubby);
                             // A cubby is recorded as processed only when mapping visited
@@ -692,7 +692,7 @@ namespace GARSALIA.Data.Framework
         {
             Toy rootToy = Root.GetToy();
             rootToy.OnToyWillDetachFromBuilding();
-            List<Toy> descendents = rootToy.GetDescendentToysOfType<Toy>();
+            var descendents = rootToy.GetDescendentToysOfType<Toy>();
             foreach (Toy subObj in descendents)
             {
                 subObj.OnToyWillDetachFromBuilding();

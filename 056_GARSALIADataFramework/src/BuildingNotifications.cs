@@ -37,7 +37,7 @@ namespace GARSALIA.Data.Framework
 
     public class BuildingSweepingChanged : BuildingNotification
     {
-        public BuildingSweepingChanged(bool wasCancelled)
+        public BuildingSweepingChanged(bool wasCancelled = false)
         {
             WasCancelled = wasCancelled;
         }
@@ -90,7 +90,7 @@ namespace GARSALIA.Data.Framework
 
     public class GraphicsUpdate : BuildingNotification
     {
-        public GraphicsUpdate(Toy toyToGraphicallyUpdate, bool affectsCalloutAnchorPosition)
+        public GraphicsUpdate(Toy toyToGraphicallyUpdate, bool affectsCalloutAnchorPosition = false)
         {
             ToUpdate = toyToGraphicallyUpdate;
             AffectsCalloutAnchorPosition = affectsCalloutAnchorPosition;

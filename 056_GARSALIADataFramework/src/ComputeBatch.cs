@@ -13,7 +13,7 @@ public class ComputeBatch : IBlurSerializable
     /// With downstreamOnly the given things are not dirtied themselves; only their outputs, their
     /// holders, or a cubby's parent are walked.
     /// </summary>
-    public ComputeBatch(IEnumerable<Thing> toDirty, IComputable spawner, bool downstreamOnly = false)
+    public ComputeBatch(IEnumerable<Thing> toDirty, IComputable spawner = null, bool downstreamOnly = false)
     {
         DirtiedToys = new HashSet<IDirtManagement>();
         ToUpdateAfterBatch = new HashSet<Toy>();

@@ -12,7 +12,20 @@ namespace GARSALIA.Data.Framework
         BlockedComputedFeatureInput = 4,
         BlockedAnnotationContentRegion = 5,
         BlockedToyLocked = 6,
-        BlockedMisc=100
+        BlockedMisc=100,
+        CanDelete = Allowed,
+        Deleteable = Allowed,
+        Ok = Allowed,
+        yes_and_it_will_be_deleted = Allowed,
+        NotDeletable = BlockedNonDeletable,
+        Forbidden = BlockedNonDeletable,
+        no = BlockedNonDeletable,
+        Locked = BlockedToyLocked,
+        ForbiddenDeleteOfLockedToy = BlockedToyLocked,
+        ComputableComputedOutput = BlockComputableOutput,
+        ForbiddenDeleteOfIComputableOutput = BlockedMasterInput,
+        ComputedFeatureInput = BlockedComputedFeatureInput,
+        ForbiddenDeleteOfAnnotationInputRegion = BlockedAnnotationContentRegion
     }
 
 }

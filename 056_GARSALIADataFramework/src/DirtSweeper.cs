@@ -237,12 +237,12 @@ internal class DirtSweeper : IDisposable
 				_cancelTokenSource.Dispose();
 				_cancelTokenSource = new CancellationTokenSource();
 			}
-			_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, repeatable: true, this, stop: true));
+			_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, translateOnReceipt: true, this, killMessage: true));
 			// Toys left dirty by a sweep that was cancelled or failed are put back into this sweep
 			// as one extra batch.
 			if (_sweepingDirties.Any())
 			{
-				ComputeBatch item = new ComputeBatch(_sweepingDirties.OfType<Thing>(), null, ignoreDecohesion: false);
+				ComputeBatch item = new ComputeBatch(_sweepingDirties.OfType<Thing>(), null, downstreamOnly: false);
 				list.Add(item);
 				_sweepingDirties.Clear();
 			}
@@ -305,7 +305,7 @@ internal class DirtSweeper : IDisposable
 						((IComputable)item3).InvalidComputationReason = "ThisComputableIsCircular";
 						item3.Dirty = false;
 					}
-					GeneralMessage notification = new GeneralMessage("ComputationAbortedEarlyDueToCircularDependency", TimeSpan.Zero, repeatable: true);
+					GeneralMessage notification = new GeneralMessage("ComputationAbortedEarlyDueToCircularDependency", TimeSpan.Zero, translateOnReceipt: true);
 					_bldg.AddNotificationToQueue(notification);
 				}
 				lock (_sweepingDirties)
@@ -324,7 +324,7 @@ internal class DirtSweeper : IDisposable
 			{
 				if (_computeLimitReached)
 				{
-					_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, repeatable: true, this, stop: false));
+					_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, translateOnReceipt: true, this, killMessage: false));
 					_computeLimitReached = false;
 					// Only unstable computables that do not already have a reason are marked as
 					// aborted and reported as cancelled.
@@ -492,7 +492,7 @@ internal class DirtSweeper : IDisposable
 			UpdateWaiters(computable);
 		}
 		_bldg.AddNotificationToQueue(new ToyCleaned(computable));
-		Toy[] outputs = computable.GetOutputs();
+		IEnumerable<Toy> outputs = computable.GetOutputs() ?? new HashSet<Toy>();
 		foreach (Toy toy in outputs)
 		{
 			// Outputs that can get dirty but are not computables themselves are cleaned along with

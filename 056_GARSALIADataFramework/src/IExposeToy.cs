@@ -3,12 +3,14 @@ namespace GARSALIA.Data.Framework
     /// <summary>
     /// The type parameter is covariant, so a more derived toy can be exposed as a base toy.
     /// </summary>
-    public interface IExposeToy<out TToy> where TToy:Toy
+    public interface IExposeToy<out TToy> : IExposeToy where TToy:Toy
     {
         /// <summary>
         /// Return the toy being exposed by this interface
         /// </summary>
-        TToy GetToy();
+        new TToy GetToy();
+
+        Toy IExposeToy.GetToy() => GetToy();
     }
 
 }

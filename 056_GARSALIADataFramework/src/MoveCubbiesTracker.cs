@@ -84,7 +84,7 @@ namespace GARSALIA.Data.Framework {
                 }
                 // Removal comes before insertion so a same-parent move does not briefly hold the
                 // cubby twice.
-                oldParent.RemoveChild(cubby, markDirty: false);
+                oldParent.RemoveChild(cubby, notify: false);
                 int newIndex = _destinationParent.InsertChildAugmentToyNameIfNeeded(_destinationIndex, cubby,
                     out var toyRenamed, false, true);
                 // On a failed insert, only the current cubby is put back here. Earlier ones are
@@ -92,7 +92,7 @@ namespace GARSALIA.Data.Framework {
                 if (newIndex < 0) {
                     leaveEarly = true;
                     //put them back
-                    oldParent.InsertChild(oldIndex, cubby, false, true, compute: true);
+                    oldParent.InsertChild(oldIndex, cubby, false, true);
                     Exception = new DuplicateToySibling();
                     break;
                 }
@@ -150,8 +150,8 @@ namespace GARSALIA.Data.Framework {
                 var (cubby, oldParent, oldIndex, oldName) = moveActions[i];
                 var toy = cubby.GetToy();
                 var newParent = cubby.GetParent();
-                _destinationParent.RemoveChild(cubby, markDirty: false);
-                oldParent.InsertChild(oldIndex, cubby, false, computeEngineState: false, compute: true);
+                _destinationParent.RemoveChild(cubby, notify: false);
+                oldParent.InsertChild(oldIndex, cubby, false, notify: false);
                 if (oldName != null) {
                     toy.Name = oldName;
                     _building.AddNotificationToQueue(new ToyRenamed(toy));

@@ -22,7 +22,7 @@ namespace GARSALIA.Data.Framework {
         /// values added later, falls through to Actual, so a new nominal role must be added to the
         /// second group.
         /// </summary>
-        public static PrescribedChildContext GetPrescribedChildContext(PrescribedChild pc) {
+        public static PrescribedChildContext GetPrescribedChildContext(this PrescribedChild pc) {
             switch (pc) {
                 case PrescribedChild.Unprescribed:
                 case PrescribedChild.Inputs:

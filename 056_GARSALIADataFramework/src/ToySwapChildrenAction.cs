@@ -7,6 +7,26 @@ namespace GARSALIA.Data.Framework
     {
         DoNothing = 0,
         ReplaceNewWithOld = 1,
-        DetachFromOld = 2
+        DetachFromOld = 2,
+        A_New_Context_Copy,
+        AddChildrenToNewToy,
+        C_Distinct_Context_Copy,
+        CollapseInPlace,
+        DestroyChildren,
+        DropChildren,
+        HolderConnectionOnlyFirstChild,
+        JustDeleteTheChildren,
+        KeepHoldingChildren,
+        KeepOriginalHolders,
+        MakePrescribedChild,
+        MergeOld,
+        Move,
+        MoveChildren,
+        ReplaceChildrenInAllHolders,
+        ReplaceEquivalent,
+        SetReplacementChildrenToMatchOriginal,
+        TransferThemToNew,
+        UseReplacement,
+        UseReplacementSkipOriginalHolders
     }
 }

@@ -8,7 +8,8 @@ namespace GARSALIA.Core
         Null,
         None,
         notSet,
-        NotYetSet,
+        /// <summary>The same as Null: what a profile lookup returns when there is no match.</summary>
+        NotYetSet = Null,
         NotApplicable,
         AC_pluginState,
         AcAreaScan,

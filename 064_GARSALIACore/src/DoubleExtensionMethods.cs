@@ -8,6 +8,9 @@ namespace GARSALIA.Core
         /// <summary>Default tolerance of the comparisons.</summary>
         public const double DefaultTolerance = 1e-10;
 
+        /// <summary>The value limited to [min, max].</summary>
+        public static double Clamp(this double value, double min, double max) => System.Math.Min(System.Math.Max(value, min), max);
+
         /// <summary>
         /// True when a and b differ by at most tolerance. Equal values (including infinities) always
         /// match; two NaNs match only when checkForNanDupes is set.

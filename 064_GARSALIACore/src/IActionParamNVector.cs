@@ -3,7 +3,7 @@ namespace GARSALIA.Core
     /// <summary>
     /// A point action parameter.
     /// </summary>
-    public interface IActionParamNVector : IActionParameter<NVector3>
+    public interface IActionParamNVector : IActionParameter<NVector3>, ITransformableParameter
     {
     }
 }

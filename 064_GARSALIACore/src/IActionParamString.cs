@@ -5,6 +5,7 @@ namespace GARSALIA.Core
     /// </summary>
     public interface IActionParamString : IActionParameter<string>
     {
+        string defaultValue { get; }
         bool selected { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace GARSALIA.Core
     /// <summary>
     /// A ranged double action parameter in units.
     /// </summary>
-    public interface IRangedDoubleWithUnits : IActionParameter<double>, IRangedDouble, IHaveUnits, IScalableParameter
+    public interface IRangedDoubleWithUnits : IActionParamDoubleWithRange, IHaveUnits, IScalableParameter
     {
     }
 }

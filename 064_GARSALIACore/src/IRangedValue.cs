@@ -1,11 +1,10 @@
 namespace GARSALIA.Core
 {
     /// <summary>
-    /// A value with a default and a range.
+    /// The default and the range of a value.
     /// </summary>
     public interface IRangedValue<T>
     {
-        T value { get; set; }
         T defaultValue { get; }
         T MinRange { get; }
         T MaxRange { get; }

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Interfaces;
-using GARSALIA.Data.Metrology.Measurements;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting;
 using GARSALIA.Meshing;

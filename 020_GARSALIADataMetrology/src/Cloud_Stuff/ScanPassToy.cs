@@ -119,7 +119,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
     /// <summary>
     /// Creates an empty scan pass for receiving data from the instrument.
     /// </summary>
-    public ScanPassToy(string name, bool enableStripeFilter, ICloudOperations.StripeFilterConfiguration filterConfig, double planarOffset, double radialOffset)
+    public ScanPassToy(string name, bool enableStripeFilter, ICloudOperations.StripeFilterConfiguration filterConfig, double planarOffset = 0, double radialOffset = 0)
     {
         this.Name = name;
         Simulated = false;
@@ -342,7 +342,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
             {
                 // Here, we have to decide which data to store.
                 var storeRawData = true;
-                var testHolder = GetFirstHolderOfMe();
+                Thing testHolder = GetFirstHolderOfMe();
                 // Containers are skipped upward until the owning cloud is reached, whose
                 // PreserveRawDataOnSave decides whether raw data is written.
                 while (testHolder is InputBucket ||
@@ -742,7 +742,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
         Cubby ret;
 
         if (pc == PrescribedChild.Contributors)
-            ret = AddPrescribedChild(new InputBucket(), pc, onlyRealTransformers: true);
+            ret = AddPrescribedChild(new InputBucket(), pc, true);
         else
             ret = base.MakePrescribedChild(pc);
 

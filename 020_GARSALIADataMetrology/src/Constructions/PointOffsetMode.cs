@@ -7,5 +7,6 @@ public enum PointOffsetMode
 { 
     PointOffset,
     ReversePointOffset,
-    PointOffsetOverride
+    PointOffsetOverride,
+    NoOffset
 }

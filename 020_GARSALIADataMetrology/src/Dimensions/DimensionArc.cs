@@ -20,6 +20,15 @@ public class DimensionArc : Arc
     {
     }
 
+    /// <summary>An arc with the default extension lines of <see cref="ExtensionLine.CreateDefaultExtensionLinesForArc"/>.</summary>
+    public static DimensionArc CreateWithDefaultExtensionLines(Arc a)
+    {
+        var (lineA, lineB) = ExtensionLine.CreateDefaultExtensionLinesForArc(a);
+        lineA.GetEndPoints(out var a0, out _);
+        lineB.GetEndPoints(out var b0, out _);
+        return new DimensionArc(a, new ExtensionLine(a0, lineA.GetDirection(), null), new ExtensionLine(b0, lineB.GetDirection(), null));
+    }
+
     /// <summary>
     /// Read order must match Serialize: base arc first, then ExtA, then ExtB.
     /// </summary>

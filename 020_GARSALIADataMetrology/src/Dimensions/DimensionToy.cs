@@ -4,7 +4,6 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Data.Metrology.SpecificMetrologyTools.Desgin_Feature.Dimensions;
 
 #pragma warning disable CS0618 // Type or member is obsolete
 

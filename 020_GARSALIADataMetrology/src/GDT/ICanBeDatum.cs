@@ -11,5 +11,5 @@ public interface ICanBeDatum
     /// <summary>
     /// The geometries that make up the datum.
     /// </summary>
-    List<Constructions.GeometryConstructions.GeometryConstruction> Geometries { get; }
+    List<GARSALIA.Data.Metrology.GeometryConstruction> Geometries { get; }
 }

@@ -61,7 +61,7 @@ namespace GARSALIA.Data.Metrology.Import
 
                 playtarg.Data.AddChild(
                     new Cubby(measurement, PrescribedChild.None)
-                , swallowExistingCubbyOfThatType: false, markDirty: false);
+                , false);
 
 
                 toy = target;

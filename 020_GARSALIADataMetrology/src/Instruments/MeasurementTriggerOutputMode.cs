@@ -13,5 +13,6 @@ public enum MeasurementTriggerOutputMode
     /// AllTogether merges the results; SortedByTrigger splits them by trigger.
     /// </summary>
     AllTogether,
-    SortedByTrigger
+    SortedByTrigger,
+    Flat = AllTogether
 }

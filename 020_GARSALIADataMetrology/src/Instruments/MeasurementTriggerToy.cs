@@ -239,9 +239,9 @@ namespace GARSALIA.Data.Metrology.Instruments
 			switch( pc )
 			{
 			case PrescribedChild.TriggerBucket:
-				return AddPrescribedChild( new InputBucket(), pc, controlsOwnership: true );
+				return AddPrescribedChild( new InputBucket(), pc, true );
 			case PrescribedChild.TriggerOutput:
-				return AddPrescribedChild( new Node( metrologyRelated: true ), pc, controlsOwnership: true );
+				return AddPrescribedChild( new Node( true ), pc, true );
 			}
 
 			return base.MakePrescribedChild( pc );
@@ -455,7 +455,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 			var bld = GetBuilding();
 			if( bld is null )
 				return;
-			bld.ComputeEngine.MarkDirty( this, acceptChildDirtyCbks: false );
+			bld.ComputeEngine.MarkDirty( this, false );
 			bld.ComputeEngine.RequestSweep();
 		}
 

@@ -1,4 +1,3 @@
-using GARSALIA.Core.Threading;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using System.Collections.Generic;

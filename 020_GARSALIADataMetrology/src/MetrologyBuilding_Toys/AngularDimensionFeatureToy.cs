@@ -6,8 +6,6 @@ using GARSALIA;
 using GARSALIA.Geometry;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Framework.Interfaces.NavigationProperties.Parent;
-using GARSALIA.Data.Framework.Interfaces.NavigationProperties.Child;
 using GARSALIA.Data.Metrology.Dimensions;
 
 namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys

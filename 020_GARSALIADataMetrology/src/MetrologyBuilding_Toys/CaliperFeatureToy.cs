@@ -8,7 +8,6 @@ using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
-using GARSALIA.Resources;
 
 
 namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys;

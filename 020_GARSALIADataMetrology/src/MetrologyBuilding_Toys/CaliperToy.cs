@@ -1,3 +1,4 @@
+using GARSALIA.Core;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys

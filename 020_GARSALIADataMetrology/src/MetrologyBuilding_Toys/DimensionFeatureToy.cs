@@ -2,8 +2,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Characteristics;
-using GARSALIA.Data.Metrology.CompoundIds;
 using GARSALIA.Data.Metrology.Tolerance.Criteria;
 using GARSALIA.Geometry;
 using System;

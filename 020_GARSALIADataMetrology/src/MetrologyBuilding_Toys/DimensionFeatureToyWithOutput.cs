@@ -46,7 +46,7 @@ public abstract class DimensionFeatureToyWithOutput<TGeomType, TOutputDimensionT
     /// Hides the base lookup to return the output type; the cast throws if the stored dimension
     /// child is of another type.
     /// </summary>
-    public new TOutputDimensionToyType? GetDimension(DimensionComponent component, bool makeIfNeeded)
+    public new TOutputDimensionToyType? GetDimension(DimensionComponent component, bool makeIfNeeded = false)
     {
         return (TOutputDimensionToyType?)base.GetDimension(component, makeIfNeeded);
     }

@@ -38,5 +38,6 @@ public enum DimensionPointPlacement
 {
     Centered,
     Inside,
-    Outside
+    Outside,
+    Edges
 }

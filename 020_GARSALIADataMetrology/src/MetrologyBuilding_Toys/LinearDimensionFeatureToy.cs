@@ -1,16 +1,9 @@
 using GARSALIA.Core;
-using GARSALIA.CoordinateFrames;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Framework.Spot;
-using GARSALIA.Data.Metrology.Spot;
-using GARSALIA.Data.PointClouds;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Local;
 using GARSALIA.Logging;
 using GARSALIA.GDT;
-using ZED.Datums;
-using GARSALIA.Cad;
 using GARSALIA.CloudOperations;
 using GARSALIA.Data.Framework.Interfaces;
 using System;

@@ -1,11 +1,9 @@
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Core.Collections;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Core.Octrees;
 using GARSALIA.CloudOperations;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Annotations;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Interfaces;
@@ -19,7 +17,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using GARSALIA.Data.Metrology.Measurement_Stuff;
 using GARSALIA.Data.Metrology.Projection;
 
 namespace GARSALIA.Data.Metrology.Physical_Toys;
@@ -137,7 +134,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     // ReadCloudLegacy, which reads the rest of the stream in its own layout.
     int schema = s.GetSavedSchema(typeof(Cloud));
     _cloudLock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
-    _octree = (IOctree)s.ReadObject();
+    _octree = (Octree)s.ReadObject();
     PlanarOffset = s.ReadDouble();
     RadialOffset = s.ReadDouble();
     this.CloudType = s.Read<CloudType>();
@@ -447,7 +444,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   private bool _disposed;
   protected NTransform _transform;
   protected readonly ReaderWriterLockSlim _cloudLock;
-  protected IOctree _octree;
+  protected Octree _octree;
   /// <summary>
   /// Revision counters that cached consumers compare against. ModifiedPointMinIndex is the lowest
   /// index that changed, so data below it is still valid.
@@ -567,7 +564,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     return index?.GetDeltasForRegion(center, radius);
   }
 
-  public (bool useTrueX, bool useTrueY, bool useTrueZ) GetComponentsInUse()
+  public (bool X, bool Y, bool Z) GetComponentsInUse()
   {
     var index = MyComputable as IComputeRegionalValuesOutput;
     return index?.GetComponentsInUse() ?? (true, true, true);
@@ -744,9 +741,9 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     IReadOnlyList<Cloud> clouds,
     int maxCount,
     bool getDirections,
-    bool getBoundaryIndices,
-    bool getPlanarOffsets,
-    bool getRadialOffsets)
+    bool getBoundaryIndices = false,
+    bool getPlanarOffsets = false,
+    bool getRadialOffsets = false)
   {
     // Get number of points in all of the clouds. Need to do this up here to know
     // whether we will take directions without lots of wait calls.

@@ -1,5 +1,5 @@
 using GARSALIA.Core;
-using GARSALIA.Core.ExtensionMethods.ListExtensions;
+using static GARSALIA.Core.ExtensionMethods.ListExtensions;
 using GARSALIA.Fitting;
 using GARSALIA.Geometry;
 using Plane = GARSALIA.Geometry.Plane;

@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.ViewModel;
 using GARSALIA.Geometry;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.ViewModel;
 using System;
 
 namespace GARSALIA.Data.Metrology.Play_Toys

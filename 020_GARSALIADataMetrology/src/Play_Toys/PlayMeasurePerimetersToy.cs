@@ -3,7 +3,6 @@ using System.Linq;
 
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.ViewModel;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Metrology.Play_Toys

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Data.Metrology.ViewModel;
 
 namespace GARSALIA.Data.Metrology.Play_Toys
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.ViewModel;
 
 namespace GARSALIA.Data.Metrology.Play_Toys
 {

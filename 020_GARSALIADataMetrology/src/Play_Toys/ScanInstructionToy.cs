@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.ViewModel;
 
 namespace GARSALIA.Data.Metrology.Play_Toys
 {

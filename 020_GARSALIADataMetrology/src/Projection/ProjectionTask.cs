@@ -263,7 +263,7 @@ namespace GARSALIA.Data.Metrology.Projection
                         {
                             // The cloud index becomes ProjectionSourceIndex, which
                             // GetOutlierIndices later uses to group outliers per cloud.
-                            ProjectionData pd = new ProjectionData(inWrld[cldPtIdx], dirInWrld?[cldPtIdx] ?? NVector3f.Invalid, cloudIdx, planarIdx, radialIdx, indexInSource: cldPtIdx);
+                            ProjectionData pd = new ProjectionData(inWrld[cldPtIdx], dirInWrld?[cldPtIdx] ?? NVector3f.Invalid, cloudIdx, planarIdx, radialIdx, cldPtIdx);
                             pd.SetSourceIsCloud();
                             tempResults[destinationIndex + cldPtIdx] = pd;
                         });
@@ -294,12 +294,12 @@ namespace GARSALIA.Data.Metrology.Projection
                 Parallel.For(0, additionalCloudData.Points.Count, i =>
                     {
                         //Generate ProjectionData. Include all the data we might need for vector2 projection
-                        ProjectionData pd = new ProjectionData(point: additionalCloudData.Points[i],
-                                                   measuredDir: haveDirs ? additionalCloudData.Directions[i] : NVector3f.Invalid,
-                                                   cloudIndex: 0,
-                                                   planarOffsetIndex: additionalCloudData.PlanarOffsetIndices?[i] ?? zeroIndex,
-                                                   radialOffsetIndex: additionalCloudData.RadialOffsetIndices?[i] ?? zeroIndex,
-                                                   indexInSource: i);
+                        ProjectionData pd = new ProjectionData(additionalCloudData.Points[i],
+                                                   haveDirs ? additionalCloudData.Directions[i] : NVector3f.Invalid,
+                                                   0,
+                                                   additionalCloudData.PlanarOffsetIndices?[i] ?? zeroIndex,
+                                                   additionalCloudData.RadialOffsetIndices?[i] ?? zeroIndex,
+                                                   i);
                         pd.SetSourceIsCloudDataset();
                         tempResults[destinationIndex + i] = pd;
                     });

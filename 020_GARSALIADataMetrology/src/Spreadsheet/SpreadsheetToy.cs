@@ -1,4 +1,3 @@
-using GARSALIA.Data.Framework.Toys;
 using GARSALIA.Core;
 
 namespace GARSALIA.Data.Metrology.Spreadsheet

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Helpers.Math;
 using GARSALIA.Core.Tolerance;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Data;

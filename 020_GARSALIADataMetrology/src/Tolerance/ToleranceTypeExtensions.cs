@@ -24,8 +24,8 @@ public static class ToleranceTypeExtensions
         {
             FeatureFit => defaultTolerances.FeatureFit,
             Angular => defaultTolerances.AngularDimensions.UserDefinedTolerance,
-            Alignment => defaultTolerances.Alignment,
-            DriftCheck => defaultTolerances.DriftCheck,
+            ToleranceType.Alignment => defaultTolerances.Alignment,
+            ToleranceType.DriftCheck => defaultTolerances.DriftCheck,
             AutoMeasure => defaultTolerances.AutoMeasure,
             LinearDimensions => defaultTolerances.LinearDimensions,
             FormAndPosition => defaultTolerances.FormAndPosition,

@@ -6,8 +6,6 @@ using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Metrology.Analysis;
-using GARSALIA.Data.Metrology.Measurement;
 using GARSALIA.CloudOperations;
 
 namespace GARSALIA.Data.Metrology.Constructions.GeometryConstructions

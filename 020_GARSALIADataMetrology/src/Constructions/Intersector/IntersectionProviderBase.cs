@@ -73,7 +73,7 @@ public abstract class IntersectionProviderBase
 			{
 				var outPtC = new GeometryConstruction(new PointBehavior())
 				{
-					Name = $"{outputFolder.MyComputable.Name} {Strings.Intersection}-{ii}",
+					Name = $"{((Toy)outputFolder.MyComputable).Name} {Strings.Intersection}-{ii}",
 					MyComputable = outputFolder.MyComputable
 				};
 				outPtC.Behavior.LastConstructionMethod = outPtC.Behavior.DesiredConstructionMethod =

@@ -34,8 +34,8 @@ public class LineConeIntersectionProvider : IntersectionProviderBase
 		ref HashSet<INTransform>? nomContributors, ref HashSet<INTransform>? actContributors)
 	{
 		var inputs = DataExtractionHelpers.GetNominalAndActualToys(inputToys);
-		var actToys = inputs.act;
-		var nomToys = inputs.nom;
+		var actToys = inputs.Actual;
+		var nomToys = inputs.Nominal;
 
 		var actLines = actToys.GetSpecificToys<LineToy>(actToy => actToy.Valid);
 		var actCone = actToys.GetSpecificToys<ConeToy>(actToy => actToy.Valid);

@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Toys;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -21,7 +21,7 @@ namespace GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables
         {
             // The write order, value then class, must match the protected constructor that reads
             // them back.
-            s.Write<double>(Value);
+            s.Write<double?>(Value);
             s.Write(ToleranceClass);
         }
 
