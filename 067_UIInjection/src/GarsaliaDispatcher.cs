@@ -1,0 +1,40 @@
+using System.Windows.Threading;
+
+namespace UI.Injection
+{
+    /// <summary>
+    /// The <see cref="IDispatcher"/> on the WPF dispatcher of the main window, which the shell hands
+    /// over with <see cref="Initialize"/>; before that, the application's dispatcher is used.
+    /// </summary>
+    public class GarsaliaDispatcher : IDispatcher
+    {
+        private static Dispatcher _dispatcher;
+
+        private static Dispatcher Dispatcher => _dispatcher ?? System.Windows.Application.Current?.Dispatcher ?? Dispatcher.CurrentDispatcher;
+
+        public static void Initialize(Dispatcher dispatcher)
+        {
+            _dispatcher = dispatcher;
+        }
+
+        public void Invoke(Action action)
+        {
+            Dispatcher.Invoke(action);
+        }
+
+        public Task BeginInvoke(Action action)
+        {
+            return Dispatcher.InvokeAsync(action).Task;
+        }
+
+        public void Wait()
+        {
+            Dispatcher.Invoke(() => { }, DispatcherPriority.ContextIdle);
+        }
+
+        public bool CheckAccess()
+        {
+            return Dispatcher.CheckAccess();
+        }
+    }
+}

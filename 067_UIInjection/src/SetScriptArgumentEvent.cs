@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace UI.Injection
+{
+    /// <summary>
+    /// Published to give the running script a named argument.
+    /// </summary>
+    public class SetScriptArgumentEvent : PubSubEvent<ScriptArgumentPayload>
+    {
+    }
+}
