@@ -2,7 +2,7 @@ using UI.Settings.Base;
 using UI.Interfaces.Data;
 using GARSALIA.Core;
 using GARSALIA.GDT;
-using SettingType = UI.Settings.Base.SettingType;
+using SettingType = UI.Settings.SettingType;
 
 namespace UI.Settings
 {

@@ -5,7 +5,7 @@ using UI.Settings.Base;
 using UI.Settings.SettingsModels;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Import;
-using SettingType = UI.Settings.Base.SettingType;
+using SettingType = UI.Settings.SettingType;
 
 namespace UI.Settings
 {

@@ -22,5 +22,14 @@ namespace UI.Interfaces.Dialogs
         DeleteSettings,
         OverwriteNewerSettings,
         DoNothing,
+        None,
+        CancelOrClose,
+        Ignore,
+        OkayOrYes,
+        Open,
+        Overwrite,
+        Skip,
+        OK = Ok,
+        NO = No,
     }
 }

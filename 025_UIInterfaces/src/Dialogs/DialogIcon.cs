@@ -10,6 +10,10 @@ namespace UI.Interfaces.Dialogs
         Information,
         Question,
         Exclamation,
-        Stop
+        Stop,
+        Error,
+        Caution,
+        Halt,
+        Info = Information
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using UI.Data.ViewModels;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;

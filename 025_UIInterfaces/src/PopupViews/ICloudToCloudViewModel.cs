@@ -3,7 +3,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting;
-using UI.Data.ViewModels;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;

@@ -12,7 +12,7 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Exceptions;
-using UI.Interfaces.GarsaliaMessageBox;
+using static UI.Interfaces.GarsaliaMessageBox;
 using UI.Interfaces.Settings;
 using UI.Localization;
 using UI.Injection;

@@ -13,7 +13,7 @@ using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;
 
-public abstract class UserAction : AsyncDelegateCommand, IUserAction, INotifyPropertyChanged
+public abstract class UserAction : AsyncDelegateCommand, IUserAction, IMenuUserAction, INotifyPropertyChanged
 {
     private IFacade? _facade;
     

@@ -12,7 +12,7 @@ using UI.Injection.Services.Interfaces;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.GarsaliaMessageBox;
+using static UI.Interfaces.GarsaliaMessageBox;
 using UI.Interfaces.UI;
 using UI.Localization;
 

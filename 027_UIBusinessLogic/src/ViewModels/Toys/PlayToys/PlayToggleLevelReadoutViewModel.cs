@@ -8,6 +8,7 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys

@@ -14,6 +14,7 @@ using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Commands.Client;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys

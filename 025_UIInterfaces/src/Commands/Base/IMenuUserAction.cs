@@ -1,0 +1,8 @@
+namespace UI.Interfaces.Commands.Base;
+
+/// <summary>
+/// A user action offered as a menu entry.
+/// </summary>
+public interface IMenuUserAction : IUserAction
+{
+}
