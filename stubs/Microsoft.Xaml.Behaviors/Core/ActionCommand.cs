@@ -1,0 +1,25 @@
+// Stand-in for Microsoft.Xaml.Behaviors.Core.ActionCommand: a command that runs an action (the parts import this namespace).
+using System.Windows.Input;
+
+namespace Microsoft.Xaml.Behaviors.Core
+{
+    public sealed class ActionCommand : ICommand
+    {
+        private readonly Action<object> _action;
+
+        public ActionCommand(Action action) : this(_ => action())
+        {
+        }
+
+        public ActionCommand(Action<object> action)
+        {
+            _action = action;
+        }
+
+        public event EventHandler CanExecuteChanged { add { } remove { } }
+
+        public bool CanExecute(object parameter) => true;
+
+        public void Execute(object parameter) => _action(parameter);
+    }
+}
