@@ -92,6 +92,14 @@ namespace GARSALIA.Backplane
             ScannerOff,
             ScanStarted,
             ScanStopped,
+            Scanning,
+            Idle,
+            toggleOnScanningMode = ScannerOn,
+            toggleOffScanningMode = ScannerOff,
+            startScan = ScanStarted,
+            stopScan = ScanStopped,
+            Started = ScanStarted,
+            Ended = ScanStopped,
         }
         public Signal signal;
     }
@@ -101,6 +109,8 @@ namespace GARSALIA.Backplane
         {
             ScanStarted,
             ScanStopped,
+            startPointScan = ScanStarted,
+            stopPointScan = ScanStopped,
         }
         public Signal signal;
     }
@@ -110,6 +120,9 @@ namespace GARSALIA.Backplane
         {
             ProbingStarted,
             ProbingStopped,
+            startPointProbing = ProbingStarted,
+            stopPointProbing = ProbingStopped,
+            ProbeScanStarted = ProbingStarted,
         }
         public Signal signal;
     }

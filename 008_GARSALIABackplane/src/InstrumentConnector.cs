@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Cloud_Stuff;

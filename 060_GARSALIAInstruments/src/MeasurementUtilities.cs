@@ -111,5 +111,21 @@ namespace GARSALIA.Instruments
 
             return isChanged;
         }
+
+        /// <summary>
+        /// Direction in which the probe approached the point: the unit vector of its last move
+        /// longer than minMove; while it moves less, the previous direction is kept.
+        /// </summary>
+        public static NVector3 GetApproachVector(NVector3 point, double minMove = 1.0)
+        {
+            var move = point - approachPoint;
+            wasStable = move.Length() < minMove;
+            if (!wasStable)
+            {
+                approachVector = move.Normalize();
+                approachPoint = point;
+            }
+            return approachVector;
+        }
     }
 }

@@ -8,7 +8,18 @@ public enum ProgrammableButtonFunctions
     Nothing = -1,
     MeasureStop = 1,
     IterateMeasProfile = 2,
-    SendUpdate = 3
+    SendUpdate = 3,
+    Measure = 4,
+    Show3d = 5,
+    AcquireProbe = 6,
+    PlayToyFunction = 7,
+    GuiHomeButtonFunction = 8,
+    MakeObject = 9,
+    CONTACT = 10,
+    NONE = Nothing,
+    MEASURE_STOP = MeasureStop,
+    ITERATE_MEAS_PROFILE = IterateMeasProfile,
+    SEND_UPDATE = SendUpdate
 }
 
 public enum UserSelectableProgrammableButtons

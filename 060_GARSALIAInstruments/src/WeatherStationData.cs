@@ -66,7 +66,8 @@ namespace GARSALIA.Instruments
         {
             st_internal = 0,
             st_manual = 1,
-            st_external = 2
+            st_external = 2,
+            Undetermined = 3
         }
 
         public string                   sourceName { get; set; }

@@ -47,6 +47,10 @@ namespace GARSALIA.Instruments
         /// <summary>
         /// New target types go at the end so existing numeric values stay the same.
         /// </summary>
-        tt_ZG_MarvelScan
+        tt_ZG_MarvelScan,
+        RRR = tt_reflector_rrr,
+        BRR = tt_reflector_brr,
+        HalfSphere = tt_reflector_default,
+        ScannerLaser = tt_linescanner_tscan
     }
 }

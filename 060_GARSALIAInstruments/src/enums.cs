@@ -28,6 +28,8 @@ public enum ScanFeatureType
 {
     Circle,
     Sphere,
+    CircleFeature = Circle,
+    SphereFeature = Sphere,
 }
 
 public enum ProgrammaticTriggerMode

@@ -178,6 +178,11 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             return true;
         }
 
+        internal void OffsetLastDrivenPoint(NVector3 offset)
+        {
+            lastDrivenPoint += offset;
+        }
+
         public override bool GetLastDrivenPoint(out NVector3 theLastDrivenPt)
         {
             theLastDrivenPt = lastDrivenPoint;

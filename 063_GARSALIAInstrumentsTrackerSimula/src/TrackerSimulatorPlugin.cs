@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System;
 using System.Runtime.CompilerServices;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Windows.Input;
 using GARSALIA.Core;
 using GARSALIA.Instruments;
@@ -296,7 +297,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
                 var rnd = new Random();
                 // Random value from 18 to 21 and a probe diameter of 1 to 5 mm, expressed in
                 // metres.
-                data.Add3dProbeMeas(lastDrivenPoint, approachVec, DateTime.Now, rnd.Next(18, 22), probeDiameterMtr: rnd.Next(1, 6)/ 1000.0);
+                data.Add3dProbeMeas(lastDrivenPoint, approachVec, DateTime.Now, rnd.Next(18, 22), rms: rnd.Next(1, 6)/ 1000.0);
                 this.Modeling.UpdateAndPushModelTransforms();
                 this.SendProbeUpdate(data);
             }
@@ -362,7 +363,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
                 var approachVec = MeasurementUtilities.GetApproachVector(curTrackerPoint);
                 var rnd = new Random();
                 // Live updates use a value from 65 to 71 where the stop measurement uses 18 to 21.
-                data.Add3dProbeMeas(curTrackerPoint, approachVec, DateTime.Now, rnd.Next(65, 72), probeDiameterMtr: rnd.Next(1, 6) / 1000.0);
+                data.Add3dProbeMeas(curTrackerPoint, approachVec, DateTime.Now, rnd.Next(65, 72), rms: rnd.Next(1, 6) / 1000.0);
                 this.SendProbeUpdate(data);
             }
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
+using GARSALIA.Core;
 using NM = GARSALIA.Core;
 using GARSALIA.Instruments.PluginSupport;
 using static System.Math;

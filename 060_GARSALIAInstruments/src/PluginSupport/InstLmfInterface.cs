@@ -24,5 +24,8 @@ public enum MeasuredFileType
     Invalid,
     PointData,
     ZgScannerGeometry,
-    Mesh
+    Mesh,
+    pointcloud = PointData,
+    geometry = ZgScannerGeometry,
+    mesh = Mesh
 }
