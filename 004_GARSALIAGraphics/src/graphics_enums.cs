@@ -89,7 +89,9 @@ public enum MouseEventActionType
     Move,
     Scroll,
     Enter,
-    Leave
+    Leave,
+    Click,
+    Drag
 }
 
 // Tells the consumer how the graphical cursor entered the entity

@@ -54,6 +54,7 @@ public enum GDTMatMod
     RFS,             // Regardless of Feature Size; no dependency on feature size.
     MMC,             // Maximum Material Condition; allocates tolerance as the part deviates from maximum material size.
     LMC,             //	Least Material Condition; allocates tolerance to ensure the part stays within its least material dimensions.
+    AboutSpecifiedDatumElement, // Not size-dependent, like RFS.
     Implicit = None,
     RegardlessOfFeatureSize = RFS,
     MaximumMatSize = MMC,
@@ -74,7 +75,10 @@ public enum GDTDatumOrder
 	Primary = 1,
 	Secondary = 2,
 	Tertiary = 3,
-	None = Invalid
+	None = Invalid,
+	PrimarySecondaryTertiary = Primary,
+	SecondaryTertiary = Secondary,
+	TertiaryOnly = Tertiary
 }
 
 /// <summary>
@@ -91,7 +95,14 @@ public enum GDTZoneType
 	Planar = 2,
 	Surface = 3,
 	TwoParallelPlanes = Planar,
-	SpreadCylindrical = 4
+	SpreadCylindrical = 4,
+	FullyDefinedSphereRectangleSlot = 5,
+	Cylinder = Cylindrical,
+	CylindricalDiameter = Cylindrical,
+	Sphere = Spherical,
+	SphericalDiameter = Spherical,
+	TwoParallel = Planar,
+	Bilateral = Planar
 }
 
 /// <summary>
@@ -191,7 +202,9 @@ public enum GDTFlatnessPerUnitAreaType
 	Rectangular,
 	Circular,
 	Square,
+	RightRectangularSolid,
 	LengthByWidth = Rectangular,
+	LengthWidth = Rectangular,
 	Diameter = Circular,
 	RectangularArea = Rectangular,
 	CircularArea = Circular,

@@ -122,7 +122,12 @@ public class GDTResults_old: IBlurSerializable
         Unknown = 0, //Results not yet assigned
         Pass = 1,
         Fail = 2,
-        Untested = Unknown
+        Untested = Unknown,
+        NotCalculated = Unknown,
+        None = Unknown,
+        Passed = Pass,
+        InTolerance = Pass,
+        OutOfTolerance = Fail
     }
 
     public string WarningMessages { get; set; } = null;

@@ -47,6 +47,9 @@ internal class HOOPSCADAnalysis : ICADAnalysis
         set => Operations.MatchFaceDirectionForProjection = value;
     }
 
+    /// <summary>Each projection carries the model and feature path it landed on.</summary>
+    public bool WillReturnNullObjectsFromProjectClosestPointOnCAD => false;
+
 
     public PointProjectionResults ProjectPointsToCADModels(
         IEnumerable<CADModel> cadModels,

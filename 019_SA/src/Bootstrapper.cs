@@ -428,6 +428,7 @@ namespace SA
                     // ShellWindowLoaded has been raised.
                     await new SettingsChecker().Run();
                     await new GettingStartedTask().Run();
+                    await notifier.FireAppEvent(AppProjectEvent.AppStartup, null);
                 });
             });
         }

@@ -14,7 +14,7 @@ using GARSALIA.Logging;
 namespace GARSALIA.Data.Metrology;
 
 [Blur("Alignment", 3)]
-public class Alignment
+public partial class Alignment
 	: MetrologyBuildingToy
 		, IHaveColorizedOutput
 		, IComputeRegionalValuesOutput

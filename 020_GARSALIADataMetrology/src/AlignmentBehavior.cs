@@ -10,7 +10,7 @@ namespace GARSALIA.Data.Metrology
     /// Holds the result of all alignment operations
     /// </summary>
     [Blur("AlignmentBehavior", 0)]
-    public abstract class AlignmentBehavior : IBlurSerializable
+    public abstract partial class AlignmentBehavior : IBlurSerializable
     {
         //======================================
         //==   General Alignment Properties   ==

@@ -342,7 +342,7 @@ namespace GARSALIA.Data.Metrology
 			if (!bfPoints.RunFit(CancellationToken.None))
 				return (null, null, Strings.Insufficient_Data);
 
-			ErrorSet errors = bfPoints.GetErrorSetFromFit();
+			ErrorSet errors = BestFitPointsHelper.GetErrorSetFromFit(bfPoints);
 			if (errors != null)
 			{
 				// so we have to put the original nominal source entities into the

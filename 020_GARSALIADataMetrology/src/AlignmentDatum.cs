@@ -59,7 +59,7 @@ namespace GARSALIA.Data.Metrology
 				return (null, null, Strings.Invalid_inputs);
 			}
 
-			GDTEvalResult baseEval = c.LastEvalResults;
+			GDTEvalAttempt baseEval = c.LastEvalResults;
 
 			EvalTransforms evalTransforms;
 			if(!baseEval.HasEvalTransforms(out evalTransforms))

@@ -86,7 +86,7 @@ namespace GARSALIA.Data.Metrology
             Parallel.For(0,resultList.Count, (i) =>
             {
                 var np = res.Results[i];
-                resultList[i] = new PointAndNormal(np.CorrectedPt, np.CorrectedDir);
+                resultList[i] = new PointAndNormal(np.ProjPoint, np.ProjNormal);
             });
              return resultList;
         }

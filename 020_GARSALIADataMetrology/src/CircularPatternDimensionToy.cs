@@ -529,8 +529,8 @@ namespace GARSALIA.Data.Metrology
                 patternOrigin.Nominal = PatternResults.NominalPatternOrigin;
 
                 ComponentIds ids = ComponentIds.CreateCenter();
-                patternOrigin.GetComponentCriteriaInFrame( frameOfRef, ids, out CriteriaDouble x, out CriteriaDouble y,
-                    out CriteriaDouble z, out CriteriaDouble r );
+                patternOrigin.GetComponentCriteriaInFrame( frameOfRef, ids, out CriteriaLength x, out CriteriaLength y,
+                    out CriteriaLength z, out CriteriaLength r );
                 criteriaList.Add( x );
                 criteriaList.Add( y );
                 criteriaList.Add( z );

@@ -680,8 +680,8 @@ namespace GARSALIA.Data.Metrology
         {
 
             double[] signedErrors = getErrors ? new double[toMap.Count] : null;
-            List<NVector3> modifiedProbeSurfacePoints = getModifiedProbeSurfacePoints ? ExtensionMethods.ListExtensions.CreateListWithSize<NVector3>(toMap.Count) : null;
-            List<NVector3> deltas = getDeltas ?ExtensionMethods.ListExtensions.CreateListWithSize<NVector3>(toMap.Count) : null;
+            List<NVector3> modifiedProbeSurfacePoints = getModifiedProbeSurfacePoints ? ListExtensions.CreateListWithSize<NVector3>(toMap.Count) : null;
+            List<NVector3> deltas = getDeltas ?ListExtensions.CreateListWithSize<NVector3>(toMap.Count) : null;
             // All axes in use: the projection distance is already the signed error and no frame
             // mapping is needed.
             if (Settings.UseX && Settings.UseY && Settings.UseZ)

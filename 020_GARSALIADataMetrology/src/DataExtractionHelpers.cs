@@ -17,7 +17,7 @@ namespace GARSALIA.Data.Metrology
         /// Collects every item that is or reduces to a point. A null input gives an empty set. Set
         /// membership drops duplicates by the set's equality, so order is not kept.
         /// </summary>
-        public static HashSet<PointToy> ExtractPointsOrReduciblePoints(IEnumerable<PhysicalToy>? inputToys)
+        public static HashSet<PointToy> ExtractPointsOrReduciblePoints(this IEnumerable<PhysicalToy>? inputToys)
         {
             var pointToysExtracted = new HashSet<PointToy>();
             if (inputToys == null)

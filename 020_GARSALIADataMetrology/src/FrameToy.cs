@@ -12,7 +12,7 @@ namespace GARSALIA.Data.Metrology
 	/// flag stored after the timestamp.
 	/// </summary>
 	[Blur("FrameToy", 3)]
-	public class FrameToy : PhysicalToy, IDirection, IPointReducible, IRay, IProjectionTarget, ITriggerToyUpdate
+	public partial class FrameToy : PhysicalToy, IDirection, IPointReducible, IRay, IProjectionTarget, ITriggerToyUpdate
 	{
         private NTransform frame;
 

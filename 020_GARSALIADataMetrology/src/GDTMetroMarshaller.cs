@@ -14,7 +14,7 @@ using GARSALIA.Data.Metrology.Tolerance;
 
 namespace GARSALIA.Data.Metrology
 {
-    public static class GDTMetroMarshaller
+    public static partial class GDTMetroMarshaller
     {
         /// <summary>
         /// Returns the Z axis of the actual axis fitted from the direction bucket, or
@@ -30,7 +30,7 @@ namespace GARSALIA.Data.Metrology
                 var childToysOrdered = directionFeaturesBucket.GetChildToysAndDrillContainersOrdered();
                 var measuredBucket = new InputBucketContents(childToysOrdered, false);
                 var nominalBucket = new InputBucketContents(childToysOrdered, true);
-                directionAxisResults = DataExtractionHelpers.ExtractAxisFromBucket(measuredBucket, nominalBucket);
+                directionAxisResults = DataExtractionHelpers.ExtractAxisFromBucket(measuredBucket, nominalBucket, null, null, null);
             }
             NVector3? tempDirection = directionAxisResults?.actual?.axis?.GetZAxis();
             if (!tempDirection.HasValue)

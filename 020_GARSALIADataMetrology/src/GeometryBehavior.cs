@@ -1307,7 +1307,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 
 		foreach (var cad in cads)
 		{
-			var extractedResult = cad.Model.GetNominalForActualFeature(bld.Converter.BuildingUnits, actualGeom);
+			var extractedResult = cad.Model.GetNominalForActualFeature(bld.Converter.BuildingUnits, actualGeom, 0.25d);
 			var candidate = extractedResult.Item1;
 			if (candidate == null)
 				continue;

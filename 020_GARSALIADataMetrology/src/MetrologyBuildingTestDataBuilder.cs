@@ -169,14 +169,14 @@ public static partial class MetrologyBuildingTestDataBuilder
         }
 
         var algBuck = bld.AddAlignment("Alignment Best-Fit", inst, new AlignmentBestFit());
-        var alignToy = algBuck.GetToy<Alignment>();
+        var alignToy = (Alignment)algBuck.GetToy();
         _ = bld.SetAlignmentActive(alignToy);
 
         // The group toys are wrapped in new Cubby instances, so they stay in their own nodes and
         // the alignment only references them.
         var measPtsContainer = alignToy.GetPrescribedChildsToyOrAdd(PrescribedChild.MeasurementTarget);
-        _ = alignToy.GetPrescribedChildsToyOrAdd(PrescribedChild.NominalInput).AddChild(new Cubby(nomPts));
-        _ = measPtsContainer.AddChild(new Cubby(measPts));
+        alignToy.GetPrescribedChildsToyOrAdd(PrescribedChild.NominalInput).AddChild(new Cubby(nomPts));
+        measPtsContainer.AddChild(new Cubby(measPts));
 
         // All three out values can also be reached from the returned alignment cubby.
         alignedInst = inst;
@@ -194,13 +194,13 @@ public static partial class MetrologyBuildingTestDataBuilder
         // junk is a child of plane2 and also holds plane2 and plane1 in new Cubby wrappers, so the
         // same toys appear in more than one place in the tree.
         var junk = (Node)bld.AddNode(plane2, "junk").GetToy();
-        _ = junk.AddChild(new Cubby(plane2));
-        _ = junk.AddChild(new Cubby(plane1)); //not circ yet
+        junk.AddChild(new Cubby(plane2));
+        junk.AddChild(new Cubby(plane1)); //not circ yet
 
         var plane2BuckPrime = new Cubby(plane2);
         // plane1 now takes plane2 as its input, while plane2 holds plane1 through junk. This
         // closes a dependency loop that the compute engine has to get through.
-        _ = plane1.GetInputBucket().AddChild(plane2BuckPrime); //Now we have circ ref
+        plane1.GetInputBucket().AddChild(plane2BuckPrime); //Now we have circ ref
         // Marking the new input dirty makes the next sweep start on the loop rather than wait for
         // some other change.
         bld.ComputeEngine.MarkDirty(plane2BuckPrime);
@@ -215,9 +215,9 @@ public static partial class MetrologyBuildingTestDataBuilder
         var node1buck = new Cubby(node1RippleTest);
         var node2buck = new Cubby(node2);
         var node3buck = new Cubby(node3);
-        _ = node4.AddChild(node1buck); //ripple is around loop - make sure we don't crash
-        _ = node4.AddChild(node2buck);
-        _ = node4.AddChild(node3buck);
+        node4.AddChild(node1buck); //ripple is around loop - make sure we don't crash
+        node4.AddChild(node2buck);
+        node4.AddChild(node3buck);
         // All three back-references are marked dirty together, so the ripple starts from each
         // point of the loop in the same sweep.
         bld.ComputeEngine.MarkDirty([node1buck, node2buck, node3buck]);
@@ -238,7 +238,7 @@ public static partial class MetrologyBuildingTestDataBuilder
                     Point = NVector3.MakeRandom(50)
                 };
                 var buck1 = new Cubby(pt);
-                _ = destination.AddChild(buck1);
+                destination.AddChild(buck1);
                 // GetBuilding() may be null when the destination is not yet in a building. The
                 // points are still added, but nothing is marked dirty.
                 destination.GetBuilding()?.ComputeEngine.MarkDirty(pt);
@@ -251,7 +251,7 @@ public static partial class MetrologyBuildingTestDataBuilder
                     Point = NVector3.MakeRandom(50)
                 };
                 var meas = new Cubby(measTgt);
-                _ = destination.AddChild(meas);
+                destination.AddChild(meas);
 
                 var measObsContainer = measTgt.GetPrescribedChildsToyOrAdd(PrescribedChild.Observation);
 
@@ -263,7 +263,7 @@ public static partial class MetrologyBuildingTestDataBuilder
                     Measurement = measTgt.Point
                 };
 
-                _ = measObsContainer.AddChild(new Cubby(obs));
+                measObsContainer.AddChild(new Cubby(obs));
 
                 obs.SetInstrument(inst);
 
@@ -294,7 +294,7 @@ public static partial class MetrologyBuildingTestDataBuilder
             Measurement = point,
             Offsets = new TargetOffsets(offset)
         };
-        _ = measObsContainer.AddChild(new Cubby(obs));
+        measObsContainer.AddChild(new Cubby(obs));
 
         obs.SetInstrument(measInst);
 
@@ -322,7 +322,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         var instToy = (Instrument)bld.AddInstrument(bld.DataNode, inst.Name, inst).GetToy();
 
         var algBuck = bld.AddAlignment("RPS Alignment", inst, new AlignmentFeaturePoints());
-        var alignToy = algBuck.GetToy<Alignment>();
+        var alignToy = (Alignment)algBuck.GetToy();
         _ = bld.SetAlignmentActive(alignToy);
 
         var measTarg = alignToy.GetMeasurementTarget();
@@ -466,7 +466,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         _ = (Instrument)bld.AddInstrument(bld.DataNode, inst.Name, inst).GetToy();
 
         var rpsAlignBuckPrime = bld.AddAlignment("RPS Alignment", inst, new AlignmentFeaturePoints());
-        var rpsAlignToyPrime = rpsAlignBuckPrime.GetToy<Alignment>();
+        var rpsAlignToyPrime = (Alignment)rpsAlignBuckPrime.GetToy();
         _ = bld.SetAlignmentActive(rpsAlignToyPrime);
 
         var alignMeasTargItemsPrime = rpsAlignToyPrime.GetMeasurementTarget();
@@ -475,24 +475,24 @@ public static partial class MetrologyBuildingTestDataBuilder
         // with normal (0, 0, 1), and both circle centres share that height, so all features sit in
         // one plane.
         var constr1Buck = bld.AddConstruction(alignMeasTargItemsPrime, "SurfacePoint1", new PointBehavior());
-        var constr1Toy = constr1Buck.GetToy<Construction>();
+        var constr1Toy = (Construction)constr1Buck.GetToy();
         constr1Toy.SetNominal(
             new PointToy { Point = NVector3.MakeNew(0.6277784109115601, 2.359879970550537, 1.1811022758483887), Normal = NVector3.MakeNew(0, 0, 1) });
 
         var constr2Buck = bld.AddConstruction(alignMeasTargItemsPrime, "SurfacePoint2", new PointBehavior());
-        var constr2Toy = constr2Buck.GetToy<Construction>();
+        var constr2Toy = (Construction)constr2Buck.GetToy();
         constr2Toy.SetNominal(new PointToy { Point = NVector3.MakeNew(0.8683954477310181, 6.571801662445068, 1.1811037063598633), Normal = NVector3.MakeNew(0, 0, 1) });
 
         var constr3Buck = bld.AddConstruction(alignMeasTargItemsPrime, "SurfacePoint3", new PointBehavior());
-        var constr3Toy = constr3Buck.GetToy<Construction>();
+        var constr3Toy = (Construction)constr3Buck.GetToy();
         constr3Toy.SetNominal(new PointToy { Point = NVector3.MakeNew(10.731598854064941, 6.424574851989746, 1.1811021566390991), Normal = NVector3.MakeNew(0, 0, 1) });
 
         var constr4Buck = bld.AddConstruction(alignMeasTargItemsPrime, "SurfacePoint4", new PointBehavior());
-        var constr4Toy = constr4Buck.GetToy<Construction>();
+        var constr4Toy = (Construction)constr4Buck.GetToy();
         constr4Toy.SetNominal(new PointToy { Point = NVector3.MakeNew(9.302391052246094, 0.9920328259468079, 1.1811022758483887), Normal = NVector3.MakeNew(0, 0, 1) });
 
         var constr5Buck = bld.AddConstruction(alignMeasTargItemsPrime, "Circle1", new CircleBehavior());
-        var constr5Toy = constr5Buck.GetToy<Construction>();
+        var constr5Toy = (Construction)constr5Buck.GetToy();
         // The circle transform holds only a translation, which places the centre. The second
         // circle's radius, 0.78739894212467, is exactly half of this one.
         var circle1 = new CircleToy
@@ -503,7 +503,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         constr5Toy.SetNominal(circle1);
 
         var constr6Buck = bld.AddConstruction(alignMeasTargItemsPrime, "Circle2", new CircleBehavior());
-        var constr6Toy = constr6Buck.GetToy<Construction>();
+        var constr6Toy = (Construction)constr6Buck.GetToy();
         var circle2 = new CircleToy
         {
             Radius = 0.78739894212467,
@@ -533,7 +533,7 @@ public static partial class MetrologyBuildingTestDataBuilder
 
         var alignBehavior = new AlignmentQuickAlign();
         var algBuck = bld.AddAlignment("QuickAlign Alignment", inst, alignBehavior);
-        var alignToy = algBuck.GetToy<Alignment>();
+        var alignToy = (Alignment)algBuck.GetToy();
         _ = bld.SetAlignmentActive(alignToy);
 
         var alignMeasTargItems = alignToy.GetMeasurementTarget();
@@ -634,7 +634,7 @@ public static partial class MetrologyBuildingTestDataBuilder
             var pair = ptPairs[i];
             // Each pair gets its own construction "pt i". Every target is named "Pt", which is
             // unique only within its own construction.
-            var constr = bld.AddConstruction(alignMeasTargItems, "pt " + i, new PointBehavior()).GetToy<Construction>();
+            var constr = (Construction)bld.AddConstruction(alignMeasTargItems, "pt " + i, new PointBehavior()).GetToy();
             _ = AddTestTarget(bld, constr.GetMeasurementTarget(), "Pt", pair.meas, inst, measNominalOffset);
             constr.SetNominal(new PointToy { Point = pair.nomPtAndNormal.point, Normal = pair.nomPtAndNormal.normal });
         }
@@ -672,7 +672,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         // The plane is added to the building under its own name and is also referenced from the
         // comparison by a separate Cubby.
         _ = bld.AddToy("plane1", xPlaneToy);
-        _ = comparisonToyForXPtSet.GetReferenceBucket().AddChild(new Cubby(xPlaneToy));
+        comparisonToyForXPtSet.GetReferenceBucket().AddChild(new Cubby(xPlaneToy));
 
 
         var xPtSetBucket = comparisonToyForXPtSet.GetInputBucket();
@@ -701,7 +701,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         var comparisonToyForYPtSet = (ComparisonToy)bld.AddComparisonToy("Pts to plane 2 ").GetToy();
         var yPlaneToy = new PlaneToy();
         _ = bld.AddToy("plane2", yPlaneToy);
-        _ = comparisonToyForYPtSet.GetReferenceBucket().AddChild(new Cubby(yPlaneToy));
+        comparisonToyForYPtSet.GetReferenceBucket().AddChild(new Cubby(yPlaneToy));
 
         var yPtSetBucket = comparisonToyForYPtSet.GetInputBucket();
         _ = bld.AddMeasurement(yPtSetBucket, "pt2_1", new ObservationXyz
@@ -729,7 +729,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         var comparisonToyForZPtSet = (ComparisonToy)bld.AddComparisonToy("Pts to plane 3 ").GetToy();
         var zPlaneToy = new PlaneToy();
         _ = bld.AddToy("plane3", zPlaneToy);
-        _ = comparisonToyForZPtSet.GetReferenceBucket().AddChild(new Cubby(zPlaneToy));
+        comparisonToyForZPtSet.GetReferenceBucket().AddChild(new Cubby(zPlaneToy));
 
         var zPtSetBucket = comparisonToyForZPtSet.GetInputBucket();
         _ = bld.AddMeasurement(zPtSetBucket, "pt3_1", new ObservationXyz
@@ -753,12 +753,12 @@ public static partial class MetrologyBuildingTestDataBuilder
         zPlaneToy.BoundedPlaneGeom.SetFromCoefficients(NVector3.MakeNew(0, 0, 1));
         #endregion
 
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForXPtSet));
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForYPtSet));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForXPtSet));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForYPtSet));
         var zPTSetBuck = new Cubby(comparisonToyForZPtSet);
         // The Z comparison's Cubby is kept so that a weight of 2 can be hung on it. The X and Y
         // comparisons get no weight toy.
-        _ = comparisonContainer.AddChild(zPTSetBuck);
+        comparisonContainer.AddChild(zPTSetBuck);
 
         _ = bld.AddWeight<WeightVectorValue>(zPTSetBuck, "Weight", new WeightToyVector(alignToy, 2));
 
@@ -796,7 +796,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         var comparisonToyForXPtSet = (ComparisonToy)bld.AddComparisonToy("Pts to plane 1 ").GetToy();
         var xPlaneToy = new PlaneToy();
         _ = bld.AddToy("plane1", xPlaneToy);
-        _ = comparisonToyForXPtSet.GetReferenceBucket().AddChild(new Cubby(xPlaneToy));
+        comparisonToyForXPtSet.GetReferenceBucket().AddChild(new Cubby(xPlaneToy));
 
 
         var xPtSetBucket = comparisonToyForXPtSet.GetInputBucket();
@@ -825,7 +825,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         var comparisonToyForYPtSet = (ComparisonToy)bld.AddComparisonToy("Pts to plane 2 ").GetToy();
         var yPlaneToy = new PlaneToy();
         _ = bld.AddToy("plane2", yPlaneToy);
-        _ = comparisonToyForYPtSet.GetReferenceBucket().AddChild(new Cubby(yPlaneToy));
+        comparisonToyForYPtSet.GetReferenceBucket().AddChild(new Cubby(yPlaneToy));
 
         var yPtSetBucket = comparisonToyForYPtSet.GetInputBucket();
         _ = bld.AddMeasurement(yPtSetBucket, "pt2_1", new ObservationXyz
@@ -863,7 +863,7 @@ public static partial class MetrologyBuildingTestDataBuilder
 
         var comparisonToyForZPtSetLowWeight = (ComparisonToy)bld.AddComparisonToy("Pts to plane 3 ").GetToy();
 
-        _ = comparisonToyForZPtSetLowWeight.GetReferenceBucket().AddChild(new Cubby(zPlaneToyAll));
+        comparisonToyForZPtSetLowWeight.GetReferenceBucket().AddChild(new Cubby(zPlaneToyAll));
 
         var zLowWeightDistanceSetup = -0.1;
 
@@ -891,7 +891,7 @@ public static partial class MetrologyBuildingTestDataBuilder
 
         var comparisonToyForZPtSetHighWeight = (ComparisonToy)bld.AddComparisonToy("Pts to plane 4 ").GetToy();
 
-        _ = comparisonToyForZPtSetHighWeight.GetReferenceBucket().AddChild(new Cubby(zPlaneToyAll));
+        comparisonToyForZPtSetHighWeight.GetReferenceBucket().AddChild(new Cubby(zPlaneToyAll));
 
         var zHighWeightDistanceSetup = 0.1;
         var sampleMeasCount = 10;
@@ -928,10 +928,10 @@ public static partial class MetrologyBuildingTestDataBuilder
 
         // Unlike BuildRelationshipAlignmentTest, no weight toy is added here, so any balance
         // between the comparisons comes from the alignment itself.
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForXPtSet));
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForYPtSet));
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForZPtSetLowWeight));
-        _ = comparisonContainer.AddChild(new Cubby(comparisonToyForZPtSetHighWeight));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForXPtSet));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForYPtSet));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForZPtSetLowWeight));
+        comparisonContainer.AddChild(new Cubby(comparisonToyForZPtSetHighWeight));
 
         bld.ComputeEngine.MarkDirty(alignToy);
     }
@@ -948,7 +948,7 @@ public static partial class MetrologyBuildingTestDataBuilder
         {
             Name = "Geometries"
         };
-        _ = parent.AddChild(new Cubby(geoms), enforceUniqueSiblingNames);
+        parent.AddChild(new Cubby(geoms), enforceUniqueSiblingNames);
 
         var circle = new CircleToy
         {
@@ -957,77 +957,77 @@ public static partial class MetrologyBuildingTestDataBuilder
         // Each geometry is filled with random data, so values differ between runs and tests should
         // not expect fixed numbers.
         circle.CircleGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(circle), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(circle), enforceUniqueSiblingNames);
 
         var line = new LineToy
         {
             Name = "Line 45"
         };
         line.LineGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(line), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(line), enforceUniqueSiblingNames);
 
         var plane = new PlaneToy
         {
             Name = "Plane - projection"
         };
         plane.BoundedPlaneGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(plane), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(plane), enforceUniqueSiblingNames);
 
         var cylinder = new CylinderToy
         {
             Name = "Cylinder Segment"
         };
         cylinder.CylinderGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(cylinder), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(cylinder), enforceUniqueSiblingNames);
 
         var sphere = new SphereToy
         {
             Name = "Sphere - tooling ball3"
         };
         sphere.SphereGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(sphere), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(sphere), enforceUniqueSiblingNames);
 
         var paraboloid = new ParaboloidToy
         {
             Name = "Paraboloid - sat dish"
         };
         paraboloid.ParaboloidGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(paraboloid), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(paraboloid), enforceUniqueSiblingNames);
 
         var cone = new ConeToy
         {
             Name = "Cone - ice cream"
         };
         cone.ConeGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(cone), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(cone), enforceUniqueSiblingNames);
 
         var slot = new SlotToy
         {
             Name = "Slot Machine"
         };
         slot.SlotGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(slot), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(slot), enforceUniqueSiblingNames);
 
         var ellipse = new EllipseToy
         {
             Name = "Ellipse - rarely used"
         };
         ellipse.EllipseGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(ellipse), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(ellipse), enforceUniqueSiblingNames);
 
         var torus = new TorusToy
         {
             Name = "Torus"
         };
         torus.TorusGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(torus), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(torus), enforceUniqueSiblingNames);
 
         var arc = new ArcToy
         {
             Name = "Arc"
         };
         arc.ArcGeom.SetWithRandomData();
-        _ = geoms.AddChild(new Cubby(arc), enforceUniqueSiblingNames);
+        geoms.AddChild(new Cubby(arc), enforceUniqueSiblingNames);
     }
 
     /// <summary>
@@ -1150,7 +1150,7 @@ public static partial class MetrologyBuildingTestDataBuilder
                 //Adding node to make this a gui tree instead of a flat list
                 Name = newToy.Name + " Folder"
             };
-            _ = allToyToy.AddChild(new Cubby(uselessContainer));
+            allToyToy.AddChild(new Cubby(uselessContainer));
 
             //Toys like cross section analysis require detailed data structure to be valid
             if (newToy is CrossSectionCutToy xsCut)
@@ -1164,7 +1164,7 @@ public static partial class MetrologyBuildingTestDataBuilder
             // do in AddAllAlignments.
             if (newToy is MetrologyBuildingToy metBldgToy)
                 metBldgToy.MakeRequiredChildren();
-            _ = uselessContainer.AddChild(new Cubby(newToy));
+            uselessContainer.AddChild(new Cubby(newToy));
         }
 
         // Returns the cubby of the node named AllToyTypesNodeName.

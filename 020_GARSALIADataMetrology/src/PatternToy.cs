@@ -389,7 +389,7 @@ namespace GARSALIA.Data.Metrology
             var patternFeatures = this.GetPatternFeatures();
 
             return CircularPatternDimensionToy.FindMaxDistance(patternFeatures.ToList(),
-                physicalToy => physicalToy.GetActualPhysicalToy());
+                physicalToy => physicalToy.GetActualPhysicalToy() as IPointReducible);
         }
 
         private double? FindMaxDistanceBetweenNominalFeatures()
@@ -397,7 +397,7 @@ namespace GARSALIA.Data.Metrology
             var patternFeatures = this.GetPatternFeatures();
 
             return CircularPatternDimensionToy.FindMaxDistance(patternFeatures.ToList(),
-                physicalToy => physicalToy.GetNominalOrComputedNominal());
+                physicalToy => physicalToy.GetNominalOrComputedNominal() as IPointReducible);
         }
 
         #endregion

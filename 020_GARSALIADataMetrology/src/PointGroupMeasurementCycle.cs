@@ -11,7 +11,7 @@ using GARSALIA.Optimization;
 namespace GARSALIA.Data.Metrology;
 
 [Blur("PointGroupMeasurementCycle", 0)]
-public class PointGroupMeasurementCycle : InputBucket
+public partial class PointGroupMeasurementCycle : InputBucket
 {
     #region Construction / Destruction / Copy
 

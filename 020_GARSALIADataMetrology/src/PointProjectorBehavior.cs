@@ -15,7 +15,7 @@ namespace GARSALIA.Data.Metrology
     /// </summary>
     /// <remarks>It supports serialization for session persistence and duplication post-processing.</remarks>
     [Blur("PointGroupBehavior", 0)]
-    public class PointProjectorBehavior : ConstructionBehavior
+    public partial class PointProjectorBehavior : ConstructionBehavior
     {
         /// <summary>
         /// The destination point controlled by the PointProjectorBehavior.

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace GARSALIA.Data.Metrology
 {
 	[BlurAttribute ("PointToy", 3)]
-	public class PointToy : PointToyBase, IDirection
+	public partial class PointToy : PointToyBase, IDirection
 	{
 		private TargetOffsets				_offsets;
 

@@ -42,7 +42,7 @@ public class ToleranceSet : IBlurSerializable
     {
         // Keys that are no longer members of the Criteria enum are dropped, so stale entries from
         // old files do not reach the new dictionary.
-        return Tolerances.Where(t => EnumHelper.GetEnumValues<Criteria>().Contains(t.Key))
+        return Tolerances.Where(t => Enum.GetValues<Criteria>().Contains(t.Key))
             .ToDictionary(t => t.Key, t => t.Value)
             .ToGarsaliaThreadSafeDictionary(key => new CriteriaId(key), tolerance => tolerance);
     }

@@ -10,6 +10,7 @@ namespace UI.Interfaces
         RequestApplicationClose,
         Dispose,
         DidGenerateFacade,
-        FacadeWillDie
+        FacadeWillDie,
+        AppStartup
     }
 }

@@ -25,6 +25,9 @@ public class CircleExtraction : GeometryExtraction
         CylinderAndPlane,
         PlaneOnly,
         SectionCut,
+        ThinShell = CylinderAndPlane,
+        Revolved = PlaneOnly,
+        GaussKronrod = SectionCut,
     }
 
     /// <summary>

@@ -13,7 +13,9 @@ namespace GARSALIA.Fitting.Geometry
         {
             LeastSquares,
             MinCircumscribe,
-            MaxInscribe
+            MaxInscribe,
+            LeastSquareEquationSolving,
+            LeastSquare = LeastSquares
         }
 
         private NVector3 localOrigin;

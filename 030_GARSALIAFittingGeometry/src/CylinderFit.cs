@@ -15,7 +15,8 @@ namespace GARSALIA.Fitting.Geometry
         {
             LeastSquares,
             MinCircumscribe,
-            MaxInscribe
+            MaxInscribe,
+            NoPreference
         }
 
         private NVector3 localBegin;

@@ -22,6 +22,7 @@ namespace GARSALIA.Fitting.Geometry
 		{
 			None,
 			Actual_vs_Nominal_Size_Check_Failed,
+			SizeMismatch = Actual_vs_Nominal_Size_Check_Failed,
 		}
 
 		// Used when determining whether to "blow off" the extracted surface - if its error in size is

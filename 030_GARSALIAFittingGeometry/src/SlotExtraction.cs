@@ -11,7 +11,11 @@ public class SlotExtraction : GeometryExtraction
         Auto,
         Thick,
         Thin,
-        SectionCut
+        SectionCut,
+        SlotExtractionCylindric = Thick,
+        SlotExtractionOBB = Thin,
+        SlotExtractionSPLINE = SectionCut,
+        SlotExtractionAuto = Auto
     }
 
     static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotExtraction");

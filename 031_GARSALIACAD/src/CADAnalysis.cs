@@ -12,7 +12,8 @@ public enum CADAnalysisErrorCode
 	InvalidArgs = 1,
 	MixedUnits = 2,
 	FailedToCreateCADModelFromFaces = 3,
-	FailedToLoadNewCADModel = 4
+	FailedToLoadNewCADModel = 4,
+	SUCCESS = None
 }
 
 /// <summary>
@@ -52,6 +53,11 @@ public interface ICADAnalysis
 	double GeomExtractMaxTolInches { get; set; }
 
 	bool MatchFaceDirectionForProjection { get; set; }
+
+	/// <summary>
+	/// True when the projections carry no CAD objects (model, feature path) with their points.
+	/// </summary>
+	bool WillReturnNullObjectsFromProjectClosestPointOnCAD { get; }
 
 	/// <summary>
 	/// Points are in ptsUnits; cancelToken defaults to none.

@@ -14,6 +14,9 @@ namespace GARSALIA.CAD
         // This is a test double, it doesn't do anything
         public bool MatchFaceDirectionForProjection { get; set; }
 
+        // Its projections are empty, so they carry no CAD objects
+        public bool WillReturnNullObjectsFromProjectClosestPointOnCAD => true;
+
         // This is a test double, it doesn't do anything
         public PointProjectionResults ProjectPointsToCADModels(IEnumerable<CADModel> cadModels, Plane intersectPlane, List<NVector3> pts, List<NVector3f> dirsPartToInst, UnitsProfile ptsUnits, int numThreads, CancellationToken cancelToken = new CancellationToken())
         {

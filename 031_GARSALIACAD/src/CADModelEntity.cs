@@ -35,7 +35,7 @@ namespace GARSALIA.CAD
         public CADGeometryExtractResults ExtractResults { get; set; }
 
         // This is for internal use only otherwise. This creates a new instance. This is useful for adapters for unmanaged code
-        public CADModelEntity(CADModel owner, string entityPath, EntityType typeOfEntity, CADGeometryExtractResults extractResults)
+        public CADModelEntity(CADModel owner, string entityPath, EntityType typeOfEntity, CADGeometryExtractResults extractResults = null)
         {
             // No validation: any argument may be null, and EntityPath may be null for a new model.
             Owner = owner;

@@ -22,7 +22,8 @@ namespace GARSALIA.CAD
             None = 0,
             Success = 1,
             Fail = 2,
-            Invalid = 3
+            Invalid = 3,
+            Ready = Success
         }
 
         public class ExportToFileOptions

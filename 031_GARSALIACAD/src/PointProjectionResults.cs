@@ -1,6 +1,7 @@
 using GARSALIA.Core;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GARSALIA.CAD;
 
@@ -21,6 +22,21 @@ public class PointProjectionResults
 	public Dictionary<Tuple<CADModel, string>, List<List<NVector3>>> FaceLoopMap { get; set; }
 
 	public PlaneModelIntersectBundle PlaneModelIntersectResults { get; set; }
+
+	/// <summary>
+	/// The projected point of each result, in point order; invalid where a point was not projected.
+	/// </summary>
+	public List<NVector3> Points => Results.Select(r => r.Distance > 0 ? r.ProjPoint : NVector3.Invalid).ToList();
+
+	/// <summary>
+	/// The outward surface direction at each projected point, in point order.
+	/// </summary>
+	public List<NVector3> OutwardDirections => Results.Select(r => r.ProjNormal).ToList();
+
+	/// <summary>
+	/// The CAD feature path of the projection closest to its point, or null when nothing was projected.
+	/// </summary>
+	public string CADFeaturePathContainingClosestPoint => Results.Where(r => r.Distance > 0).OrderBy(r => r.Distance).Select(r => r.FeatPath).FirstOrDefault();
 
 	public PointProjectionResults()
 	{

@@ -560,7 +560,7 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     /// </summary>
     async void ExecuteOnAppClose()
     {
-        await Notifier.FireAppEvent(AppProjectEvent.ApplicationClosing, Facade);
+        await Notifier.FireAppEvent(AppProjectEvent.RequestApplicationClose, Facade);
     }
 
     public ICommand OnAppClose => new DelegateCommand(ExecuteOnAppClose);

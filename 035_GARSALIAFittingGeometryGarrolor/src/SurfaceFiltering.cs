@@ -10,7 +10,7 @@ namespace GARSALIA.Fitting.Geometry.Garrolor;
 internal class SurfaceFiltering : ISurfaceFiltering
 {
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SurfaceFiltering");
-    public (List<NVector3> filteredPoints, List<NVector3f> filteredNorms, List<int> filteredPointsIndices, bool ShowWarningAboutDensity, string error) GaussianFilterForArealScans(List<NVector3> nominalPoints, List<NVector3> nominalSurfaceNormals, List<NVector3> measuredPoints, double lambda_c, bool robust, bool enablePointThinning, CancellationToken cancellationToken = default)
+    public (List<NVector3>, List<NVector3f>, List<int>, bool, string) GaussianFilterForArealScans(List<NVector3> nominalPoints, List<NVector3> nominalSurfaceNormals, List<NVector3> measuredPoints, double lambda_c, bool robust, bool enablePointThinning, CancellationToken cancellationToken = default)
     {
         // All three lists must be non-null and index-aligned, since point i, normal i and measured
         // point i are read together.

@@ -113,7 +113,8 @@ public interface ICloudOperations
     {
         Invalid,
         BH,
-        BK
+        BK,
+        Default
     }
 
     /// <summary>

@@ -257,7 +257,7 @@ namespace GARSALIA.GDT.PrizMetrik
                 {
                     return FinalizeEvalResults(
                         evalStatus,
-                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation));
+                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation, null));
                 };
             }
             else if (check is GDTCheckCircularity)
@@ -277,7 +277,7 @@ namespace GARSALIA.GDT.PrizMetrik
                 {
                     return FinalizeEvalResults(
                         evalStatus,
-                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation));
+                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation, null));
                 };
             }
             else if (check is GDTCheckCylindricity)
@@ -292,7 +292,7 @@ namespace GARSALIA.GDT.PrizMetrik
                 {
                     return FinalizeEvalResults(
                         evalStatus,
-                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation));
+                        new GDTEval(annotD.Tolerance, annotD.MeasuredDeviation, null));
                 };
             }
             else if (check is GDTCheckStraightness)
@@ -335,7 +335,7 @@ namespace GARSALIA.GDT.PrizMetrik
 
                     var eval = FinalizeEvalResults(
                         evalStatus,
-                        new GDTEval(tol, annotD.MeasuredDeviation));
+                        new GDTEval(tol, annotD.MeasuredDeviation, null));
                     // A pattern is reported only when the check has several features and the
                     // library returned more than one result. A single result stays a plain
                     // evaluation.
@@ -1208,7 +1208,7 @@ namespace GARSALIA.GDT.PrizMetrik
             double amountOut = measuredDev - modifiedAllowed;
 
             CompositeValues compositeValues = default;
-            if (eval.IsComposite(ref compositeValues))
+            if (eval.IsComposite(out compositeValues))
             {
                 // Composite failures record the amount out for each tier separately, in addition
                 // to the overall amount.

@@ -64,17 +64,3 @@ class Strings : GARSALIA.Core.ITranslationTable
     /// </summary>
     private static string GetString([CallerMemberName] string key = null) => TranslationInstanceHolder.Translator.GetString(key);
 }
-
-
-/// <summary>
-/// All lookups go through this shared translator, so replacing it switches the language for every
-/// string at once.
-/// </summary>
-static class TranslationInstanceHolder
-{
-    /// <summary>
-    /// Starts as the test double so that strings resolve even before a real translator is assigned.
-    /// Assign a real one before showing text to users.
-    /// </summary>
-    internal static GARSALIA.Core.ITranslate Translator { get; set; } = new GARSALIA.Core.TranslateTestDouble();
-}

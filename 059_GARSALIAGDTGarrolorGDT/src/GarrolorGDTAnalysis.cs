@@ -2,11 +2,8 @@ using Garrolor.FeatureCommunication;
 using Garrolor.GDT;
 using Garrolor.GDT.ASMEY14P5;
 using Garrolor.GDT.ISOGPS;
-using Garrolor.GDT.KeyDataStructures;
 using Garrolor.MetrologyBuildingBlocks;
-using Garrolor.MetrologyBuildingBlocks.UnitConversions;
 using GARSALIA.Core;
-using GARSALIA.GDT.Geometry;
 using GARSALIA.Geometry;
 using System;
 using System.Collections.Generic;
@@ -21,7 +18,6 @@ using Plane2 = GARSALIA.Geometry.Plane;
 using GeometryTolerance = Garrolor.GDT.ASMEY14P5.GeometricTolerance;
 using GeometricTolerance2 = Garrolor.GDT.ISOGPS.GeometricTolerance;
 using Plane = Garrolor.FeatureCommunication.Plane;
-using Line2 = Garrolor.FeatureCommunication.Line;
 using ErrorCode = Garrolor.GDT.ASMEY14P5.ErrorCode;
 using ErrorCode2 = Garrolor.GDT.ISOGPS.ErrorCode;
 
@@ -254,10 +250,12 @@ namespace GARSALIA.GDT.GarrolorGDT
             // The ISO sub-standards all share one ISO GPS evaluation, while Default goes to ASME.
             switch (evalMethod)
             {
+                case GDTEvaluationMethods.ASME_Y14_5M_1994: case GDTEvaluationMethods.ASME_Y14_5_2009: case GDTEvaluationMethods.ASME_Y14_5_2018:
                 case GDTEvaluationMethods.ASME_Y14_5:
                 case GDTEvaluationMethods.ASME_Y14_5_Magnified:
                 case GDTEvaluationMethods.Default: //for GarrolorGDT this is the same as ASME
                     return EvaluateGDTGarrolorASME(primaryGDTCheck, relatedGDTChecks, reuseMgr, logMgr);
+                case GDTEvaluationMethods.ISO1983: case GDTEvaluationMethods.ISO2004: case GDTEvaluationMethods.ISO2012: case GDTEvaluationMethods.ISO2017:
                 case GDTEvaluationMethods.ISO_1101:
                 case GDTEvaluationMethods.ISO_5459:
                 case GDTEvaluationMethods.ISO_2692:
@@ -1251,8 +1249,8 @@ namespace GARSALIA.GDT.GarrolorGDT
         /// </summary>
         public void SetTranslationProvider(ITranslate translate)
         {
-            GARSALIA.Core.TranslationInstanceHolder.Translator = translate;
-            GARSALIA.GDT.Geometry.GDTStrings.Translator = translate;
+            TranslationInstanceHolder.Translator = translate;
+            GDTStrings.Translator = translate;
         }
 
         /// <summary>
@@ -1367,12 +1365,12 @@ namespace GARSALIA.GDT.GarrolorGDT
         {
             var addedErrs = new HashSet<string>();
 
-            var asmeErrValues = EnumHelper.GetEnumValues<ErrorCode>().Select(e => e.ToString()).ToList();
+            var asmeErrValues = EnumExtensionMethods.GetEnumValues<ErrorCode>().Select(e => e.ToString()).ToList();
             //https://github.com/protocolbuffers/protobuf-csharp-port/blob/master/src/Google.Protobuf/Reflection/Parser.cs#L962
             var asmeErrValuesFromOriginalNameAttr = GetEnumValuesUsingProtobufOriginalNames<Garrolor.GDT.ASMEY14P5.ErrorCode>();
             DumpProviderErrorStringsAsResxForStandard(asmeErrValues, asmeErrValuesFromOriginalNameAttr, addedErrs);
 
-            var isoErrValues = EnumHelper.GetEnumValues<ErrorCode2>().Select(e => e.ToString()).ToList();
+            var isoErrValues = EnumExtensionMethods.GetEnumValues<ErrorCode2>().Select(e => e.ToString()).ToList();
             var isoErrValuesFromOriginalNameAttr = GetEnumValuesUsingProtobufOriginalNames<Garrolor.GDT.ISOGPS.ErrorCode>();
             DumpProviderErrorStringsAsResxForStandard(isoErrValues, isoErrValuesFromOriginalNameAttr, addedErrs);
         }

@@ -80,7 +80,7 @@ namespace GARSALIA.GDT.GarrolorGDT
                 DebuggingTools.CreateUniqueDebugOutputFolder(
                     baseName: debugFolderBaseName,
                     specificName: debugUniqueName,
-                    debugFolderPath: out _debugFolderPath);
+                    debugFolderPath: ref _debugFolderPath);
             }
 
             // This needs _debugFolderPath, so it must come after the folder is created.

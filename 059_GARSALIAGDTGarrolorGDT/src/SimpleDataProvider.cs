@@ -1,6 +1,7 @@
 using Garrolor.FeatureCommunication;
 using Garrolor.GDT;
 using Garrolor.MetrologyBuildingBlocks;
+using Plane = Garrolor.MetrologyBuildingBlocks.Plane;
 using System.Collections.Generic;
 
 namespace GARSALIA.GDT.GarrolorGDT

@@ -11,61 +11,6 @@ using System.Linq;
 
 namespace GARSALIA.GraphicsPanes
 {
-    /// <summary>
-    /// Requests form a doubly linked list through NextRequest and PrevRequest and are processed one
-    /// at a time. RequiresSceneUpdate tells the processor whether the scene must be redrawn after
-    /// this request.
-    /// </summary>
-    internal abstract class RequestBase
-    {
-        public RequestBase? NextRequest { get; set; }
-        public RequestBase? PrevRequest { get; set; }
-
-        public bool RequiresSceneUpdate { get; protected set; }
-
-        protected List<IGraphicsEntity> GetGraphicsForObjects(IEnumerable<object>? objs, GetGraphicsForObjectsReason reason)
-        {
-            List<IGraphicsEntity> rv = new List<IGraphicsEntity>();
-            // A null list gives an empty result, so fit and extent requests can pass only spheres
-            // or points.
-            if (objs != null)
-                foreach (object o in objs)
-                {
-                    GraphicsEntitySet gg = Pane.GetOrAddTrackedGraphicsEntitiesForObject(o);
-                    // An object whose translator cannot handle it adds nothing. Its tracked entry
-                    // is still created by the lookup before this check.
-                    if (gg != null && Pane.TranslatorSet.CanTranslate(o))
-                    {
-                        foreach (IGraphicsEntity entity in gg.GetAllEntities())
-                            rv.Add(entity);
-                    }
-                }
-            return rv;
-        }
-
-        /// <summary>
-        /// called only on UI Thread (ie, SubmitRequest should always be called in Process on the UI thread)
-        /// </summary>
-        public GraphicsPane Pane { get; private set; }
-        public RequestBase(GraphicsPane p)
-        {
-            Pane = p;
-        }
-
-        public virtual bool DoesRequestPassObjectFilter()
-        {
-            return true;
-        }
-        /// <summary>
-        /// By default the request queues itself; batch requests override this to queue one request
-        /// per object instead.
-        /// </summary>
-        public virtual void Enqueue(NQueue<RequestBase> q)
-        {
-            q.Enqueue(this);
-        }
-        public abstract void ProcessRequest();
-    }
 
     internal class UpdateGraphicsForObjectRequest : ActionRequest
     {

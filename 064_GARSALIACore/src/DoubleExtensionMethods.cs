@@ -44,5 +44,29 @@ namespace GARSALIA.Core
         }
 
         public static double Square(double value) => value * value;
+
+        /// <summary>The value rounded to the nearest multiple of <paramref name="nearestValue"/> (unchanged for a step &lt;= 0).</summary>
+        public static double Quantize(this double value, double nearestValue) =>
+            nearestValue > 0 ? Math.Round(value / nearestValue) * nearestValue : value;
+
+        public static double DegToRad(this double degrees) => degrees * Math.PI / 180;
+
+        public static double DegToRad(this int degrees) => DegToRad((double)degrees);
+
+        /// <summary>An angle in radians brought into [0, 2pi) or, by default, [-pi, pi).</summary>
+        public static double UnwrapAngle(this double radians, bool angleRepresentation360 = false)
+        {
+            double a = radians - 2 * Math.PI * Math.Floor(radians / (2 * Math.PI));
+            return !angleRepresentation360 && a >= Math.PI ? a - 2 * Math.PI : a;
+        }
+
+        /// <summary>An angle in degrees brought into [0, 360).</summary>
+        public static double UnwrapAngle360(this double degrees) => degrees - 360 * Math.Floor(degrees / 360);
+
+        /// <summary>An angle in degrees brought into [-180, 180).</summary>
+        public static double UnwrapAngle180(this double degrees) => (degrees + 180).UnwrapAngle360() - 180;
+
+        /// <summary>An angular error (radians) as the distance it moves a point at <paramref name="size"/> from the pivot.</summary>
+        public static double GetAngularErrorAsDistance(this double radians, double size) => Math.Sin(radians) * size;
     }
 }

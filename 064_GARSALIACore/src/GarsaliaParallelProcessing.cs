@@ -24,7 +24,7 @@ namespace GARSALIA.Core
         /// Splits the list into one contiguous chunk per thread and runs func(start, count) on each;
         /// results are in chunk order. An empty list gives one call with count 0.
         /// </summary>
-        public static TResult[] SubdivideListIntoChunks<T, TResult>(IList<T> list, Func<int, int, TResult> func)
+        public static TResult[] SubdivideListIntoChunks<T, TResult>(this IList<T> list, Func<int, int, TResult> func)
         {
             int total = list?.Count ?? 0;
             int chunks = Math.Max(1, Math.Min(GetNumComputationThreads(), total));

@@ -78,6 +78,41 @@ namespace GARSALIA.Core
             return new NVector3f((float)(x / count), (float)(y / count), (float)(z / count));
         }
 
+        /// <summary>The value of largest magnitude, sign kept; 0 for an empty sequence.</summary>
+        public static double MaxAbsSignedValue(this IEnumerable<double> source) =>
+            source.Aggregate(0.0, (best, v) => Math.Abs(v) > Math.Abs(best) ? v : best);
+
+        /// <summary>Stride that spreads max samples over the collection: Count / max.</summary>
+        public static double ComputeIncrement<T>(this ICollection<T> source, int max) => (double)source.Count / max;
+
+        /// <summary>Thins the list in place to at most max items taken at the stride <see cref="ComputeIncrement{T}"/>.</summary>
+        public static void GetLimitedSubset<T>(this List<T> list, int max)
+        {
+            if (list.Count <= max || max <= 0)
+                return;
+            double increment = list.ComputeIncrement(max);
+            for (int i = 0; i < max; i++)
+                list[i] = list[(int)(i * increment)];
+            list.RemoveRange(max, list.Count - max);
+        }
+
+        /// <summary>The list's backing array (valid up to Count), without a copy.</summary>
+        public static T[] GetInternalArray<T>(this List<T> list) => ListItems<T>.Get(list);
+
+        private static class ListItems<T>
+        {
+            [System.Runtime.CompilerServices.UnsafeAccessor(System.Runtime.CompilerServices.UnsafeAccessorKind.Field, Name = "_items")]
+            public static extern ref T[] Get(List<T> list);
+        }
+
+        /// <summary>Adds every pair (a repeated key throws) and returns the dictionary.</summary>
+        public static Dictionary<TKey, TValue> AddRange<TKey, TValue>(this Dictionary<TKey, TValue> target, IEnumerable<KeyValuePair<TKey, TValue>> source)
+        {
+            foreach (var pair in source)
+                target.Add(pair.Key, pair.Value);
+            return target;
+        }
+
         public static GarsaliaThreadSafeDictionary<TKey, TValue> ToGarsaliaThreadSafeDictionary<TKey, TValue>(this IEnumerable<KeyValuePair<TKey, TValue>> source)
             => new GarsaliaThreadSafeDictionary<TKey, TValue>(source);
 

@@ -354,6 +354,8 @@ namespace GARSALIA.Core
 
         public void TransformVector(ref NVector3 v) => v = MultiplyRot(v);
 
+        public void TransformVector(ref GARSALIA.Geometry.NVector v) => v = MultiplyRot(v);
+
         /// <summary>Transforms a point; an invalid point stays invalid.</summary>
         public void TransformPointRobust(ref NVector3 p)
         {

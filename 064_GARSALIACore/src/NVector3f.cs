@@ -31,6 +31,8 @@ namespace GARSALIA.Core
 
         public NVector3f Normalize() => ToNVector3().Normalize().ToNVector3f();
 
+        public NVector3f MapDirectionToWorld(NTransform frame) => frame.MultiplyRot(this);
+
         /// <summary>Angle to <paramref name="v"/> in degrees, 0..180.</summary>
         public double AngleBetween(NVector3f v) => ToNVector3().AngleBetween(v.ToNVector3());
 

@@ -30,6 +30,34 @@ namespace GARSALIA.Core
         public static List<NVector3f> MapDirectionsFromWorld(this List<NVector3f> directions, NTransform frame, bool parallel = true) =>
             MapDirectionsToWorld(directions, frame.Inverse(), parallel);
 
+        public static List<NVector3> MapDirectionsToWorld(this List<NVector3> directions, NTransform frame, bool parallel = true) =>
+            Map(directions, d => frame.MultiplyRot(d), parallel);
+
+        /// <summary>Points given in frame <paramref name="from"/>, expressed in frame <paramref name="to"/>.</summary>
+        public static List<NVector3> MapPointsFromFrameToFrame(this List<NVector3> points, NTransform from, NTransform to, bool parallel = true) =>
+            MapPointsToWorld(points, to.Inverse() * from, parallel);
+
+        public static List<NVector3f> MapDirectionsFromFrameToFrame(this List<NVector3f> directions, NTransform from, NTransform to, bool parallel = true) =>
+            MapDirectionsToWorld(directions, to.Inverse() * from, parallel);
+
+        /// <summary>Points moved by the transform: in place (the same list returned) or into a new list.</summary>
+        public static List<NVector3> TransformPoints(this List<NVector3> points, NTransform transform, bool transformInPlace = true)
+        {
+            var result = transformInPlace ? points : new List<NVector3>(points);
+            for (int i = 0; i < result.Count; i++)
+                result[i] = transform.TransformPoint(result[i]);
+            return result;
+        }
+
+        /// <summary>Directions rotated by the transform and kept of unit length (any scale dropped).</summary>
+        public static List<NVector3f> TransformDirections(this List<NVector3f> directions, NTransform transform, bool transformInPlace = true)
+        {
+            var result = transformInPlace ? directions : new List<NVector3f>(directions);
+            for (int i = 0; i < result.Count; i++)
+                result[i] = transform.MultiplyRot(result[i]).Normalize();
+            return result;
+        }
+
         private static List<T> Map<T>(List<T> items, Func<T, T> map, bool parallel)
         {
             if (items == null)
@@ -65,7 +93,7 @@ namespace GARSALIA.Core
         }
 
         /// <summary>Two points spanning the list: the one farthest from the centroid, then the one farthest from it.</summary>
-        public static bool Find2FarthestPoints(List<NVector3> points, out int from, out int to)
+        public static bool Find2FarthestPoints(this List<NVector3> points, out int from, out int to)
         {
             to = -1;
             if (points.Count < 2 || !points.FindFarthestPoint(points.Avg(), out from))
@@ -95,6 +123,10 @@ namespace GARSALIA.Core
             }
             return third >= 0;
         }
+
+        /// <summary>The two spanning points, or none when there are not two.</summary>
+        public static List<NVector3> Find2FarthestPoints(this List<NVector3> points) =>
+            points.Find2FarthestPoints(out int a, out int b) ? new List<NVector3> { points[a], points[b] } : new List<NVector3>();
 
         /// <summary>The three points of <see cref="Find3FarthestPoints(List{NVector3}, out int, out int, out int)"/>, or fewer when there are none.</summary>
         public static List<NVector3> Find3FarthestPoints(this List<NVector3> points) =>
@@ -150,6 +182,24 @@ namespace GARSALIA.Core
             var keptCompanion = keep.Where(i => i < companion.Count).Select(i => companion[i]).ToList();
             companion.Clear();
             companion.AddRange(keptCompanion);
+        }
+
+        /// <summary>Index of the point nearest to <paramref name="target"/> and its distance; -1 for an empty list.</summary>
+        public static int FindClosestPoint(this List<NVector3> points, NVector3 target, out double distance)
+        {
+            int index = -1;
+            double best = double.MaxValue;
+            for (int i = 0; i < points.Count; i++)
+            {
+                double d = (points[i] - target).LengthSquared();
+                if (d < best)
+                {
+                    best = d;
+                    index = i;
+                }
+            }
+            distance = index < 0 ? double.NaN : Math.Sqrt(best);
+            return index;
         }
 
         /// <summary>The smallest and the largest x, y and z over the points.</summary>

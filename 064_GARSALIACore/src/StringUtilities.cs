@@ -11,5 +11,12 @@ namespace GARSALIA.Core
 
         /// <summary>Splits a TitleCase identifier into words: "PaneType" -> "Pane Type", "CADModel" -> "CAD Model".</summary>
         public static string SplitTitleCase(this string text) => text == null ? null : _wordStart.Replace(text, " ");
+
+        /// <summary>The text with only the first occurrence of <paramref name="oldValue"/> replaced.</summary>
+        public static string ReplaceFirst(this string text, string oldValue, string newValue)
+        {
+            int i = text.IndexOf(oldValue, System.StringComparison.Ordinal);
+            return i < 0 ? text : text.Substring(0, i) + newValue + text.Substring(i + oldValue.Length);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using GARSALIA.Core;
 
 namespace UI.Scripting.Annotations {
     /// <summary>

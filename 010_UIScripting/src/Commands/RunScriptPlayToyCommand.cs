@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Composition;
 using System.IO;
 using System.Threading;
+using UI.BusinessLogic;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;

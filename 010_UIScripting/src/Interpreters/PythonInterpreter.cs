@@ -34,7 +34,7 @@ public class PythonInterpreter : GarsaliaLightVmBase, ILanguageInterpreter
 {
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("PythonInterpreter");
     private int _currentIndex;
-    private readonly IShaper _shaper = new PythonShaper();
+    private readonly ILanguageShaper _shaper = new PythonShaper();
     private readonly IScriptCommandTranslator _translator = new ScriptCommandTranslator();
     
     public ScriptingLanguages SupportedLanguage => ScriptingLanguages.Python;

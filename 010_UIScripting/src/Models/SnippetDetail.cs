@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
 using GARSALIA.Core;
+using GARSALIA.Core.Annotations;
 using GARSALIA.Logging;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;

@@ -62,7 +62,7 @@ public class ScriptRecorderViewModel : PaneViewModelBase
         _language = language;
         // The registration token is kept so that OnDispose can unsubscribe. Without it the pane
         // would keep receiving facade-swap events after it is closed.
-        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidSwapInFacade, OnFacadeSwappedOut);
+        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidGenerateFacade, OnFacadeSwappedOut);
     }
 
     protected override void OnDispose()

@@ -7,6 +7,7 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Queries;
 using BrasaVel.Data.Base;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions
 {

@@ -9,6 +9,7 @@ using UI.BusinessLogic.ViewModels.Toys;
 using GARSALIA.Data.Metrology;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data.Base;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions
 {

@@ -4,6 +4,7 @@ using BrasaVel.Data.Base;
 using Prism.Events;
 using System.Threading.Tasks;
 using UI.Injection;
+using UI.BusinessLogic.Scripting;
 
 namespace BrasaVel.Actions
 {

@@ -10,7 +10,7 @@ using UI.Localization;
 using GARSALIA.Geometry;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Scripting;
-using static GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
+using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.CAD;
 
 namespace BrasaVel.Data

@@ -44,7 +44,7 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
 
         #region constructors
 
-        public CloudFeature(string name, bool voxelize, double voxelSize, bool createPreviewMesh) : base(null)
+        public CloudFeature(string name, bool voxelize, double voxelSize, bool createPreviewMesh) : base()
         {
             // New instances are refused; objects only come from deserialization.
             throw new InvalidOperationException();

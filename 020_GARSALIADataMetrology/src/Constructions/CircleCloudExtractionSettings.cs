@@ -139,7 +139,7 @@ public class CircleCloudExtractionSettings : BaseGeometryConstructionCloudExtrac
         if (Automatic is true)
         {
             // return everything to its default
-            CircleCloudExtractionSettings defaultSetting = (CircleCloudExtractionSettings)CircleCloudExtractionSettings.FactoryDefaults[0];
+            CircleCloudExtractionSettings defaultSetting = (CircleCloudExtractionSettings)FactoryDefaults[0];
             circleExtractor.desiredExtractionMethod = CircleExtraction.CircleExtractionMethod.Auto;
             circleExtractor.NoiseFilter = defaultSetting.NoiseFilter;
             circleExtractor.UseBoundaryPoints = defaultSetting.UseBoundaryPoints;

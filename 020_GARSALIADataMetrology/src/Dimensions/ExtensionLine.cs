@@ -9,7 +9,7 @@ namespace GARSALIA.Data.Metrology.Dimensions;
 /// Class representing an GARSALIA defined extension line used for dimensioning
 /// </summary>
 [Blur("ExtensionLine", 0)]
-public class ExtensionLine : IBlurSerializable
+public partial class ExtensionLine : IBlurSerializable
 {
     public NVector3 OriginPoint { get; }
     public NVector3 Direction { get; set; }

@@ -2030,7 +2030,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
         List<int> indicesSelectedByThisOperation;
         if (vol is NonConvexFrustumCloudSelectionVolume nonconvex)
         {
-          indicesSelectedByThisOperation = nonconvex.GetIndicesInVolume(candidateIndices, points, directions);
+          indicesSelectedByThisOperation = nonconvex.GetIndicesInVolume(candidateIndices, points, directions, false);
         }
         else
         {

@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using GARSALIA.Core.Octrees;
 using static GARSALIA.Core.ExtensionMethods.ListExtensions;
 using GARSALIA.Fitting;
 using GARSALIA.Geometry;

@@ -13,7 +13,7 @@ namespace GARSALIA.Data.Metrology.Projection
 	/// are set at a point level <see cref="ProjectedPoint"/>,<see cref="Normal"/> and <see cref="SignedDistance"/>.  Lastly, there are some very task specific
 	/// data in the Info field which helps decipher what the projection source was.
 	/// </summary>
-	public struct ProjectionData
+	public partial struct ProjectionData
 	{
 		#region Private fields
 		/// <summary>

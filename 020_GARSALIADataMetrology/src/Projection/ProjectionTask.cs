@@ -912,8 +912,9 @@ namespace GARSALIA.Data.Metrology.Projection
             if (_maxProjectionSourceCount == -1)
             {
                 //Find max value as a parallel exercise since it could be slow with huge series of data
-                int[] chunkMaxes = _results.SubdivideListIntoChunks((sIdx, eIdx) =>
+                int[] chunkMaxes = _results.SubdivideListIntoChunks((sIdx, count) =>
                 {
+                    int eIdx = sIdx + count;
                     // Assumes every chunk is non-empty, and that _results is non-empty.
                     // GetOutlierIndices checks the second.
                     int current = _results[sIdx++].ProjectionSourceIndex;

@@ -52,7 +52,8 @@ namespace UI.Navigation.ViewModels.Ribbon
             // A cancelled or failed dialog ends the command without starting an engine.
             if (!success) return;
 
-            await scriptRunner.SpawnNewEngine(fileName);
+            using var cts = new CancellationTokenSource();
+            await scriptRunner.SpawnNewEngine(fileName, cts);
         });
 
         public DelegateCommand OnRemeasureAll { get; }

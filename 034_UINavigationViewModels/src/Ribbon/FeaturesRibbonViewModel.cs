@@ -12,7 +12,7 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.KeyboardShortcuts;
+using static UI.BusinessLogic.KeyboardShortcuts;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
 using UI.BusinessLogic.SettingsProfiles.ViewModels;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Composition;
 using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Base;
+using UI.Interfaces;
 using UI.Interfaces.Data;
 
 namespace UI.Navigation.ViewModels.Tree;
@@ -47,7 +48,7 @@ public class InstrumentTrayViewModel : PaneViewModelBase
     {
         // After a project is generated the manager's instrument list may differ, so the binding is
         // told to re-read it.
-        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidGenerateProject, async _ => { RaisePropertyChanged(nameof(ConnectedInstruments)); });
+        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidGenerateFacade, async _ => { RaisePropertyChanged(nameof(ConnectedInstruments)); });
         _removeFromInstrumentsDisplayEventToken
             = Aggregator.GetEvent<RemoveFromInstrumentsDisplayEvent>().Subscribe(i =>
                                                                                  {

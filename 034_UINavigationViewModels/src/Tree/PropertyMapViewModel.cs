@@ -14,7 +14,6 @@ using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
-using SimpleReadWriteLock = GARSALIA.Data.Utilities.SimpleReadWriteLock;
 
 namespace UI.Navigation.ViewModels.Tree;
 

@@ -2,6 +2,7 @@
 
 using System.Composition;
 using UI.Interfaces.Data;
+using UI.Interfaces.Navigation;
 using UI.Interfaces.Settings;
 
 

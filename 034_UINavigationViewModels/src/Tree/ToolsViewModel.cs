@@ -10,7 +10,7 @@ using GARSALIA.Core;
 using GARSALIA.Graphics;
 using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.KeyboardShortcuts;
+using static UI.BusinessLogic.KeyboardShortcuts;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Settings.Base;

@@ -17,7 +17,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Converters;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.GraphicsPaneCreation;
-using UI.BusinessLogic.KeyboardShortcuts;
+using static UI.BusinessLogic.KeyboardShortcuts;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.MataData;
 using UI.BusinessLogic.MataData.ConstructionForCopying;

@@ -610,7 +610,7 @@ namespace UI.Graphics3D.ViewModels
                 Aggregator.GetEvent<UI.Settings.CalloutAutoArrangeModeChanged>().Subscribe(UpdateCalloutAutoArrangeState);
 
             _applicationReadyToken = Notifier.RegisterAppEvent(
-                AppProjectEvent.ApplicationLoadedState, OnAppReadyEvent);
+                AppProjectEvent.ApplicationReady, OnAppReadyEvent);
         }
 
         private void SetPaneColors()

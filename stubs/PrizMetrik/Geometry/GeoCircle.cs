@@ -5,6 +5,7 @@ namespace PrizMetrik.Geometry
     public class GeoCircle : GeoFeature
     {
         public double Diameter { get; set; }
+        public double R => Diameter / 2;
 
         public void XYZIJKD(double x, double y, double z, double i, double j, double k, double diameter)
         {

@@ -5,6 +5,7 @@ namespace PrizMetrik.Geometry
     public class GeoCone : GeoFeature
     {
         public double IncludedAngle { get; set; }
+        public double FullAngle => IncludedAngle;
 
         public void XYZIJKA(double x, double y, double z, double i, double j, double k, double includedAngle)
         {

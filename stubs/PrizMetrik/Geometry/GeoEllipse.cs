@@ -8,6 +8,12 @@ namespace PrizMetrik.Geometry
         public double MajorAxis { get; set; }
         /// <summary>Full length of the minor axis.</summary>
         public double MinorAxis { get; set; }
+        public double Length => MajorAxis;
+        public double Width => MinorAxis;
+        /// <summary>Direction of the major axis.</summary>
+        public double LongitudeI => Xa.X;
+        public double LongitudeJ => Xa.Y;
+        public double LongitudeK => Xa.Z;
 
         public void XYZIJK(double x, double y, double z, double i, double j, double k,
             double majorI, double majorJ, double majorK, double majorAxis, double minorAxis)

@@ -19,6 +19,12 @@ namespace PrizMetrik.Geometry
         public GeoUnitVector Axis => new(Za.X, Za.Y, Za.Z);
         public GeoUnitVector RefAxis => new(Xa.X, Xa.Y, Xa.Z);
         public GeoTransform Frame => new(Xa, Ya, Za, O);
+        public double X => O.X;
+        public double Y => O.Y;
+        public double Z => O.Z;
+        public double I => Za.X;
+        public double J => Za.Y;
+        public double K => Za.Z;
 
         /// <summary>Root mean square of the distances of the last fit.</summary>
         public double FitRms { get; private set; }

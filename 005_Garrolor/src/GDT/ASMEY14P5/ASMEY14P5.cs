@@ -22,11 +22,13 @@ namespace Garrolor.GDT.ASMEY14P5 {
     /// different shape.
     /// </summary>
     [pbr::OriginalName("DIAMETRICAL_PER_UNIT")] DiametricalPerUnit = 1,
+    [pbr::OriginalName("CIRCULAR", PreferredAlias = false)] Circular = DiametricalPerUnit,
     /// <summary>
     /// Any value above this one is still accepted as an int-backed enum on read, so code that
     /// switches on the shape needs a default branch.
     /// </summary>
     [pbr::OriginalName("RECTANGULAR_PER_UNIT")] RectangularPerUnit = 2,
+    [pbr::OriginalName("RECTANGULAR", PreferredAlias = false)] Rectangular = RectangularPerUnit,
   }
 
   /// <summary>
@@ -42,11 +44,14 @@ namespace Garrolor.GDT.ASMEY14P5 {
     /// defaulted code therefore reads as NoError.
     /// </summary>
     [pbr::OriginalName("NoError")] NoError = 0,
+    [pbr::OriginalName("ErrorNone", PreferredAlias = false)] ErrorNone = NoError,
+    [pbr::OriginalName("None", PreferredAlias = false)] None = NoError,
     /// <summary>
     /// Catch-all code whose detail lives in a separate error string; callers that only compare
     /// codes cannot tell these failures apart.
     /// </summary>
     [pbr::OriginalName("InternalError_SeeErrorString")] InternalErrorSeeErrorString = 1,
+    [pbr::OriginalName("Unknown", PreferredAlias = false)] Unknown = InternalErrorSeeErrorString,
     [pbr::OriginalName("NullDataProvider")] NullDataProvider = 2,
     [pbr::OriginalName("FeatureWithoutNominalShape")] FeatureWithoutNominalShape = 3,
     [pbr::OriginalName("WorkplaneNotAllowed")] WorkplaneNotAllowed = 4,
@@ -279,12 +284,16 @@ namespace Garrolor.GDT.ASMEY14P5 {
   /// </summary>
   public enum MaterialModifier {
     [pbr::OriginalName("RegardlessOfMaterial")] RegardlessOfMaterial = 0,
+    [pbr::OriginalName("MmUnknown", PreferredAlias = false)] MmUnknown = RegardlessOfMaterial,
+    [pbr::OriginalName("None", PreferredAlias = false)] None = RegardlessOfMaterial,
     /// <summary>
     /// Tolerances using this modifier or LeastMaterial need a size tolerance and a feature of size,
     /// as required by error codes 19 and 20.
     /// </summary>
     [pbr::OriginalName("MaximumMaterial")] MaximumMaterial = 1,
+    [pbr::OriginalName("Mmc", PreferredAlias = false)] Mmc = MaximumMaterial,
     [pbr::OriginalName("LeastMaterial")] LeastMaterial = 2,
+    [pbr::OriginalName("Lmc", PreferredAlias = false)] Lmc = LeastMaterial,
   }
 
   #endregion

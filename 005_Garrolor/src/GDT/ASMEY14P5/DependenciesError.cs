@@ -73,7 +73,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
 
     /// <summary>Field number for the "ErrorCode" field.</summary>
     public const int ErrorCodeFieldNumber = 1;
-    private global::Garrolor.GDT.ASMEY14P5.ErrorCode errorCode_ = global::Garrolor.GDT.ASMEY14P5.ErrorCode.Unknown;
+    private global::Garrolor.GDT.ASMEY14P5.ErrorCode errorCode_ = global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
@@ -185,7 +185,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       int hash = 1;
       // Fields at their default are skipped so that equal messages hash the same way their wire
       // form compares, which keeps the hash consistent with Equals.
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.Unknown) hash ^= ErrorCode.GetHashCode();
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) hash ^= ErrorCode.GetHashCode();
       if (ErrorString.Length != 0) hash ^= ErrorString.GetHashCode();
       if (ErrorFeature != 0UL) hash ^= ErrorFeature.GetHashCode();
       if (ErrorGeometricToleranceId != 0UL) hash ^= ErrorGeometricToleranceId.GetHashCode();
@@ -220,7 +220,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       // Proto3 omits fields that hold their default, so an Unknown code, an empty string or a zero
       // id is never written. A reader cannot tell "not set" from "set to the default", which means
       // an id of 0 cannot name a real feature, tolerance or datum here.
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.Unknown) {
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         output.WriteRawTag(8);
         output.WriteEnum((int) ErrorCode);
       }
@@ -257,7 +257,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.Unknown) {
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ErrorCode);
       }
       if (ErrorString.Length != 0) {
@@ -293,7 +293,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       }
       // Merging copies only nonzero and nonempty values, so merging a default message leaves this
       // one unchanged, and a field can never be reset to its default by a merge.
-      if (other.ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.Unknown) {
+      if (other.ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         ErrorCode = other.ErrorCode;
       }
       if (other.ErrorString.Length != 0) {

@@ -16,6 +16,12 @@ namespace Garrolor.GDT.ASMEY14P5
         MinMax = 2,
         [global::Google.Protobuf.Reflection.OriginalNameAttribute("CONSTRAINED_L2")]
         ConstrainedL2 = 3,
+        [global::Google.Protobuf.Reflection.OriginalNameAttribute("MT_NONE", PreferredAlias = false)]
+        MtNone = Default,
+        [global::Google.Protobuf.Reflection.OriginalNameAttribute("TANGENT", PreferredAlias = false)]
+        Tangent = ConstrainedL2,
+        [global::Google.Protobuf.Reflection.OriginalNameAttribute("ADVANCED_FEATURE_BASED", PreferredAlias = false)]
+        AdvancedFeatureBased = Default,
     }
 
     public enum SizeShapeSymbol {
@@ -23,6 +29,8 @@ namespace Garrolor.GDT.ASMEY14P5
         None = 0,
         [global::Google.Protobuf.Reflection.OriginalNameAttribute("DIAMETRICAL")]
         Diametrical = 1,
+        [global::Google.Protobuf.Reflection.OriginalNameAttribute("CYLINDRICAL", PreferredAlias = false)]
+        Cylindrical = Diametrical,
         [global::Google.Protobuf.Reflection.OriginalNameAttribute("SPHERICAL")]
         Spherical = 2,
         [global::Google.Protobuf.Reflection.OriginalNameAttribute("RADIAL_ARC")]

@@ -57,6 +57,8 @@ namespace Garrolor.GDT.ISOGPS
         None = 0,
         [Google.Protobuf.Reflection.OriginalName("DIAMETRICAL")]
         Diametrical = 1,
+        [Google.Protobuf.Reflection.OriginalName("CYLINDRICAL", PreferredAlias = false)]
+        Cylindrical = Diametrical,
         [Google.Protobuf.Reflection.OriginalName("SPHERICAL")]
         Spherical = 2,
         [Google.Protobuf.Reflection.OriginalName("RADIAL_ARC")]
@@ -76,6 +78,10 @@ namespace Garrolor.GDT.ISOGPS
         /// </summary>
         [Google.Protobuf.Reflection.OriginalName("DEFAULT")]
         Default = 0,
+        [Google.Protobuf.Reflection.OriginalName("MT_UNSPECIFIED", PreferredAlias = false)]
+        MtUnspecified = Default,
+        [Google.Protobuf.Reflection.OriginalName("TWO_DIMENSIONAL", PreferredAlias = false)]
+        TwoDimensional = Default,
         [Google.Protobuf.Reflection.OriginalName("LEAST_SQUARES")]
         LeastSquares = 1,
         [Google.Protobuf.Reflection.OriginalName("MIN_MAX")]
@@ -96,10 +102,16 @@ namespace Garrolor.GDT.ISOGPS
         /// </summary>
         [Google.Protobuf.Reflection.OriginalName("RegardlessOfMaterial")]
         RegardlessOfMaterial = 0,
+        [Google.Protobuf.Reflection.OriginalName("None", PreferredAlias = false)]
+        None = RegardlessOfMaterial,
         [Google.Protobuf.Reflection.OriginalName("MaximumMaterial")]
         MaximumMaterial = 1,
+        [Google.Protobuf.Reflection.OriginalName("Mmr", PreferredAlias = false)]
+        Mmr = MaximumMaterial,
         [Google.Protobuf.Reflection.OriginalName("LeastMaterial")]
         LeastMaterial = 2,
+        [Google.Protobuf.Reflection.OriginalName("Lmr", PreferredAlias = false)]
+        Lmr = LeastMaterial,
     }
 
     /// <summary>
@@ -112,7 +124,11 @@ namespace Garrolor.GDT.ISOGPS
         SquarePerUnit = 0,
         [Google.Protobuf.Reflection.OriginalName("DIAMETRICAL_PER_UNIT")]
         DiametricalPerUnit = 1,
+        [Google.Protobuf.Reflection.OriginalName("CIRCULAR", PreferredAlias = false)]
+        Circular = DiametricalPerUnit,
         [Google.Protobuf.Reflection.OriginalName("RECTANGULAR_PER_UNIT")]
         RectangularPerUnit = 2,
+        [Google.Protobuf.Reflection.OriginalName("RECTANGULAR_PRIME", PreferredAlias = false)]
+        RectangularPrime = RectangularPerUnit,
     }
 }

@@ -421,6 +421,20 @@ namespace BrasaVel.Actions.Base
             parsedCubbyList.Add(cubby);
          }
       }
+
+      /// <summary>
+      /// The toy of the cubby at the path, as T (null if missing or of another type).
+      /// </summary>
+      public static void Parse<T>(Expression<Func<string>> getMember, out T parsedToy) where T : class {
+         parsedToy = ParseCubbyInternal(getMember)?.GetToy() as T;
+      }
+
+      /// <summary>
+      /// The toys of the cubbies at the paths that are of type T.
+      /// </summary>
+      public static void Parse<T>(Expression<Func<List<string>>> getMember, out List<T> parsedToyList) where T : class {
+         parsedToyList = ParseCubbies(getMember)?.Select(c => c.GetToy() as T).Where(t => t != null).ToList() ?? new List<T>();
+      }
       #endregion
 
       #region Selections

@@ -10,6 +10,7 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Metrology;
 using BrasaVel.Data.Base;
 using GARSALIA.Data.Framework;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.Features
 {

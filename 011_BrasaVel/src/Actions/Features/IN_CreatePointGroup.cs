@@ -6,6 +6,7 @@ using BrasaVel.Data.Base;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

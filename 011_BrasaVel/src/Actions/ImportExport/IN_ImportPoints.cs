@@ -20,6 +20,7 @@ using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
 using Cubby = GARSALIA.Data.Framework.Cubby;
+using ParseDetails = GARSALIA.Data.Metrology.Import.FileParseDetails;
 
 
 

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using GARSALIA.Core;
+using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;

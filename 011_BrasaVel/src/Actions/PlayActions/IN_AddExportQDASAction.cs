@@ -22,7 +22,7 @@ namespace BrasaVel.Actions.PlayActions
     /// <summary>
     /// Scripting command for Add Export QDAS Action
     /// </summary>
-    [Category(CommandStrings.Category_Play_Actions)]
+    [Category("Play Actions")]
     [ExposeToScripting(Description = "Add Export QDAS action.")]
     public class IN_AddExportQDASAction : IN_AddActionBase<AddPlayToyCommand<PlayExportQDAS>, PlayExportQDAS>
     {

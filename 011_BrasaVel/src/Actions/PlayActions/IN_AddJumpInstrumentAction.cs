@@ -18,7 +18,7 @@ namespace BrasaVel.Actions.PlayActions
     /// <summary>
     /// Scripting command for Add Jump Instrument Action
     /// </summary>
-    [Category(CommandStrings.Category_Play_Actions)]
+    [Category("Play Actions")]
     [ExposeToScripting(Description = "Add Jump Instrument action.")]
     public class IN_AddJumpInstrumentAction : IN_AddActionWithDataBase<
         AddPlayToyWithDataCommand<PlayJumpInstrument, Instrument>, PlayJumpInstrument, Instrument>

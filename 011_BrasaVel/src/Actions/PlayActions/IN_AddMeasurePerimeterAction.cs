@@ -20,7 +20,7 @@ namespace BrasaVel.Actions.PlayActions
     /// <summary>
     /// Scripting command for adding a PlayMeasurePerimetersToy
     /// </summary>
-    [Category(CommandStrings.Category_Play_Actions)]
+    [Category("Play Actions")]
     [ExposeToScripting(Description = "Add Measure Perimeter action.")]
     public class IN_AddMeasurePerimeterAction : IN_AddActionBase<AddPlayToyCommand<PlayMeasurePerimetersToy>, PlayMeasurePerimetersToy>
     {

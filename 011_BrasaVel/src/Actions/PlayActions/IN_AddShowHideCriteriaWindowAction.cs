@@ -6,6 +6,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 using UI.Localization;
 
 namespace BrasaVel.Actions.PlayActions
@@ -25,7 +26,7 @@ namespace BrasaVel.Actions.PlayActions
         /// showHideWindow must be an OpenOrCloseOption name; it is parsed only when the step is
         /// harvested, not here.
         /// </summary>
-        public IN_AddShowHideCriteriaWindowAction(string messageText = "", bool skipDisplay = false, bool automaticallyAdvance = false, bool showMessage = false, bool enableMessageTimeout = false, double timeoutDuration = 1, string critWindowName = "", string showHideWindow = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open))
+        public IN_AddShowHideCriteriaWindowAction(string messageText = "", bool skipDisplay = false, bool automaticallyAdvance = false, bool showMessage = false, bool enableMessageTimeout = false, double timeoutDuration = 1, string critWindowName = "", string showHideWindow = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open))
             : base(messageText, skipDisplay, automaticallyAdvance, showMessage, enableMessageTimeout, timeoutDuration)
         {
             CriteriaWindow = critWindowName;
@@ -38,8 +39,8 @@ namespace BrasaVel.Actions.PlayActions
         [ViewModelToyInput("Criteria Window path", typeof(PlayCriteriaWindowViewModel), typeof(GARSALIA.Data.Metrology.Play_Toys.PlayCriteriaWindow), typeof(GARSALIA.Data.Metrology.CriteriaWindowToy), GARSALIA.Data.Framework.PrescribedChild.Criteria, null, 6, true, MappedArgument="NewToy")]
         public string CriteriaWindow { get; set; }
 
-        [ViewModelEnumInput("Show/Hide Criteria Window display.", typeof(PlayCriteriaWindowViewModel), typeof(UI.Interfaces.Data.OpenOrCloseOption), MappedArgument = nameof(PlayCriteriaWindowViewModel.OpenOrCloseDisplay) + "." + nameof(PlayCriteriaWindowViewModel.OpenOrCloseDisplay.CurrentSelection), Default = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open), Index = 7)]
-        public string WindowState { get; set; } = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open);
+        [ViewModelEnumInput("Show/Hide Criteria Window display.", typeof(PlayCriteriaWindowViewModel), typeof(UI.Interfaces.Dialogs.OpenOrCloseOption), MappedArgument = nameof(PlayCriteriaWindowViewModel.OpenOrCloseDisplay) + "." + nameof(PlayCriteriaWindowViewModel.OpenOrCloseDisplay.CurrentSelection), Default = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open), Index = 7)]
+        public string WindowState { get; set; } = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open);
 
         public override string Description => $"{Strings.Add} {PropertyStrings.Show_Hide_Criteria_Window} {Strings.Action}";
 

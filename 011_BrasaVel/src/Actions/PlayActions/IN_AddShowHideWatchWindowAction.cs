@@ -6,6 +6,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 using UI.Localization;
 
 namespace BrasaVel.Actions.PlayActions
@@ -25,7 +26,7 @@ namespace BrasaVel.Actions.PlayActions
         /// wwName is a watch window path, resolved only when the command is built; showHideWindow
         /// must name an OpenOrCloseOption.
         /// </summary>
-        public IN_AddShowHideWatchWindowAction(string messageText = "", bool skipDisplay = false, bool automaticallyAdvance = false, bool showMessage = false, bool enableMessageTimeout = false, double timeoutDuration = 1, string wwName = "", string showHideWindow = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open))
+        public IN_AddShowHideWatchWindowAction(string messageText = "", bool skipDisplay = false, bool automaticallyAdvance = false, bool showMessage = false, bool enableMessageTimeout = false, double timeoutDuration = 1, string wwName = "", string showHideWindow = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open))
             : base(messageText, skipDisplay, automaticallyAdvance, showMessage, enableMessageTimeout, timeoutDuration)
         {
             WatchWindow = wwName;
@@ -66,8 +67,8 @@ namespace BrasaVel.Actions.PlayActions
         [ViewModelToyInput("Watch Window path", typeof(PlayWatchWindowViewModel), typeof(GARSALIA.Data.Metrology.PlayWatchWindow), typeof(GARSALIA.Data.Metrology.WatchWindowToy), GARSALIA.Data.Framework.PrescribedChild.Criteria, null, 6, true, MappedArgument="NewToy")]
         public string WatchWindow { get; set; }
 
-        [ViewModelEnumInput("Show/Hide Watch Window display.", typeof(PlayWatchWindowViewModel), typeof(UI.Interfaces.Data.OpenOrCloseOption), MappedArgument = nameof(PlayWatchWindowViewModel.OpenOrCloseDisplay) + "." + nameof(PlayWatchWindowViewModel.OpenOrCloseDisplay.CurrentSelection), Default = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open), Index = 7)]
-        public string WindowState { get; set; } = nameof(UI.Interfaces.Data.OpenOrCloseOption.Open);
+        [ViewModelEnumInput("Show/Hide Watch Window display.", typeof(PlayWatchWindowViewModel), typeof(UI.Interfaces.Dialogs.OpenOrCloseOption), MappedArgument = nameof(PlayWatchWindowViewModel.OpenOrCloseDisplay) + "." + nameof(PlayWatchWindowViewModel.OpenOrCloseDisplay.CurrentSelection), Default = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open), Index = 7)]
+        public string WindowState { get; set; } = nameof(UI.Interfaces.Dialogs.OpenOrCloseOption.Open);
 
         public override string Description => $"{Strings.Add} {PropertyStrings.Show_Hide_Watch_Window} {Strings.Action}";
 

@@ -27,7 +27,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Adds a callout for the selected items.
     /// </summary>
-    [Category(nameof(Category.Reporting))]
+    [Category("Reporting")]
     [ExposeToScripting(Description = "Adds a callout for the given item(s).")]
     public class IN_AddCallout : ScriptingCommandWithFacade<AddCalloutCommand>
     {

@@ -16,7 +16,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Adds a pattern dimension from the given features (circles)
     /// </summary>
-    [Category(nameof(Category.Reporting))] [ExposeToScripting(Description = "Adds a pattern dimension.")]
+    [Category("Reporting")] [ExposeToScripting(Description = "Adds a pattern dimension.")]
     public class IN_AddPatternDimension : ScriptingCommandWithFacade<AddCircularPatternDimensionToyCommand>
     {
         public IN_AddPatternDimension()

@@ -24,7 +24,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Adds regional callouts to the given parent for the provided vectors
     /// </summary>
-    [Category(nameof(Category.Reporting))]
+    [Category("Reporting")]
     [ExposeToScripting(Description = "Adds a regional callout for the given vector(s).")]
     public class IN_AddRegionalCallout : ScriptingCommandWithFacade<AddRegionalCalloutCommand>
     {

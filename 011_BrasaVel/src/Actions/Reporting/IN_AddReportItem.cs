@@ -14,7 +14,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Adds all selected features to the provided report section.
     /// </summary>
-    [Category(nameof(Category.Reporting))]
+    [Category("Reporting")]
     [ExposeToScripting(Description = "Add an item to the report.")]
     public class IN_AddReportItem : ScriptingCommandWithFacade<AddReportItemCommand>
     {

@@ -13,7 +13,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Adds a new report section to the selected report.
     /// </summary>
-    [Category(nameof(Category.Reporting))]
+    [Category("Reporting")]
     [ExposeToScripting(Description = "Add a new report section.")]
     public class IN_AddReportSection : ScriptingCommandWithFacade<AddReportSectionCommand>
     {

@@ -11,7 +11,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Creates a quick drawing.
     /// </summary>
-    [Category(nameof(Category.Reporting))] [ExposeToScripting(Description = "Create Quick Drawing.")]
+    [Category("Reporting")] [ExposeToScripting(Description = "Create Quick Drawing.")]
     public class IN_CreateQuickDrawing : ScriptingCommandWithFacade<AddDrawingCommand>
     {
         /// <inheritdoc />

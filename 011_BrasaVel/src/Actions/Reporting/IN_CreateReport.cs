@@ -21,7 +21,7 @@ namespace BrasaVel.Actions.Reporting
     /// <summary>
     /// Creates a report for the given items.
     /// </summary>
-    [Category(nameof(Category.Reporting))]
+    [Category("Reporting")]
     [ExposeToScripting(Description = "Create report.")]
     public class IN_CreateReport : ScriptingCommandWithFacade<CreateReportCommand>
     {

@@ -2,6 +2,7 @@ using System.ComponentModel;
 
 using UI.BusinessLogic.Commands.SPC;
 using UI.BusinessLogic.Scripting;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.SPC
 {

@@ -4,6 +4,8 @@ using System.ComponentModel;
 
 using UI.BusinessLogic.Commands.SPC;
 using UI.BusinessLogic.Scripting;
+using BrasaVel.Actions.Base;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.SPC
 {

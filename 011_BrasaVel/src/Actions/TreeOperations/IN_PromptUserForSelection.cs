@@ -10,6 +10,7 @@ using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Scripting;
 
 using UI.Injection;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.TreeOperations
 {

@@ -6,6 +6,8 @@ using System.ComponentModel;
 
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
+using BrasaVel.Actions.Base;
+using BrasaVel.Data;
 namespace BrasaVel.Actions.TreeOperations
 {
     [Category("Tree Operations")]

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
 using GARSALIA.Core;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.TreeOperations
 {

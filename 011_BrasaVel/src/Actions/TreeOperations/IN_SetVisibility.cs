@@ -6,6 +6,8 @@ using System.ComponentModel.DataAnnotations;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
+using BrasaVel.Actions.Base;
+using BrasaVel.Data;
 namespace BrasaVel.Actions.TreeOperations
 {
     [Category("Tree Operations")]

@@ -8,6 +8,8 @@ using System.ComponentModel.DataAnnotations;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.Localization;
+using BrasaVel.Actions.Base;
+using BrasaVel.Data;
 
 namespace BrasaVel.Actions.TreeOperations
 {

@@ -4,6 +4,7 @@ using UI.BusinessLogic.DisplayProperties.Base;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
+using UI.Interfaces.Settings;
 using GARSALIA.Data.Metrology;
 using UI.Localization;
 

@@ -6,6 +6,8 @@ using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     /// <summary>
     /// The serialization name is spelled as is; changing it would stop saved data from matching.
     /// </summary>

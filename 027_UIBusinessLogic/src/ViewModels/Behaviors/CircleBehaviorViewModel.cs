@@ -6,6 +6,8 @@ using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     [Blur("CircleBehaviorViewModel")]
     public class CircleBehaviorViewModel : GeometryConstructionBehaviorViewModel<CircleBehavior>
     {

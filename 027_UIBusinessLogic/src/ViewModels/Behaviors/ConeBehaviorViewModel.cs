@@ -6,6 +6,8 @@ using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     [Blur("ConeBehaviorViewModel")]
     public class ConeBehaviorViewModel : GeometryConstructionBehaviorViewModel<ConeBehavior>
     {

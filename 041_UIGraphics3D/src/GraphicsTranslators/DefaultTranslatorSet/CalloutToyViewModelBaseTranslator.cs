@@ -18,7 +18,7 @@ internal class CalloutToyViewModelBaseTranslator : ToyViewModelTranslator
         return typeof(CalloutToyViewModelBase);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         if (obj is not CalloutToyViewModelBase vm || vm.Toy == null)
             return;

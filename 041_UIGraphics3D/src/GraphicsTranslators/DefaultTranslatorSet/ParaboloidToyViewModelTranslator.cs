@@ -17,7 +17,7 @@ internal class ParaboloidToyViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(ParaboloidToyViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (ParaboloidToyViewModel)obj;
         var toy = vm.Toy;

@@ -18,7 +18,7 @@ internal class PlaneToyViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(PlaneToyViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (PlaneToyViewModel)obj;
         var toy = vm.Toy;

@@ -24,7 +24,7 @@ internal class PointToyBaseViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(PointToyBaseViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (PointToyBaseViewModel)obj;
         var toy = vm.Toy;

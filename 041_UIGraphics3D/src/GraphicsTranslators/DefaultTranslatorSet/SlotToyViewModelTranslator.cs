@@ -16,7 +16,7 @@ internal class SlotToyViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(SlotToyViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (SlotToyViewModel)obj;
         var toy = vm.Toy;

@@ -17,7 +17,7 @@ internal class SphereToyViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(SphereToyViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (SphereToyViewModel)obj;
         var toy = vm.Toy;

@@ -17,7 +17,7 @@ internal class TorusToyViewModelTranslator : PhysicalToyViewModelTranslator
         return typeof(TorusToyViewModel);
     }
 
-    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GraphicsPanes.GraphicsEntitySet gfxSet)
+    public override void OnUpdateObjectRequest(object obj, int updateLevel, IGraphicsProvider gPro, GARSALIA.GraphicsPanes.GraphicsEntitySet gfxSet)
     {
         var vm = (TorusToyViewModel)obj;
         var toy = vm.Toy;

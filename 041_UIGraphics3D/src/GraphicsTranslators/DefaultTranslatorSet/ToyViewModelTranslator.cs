@@ -88,7 +88,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                     // Component selection counts only when the step allows more than whole-object
                     // selection. Such toys become hit testable even if the view model is not
                     // selectable.
-                    bool isValidComponentSelectableToy = selectionStep.AllowedSelectionModes != SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy);
+                    bool isValidComponentSelectableToy = selectionStep.AllowedSelectionModes != UI.BusinessLogic.Managers.SelectionManager.SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy);
                     hitTestable |= isValidComponentSelectableToy;
                     bool shouldDeemphasize = !(vm.IsSelectable || isValidComponentSelectableToy || selectionStep.ToysToExcludeFromGhosting.Contains(toy));
                     return new GfxUpdateInfo(selected, highlighted, hitTestable, shouldDeemphasize, false);
@@ -263,7 +263,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             // The cast assumes the view model exposes its toy. The same three exemptions as
             // GetBasicEntitySettings apply here.
             var toy = ((IExposeToy<GARSALIA.Data.Framework.Toy>)vm).GetToy();
-            if (selectionStep.AllowedSelectionModes != SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy))
+            if (selectionStep.AllowedSelectionModes != UI.BusinessLogic.Managers.SelectionManager.SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy))
             {
                 return false;
             }

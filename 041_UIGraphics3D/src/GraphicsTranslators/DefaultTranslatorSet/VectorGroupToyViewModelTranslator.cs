@@ -302,7 +302,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 
 						double clampedLog2Ratio = (System.Math.Log2(System.Math.Abs(clampedMag) + 1) / System.Math.Log2(21)) * System.Math.Sign(clampedMag);
 
-						mag = GARSALIA.Core.Math.Lerp(clampedLog2Ratio, (0.0, 20.0), (latestLengthOffset * 0.05, 20.0));
+						mag = Lerp(clampedLog2Ratio, (0.0, 20.0), (latestLengthOffset * 0.05, 20.0));
 					}
 
 					double vecLength = vector.Delta.Length() * mag;
@@ -691,5 +691,8 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 				gfxSet.Clear();
 			}
 		}
+
+		/// <summary>Maps x linearly from the range <paramref name="from"/> onto the range <paramref name="to"/>.</summary>
+		static double Lerp(double x, (double a, double b) from, (double a, double b) to) => to.a + (x - from.a) * (to.b - to.a) / (from.b - from.a);
 	}
 }

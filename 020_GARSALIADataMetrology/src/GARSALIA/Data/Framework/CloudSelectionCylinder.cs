@@ -7,7 +7,7 @@ namespace GARSALIA.Data.Framework;
 /// Represents a cylinder shape that selects cloud points that reside inside of it.
 /// </summary>
 [Blur("CloudSelectionCylinder", 0)]
-public class CloudSelectionCylinder : CloudSelectionVolume
+public partial class CloudSelectionCylinder : CloudSelectionVolume
 {
     private const double RADIUS = 0.001;
     public static double Radius => RADIUS;

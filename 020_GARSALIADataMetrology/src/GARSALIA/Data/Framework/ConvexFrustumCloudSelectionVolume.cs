@@ -7,7 +7,7 @@ namespace GARSALIA.Data.Framework;
 /// A cloud selection volume that corresponds to a frustrum of a view.
 /// </summary>
 [Blur("ConvexFrustumCloudSelectionVolume", 0)]
-public class ConvexFrustumCloudSelectionVolume : CloudSelectionVolume
+public partial class ConvexFrustumCloudSelectionVolume : CloudSelectionVolume
 {
     /// <summary>
     /// Each plane's w is raised by MAX_FOCAL_DEPTH, so (0,0,1,-5) becomes (0,0,1,7). Only the

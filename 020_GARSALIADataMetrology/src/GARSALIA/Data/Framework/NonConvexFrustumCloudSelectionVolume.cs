@@ -7,7 +7,7 @@ namespace GARSALIA.Data.Framework;
 /// A cloud selection volume that corresponds to a non-convex polygon in a view.
 /// </summary>
 [Blur("NonConvexFrustumCloudSelectionVolume", 0)]
-public class NonConvexFrustumCloudSelectionVolume : CloudSelectionVolume
+public partial class NonConvexFrustumCloudSelectionVolume : CloudSelectionVolume
 {
     private readonly Plane _nearPlane;
     private readonly List<NVector3> _polygon;

@@ -5,6 +5,8 @@ using GARSALIA.Core;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     /// <summary>
     /// Serialized under this name and version; keep the key stable.
     /// </summary>

@@ -50,17 +50,17 @@ namespace UI.Navigation.Services
                        Header = PropertyStrings.Newer_Settings_Found,
                        Message = string.Format(PropertyStrings.NewSettingsMessage, s.Setting.Type.GetLocalizationKey().Translate()),
                        IconResource = "ExclamationIconForDialog",
-                       LeftButton = UseDisk,
+                       LeftButton = DeleteSettings,
                        LeftButtonShortcut = 'D',
-                       MiddleButton = OverwriteDisk,
+                       MiddleButton = OverwriteNewerSettings,
                        MiddleButtonShortcut = 'O',
                        RightButton = Ignore,
                        RightButtonShortcut = 'N',
                        CancelButton = Ignore,
-                       DefaultButton = UseDisk
+                       DefaultButton = DeleteSettings
                    });
 
-            if (selection == UseDisk)
+            if (selection == DeleteSettings)
             {
                 // For each setting, the file is deleted first and then its static Reload is
                 // invoked with no arguments.
@@ -70,7 +70,7 @@ namespace UI.Navigation.Services
                     setAndFile.Reload.Invoke(null, null);
                 }
             }
-            else if (selection == OverwriteDisk)
+            else if (selection == OverwriteNewerSettings)
             {
                 foreach (var setAndFile in schemaTypes)
                 {

@@ -1,0 +1,11 @@
+using pb = global::Google.Protobuf;
+using pbc = global::Google.Protobuf.Collections;
+using pbr = global::Google.Protobuf.Reflection;
+using scg = global::System.Collections.Generic;
+namespace Garrolor.FeatureCommunication {
+
+  public enum InvariantType {
+    [pbr::OriginalName("INVARIANT_TYPE_InvariantNominalPoint")] InvariantNominalPoint = 0,
+  }
+
+}

@@ -1,0 +1,72 @@
+using GARSALIA.Core;
+
+namespace GARSALIA.Data.Metrology.Projection
+{
+	public partial struct ProjectionData
+	{
+		/// <summary>
+		/// The world axis a projection task reports along; <see cref="Undefined"/> means the full distance.
+		/// </summary>
+		public enum ProjectionDirection
+		{
+			Undefined,
+			X,
+			Y,
+			Z
+		}
+
+		/// <summary>
+		/// Direction along which the offsets were worked into the point (e.g. the outward direction CAD returns); zero when none.
+		/// </summary>
+		public NVector3 Offset { get; set; }
+
+		/// <summary>
+		/// The unit normal at <see cref="ProjectedPoint"/>; <see cref="SignedDistance"/> is measured along it.
+		/// </summary>
+		public readonly NVector3 UnitVector => Normal.Normalize();
+
+		/// <summary>
+		/// Signed distance from <see cref="ProjectedPoint"/> to <see cref="PointToProject"/> along the normal, no offsets applied.
+		/// </summary>
+		public readonly double DistanceFromSource
+		{
+			get
+			{
+				NVector3 delta = PointToProject - ProjectedPoint;
+				return Normal.IsValid() ? delta.Dot(UnitVector) : delta.Length();
+			}
+		}
+
+		/// <summary>
+		/// The source point's deviation along the task's axis, or <see cref="DistanceFromSource"/> for the total mode or no axis.
+		/// </summary>
+		public readonly double GetAxisValue(ProjectionTask task, ProjectionOutput.ProjectionModeOutputType mode)
+		{
+			NVector3 delta = PointToProject - ProjectedPoint;
+			return mode == ProjectionOutput.ProjectionModeOutputType.Total ? DistanceFromSource : task.Axis switch
+			{
+				ProjectionDirection.X => delta.x,
+				ProjectionDirection.Y => delta.y,
+				ProjectionDirection.Z => delta.z,
+				_ => DistanceFromSource
+			};
+		}
+
+		/// <summary>
+		/// ProjectedPoint - PointToProject, reduced to its component along the task's axis unless the mode is total.
+		/// </summary>
+		public readonly NVector3 GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(ProjectionTask task, ProjectionOutput.ProjectionModeOutputType mode)
+		{
+			NVector3 delta = ProjectedPoint - PointToProject;
+			if (mode == ProjectionOutput.ProjectionModeOutputType.Total)
+				return delta;
+			return task.Axis switch
+			{
+				ProjectionDirection.X => new NVector3(delta.x, 0, 0),
+				ProjectionDirection.Y => new NVector3(0, delta.y, 0),
+				ProjectionDirection.Z => new NVector3(0, 0, delta.z),
+				_ => delta
+			};
+		}
+	}
+}

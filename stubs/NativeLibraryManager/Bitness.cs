@@ -1,0 +1,9 @@
+// Stand-in for NativeLibraryManager.Bitness.
+namespace NativeLibraryManager
+{
+    public enum Bitness
+    {
+        x32,
+        x64
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for NativeLibraryManager.Platform.
+namespace NativeLibraryManager
+{
+    public enum Platform
+    {
+        Windows,
+        Linux,
+        MacOs
+    }
+}
