@@ -427,6 +427,7 @@ namespace GARSALIA.Data.Metrology
                     ProjectionData data = results[i];
                     data.ProjectionSourceData = GetSourceEntityFromPointToy(_pointFeatures, (PointToy)data.ProjectionSourcePoint);
                     ProjectionData.SetSourceReferencesThreaded(data, nominalsChanged);
+                    results[i] = data;
                 });
 
                 // Nominals whose references changed are recomputed in a follow-up batch.
@@ -690,15 +691,15 @@ namespace GARSALIA.Data.Metrology
                 {
                     var pd = toMap[i];
                     if (getErrors)
-                        signedErrors[i] = projTask.Axis == ProjectionData.ProjectionDirection.Undefined || Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
+                        signedErrors[i] = projTask.Axis == ProjectionData.ProjectionDirection.Undefined || projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
                             ? pd.DistanceFromSource
-                            : pd.GetAxisValue(projTask, Settings.DesiredProjectionMode);
+                            : pd.GetAxisValue(projTask, projTask.OutputMode);
                     if (getModifiedProbeSurfacePoints)
                         modifiedProbeSurfacePoints[i] = pd.ProjectedPoint;
                     if (getDeltas)
-                        deltas[i] = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
+                        deltas[i] = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
                             ? pd.ProjectedPoint - pd.PointToProject
-                            : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode);
+                            : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode);
                 });
                 return (signedErrors, modifiedProbeSurfacePoints, deltas);
             }
@@ -713,9 +714,9 @@ namespace GARSALIA.Data.Metrology
                 Parallel.For(0, toMap.Count, (i) =>
                 {
                     ProjectionData pd = toMap[i];
-                    NVector3 delta = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
+                    NVector3 delta = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
                         ? pd.ProjectedPoint - pd.PointToProject
-                        : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode);
+                        : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode);
                     ZeroOutComponents(ref delta);
 
                     if (getDeltas)
@@ -742,9 +743,9 @@ namespace GARSALIA.Data.Metrology
                 //Because the projection might have offset the point and yet we actually are interested in the movement needed along the surface normal
                 //In order to get from our target surface to the normal
 
-                NVector3 delta = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
+                NVector3 delta = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
                         ? pd.ProjectedPoint - pd.PointToProject
-                        : (pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode));
+                        : (pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode));
                 ZeroOutComponents(ref delta);
                 NVector delta2 = delta; //This form is required to do the matrix multiplication
                 worldToReference.TransformVector(ref delta2);

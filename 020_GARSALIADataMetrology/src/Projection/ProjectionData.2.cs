@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 
 namespace GARSALIA.Data.Metrology.Projection
 {
@@ -13,6 +14,30 @@ namespace GARSALIA.Data.Metrology.Projection
 			X,
 			Y,
 			Z
+		}
+
+		/// <summary>
+		/// The PointToy the point to project came from; null for vectors and clouds.
+		/// </summary>
+		public object ProjectionSourcePoint { get; set; }
+
+		/// <summary>
+		/// The entity the result is reported for: the point's GeometryConstruction, else the PointToy itself.
+		/// </summary>
+		public object ProjectionSourceData { get; set; }
+
+		/// <summary>
+		/// Moves the nominal point of the source construction onto the projected point; nominals that moved are
+		/// added under a lock to nominalsChanged, so a follow-up batch recomputes them.
+		/// </summary>
+		public static void SetSourceReferencesThreaded(ProjectionData data, HashSet<Thing> nominalsChanged)
+		{
+			if (data.ProjectionSourceData is not GeometryConstruction gc || !data.ProjectedPoint.IsValid()
+				|| gc.GetNominal() is not PointToy nominal || nominal.Point == data.ProjectedPoint)
+				return;
+			nominal.Point = data.ProjectedPoint;
+			lock (nominalsChanged)
+				nominalsChanged.Add(nominal);
 		}
 
 		/// <summary>

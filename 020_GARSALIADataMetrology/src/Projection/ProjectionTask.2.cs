@@ -11,6 +11,12 @@ namespace GARSALIA.Data.Metrology.Projection
         public ProjectionData.ProjectionDirection Axis { get; set; }
 
         /// <summary>
+        /// Deviations are reported along <see cref="Axis"/> when one is set, else in total.
+        /// </summary>
+        public ProjectionOutput.ProjectionModeOutputType OutputMode => Axis == ProjectionData.ProjectionDirection.Undefined
+            ? ProjectionOutput.ProjectionModeOutputType.Total : ProjectionOutput.ProjectionModeOutputType.AlongAxis;
+
+        /// <summary>
         /// The probed surface point: the projected point moved by the compensated signed distance along the normal.
         /// </summary>
         public NVector3 GetCompensatedPoint(ProjectionData pd) =>

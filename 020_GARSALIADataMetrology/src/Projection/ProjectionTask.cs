@@ -238,6 +238,7 @@ namespace GARSALIA.Data.Metrology.Projection
                     direction = direction.Reverse(); //go from toward tool to toward part
                     ProjectionData pd = new ProjectionData(location, direction.ToNVector3f(), i, ComputeIndex(pt.GetTargetOffset()), ComputeIndex(pt.GetTargetOffsetRadial()));
                     pd.SetSourceIsPointToy();
+                    pd.ProjectionSourcePoint = pt;
                     tempResults[i] = pd;
                 }
                 if (pointToysToProject.Count > _maxProjectionSourceCount)
