@@ -76,7 +76,9 @@ public enum ConstructionMethod
     ExtractFromPoints,
     /// <summary>No construction has run yet.</summary>
     Empty = Unknown,
-    Invalid = Unknown
+    Invalid = Unknown,
+    FitAsFreeForm = FitToCloud,
+    FitAsPureGeometry = FitToPoints
 }
 
 #endregion

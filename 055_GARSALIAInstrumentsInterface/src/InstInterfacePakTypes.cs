@@ -4,7 +4,6 @@ using GARSALIA.Instruments.PluginSupport;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Core.Math;
 
 namespace GARSALIA.Instruments.Interface
 {

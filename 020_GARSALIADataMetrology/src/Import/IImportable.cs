@@ -38,7 +38,13 @@ public enum ImportField
     Error,
     Quality,
     Intensity,
-    IsBoundaryPoint
+    IsBoundaryPoint,
+    PosX = X,
+    PosY = Y,
+    PosZ = Z,
+    NormalI = I,
+    NormalJ = J,
+    NormalK = K
 }
 
 /// <summary>
@@ -75,6 +81,8 @@ public enum ImportType
     Spheres,
     Torii,
     Frames,
+    /// <summary>Plain value lines read as a cloud.</summary>
+    ValueList = CloudPoints,
 }
 
 /// <summary>

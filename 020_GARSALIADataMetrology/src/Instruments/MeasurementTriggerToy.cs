@@ -67,6 +67,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 
 		private object _triggerLock;
 		private const int BufferCount = 5;
+		private const int MinUpdateIntervalMs = 10;
 
 		/// <summary>
 		/// Write order must match the read order in the deserializing constructor, which reads
@@ -457,6 +458,72 @@ namespace GARSALIA.Data.Metrology.Instruments
 				return;
 			bld.ComputeEngine.MarkDirty( this, false );
 			bld.ComputeEngine.RequestSweep();
+		}
+
+		/// <summary>
+		/// Projects each observation onto every trigger; where the signed distance to a trigger
+		/// changes sign since this instrument's last observation, a point is stored at the
+		/// interpolated crossing. Returns the points added.
+		/// </summary>
+		public List<TargetToy> OnObservationUpdate( MetrologyBuilding bld, List<ObservationXyz> observations, Instrument inst )
+		{
+			var triggered = new List<TargetToy>();
+			if( IsFrozen || !observations.Any() )
+				return triggered;
+
+			bool rateOk;
+			lock( _triggerLock )
+			{
+				rateOk = TrackUpdateRate( inst );
+				if( !_lookup.Any() )
+					UpdateTriggerToOutputCache();
+
+				foreach( var ob in observations )
+				{
+					var worldPt = ob.Measurement.MapPointToWorld( inst.Transform );
+					foreach( var (target, projRes) in _lookup )
+					{
+						var proj = target.ProjectPoint( worldPt, NVector3f.Invalid );
+						if( proj is null )
+							continue;
+						var current = new PointAndError( proj.point, (worldPt - proj.point).Dot( proj.normal ) );
+						if( projRes.LastProjResult.TryGetValue( inst, out var last ) &&
+							( last.Error < 0 ) != ( current.Error < 0 ) )
+						{
+							var t = last.Error / ( last.Error - current.Error );
+							var surfacePoint = last.Point + ( current.Point - last.Point ) * t;
+							StoreTriggeredPoint( bld, new ObservationXyz( ob ), (Toy)target, surfacePoint, inst, triggered );
+						}
+						projRes.LastProjResult[inst] = current;
+					}
+				}
+			}
+			SetValid( rateOk );
+			return triggered;
+		}
+
+		/// <summary>
+		/// Keeps the last BufferCount update intervals (ms) of an instrument; false while their
+		/// average is below MinUpdateIntervalMs.
+		/// </summary>
+		private bool TrackUpdateRate( Instrument inst )
+		{
+			if( !_rollingAverageInfo.TryGetValue( inst, out var info ) )
+			{
+				_rollingAverageInfo[inst] = info = new RollingAverageInfo();
+				Array.Fill( info.Deltas, MinUpdateIntervalMs );
+				info.Total = MinUpdateIntervalMs * BufferCount;
+			}
+			int now = Environment.TickCount & int.MaxValue;
+			if( info.LastCount >= 0 )
+			{
+				int delta = ( now - info.LastCount ) & int.MaxValue;
+				info.Total += delta - info.Deltas[info.CurrentIndex];
+				info.Deltas[info.CurrentIndex] = delta;
+				info.CurrentIndex = ( info.CurrentIndex + 1 ) % BufferCount;
+			}
+			info.LastCount = now;
+			return info.Total >= MinUpdateIntervalMs * BufferCount;
 		}
 
 		private void StoreTriggeredPoint( MetrologyBuilding bld, ObservationXyz ob, Toy trigger, NVector3 surfacePoint, Instrument inst, ICollection<TargetToy> triggeredPoints )
