@@ -1,9 +1,12 @@
 using GARSALIA.Core;
+using GARSALIA.Core.Tolerance;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Import;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Tolerance;
+using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables;
+using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
 {
@@ -12,7 +15,9 @@ namespace GARSALIA.Tests.Data
     /// </summary>
     public class MetrologyBuildingTests
     {
-        static List<Cubby> Import(MetrologyBuilding bld, params string[] lines)
+        static List<Cubby> Import(MetrologyBuilding bld, params string[] lines) => Import(bld, null, lines);
+
+        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, params string[] lines)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             File.WriteAllLines(path, lines);
@@ -21,7 +26,7 @@ namespace GARSALIA.Tests.Data
                 var details = new FileParseDetails { DelimeterType = DelimeterType.Comma };
                 details.FieldsToImport.AddRange(new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z });
                 details.FileUnits = bld.Converter.BuildingUnits;
-                return bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform());
+                return bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform(), parent);
             }
             finally
             {
@@ -90,6 +95,80 @@ namespace GARSALIA.Tests.Data
             var dim = loaded.DataNode.GetChildToysOfTypeAndDrillContainers<LinearDimensionFeatureToy>().Single();
             loaded.ComputeEngine.DemandSweep();
             Assert.Equal(10, dim.GetActual().Length, 9);
+        }
+
+        static List<PointToy> Points(MetrologyBuilding bld, string group, IEnumerable<NVector3> points) =>
+            Import(bld, bld.AddPointGroup(group), points.Select((p, i) => FormattableString.Invariant($"P{i},{p.x},{p.y},{p.z}")).ToArray())
+                .Select(c => c.GetToy()).OfType<PointToy>().ToList();
+
+        static IEnumerable<NVector3> Corners(NVector3 shift) =>
+            Enumerable.Range(0, 8).Select(i => new NVector3(i % 2 * 100, i / 2 % 2 * 80, i / 4 * 60) + shift);
+
+        [Fact(Skip = "Engine gap: AlignmentBehavior.MakeInputContainers asks for Statistics/VectorGroup children Alignment cannot make")]
+        public void BestFitAlignmentStopsAtTheLicenceCheckAndLeavesTheFramesAlone()
+        {
+            FitTestData.InstallBootstrapperProviders();
+            var bld = new MetrologyBuilding();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var instBefore = inst.InstTrans.MakeCopy();
+            var frameBefore = new NTransform(bld.Converter.WorkingFrame);
+            var nominals = Points(bld, "Nominal", Corners(new NVector3()));
+            var actuals = Points(bld, "Measured", Corners(new NVector3(5, -3, 12)));
+
+            // As AddAlignmentCommand does: add it, make it the instrument's active one, fill its buckets.
+            var align = (Alignment)bld.AddAlignment(new AlignmentBestFit().DescriptiveName + "1", inst, new AlignmentBestFit()).GetToy();
+            bld.SetAlignmentActive(align);
+            nominals.ForEach(p => align.GetNominalInputBucket(true).AddChild(new Cubby(p)));
+            actuals.ForEach(p => align.GetActualInputBucket(true).AddChild(new Cubby(p)));
+            bld.ComputeEngine.DemandSweep();
+
+            // Every point match-up is tried with a RunFit, whose solver refuses the licence key: no match, no move.
+            Assert.Equal(Strings.Unable_to_find_matching_points, align.InvalidComputationReason);
+            Assert.Equal(AlignmentState.Invalid, align.State);
+            Assert.Null(align.LastFitResults);
+            Assert.True(new NTransform(inst.InstTrans).IsEqualWithinTolerance(new NTransform(instBefore)));
+            Assert.True(bld.Converter.WorkingFrame.IsEqualWithinTolerance(frameBefore));
+        }
+
+        [Fact(Skip = "Engine gaps: no default name for PrescribedChild.GdtBucket; ToleranceTypeExtensions has no default for TwoSided/Radial/...")]
+        public void PlaneFitFromMeasuredPointsStopsAtTheLicenceCheck()
+        {
+            FitTestData.InstallBootstrapperProviders();
+            var bld = new MetrologyBuilding();
+            var frame = FitTestData.TiltedFrame();
+            var points = Points(bld, "Measured", FitTestData.OnPlane(frame, 20).Select(f => f.pt));
+
+            // As CreateConstructionCommand does with selected inputs: add the construction, put the points in it.
+            var plane = (Construction)bld.AddConstruction(bld.DataNode, new PlaneBehavior().DescriptiveName + "1", new PlaneBehavior()).GetToy();
+            points.ForEach(p => plane.GetInputBucket().AddChild(new Cubby(p)));
+            bld.ComputeEngine.DemandSweep();
+
+            var actual = (PlaneToy)plane.GetActual();
+            Assert.NotNull(plane.InvalidComputationReason);
+            Assert.False(actual.Valid);
+        }
+
+        [Fact]
+        public void GeneralToleranceOutsideTheTableFallsBackToItsEdgeRow()
+        {
+            var table = DIN_ISO_2768_T1.LinearDimensionsTable_mm;
+            var medium = nameof(LengthAndAngleToleranceClass.Medium);
+
+            Assert.Equal(0.2, ((IToleranceDeviation)table.GetTolerance(10, medium)).Upper, 9);
+            // Over 4000 mm and under 0.5 mm lie outside every row: the last row answers both.
+            Assert.Equal(2.0, ((IToleranceDeviation)table.GetTolerance(5000, medium)).Upper, 9);
+            Assert.Equal(2.0, ((IToleranceDeviation)table.GetTolerance(0.1, medium)).Upper, 9);
+            // The fine class has no value from 2000 mm: no tolerance is in use.
+            var unset = (IToleranceDeviation)table.GetTolerance(3000, nameof(LengthAndAngleToleranceClass.Fine));
+            Assert.False(unset.UseLower || unset.UseUpper);
+        }
+
+        [Fact]
+        public void InvertedToleranceRangeIsRefused()
+        {
+            Assert.Throws<InvalidOperationException>(() => NominalRangeBuilder.Create(30, 6));
+            Assert.Null(LengthAndAngleToleranceTable.CreateToleranceTableFromCsv(new[] { "30, 6, 0.1, 0.2, 0.5, 1.0" },
+                ToleranceType.DIN_ISO_2768_T1));
         }
 
         [Theory]
