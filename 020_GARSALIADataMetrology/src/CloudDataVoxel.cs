@@ -152,8 +152,7 @@ namespace GARSALIA.Data.Metrology
 
 		public override void EnableRegionalValues()
 		{
-			// AddData drops values, so a voxel cloud cannot hold regional values.
-			throw new NotSupportedException("A voxel cloud keeps no point values.");
+			// AddData drops values, so a voxel cloud holds none to enable: its points stay without values, as added.
 		}
 	}
 }
