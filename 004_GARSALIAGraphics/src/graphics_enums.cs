@@ -11,7 +11,11 @@ public enum PointMarkerType
     SolidTriangleUp,
     SolidTriangleDown,
     Splat,
-    CircleLetterY
+    CircleLetterY,
+    ArrowMarker,
+    PrecisePoint,
+    Sphere,
+    Target
 }
 
 // The size of the markers for a single point.
@@ -28,19 +32,24 @@ public enum CloudPointMarkerType
     BigDot,
     Box,
     Plus,
-    SolidWidePlus
+    SolidWidePlus,
+    Cross,
+    Point
 }
 public enum CloudPointSizeUnits
 {
     Pixels,
-    World
+    World,
+    Pixel,
+    Screen
 }
 
 // Whether the point cloude is moving and shouldnt update the memory on the GPU for performance
 public enum CloudPerformanceMode
 {
     Static,
-    Dynamic
+    Dynamic,
+    Performance
 }
 
 public enum SlotShape
@@ -102,7 +111,8 @@ public enum MouseOverEventType
     /// </summary>
     Enter,  // the graphical cursor entered the entity
     Loiter,
-    Leave   // the graphical cursor exited the entity
+    Leave, // the graphical cursor exited the entity
+    Exit
 }
 
 // Used for setting the specular highlights when using PointVR graphics.
@@ -110,14 +120,19 @@ public enum SpecularType
 {
     Default,
     None,
-    Low
+    Low,
+    Normal,
+    WithColorMapLookup
 }
 
 public enum TextSizeUnits
 {
     Points,
     Pixels,
-    World
+    World,
+    ModelUnits,
+    Screen,
+    WorldUnits
 }
 
 public enum TextAlignmentType
@@ -130,5 +145,6 @@ public enum TextAlignmentType
     BottomCenter,
     TopRight,
     CenterRight,
-    BottomRight
+    BottomRight,
+    Left
 }

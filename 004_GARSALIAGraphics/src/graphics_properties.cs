@@ -8,7 +8,10 @@ public enum DisplayMode
     Technical,
     Pen,
     Artistic,
-    ShadedWithEdges
+    ShadedWithEdges,
+    Flat,
+    Shaded,
+    WireFrame
 }
 
 public enum PresetView
@@ -19,11 +22,28 @@ public enum PresetView
     YMinus,
     ZPlus,
     ZMinus,
-    Oblique
+    Oblique,
+    Isometric,
+    NegX,
+    NegY,
+    NegZ,
+    PosX,
+    PosY,
+    PosZ,
+    Viewpoint_Back,
+    Viewpoint_Bottom,
+    Viewpoint_Front,
+    Viewpoint_Iso,
+    Viewpoint_Left,
+    Viewpoint_Right,
+    Viewpoint_Top
 }
 
 public enum Projection
 {
     Ortho,
-    Perspective
+    Perspective,
+    eProjectionOrthographic,
+    Orthographic,
+    Parallel
 }

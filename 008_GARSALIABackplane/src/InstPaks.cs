@@ -100,6 +100,12 @@ namespace GARSALIA.Backplane
             stopScan = ScanStopped,
             Started = ScanStarted,
             Ended = ScanStopped,
+            BEGIN = 6,
+            BEGIN_SCANNING = 7,
+            END = 8,
+            END_SCANNING = 9,
+            Off = 10,
+            On = 11
         }
         public Signal signal;
     }
@@ -174,7 +180,15 @@ namespace GARSALIA.Backplane
         RmsExceeded,
         TargetInvalid,
         OutsideOfGuideTolerance,
-        NewFeaturesProhibitedInSample
+        NewFeaturesProhibitedInSample,
+        CurrentFeatureIsInvalid,
+        InvalidForMeasurementType,
+        InvalidMeasurementTargetType,
+        NotWithinGuidance,
+        OutsideGuidanceEnvelope,
+        RmsExceedsMaximumRms,
+        RmsOutsideRejectTolerance,
+        SPCNotStarted
     }
     public class InstPakCommandForDoExecution : InstPak { public Object command; }
     /// <summary>
@@ -198,6 +212,7 @@ namespace GARSALIA.Backplane
     public enum EntitlementIssues
     {
         ScanningBlocked,
+        feature_scanClouds
     }
     public class InstPakEntitlementIssue : InstPak
     {

@@ -39,6 +39,12 @@ public enum GDTEvaluationMethods
     UnimeasureOnePlusApprox,
     Unimeasure85,
     Unimeasure97,
+    ASMEY145 = 20,
+    Calculated = 21,
+    CircumscribedReference = 22,
+    ClassicalLeastSquares = 23,
+    InscribedReference = 24,
+    TangentPlaneReference = 25
 }
 
 /// <summary>
@@ -61,6 +67,10 @@ public enum GDTMatMod
     LeastMatSize = LMC,
     MaxMatCondition = MMC,
     LeastMatCondition = LMC,
+    Invalid = 5,
+    LeastMaterialCondition = 6,
+    MaximumMaterialCondition = 7,
+    NONE = 8
 }
 
 /// <summary>
@@ -78,7 +88,10 @@ public enum GDTDatumOrder
 	None = Invalid,
 	PrimarySecondaryTertiary = Primary,
 	SecondaryTertiary = Secondary,
-	TertiaryOnly = Tertiary
+	TertiaryOnly = Tertiary,
+	PrimaryDatum = 4,
+	SecondaryDatum = 5,
+	TertiaryDatum = 6
 }
 
 /// <summary>
@@ -102,7 +115,11 @@ public enum GDTZoneType
 	Sphere = Spherical,
 	SphericalDiameter = Spherical,
 	TwoParallel = Planar,
-	Bilateral = Planar
+	Bilateral = Planar,
+	DIAMETER = 6,
+	SPHERE = 7,
+	SQUARE = 8,
+	WIDTH = 9
 }
 
 /// <summary>
@@ -208,5 +225,8 @@ public enum GDTFlatnessPerUnitAreaType
 	Diameter = Circular,
 	RectangularArea = Rectangular,
 	CircularArea = Circular,
-	SquareArea = Square
+	SquareArea = Square,
+	AreaOnly = 5,
+	False = 6,
+	True = 7
 }

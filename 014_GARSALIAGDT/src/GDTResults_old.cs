@@ -127,7 +127,8 @@ public class GDTResults_old: IBlurSerializable
         None = Unknown,
         Passed = Pass,
         InTolerance = Pass,
-        OutOfTolerance = Fail
+        OutOfTolerance = Fail,
+        NotChecked = 3
     }
 
     public string WarningMessages { get; set; } = null;

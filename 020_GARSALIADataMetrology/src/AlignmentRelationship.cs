@@ -95,7 +95,17 @@ namespace GARSALIA.Data.Metrology
         public FitResults RelationshipAngularResults { get; set; }
         public double RelationshipFitRobustnessFactor { get; set; }
 
-        public enum ConstraintSituation { Unknown, UnderConstrained, ExactlyConstrained, OverConstrained, RedundancyDetected, SolverFailed }
+        public enum ConstraintSituation { Unknown, UnderConstrained, ExactlyConstrained, OverConstrained, RedundancyDetected, SolverFailed,
+ Constrained,
+ MarginallyUnderconstrained,
+ Overconstrained,
+ Underconstrained,
+ Underconstrained_LooksLikeOverThere,
+ WeaklyConstrained,
+ FailedToSolve,
+ NoConstraint,
+ Redundancy
+        }
         public ConstraintSituation LastConstraintSituation { get; set; }
 
         #endregion Relationship Results

@@ -44,4 +44,13 @@ public enum CloudType
     /// Details, Evaluation cloud, Mesh Output, etc
     /// </summary>
     MeshDerivedCloud,
+    ApertureOrigin,
+    ApertureOriginDeviations,
+    Color,
+    ColorMap,
+    CrossSectionDeviations,
+    Raw,
+    Splitted,
+    Sub,
+    Uniform
 }

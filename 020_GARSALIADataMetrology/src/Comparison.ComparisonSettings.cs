@@ -18,13 +18,17 @@ namespace GARSALIA.Data.Metrology
 			None,
 			VectorGroup,
 			Cloud,
-			Mesh
+			Mesh,
+			Color,
+			Distance,
+			Vector
 		}
 
 		public enum ProjectionMode
 		{
 			ProjectToReference,
-			ProjectToActuals
+			ProjectToActuals,
+			DMM
 		}
 
 		private SetToleranceDeviation Tolerance;

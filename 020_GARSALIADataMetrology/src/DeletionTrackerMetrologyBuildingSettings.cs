@@ -11,7 +11,9 @@ namespace GARSALIA.Data.Metrology
         public enum MeasurementDeletionMode
         {
             RemoveTarget,
-            SwapTargetToPoint
+            SwapTargetToPoint,
+            Nothing,
+            SwitchToNonMeasured
         }
 
         public MeasurementDeletionMode measDeletionMode;

@@ -127,6 +127,7 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 		Auto,
 		On,
 		Off,
+		RansacTypical
 	}
 
 	public enum SurfaceFilterSetting
@@ -138,5 +139,9 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 
 		Custom,
 		Off,
+		Gaussian,
+		IsotropicAutocorrelation,
+		Lowpass,
+		NoFilter
 	}
 }

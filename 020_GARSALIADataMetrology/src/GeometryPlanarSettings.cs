@@ -43,6 +43,7 @@ namespace GARSALIA.Data.Metrology
             Auto,
             ReverseOffset,
             Ignore,
+            None
         }
     }
 }

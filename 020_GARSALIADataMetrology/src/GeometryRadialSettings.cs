@@ -41,7 +41,9 @@ namespace GARSALIA.Data.Metrology
             Auto,
             Inside,
             Outside,
-            Ignore
+            Ignore,
+            None,
+            OutsourfaceToolSide
         }
 
         public enum SurfaceDirection
@@ -49,6 +51,7 @@ namespace GARSALIA.Data.Metrology
             Auto,
             Inward,
             Outward,
+            Outside
         }
     }
 }

@@ -18,7 +18,9 @@ namespace GARSALIA.Data.Metrology
             NoSelection,
             SetAsNominal,
             SetAsInput,
-            CreateEdgePoint
+            CreateEdgePoint,
+            AsNominal,
+            None
         }
 
         /// <summary>Converts a legacy measured cloud toy into a scan pass, wrapping it in a cloud container where its holder requires one</summary>

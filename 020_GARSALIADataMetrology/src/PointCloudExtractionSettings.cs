@@ -49,7 +49,8 @@ namespace GARSALIA.Data.Metrology
         public enum ExtractionMethods
         {
             Spherical,
-            Cylindric
+            Cylindric,
+            Cylindrical
         }
 
         #endregion

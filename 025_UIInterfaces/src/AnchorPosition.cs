@@ -14,6 +14,7 @@ namespace UI.Interfaces
         BottomLeft,
         BottomCenter,
         BottomRight,
-        Undefined
+        Undefined,
+        MiddleCenter
     }
 }

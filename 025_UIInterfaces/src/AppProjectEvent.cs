@@ -11,6 +11,17 @@ namespace UI.Interfaces
         Dispose,
         DidGenerateFacade,
         FacadeWillDie,
-        AppStartup
+        AppStartup,
+        AutoRecalculate,
+        // Names the raisers and the listeners use for the events above.
+        Load = ApplicationReady,
+        Initialized = AfterApplicationReady,
+        CloseApplication = RequestApplicationClose,
+        ApplicationIsClosing = RequestApplicationClose,
+        FacadeCreatedNoFile = DidGenerateFacade,
+        FacadeClosed = FacadeWillDie,
+        FacadeIsDying = FacadeWillDie,
+        OnFacadeDieEvent = FacadeWillDie,
+        SwitchedToFacade = FacadeWillDie
     }
 }

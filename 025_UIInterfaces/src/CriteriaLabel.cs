@@ -9,6 +9,13 @@ namespace UI.Interfaces
         Actual,
         Delta,
         LowTol,
-        HighTol
+        HighTol,
+        ActualValue,
+        DeviationValue,
+        HighTolerance,
+        Lower,
+        LowTolerance,
+        NominalValue,
+        Upper
     }
 }

@@ -24,7 +24,8 @@ public class GarsaliaMessageBox
         CenterParent,
         CenterOfPreviousWindow,
         MainWindow,
-        Manual
+        Manual,
+        DEFAULT_LOCATION = 9
     }
 
     public string Title { get; set; }

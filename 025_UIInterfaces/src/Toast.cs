@@ -3,7 +3,8 @@ namespace UI.Interfaces;
 public enum ToastLocation
 {
 	Right = 0,
-	Top = 1
+	Top = 1,
+	HeadsUp = 2
 }
 
 /// <summary>
@@ -14,7 +15,15 @@ public enum ToastSeverity
 	Notification = 0,
 	Status = 1,
 	Warning = 2,
-	Error = 3
+	Error = 3,
+	Failure = 4,
+	Info = 5,
+	Information = 6,
+	Informational = 7,
+	Neutral = 8,
+	Ok = 9,
+	Severe = 10,
+	Success = 11
 }
 
 public interface IToast

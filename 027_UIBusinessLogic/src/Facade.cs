@@ -51,7 +51,6 @@ using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
 using GeomColor = System.Windows.Media.Color;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic
 {

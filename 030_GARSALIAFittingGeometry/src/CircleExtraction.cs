@@ -28,6 +28,10 @@ public class CircleExtraction : GeometryExtraction
         ThinShell = CylinderAndPlane,
         Revolved = PlaneOnly,
         GaussKronrod = SectionCut,
+        Automatic = 4,
+        RadialRandomSearch = 5,
+        Thick = 6,
+        Thin = 7
     }
 
     /// <summary>

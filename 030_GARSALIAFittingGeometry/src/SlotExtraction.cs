@@ -15,7 +15,9 @@ public class SlotExtraction : GeometryExtraction
         SlotExtractionCylindric = Thick,
         SlotExtractionOBB = Thin,
         SlotExtractionSPLINE = SectionCut,
-        SlotExtractionAuto = Auto
+        SlotExtractionAuto = Auto,
+        Automatic = 4,
+        RadialRandomSearch = 5
     }
 
     static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotExtraction");

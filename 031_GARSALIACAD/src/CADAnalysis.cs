@@ -13,7 +13,9 @@ public enum CADAnalysisErrorCode
 	MixedUnits = 2,
 	FailedToCreateCADModelFromFaces = 3,
 	FailedToLoadNewCADModel = 4,
-	SUCCESS = None
+	SUCCESS = None,
+	CannotLoadExtractedModel = 5,
+	ModelsHaveDifferentUnits = 6
 }
 
 /// <summary>

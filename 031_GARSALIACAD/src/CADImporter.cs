@@ -67,7 +67,28 @@ public enum CADImportError
 	MultiProcess,
 	FileVersionTooOld,
 	FileVersionTooNew,
-	BadDataFilterResultedInEmptyModel
+	BadDataFilterResultedInEmptyModel,
+	cadImportErr_BadDataFilterResultedInEmptyModel,
+	cadImportErr_BadFilename,
+	cadImportErr_EmptyModel,
+	cadImportErr_FileAccess,
+	cadImportErr_FileVersionTooNew,
+	cadImportErr_FileVersionTooOld,
+	cadImportErr_InternalInit,
+	cadImportErr_InvalidFileFormat,
+	cadImportErr_LibraryVersion,
+	cadImportErr_License,
+	cadImportErr_LoadLibraryFailure,
+	cadImportErr_LoadModel,
+	cadImportErr_LoadModelMultiEntry,
+	cadImportErr_MultiProcess,
+	cadImportErr_NoError,
+	cadImportErr_ReaderNotImplemented,
+	cadImportErr_ReadSettings,
+	cadImportErr_Unspecified,
+	cadImportErr_UserCancelled,
+	cadIncrErr_InvalidParams,
+	cadIncrErr_InvalidReader
 }
 
 public interface ICADImporter : ICanImportFiles

@@ -25,6 +25,18 @@ namespace GARSALIA.CAD
 
             // A polygonally bounded face, used for XGO imports.
             PolyBrep,
+            CADCurve,
+            CADEdge,
+            Curve,
+            Cylinder,
+            ExtrudedEntity,
+            Facet,
+            Feature,
+            Mesh,
+            Plane,
+            RevolvedEntity,
+            Sphere,
+            Surface
         }
 
         // This will be what type of entity this is. 

@@ -15,5 +15,20 @@ public enum CADModelUnits
 	Inch,
 	Foot,
 	Yard,
-	Mile
+	Mile,
+	Centimeters,
+	Feet,
+	Inches,
+	Kilometers,
+	Meters,
+	Microns,
+	Miles,
+	Millimeters,
+	Mils,
+	Mixed,
+	Picas,
+	Points,
+	Unspecified,
+	USSurveyFoot,
+	Yards
 }

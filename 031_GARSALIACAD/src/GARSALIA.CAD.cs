@@ -23,7 +23,10 @@ namespace GARSALIA.CAD
             Success = 1,
             Fail = 2,
             Invalid = 3,
-            Ready = Success
+            Ready = Success,
+            Error = 4,
+            Failed = 5,
+            Unprepared = 6
         }
 
         public class ExportToFileOptions

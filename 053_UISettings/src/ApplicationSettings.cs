@@ -2042,7 +2042,9 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
     {
         Always,
         ExceedsWarning,
-        ExceedsTolerance
+        ExceedsTolerance,
+        AboveRejection,
+        AboveWarning
     }
 
     public bool AutomaticFeatureGroupingEnabled

@@ -14,5 +14,8 @@ public enum DateFormat
     [LocalizedDescription("International")]
     International,
     [LocalizedDescription("Japanese")]
-    Japanese
+    Japanese,
+    AmericanDateFormat,
+    IntlDateFormat,
+    JapaneseDateFormat
 }

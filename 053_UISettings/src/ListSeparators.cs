@@ -12,5 +12,6 @@ public enum ListSeparators
     [LocalizedDescription("Semi-Colon")]
     SemiColon,
     [LocalizedDescription("Comma")]
-    Comma
+    Comma,
+    Semicolon
 }

@@ -11,5 +11,7 @@ public enum SettingType
     [LocalizedDescription("Application")]
     Application,
     [LocalizedDescription("Instrument")]
-    Instrument
+    Instrument,
+    ApplicationSettings,
+    InstrumentSettings
 }

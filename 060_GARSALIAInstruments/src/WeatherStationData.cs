@@ -67,7 +67,9 @@ namespace GARSALIA.Instruments
             st_internal = 0,
             st_manual = 1,
             st_external = 2,
-            Undetermined = 3
+            Undetermined = 3,
+            Default = 4,
+            Internal = 5
         }
 
         public string                   sourceName { get; set; }

@@ -51,6 +51,14 @@ namespace GARSALIA.Instruments
         RRR = tt_reflector_rrr,
         BRR = tt_reflector_brr,
         HalfSphere = tt_reflector_default,
-        ScannerLaser = tt_linescanner_tscan
+        ScannerLaser = tt_linescanner_tscan,
+        fixedProbe = 39,
+        reflector = 40,
+        scanningAndFixedProbe = 41,
+        scanningAndStandardProbe = 42,
+        standardProbe = 43,
+        TrackerTargetSocket = 44,
+        ttPANORAMA = 45,
+        ttTOOLING_BALL_8_0_TERMINATION = 46
     }
 }

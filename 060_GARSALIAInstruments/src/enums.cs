@@ -8,7 +8,10 @@ public enum PowerType
     Mains,
     Battery,
     PowerOverEthernet,
-    BatteryProblem
+    BatteryProblem,
+    Accumulator,
+    Error,
+    PoE
 }
 
 public enum ConnectionProtocol
@@ -22,6 +25,13 @@ public enum ConnectionProtocol
     WiredEthernet,
     USB,
     COM,
+    Ip,
+    None,
+    NONE,
+    Serial,
+    WIFI,
+    WifiEthernet,
+    WirelessEthernet
 }
 
 public enum ScanFeatureType

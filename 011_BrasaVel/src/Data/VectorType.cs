@@ -10,6 +10,9 @@ namespace BrasaVel.Data
     public enum VectorType
     {
         NVector,
-        UnitVector
+        UnitVector,
+        Normalized,
+        NormalVector,
+        XYZ
     }
 }

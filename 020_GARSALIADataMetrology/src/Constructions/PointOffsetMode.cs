@@ -8,5 +8,8 @@ public enum PointOffsetMode
     PointOffset,
     ReversePointOffset,
     PointOffsetOverride,
-    NoOffset
+    NoOffset,
+    BestFit,
+    Override,
+    PointOffsetAmount
 }

@@ -44,7 +44,45 @@ public enum ImportField
     PosZ = Z,
     NormalI = I,
     NormalJ = J,
-    NormalK = K
+    NormalK = K,
+    AzAngle = 31,
+    BoundaryPoint = 32,
+    Comment = 33,
+    DecAngle = 34,
+    DesignAngle = 35,
+    DesignDiameter = 36,
+    DesignFocalLength = 37,
+    DesignHeight = 38,
+    DesignLength = 39,
+    DesignMajorDiameter = 40,
+    DesignMajorRadius = 41,
+    DesignMinorDiameter = 42,
+    DesignMinorRadius = 43,
+    DesignRadius = 44,
+    DesignWidth = 45,
+    FeatureName = 46,
+    FormOfSurfaceTolType = 47,
+    Group = 48,
+    GroupName = 49,
+    LowerBonusDiameterOnFoS = 50,
+    MeasuredI = 51,
+    MeasuredJ = 52,
+    MeasuredK = 53,
+    MeasuredX = 54,
+    MeasuredY = 55,
+    MeasuredZ = 56,
+    MinusTolSize = 57,
+    NominalI = 58,
+    NominalJ = 59,
+    NominalK = 60,
+    NominalX = 61,
+    NominalY = 62,
+    NominalZ = 63,
+    None = 64,
+    NorthDirection = 65,
+    PlusTolSize = 66,
+    PointName = 67,
+    UpperBonusDiameterOnFoS = 68
 }
 
 /// <summary>
@@ -55,6 +93,8 @@ public enum DecimalMark
     Point,
     Comma,
     Single_Quote,
+    Apostrophe,
+    Period
 }
 
 public enum DelimeterType
@@ -83,6 +123,25 @@ public enum ImportType
     Frames,
     /// <summary>Plain value lines read as a cloud.</summary>
     ValueList = CloudPoints,
+    Circle = 14,
+    Cloud = 15,
+    CloudOfPoints = 16,
+    Cone = 17,
+    CsvOrTxt = 18,
+    Cylinder = 19,
+    Ellipse = 20,
+    FrameFeature = 21,
+    Geoblock = 22,
+    Line = 23,
+    Measurements = 24,
+    Paraboloid = 25,
+    Plane = 26,
+    Point = 27,
+    Point_Feature = 28,
+    Slot = 29,
+    SlotsOrPins = 30,
+    Sphere = 31,
+    Torus = 32
 }
 
 /// <summary>
@@ -94,5 +153,8 @@ public enum ThousandsSeparator
     Comma,
     Space,
     Single_Quote,
-    Point
+    Point,
+    Apostrophe,
+    NoThousandsSeparator,
+    Period
 }

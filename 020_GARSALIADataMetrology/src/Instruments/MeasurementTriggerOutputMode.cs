@@ -14,5 +14,9 @@ public enum MeasurementTriggerOutputMode
     /// </summary>
     AllTogether,
     SortedByTrigger,
-    Flat = AllTogether
+    Flat = AllTogether,
+    Combine = 2,
+    InCloud = 3,
+    NeverOutputATrigger = 4,
+    SortByTrigger = 5
 }

@@ -8,7 +8,7 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 /// Flags can be combined, so each value must be a distinct power of two.
 /// </summary>
 [Flags]
-public enum DimensionComponent
+public enum DimensionComponent : long
 {
     None = 0,
     X = 1,
@@ -18,6 +18,40 @@ public enum DimensionComponent
     XZ = 16,
     YZ = 32,
     ThreeD = 64,
+    _3DLength = 128,
+    ActualDistance = 256,
+    Arrow = 512,
+    CompoundValue = 1024,
+    DeltaX = 2048,
+    DeltaY = 4096,
+    DeltaZ = 8192,
+    DistBetweenPoints = 16384,
+    Dxy = 32768,
+    Dxz = 65536,
+    Dyz = 131072,
+    ExtensionLines = 262144,
+    FullCircle = 524288,
+    Invalid = 1048576,
+    Leader = 2097152,
+    Main = 4194304,
+    NormalToBestFit = 8388608,
+    PointProjectedOntoBestFitLine = 16777216,
+    TextBelow = 33554432,
+    ThreeDAngle = 67108864,
+    TrueX = 134217728,
+    XAngle = 268435456,
+    XAxis = 536870912,
+    XPerpAngle = 1073741824,
+    XYPlanar = 2147483648,
+    XZPlanar = 4294967296,
+    YAngle = 8589934592,
+    YAxis = 17179869184,
+    YPerpAngle = 34359738368,
+    YZPlanar = 68719476736,
+    ZAngle = 137438953472,
+    ZAxis = 274877906944,
+    ZPerpAngle = 549755813888,
+    ZX = 1099511627776
 }
 
 public enum CaliperType
@@ -25,6 +59,8 @@ public enum CaliperType
     Straight,
     Offset,
     Free,
+    Center = 4,
+    Edge = 8
 }
 
 public enum CaliperMode
@@ -39,5 +75,6 @@ public enum DimensionPointPlacement
     Centered,
     Inside,
     Outside,
-    Edges
+    Edges,
+    mid
 }

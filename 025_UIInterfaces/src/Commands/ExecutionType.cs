@@ -12,5 +12,6 @@ public enum ExecutionType
 {
 	Execute,
 	Undo,
-	Redo
+	Redo,
+	Set
 }

@@ -6,5 +6,6 @@ public enum ConnectOrDisconnectOption
 	/// Chooses whether to connect or disconnect.
 	/// </summary>
 	Connect,
-	Disconnect
+	Disconnect,
+	CONNECT
 }

@@ -6,5 +6,6 @@ public enum FreezeOrThawOption
 	/// Chooses whether to freeze or thaw.
 	/// </summary>
 	Freeze,
-	Thaw
+	Thaw,
+	FREEZE
 }

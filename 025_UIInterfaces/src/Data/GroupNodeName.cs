@@ -7,5 +7,12 @@ public enum GroupNodeName
     /// </summary>
     AlignmentsNode,
     InstrumentsNode,
-    WatchWindowsNode
+    WatchWindowsNode,
+    Alignments,
+    FitAndAnalysisTree,
+    Instruments,
+    MainInspectionPlan,
+    Watch_Window,
+    WatchWindows,
+    WidgetsAndModelling
 }

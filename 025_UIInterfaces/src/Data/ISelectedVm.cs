@@ -11,7 +11,9 @@ public delegate void MeasurementTargetUpdatedHandler(Instrument instrument, IMea
 public enum MeasurementMode
 {
     Manual,
-    Multiple
+    Multiple,
+    Multi,
+    MultiPass
 }
 
 /// <summary>
@@ -25,7 +27,14 @@ public enum MeasurementTargetToleranceState
     TolInsufficientMeasurements,
     InTolerance,
     OutOfTolerance,
-    MeasurementsNoTol
+    MeasurementsNoTol,
+    InsuffientMeasurements,
+    InTol,
+    Measured,
+    NoCriteria,
+    OutOfTol,
+    Unmeasured,
+    Valid
 }
 
 /// <summary>
@@ -43,5 +52,18 @@ public enum LoadFileDescription
     FileNotReadable,
     FileSavedFromNewerVersion,
     OutOfDiskSpace,
-    UnknownError
+    UnknownError,
+    CorruptFileVersion,
+    DoesNotExist,
+    Exception,
+    FileDoesntExist,
+    GeneralFailure,
+    GeometricData,
+    InsufficientDiskSpace,
+    MissingSerialNumber,
+    NewerFileVersion,
+    NoDiskSpace,
+    Ok,
+    SkippedDataLoadError,
+    Success
 }

@@ -120,7 +120,8 @@ public interface ISelectionManager : IDisposable
 public enum SelectionEvents
 {
     SelectionChanged = 0,
-    Dispose = 1
+    Dispose = 1,
+    Count = 2
 }
 /// <summary>
 /// Single allows one item, Multiple allows many, Extended allows range selection.
@@ -129,5 +130,6 @@ public enum SelectionMode
 {
     Single,
     Multiple,
-    Extended
+    Extended,
+    Object
 }

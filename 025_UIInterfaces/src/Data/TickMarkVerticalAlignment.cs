@@ -14,5 +14,10 @@ public enum ScaleMethod
 {
     Manual,
     From_CTE,
-    From_Scale_Bar
+    From_Scale_Bar,
+    CoefficientOfThermalExpansion,
+    FromCTE,
+    FromScaleBar,
+    ScaleBar,
+    Simple
 }

@@ -10,5 +10,16 @@ public enum ToyVmEvent
     Visibility,
     Connected,
     Locked,
-    Deleted
+    Deleted,
+    DataRefreshed,
+    Destroyed,
+    InstrumentConnected,
+    LocationChanged,
+    Lock,
+    LockStateChanged,
+    ObjectDeletedEvent,
+    PropertiesChanged,
+    RefreshCascade,
+    ToyViewModelRefreshed,
+    VisibilityChanged
 }

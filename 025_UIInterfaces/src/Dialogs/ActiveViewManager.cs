@@ -9,7 +9,8 @@ public enum StartOrStopOption
 public enum OpenOrCloseOption
 {
     Open,
-    Close
+    Close,
+    OpenWatchWindow
 }
 
 /// <summary>
@@ -20,4 +21,9 @@ public enum SaveState
     NoErrors,
     AccessException,
     ErrorWritingFile,
+    AccessDenied,
+    Ok,
+    SerializationFailure,
+    Success,
+    WarningReadOnly
 }

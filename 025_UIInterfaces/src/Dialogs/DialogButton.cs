@@ -31,5 +31,6 @@ namespace UI.Interfaces.Dialogs
         Skip,
         OK = Ok,
         NO = No,
+        Delete_Some = 24
     }
 }

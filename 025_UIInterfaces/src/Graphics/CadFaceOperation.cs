@@ -14,6 +14,16 @@ public enum CadFaceOperation
     ExtractFeature,
     ExtractGeneralSurface,
     ExtractEdgeCurve,
+    Copy,
+    Cylinder,
+    Delete,
+    DeleteFaces,
+    ExtractConstruction,
+    ExtractEdges,
+    NewModelFromFaces,
+    Plane,
+    Profile,
+    Sphere
 }
 
 #endregion ReverseCadFaces

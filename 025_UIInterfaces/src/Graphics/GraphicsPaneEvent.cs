@@ -13,4 +13,10 @@ public enum GraphicsPaneEvent
     /// Sent before the settings change so listeners can act on the old ones.
     /// </summary>
     GraphicSettingsWillChange,
+    GraphicsPaneDisposed,
+    MouseEnter,
+    MouseLeave,
+    RightClick,
+    SettingChanged,
+    UnitTestEvent
 }

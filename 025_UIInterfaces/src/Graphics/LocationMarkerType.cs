@@ -10,5 +10,11 @@ public enum LocationMarkerType
     /// <summary>
     /// Shapes available for location markers.
     /// </summary>
-    Splat
+    Splat,
+    Alignment,
+    Bulb,
+    Cursor,
+    InitialFeatureMarker,
+    Point,
+    Surface
 }

@@ -61,4 +61,21 @@ public enum InstrumentState
     /// </summary>
     WaitingForTarget,
     Driving,
+    ActionProcessing = 31,
+    CHANGEFACE = 32,
+    Connected = 33,
+    DRIVING = 34,
+    DrivingToFeature = 35,
+    Jumping = 36,
+    MEASURING = 37,
+    NotConnected = 38,
+    NOTREADY = 39,
+    Processing = 40,
+    READY = 41,
+    Scanning = 42,
+    SEARCHING = 43,
+    WAITINGFORMOVE = 44,
+    WAITINGFORSTABLE = 45,
+    WAITINGFORTARGET = 46,
+    WaitingToFinishMeasurement = 47
 }

@@ -97,6 +97,9 @@ public enum ScanMode
     Unavailable,
     Available,
     Active,
+    Disabled,
+    Probing,
+    Scanning
 }
 
 public enum InstrumentMeasurementType
@@ -106,4 +109,9 @@ public enum InstrumentMeasurementType
     Frame,
     Scan,
     Bundle,
+    ColorScan,
+    PointScan,
+    Probe,
+    Relative,
+    Scanning
 }

@@ -8,7 +8,23 @@ public enum ProjectionMode
     /// <summary>
     /// Each feature uses its own projection plane.
     /// </summary>
-    PlanePerFeature
+    PlanePerFeature,
+    Automatic,
+    AverageOfBuilding,
+    BestPlane,
+    Coordinate,
+    Default,
+    fBestFit,
+    Fitting,
+    HighestCloudPoint,
+    LowestCloudPoint,
+    Move,
+    Origin,
+    PerFeature,
+    Plane,
+    Project,
+    Projecting,
+    ProjectionPlane
 }
 
 public enum ProjectionPlaneProbeAction
@@ -17,5 +33,9 @@ public enum ProjectionPlaneProbeAction
     RemoveFromCurrentFeature,
     ClearMode,
     SetMode,
-    SetOnCurrentFeature
+    SetOnCurrentFeature,
+    Deselecting,
+    Select,
+    SelectAndNewConstruction,
+    Touching
 }

@@ -55,5 +55,10 @@ public enum WorkflowState
     Started,
     Disposed,
     StepBegun,
-    StepCompleted
+    StepCompleted,
+    Begin,
+    Changed,
+    ChangedStep,
+    Idle,
+    PromptBeginFired
 }

@@ -51,11 +51,32 @@ public enum SelectionSource
     Tree,
     Graphics,
     PlayList,
-    ContextChange
+    ContextChange,
+    Automation,
+    Expansive,
+    InspectionProgramOutputChange,
+    ListView,
+    MetrologyBuildingTree,
+    Mouse,
+    MouseClick,
+    MouseinGfxWindow,
+    NormalLMBOrKeyboardArrow,
+    PlaylistTree,
+    Program,
+    ScriptCommand,
+    ToyTree,
+    TreeView,
+    Undefined,
+    User,
+    UserInput
 }
 
 public enum PromptingEvents
 {
     ActiveStateChanged,
     Disposed,
+    ActivePromptChanged,
+    ActiveToyChanged,
+    Count,
+    PromptingActiveStateChanged
 }

@@ -8,5 +8,20 @@ public enum DrawingType
     /// </summary>
     TitlePage,
     PageLayout,
-    Figure
+    Figure,
+    Editable,
+    Layout,
+    Normal,
+    PAGE_LAYOUT,
+    PageTemplate,
+    Preflight,
+    QuickReport,
+    ReportCover,
+    ReportPage,
+    ReportSection,
+    Standard,
+    ThreeD,
+    TITLE_PAGE,
+    Titlepage,
+    TitlePageTemplate
 }

@@ -7,5 +7,11 @@ public enum CloudColoringMode
     /// </summary>
     ObjectColor,
     Intensity,
-    Quality
+    Quality,
+    ActualColor,
+    Classification,
+    DirectionColor,
+    SingleColor,
+    SolidColor,
+    WorkingColorizer
 }

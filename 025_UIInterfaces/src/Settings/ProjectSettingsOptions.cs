@@ -5,5 +5,6 @@ namespace UI.Interfaces.Settings;
 /// </summary>
 public enum ProjectSettingsOptions
 {
-    InterfaceOptions
+    InterfaceOptions,
+    Interface
 }

@@ -13,4 +13,7 @@ public enum ReportFormats
     PDF,
     [FileExtension("xlsx")]
     Excel,
+    Html,
+    Txt,
+    XLSX
 }

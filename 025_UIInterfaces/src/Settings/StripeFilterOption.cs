@@ -8,5 +8,9 @@ public enum StripeFilterOption
     FastAndSmoothed,
     Normal,
     Detailed,
-    HighDensity
+    HighDensity,
+    Accurate,
+    Fast,
+    FastAndSmooth,
+    Slow
 }

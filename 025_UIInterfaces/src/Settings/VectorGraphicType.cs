@@ -6,5 +6,7 @@ namespace UI.Interfaces.Settings;
 public enum VectorGraphicType
 {
     Line = 1,
-    Spike = 2
+    Spike = 2,
+    Lines = 3,
+    Spikes = 4
 }

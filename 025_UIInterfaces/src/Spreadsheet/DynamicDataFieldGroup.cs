@@ -14,4 +14,6 @@ public enum DynamicDataFieldGroup
     Criteria,
     Statistics,
     ProjectSettings,
+    General,
+    Source
 }

@@ -3,5 +3,12 @@ namespace UI.Interfaces.Spreadsheet;
 public enum DynamicDataFieldType
 {
     Data,
-    Chart
+    Chart,
+    Double,
+    Length,
+    None,
+    NonLogical,
+    Number,
+    Text,
+    Value
 }

@@ -6,5 +6,8 @@ namespace UI.Interfaces.Spreadsheet;
 public enum DynamicDataRetrievalStatus
 {
     Success,
-    FieldNotFound
+    FieldNotFound,
+    IncorrectType,
+    NotFound,
+    Successful
 }

@@ -6,4 +6,7 @@ public enum SpreadsheetSaveFormat
     PDF,
     CSV,
     Text,
+    Csv,
+    Pdf,
+    Txt
 }

@@ -5,5 +5,11 @@ public enum GraphicViewRole
     Default,
     CrossSection,
     SideBySideComparison,
-    FullScenePreview
+    FullScenePreview,
+    CrosshairSelection,
+    Guidepoints,
+    Lightbox,
+    MainGraphics,
+    ReportManager,
+    ReportsFlat
 }

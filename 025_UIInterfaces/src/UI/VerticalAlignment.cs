@@ -5,5 +5,6 @@ public enum VerticalAlignment
     Top,
     Center,
     Bottom,
-    Stretch
+    Stretch,
+    Middle
 }

@@ -14,7 +14,6 @@ using GARSALIA.Data.Metrology.Play_Toys;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -8,7 +8,6 @@ using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Constraint_Helpers;
 using UI.Interfaces.Data;
 using UI.Localization;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
-using Strings = UI.Localization.Strings;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Constraint_Helpers;
 using UI.Localization;

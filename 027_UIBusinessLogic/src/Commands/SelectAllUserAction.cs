@@ -1,6 +1,5 @@
 using GARSALIA.Logging;
 using System.Threading.Tasks;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -3,7 +3,6 @@ using GARSALIA.Data.Metrology;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Strings = UI.Localization.Strings;
 using CommandStrings = UI.Localization.CommandStrings;
 using UI.Interfaces.Modes;
 using UI.Interfaces.Data;

@@ -1,5 +1,4 @@
 using System;
-using Strings = UI.Localization.Strings;
 using CommandStrings = UI.Localization.CommandStrings;
 using GARSALIA.Data.Metrology;
 using System.Collections.Generic;

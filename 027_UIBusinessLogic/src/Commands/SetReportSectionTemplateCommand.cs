@@ -1,5 +1,4 @@
 using System;
-using Strings = UI.Localization.Strings;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Framework;
 using UI.Interfaces.Data;

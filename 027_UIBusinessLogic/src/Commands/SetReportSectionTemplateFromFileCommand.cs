@@ -1,5 +1,4 @@
 using System;
-using Strings = UI.Localization.Strings;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;

@@ -3,7 +3,6 @@ using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Toys;
-using Strings = UI.Localization.Strings;
 using CommandStrings = UI.Localization.CommandStrings;
 
 namespace UI.BusinessLogic.Commands

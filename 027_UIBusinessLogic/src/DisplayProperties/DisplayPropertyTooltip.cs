@@ -145,5 +145,12 @@ public enum DisplayPropertyTooltip
     DeleteNoiseTooltip,
     PointSizeTooltip,            
     ClippingPlaneOffsetTooltip,
-    RestoreOriginalDataTooltip
+    RestoreOriginalDataTooltip,
+    DefaultColoringMode,
+    PreserveRawDataOnSave,
+    SpecsMetrologyImportReverseDirections,
+    StripeAngleFilter,
+    StripeHoleSize,
+    VoxelizeNewClouds_DefaultColoring,
+    VoxelSize_DefaultColoring
 }

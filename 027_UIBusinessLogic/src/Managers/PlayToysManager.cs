@@ -7,7 +7,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.Managers
 {

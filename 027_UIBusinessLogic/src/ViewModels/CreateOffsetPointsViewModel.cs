@@ -25,7 +25,8 @@ namespace UI.BusinessLogic.ViewModels
         public enum OffsetPointModes
         {
             Points,
-            PointFeatures
+            PointFeatures,
+            RootPoints
         }
 
         public enum OffsetPointFeatureDestination

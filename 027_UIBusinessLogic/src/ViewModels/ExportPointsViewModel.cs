@@ -3,7 +3,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.ViewModels
 {

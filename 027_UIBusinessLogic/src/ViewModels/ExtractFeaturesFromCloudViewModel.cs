@@ -3,7 +3,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using CommandStrings = UI.Localization.CommandStrings;
-using Strings = UI.Localization.Strings;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;

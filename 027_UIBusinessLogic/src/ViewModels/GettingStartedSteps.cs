@@ -8,5 +8,7 @@ public enum GettingStartedSteps
     WelcomePage,
     DefaultInstrumentPage,
     UnitsAndPrecisionPage,
-    ConfigureGDT                
+    ConfigureGDT,
+    ToolChecking,
+    Welcome
 }

@@ -10,7 +10,6 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using PropertyStrings = UI.Localization.PropertyStrings;
-using Strings = UI.Localization.Strings;
 using CommandStrings = UI.Localization.CommandStrings;
 
 namespace UI.BusinessLogic.ViewModels

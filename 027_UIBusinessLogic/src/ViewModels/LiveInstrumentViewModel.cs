@@ -46,7 +46,8 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     {
         Scan,
         Probe,
-        NoSelection
+        NoSelection,
+        Scanning
     }
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("LiveInstrumentViewModel");
 

@@ -12,5 +12,9 @@ public enum AdvancedPromptingTarget
     Actual,
     Nominal,
     [LocalizedDescription("Nominal-Computed")]
-    ComputedNominal
+    ComputedNominal,
+    Construction,
+    FeatureToReference,
+    ReferenceFeature,
+    Undeviated
 }

@@ -9,5 +9,6 @@ public enum RetroProbe
     /// Point is the zero value, so an unset probe reads as Point.
     /// </summary>
     Point,
-    Ball
+    Ball,
+    Disc
 }

@@ -12,7 +12,16 @@ namespace GARSALIA.Instruments.PluginSupport
         RoomScanner,
         TotalStation,
         Photogrammetry,
-        Imported
+        Imported,
+        Classic,
+        CMM,
+        EdgewiseScanner,
+        EOL,
+        NoConnect,
+        Radial,
+        Separator,
+        Sim,
+        Unknown
     }
 }
 

@@ -15,7 +15,8 @@ public class ScriptCommandException: Exception
 
     public enum ScriptCommandExceptionErrorLevel
     {
-        Failure
+        Failure,
+        Error
     }
 
     public ScriptCommandExceptionErrorLevel ExceptionErrorLevel { get; }

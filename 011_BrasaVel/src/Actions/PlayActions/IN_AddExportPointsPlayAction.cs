@@ -15,7 +15,6 @@ using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys.Export;
 using UI.Interfaces.Data;
 using UI.Localization;
-using Strings = UI.Localization.Strings;
 
 namespace BrasaVel.Actions.PlayActions
 {

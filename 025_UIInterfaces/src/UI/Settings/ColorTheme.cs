@@ -7,5 +7,9 @@ public enum ColorTheme
     /// <summary>
     /// Third theme after the dark and light themes.
     /// </summary>
-    NineteenNinety
+    NineteenNinety,
+    Black,
+    GreyBlueish,
+    Retro1990s,
+    White
 }

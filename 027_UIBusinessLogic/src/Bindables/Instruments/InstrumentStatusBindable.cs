@@ -5,7 +5,6 @@ using GARSALIA.Instruments.Interface;
 using GARSALIA.Data.Metrology;
 using Prism.Commands;
 using PropertyStrings = UI.Localization.PropertyStrings;
-using Strings = UI.Localization.Strings;
 using System.Threading.Tasks;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels;

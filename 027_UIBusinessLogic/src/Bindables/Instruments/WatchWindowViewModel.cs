@@ -24,7 +24,6 @@ using ProjectionTask = GARSALIA.Data.Metrology.Projection.ProjectionTask;
 using PropertyStrings = UI.Localization.PropertyStrings;
 using ReflectionExtensions = UI.BusinessLogic.Helpers.ReflectionExtensions;
 using RefreshableAttribute = UI.Interfaces.Attributes.RefreshableAttribute;
-using Strings = UI.Localization.Strings;
 using TargetToy = GARSALIA.Data.Metrology.TargetToy;
 using TooltipStrings = UI.Localization.TooltipStrings;
 using ToyVmEvent = UI.Interfaces.Data.ToyVmEvent;

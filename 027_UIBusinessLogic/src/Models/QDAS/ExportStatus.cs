@@ -9,5 +9,6 @@ public enum ExportStatus
     CouldNotSaveFile,
     FileAlreadyExists,
     NoCharacteristicsToExport,
-    ExceptionThrown
+    ExceptionThrown,
+    Success
 }

@@ -9,7 +9,9 @@ namespace UI.BusinessLogic.Models.QDAS
         {
             NoLimit = 0,
             LimitValue = 1,
-            NaturalLimit = 2
+            NaturalLimit = 2,
+            RealNumber = 3,
+            Unlimited = 4
         }
 
         /// <summary>

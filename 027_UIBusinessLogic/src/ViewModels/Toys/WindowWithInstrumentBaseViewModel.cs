@@ -8,7 +8,6 @@ using UI.BusinessLogic.Prompting;
 using UI.Interfaces.Commands.Base;
 using UI.Localization;
 using PropertyStrings = GARSALIA.Data.Metrology.Strings;
-using Strings = UI.Localization.Strings;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;

@@ -58,6 +58,14 @@ namespace UI.Data.Data
     {
         Uncolored,
         Subdued,
-        Colored
+        Colored,
+        ByToy,
+        Colorized,
+        FixedDesaturated,
+        FixedGray,
+        Gray,
+        None,
+        ScalarUsingTheoretical,
+        SolidColor
     }
 }

@@ -19,7 +19,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using Strings = UI.Localization.Strings;
 using UI.BusinessLogic.Commands.AlignmentUserActions;
 
 namespace UI.BusinessLogic.ViewModels.Toys.Alignments

@@ -444,7 +444,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
         public enum BoundaryRenderMode
         {
-            Hide = 0, Show = 1, Only = 2
+            Hide = 0, Show = 1, Only = 2,
+            AllPoints = 3,
+            BoundaryOnly = 4
         }
 
         public override string IconResource => "CloudIcon";

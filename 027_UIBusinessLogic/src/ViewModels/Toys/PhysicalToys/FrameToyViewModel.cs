@@ -21,7 +21,6 @@ using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
 using Binding = UI.BusinessLogic.Bindables.Binding;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

@@ -18,7 +18,6 @@ using UI.Interfaces.FindActors;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
 using Binding = UI.BusinessLogic.Bindables.Binding;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

@@ -10,7 +10,6 @@ using GARSALIA.Logging;
 using UI.Interfaces.Data;
 using UI.Interfaces.Reports;
 using UI.Localization;
-using Strings = UI.Localization.Strings;
 
 namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
 {
