@@ -546,6 +546,7 @@ public partial class Alignment
 		case PrescribedChild.SA_Reference:
 		case PrescribedChild.Helpers:
 		case PrescribedChild.Instruments:
+		case PrescribedChild.Statistics:
 		{
 			return AddPrescribedChild(new InputBucket(), pc);
 		}

@@ -398,6 +398,7 @@ public abstract class MetrologyBuildingToy : Toy
             PrescribedChild.SecondPadCriticalPoint => Strings.Second_Pad_Critical_Point,
             PrescribedChild.SecondPadFilteredCloud => Strings.Second_Pad_Filtered_Cloud,
             PrescribedChild.Shown => Strings.Shown,
+            PrescribedChild.Statistics => Strings.Statistics,
             PrescribedChild.TertiaryDatums => Strings.Tertiary_Datums,
             PrescribedChild.VectorGroup => Name + " " + Strings.Vector_Group,
             PrescribedChild.NominalAxisWithActualCenterResultants => Name + " " + Strings.Nominal_Axis_to_Actual_Center,

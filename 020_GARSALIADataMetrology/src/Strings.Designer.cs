@@ -722,6 +722,15 @@ namespace GARSALIA.Data.Metrology
             }
         }
 
+        /// <summary>Looks up a localized string similar to Statistics.</summary>
+        public static string Statistics
+        {
+            get
+            {
+                return GetString("Statistics");
+            }
+        }
+
         /// <summary>Looks up a localized string similar to GD&amp;T.</summary>
         public static string GDT_Checks
         {

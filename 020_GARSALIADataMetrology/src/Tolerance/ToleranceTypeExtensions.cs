@@ -19,7 +19,8 @@ public static class ToleranceTypeExtensions
     {
         // Angular gives the user-defined part of the angular settings. AngularDimensions gives the
         // whole settings object, whose values follow the general table when the settings are
-        // nominally defined. Any type not listed throws.
+        // nominally defined. The kinds that say how a criteria is checked (Criteria.cs) take the
+        // feature-fit default, or the angular one for Theta. Any type not listed throws.
         return toleranceType switch
         {
             FeatureFit => defaultTolerances.FeatureFit,
@@ -36,6 +37,8 @@ public static class ToleranceTypeExtensions
             Perpendicularity => defaultTolerances.Perpendicularity,
             Symmetry => defaultTolerances.Symmetry,
             Runout => defaultTolerances.Runout,
+            Irrelevant or Radial or TwoSided or Squared or Centerline => defaultTolerances.FeatureFit,
+            Theta => defaultTolerances.AngularDimensions.UserDefinedTolerance,
             _ => throw new ArgumentOutOfRangeException(nameof(toleranceType), toleranceType, null)
         };
     }

@@ -17,7 +17,9 @@ namespace GARSALIA.Tests.Data
     {
         static List<Cubby> Import(MetrologyBuilding bld, params string[] lines) => Import(bld, null, lines);
 
-        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, params string[] lines)
+        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, params string[] lines) => Import(bld, parent, new ImportTargetOptions(), lines);
+
+        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, ImportTargetOptions options, params string[] lines)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             File.WriteAllLines(path, lines);
@@ -26,7 +28,7 @@ namespace GARSALIA.Tests.Data
                 var details = new FileParseDetails { DelimeterType = DelimeterType.Comma };
                 details.FieldsToImport.AddRange(new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z });
                 details.FileUnits = bld.Converter.BuildingUnits;
-                return bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform(), parent);
+                return bld.ImportFile(path, details, options, new NTransform(), parent);
             }
             finally
             {
@@ -42,6 +44,17 @@ namespace GARSALIA.Tests.Data
             var points = cubbies.Select(c => c.GetToy()).OfType<PointToy>().ToList();
             Assert.Equal(new[] { "P1", "P2" }, points.Select(p => p.Name));
             Assert.Equal(new NVector3(4, 5, 6), points[1].Point);
+        }
+
+        [Fact]
+        public void PointsImportedAsMeasurementsBecomeTargetsMeasuredByAnImportInstrument()
+        {
+            var bld = new MetrologyBuilding();
+            var options = new ImportTargetOptions { ImportAsMeasurements = true };
+            var target = Assert.Single(Import(bld, null, options, "T1,1,2,3").Select(c => c.GetToy()).OfType<TargetToy>());
+            Assert.NotNull(options.MeasurementInstrument);
+            Assert.Single(target.GetObservations());
+            Assert.Equal(new NVector3(1, 2, 3), target.Point);
         }
 
         static (MetrologyBuilding bld, LinearDimensionFeatureToy dim) BuildDimension()
@@ -104,7 +117,7 @@ namespace GARSALIA.Tests.Data
         static IEnumerable<NVector3> Corners(NVector3 shift) =>
             Enumerable.Range(0, 8).Select(i => new NVector3(i % 2 * 100, i / 2 % 2 * 80, i / 4 * 60) + shift);
 
-        [Fact(Skip = "Engine gap: AlignmentBehavior.MakeInputContainers asks for Statistics/VectorGroup children Alignment cannot make")]
+        [Fact]
         public void BestFitAlignmentStopsAtTheLicenceCheckAndLeavesTheFramesAlone()
         {
             FitTestData.InstallBootstrapperProviders();
@@ -130,7 +143,7 @@ namespace GARSALIA.Tests.Data
             Assert.True(bld.Converter.WorkingFrame.IsEqualWithinTolerance(frameBefore));
         }
 
-        [Fact(Skip = "Engine gaps: no default name for PrescribedChild.GdtBucket; ToleranceTypeExtensions has no default for TwoSided/Radial/...")]
+        [Fact]
         public void PlaneFitFromMeasuredPointsStopsAtTheLicenceCheck()
         {
             FitTestData.InstallBootstrapperProviders();
@@ -144,7 +157,7 @@ namespace GARSALIA.Tests.Data
             bld.ComputeEngine.DemandSweep();
 
             var actual = (PlaneToy)plane.GetActual();
-            Assert.NotNull(plane.InvalidComputationReason);
+            Assert.Equal(Strings.GeometryFitFailed, plane.InvalidComputationReason);
             Assert.False(actual.Valid);
         }
 
