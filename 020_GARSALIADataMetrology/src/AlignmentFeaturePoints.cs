@@ -28,6 +28,11 @@ namespace GARSALIA.Data.Metrology
 			OverConstrained,    // the system has removed all degrees of freedom with some redundancy
 			RedundancyDetected,   // too many initial constraints and the iteration converged to a local minimum instead of the global minimum
 			SolverFailed,        // Unknown cause
+			MarginallyUnderconstrained,
+			WeaklyConstrained,
+			Underconstrained = UnderConstrained,
+			Constrained = ExactlyConstrained,
+			Overconstrained = OverConstrained,
 		};
 
 		/// <summary>

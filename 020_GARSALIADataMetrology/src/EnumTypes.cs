@@ -428,7 +428,19 @@ public enum Criteria
     ZCoordinate = 427,
     ZNormal = 428,
     ZonePositionalTarget = 429,
-    ZValue = 430
+    ZValue = 430,
+    LinearRunoutFIM = 431,
+    AngularRunoutFIM = 432,
+    CircularLocation = 433,
+    CustomMetric = 434,
+    CustomMagnitudes = 435,
+    CustomVectors = 436,
+    ApproachGradeAndClaimants = 437,
+    _3DLength = Length,
+    Form = AngleBetween,
+    AngularLocation = PatternAngles,
+    RadialLocation = PatternRadii,
+    StandardDeviation = 438
 }
 
 /// <summary>

@@ -658,6 +658,9 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
         return ray?.GetRay();
     }
 
+    /// <summary>Projects without a known direction to the instrument.</summary>
+    public PointAndNormal ProjectPoint(NVector3 measuredPt) => ProjectPoint(measuredPt, NVector3f.Invalid);
+
     public virtual PointAndNormal ProjectPoint(NVector3 measuredPt, NVector3f measuredDirPartToInst)
     {
         // This is a direct cast. Geometry that exists but is not an IProjectionTarget makes the

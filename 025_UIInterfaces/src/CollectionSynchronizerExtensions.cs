@@ -33,7 +33,9 @@ public static class CollectionSynchronizerExtensions
 		}
 	}
 
-
+	/// <summary>True when the sizes differ by more than half, so a reset is cheaper than item moves.</summary>
+	private static bool CollectionDramaticallyChanged<T>(this IList<T> collectionA, IList<T> collectionB) =>
+		Math.Abs(collectionA.Count - collectionB.Count) > Math.Max(collectionA.Count, collectionB.Count) / 2;
 
 	private class CollectionSynchronizer< T>
 	{

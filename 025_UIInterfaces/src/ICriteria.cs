@@ -10,7 +10,7 @@ namespace UI.Interfaces
     /// All Criteria represent all items that might be on the report that that will have an actual.  They
     /// are acquired off of a tolToy.
     /// </summary>
-    public interface ICriteria : IToyViewModel<IToyWithTolerancedCriteriaSet>, INotifyPropertyChanged
+    public interface ICriteria : IToyViewModel<IToyWithTolerancedCriteriaSet>, IExposeToy<Toy>, IRefreshable, INotifyPropertyChanged
     {
         /// <summary>
         /// For a multitoy (a collection of criteria from multiple toys), this will not actually contain a tolerance toy,

@@ -29,7 +29,7 @@ namespace UI.Interfaces
     /// <summary>
     /// Defines the ability to synchronise the ICriteriaDetail collection according to some key criteria.
     /// </summary>
-    public interface ISynchronizeCriteriaDetails
+    public interface ISynchronizeCriteriaDetails : IItemProvider<ICriteriaDetail>
     {
     }
 }

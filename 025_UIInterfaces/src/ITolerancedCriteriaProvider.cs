@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using GARSALIA.Core;
 using GARSALIA.Core.Tolerance;
 using GARSALIA.Data.Framework;
@@ -5,7 +6,7 @@ using GARSALIA.Data.Metrology;
 
 namespace UI.Interfaces;
 
-public interface ITolerancedCriteriaProvider : IExposeActiveTolerancedCriteria
+public interface ITolerancedCriteriaProvider : IExposeActiveTolerancedCriteria, INotifyPropertyChanged
 {
 	CriteriaId Id { get; }
 	ITolerancedCriteriaDouble Value { get; }

@@ -8,7 +8,14 @@ public enum SelectionToolMode
 	SelectionTool = 0,
 	PolyLassoTool = 2,
 	TranslateTool = 4,
-	RotateTool = 6
+	RotateTool = 6,
+	Pointer = SelectionTool,
+	SingleSelect = SelectionTool,
+	Single = SelectionTool,
+	Poly = PolyLassoTool,
+	PolySelect = PolyLassoTool,
+	Translate = TranslateTool,
+	Rotate = RotateTool
 }
 
 public interface IToolsViewModel : IDisposable

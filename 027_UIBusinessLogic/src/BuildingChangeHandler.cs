@@ -8,7 +8,7 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Extensions;
 using GARSALIA.Data.Metrology.GDT;
-using GARSALIA.Data.Metrology.ProviderStubHub;
+using static GARSALIA.Data.Metrology.ProviderStubHub;
 using GARSALIA.Enterprise;
 using GARSALIA.Geometry;
 using GARSALIA.GraphicsPanes;
@@ -418,7 +418,7 @@ namespace UI.BusinessLogic
                     if (gmp.TranslateOnReceipt)
                         toastMessage = Translator.GetString(toastMessage);
 
-                    var toast = new ShowToastPayload(toastMessage); // string may have been translated by derived class already
+                    var toast = new ShowToastPayload(toastMessage, ToastSeverity.Notification); // string may have been translated by derived class already
                     toast.ToastID       = gmp.Id;
                     toast.ToastDuration = gmp.Duration;
                     Aggregator?.GetEvent<ShowToastEvent>().Publish(toast);
@@ -557,7 +557,7 @@ namespace UI.BusinessLogic
             {
                 this._computeEngine.CancelSweep();
 
-                var toast = new ShowToastPayload(Strings.Computation_Cancelled);
+                var toast = new ShowToastPayload(Strings.Computation_Cancelled, ToastSeverity.Notification);
                 Aggregator.GetEvent<ShowToastEvent>().Publish(toast);
             });
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UI.BusinessLogic.ViewModels;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
+using UI.BusinessLogic.Helpers;
 
 namespace UI.BusinessLogic
 {

@@ -19,6 +19,7 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Settings;
 using UI.Injection;
+using UI.BusinessLogic.Commands.UserActions;
 
 namespace UI.BusinessLogic;
 

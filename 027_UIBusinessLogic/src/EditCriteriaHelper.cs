@@ -5,6 +5,7 @@ using GARSALIA.Core;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
 using UI.BusinessLogic.ViewModels.Tolerance.EditToleranceViewModel;
 using UI.Interfaces;
+using UI.BusinessLogic.ViewModels.Tolerance.EditToleranceViewModel.ToleranceViewModel;
 
 namespace UI.BusinessLogic;
 

@@ -12,6 +12,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Localization;
 using UI.Settings.Base;
+using UI.Interfaces.Dialogs;
 
 namespace UI.BusinessLogic
 {

@@ -43,7 +43,7 @@ namespace UI.BusinessLogic
         /// Read a chunk of the file, and if any null bytes are seen, then assume it's a binary file. This isn't guaranteed to succeed, given the number
         /// of possible file types, but it's a reasonableish way to guesstimate.
         /// </summary>
-        public static bool IsBinaryFile(string filePath)
+        public static bool IsBinaryFile(this string filePath)
         {
             bool isBinary = false;
 

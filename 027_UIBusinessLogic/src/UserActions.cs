@@ -3,6 +3,7 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.Commands.UserActions;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -31,7 +31,8 @@ public class CircleExtraction : GeometryExtraction
         Automatic = 4,
         RadialRandomSearch = 5,
         Thick = 6,
-        Thin = 7
+        Thin = 7,
+        FiniteTheCenter = 8
     }
 
     /// <summary>

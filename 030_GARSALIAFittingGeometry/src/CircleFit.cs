@@ -15,7 +15,9 @@ namespace GARSALIA.Fitting.Geometry
             MinCircumscribe,
             MaxInscribe,
             LeastSquareEquationSolving,
-            LeastSquare = LeastSquares
+            LeastSquare = LeastSquares,
+            Minimum = MinCircumscribe,
+            Maximum = MaxInscribe
         }
 
         private NVector3 localOrigin;

@@ -16,7 +16,9 @@ namespace GARSALIA.Fitting.Geometry
             LeastSquares,
             MinCircumscribe,
             MaxInscribe,
-            NoPreference
+            NoPreference,
+            Minimum = MinCircumscribe,
+            Maximum = MaxInscribe
         }
 
         private NVector3 localBegin;

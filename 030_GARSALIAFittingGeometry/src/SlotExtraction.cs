@@ -16,8 +16,11 @@ public class SlotExtraction : GeometryExtraction
         SlotExtractionOBB = Thin,
         SlotExtractionSPLINE = SectionCut,
         SlotExtractionAuto = Auto,
+        ThickAlgorithm = Thick,
+        ThinAlgorithm = Thin,
         Automatic = 4,
-        RadialRandomSearch = 5
+        RadialRandomSearch = 5,
+        FiniteTheCenter = 6
     }
 
     static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotExtraction");

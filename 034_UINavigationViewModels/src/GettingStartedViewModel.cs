@@ -86,10 +86,10 @@ namespace UI.Navigation.ViewModels
                 // from Settings when it is created, and after that it only changes through user
                 // edits.
                 _angleUnitType ??= new SelectableValue<UnitOfAngle.UnitType>(
-                        isAutoUpdating: false,
-                        possibleValuesList: () => ((UnitOfAngle.UnitType[])Enum.GetValues(typeof(UnitOfAngle.UnitType))).Cast<UnitOfAngle.UnitType>(),
-                        selectorFunc: () => Settings.AngleUnits,
-                        displayTitleGetter: () => PropertyStrings.Angle)
+                        listCanChange: false,
+                        optionSource: () => ((UnitOfAngle.UnitType[])Enum.GetValues(typeof(UnitOfAngle.UnitType))).Cast<UnitOfAngle.UnitType>(),
+                        dataSource: () => Settings.AngleUnits,
+                        label: () => PropertyStrings.Angle)
                     {
                         // A user choice is written straight to the global settings profile rather
                         // than kept on this view model, so it persists even if the wizard is
@@ -114,10 +114,10 @@ namespace UI.Navigation.ViewModels
             {
 
                 _temperatureType ??= new SelectableValue<GARSALIA.Core.UnitOfTemperature.UnitType>(
-                        isAutoUpdating: false,
-                        possibleValuesList: () => ((GARSALIA.Core.UnitOfTemperature.UnitType[])Enum.GetValues(typeof(GARSALIA.Core.UnitOfTemperature.UnitType))).Cast<GARSALIA.Core.UnitOfTemperature.UnitType>(),
-                        selectorFunc: () => Settings.TemperatureUnits,
-                        displayTitleGetter: () => PropertyStrings.Temperature)
+                        listCanChange: false,
+                        optionSource: () => ((GARSALIA.Core.UnitOfTemperature.UnitType[])Enum.GetValues(typeof(GARSALIA.Core.UnitOfTemperature.UnitType))).Cast<GARSALIA.Core.UnitOfTemperature.UnitType>(),
+                        dataSource: () => Settings.TemperatureUnits,
+                        label: () => PropertyStrings.Temperature)
                     {
                         OnUserChanged = () =>
                         {
@@ -139,10 +139,10 @@ namespace UI.Navigation.ViewModels
             {
 
                 _pressureType ??= new SelectableValue<UnitOfPressure.UnitType>(
-                        isAutoUpdating: false,
-                        possibleValuesList: () => ((GARSALIA.Core.UnitOfPressure.UnitType[])Enum.GetValues(typeof(GARSALIA.Core.UnitOfPressure.UnitType))).Cast<GARSALIA.Core.UnitOfPressure.UnitType>(),
-                        selectorFunc: () => Settings.PressureUnits,
-                        displayTitleGetter: () => PropertyStrings.Pressure)
+                        listCanChange: false,
+                        optionSource: () => ((GARSALIA.Core.UnitOfPressure.UnitType[])Enum.GetValues(typeof(GARSALIA.Core.UnitOfPressure.UnitType))).Cast<GARSALIA.Core.UnitOfPressure.UnitType>(),
+                        dataSource: () => Settings.PressureUnits,
+                        label: () => PropertyStrings.Pressure)
                     {
                         OnUserChanged = () =>
                         {

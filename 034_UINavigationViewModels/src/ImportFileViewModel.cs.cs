@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Input;
-using Garsalia.Oolib.Geometry.Enums;
 using Prism.Events;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Bindables;
@@ -18,25 +17,19 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
-using UI.Interfaces.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
-using UI.Interfaces.ViewModels;
-using UI.Interfaces.ViewModels.Base;
 using UI.Localization;
 using UI.Settings;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Import;
-using GARSALIA.Core.Metrology;
 using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using UI.Settings.Base;
 using static UI.Interfaces.Dialogs.DialogButton;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
-using GARSALIA.Graphics.Visuals;
-using GARSALIA.Data.Metrology.Transforms;
 using DelegateCommand = Prism.Commands.DelegateCommand;
 
 namespace UI.Navigation.ViewModels
@@ -204,7 +197,7 @@ namespace UI.Navigation.ViewModels
                         () => new List<UnitType>(Enum.GetValues(typeof(UnitType)).Cast<UnitType>()),
 						() => CurrentFileParseDetails.FileUnits.LengthUnits,
                         () => Strings.Length,
-						namerFunc: v => v.GetLocalizationKey().Translate());
+						namer: v => v.GetLocalizationKey().Translate());
 					_fileLengthUnits.OnUserChanged = () =>
 						{
 							CurrentFileParseDetails.FileUnits.LengthUnits = _fileLengthUnits.BuildingValue;

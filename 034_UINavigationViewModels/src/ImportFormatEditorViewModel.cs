@@ -53,19 +53,19 @@ namespace UI.Navigation.ViewModels
                         // The selection is copied with ToList first because the loop removes items
                         // from AvailableFields, which may be the very list the selection came
                         // from.
-                        foreach (var field in fields.OfType<ImportFieldValue>().ToList())
+                        foreach (var fieldValue in fields.OfType<ImportFieldValue>().ToList())
                         {
                             // ImportField.None acts as a placeholder column that can be used any
                             // number of times, so it gets a fresh wrapper and never leaves
                             // AvailableFields.
-                            if (field.Value == ImportField.None)
+                            if (fieldValue.Value == ImportField.None)
                             {
                                 this.UsedFields.Add(new ImportFieldValue(ImportField.None));
                             }
                             else
                             {
-                                this.UsedFields.Add(field);
-                                this.AvailableFields.Remove(field);
+                                this.UsedFields.Add(fieldValue);
+                                this.AvailableFields.Remove(fieldValue);
                             }
                         }
 
@@ -82,14 +82,14 @@ namespace UI.Navigation.ViewModels
                     {
                         // The list is copied before the loop because removing from UsedFields can
                         // change a selection bound to it.
-                        foreach (var field in fields.OfType<ImportFieldValue>().ToList())
+                        foreach (var fieldValue in fields.OfType<ImportFieldValue>().ToList())
                         {
-                            this.UsedFields.Remove(field);
+                            this.UsedFields.Remove(fieldValue);
                             // A removed None placeholder is dropped rather than returned, since
                             // AvailableFields still holds its own None entry.
-                            if (field.Value != ImportField.None)
+                            if (fieldValue.Value != ImportField.None)
                             {
-                                this.AvailableFields.Add(field);
+                                this.AvailableFields.Add(fieldValue);
                             }
                         }
 

@@ -9,14 +9,12 @@ using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.DialogViewModels;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Viewpoint;
-using UI.Interfaces.Data.Graphics.Groups.Actions;
 using UI.Localization;
 using UI.Navigation.ViewModels.Dialog;
 using UI.Settings;
@@ -157,7 +155,7 @@ namespace UI.Navigation.ViewModels
 							if (meshData != null)
 							{
 								_livePosition = meshInfo.SelectedVertex;
-								_liveError = meshData.Values[meshInfo.SelectedVertexIndex];
+								_liveError = meshData.Values[(int)meshInfo.SelectedVertexIndex];
 							}
 							else
 							{
@@ -235,11 +233,11 @@ namespace UI.Navigation.ViewModels
 				if (_lengthUnits == null)
 				{
 					_lengthUnits = new SelectableValue<UnitType>(
-						dynamicList: false,
-						valueList: () => UnitsOptionsViewModel.GetOrderedLengthUnits,
-						current: () => Facade?.Building.Converter.DisplayFormatter.LengthUnits ?? default(UnitType),
-						nullCurrentValue: () => string.Empty,
-						convertToString: v => EnumHelper.GetLocalizationKey(v).Translate())
+						listCanChange: false,
+						optionSource: () => UnitsOptionsViewModel.GetOrderedLengthUnits,
+						dataSource: () => Facade?.Building.Converter.DisplayFormatter.LengthUnits ?? default(UnitType),
+						label: () => string.Empty,
+						namer: v => EnumHelper.GetLocalizationKey(v).Translate())
 					{
 						OnUserChanged = () => new SetWorkingLengthUnitCommand(Facade, _lengthUnits.CurrentSelection)
 					};

@@ -1,7 +1,6 @@
 using System.Composition;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.Dspnl;
 using UI.Interfaces.Dialogs.WarningViews;
 using UI.Interfaces.Settings;
 

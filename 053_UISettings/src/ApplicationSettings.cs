@@ -529,7 +529,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
                 var toMigrate = SettingsProfilesRepository.Instance.GetAvailableProfiles(constructionExtractionsToMigrate.Key);
                 if (!(toMigrate.Active.IsProfileEqual(constructionExtractionsToMigrate.Value)))
                 {
-                    toMigrate.AddNewProfile(constructionExtractionsToMigrate.Value, PropertyStrings.NewSettingProfile, isDefault:true, setActive:true);
+                    toMigrate.AddNewProfile(constructionExtractionsToMigrate.Value, PropertyStrings.NewSettingProfile, makeActive: true);
                 }
             }
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using UI.Localization;using UI.Settings.Base;using GARSALIA.Core;using GARSALIA.Data.DataContracts;using GARSALIA.Data.Metrology;using GARSALIA.Data.Metrology.Physical_Toys;using GARSALIA.GDT;using GARSALIA.Instruments.ProbeTools;
+using UI.Localization;using UI.Settings.Base;using GARSALIA.Core;using GARSALIA.Data.Metrology;using GARSALIA.Data.Metrology.Physical_Toys;using GARSALIA.GDT;
 using UI.Interfaces.Managers;using UI.Injection;
 
 // ReSharper disable once CheckNamespace

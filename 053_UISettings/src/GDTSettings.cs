@@ -11,7 +11,7 @@ namespace UI.Settings
     /// deserializing constructor.
     /// </summary>
     [Setting(SettingType.Application), Blur(nameof(GDTSettings), 1)]
-    public class GDTSettings : OverwriteSettingsProfile<GDTSettings>, IGDTProfile
+    public class GDTSettings : OverwriteSettingsProfile<GDTSettings>, IGDTProfile, IBlurSerializable
     {
         private bool _enableGDTExtract;
         private GDTEvaluationMethods _gdtEvaluationMethod;

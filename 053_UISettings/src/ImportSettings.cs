@@ -14,7 +14,7 @@ namespace UI.Settings
     /// older files still load.
     /// </summary>
     [Setting(SettingType.Application), Blur(nameof(ImportSettings), 4)]
-    public class ImportSettings : OverwriteSettingsProfile<ImportSettings>
+    public class ImportSettings : OverwriteSettingsProfile<ImportSettings>, IBlurSerializable
     {
         private static ImportDefaults _importDefaults;
         private ImportType _importType;

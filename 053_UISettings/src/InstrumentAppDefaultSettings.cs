@@ -5,7 +5,6 @@ using CommonServiceLocator;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments.PluginSupport;
-using UI.Injection.Interfaces;
 using UI.Injection.Services;
 using UI.Settings.Base;
 

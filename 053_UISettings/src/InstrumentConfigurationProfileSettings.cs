@@ -7,7 +7,6 @@ using GARSALIA.Core;
 using GARSALIA.Instruments;
 using UI.Settings.Base;
 using CommonServiceLocator;
-using UI.Interfaces.Services;
 using UI.Localization;
 
 #endregion

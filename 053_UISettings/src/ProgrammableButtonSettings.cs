@@ -139,7 +139,7 @@ namespace UI.Settings
         public static IPlayToyViewModel GetPlayToyVmFromProgrammableButton(IFacade facade, ProgrammableButton programmableButton)
         {
             var piviot = GetPlayToyFromProgrammableButton(facade.PlayToysManager.ActivePlayList.GetPlayToys(), programmableButton);
-            return facade.ViewModelManager.ViewModelForToy(piviot);
+            return (IPlayToyViewModel)facade.ViewModelManager.ViewModelForToy(piviot);
         }
 
     }

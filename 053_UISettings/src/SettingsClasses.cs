@@ -1,4 +1,4 @@
-using System.Collections.Generic;using UI.Localization;using UI.Settings.Base;using GARSALIA.Core;using GARSALIA.Data.DataContracts;using Prism.Events;using UI.Localization;
+using System.Collections.Generic;using UI.Localization;using UI.Settings.Base;using GARSALIA.Core;using Prism.Events;using UI.Localization;
 
 // ReSharper disable once CheckNamespace
 namespace UI.Settings

@@ -9,6 +9,8 @@ public enum eButtonHitType
     longHold = 1,
     dblClick = 2,
     disable = 3,
+    none = 4,
+    doubleClick = dblClick,
 }
 
 /// <summary>

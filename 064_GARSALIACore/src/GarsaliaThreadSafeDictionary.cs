@@ -17,6 +17,15 @@ namespace GARSALIA.Core
         {
         }
 
+        /// <summary>Overridable lookup; subclasses may supply defaults for missing keys.</summary>
+        public new virtual bool TryGetValue(TKey key, out TValue value) => base.TryGetValue(key, out value);
+
+        public new virtual TValue this[TKey key]
+        {
+            get => base[key];
+            set => base[key] = value;
+        }
+
         /// <summary>Adds the entry; throws like Dictionary.Add when the key is already present.</summary>
         public void Add(TKey key, TValue value)
         {

@@ -7,7 +7,7 @@ namespace GARSALIA.Core
     /// radius <see cref="MajorRadius"/>; the tube itself has radius <see cref="MinorRadius"/>.
     /// </summary>
     [Blur("Torus")]
-    public class Torus : GeometryBase, IRadius
+    public class Torus : GeometryBase, IRadius, IInwardNormal
     {
         public Torus()
         {

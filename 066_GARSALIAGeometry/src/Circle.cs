@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Circle centred on the frame origin, in the frame XY plane (Z is the normal).
     /// </summary>
     [Blur("Circle")]
-    public class Circle : GeometryBase, IRadius, IPointReducible, IDirection, IPlanar, ISimulateMeasurements
+    public class Circle : GeometryBase, IRadius, IPointReducible, IDirection, IPlanar, ISimulateMeasurements, IInwardNormal
     {
         public Circle()
         {

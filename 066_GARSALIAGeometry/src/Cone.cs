@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// <see cref="StartOffsetFromOrigin"/> to <see cref="Length"/> along the axis; <see cref="IncludedAngle"/> is the full angle in degrees.
     /// </summary>
     [Blur("Cone")]
-    public class Cone : GeometryBase, IDirection, IPointReducible, IRay, ILength, ISurfaceGeometry
+    public class Cone : GeometryBase, IDirection, IPointReducible, IRay, ILength, ISurfaceGeometry, IInwardNormal
     {
         public Cone()
         {

@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Cylinder: its axis starts at the frame origin (centre of the base) and runs <see cref="Length"/> along frame Z.
     /// </summary>
     [Blur("Cylinder")]
-    public class Cylinder : GeometryBase, IDirection, IRadius, IRay, ILength, ISurfaceGeometry
+    public class Cylinder : GeometryBase, IDirection, IRadius, IRay, ILength, ISurfaceGeometry, IInwardNormal
     {
         public Cylinder()
         {

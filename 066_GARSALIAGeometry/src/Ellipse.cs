@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// <see cref="MinorAxis"/> (along Y) are semi-axes.
     /// </summary>
     [Blur("Ellipse")]
-    public class Ellipse : GeometryBase, IDirection, IPlanar, IPointReducible
+    public class Ellipse : GeometryBase, IDirection, IPlanar, IPointReducible, IInwardNormal
     {
         public Ellipse()
         {

@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// cut off at depth <see cref="Length"/>.
     /// </summary>
     [Blur("Paraboloid")]
-    public class Paraboloid : GeometryBase, IDirection, IRay, ILength, IPointReducible, ISurfaceGeometry
+    public class Paraboloid : GeometryBase, IDirection, IRay, ILength, IPointReducible, ISurfaceGeometry, IInwardNormal
     {
         public Paraboloid()
         {

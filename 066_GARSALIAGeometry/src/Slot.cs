@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// round ends or square corners.
     /// </summary>
     [Blur("Slot")]
-    public class Slot : GeometryBase, IDirection, IPointReducible, IPlanar, ILength
+    public class Slot : GeometryBase, IDirection, IPointReducible, IPlanar, ILength, IInwardNormal
     {
         /// <summary>Shape of the slot ends.</summary>
         public enum TypeOfSlot

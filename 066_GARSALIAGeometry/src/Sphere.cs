@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Sphere centred on the frame origin.
     /// </summary>
     [Blur("Sphere")]
-    public class Sphere : GeometryBase, IRadius, IPointReducible, ISurfaceGeometry
+    public class Sphere : GeometryBase, IRadius, IPointReducible, ISurfaceGeometry, IInwardNormal
     {
         public Sphere()
         {

@@ -23,7 +23,7 @@ namespace UI.Scripting.Base
     public class PythonLanguageHelper : ViewModelBase
     {
         public PythonLanguageHelper(IBreakpointMarkerService service, IDeprecationManager preProcessorService)
-            : base(useCommand: true, useUnit: true, useRefresh: true, trackDirty: true)
+            : base(reactToUnitChangeEvent: true)
         {
             Shaper = new PythonShaper();
             // The execution service receives the same shaper instance exposed by Shaper, so

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using GARSALIA.Logging;
 using UI.Interfaces.Commands;
-using UI.Interfaces.Injection;
 
 namespace UI.Scripting.Models
 {

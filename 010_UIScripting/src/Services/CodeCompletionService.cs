@@ -6,30 +6,17 @@ using System.Linq;
 using System.Reflection;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.ManualMovement;
-using UI.BusinessLogic.Messages.ParallelMessages;
-using UI.BusinessLogic.Modbus;
 using UI.BusinessLogic.Scripting;
-using UI.Core;
 using UI.Injection;
 using UI.Injection.Services.Interfaces;
-using UI.Injection.Interfaces;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Scripting;
 using UI.Scripting.Interfaces;
 using UI.Scripting.Interfaces.Services;
-using UI.Scripting.ViewModel;
-using UI.Settings.Utilities;
-using UI.Settings.ViewModels.Interfaces;
 using BrasaVel.Actions;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
-using GARSALIA.Core.Constants;
-using GARSALIA.Core.Extensions;
-using GARSALIA.Core.Factories;
-using GARSALIA.Core.Interfaces.Services;
 using GARSALIA.Data.Framework;
 using GARSALIA.Logging;
 
@@ -239,11 +226,11 @@ namespace UI.Scripting.Services
                             {a, b = a.method.GetCustomAttribute(typeof(RunAttribute)) as RunAttribute})
                         .Select(a => new
                             {a, c = a.a.method.GetCustomAttribute(typeof(DeprecatedAttribute)) as DeprecatedAttribute})
-                        .Where(a => a.a.a is {HideFromUI: false} || a.a.b is not null || a.c is not null).OrderBy(a => a.a.method.Name)
+                        .Where(a => a.a.a.a is {HideFromUI: false} || a.a.b is not null || a.c is not null).OrderBy(a => a.a.a.method.Name)
                         .Select(a => new
                         {
-                            commandCodeCompletionItem = GetCompletionItem(a.a.method.Name + LanguageShaper.EmptyMethod,
-                                a.a.a?.Description ?? a.a.b.Description),
+                            commandCodeCompletionItem = GetCompletionItem(a.a.a.method.Name + LanguageShaper.EmptyMethod,
+                                a.a.a.a?.Description ?? a.a.b.Description),
                             hasDeprecatedAttribute = a.c is not null
                         }).ToList();
 

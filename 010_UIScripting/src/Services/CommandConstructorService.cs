@@ -10,7 +10,6 @@ using System.Reflection;
 using UI.BusinessLogic.Scripting;
 using UI.Injection;
 using UI.Interfaces.Data;
-using UI.Scripting.API;
 using UI.Scripting.Interfaces;
 using UI.Scripting.Interfaces.Services;
 

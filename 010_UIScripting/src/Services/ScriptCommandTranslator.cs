@@ -5,7 +5,6 @@ using GARSALIA.Logging;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Injection;
 using UI.Localization;
 using UI.Scripting.Interfaces.Services;
 

@@ -6,8 +6,6 @@ using UI.Interfaces.UI;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Windows;
-using UI.BusinessLogic.WMM;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;

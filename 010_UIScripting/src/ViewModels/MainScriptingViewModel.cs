@@ -805,7 +805,7 @@ namespace UI.Scripting.ViewModels
             }
 
             //for the error handling in the command derived scripts
-            ScriptableObject.SetLogger(Helper.ExecutionService);
+            ScriptableObject.SetLogger((ISupportScriptOutput)Helper.ExecutionService);
         }
     }
 

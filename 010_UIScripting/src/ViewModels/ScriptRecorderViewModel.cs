@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Managers;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -6,7 +6,6 @@ using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Interface;
 using UI.Settings;
 using UI.Settings.Base;
 

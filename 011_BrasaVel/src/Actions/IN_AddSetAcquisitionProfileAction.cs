@@ -14,6 +14,7 @@ using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Data.Framework;
 
 namespace BrasaVel.Actions
 {

@@ -15,35 +15,14 @@ using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Features;
-using GARSALIA.Data.Metrology.Measurements;
-using GARSALIA.Data.Metrology.Queries;
 using BrasaVel.Data.Base;
-using GARSALIA.Extensions.Core;
 using GARSALIA.GDT;
-using GARSALIA.GDT.Queries;
 using GARSALIA.Geometry;
-using GARSALIA.GraphicsPanes.MVP.Displays.Shared.Controls.Dialogs.CompoundFeature;
-using GARSALIA.Instruments.Services;
-using UI.Interfaces.Commands.Base.Validation;
-using UI.Interfaces.Data.Events;
 using UI.Localization;
-using UI.Navigation.Interfaces.Actions;
 using GARSALIA.Logging;
 using UI.Settings;
-using UI.Navigation.Input.Data;
-using UI.Navigation.CMM.Extensions;
-using UI.BusinessLogic.ServiceOutput;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Wrappers;
-using GARSALIA.Geometry.MetrologyMath;
-using GARSALIA.CAD.Tessellation;
-using GARSALIA.Data.CAD;
-using GARSALIA.Data.CAD.MachiningFeatures;
-using GARSALIA.Data.CAD.Queries;
-using UI.BusinessLogic.ScriptedActions.Primitives;
 using BrasaVel.Data;
-using GARSALIA.Instruments.Capabilities;
 
 namespace BrasaVel.Actions
 {

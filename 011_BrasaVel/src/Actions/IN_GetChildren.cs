@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using UI.BusinessLogic;
 using UI.BusinessLogic.Scripting;
 using BrasaVel.Actions.Base;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Queries;
 using BrasaVel.Data.Base;
 using BrasaVel.Data;
 

@@ -4,12 +4,12 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using UI.BusinessLogic.Scripting;
-using GARSALIA.Data.Metrology.Queries;
 using UI.BusinessLogic.ViewModels.Toys;
 using GARSALIA.Data.Metrology;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data.Base;
 using BrasaVel.Data;
+using GARSALIA.Data.Framework;
 
 namespace BrasaVel.Actions
 {

@@ -1,9 +1,7 @@
 using UI.BusinessLogic.Scripting;
-using GARSALIA.Data.Metrology.Queries;
 using UI.BusinessLogic.ViewModels.Toys;
 using System.Threading.Tasks;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Data.Metrology.Features;
 using BrasaVel.Data;
 using BrasaVel.Actions.Base;
 

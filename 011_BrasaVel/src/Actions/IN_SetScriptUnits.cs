@@ -55,7 +55,7 @@ namespace BrasaVel.Actions
                 units.AddRange(lenthUnits.Select(i => new ValueDetail
                 {
                     Value = System.Enum.GetName(typeof(UnitOfLength.UnitType), i),
-                    Description = EnumHelper.GetLocalizationKey(i, addPrefix: false).Translate()
+                    Description = EnumHelper.GetLocalizationKey(i, abbreviated: false).Translate()
                 }));
 
                 var results = new AutoCompleteItems
@@ -71,7 +71,7 @@ namespace BrasaVel.Actions
                 units.AddRange(angleUnits.Select(i => new ValueDetail
                 {
                     Value = System.Enum.GetName(typeof(UnitOfAngle.UnitType), i),
-                    Description = EnumHelper.GetLocalizationKey(i, addPrefix: false).Translate()
+                    Description = EnumHelper.GetLocalizationKey(i, abbreviated: false).Translate()
                 }));
 
                 var results = new AutoCompleteItems
@@ -87,7 +87,7 @@ namespace BrasaVel.Actions
                 units.AddRange(tempUnits.Select(i => new ValueDetail
                 {
                     Value = System.Enum.GetName(typeof(UnitOfTemperature.UnitType), i),
-                    Description = EnumHelper.GetLocalizationKey(i, addPrefix: false).Translate()
+                    Description = EnumHelper.GetLocalizationKey(i, abbreviated: false).Translate()
                 }));
 
                 var results = new AutoCompleteItems

@@ -7,7 +7,6 @@ using System;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Results;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
 

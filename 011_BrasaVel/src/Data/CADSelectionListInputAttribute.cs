@@ -25,8 +25,9 @@ namespace BrasaVel.Data
 	        string mappedArgument = null,
 	        int filterArgIndex = -1,
 	        bool hideFromUI = false,
-	        string constructor = ""
-        ) : base(description, null, typeof(ICadComponentSelection), validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+	        string constructor = "",
+	        int order = 0
+        ) : base(description, null, typeof(ICadComponentSelection), validationMessage, ordinalPosition + order, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
             ExtractionPropertyKey = extractionTypePropertyKey;
         }

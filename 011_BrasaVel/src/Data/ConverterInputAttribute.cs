@@ -39,8 +39,8 @@ namespace BrasaVel.Data
       /// <param name="constructor">Optional: The constructor for the Command Associated with the ScriptCommandViewModel.</param>
       public ConverterInputAttribute(string description, Type valueType = null, Type converterType = null,
          int ordinalPosition = 0, bool isRequired = false, string defaultValue = null, string mappedArgument = null,
-         int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") 
-         : base(description, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+         int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", string defaultArg = null) 
+         : base(description, ordinalPosition, isRequired, defaultArg ?? defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
       {
          // Without explicit types the attribute converts a double length, the most common case.
          ValueType = valueType ?? typeof(double);

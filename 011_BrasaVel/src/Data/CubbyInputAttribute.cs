@@ -12,8 +12,9 @@ namespace BrasaVel.Data
 	[global::System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class CubbyInputAttribute : InputAttributeWithValidation
     {
-        public CubbyInputAttribute(string description, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-			base(description, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor) { }
+        public CubbyInputAttribute(string description, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+            int order = 0, bool optional = true, string defaultBlankValue = null, string defaultArg = null, string defaultStateLiterals = null) : 
+			base(description, validationMessage, ordinalPosition + order, isRequired || !optional, defaultBlankValue ?? defaultArg ?? defaultStateLiterals ?? defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor) { }
 
         public override object ConvertCommandValue<T>(T commandValue, string propKey, ICommandBase cmd)
         {

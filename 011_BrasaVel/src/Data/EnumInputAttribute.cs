@@ -12,8 +12,9 @@ namespace BrasaVel.Data
     [global::System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public class EnumInputAttribute : InputAttribute
     {
-        public EnumInputAttribute(string description, System.Type enumType, int ordinalPosition = +0, bool isRequired = false, string defaultValue = null, string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-            base(description, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        public EnumInputAttribute(string description, System.Type enumType, int ordinalPosition = +0, bool isRequired = false, string defaultValue = null, string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+            int inputOrder = 0, int position = 0, int order = 0, bool required = false, string defaultArg = null) : 
+            base(description, ordinalPosition + inputOrder + position + order, isRequired || required, defaultArg ?? defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
             EnumType = enumType;
         }

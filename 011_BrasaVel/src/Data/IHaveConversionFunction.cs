@@ -5,7 +5,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Features.Construct;
 using UI.Interfaces.Data;
 using UI.Localization;
 

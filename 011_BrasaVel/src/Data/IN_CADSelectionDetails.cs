@@ -83,6 +83,6 @@ public class IN_CADSelectionDetails : IN_Data, IMultiLineOutput
         returnInfo.SubEntity = ModelEntity.Convert();
 
         // The ray starts at the converted point and runs along the normal with a length of 1.
-        return new CadComponentSelection(cadToy, new[] { new IN_Ray(new IN_NVector(selectedPoint), SelectedNormal, 1).Convert() }, returnInfo);
+        return new CadComponentSelection(cadToy, new[] { new IN_Ray(new IN_NVector(selectedPoint), SelectedNormal, 1).Convert() }.ToList(), returnInfo);
     } 
 }

@@ -1,11 +1,9 @@
 using BrasaVel.Data.Base;
-using BrasaVel.Data.Geometry;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.Controllers;
 using UI.Localization;
 using IN = BrasaVel.Data.Base;
 using GARSALIA.Data.Framework;

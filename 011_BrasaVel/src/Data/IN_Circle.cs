@@ -1,5 +1,4 @@
 using BrasaVel.Data.Base;
-using BrasaVel.Data.Geometry;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using System.ComponentModel;

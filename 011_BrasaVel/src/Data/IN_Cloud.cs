@@ -1,5 +1,4 @@
 using BrasaVel.Data.Base;
-using BrasaVel.Data.Geometry;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;

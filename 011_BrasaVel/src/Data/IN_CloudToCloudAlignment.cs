@@ -1,18 +1,14 @@
 using BrasaVel.Data.Base;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Transforms;
 using GARSALIA.Fitting;
 using System.ComponentModel;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.ViewModels.Common;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
-using UI.BusinessLogic.ViewModels.Tree;
-using UI.Controllers;
 using UI.Localization;
 
 namespace BrasaVel.Data

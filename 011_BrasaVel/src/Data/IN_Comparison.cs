@@ -6,6 +6,7 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
+using GARSALIA.Data.Framework;
 
 namespace BrasaVel.Data
 {

@@ -1,4 +1,3 @@
-using BrasaVel.Data.Geometry;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using System.ComponentModel;

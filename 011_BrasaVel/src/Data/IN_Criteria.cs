@@ -12,7 +12,6 @@ using UI.BusinessLogic.ViewModels.Criteria;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Metrology;
 
 namespace BrasaVel.Data
 {

@@ -1,13 +1,10 @@
 using BrasaVel.Actions.Base;
-using BrasaVel.Pinvoke.Base;
 using System;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Specifiers;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Data;
 using UI.BusinessLogic.Factory.DoubleDisplay;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces;
@@ -35,11 +32,11 @@ namespace BrasaVel.Data
         {
             get
             {
-                return CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance().UseUpper;
+                return ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance().UseUpper;
             }
             set
             {
-                var setTolerance = CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance();
+                var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // Only the use-upper flag changes. No recompute is requested here, unlike the
                 // value setters.
                 var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetUseHigh(value));
@@ -53,7 +50,7 @@ namespace BrasaVel.Data
         {
             get
             {
-                return this.GetCriteriaFactoryDoubleForType(CriteriaDetail.CriteriaDisplayFactory, ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateUpperDisplayProperty().GetNullableRawDisplayValue());
+                return this.GetCriteriaFactoryDoubleForType((ICriteriaDisplaySingleFactory)CriteriaDetail.CriteriaDisplayFactory, ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateUpperDisplayProperty().GetNullableRawDisplayValue());
             }
             set
             {
@@ -64,7 +61,7 @@ namespace BrasaVel.Data
                     throw new ScriptCommandException("High Tolerance value cannot be None", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
                 }
 
-                var setTolerance = CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance();
+                var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // The script value is in display units and is converted to building units before
                 // the tolerance is rebuilt. The command is built from the current tolerance with
                 // only the high side replaced.
@@ -82,11 +79,11 @@ namespace BrasaVel.Data
         {
             get
             {
-                return CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance().UseLower;
+                return ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance().UseLower;
             }
             set
             {
-                var setTolerance = CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance();
+                var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // Only the use-lower flag changes. No recompute is requested here, unlike the
                 // value setters.
                 var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetUseLow(value));
@@ -103,7 +100,7 @@ namespace BrasaVel.Data
                 // This reads through IToleranceDeviationDisplayFactory, while the high getter uses
                 // IToleranceDisplayFactory. The cast throws if the factory does not implement that
                 // interface.
-                return this.GetCriteriaFactoryDoubleForType(CriteriaDetail.CriteriaDisplayFactory, ((IToleranceDeviationDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateLowerDisplayProperty().GetNullableRawDisplayValue());
+                return this.GetCriteriaFactoryDoubleForType((ICriteriaDisplaySingleFactory)CriteriaDetail.CriteriaDisplayFactory, ((IToleranceDeviationDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateLowerDisplayProperty().GetNullableRawDisplayValue());
             }
             set
             {
@@ -112,7 +109,7 @@ namespace BrasaVel.Data
                     throw new ScriptCommandException("Low Tolerance value cannot be None", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
                 }
 
-                var setTolerance = CriteriaDetail.ToleranceDisplayFactory.ToleranceProvider.GetTolerance();
+                var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // The script value is converted from display to building units in the same way as
                 // for the high tolerance.
                 var buildingValue = this.GetBuildingValueFromCriteriaFactoryDoubleForType(_displayFactory, value).Value;

@@ -4,11 +4,11 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Interfaces;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic;
 using static BrasaVel.Data.IN_CrossSectionCut;
 
 namespace BrasaVel.Data
@@ -35,7 +35,7 @@ namespace BrasaVel.Data
 				// Changes go through a command, not a direct write, so they run on the facade and
 				// carry a description.
 				var command = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.Settings,
-					nameof(SectionAnalysisPlaneSettings.SectionThickness), ConvertToBuildingLength(value),
+					nameof(CrossSectionAnalysisSettings.SectionThickness), ConvertToBuildingLength(value),
 					ViewModel.Toy)
 				{
 					Description = Strings.Set + " " + PropertyStrings.Section_Thickness
@@ -50,7 +50,7 @@ namespace BrasaVel.Data
 			set
 			{
 				var command = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.Settings,
-					nameof(SectionAnalysisPlaneSettings.SectionVoxelSize), ConvertToBuildingLength(value),
+					nameof(CrossSectionAnalysisSettings.SectionVoxelSize), ConvertToBuildingLength(value),
 					ViewModel.Toy)
 				{
 					Description = Strings.Set + " " + PropertyStrings.Voxel_Size
@@ -86,7 +86,7 @@ namespace BrasaVel.Data
 				// Null is passed through unchanged; this value is a count, so no unit conversion
 				// applies.
 				var command = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.Settings,
-					nameof(SectionAnalysisPlaneSettings.MaxPointCountPerSection), value, ViewModel.Toy)
+					nameof(CrossSectionAnalysisSettings.MaxPointCountPerSection), value, ViewModel.Toy)
 				{
 					Description = Strings.Set + " " + PropertyStrings.Max_Point_Count
 				};

@@ -6,10 +6,9 @@ namespace BrasaVel.Data
    using GARSALIA.Data.Metrology;
    using UI.BusinessLogic;
    using UI.BusinessLogic.Scripting;
-   using UI.BusinessLogic.ViewModels.Alignment;
    using UI.Interfaces.Data;
    using UI.Localization;
-   using UI.Settings.UserSettings;
+   using Strings = UI.Localization.Strings;
    using Common = BrasaVel.Data.Base;
 
    /// <summary>

@@ -1,4 +1,5 @@
 using UI.BusinessLogic.Scripting;
+using GARSALIA.Core;
 #pragma warning disable CS0162
 #pragma warning disable CS1574
 #pragma warning disable CS1587
@@ -71,7 +72,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
             var commandCP = new UI.BusinessLogic.Commands.DisplayPropertyCommands.CreateCardinalPointFeaturesCommand(((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Facade,
             new System.Collections.Generic.List<GARSALIA.Data.Metrology.GeometryConstruction>()
             {
-                ((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).GetToy(),
+                ((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy,
             });
 
             RunSync(commandCP);

@@ -5,7 +5,6 @@ using GARSALIA.Geometry;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Toys.Factories;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces.Data;
 

@@ -14,11 +14,11 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Criteria;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
-using UI.BusinessLogic.ViewModels.UI;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace BrasaVel.Data;
 
@@ -554,7 +554,7 @@ public class IN_GDTCriteriaDetail : IN_CriteriaDetailBase
             // result" from "not applicable".
             if (CriteriaDetail is GDTCriteriaDetailViewModel gdtCritDetail)
             {
-                return gdtCritDetail.DidPass.DataSource();
+                return ((IHaveDataSource<bool?>)gdtCritDetail.DidPass).DataSource();
             }
 
             return null;
@@ -1178,7 +1178,7 @@ public class IN_GDTCriteriaDetail : IN_CriteriaDetailBase
                     featureEntry.DeltaString.Replace("\r\n", " ");
                 res += $"Deviation: {deltaStr}  ";
 
-                res += $"Did Pass: {featureEntry.DidPass.DataSource()}\n";
+                res += $"Did Pass: {((IHaveDataSource<bool?>)featureEntry.DidPass).DataSource()}\n";
             }
         }
 

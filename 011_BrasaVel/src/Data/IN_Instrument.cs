@@ -8,8 +8,6 @@ using GARSALIA.Core;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.NavigationCommands;
-using UI.BusinessLogic.PopupFactory;
 using UI.BusinessLogic.Resources;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels;
@@ -19,8 +17,6 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Extensions;
-using GARSALIA.Data.Metrology.MetrologyBuilding_Toys.StackAttachments;
 using GARSALIA.Data.Metrology;
 
 namespace BrasaVel.Data;
@@ -111,7 +107,7 @@ public class IN_Instrument : IN_DataTyped<InstrumentToyViewModel>
             return;
         }
 
-        var setMeasModeCmd = new SetMeasurementMethodCommand(ViewModel.Facade, ViewModel.GetToy(), LiveInstrumentViewModel.ScanOrProbeOption.Scan);
+        var setMeasModeCmd = new SetMeasurementMethodCommand(ViewModel.Facade, ViewModel.Toy, LiveInstrumentViewModel.ScanOrProbeOption.Scan);
         RunSync(setMeasModeCmd);
     }
 
@@ -123,7 +119,7 @@ public class IN_Instrument : IN_DataTyped<InstrumentToyViewModel>
             return;
         }
 
-        var setMeasModeCmd = new SetMeasurementMethodCommand(ViewModel.Facade, ViewModel.GetToy(), LiveInstrumentViewModel.ScanOrProbeOption.Probe);
+        var setMeasModeCmd = new SetMeasurementMethodCommand(ViewModel.Facade, ViewModel.Toy, LiveInstrumentViewModel.ScanOrProbeOption.Probe);
         RunSync(setMeasModeCmd);
     }
 

@@ -7,7 +7,6 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.MetrologyBuilding_Toys.StackAttachments;
 using GARSALIA.Data.Framework;
 using GARSALIA.Geometry;
 

@@ -5,7 +5,6 @@ using UI.Injection;
 using UI.Interfaces.Data;
 using BrasaVel.Data.Base;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Extensions;
 using UI.Localization;
 using GARSALIA.Geometry;
 using GARSALIA.Data.Framework;

@@ -1,7 +1,6 @@
 using System;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Conformance.Criterias;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;
@@ -9,9 +8,7 @@ using UI.Interfaces.Data;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data.Base;
 using GARSALIA.Core;
-using GARSALIA.Data.Framework.Extensions;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Data.Metrology.MetrologyBuilding_Toys.StackAttachments;
 
 namespace BrasaVel.Data;
 

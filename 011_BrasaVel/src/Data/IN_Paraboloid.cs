@@ -1,6 +1,5 @@
 using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.BusinessLogic.Scripting;

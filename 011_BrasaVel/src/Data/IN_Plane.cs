@@ -1,5 +1,4 @@
 using BrasaVel.Data.Base;
-using BrasaVel.Launchers;
 using GARSALIA.Core;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Bindables;

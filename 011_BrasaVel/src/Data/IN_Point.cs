@@ -1,7 +1,6 @@
 using System.Linq;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data.Base;
-using BrasaVel.Launchers;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;

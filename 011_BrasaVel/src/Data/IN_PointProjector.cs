@@ -7,7 +7,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ServiceInterfaces.Tracing;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
@@ -58,12 +57,12 @@ namespace BrasaVel.Data
         /// </summary>
         private void CommonInit()
         {
-            _behaviorSettings = (ViewModel.GetToy().Behavior as PointProjectorBehavior)?.PointProjectorBehaviorSettings;
+            _behaviorSettings = (ViewModel.Toy.Behavior as PointProjectorBehavior)?.PointProjectorBehaviorSettings;
             // Read on each call rather than stored, so the getters always see the current
             // construction method.
             _operation = () =>
                 {
-                    return ViewModel.GetToy().Behavior.LastConstructionMethod;
+                    return ViewModel.Toy.Behavior.LastConstructionMethod;
                 };
             _offsetMode = () =>
                 {
@@ -105,7 +104,7 @@ namespace BrasaVel.Data
                 {
                     throw new ScriptCommandException("Operation " + value + " is not valid.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
                 }
-                this.RunSync(new SetConstructionMethodCommand(this.CurrentFacade, this.ViewModel.GetToy().Yield(), method));
+                this.RunSync(new SetConstructionMethodCommand(this.CurrentFacade, this.ViewModel.Toy.Yield(), method));
             }
         }
 

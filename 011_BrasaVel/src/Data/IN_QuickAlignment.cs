@@ -6,7 +6,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Fitting;
 using UI.BusinessLogic;
-using UI.BusinessLogic.ServiceInterfaces.Tracing;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
 using UI.Interfaces.Data;

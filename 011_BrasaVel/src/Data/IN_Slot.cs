@@ -7,6 +7,7 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using UI.Localization;
+using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
 
 using UI.BusinessLogic.Scripting;

@@ -2,14 +2,12 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
-using GARSALIA.Fitting.Surfaces;
 using GARSALIA.Geometry;
 using System.Linq;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.Scripting;
 using UI.Localization;
-using UI.Localization.ConstructionDefinitions;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 
 namespace BrasaVel.Data
@@ -36,7 +34,7 @@ namespace BrasaVel.Data
 			get
 			{
 				// Null means the surface has no CAD behavior, so there is no distance to report.
-				if (ViewModel.GetToy().Behavior is not CADFeatureBehavior cadFeatureBehavior)
+				if (ViewModel.Toy.Behavior is not CADFeatureBehavior cadFeatureBehavior)
 					return default;
 				return ConvertFromBuildingToDisplayLength(((CADFeatureBehaviorSettings)cadFeatureBehavior.Settings).EdgeFilterDistance);
 			}
@@ -47,7 +45,7 @@ namespace BrasaVel.Data
 					return;
 
 				// Without a CAD behavior the assignment does nothing and raises no error.
-				if (ViewModel.GetToy().Behavior is CADFeatureBehavior cadFeatureBehavior)
+				if (ViewModel.Toy.Behavior is CADFeatureBehavior cadFeatureBehavior)
 				{
 					var settings = (CADFeatureBehaviorSettings)cadFeatureBehavior.Settings;
 					// The command targets the settings object but is tied to the toy, so undo and
@@ -71,7 +69,7 @@ namespace BrasaVel.Data
 		{
 			get
 			{
-				if (ViewModel.GetToy().Behavior is not CADFeatureBehavior cadFeatureBehavior)
+				if (ViewModel.Toy.Behavior is not CADFeatureBehavior cadFeatureBehavior)
 					return default;
 				return ConvertFromBuildingToDisplayLength(((CADFeatureBehaviorSettings)cadFeatureBehavior.Settings).SurfaceFilterDistance);
 			}
@@ -82,7 +80,7 @@ namespace BrasaVel.Data
 				if (value == default)
 					return;
 
-				if (ViewModel.GetToy().Behavior is CADFeatureBehavior cadFeatureBehavior)
+				if (ViewModel.Toy.Behavior is CADFeatureBehavior cadFeatureBehavior)
 				{
 					var settings = (CADFeatureBehaviorSettings)cadFeatureBehavior.Settings;
 					var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, settings, "SurfaceFilterDistance", ConvertToBuildingLength(value.Value),
@@ -97,6 +95,6 @@ namespace BrasaVel.Data
 
 		// I solemnly swear this function should not do anything:
 		[ScriptableMethod("Hide this from Ui.  Not applicable for surface feature.", true)]
-		public override void CreateNominalFromActual() { }
+		public void CreateNominalFromActual() { }
 	}
 }

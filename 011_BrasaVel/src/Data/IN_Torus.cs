@@ -4,8 +4,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.BusinessLogic.Scripting;
 using UI.Localization;
-using UI.Localization.ConstructionDefinitions;
-using UI.Localization.FitDefinitions;
 
 namespace BrasaVel.Data
 {

@@ -1,21 +1,12 @@
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.ToyModifications;
 using System;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Commands.Modifications.AddToyVectorGroup;
-using UI.BusinessLogic.Context.Contextual.Metadata.Records;
-using UI.BusinessLogic.Dialogs;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Context;
-using UI.Interfaces.Context.Common.Measurement;
-using UI.Interfaces.Context.Settings;
 using UI.Interfaces.Settings;
 using UI.Localization;
-using UI.Localization.DataManagement;
-using UI.Localization.Fields;
 
 namespace BrasaVel.Data
 {

@@ -5,27 +5,15 @@ using System.Linq;
 using System.Reflection;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data.Base;
-using BrasaVel.Services;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.GraphicalMeasurements;
-using GARSALIA.Data.Metrology.Input.Dimensional;
-using GARSALIA.Data.Metrology.Primitives;
 using Prism.Events;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.ViewModels.Base.Scripting;
-using UI.BusinessLogic.ViewModels.Base.Toys;
-using UI.BusinessLogic.ViewModels.Base.Toys.Data;
-using UI.BusinessLogic.ViewModels.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.DataBlocks;
-using UI.BusinessLogic.ViewModels.Toys.InputBucket;
-using UI.BusinessLogic.ViewModels.Toys.GraphicalMeasurements;
-using UI.BusinessLogic.ViewModels.Toys.Input;
 using UI.Injection;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
@@ -48,8 +36,8 @@ public class VectorListInputAttribute : ListInputAttribute
     public VectorType VectorType { get; set; }
     
     public VectorListInputAttribute(string description, VectorType vectorType, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "", string? mappedArgument = null,
-        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "")
-        : base(description, null, typeof(NVector3), validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", int order = 0)
+        : base(description, null, typeof(NVector3), validationMessage, ordinalPosition + order, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
     {
         this.VectorType = vectorType;
     }
@@ -117,8 +105,8 @@ public class VectorListInputAttribute : ListInputAttribute
 public class CloudSelectionListInputAttribute : ListInputAttribute
 {
     public CloudSelectionListInputAttribute(string description, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = null, 
-        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") :
-        base(description, null, typeof(CloudSelection), validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", int order = 0) :
+        base(description, null, typeof(CloudSelection), validationMessage, ordinalPosition + order, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
     {
     }
     
@@ -195,11 +183,12 @@ public class BucketInputAttribute : InputAttributeWithValidation
     /// <example>AssemblyInputBucketAsPrescribedChild</example>
     public PrescribedChild BucketTag { get; set; }
 
-    public BucketInputAttribute(string description, PrescribedChild bucketTag, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
-        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-        base(description, validationMessage, ordinalPosition, isRequired, defaultValue, null, filterArgIndex, hideFromUI, constructor)
+    public BucketInputAttribute(string description, PrescribedChild requiredChildType, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
+        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+        int order = 0, int position = 0, bool optional = true, string? defaultStateLiterals = null, string? defaultValuesSeparatedByComma = null) : 
+        base(description, validationMessage, ordinalPosition + order + position, isRequired || !optional, defaultStateLiterals ?? defaultValuesSeparatedByComma ?? defaultValue, null, filterArgIndex, hideFromUI, constructor)
     {
-        BucketTag = bucketTag;
+        BucketTag = requiredChildType;
     }
 
     /// <summary>
@@ -267,8 +256,9 @@ public class BucketInputAttribute : InputAttributeWithValidation
 public class BucketSingleInputAttribute : BucketInputAttribute
 {
     public BucketSingleInputAttribute(string description, PrescribedChild bucketTag, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
-        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-        base(description, bucketTag, validationMessage, ordinalPosition, isRequired, defaultValue, filterArgIndex, hideFromUI, constructor)
+        int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+        int order = 0, int position = 0, bool optional = true, string? defaultStateLiterals = null) : 
+        base(description, bucketTag, validationMessage, ordinalPosition + order + position, isRequired || !optional, defaultStateLiterals ?? defaultValue, filterArgIndex, hideFromUI, constructor)
     {
     }
 
@@ -314,8 +304,8 @@ public class BucketSingleInputAttribute : BucketInputAttribute
 public class ConstructionFromViewModelBucketInputAttribute : BucketInputAttribute
 {
     public ConstructionFromViewModelBucketInputAttribute(string description, Type viewModelType, PrescribedChild bucketTag, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
-        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-        base(description, bucketTag, validationMessage, ordinalPosition, isRequired, defaultValue, filterArgIndex, hideFromUI, constructor)
+        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", int position = 0) : 
+        base(description, bucketTag, validationMessage, ordinalPosition + position, isRequired, defaultValue, filterArgIndex, hideFromUI, constructor)
     {
         // mappedArgument is taken but not passed to the base constructor. GetVmInputBucket reads
         // MappedArgument, so it depends on the base class setting that value some other way.
@@ -427,8 +417,8 @@ public class ConstructionFromViewModelBucketInputAttribute : BucketInputAttribut
 public class ConstructionFromViewModelBucketSingleInputAttribute : ConstructionFromViewModelBucketInputAttribute
 {
     public ConstructionFromViewModelBucketSingleInputAttribute(string description, Type viewModelType, PrescribedChild bucketTag, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
-        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-        base(description, viewModelType, bucketTag, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", int position = 0) : 
+        base(description, viewModelType, bucketTag, validationMessage, ordinalPosition + position, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
     {
         // The base constructor already sets the same value, so this assignment changes nothing.
         ViewModelType = viewModelType;
@@ -492,12 +482,17 @@ public class ViewModelInputAttribute : InputAttributeWithValidation
     /// Type of view model to use when the command is created.
     /// </summary>
     public Type VmType { get; set; }
+
+    /// <summary>
+    /// A command that has not run yet (no toy) gives no value instead of a failure.
+    /// </summary>
+    public bool IgnoreUnexecutedCommand { get; set; }
     
-    public ViewModelInputAttribute(string description, Type vmType, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
+    public ViewModelInputAttribute(string description, Type viewModelType, string? validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string? defaultValue = "",
         string? mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
         base(description, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
     {
-        VmType = vmType;
+        VmType = viewModelType;
     }
 
     /// <summary>

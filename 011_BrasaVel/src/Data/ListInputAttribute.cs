@@ -17,8 +17,9 @@ namespace BrasaVel.Data
     [global::System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public class ListInputAttribute : InputAttributeWithValidation
     {
-        public ListInputAttribute(string description, System.Type listType, System.Type destinationType, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-			base(description, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        public ListInputAttribute(string description, System.Type listType, System.Type destinationType, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+            int order = 0, int position = 0, bool optional = true) : 
+			base(description, validationMessage, ordinalPosition + order + position, isRequired || !optional, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
             ListType = listType;
             DestinationType = destinationType;

@@ -7,8 +7,9 @@ namespace BrasaVel.Data
 	/// </summary>
 	public class ListToStringInputAttribute : ListInputAttribute
 	{
-		public ListToStringInputAttribute(string description, System.Type listType, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-			base(description, listType, typeof(string), validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+		public ListToStringInputAttribute(string description, System.Type listType, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+            int inputOrder = 0, bool required = false) : 
+			base(description, listType, typeof(string), validationMessage, ordinalPosition + inputOrder, isRequired || required, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
             ListType = listType;
         }

@@ -13,10 +13,15 @@ namespace BrasaVel.Data
     [global::System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public class ToyInputAttribute : InputAttributeWithValidation
     {
-        public ToyInputAttribute(string description, System.Type validationType, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
-			base(description, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+        /// <summary>
+        /// valueType is another name for toyType; requiredChildType belongs to bucket inputs and is not used by a toy input.
+        /// </summary>
+        public ToyInputAttribute(string description, System.Type toyType = null, string validationMessage = null, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "",
+            System.Type valueType = null, int order = 0, int position = 0, bool optional = true, bool mustNotBeNullOrEmpty = false, string defaultvalue = null, bool excludeFromValidation = false, System.Type requiredChildType = null) : 
+			base(description, validationMessage, ordinalPosition + order + position, isRequired || mustNotBeNullOrEmpty || !optional, defaultvalue ?? defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
-            ValidationType = validationType;
+            ValidationType = toyType ?? valueType;
+            ExcludeFromValidation = excludeFromValidation;
         }
         public System.Type ValidationType { get; set; }
 

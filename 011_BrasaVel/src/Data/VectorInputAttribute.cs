@@ -7,7 +7,7 @@ namespace BrasaVel.Data
     [global::System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
     public class VectorInputAttribute : InputAttribute
     {
-        public VectorInputAttribute(string description, VectorType vectorType, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
+        public VectorInputAttribute(string description, VectorType vectorType = VectorType.NVector, int ordinalPosition = 0, bool isRequired = false, string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1, bool hideFromUI = false, string constructor = "") : 
 			base(description, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor, false)
         {
             VectorType = vectorType;

@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Geometry;
-using Vector = GARSALIA.Data.Framework.Vector;
 
 namespace BrasaVel.Data
 {

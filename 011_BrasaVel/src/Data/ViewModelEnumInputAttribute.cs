@@ -33,7 +33,7 @@ namespace BrasaVel.Data
         /// Constructs the InputAttribute.
         /// </summary>
         /// <param name="description">The description.</param>
-        /// <param name="vmType">The view model type.</param>
+        /// <param name="viewModelType">The view model type.</param>
         /// <param name="enumType">The enumerator type.</param>
         /// <param name="validationMessage">The validation message.</param>
         /// <param name="ordinalPosition">The order the input appears in.</param>
@@ -43,11 +43,11 @@ namespace BrasaVel.Data
 		/// <param name="filterArgIndex">The argument this property can be filtered by.</param>
 		/// <param name="hideFromUI">Hide the argument from the UI.</param>
 		/// <param name="constructor">The constructor for the Command Associated with the ScriptCommandViewModel.</param>
-		public ViewModelEnumInputAttribute(string description, Type vmType, Type enumType,
+		public ViewModelEnumInputAttribute(string description, Type viewModelType, Type enumType,
                 string validationMessage = null, int ordinalPosition = 0, bool isRequired = false,
                 string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1,
                 bool hideFromUI = false, string constructor = "")
-            : base(description, vmType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+            : base(description, viewModelType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
             this.EnumType = enumType;
         }

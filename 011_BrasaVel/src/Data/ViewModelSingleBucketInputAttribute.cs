@@ -22,7 +22,7 @@ namespace BrasaVel.Data
 		/// Constructs the InputAttribute.
 		/// </summary>
         /// <param name="description">The description.</param>
-		/// <param name="vmType">The view model type.</param>
+		/// <param name="viewModelType">The view model type.</param>
 		/// <param name="validationMessage">The validation message.</param>
 		/// <param name="ordinalPosition">The order the input appears in.</param>
 		/// <param name="isRequired">Determines if the user must input or select a value for this input.</param>
@@ -31,12 +31,13 @@ namespace BrasaVel.Data
 		/// <param name="filterArgIndex">The argument this property can be filtered by.</param>
 		/// <param name="hideFromUI">Hide the argument from the UI.</param>
 		/// <param name="constructor">The constructor for the Command Associated with the ScriptCommandViewModel.</param>
-		public ViewModelSingleBucketInputAttribute(string description, System.Type vmType,
+		public ViewModelSingleBucketInputAttribute(string description, System.Type viewModelType,
 				string validationMessage = null, int ordinalPosition = 0, bool isRequired = false,
 				string defaultValue = "", string mappedArgument = null, int filterArgIndex = -1,
-				bool hideFromUI = false, string constructor = "")
-			: base(description, vmType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+				bool hideFromUI = false, string constructor = "", bool ignoreUnexecutedCommand = false)
+			: base(description, viewModelType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
 		{
+			IgnoreUnexecutedCommand = ignoreUnexecutedCommand;
 		}
 
         #endregion
@@ -57,6 +58,8 @@ namespace BrasaVel.Data
 			// Any value that is not a list of toys is treated as unsupported and yields null
 			// rather than an error.
 			if (commandValue is not List<Toy> commandValueToys)
+				return null;
+			if (IgnoreUnexecutedCommand && commandValueToys.Count == 0)
 				return null;
 			// An empty list passes this check and ends up in the else branch, where indexing the
 			// first element throws.

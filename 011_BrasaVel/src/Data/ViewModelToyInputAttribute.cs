@@ -42,10 +42,10 @@ namespace BrasaVel.Data
         /// Constructs the InputAttribute.
         /// </summary>
 		/// <param name="description">The description.</param>
-		/// <param name="vmType">The view model type.</param>
+		/// <param name="viewModelType">The view model type.</param>
 		/// <param name="toyType">The toy type.</param>
 		/// <param name="dataType">The toy data type.</param>
-		/// <param name="bucketTag">The bucket tag for the input toy property.</param>
+		/// <param name="requiredChildType">The bucket tag for the input toy property.</param>
 		/// <param name="validationMessage">The validation message.</param>
         /// <param name="ordinalPosition">The order the input appears in.</param>
         /// <param name="isRequired">Determines if the user must input or select a value for this input.</param>
@@ -54,17 +54,18 @@ namespace BrasaVel.Data
 		/// <param name="filterArgIndex">The argument this property can be filtered by.</param>
 		/// <param name="hideFromUI">Hide the argument from the UI.</param>
 		/// <param name="constructor">The constructor for the Command Associated with the ScriptCommandViewModel.</param>
-        public ViewModelToyInputAttribute(string description, Type vmType, Type toyType, Type dataType,
-	        PrescribedChild bucketTag, string validationMessage = null, int ordinalPosition = 0, 
+        public ViewModelToyInputAttribute(string description, Type viewModelType, Type toyType, Type dataType,
+	        PrescribedChild requiredChildType = default, string validationMessage = null, int ordinalPosition = 0, 
 			bool isRequired = false, string defaultValue = "", string mappedArgument = null,
-			int filterArgIndex = -1, bool hideFromUI = false, string constructor = "")
-			: base(description, vmType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
+			int filterArgIndex = -1, bool hideFromUI = false, string constructor = "", bool ignoreUnexecutedCommand = false)
+			: base(description, viewModelType, validationMessage, ordinalPosition, isRequired, defaultValue, mappedArgument, filterArgIndex, hideFromUI, constructor)
         {
 	        // The toy type must have a public parameterless constructor; an instance is created
 	        // once here so its Name can be reported in the "No children" error.
 	        ToyType = Activator.CreateInstance(toyType);
 	        ToyDataType = dataType;
-	        BucketTag = bucketTag;
+	        BucketTag = requiredChildType;
+	        IgnoreUnexecutedCommand = ignoreUnexecutedCommand;
         }
 
 		#endregion
@@ -96,6 +97,8 @@ namespace BrasaVel.Data
 			dynamic dataValue = null;
 			if (commandPropertyValue == null)
 			{
+				if (IgnoreUnexecutedCommand)
+					return null;
 				// Only a Fixture bucket may fall back to the command's own "Data" property when no
 				// toy is assigned; the command must expose a Toy-typed "Data" property or
 				// compiling the expression throws.

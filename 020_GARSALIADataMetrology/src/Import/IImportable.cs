@@ -94,7 +94,8 @@ public enum DecimalMark
     Comma,
     Single_Quote,
     Apostrophe,
-    Period
+    Period,
+    Space
 }
 
 public enum DelimeterType
@@ -141,7 +142,22 @@ public enum ImportType
     Slot = 29,
     SlotsOrPins = 30,
     Sphere = 31,
-    Torus = 32
+    Torus = 32,
+    /// <summary>The plain point file.</summary>
+    PointsCSV = Points,
+    PointsDollarSeparated = 33,
+    CuttingPlanePoints = 34,
+    SRDPointOptions = 35,
+    GeomagicControlPoints = 36,
+    GeomagicControlMeshV1 = 37,
+    DmisProbePath = 38,
+    RevolveVectorLines = 39,
+    CuttingPlaneVectorLines = 40,
+    DCCForgeMeasure = 41,
+    Excel = 42,
+    CreaformGeomagicCus = 43,
+    WaveFrontObj = 44,
+    WaveFrontObjNGON = 45
 }
 
 /// <summary>

@@ -366,6 +366,9 @@ namespace GARSALIA.Data.Metrology.Projection
             return ProjectPointInternal(point, dirPartToInst, false);
         }
 
+        /// <summary>Projects a bare point without a known direction to the instrument.</summary>
+        public bool ProjectPoint(NVector3 point) => ProjectPoint(point, NVector3f.Invalid);
+
         public bool ProjectPoint(PointToy point)
         {
             if (point == null)

@@ -20,5 +20,18 @@ public enum ExecutionState
 	/// This is a event that should be fired by the ScriptRunner when the UI should focus on the Camera, and place the focus out of script to avoid accidentally 
 	/// executing an action for the script runner.
 	/// </summary>
-	SetFocusToMain
+	SetFocusToMain,
+
+	// Names the execution service fires and its listeners register under.
+	NotRunning = Unknown,
+	Idle = Unknown,
+	AboutToRun = Initializing,
+	Running = Started,
+	ExecutionStarted = Started,
+	Completed = Stopped,
+	Aborted = Cancelled,
+	TerminateRequested = Cancelled,
+	ExecutionCanceled = Cancelled,
+	PythonIsActiveWindow = SetFocusToMain,
+	SetFocusToMainWindow = SetFocusToMain
 }

@@ -25,5 +25,7 @@ public enum SaveState
     Ok,
     SerializationFailure,
     Success,
-    WarningReadOnly
+    WarningReadOnly,
+    ReadOnlyOrLocked = WarningReadOnly,
+    Failure = ErrorWritingFile
 }

@@ -41,6 +41,7 @@ namespace UI.Interfaces.Graphics
         ToPlane,
         Truncated,
         Vertices,
-        WholeElement
+        WholeElement,
+        Dimension
     }
 }

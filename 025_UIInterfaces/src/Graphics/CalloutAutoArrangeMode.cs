@@ -8,4 +8,6 @@ public enum CalloutAutoArrangeMode
     Off,
     AlongEdges,
     NearAnchor,
+    ToFeaturesOnScreen,
+    None = Off,
 }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using GARSALIA.Data.Metrology;
-using UI.Interfaces.Annotations;
+using GARSALIA.Core.Annotations;
 using UI.Interfaces.Data;
 using UI.Localization;
 

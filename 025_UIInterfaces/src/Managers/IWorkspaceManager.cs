@@ -79,5 +79,19 @@ public enum PaneType
     CloudToCAD,
     Level,
     ScriptRecorder,
-    CriteriaWindow
+    CriteriaWindow,
+    Playlist,
+    ScriptOutput,
+    ViewModel,
+    Doc,
+    Plot3D,
+    CloudCadAlignment = CloudToCloud,
+    CloudCadGuidepoints = CloudToCAD,
+    CrossSectionCut = CrossSection,
+    Dialog = Level,
+    Details = Properties,
+    Property = Properties,
+    PropertyPanel = Properties,
+    Recorder = ScriptRecorder,
+    TreeView = Tree
 }

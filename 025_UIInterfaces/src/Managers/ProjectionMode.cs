@@ -24,7 +24,8 @@ public enum ProjectionMode
     Plane,
     Project,
     Projecting,
-    ProjectionPlane
+    ProjectionPlane,
+    Orthographic = Auto
 }
 
 public enum ProjectionPlaneProbeAction

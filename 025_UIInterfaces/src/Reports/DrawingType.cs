@@ -23,5 +23,8 @@ public enum DrawingType
     ThreeD,
     TITLE_PAGE,
     Titlepage,
-    TitlePageTemplate
+    TitlePageTemplate,
+    Report = Drawing,
+    NoPrint = TitlePage,
+    Annotation = Figure
 }

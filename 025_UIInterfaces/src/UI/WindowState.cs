@@ -5,4 +5,5 @@ public enum WindowState
     Normal,
     Minimized,
     Maximized,
+    Default = Normal,
 }

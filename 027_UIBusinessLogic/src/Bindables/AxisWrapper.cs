@@ -60,9 +60,9 @@ namespace UI.BusinessLogic.Bindables
                 if (_axisSelection == null)
                 {
                     _axisSelection = new SelectableValue<AxisComponentAndDirectionWrapper>(false,
-                        choices: () => AxisChoices,
-                        getInformationInput: () => SelectedAxis,
-                        getDisplayName: () => _axis.ToString()) {
+                        optionSource: () => AxisChoices,
+                        dataSource: () => SelectedAxis,
+                        label: () => _axis.ToString()) {
                         OnUserChanged = () => {
                             // Edits a fresh settings copy from the delegate, so the live settings
                             // change only through the command.

@@ -10,6 +10,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Bindables;
 
@@ -45,7 +46,7 @@ public class BestFitInputsBindable : RefreshableVmBase
                 (sourceData) => sourceData.Cast<Alignment>().Select(a => a.GetNominalInputBucket()),
                 (sourceData) => new List<IPromptStep>()
                 {
-                    new SelectBestFitInputsStep(_facade, () => sourceData.Cast<Alignment>().ToList(), isReferenceData: true)
+                    new SelectBestFitInputsStep(_facade, () => sourceData.Cast<Alignment>().ToList(), nominalBucket: true)
                 },
                 () => PropertyStrings.NominalsFixedLabel,
                 () => PromptingStrings.BestFitReferencesPrompt,
@@ -63,7 +64,7 @@ public class BestFitInputsBindable : RefreshableVmBase
                 (sourceData) => sourceData.Cast<Alignment>().Select(a => a.GetActualInputBucket()),
                 (sourceData) => new List<IPromptStep>()
                 {
-                    new SelectBestFitInputsStep(_facade, () => sourceData.Cast<Alignment>().ToList(), isReferenceData: false),
+                    new SelectBestFitInputsStep(_facade, () => sourceData.Cast<Alignment>().ToList(), nominalBucket: false),
                 },
                 () => PropertyStrings.ActualsMovingLabel,
                 () => PromptingStrings.BestFitActualsPrompt,

@@ -1,6 +1,6 @@
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
-using GARSALIA.Fitting.Geometry.CircleExtraction;
+using static GARSALIA.Fitting.Geometry.CircleExtraction;
 using System.Collections.Generic;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
@@ -10,6 +10,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Localization;
 using GARSALIA.Core.Interfaces;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Bindables
 {

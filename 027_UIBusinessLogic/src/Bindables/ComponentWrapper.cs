@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.Bindables
                 if (_usingComponent == null)
                 {
                     // Checking writes 1 and unchecking writes 0 for this direction only.
-                    _usingComponent = new BoolValue(labelGetter: () => PropertyStrings.Component_Weight)
+                    _usingComponent = new BoolValue(label: () => PropertyStrings.Component_Weight)
                     {
                         DataSource = () => UsingComponentDataSource,
                         CommandWhenChanged = val => GetCommandForNewValue(val ? 1 : 0),
@@ -76,8 +76,8 @@ namespace UI.BusinessLogic.Bindables
                 if (_componentValue == null)
                 {
                     _componentValue = new UnitlessValue(
-                        facadeGetter: () => _facade,
-                        labelGetter: () => PropertyStrings.Component_Weight)
+                        facade: () => _facade,
+                        label: () => PropertyStrings.Component_Weight)
                     {
                         MinValue = 0,
                         DataSource = () => ComponentValueDataSource,

@@ -18,7 +18,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using ResultItemBindable = UI.BusinessLogic.ViewModels.CrossSectionAnalysisViewModel.ResultItem;
 
 namespace UI.BusinessLogic.Bindables
 {

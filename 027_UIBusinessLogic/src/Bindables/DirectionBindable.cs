@@ -37,13 +37,20 @@ public class DirectionBindable : RefreshableVmBase
   public ButtonValue? ReverseDirectionButtonValue { get; }
 
   /// <summary>
+  /// Creates a <see cref="DirectionBindable"/> (facade first).
+  /// </summary>
+  public DirectionBindable(IFacade facade, IPhysicalToyViewModel vm, Func<IMultiPanel?> panel)
+    : this(vm, facade, panel)
+  {
+  }
+
+  /// <summary>
   /// Creates a <see cref="DirectionBindable"/>
   /// </summary>
   /// <param name="vm">The view model to get the direction from</param>
   /// <param name="facade">The facade to use</param>
   /// <param name="panel">Active panel to use in the popup view</param>
   public DirectionBindable(IPhysicalToyViewModel vm, IFacade facade, Func<IMultiPanel?> panel)
-    : base(vm)
   {
     // Only the edit button is assigned here; the direction value and reverse button keep their
     // default null.

@@ -83,7 +83,7 @@ namespace UI.BusinessLogic.Bindables
 
     public class LengthIterator : DoubleIterator<LengthValue>
     {
-        public LengthIterator(Func<IFacade> facade, LengthValue property, Action<double> onSlideChanging) : base(facade, property, onSlideChanging)
+        public LengthIterator(Func<IFacade> facade, LengthValue property, Action<double> onSlideChanging = null) : base(facade, property, onSlideChanging)
         {
         }
         protected internal override double GetDisplayValue(double value) => (double)_facade().Building.Converter.ToDisplay(value).Value.Value;
@@ -97,7 +97,7 @@ namespace UI.BusinessLogic.Bindables
     }
     public class AngleIterator : DoubleIterator<AngleValue>
     {
-        public AngleIterator(Func<IFacade> facade, AngleValue property, Action<double> onSlideChanging) : base(facade, property, onSlideChanging)
+        public AngleIterator(Func<IFacade> facade, AngleValue property, Action<double> onSlideChanging = null) : base(facade, property, onSlideChanging)
         {
         }
         protected internal override double GetDisplayValue(double value) => (double)_facade().Building.Converter.ToDisplayAngle(value).Value.Value;

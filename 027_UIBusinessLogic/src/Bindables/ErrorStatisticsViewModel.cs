@@ -59,7 +59,7 @@ namespace UI.BusinessLogic.Bindables
             // value; it is also the only field using the visibility check.
             _outliers = new IntValue(() => _facade, () => "Outliers") { DataSource = () => FitResults?.Outliers ?? 0, VisibilityCheck = _visibleCheck, EnabledCheck = _enabledCheck };
             // The cast keeps a missing fit result as null, so Count shows empty instead of zero.
-            _count = new IntValue(() => _facade, () => PropertyStrings.Count, showAsInt: true) { DataSource = () => (int?)FitResults?.Count, EnabledCheck = _enabledCheck };
+            _count = new IntValue(() => _facade, () => PropertyStrings.Count, isReadOnly: true) { DataSource = () => (int?)FitResults?.Count, EnabledCheck = _enabledCheck };
             _maxMinDeviation = CreateLengthValueWithToleranceCheck(() => Strings.MaxMinDeviation, () => FitResults?.MaxMinDeviation, isFormOutsideTolerance);
         }
 
@@ -67,7 +67,7 @@ namespace UI.BusinessLogic.Bindables
 
         private LengthValue CreateLengthValue(Func<string> labelName, Func<double?> getValue)
         {
-            return new LengthValue(() => _facade, labelName, showAsLength: true)
+            return new LengthValue(() => _facade, labelName, readOnly: true)
             {
                 DataSource = getValue,
                 EnabledCheck = _enabledCheck,
@@ -76,7 +76,7 @@ namespace UI.BusinessLogic.Bindables
 
         private LengthValue CreateLengthValueWithToleranceCheck(Func<string> labelName, Func<double?> getValue, Func<double, bool> isOutsideTolerance)
         {
-            return new LengthValue(() => _facade, labelName, showAsLength: true)
+            return new LengthValue(() => _facade, labelName, readOnly: true)
             {
                 DataSource = getValue,
                 EnabledCheck = _enabledCheck,

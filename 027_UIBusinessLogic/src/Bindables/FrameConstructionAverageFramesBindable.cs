@@ -76,7 +76,7 @@ public class FrameConstructionAverageFramesBindable(
     public CollectionValue<InputWrapperItem> ObjectInputs =>
         _objectInputs
         ??= new(
-            () => frameConstructionVm.Toy?.PrimaryBucket?.Children.Select(c =>
+            () => frameConstructionVm.Toy?.GetPrimaryBucket()?.Children.Select(c =>
                 new InputWrapperItem(facade, c, () => !frameConstructionVm.LockedByUser)),
             () => null,
             () => !frameConstructionVm.LockedByUser, Strings.Primary_Input);

@@ -12,6 +12,7 @@ using UI.Localization;
 using UI.Interfaces.Settings;
 using UI.BusinessLogic.SettingsProfiles.ViewModels;
 using GARSALIA.Core.Interfaces;
+using GARSALIA.Core;
 
 
 namespace UI.BusinessLogic.Bindables

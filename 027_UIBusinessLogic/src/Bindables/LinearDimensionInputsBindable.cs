@@ -160,10 +160,10 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
       if (_startPointPlacement is null)
       {
         _startPointPlacement = new SelectableValue<DimensionPointPlacement>(
-          selfDisplay: false,
-          data: () => PointPlacementOptions,
+          listCanChange: false,
+          optionSource: () => PointPlacementOptions,
           dataSource: () => _toy.StartPointPlacement,
-          name: () => PropertyStrings.Placement)
+          label: () => PropertyStrings.Placement)
         {
           OnUserChanged = () =>
           {
@@ -241,10 +241,10 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
       if (_endPointPlacement is null)
       {
         _endPointPlacement = new SelectableValue<DimensionPointPlacement>(
-          selfDisplay: false,
-          data: () => PointPlacementOptions,
+          listCanChange: false,
+          optionSource: () => PointPlacementOptions,
           dataSource: () => _toy.EndPointPlacement,
-          name: () => PropertyStrings.Placement)
+          label: () => PropertyStrings.Placement)
         {
           OnUserChanged = () =>
           {

@@ -28,7 +28,7 @@ namespace UI.BusinessLogic.Bindables
                 {
                     // Not gated by an enabled check, since turning the overall weight back on from
                     // zero must stay possible.
-                    _usingComponent = new BoolValue(labelGetter: () => PropertyStrings.Overall_Weight)
+                    _usingComponent = new BoolValue(label: () => PropertyStrings.Overall_Weight)
                     {
                         DataSource = () => Weight.OverallWeight > 0,
                         CommandWhenChanged = val => GetCommandForNewValue(val ? 1 : 0)
@@ -48,8 +48,8 @@ namespace UI.BusinessLogic.Bindables
                 if (_componentValue == null)
                 {
                     _componentValue = new UnitlessValue(
-                        facadeGetter: () => _facade,
-                        labelGetter: () => PropertyStrings.Overall_Weight)
+                        facade: () => _facade,
+                        label: () => PropertyStrings.Overall_Weight)
                     {
                         MinValue = 0,
                         DataSource = () => Weight.OverallWeight,

@@ -17,6 +17,7 @@ using UI.Localization.Extensions;
 using System;
 using ButtonValue = UI.BusinessLogic.DisplayProperties.ButtonValue;
 using HorizontalAlignment = UI.BusinessLogic.DisplayProperties.HorizontalAlignment;
+using PreferedTemplateValueKeys = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.Bindables
 {

@@ -15,6 +15,7 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.Logging;
 using GARSALIA.Core;
+using UI.BusinessLogic.ViewModels.Toys;
 
 namespace UI.BusinessLogic.Bindables
 {

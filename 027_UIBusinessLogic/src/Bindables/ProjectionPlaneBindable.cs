@@ -78,8 +78,8 @@ namespace UI.BusinessLogic.Bindables
                 if (_selectProjectionPlane == null)
                 {
                     _selectProjectionPlane = new ButtonValue(
-                        labelGetter: () => Strings.ProjectionPlane,
-                        dataSource: () => ProjectionPlaneNameForPropertiesPanel.BindableText)
+                        labelFunc: () => Strings.ProjectionPlane,
+                        buttonLabelFunc: () => ProjectionPlaneNameForPropertiesPanel.BindableText)
                     {
                         OnUserClicked = () =>
                         {

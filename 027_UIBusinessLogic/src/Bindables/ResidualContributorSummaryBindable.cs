@@ -114,7 +114,7 @@ namespace UI.BusinessLogic.Bindables
                 {
                     return usingOverall;
                 }
-                usingOverall = InnerWeight.GetWeightValueOrDefault(_toy).OverallWeight.Abs() > 1e-14;
+                usingOverall = Math.Abs(InnerWeight.GetWeightValueOrDefault(_toy).OverallWeight) > 1e-14;
                 _usingOverallWeight = usingOverall;
                 return usingOverall;
             }
@@ -155,7 +155,7 @@ namespace UI.BusinessLogic.Bindables
             {
                 return _includeAngularWeight ?? (_includeAngularWeight = new BoolValue(() => PropertyStrings.Angular_Weight, DisplayPropertyTooltip.None)
                 {
-                    DataSource = () => GetInnerWeightValue().AngularWeight.Abs() > 1e-14,
+                    DataSource = () => Math.Abs(GetInnerWeightValue().AngularWeight) > 1e-14,
                     CommandWhenChanged = (val) => InsertOrUpdateWeightCommand.AngularWeight(_facade, _toy, InnerWeight, Summary.ResidualCubbyToyPair.cubby, _toy, val ? 1.0 : 0.0),
                     EnabledCheck = () => !GetInnerWeightValue().OverallWeight.IsEqualWithinTolerance(0, 1e-14) && UsingOverallWeight && !_toy.Locked
                 });
@@ -182,7 +182,7 @@ namespace UI.BusinessLogic.Bindables
             {
                 return _includeLinearWeight ?? (_includeLinearWeight = new BoolValue(() => PropertyStrings.Distance_Weight, DisplayPropertyTooltip.None)
                 {
-                    DataSource = () => GetInnerWeightValue().LinearWeight.Abs() > 1e-14,
+                    DataSource = () => Math.Abs(GetInnerWeightValue().LinearWeight) > 1e-14,
                     CommandWhenChanged = (val) => InsertOrUpdateWeightCommand.LinearWeight(_facade, _toy, InnerWeight, Summary.ResidualCubbyToyPair.cubby, _toy, val ? 1.0 : 0.0),
                     EnabledCheck = () => !GetInnerWeightValue().OverallWeight.IsEqualWithinTolerance(0, 1e-14) && UsingOverallWeight && !_toy.Locked
                 });

@@ -34,7 +34,7 @@ namespace UI.BusinessLogic.Bindables {
         public IntValue CutPointCount {
             get {
                 if (_cutPointCount == null) {
-                    _cutPointCount = new IntValue(() => _facade, () => Strings.Points, showAsInt: true) {
+                    _cutPointCount = new IntValue(() => _facade, () => Strings.Points, isReadOnly: true) {
                         DataSource = () => _resultItem?.PointCount,
                         VisibilityCheck = () => CutIsValid
                     };
@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.Bindables {
         public LengthValue CutMinError {
             get {
                 if (_cutMinError == null) {
-                    _cutMinError = new LengthValue(() => _facade, () => PropertyStrings.DataMinVal, showAsLength: true) {
+                    _cutMinError = new LengthValue(() => _facade, () => PropertyStrings.DataMinVal, readOnly: true) {
                         DataSource = () => _resultItem?.MinError,
                         VisibilityCheck = () => CutIsValid
                     };
@@ -66,7 +66,7 @@ namespace UI.BusinessLogic.Bindables {
         public LengthValue CutMaxError {
             get {
                 if (_cutMaxError == null) {
-                    _cutMaxError = new LengthValue(() => _facade, () => PropertyStrings.Max_Error, showAsLength: true) {
+                    _cutMaxError = new LengthValue(() => _facade, () => PropertyStrings.Max_Error, readOnly: true) {
                         DataSource = () => _resultItem?.MaxError,
                         VisibilityCheck = () => CutIsValid
                     };

@@ -32,7 +32,7 @@ namespace UI.BusinessLogic.Bindables
 
         [Mapping.Property(Mapping.Group.None, true, 1000)]
         public LabelValue AdvancedOptionsLabel => _advancedOptionsLabel ??= new(
-                getDisplayName: () => Strings.Show)
+                label: () => Strings.Show)
         {
             EnabledCheck = () => AlignmentVm?.LockedByUser != true
         };

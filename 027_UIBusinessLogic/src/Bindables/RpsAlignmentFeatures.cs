@@ -90,8 +90,8 @@ namespace UI.BusinessLogic.Bindables
 
         [Refreshable]
         public CollectionValue<RpsAlignmentInput> Inputs => _inputs ??= new CollectionValue<RpsAlignmentInput>(
-            getInputList: GetInputs,
-            getInformationInput: () =>
+            listDataSource: GetInputs,
+            currentItemDataSource: () =>
                 {
                     return GetInputs().FirstOrDefault();
                 }, () => !RpsAlignVm.LockedByUser, PropertyStrings.Inputs) {
@@ -120,8 +120,8 @@ namespace UI.BusinessLogic.Bindables
         }
 
         [Refreshable]
-        public ButtonValue SelectInputs => _selectInputs ??= new ButtonValue(getDisplayName: () => Strings.Add,
-                getButtonText: () => Strings.Add, horizontalAlignment: DisplayProperties.HorizontalAlignment.Left) {
+        public ButtonValue SelectInputs => _selectInputs ??= new ButtonValue(labelFunc: () => Strings.Add,
+                buttonLabelFunc: () => Strings.Add, horizontalAlignment: DisplayProperties.HorizontalAlignment.Left) {
                 OnUserClicked = () =>
                 {
                     // GetInputPrompts fills this list by reference; the prompt workflow then runs
@@ -151,8 +151,8 @@ namespace UI.BusinessLogic.Bindables
         }
 
         [Refreshable]
-        public ButtonValue RemoveAllFeatures => _removeAllFeatures ??= new ButtonValue(getDisplayName: null,
-                getButtonText: () => Strings.Remove_All, horizontalAlignment: DisplayProperties.HorizontalAlignment.Stretch) {
+        public ButtonValue RemoveAllFeatures => _removeAllFeatures ??= new ButtonValue(labelFunc: null,
+                buttonLabelFunc: () => Strings.Remove_All, horizontalAlignment: DisplayProperties.HorizontalAlignment.Stretch) {
                 OnUserClicked = () => RemoveAllInputs,
                 EnabledCheck = () => !RpsAlignVm.LockedByUser && RpsAlignVm.ActualBucket.Children.Any() && !RpsAlignVm.Toy.IsFrozen
             };

@@ -8,7 +8,7 @@ using UI.Interfaces.Settings;
 using UI.Localization;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Fitting.Geometry.SlotExtraction;
+using static GARSALIA.Fitting.Geometry.SlotExtraction;
 using UI.Interfaces.Commands.Base;
 using GARSALIA.Core;
 

@@ -174,7 +174,7 @@ public class WorkingColorizerSettingsViewModel : RefreshableVmBase, IWorkingColo
     public WorkingColorizerSettingsViewModel(
     IFacade facade,
     IProvideColorizationSettingsViewModel provider,
-    PrescribedChild role)
+    PrescribedChild role = PrescribedChild.Single)
     {
         IHaveColorizedOutput toyThatCreatesColorizedOutput = provider.GetToyThatCreatesColorizedOutput();
         WorkingColorizerSettings settings = provider.GetColorizerSettings(role);

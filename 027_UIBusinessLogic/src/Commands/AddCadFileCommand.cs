@@ -498,7 +498,7 @@ namespace UI.BusinessLogic.Commands
             List<GDTBase> gdt = null;
             try
             {
-                gdt = cadToy.Model.ExtractGDTFromCAD(Building.Converter.BuildingUnits);
+                gdt = cadToy.Model.ExtractGDTFromCAD(Building.Converter.BuildingUnits, true);
             }
             catch (Exception ex)
             {

@@ -63,7 +63,7 @@ namespace UI.BusinessLogic.Commands
                 return null;
             }
             // Note that they are currently not sorted by priority - MouseActionsGathererService does the ordering
-            var actions = UserAction.GetDistinctUserActionsFor(parentCubby.YieldList()).OfType<PlayToyUserActionBase>().ToList();
+            var actions = UserAction.GetDistinctUserActionsFor(parentCubby.YieldList(), false).OfType<PlayToyUserActionBase>().ToList();
 
             if (actions.Any() == false)
             {

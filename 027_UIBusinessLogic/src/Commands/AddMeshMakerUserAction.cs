@@ -16,6 +16,7 @@ using UI.Settings;
 using UI.Localization;
 using UI.BusinessLogic.Analytics;
 using Sigma;
+using UI.Interfaces.Prompting;
 
 
 namespace UI.BusinessLogic.Commands

@@ -21,7 +21,7 @@ namespace UI.BusinessLogic.Commands
 
 		public override void Do(CancellationToken cancelToken = new CancellationToken())
 		{
-            var newCubby = Building.AddNetworkAlignment(GARSALIA.Data.Metrology.Strings.Network_Alignment + "1");
+            var newCubby = Building.AddNetworkAlignment(GARSALIA.Data.Metrology.Strings.Network_Alignment + "1", null);
 		    _newAlignment = newCubby.GetToy() as Alignment;
 			AddToUndo(newCubby, cancelToken);
 			// Analytics are keyed by the alignment's runtime type name; they are skipped when the

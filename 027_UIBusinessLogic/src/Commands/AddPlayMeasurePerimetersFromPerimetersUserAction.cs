@@ -8,6 +8,7 @@ using UI.BusinessLogic.Prompting.Steps;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.Interfaces.Commands.Base;
 
 namespace UI.BusinessLogic.Commands;
 

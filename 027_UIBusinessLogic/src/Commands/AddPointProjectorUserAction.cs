@@ -9,6 +9,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using UI.Localization;
 using UI.BusinessLogic.Analytics;
+using UI.Interfaces.Prompting;
 
 
 namespace UI.BusinessLogic.Commands
@@ -27,7 +28,7 @@ namespace UI.BusinessLogic.Commands
 			var pProjHolder = new ToyHolder<Construction>();
 
 			// The projector is created as a primary construction.
-			var createProjectorCmd = new CreateConstructionCommand(Facade, new PointProjectorBehavior(), primary: true);
+			var createProjectorCmd = new CreateConstructionCommand(Facade, new PointProjectorBehavior(), true);
 			steps.Add(new AddToyStep<Construction>(Facade, () => createProjectorCmd, pProjHolder));
 			steps.Add(new ShowToyPropertiesStep(Facade, () => pProjHolder.Toy.Yield()));
 			// Points are chosen before the target, and both read the toy from the holder set by

@@ -46,14 +46,9 @@ namespace UI.BusinessLogic.Commands
 			// nested command, so undo removes it too.
 			if (CalloutFolder == null)
 			{
-				var createGroupCommand = new CreateGroupCommand(
-					Facade: this.Facade,
-					Parent: this.Building.DataNode,
-					location: null,
-					index: -1,
-					name: Strings.Callouts ?? "",
-					selectionSource: UI.Interfaces.Prompting.SelectionSource.UserInput
-				);
+				var createGroupCommand = new CreateGroupCommand(this.Facade, this.Building.DataNode,
+					groupName: Strings.Callouts ?? "",
+					source: UI.Interfaces.Prompting.SelectionSource.UserInput);
 				DoNestedCommand(createGroupCommand, cancelToken);
 				CalloutFolder = createGroupCommand.NewToy;
 			}

@@ -97,9 +97,9 @@ namespace UI.BusinessLogic.Commands
 					DoNestedCommand(addDrawingCommand, cancelToken);
 
 					var newCub = Facade.Building.AddReportItem(
-						toyParent: ReportSectionToy,
-						name: string.Format(CommandStrings.NameWithInstanceCount, toy.Name),
-						toyChild: addDrawingCommand.NewDrawingToy)!;
+						ReportSectionToy,
+						string.Format(CommandStrings.NameWithInstanceCount, toy.Name),
+						addDrawingCommand.NewDrawingToy)!;
 
 					AddToUndo(newCub, cancelToken);
 
@@ -112,9 +112,9 @@ namespace UI.BusinessLogic.Commands
 				else
 				{
 					var newCub = Facade.Building.AddReportItem(
-						toyParent: ReportSectionToy,
-						name: string.Format(CommandStrings.NameWithInstanceCount, toy.Name),
-						toyChild: toy as MetrologyBuildingToy)!;
+						ReportSectionToy,
+						string.Format(CommandStrings.NameWithInstanceCount, toy.Name),
+						toy as MetrologyBuildingToy)!;
 
 					AddToUndo(newCub, cancelToken);
 
@@ -134,12 +134,7 @@ namespace UI.BusinessLogic.Commands
 		{
 			if (Index > -1)
 			{
-				var moveCommand = new MoveCommand(
-					Facade: Facade,
-					ToMove: newCub.Yield(),
-					DestinationParent: ReportSectionToy,
-					intoExistingCubby: false,
-					index: Index);
+				var moveCommand = new MoveCommand(Facade, newCub.Yield(), ReportSectionToy, index: Index);
 				DoNestedCommand(moveCommand, cancelToken);
 				Index++;
 			}

@@ -36,16 +36,12 @@ namespace UI.BusinessLogic.Commands
 			// If we have inputs to add, add them
 			if (SelectedCubbies?.Any() ?? false)
 			{
-				var copyCommand = new CopyCommand(Facade: this.Facade,
-					ToCopy: SelectedCubbies,
-					destinationParent: scaleBarToy.GetInputBucket(),
-					intoExistingCubby: false,
-					index: -1);
+				var copyCommand = new CopyCommand(this.Facade, SelectedCubbies, scaleBarToy.GetInputBucket());
 				DoNestedCommand(copyCommand, cancelToken);
 			}
 			else    // Otherwise, add play target and set target
 			{
-				var addPlayTragetCommand = new AddPlayMeasurementTargetCommand(Facade, scaleBarToy, formatter: ScaleBarToy.MakeDefaultProperties());
+				var addPlayTragetCommand = new AddPlayMeasurementTargetCommand(Facade, scaleBarToy);
 				DoNestedCommand(addPlayTragetCommand, cancelToken);
 
 				// With no primary instrument, the play target is added but no measurement target

@@ -78,7 +78,7 @@ namespace UI.BusinessLogic.Commands
                _originalCloudTransforms = cloudsWithCloudTransformXform.ToDictionary((Cloud c) => c, (Cloud c) => new NScalingTransform(c.Transform));
             if (instrumentSet.Any())
                _originalInstrumentTransforms = instrumentSet.ToDictionary((Instrument inst) => inst, (Instrument inst) => new NScalingTransform(inst.InstTrans));
-            SetAlignmentActiveCommand setActiveCommand = new SetAlignmentActiveCommand(Facade, AlignmentToy, value: true);
+            SetAlignmentActiveCommand setActiveCommand = new SetAlignmentActiveCommand(Facade, AlignmentToy, true);
             DoNestedCommand(setActiveCommand, cancelToken);
             // Copies are stored so later edits to BestFitPoints do not reach into the toy's guide
             // points.

@@ -8,8 +8,7 @@ namespace UI.BusinessLogic.Commands
     using UI.BusinessLogic.Base.UserActions;
     using UI.Interfaces.Data;
     using UI.Localization;
-
-    using UserAction = UI.BusinessLogic.UserAction.UserAction;
+    using Strings = UI.Localization.Strings;
 
     /// <summary>
     /// Menu action that applies each selected scale bar's computed scale to its instrument, through

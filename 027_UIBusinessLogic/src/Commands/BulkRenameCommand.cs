@@ -96,7 +96,7 @@ namespace UI.BusinessLogic.Commands
 				if (!string.Equals(toyToRename.Name, name))
 				{
 					var cmd = new RenameToyCommand(Facade, toyToRename,
-						name, true, preserveNoop:true);
+						name, true, false);
 					DoNestedCommand(cmd, cancelToken);
 					_cmds.Add(cmd);
 				}

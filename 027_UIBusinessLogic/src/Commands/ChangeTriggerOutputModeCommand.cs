@@ -142,7 +142,7 @@ namespace UI.BusinessLogic.Commands
                 var currentMode = trigger.OutputMode;
                 trigger.OutputMode = _previousModes[trigger];
                 _previousModes[trigger] = currentMode;
-                Facade.Building.ComputeEngine.MarkDirty(trigger, forceComputation: false);
+                Facade.Building.ComputeEngine.MarkDirty(trigger);
             }
         }
 

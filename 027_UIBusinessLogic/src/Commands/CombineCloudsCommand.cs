@@ -57,7 +57,7 @@ namespace UI.BusinessLogic.Commands
                                    Building.SettingsBucket.DefaultVoxelSize;
 
          // A voxel size of 0 is passed when new clouds are not to be voxelized.
-         Cubby cubby = Building.AddCloudWithInputs(Building.DataNode, cloudName, OverwriteSettingsProfile<ApplicationSettings>.Instance.VoxelizeNewClouds ? defaultVoxelSize : 0.0d, preserveRawDataOnSave: OverwriteSettingsProfile<ApplicationSettings>.Instance.PreserveRawDataOnSave);
+         Cubby cubby = Building.AddCloudWithInputs(Building.DataNode, cloudName, OverwriteSettingsProfile<ApplicationSettings>.Instance.VoxelizeNewClouds ? defaultVoxelSize : 0.0d, preserveRawData: OverwriteSettingsProfile<ApplicationSettings>.Instance.PreserveRawDataOnSave);
          CloudWithInputs cloudWithInputs = (CloudWithInputs)cubby.GetToy();
          cloudWithInputs.PreserveRawDataOnSave = OverwriteSettingsProfile<ApplicationSettings>.Instance.PreserveRawDataOnSave;
 

@@ -199,8 +199,8 @@ namespace UI.BusinessLogic.Commands
                 setMeasurementTargetCommand.Undo();
             }
             
-            var disconnectCommand = new DisconnectInstrumentCommand(this.Facade, this.ConnectedInstruments.ToList(), allowLockedToyRemoval: false, allowNullConnection: true);
-            this.DoNestedCommand(disconnectCommand);
+            var disconnectCommand = new DisconnectInstrumentCommand(this.Facade, this.ConnectedInstruments.ToList());
+            this.DoNestedCommand(disconnectCommand, CancellationToken.None);
             // Lets a later Do run again.
             this._done = false;
             this.RequestDirtSweep();

@@ -22,10 +22,9 @@ namespace UI.BusinessLogic.Commands
     using UI.Interfaces.Commands.Base;
     using UI.Interfaces.Data;
     using UI.Localization;
+    using Strings = UI.Localization.Strings;
     using UI.Settings;
     using UI.Settings.Base;
-
-    using UserAction = UI.BusinessLogic.UserAction.UserAction;
 
     /// <summary>
     /// Menu action that connects the selected instruments, skipping edgewise scanners.

@@ -14,13 +14,13 @@ public class CopyCommand : MoveOrCopyCommandBase
 
     public override System.Exception CanExecuteException => null;
 
-    public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Cubby> cubbiesToCopy, Thing newParent,
+    public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Cubby> cubbiesToCopy, GARSALIA.Data.Framework.Thing newParent,
         bool clearDestination = false, int index = -1)
         : base(facade, cubbiesToCopy, newParent, clearDestination, index)
     {
     }
 
-    public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Toy> toysToCopy, Thing newParent,
+    public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Toy> toysToCopy, GARSALIA.Data.Framework.Thing newParent,
                 bool clearDestination = false, int index = -1)
         : base(facade, toysToCopy.Select(t=>t.GetFirstHolderOfMe()).ToList(), newParent, clearDestination, index)
     {

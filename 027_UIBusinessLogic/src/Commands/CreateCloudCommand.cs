@@ -63,13 +63,13 @@ namespace UI.BusinessLogic.Commands
             {
                // Waits until the plane is wrapped by a view model before it is used as a target.
                var viewModel = Facade.ViewModelManager.WaitForToyToBeWrapped(plane);
-               AddPlayMeasurementTargetCommand planeCommand = new AddPlayMeasurementTargetCommand(Facade, viewModel.GetToy(), overwrite: true, setTargetActive: true);
+               AddPlayMeasurementTargetCommand planeCommand = new AddPlayMeasurementTargetCommand(Facade, (IMeasurementTarget)viewModel.GetToy());
                DoNestedCommand(planeCommand, cancelToken);
-               AddPlayMeasurementTargetCommand cloudCommand = new AddPlayMeasurementTargetCommand(Facade, cloudWithInputs, overwrite: true, setTargetActive: true);
+               AddPlayMeasurementTargetCommand cloudCommand = new AddPlayMeasurementTargetCommand(Facade, cloudWithInputs);
                DoNestedCommand(cloudCommand, cancelToken);
                // The plane's new play toy, not the cloud, is made the active measurement target,
                // so it has to run after both add commands.
-               SetActivePlayToyCommand setActivePlayToyCommand = new SetActivePlayToyCommand(Facade, planeCommand.NewToy, setAsMeasurementTarget: true);
+               SetActivePlayToyCommand setActivePlayToyCommand = new SetActivePlayToyCommand(Facade, planeCommand.NewToy);
                DoNestedCommand(setActivePlayToyCommand, cancelToken);
             }
          }

@@ -48,7 +48,7 @@ namespace UI.BusinessLogic.Commands
             IFacade facade, 
             ConstructionBehavior behavior,
             bool createPlayToy,
-            Thing parentCubby = null, 
+            GARSALIA.Data.Framework.Thing parentCubby = null, 
             List<Cubby> inputCubbies = null, 
             bool setMeasurementTarget = false,
             string customName = null, 

@@ -6,6 +6,7 @@ using GARSALIA.Geometry.Attributes;
 using UI.Interfaces;
 using UI.BusinessLogic.Base;
 using System.Threading;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;
 
@@ -13,7 +14,7 @@ namespace UI.BusinessLogic.Commands;
 /// Builds a single construction from one given physical toy, with projection to cloud or CAD turned
 /// on.
 /// </summary>
-public class CreateConstructionFromPhysicalToyCommand(IFacade facade, Thing parent, 
+public class CreateConstructionFromPhysicalToyCommand(IFacade facade, GARSALIA.Data.Framework.Thing parent, 
                                                       PhysicalToy physToy, string? customName = null) 
     : CreateConstructionFromPhysicalToyCommandBase(facade, parent, customName, 
                                                    null, -1, false, true, true)

@@ -12,6 +12,7 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Geometry;
 using System.Threading;
 using GARSALIA.Data.Metrology.Constructions.LineSlotConstructions;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;
 
@@ -30,7 +31,7 @@ public abstract class CreateConstructionFromPhysicalToyCommandBase : CommandWith
     public bool ProjectToCloud { get; }
     public bool UseProjPlane { get; set; }
 
-    public CreateConstructionFromPhysicalToyCommandBase(IFacade facade, Thing parent, string? customName = null, Cubby? refParentCubby = null, int index = -1, bool isGuidePoint = false, bool projectToCloud = false, bool useProjPlane = true) : base(facade)
+    public CreateConstructionFromPhysicalToyCommandBase(IFacade facade, GARSALIA.Data.Framework.Thing parent, string? customName = null, Cubby? refParentCubby = null, int index = -1, bool isGuidePoint = false, bool projectToCloud = false, bool useProjPlane = true) : base(facade)
     {
         UseProjPlane = useProjPlane;
         // A Thing that is not a Cubby resolves to the first holder of its toy; a null parent
@@ -60,7 +61,7 @@ public abstract class CreateConstructionFromPhysicalToyCommandBase : CommandWith
             geomSettings.AttemptAutoNominalExtract = false;
         }
         
-        var allKids = ((Thing)Facade.Building.DataNode).GetChildToysAndDrillContainers();
+        var allKids = ((GARSALIA.Data.Framework.Thing)Facade.Building.DataNode).GetChildToysAndDrillContainers();
         var cloud = Building.GetSoleCloud();
         var meshes = InputBucket.GetMeshesForAnalysis(allKids);
         // The cloud is copied in only when exactly one cloud exists, projection was requested, and

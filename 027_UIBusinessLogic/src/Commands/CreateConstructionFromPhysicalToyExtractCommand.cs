@@ -23,7 +23,7 @@ namespace UI.BusinessLogic.Commands;
 public class CreateConstructionFromPhysicalToyExtractCommand(
                     IFacade facade,
                     List<ICadComponentSelection> cadSelections,
-                    Thing parent,
+                    GARSALIA.Data.Framework.Thing parent,
                     CadExtractionMode extractMode,
                     string? customName = null,
                     Cubby? refParentCubby = null,

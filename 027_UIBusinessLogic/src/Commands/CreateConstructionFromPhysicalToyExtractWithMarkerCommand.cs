@@ -21,7 +21,7 @@ public class CreateConstructionFromPhysicalToyExtractWithMarkerCommand(
     IFacade facade,
     List<ICadComponentSelection> cadSelections,
     IGraphicsPane targetGraphicsPane,
-    Thing parent,
+    GARSALIA.Data.Framework.Thing parent,
     CadExtractionMode extractMode,
     string? customName = null,
     Cubby? refParentCubby = null,

@@ -45,7 +45,7 @@ namespace UI.BusinessLogic.Commands
             }
         }
 
-        public CreateGroupCommand(IFacade facade, Thing parent, List<Cubby>? inputs = null, int index = -1, string? groupName = null, SelectionSource source = SelectionSource.MetrologyBuildingTree) : base(facade)
+        public CreateGroupCommand(IFacade facade, GARSALIA.Data.Framework.Thing parent, List<Cubby>? inputs = null, int index = -1, string? groupName = null, SelectionSource source = SelectionSource.MetrologyBuildingTree) : base(facade)
         {
             GroupName = groupName ?? CommandStrings.New_Folder;
             // A parent given as a toy is resolved to its first holder; when there is no parent,

@@ -5,6 +5,7 @@ using UI.Localization;
 using GARSALIA.Data.Metrology;
 using UI.Settings.Base;
 using GARSALIA.Core;
+using UI.Settings;
 
 namespace UI.BusinessLogic.Commands;
 

@@ -16,7 +16,7 @@ namespace UI.BusinessLogic.Commands
     /// </summary>
     public class CreatePointGroupCommand : CommandWithToyResult<PointGroupToy>
     {
-        public CreatePointGroupCommand(IFacade facade, Thing? parent = null, IEnumerable<Cubby>? inputs = null, bool setMeasurementTarget = true, bool addPlayToy = true, int index = -1) : base(facade)
+        public CreatePointGroupCommand(IFacade facade, GARSALIA.Data.Framework.Thing? parent = null, IEnumerable<Cubby>? inputs = null, bool setMeasurementTarget = true, bool addPlayToy = true, int index = -1) : base(facade)
         {
             ParentCubby = parent as Cubby ?? parent?.GetToy().GetFirstHolderOfMe();
             SetMeasurementTarget = setMeasurementTarget;
@@ -57,6 +57,7 @@ namespace UI.BusinessLogic.Commands
             }
 
             var hud = Facade.InstManager.PrimaryHudModel?.Toy;
+            var stickyToRestore = InstrumentWhoseStickyIsAffected?.MeasurementController.LastStickyBehavior;
             // The HUD target is set only when the flag is on and a primary HUD exists.
             if (SetMeasurementTarget && hud != null)
             {
@@ -76,7 +77,7 @@ namespace UI.BusinessLogic.Commands
             // restored last.
             if (InstrumentWhoseStickyIsAffected != null) //after the SetMeasurementTarget command, so the last sticky thing is restored last
             {
-                var setSticky = new SetLastStickyThingCommand(Facade, InstrumentWhoseStickyIsAffected.Toy);
+                var setSticky = new SetLastStickyThingCommand(Facade, InstrumentWhoseStickyIsAffected.Toy, stickyToRestore);
                 DoNestedCommand(setSticky, cancelToken);
             }
 

@@ -38,7 +38,7 @@ namespace UI.BusinessLogic.Commands
         {
             // One shared, non-negated begin operation instance is inserted into every list, and
             // the caller's lists are changed in place.
-            var beginOp = new BeginSelectionOperation(negate: false);
+            var beginOp = new BeginSelectionOperation(false);
 
             // Prepend the deletion selection to every selectionOps.As a result, everything that was previously selected 
             // will stay selected, and anything within the given selectionOps will get deleted
@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.Commands
             }
 
             // Clear the selection manager since we're about to delete something
-            Facade.SelectionManager.ClearComponentSelection(fireEvents: false, notifySubscribers: true);
+            Facade.SelectionManager.ClearComponentSelection();
 
             // Removal returns what undo needs: the removed point data, the clouds left to delete,
             // and the selection operations added to scan passes.
@@ -121,7 +121,7 @@ namespace UI.BusinessLogic.Commands
             }
             
             // Clears references to any deleted points
-            Facade.SelectionManager.ClearComponentSelection(fireEvents: false, notifySubscribers: true);
+            Facade.SelectionManager.ClearComponentSelection();
             if (_deletionInfos != null)
             {
                 foreach (var info in _deletionInfos)

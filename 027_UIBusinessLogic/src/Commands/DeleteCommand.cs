@@ -19,6 +19,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.Reports;
 using UI.Localization;
+using GARSALIA.Data.Framework.Interfaces;
 using GraphicsPane = UI.BusinessLogic.Panes.GraphicsPanes.GraphicsPane;
 
 namespace UI.BusinessLogic.Commands
@@ -220,7 +221,7 @@ namespace UI.BusinessLogic.Commands
             var listOfCubbyVmsToBeDeleted = new List<ICubbyViewModel>(cubbyVms);
             // Deleted cubbies leave the selection before the building removes them; the Wait
             // blocks until that finishes.
-            Facade.SelectionManager.RemoveFromSelection(listOfCubbyVmsToBeDeleted).Wait();
+            Facade.SelectionManager.RemoveFromSelection(listOfCubbyVmsToBeDeleted, SelectionSource.Program).Wait();
 
             Facade.Building.PerformDeletion(_deletionTracker);
 
@@ -379,7 +380,7 @@ namespace UI.BusinessLogic.Commands
             DoNestedCommand<DeleteCommand>(new DeleteCommand(Facade, toys.SelectMany(t => t.WhoHoldsMe), DeletionMode.DeleteAll)
             {
                 DeleteSpawnedFromCompute = true
-            });
+            }, CancellationToken.None);
         }
     }
 }

@@ -37,7 +37,7 @@ public class DeletingConnectedInstrumentsCommand : CommandBase
         {
             // The deleting flag is passed to the disconnect command. It stays null when no
             // instrument is connected, which the null-conditional in Undo relies on.
-            _disconnectCommand = DoNestedCommand<DisconnectInstrumentCommand>( new DisconnectInstrumentCommand(Facade, instruments, deleting: true), cancelToken);
+            _disconnectCommand = DoNestedCommand<DisconnectInstrumentCommand>( new DisconnectInstrumentCommand(Facade, instruments), cancelToken);
         }
     }
 

@@ -39,13 +39,13 @@ public class DeletingMeasurementTargetVm : CommandBase
         _setMeasurementTargetCommands = new List<ICommandBase>();
         foreach (var instrument in allInstruments)
         {
-            if (ToysToDelete.Contains(instrument.MeasurementController.MeasurementTarget))
+            if (ToysToDelete.Contains(instrument.MeasurementController.MeasurementTarget as Toy))
             {
                 // Only the primary HUD instrument posts a HUD result when its target is cleared.
                 var postHudResult = instrument == Facade.InstManager.PrimaryHudModel;
                 // A null target clears the measurement target, and shouldRelease is false.
                 var clearTargetCommand =
-                    new SetMeasurementTargetCommand(Facade, instrument.Toy, null, postHudResult: postHudResult, shouldRelease: false);
+                    new SetMeasurementTargetCommand(Facade, instrument.Toy, null);
 
                 _setMeasurementTargetCommands.Add(clearTargetCommand);
             }

@@ -67,7 +67,7 @@ public class DeletingPlaneFromProjectionSettings : CommandBase
                                     ? ProjectionMode.Origin
                                     : originalSettings.SelectedProjectionMode;
 
-        var cmd = new SetProjectionModeSettingsCommand(Facade, newProjectionMode, plane: null,
+        var cmd = new SetProjectionModeSettingsCommand(Facade, newProjectionMode, null,
                                                        entityWithProjectionSettings.ProjectionSettings);
         _setProjectionModeSettings.Add(cmd);
         DoNestedCommand(cmd, cancelToken);

@@ -41,17 +41,17 @@ namespace UI.BusinessLogic.Commands
         /// Column layout shared by every export: each entry is one (label, criteria type) column,
         /// in header order.
         /// </summary>
-        private static readonly List<Tuple<CriteriaLabel, Criteria>> _table;
+        private static readonly List<Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>> _table;
 
         /// <summary>
         /// Types are sorted by name so the column order does not depend on enum declaration order.
         /// </summary>
         static ExportCriteriaToCsvFileCommand()
         {
-            _table = new List<Tuple<CriteriaLabel, Criteria>>();
-            foreach (var type in Enum.GetValues(typeof(Criteria)).OfType<Criteria>().OrderBy(a=>a.ToString()))
+            _table = new List<Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>>();
+            foreach (var type in Enum.GetValues(typeof(GARSALIA.Data.Metrology.Criteria)).OfType<GARSALIA.Data.Metrology.Criteria>().OrderBy(a=>a.ToString()))
             {
-                if (type==Criteria.None)
+                if (type==GARSALIA.Data.Metrology.Criteria.None)
                 {
                     continue;
                 }
@@ -61,13 +61,13 @@ namespace UI.BusinessLogic.Commands
                 // declaration order.
                 if (type.ToString().ToLower().StartsWith("gdt"))
                 {
-                    _table.Add(new Tuple<CriteriaLabel, Criteria>(CriteriaLabel.Actual, type));
+                    _table.Add(new Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>(CriteriaLabel.Actual, type));
                 }
                 else
                 {
                     foreach (CriteriaLabel measurement in Enum.GetValues(typeof(CriteriaLabel)).OfType<CriteriaLabel>().Take(5))
                     {
-                        _table.Add(new Tuple<CriteriaLabel, Criteria>(measurement, type));
+                        _table.Add(new Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>(measurement, type));
                     }
                 }
             }
@@ -110,7 +110,7 @@ namespace UI.BusinessLogic.Commands
                         ITolerancedCriteriaSetProvider criteriaSet = vm.CriteriaSetProvider;
                         foreach (ITolerancedCriteriaDouble criteria in criteriaSet.TolerancedCriteriaSet)
                         {
-                            Criteria criteriaType = criteria.Id.Tag;
+                            GARSALIA.Data.Metrology.Criteria criteriaType = criteria.Id.Tag;
                             var vmCriteria = CriteriaDetailViewModelBuilder.Create(Facade, criteria.Criteria, criteriaSet);
                             GetCriteriaLabels(vmCriteria).ForEach(info =>
                             {
@@ -122,7 +122,7 @@ namespace UI.BusinessLogic.Commands
                                 }
                                 // Tuple equality compares both items, so this finds the column for
                                 // this exact label and type pair.
-                                var index = _table.IndexOf(new Tuple<CriteriaLabel, Criteria>(info.Label, criteriaType));
+                                var index = _table.IndexOf(new Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>(info.Label, criteriaType));
                                 // A pair that has no column, such as a gdt type with a label other
                                 // than Actual, stops the export instead of being dropped silently.
                                 if (index < 0)

@@ -7,8 +7,8 @@ using UI.Localization;
 using System.Threading;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Constructions;
-using GARSALIA.Fitting.Geometry.CircleExtraction;
-using GARSALIA.Fitting.Geometry.SlotExtraction;
+using static GARSALIA.Fitting.Geometry.CircleExtraction;
+using static GARSALIA.Fitting.Geometry.SlotExtraction;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -150,7 +150,7 @@ namespace UI.BusinessLogic.Commands
                         var settings = (GeometryConstructionCloudExtractionSettings)SettingsProfilesRepository.Instance.GetAvailableProfiles(typeof(GeometryConstructionCloudExtractionSettings)).Active;
                         // The trailing 50 is passed unexplained to the provider alongside the
                         // active profile tolerance.
-                        result = featureProvider.ExtractPlaneFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance, 50);
+                        result = featureProvider.ExtractPlaneFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance, 50, null);
                     }
                     break;
                 case ExtractionMode.Cylinder:
@@ -161,7 +161,7 @@ namespace UI.BusinessLogic.Commands
                     else
                     {
                         var settings = (CylinderCloudExtractionSettings)SettingsProfilesRepository.Instance.GetAvailableProfiles(typeof(CylinderCloudExtractionSettings)).Active;
-                        result = featureProvider.ExtractCylinderFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance);
+                        result = featureProvider.ExtractCylinderFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance, null);
                     }
                     break;
                 case ExtractionMode.Sphere:
@@ -172,7 +172,7 @@ namespace UI.BusinessLogic.Commands
                     else
                     {
                         var settings = (GeometryConstructionCloudExtractionSettings)SettingsProfilesRepository.Instance.GetAvailableProfiles(typeof(GeometryConstructionCloudExtractionSettings)).Active;
-                        result = featureProvider.ExtractSphereFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance);
+                        result = featureProvider.ExtractSphereFromCloud(cancelToken, GetAllPoints(), seedPoint, settings.Tolerance, null);
                     }
                     break;
                 case ExtractionMode.CircleFromCylinder:
@@ -181,7 +181,7 @@ namespace UI.BusinessLogic.Commands
                         // Preselected points win over the whole cloud; the cylinder's circle
                         // replaces the cylinder only when extraction succeeded and the result
                         // really is a Cylinder.
-                        result = featureProvider.ExtractCylinderFromCloud(cancelToken, preselectedPointsInWorld ?? GetAllPoints(), seedPoint, cylinderSettings.Tolerance);
+                        result = featureProvider.ExtractCylinderFromCloud(cancelToken, preselectedPointsInWorld ?? GetAllPoints(), seedPoint, cylinderSettings.Tolerance, null);
                         if (result.Successful)
                         {
                             if (result.GeometryResult is Cylinder cyl)
@@ -355,7 +355,7 @@ namespace UI.BusinessLogic.Commands
                 // construction together with what that command adds.
                 AddToUndo(helperCubby, cancelToken);
 
-                var playCmd = new AddPlayMeasurementTargetCommand(Facade, helperCon, playsetCubby: null, targetIndex: -1, defaultReference: null, addCloudFirst: true);
+                var playCmd = new AddPlayMeasurementTargetCommand(Facade, helperCon);
                 base.DoNestedCommand(playCmd, cancelToken);
 
                 // Helper geometry is minimized so the new construction does not clutter the view

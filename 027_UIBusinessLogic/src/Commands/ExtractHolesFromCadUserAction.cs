@@ -9,6 +9,7 @@ using UI.Interfaces.Dialogs;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.UI;
 using UI.Localization;
+using UI.Interfaces.Data;
 using CommandStrings = UI.Localization.CommandStrings;
 using PromptingStrings = UI.Localization.PromptingStrings;
 

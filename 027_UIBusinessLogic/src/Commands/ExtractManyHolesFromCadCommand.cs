@@ -15,6 +15,7 @@ using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
 using UI.Localization;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands
 {
@@ -41,9 +42,9 @@ namespace UI.BusinessLogic.Commands
 
         public override string Description { get; set; } = CommandStrings.ExtractHolesFromCAD;
 
-        public ExtractManyHolesFromCadCommand(IFacade facade, CadFacesHolder cadHolder, bool extractCircles, 
-            double circleMinDia, double circleMaxDia, bool extractCylinders,
-            double cylinderMinDia, double cylinderMaxDia, double cylinderMinLength, double cylinderMaxLength) : base(facade) {
+        public ExtractManyHolesFromCadCommand(IFacade facade, CadFacesHolder cadHolder, bool extractCircles = false, 
+            double circleMinDia = 0, double circleMaxDia = 0, bool extractCylinders = false,
+            double cylinderMinDia = 0, double cylinderMaxDia = 0, double cylinderMinLength = 0, double cylinderMaxLength = 0) : base(facade) {
             CadToExtractFrom = cadHolder;
             ExtractCircles = extractCircles;
             CircleMinDia = circleMinDia;
@@ -222,8 +223,7 @@ namespace UI.BusinessLogic.Commands
 
                     CreateConstructionCommand createHoleCommand = new CreateConstructionCommand(Facade,
                         definition, true, _nodeCub, holesCubs,
-                        showPopup: false, name: featureName, isVisible:true, includePlaylist:false, 
-                        updateNodes:false, toyName: constructionName);
+                        customName: featureName, playToyName: constructionName);
 
 
                     DoNestedCommand(createHoleCommand, cancelToken);

@@ -135,7 +135,7 @@ namespace UI.BusinessLogic.Commands
 
 			// Only the passes are marked dirty; the sweep then rebuilds whatever depends on their
 			// transforms.
-			Building.ComputeEngine.MarkDirty(_passInfo.Keys.ToList(), mustMarkImmediately: false);
+			Building.ComputeEngine.MarkDirty(_passInfo.Keys.ToList());
 
 			RequestDirtSweep();
 		}
@@ -152,7 +152,7 @@ namespace UI.BusinessLogic.Commands
 				(_passInfo[toy], toy.AdjustmentTransform) = (toy.AdjustmentTransform, _passInfo[toy]);
 			}
 
-			Building.ComputeEngine.MarkDirty(toysToUndo, mustMarkImmediately: false);
+			Building.ComputeEngine.MarkDirty(toysToUndo);
 
 			RequestDirtSweep();
 		}

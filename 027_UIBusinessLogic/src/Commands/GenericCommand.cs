@@ -33,7 +33,7 @@ namespace UI.BusinessLogic.Commands
 
         public TCmd DoCommand<TCmd>(TCmd cmd) where TCmd : ICommandBase
         {
-            var result = DoNestedCommand(cmd);
+            var result = DoNestedCommand(cmd, CancellationToken.None);
             RequestDirtSweep();
             return result;
         }

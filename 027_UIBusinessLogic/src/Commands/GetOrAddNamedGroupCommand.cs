@@ -63,7 +63,7 @@ namespace UI.BusinessLogic.Commands
 				ResultNode = CreateGroupCommand.GetOrCreateGroupNode(Facade, ParentCubby, groupName, DoNestedCommand);
 			}
 
-			var moveCommand = new MoveCommand(Facade, cubbiesToGroup, ResultNode, makeCopy: false);
+			var moveCommand = new MoveCommand(Facade, cubbiesToGroup, ResultNode);
 			DoNestedCommand(moveCommand, cancelToken);
 
 			RequestDirtSweep();

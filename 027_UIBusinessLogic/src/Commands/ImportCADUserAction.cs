@@ -7,6 +7,7 @@ using UI.Interfaces;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -47,7 +47,8 @@ public class InvertCloudSelectionUserAction : UserAction, IMenuUserAction
 
         Facade.SelectionManager.AddToComponentSelection(
             selectionToAdd,
-            selectionSource: SelectionSource.User);
+            SelectionSource.User,
+            GARSALIA.Graphics.GraphicalSelectionMethod.LeftClick);
 
         // Update the prompt step if there is one.
         if (Facade.PromptingManager.ActivePrompt?.CurrentStep is CloudPointSelectionStep cloudStep)
@@ -97,7 +98,7 @@ public class InvertCloudSelectionUserAction : UserAction, IMenuUserAction
                 var newIndices = new HashSet<int>(pastItem.SelectedIndices);
                 // A set union drops duplicate indices, e.g. {1,2} and {2,5} become {1,2,5}.
                 newIndices.UnionWith(item.SelectedIndices);
-                pastItem.SelectedIndices.Replace(newIndices);
+                pastItem.SelectedIndices.UnionWith(newIndices);
             }
         }
         return outList.ToList();

@@ -75,7 +75,7 @@ public class MakeOffsetCopiesCommand : CommandWithCubbyResultsBase
         Cubby newGroupCubby;
         if (NewGroupName is not null)
         {
-            var cmd = new CreateGroupCommand(Facade, destinationCubby, name: NewGroupName);
+            var cmd = new CreateGroupCommand(Facade, destinationCubby, groupName: NewGroupName);
             DoNestedCommand(cmd, cancelToken);
             newGroupCubby = cmd.FirstNewCubbyCreated;
         }

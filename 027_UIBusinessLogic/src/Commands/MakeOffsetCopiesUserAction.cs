@@ -34,7 +34,7 @@ public class MakeOffsetCopiesUserAction : UserAction, IMenuUserAction
 	{
 		// The copies go under the parent of the first context cubby, so at least one cubby must be
 		// in context.
-		MakeOffsetCopiesViewModel makeOffsetCopiesViewModel = new MakeOffsetCopiesViewModel(Facade, DuplicateToyAndViewModelCommand.GetParentForDuplicate(Facade, ContextCubbies.First()));
+		MakeOffsetCopiesViewModel makeOffsetCopiesViewModel = new MakeOffsetCopiesViewModel(Facade, DuplicateToyAndViewModelCommand.GetParentForDuplicate(Facade, ContextCubbies.First()), false);
 		makeOffsetCopiesViewModel.SetToy(GetDesiredToy());
 		await makeOffsetCopiesViewModel.Show();
 	}

@@ -8,7 +8,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands.MeasurementActions;
 using UI.BusinessLogic.IO.Input;
-using UI.BusinessLogic.UserActions;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;
@@ -169,8 +168,8 @@ namespace UI.BusinessLogic.Commands
             }
             // A target that is not itself computable is replaced by the first computable it feeds,
             // so that the visible owning feature gets redrawn.
-            Toy oldTgt = _oldTgt is IComputable ? (Toy)_oldTgt : (Toy)((Thing)_oldTgt).GetFirstComputableForWhichIAmAnInput() ?? (Toy)_oldTgt;
-            Toy newTgt = _newTgt is IComputable ? (Toy)_newTgt : (Toy)((Thing)_newTgt).GetFirstComputableForWhichIAmAnInput() ?? (Toy)_newTgt;
+            Toy oldTgt = _oldTgt is IComputable ? (Toy)_oldTgt : (Toy)((GARSALIA.Data.Framework.Thing)_oldTgt).GetFirstComputableForWhichIAmAnInput() ?? (Toy)_oldTgt;
+            Toy newTgt = _newTgt is IComputable ? (Toy)_newTgt : (Toy)((GARSALIA.Data.Framework.Thing)_newTgt).GetFirstComputableForWhichIAmAnInput() ?? (Toy)_newTgt;
 
             var oldTargVM = Facade.ViewModelManager.ViewModelForToy(oldTgt);
             var newTargVM = Facade.ViewModelManager.ViewModelForToy(newTgt);

@@ -29,7 +29,7 @@ public class MoveCommand : MoveOrCopyCommandBase, IRemoveFromBuilding
 
     private readonly List<Toy> _additionalDeletesAfterSweep = new();
 
-    public MoveCommand(IFacade facade, IEnumerable<Cubby> cubbiesToMove, Thing newParent, bool clearDestination = false, int index = -1)
+    public MoveCommand(IFacade facade, IEnumerable<Cubby> cubbiesToMove, GARSALIA.Data.Framework.Thing newParent, bool clearDestination = false, int index = -1)
         : base(facade, cubbiesToMove, newParent, clearDestination, index)
     {
     }

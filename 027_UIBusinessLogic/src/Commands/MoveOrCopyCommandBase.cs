@@ -16,7 +16,7 @@ public abstract class MoveOrCopyCommandBase : CommandBase
     private readonly List<UI.Interfaces.Commands.Base.ICommandBase> _destinationDeleteCommands = new();
 
     protected MoveOrCopyCommandBase(UI.Interfaces.Data.IFacade facade,
-        IEnumerable<Cubby> cubbiesToMoveOrCopy, Thing newParent, bool clearDestination = false, int index = -1)
+        IEnumerable<Cubby> cubbiesToMoveOrCopy, GARSALIA.Data.Framework.Thing newParent, bool clearDestination = false, int index = -1)
         : base(facade)
     {
         CubbiesToMoveOrCopy = cubbiesToMoveOrCopy.ToList();

@@ -101,7 +101,7 @@ namespace UI.BusinessLogic.Commands
                 var toy = original.Item1;
                 var originalName = original.Item2;
                 if (toy.Name == originalName) continue;
-                var renameCommand = new RenameToyCommand(Facade, toy, originalName);
+                var renameCommand = new RenameToyCommand(Facade, toy, originalName, false);
                 DoNestedCommand(renameCommand, CancellationToken.None);
             }
 

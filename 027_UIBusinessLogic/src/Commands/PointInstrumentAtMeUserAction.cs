@@ -12,6 +12,7 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.Interfaces.Commands.Base;
 
 namespace UI.BusinessLogic.Commands;
 

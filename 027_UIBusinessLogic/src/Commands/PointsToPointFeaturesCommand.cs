@@ -155,7 +155,7 @@ namespace UI.BusinessLogic.Commands
                     // The feature's current name is given back to the old point, since a nominal
                     // conversion may leave the two names different.
                     var originalname = _replacedToys[ptToDeletionTracker.Key].Name;
-                    new RenameToyCommand(Facade, ptToDeletionTracker.Key, originalname).Do();
+                    new RenameToyCommand(Facade, ptToDeletionTracker.Key, originalname, false).Do();
                 }
                 
             }

@@ -34,13 +34,13 @@ namespace UI.BusinessLogic.Commands
 
         public override void Do(CancellationToken cancelToken = default)
         {
-            HashSet<Thing> thingsToRecompute;
+            HashSet<GARSALIA.Data.Framework.Thing> thingsToRecompute;
             // A null list means every toy that is computable; the hash set drops duplicates.
             if (ComputableToys == null)
             {
-                thingsToRecompute = new HashSet<Thing>(Facade.ViewModelManager.AllToyViewModels.Select(tvm => tvm.GetToy()).Where(t => t is IComputable));
+                thingsToRecompute = new HashSet<GARSALIA.Data.Framework.Thing>(Facade.ViewModelManager.AllToyViewModels.Select(tvm => tvm.GetToy()).Where(t => t is IComputable));
             }
-            else { thingsToRecompute = new HashSet<Thing>(ComputableToys.Cast<Thing>()); }
+            else { thingsToRecompute = new HashSet<GARSALIA.Data.Framework.Thing>(ComputableToys.Cast<GARSALIA.Data.Framework.Thing>()); }
 
             Building.ComputeEngine.MarkDirty(thingsToRecompute, false);
             ((IDirtSweepManager)Facade).DemandSweep(cancelToken);

@@ -90,7 +90,7 @@ namespace UI.BusinessLogic.Commands
 
         public override string Description { get; set; }
 
-        public static List<GDTMatModToy> GetMaterialModifiersFromThing(Thing thing)
+        public static List<GDTMatModToy> GetMaterialModifiersFromThing(GARSALIA.Data.Framework.Thing thing)
         {
             // A null thing gives null, not an empty list; Do would then fail when enumerating it.
             if (thing == null)

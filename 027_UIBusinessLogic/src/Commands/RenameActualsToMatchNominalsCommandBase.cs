@@ -113,7 +113,7 @@ namespace UI.BusinessLogic.Commands
             toyToRename.Name = _originalNames[toyToRename];
             if (!string.Equals(toyToRename.Name, proposedName))
             {
-                var renameCommand = new RenameToyCommand(Facade, toyToRename, proposedName, useTransformedName: true, deleteStaleEntireMeasurement: false, allowArbitraryOverwrite: true);
+                var renameCommand = new RenameToyCommand(Facade, toyToRename, proposedName, false);
                 DoNestedCommand(renameCommand, CancellationToken.None);
                 // Undo is offered only when at least one nested rename ran.
                 _canUndo = true;

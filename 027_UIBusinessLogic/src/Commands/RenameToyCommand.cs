@@ -32,7 +32,7 @@ namespace UI.BusinessLogic.Commands
             }
         }
 
-        public RenameToyCommand(IFacade facade, Toy toy, string newName, bool changedByUser, bool augment, bool syncSpcSamples = true) : base(facade)
+        public RenameToyCommand(IFacade facade, Toy toy, string newName, bool changedByUser = true, bool augment = false, bool syncSpcSamples = true) : base(facade)
         {
             Toy = toy;
             NewName = newName;
@@ -136,7 +136,7 @@ namespace UI.BusinessLogic.Commands
             // Only toys inside the SPC control node are mirrored to the sample nodes.
             if(_syncSPCSamples && Facade.Building.ThingIsInContext(Toy, Facade.SPCManager.ControlNode))
             {
-                IEnumerable<ContextNode> toSync = Facade.SPCManager.GetSPCNodes();
+                IEnumerable<ContextNode> toSync = Facade.SPCManager.GetSPCNodes(false);
 
                 foreach(ContextNode ctx in toSync)
                 {

@@ -15,6 +15,8 @@ using static UI.Localization.CommandStrings;
 using GARSALIA.CAD;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
+using UI.BusinessLogic.Base;
+using UI.Interfaces.Graphics;
 
 namespace UI.BusinessLogic.Commands
 {
@@ -77,7 +79,7 @@ namespace UI.BusinessLogic.Commands
                 return;
             }
 
-            Facade.SelectionManager.ClearComponentSelection(alsoClearParent: true);
+            Facade.SelectionManager.ClearComponentSelection();
 
             var containsMeshes = _facesToEdit.Any(info =>
                 info.SubEntity.Entity.TypeOfEntity == CADModelEntity.EntityType.Mesh);

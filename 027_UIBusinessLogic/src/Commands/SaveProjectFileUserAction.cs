@@ -67,7 +67,7 @@ namespace UI.BusinessLogic.Commands
                 _filePath = saveFileService.FileName;
             }
 
-            var cmd = new SaveProjectFileCommand(Facade, _filePath, toast: false);
+            var cmd = new SaveProjectFileCommand(Facade, _filePath, false);
             await cmd.Run();
             SaveState result = cmd.SaveState;
             // For a read-only target, the user chooses: Retry saves to the same path again, Save
@@ -107,7 +107,7 @@ namespace UI.BusinessLogic.Commands
             }
 
             // Reports the outcome of this attempt; SaveCompleted becomes true only for Ok.
-            SaveProjectFileCommand.ShowSaveErrors(result, _filePath);
+            SaveProjectFileCommand.ShowSaveErrors(result, _filePath, false);
             if (result == SaveState.Ok)
             {
                 SaveCompleted = true;

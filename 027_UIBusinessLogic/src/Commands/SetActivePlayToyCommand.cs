@@ -86,7 +86,7 @@ namespace UI.BusinessLogic.Commands
 				// With no new toy, the primary hud's toy becomes the measurement target without
 				// running an instrument command. That toy may be null when there is no primary
 				// hud.
-				_setTgtCmd = new SetMeasurementTargetCommand(Facade, Facade.InstManager.PrimaryHudModel?.Toy, runInstCmd:false, newModel:false );
+				_setTgtCmd = new SetMeasurementTargetCommand(Facade, Facade.InstManager.PrimaryHudModel?.Toy, null);
 				DoNestedCommand(_setTgtCmd, cancelToken);
 			}
 

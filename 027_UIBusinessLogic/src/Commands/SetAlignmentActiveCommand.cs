@@ -29,7 +29,7 @@ public class SetAlignmentActiveCommand : CommandBase
     public List<Alignment> previouslyActive;
     public Dictionary<Instrument, NScalingTransform> OtherTransforms;
 
-    public SetAlignmentActiveCommand(IFacade facade, Alignment alignment, bool isActive) : base(facade)
+    public SetAlignmentActiveCommand(IFacade facade, Alignment alignment, bool isActive = true) : base(facade)
     {
         Alignment = alignment;
         IsActive = isActive;

@@ -28,7 +28,7 @@ namespace UI.BusinessLogic.Commands
         /// </summary>
         public SetCosmeticPropertyOrFieldInBuildingCommand(IFacade facade, IEnumerable<object> instances,
             string fieldOrPropName, object newValue,
-            IEnumerable<Thing> thingsToRequestDirtSweep) : base(facade, instances, fieldOrPropName, newValue, null)
+            IEnumerable<GARSALIA.Data.Framework.Thing> thingsToRequestDirtSweep) : base(facade, instances, fieldOrPropName, newValue, null)
         {
             // There are times when a thing is passed instead of a toy or there's just no visual to be updated,
             // so safety checks are needed

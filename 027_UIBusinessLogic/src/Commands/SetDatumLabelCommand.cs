@@ -87,7 +87,7 @@ namespace UI.BusinessLogic.Commands
             // independently.
             _setDatumLabel = new SetPropertyOrFieldCommand(
                 Facade, _toyWithDatum.Yield(), "DatumLabel", _newLabel, 
-                ((Toy) _toyWithDatum).Yield().Cast<Thing>());
+                ((Toy) _toyWithDatum).Yield().Cast<GARSALIA.Data.Framework.Thing>());
             DoNestedCommand(_setDatumLabel, cancelToken);
 
             // Blank or whitespace means the toy stops being a datum, so any references to it in

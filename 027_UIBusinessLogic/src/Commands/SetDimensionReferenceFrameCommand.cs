@@ -5,6 +5,7 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 
 namespace UI.BusinessLogic.Commands;
 

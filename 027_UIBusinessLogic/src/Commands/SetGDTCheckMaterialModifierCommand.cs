@@ -6,6 +6,7 @@ using UI.BusinessLogic.Bindables.Components;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -31,7 +31,7 @@ public class SetPointNormalCommand : CommandBase
 
     public override string Description { get; set; } = CommandStrings.Set_Point_Normal;
 
-    public SetPointNormalCommand(IFacade facade, IEnumerable<PointToy> ptToys, NVector3 newNormal, bool clearNormal) : base(
+    public SetPointNormalCommand(IFacade facade, IEnumerable<PointToy> ptToys, NVector3 newNormal, bool clearNormal = false) : base(
         facade)
     {
         ClearNormal = clearNormal;

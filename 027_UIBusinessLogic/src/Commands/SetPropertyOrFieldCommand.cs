@@ -3,6 +3,7 @@ using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
+using UI.Interfaces.Data;
 
 // ReSharper disable once CheckNamespace - It's more convenient to not have this inside of the namespace above pragma warning disable IDE0130 // Namespace does not match folder structure
 namespace UI.BusinessLogic.Commands
@@ -25,7 +26,7 @@ namespace UI.BusinessLogic.Commands
         /// <summary>
         /// The thing we ask the data model to run an extra sweep on!
         /// </summary>
-        protected readonly List<Thing> _toRequestDirtSweepAfterChange;
+        protected readonly List<GARSALIA.Data.Framework.Thing> _toRequestDirtSweepAfterChange;
 
         public override Exception CanExecuteException
         {
@@ -66,12 +67,12 @@ namespace UI.BusinessLogic.Commands
         /// <param name="fieldOrPropName">The name of the field or property.</param>
         /// <param name="newValue">The new value. If value type it must be equal or greater precision than the field/property you are modifying</param>
         /// <param name="thingsToRequestDirtSweep">optional, thing to mark dirty and request a dirt sweep later. Only provide this if you are changing a value inside of something. It's so we know to mark the toy dirty for compute later.</param>
-        public SetPropertyOrFieldCommand(IFacade facade, IEnumerable<object> instances, string fieldOrPropName, object newValue, IEnumerable<Thing> thingsToRequestDirtSweep = null)
+        public SetPropertyOrFieldCommand(IFacade facade, IEnumerable<object> instances, string fieldOrPropName, object newValue, IEnumerable<GARSALIA.Data.Framework.Thing> thingsToRequestDirtSweep = null)
             : base(facade)
         {
             // A caller's List<Thing> is reused as is rather than copied; a null argument becomes
             // an empty list so later Any() checks never see null.
-            var things = thingsToRequestDirtSweep as List<Thing> ?? (thingsToRequestDirtSweep == null ? new List<Thing>() : thingsToRequestDirtSweep.ToList());
+            var things = thingsToRequestDirtSweep as List<GARSALIA.Data.Framework.Thing> ?? (thingsToRequestDirtSweep == null ? new List<GARSALIA.Data.Framework.Thing>() : thingsToRequestDirtSweep.ToList());
 
             var tempInsts = instances as IList<object> ?? (instances == null ? null : instances.ToList()) ?? new List<object>();
 
@@ -108,7 +109,7 @@ namespace UI.BusinessLogic.Commands
         /// <param name="fieldOrPropName">The name of the field or property.</param>
         /// <param name="newValue">The new value. If value type it must be equal or greater precision than the field/property you are modifying</param>
         /// <param name="thingToRequestDirtSweep">optional, thing to mark dirty and request a dirt sweep later. Only provide this if you are changing a value inside of something. It's so we know to mark the toy dirty for compute later.</param>
-        public SetPropertyOrFieldCommand(IFacade facade, object instance, string fieldOrPropName, object newValue, Thing thingToRequestDirtSweep)
+        public SetPropertyOrFieldCommand(IFacade facade, object instance, string fieldOrPropName, object newValue, GARSALIA.Data.Framework.Thing thingToRequestDirtSweep = null)
             : this(facade, instance.Yield(), fieldOrPropName, newValue, thingToRequestDirtSweep?.Yield()) { }
 
         /// <summary>
@@ -134,7 +135,7 @@ namespace UI.BusinessLogic.Commands
             get { return _instances; }
         }
 
-        public List<Thing> ToRequestDirtSweepAfterChange
+        public List<GARSALIA.Data.Framework.Thing> ToRequestDirtSweepAfterChange
         {
             get { return _toRequestDirtSweepAfterChange; }
         }
@@ -200,7 +201,7 @@ namespace UI.BusinessLogic.Commands
         {
             // Deletion targets the holders of each toy (WhoHoldsMe), not the toys themselves, and
             // is run as a nested command so Undo can reverse it.
-            DoNestedCommand(new DeleteCommand(Facade, toys.SelectMany(t => t.WhoHoldsMe),DeletionMode.DeleteAll) { DeleteSpawnedFromCompute = true });  
+            DoNestedCommand(new DeleteCommand(Facade, toys.SelectMany(t => t.WhoHoldsMe),DeletionMode.DeleteAll) { DeleteSpawnedFromCompute = true }, CancellationToken.None);  
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Threading;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Fitting.Geometry.SlotExtraction;
+using static GARSALIA.Fitting.Geometry.SlotExtraction;
 using UI.Interfaces.Data;
 using UI.Localization;
 using System;

@@ -2,6 +2,7 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Data.Framework;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -19,6 +19,7 @@ using UI.Injection;
 using UI.Injection.Services.Interfaces;
 using GARSALIA.Core;
 using UI.BusinessLogic.ViewModels.Toys;
+using UI.BusinessLogic.Helpers;
 
 namespace UI.BusinessLogic.Commands
 {
@@ -161,7 +162,7 @@ namespace UI.BusinessLogic.Commands
         /// Returns a command marked save-only with its file name set, or null when there are no
         /// toys or the user cancels the dialog. The command is returned, not run.
         /// </summary>
-        public static ICommandBase SaveReportForToys( IFacade facade, ReportToy reportToy, PlayToys.SaveBehaviorOption saveBehavior, string reportFileName = "" )
+        public static ICommandBase SaveReportForToys( IFacade facade, ReportToy reportToy, ViewModels.Toys.PlayToys.SaveBehaviorOption saveBehavior, string reportFileName = "" )
         {
             var reportCommand = PrepareReportCommand( facade, reportToy.Yield() );
             if( reportCommand == null )
@@ -185,9 +186,9 @@ namespace UI.BusinessLogic.Commands
 
             // Overwrite keeps the chosen name as is; any other option lets the name be adjusted
             // for that behaviour.
-            if( !saveBehavior.Equals( PlayToys.SaveBehaviorOption.Overwrite ) )
+            if( !saveBehavior.Equals( ViewModels.Toys.PlayToys.SaveBehaviorOption.Overwrite ) )
             {
-                reportFileName = PlayToys.PlayToyExtensions.AugmentFileNameForSaveBehavior( saveBehavior, reportFileName );
+                reportFileName = ViewModels.Toys.PlayToys.PlayToyExtensions.AugmentFileNameForSaveBehavior( saveBehavior, reportFileName );
             }
 
             reportCommand.ReportFileName = reportFileName;

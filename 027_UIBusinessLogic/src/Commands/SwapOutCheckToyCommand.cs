@@ -150,7 +150,7 @@ namespace UI.BusinessLogic.Commands
             if (_deleteNewCheck == null)
             {
                 _deleteNewCheck = new DeleteCommand(Facade, NewCheck.GetFirstHolderOfMe().Yield());
-                DoNestedCommand(_deleteNewCheck);
+                DoNestedCommand(_deleteNewCheck, CancellationToken.None);
             }
             else
                 _deleteNewCheck.Redo();

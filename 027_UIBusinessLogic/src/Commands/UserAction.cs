@@ -37,7 +37,7 @@ public abstract class UserAction : AsyncDelegateCommand, IUserAction, IMenuUserA
 
     protected readonly List<Func<bool>> _canExecutes = [];
 
-    protected UserAction() : base()
+    protected UserAction() : base(null)
     {
         // Both the base checks and every registered subscription check must pass; the list is
         // filled later by OnFacadeChanged.

@@ -19,7 +19,7 @@ namespace UI.BusinessLogic.DisplayProperties
     {
         private bool? _displayValue;
 
-        public BoolValue(Func<string> label, DisplayPropertyTooltip tooltip) : base(label, tooltip)
+        public BoolValue(Func<string> label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None) : base(label, tooltip)
         {
         }
 
@@ -83,7 +83,7 @@ namespace UI.BusinessLogic.DisplayProperties
         protected string _buttonLabel;
 
         public ButtonValue(Func<string> labelFunc, Func<string> buttonLabelFunc,
-            DisplayPropertyTooltip tooltip, HorizontalAlignment horizontalAlignment = HorizontalAlignment.Left) :
+            DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, HorizontalAlignment horizontalAlignment = HorizontalAlignment.Left) :
             base(labelFunc, tooltip)
         {
             _buttonLabelFunc = buttonLabelFunc;
@@ -175,7 +175,7 @@ namespace UI.BusinessLogic.DisplayProperties
         public bool MergeOnRefresh { get; set; } = true;
 
         public CollectionValue(Func<IEnumerable<TOption>> listDataSource, Func<TOption> currentItemDataSource,
-            Func<bool> enabledCheck, string label, DisplayPropertyTooltip tooltip, Func<object, string> namer = null,
+            Func<bool> enabledCheck, string label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, Func<object, string> namer = null,
             Predicate<object> optionalFilter = null, string itemtemplate = null) :
             base(() => label, tooltip)
         {
@@ -342,7 +342,7 @@ namespace UI.BusinessLogic.DisplayProperties
         private object _displayValue;
         protected bool _isPaletteOpen;
 
-        public ColorValue(bool showAlpha, Func<string> label, DisplayPropertyTooltip tooltip) : base(label, tooltip)
+        public ColorValue(bool showAlpha, Func<string> label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None) : base(label, tooltip)
         {
             ShowAlpha = showAlpha;
         }

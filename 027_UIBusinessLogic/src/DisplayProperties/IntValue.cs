@@ -22,7 +22,7 @@ namespace UI.BusinessLogic.DisplayProperties
 		private int? _displayValue;
 		private string _proposedValue;
 
-		public IntValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip tooltip, bool isReadOnly = false) 
+		public IntValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, bool isReadOnly = false) 
 			: base(facade, label, tooltip, isReadOnly)
 		{
 			// By default any int is accepted; callers narrow the range.

@@ -17,9 +17,12 @@ namespace UI.BusinessLogic.DisplayProperties
 		private bool _hasFocus;
 		protected string _proposedValue;
 
-		public LengthValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip, bool readOnly = false)
+		public LengthValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip = DisplayPropertyTooltip.None, bool readOnly = false, bool canBeNegative = true)
 			: base(facade, label, toolTip, readOnly)
-		{ }
+		{
+			if (!canBeNegative)
+				MinValue = 0;
+		}
 
 		public override bool HasFocus
 		{

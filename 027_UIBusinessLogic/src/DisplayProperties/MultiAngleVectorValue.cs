@@ -36,7 +36,7 @@ namespace UI.BusinessLogic.DisplayProperties
 
         #region Public Methods
 
-        public MultiAngleVectorValue(IFacade facade, IEnumerable<AngleVectorValue> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel) : base(() => facade)
+        public MultiAngleVectorValue(IFacade facade, IEnumerable<AngleVectorValue> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel) : base(() => facade, null, DisplayPropertyTooltip.None)
         {
             Panel = panel;
             // Reuses the caller's list when it already is one, so later changes to that list are

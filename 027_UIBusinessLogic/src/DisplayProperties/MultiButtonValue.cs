@@ -9,7 +9,7 @@ using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Managers;
-using GenWpf = GenericWpf;
+using GenWpf = UI.BusinessLogic.DisplayProperties;
 
 
 namespace UI.BusinessLogic.DisplayProperties

@@ -95,7 +95,7 @@ public sealed class MultiColorValue : ColorValue, IMultiValue
             multiCommand.Runner = commands.First().Runner;
             return multiCommand;
         };
-        this.IsPaletteOpen = this._values.Define(v => v.IsPaletteOpen, firstVal: false);
+        this.IsPaletteOpen = this._values.Define(v => v.IsPaletteOpen, avoidNull: false);
     }
 
     /// <inheritdoc />

@@ -23,6 +23,17 @@ namespace UI.BusinessLogic.DisplayProperties
         /// </summary>
         public Func<IMultiPanel> Panel { get; }
 
+        /// <summary>
+        /// Edits the same iterator property of several items through one combined display property.
+        /// </summary>
+        public MultiLengthIterator(IFacade facade, IEnumerable<LengthIterator> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel)
+            : base(() => facade, new MultiLengthValue(facade, valuesIn.Select(i => i.DisplayProperty).ToList(), data, panel), null)
+        {
+            Panel = panel;
+            StepSizeFunction = valuesIn.First().StepSizeFunction;
+            _handler = new MultiIteratorHandler<double, double?, LengthValue, LengthIterator>(valuesIn.Select(i => i.DisplayProperty), this, facade);
+        }
+
         /// <inheritdoc />
         public override ICommand OnDragStarted => _handler.OnDragStarted;
 
@@ -67,6 +78,17 @@ namespace UI.BusinessLogic.DisplayProperties
         /// Function that will resolve the IMultiPanel containing this MultiValue - needed on user changes
         /// </summary>
         public Func<IMultiPanel> Panel { get; }
+
+        /// <summary>
+        /// Edits the same iterator property of several items through one combined display property.
+        /// </summary>
+        public MultiScaleIterator(IFacade facade, IEnumerable<ScaleIterator> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel)
+            : base(() => facade, new MultiScaleValue(facade, valuesIn.Select(i => i.DisplayProperty).ToList(), data, panel), null)
+        {
+            Panel = panel;
+            StepSizeFunction = valuesIn.First().StepSizeFunction;
+            _handler = new MultiIteratorHandler<double, double?, ScaleValue, ScaleIterator>(valuesIn.Select(i => i.DisplayProperty), this, facade);
+        }
         /// <inheritdoc />
         public override ICommand OnDragStarted => _handler.OnDragStarted;
 
@@ -108,6 +130,17 @@ namespace UI.BusinessLogic.DisplayProperties
         /// </summary>
         public Func<IMultiPanel> Panel { get; }
 
+        /// <summary>
+        /// Edits the same iterator property of several items through one combined display property.
+        /// </summary>
+        public MultiUnitlessIterator(IFacade facade, IEnumerable<UnitlessIterator> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel)
+            : base(() => facade, new MultiUnitlessValue(facade, valuesIn.Select(i => i.DisplayProperty).ToList(), data, panel), null)
+        {
+            Panel = panel;
+            StepSizeFunction = valuesIn.First().StepSizeFunction;
+            _handler = new MultiIteratorHandler<double, double?, UnitlessValue, UnitlessIterator>(valuesIn.Select(i => i.DisplayProperty), this, facade);
+        }
+
         /// <inheritdoc />
         public override ICommand OnDragStarted => _handler.OnDragStarted;
 
@@ -146,6 +179,17 @@ namespace UI.BusinessLogic.DisplayProperties
         /// Function that will resolve the IMultiPanel containing this MultiValue - needed on user changes
         /// </summary>
         public Func<IMultiPanel> Panel { get; }
+
+        /// <summary>
+        /// Edits the same iterator property of several items through one combined display property.
+        /// </summary>
+        public MultiIntIterator(IFacade facade, IEnumerable<IntIterator> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel)
+            : base(() => facade, new MultiIntValue(facade, valuesIn.Select(i => i.DisplayProperty).ToList(), data, panel), null)
+        {
+            Panel = panel;
+            StepSizeFunction = valuesIn.First().StepSizeFunction;
+            _handler = new MultiIteratorHandler<int, int?, IntValue, IntIterator>(valuesIn.Select(i => i.DisplayProperty), this, facade);
+        }
 
         /// <inheritdoc />
         public override ICommand OnDragStarted => _handler.OnDragStarted;

@@ -19,7 +19,7 @@ namespace UI.BusinessLogic.DisplayProperties
 		public new Func<IMultiPanel> Panel { get; }
 
 		public MultiPercentageValue(IFacade facade, IEnumerable<PercentageValue> valuesIn, IEnumerable<object> data, Func<IMultiPanel> panel)
-			: base(() => facade, () => valuesIn.FirstOrDefault()?.Label, DisplayPropertyTooltip.None, showProgressBar: true, updateAllPropertiesWhenChanged: true)
+			: base(() => facade, () => valuesIn.FirstOrDefault()?.Label, DisplayPropertyTooltip.None, showProgressBar: true)
 		{
 			Panel = panel;
 			IList<PercentageValue> values = valuesIn as IList<PercentageValue> ?? valuesIn.ToList();

@@ -19,10 +19,10 @@ namespace UI.BusinessLogic.DisplayProperties
     {
         public IEnumerable<ISelectableObject> Values => MultiValueHelper.GetValues<ISelectableObject>(this, Data, Property);
 
-        public MultiSelectableValue(IFacade facade, IEnumerable<ISelectableObject> valuesIn, IEnumerable<object> data,
-            Func<IMultiPanel> panel)
-            : base(() => facade, () => valuesIn.FirstOrDefault()?.Label, () => true, () => true, () => null, new List<object>(), DisplayPropertyTooltip.None)
+        public MultiSelectableValue(PropertyInfo prop, IEnumerable<object> data, Func<IMultiPanel> panel)
+            : base(true, null, null, null, DisplayPropertyTooltip.None)
         {
+            Property = prop;
             Data = data;
             Panel = panel;
 
@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.DisplayProperties
 
             // Offers only options every item has; for example lists {A,B,C} and {B,C,D} give
             // {B,C}. The watermark is put first when selections differ so the combo can show it.
-            AvailableOptionsList_Func = () =>
+            _backingListSource = () =>
             {
                 var options = Values.First().AvailableOptionsList.ToList();
                 foreach (var obj in options.ToList())
@@ -74,7 +74,7 @@ namespace UI.BusinessLogic.DisplayProperties
 
             // The watermark entry is shown as itself; other options take the first item's name, or
             // the default name if that is null.
-            DisplayValueLabelFunc_Func = obj =>
+            NamerFunc = obj =>
             {
                 if (obj?.ToString() == WatermarkText) return WatermarkText;
                 return Values.First().GenericOptionName(obj) ?? DefaultOptionName(obj);

@@ -93,17 +93,17 @@ namespace UI.BusinessLogic.DisplayProperties
                     rotzVent.Add(valRotZ);
 
                     if (!RepresentsDifferentValues)
-                        RepresentsDifferentValues = !valX.IsEqualWithinTolerance(xComp);
+                        RepresentsDifferentValues = !((double?)valX).IsEqualWithinTolerance(xComp);
                     if (!RepresentsDifferentValues2)
-                        RepresentsDifferentValues2 = !valY.IsEqualWithinTolerance(yComp);
+                        RepresentsDifferentValues2 = !((double?)valY).IsEqualWithinTolerance(yComp);
                     if (!RepresentsDifferentValues3)
-                        RepresentsDifferentValues3 = !valZ.IsEqualWithinTolerance(zComp);
+                        RepresentsDifferentValues3 = !((double?)valZ).IsEqualWithinTolerance(zComp);
                     if (!RepresentsDifferentValues4)
-                        RepresentsDifferentValues4 = !valRotX.IsEqualWithinTolerance(x);
+                        RepresentsDifferentValues4 = !((double?)valRotX).IsEqualWithinTolerance(x);
                     if (!RepresentsDifferentValues5)
-                        RepresentsDifferentValues5 = !valRotY.IsEqualWithinTolerance(y);
+                        RepresentsDifferentValues5 = !((double?)valRotY).IsEqualWithinTolerance(y);
                     if (!RepresentsDifferentValues6)
-                        RepresentsDifferentValues6 = !valRotZ.IsEqualWithinTolerance(z);
+                        RepresentsDifferentValues6 = !((double?)valRotZ).IsEqualWithinTolerance(z);
                 }
 
                 // An empty set means no item had a transform, so the result is null.

@@ -13,7 +13,7 @@ namespace UI.BusinessLogic.DisplayProperties
 	public class PercentageValue : DoubleBuildingValue<DisplayPercentage>
 	{
 		public override double MaxValue { get; set; } = 100;
-		public PercentageValue(Func<IFacade?> facade, Func<string?>? label, DisplayPropertyTooltip tooltip, bool readOnly = true, bool showProgressBar = true) : base(facade, label, tooltip, readOnly)
+		public PercentageValue(Func<IFacade?> facade, Func<string?>? label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, bool readOnly = true, bool showProgressBar = true) : base(facade, label, tooltip, readOnly)
 		{
 			ShowProgressBar = showProgressBar;
 		}

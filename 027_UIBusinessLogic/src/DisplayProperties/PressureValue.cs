@@ -1,3 +1,8 @@
+using System.Diagnostics;
+using GARSALIA.Data.Metrology;
+using UI.Interfaces.Data;
+using UI.Localization;
+
 namespace UI.BusinessLogic.DisplayProperties;
 
 /// <summary>

@@ -1,3 +1,5 @@
+using GARSALIA.Data.Metrology;
+using UI.Interfaces.Data;
 using NAngleVector = GARSALIA.Core.NAngleVector;
 using NVector3 = GARSALIA.Core.NVector3;
 

@@ -1,10 +1,15 @@
+using System.Collections.Specialized;
+using UI.Interfaces.Commands.Base;
+using UI.Interfaces.Data;
+using UI.Settings;
+
 namespace UI.BusinessLogic.DisplayProperties;
 
 /// <summary>
 /// Drop-down style value: options come from a source function, the selection from DataSource, and
 /// user changes run a command.
 /// </summary>
-public class SelectableValue<T> : EditableDataValue<T, T>, ISelectableValue<T>
+public class SelectableValue<T> : EditableDataValue<T, T>, ISelectableValue<T>, ISelectableObject
 {
     private readonly bool _backingListCanChange;
     protected Func<IEnumerable<T>> _backingListSource;
@@ -20,7 +25,7 @@ public class SelectableValue<T> : EditableDataValue<T, T>, ISelectableValue<T>
         Func<IEnumerable<T>> optionSource,
         Func<T> dataSource,
         Func<string> label,
-        DisplayPropertyTooltip tooltip,
+        DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None,
         Func<bool> enabledFunc = null,
         Func<T, string> namer = null,
         Func<T, T, bool> equality = null,

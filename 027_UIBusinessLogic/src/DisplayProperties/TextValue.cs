@@ -15,7 +15,7 @@ namespace UI.BusinessLogic.DisplayProperties;
 [DebuggerDisplay("{BindableText}")]
 public class TextValue : TextEntryValue<string, string>, ITextValue
 {
-    public TextValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip tooltip, bool isReadOnly = false) : base(facade, label, tooltip, isReadOnly)
+    public TextValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, bool isReadOnly = false) : base(facade, label, tooltip, isReadOnly)
     {
     }
 

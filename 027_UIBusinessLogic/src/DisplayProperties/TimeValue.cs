@@ -14,7 +14,7 @@ namespace UI.BusinessLogic.DisplayProperties
     public class TimeValue : DoubleBuildingValue<DisplayTime>
     {
         #region Constructors ----------------------------------------
-        public TimeValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip, bool readOnly = false)
+        public TimeValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip = DisplayPropertyTooltip.None, bool readOnly = false)
             : base(facade, label, toolTip, readOnly)
         {
         }

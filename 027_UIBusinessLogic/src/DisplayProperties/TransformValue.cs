@@ -580,7 +580,7 @@ namespace UI.BusinessLogic.DisplayProperties
         /// is unchanged, no field holds an error and the selection values do not differ. Throws if
         /// the component does not match the kind of change.
         /// </summary>
-        public DisplayTransform CheckForValidEntry(double parsedValue, bool isTranslationChange, NVector3.Component transComponent, NAngleVector.Component angComponent)
+        public DisplayTransform CheckForValidEntry(double parsedValue, bool isTranslationChange, NVector3.Component transComponent = NVector3.Component.X, NAngleVector.Component angComponent = NAngleVector.Component.None)
         {
             double oldValue;
             bool differentValues;

@@ -17,6 +17,7 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
 using Localization;
+using Strings = UI.Localization.Strings;
 
 /// <summary>
 /// Whole-number text field. Entered text is parsed as an integer expression, checked against

@@ -17,6 +17,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
 using Helpers;
 using Localization;
+using Strings = UI.Localization.Strings;
 using Prism.Commands;
 
 /// <summary>
@@ -33,7 +34,7 @@ public class UnitlessValue : DoubleBuildingValue<DisplayUnitless>
 
     #region Constructor
 
-    public UnitlessValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip,
+    public UnitlessValue(Func<IFacade> facade, Func<string> label, DisplayPropertyTooltip toolTip = DisplayPropertyTooltip.None,
         bool readOnly = false, int lengthPrecision = -1)
         : base(facade, label, toolTip, readOnly)
     {

@@ -1,3 +1,4 @@
+using UI.BusinessLogic.Bindables.Components;
 namespace UI.BusinessLogic.Factory;
 
 using Helpers;

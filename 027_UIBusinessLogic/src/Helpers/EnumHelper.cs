@@ -38,6 +38,10 @@ using GARSALIA.Core.Sight.ViewModels;
 using GARSALIA.Data.Metrology.Constructions;
 using PropertyStrings = UI.Localization.PropertyStrings;
 using StandardCurve = GARSALIA.Data.Metrology.StandardCurve;
+using PresetView = GARSALIA.Graphics.PresetView;
+using PhysicalToys = UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
+using PlayToys = UI.BusinessLogic.ViewModels.Toys.PlayToys;
+using MetrologyBuilding_Toys = GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables;
 
 namespace UI.BusinessLogic.Helpers

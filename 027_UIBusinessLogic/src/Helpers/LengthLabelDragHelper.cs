@@ -82,6 +82,23 @@ public class LengthLabelDragHelper : LabelDragHelper
         return GetDimensionFrameAdjustedForUserRotation_Internal(dimLength, LabelPlaneRotation);
     }
 
+    /// <summary>
+    /// The dimension line PtA-PtB moved sideways to pass through the label; null without a
+    /// length dimension or a label position.
+    /// </summary>
+    public Line GetDimensionLineOffsetForLabel()
+    {
+        if (GetDimensionableCharacteristic(_facade, _toy, _obIdx) is not DimensionableCharacteristicLength length
+            || !LabelPositionInDimensionFrame.IsValid())
+            return null;
+        var label = GetDimensionFrameAdjustedForUserRotation(length) * LabelPositionInDimensionFrame;
+        var dir = length.PtB - length.PtA;
+        var lenSq = dir.Dot(dir);
+        var along = lenSq > 0 ? dir * ((label - length.PtA).Dot(dir) / lenSq) : new NVector3(0, 0, 0);
+        var offset = label - length.PtA - along;
+        return new Line(length.PtA + offset, length.PtB + offset);
+    }
+
     private static NTransform GetDimensionFrameAdjustedForUserRotation_Internal(DimensionableCharacteristicLength dimLength, double labelPlaneRotation)
     {
         var frame = dimLength.Frame.MakeCopy();

@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.Helpers
             this._soundQueue.Enqueue(new SoundStagePacketStopContinuousTone());
         }
 
-        public void PlaySoundFile(string soundFile, double volume)
+        public void PlaySoundFile(string soundFile, double volume = 1.0)
         {
             this._soundQueue.Enqueue(new SoundStagePacketPlaySoundFile
                 {soundFile = soundFile, volume = volume});

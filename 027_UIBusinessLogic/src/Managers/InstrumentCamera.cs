@@ -20,6 +20,7 @@ using UI.Interfaces.REST;
 using UI.Injection;
 using UI.Settings;
 using UI.Settings.Base;
+using GARSALIA.Instruments.PluginSupport;
 
 namespace UI.BusinessLogic.Managers
 {

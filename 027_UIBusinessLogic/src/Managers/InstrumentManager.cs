@@ -92,7 +92,7 @@ namespace UI.BusinessLogic.Managers
             this.Facade.ViewModelManager.AllToyViewModelsOfType<IInstrumentToyViewModel>().Where(vm => vm.Connected).ToList();
 
         /// <summary>Constructor</summary>
-        public InstrumentManager(IFacade facade) : base(logDisposeCalls: true, facade: facade)
+        public InstrumentManager(IFacade facade) : base(facade: facade)
         {
             InstrumentCamera = new InstrumentCamera(facade);
             Load();

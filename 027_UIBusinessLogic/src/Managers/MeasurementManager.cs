@@ -27,6 +27,8 @@ namespace UI.BusinessLogic.Managers
 
         protected IProjectionSettings _projectionSettings;
         protected readonly IFacade _facade;
+
+        protected IFacade Facade => _facade;
         protected bool _nextFeatureNameControlIsEnabled;
         protected ITextValue _nextFeatureNameDisplay;
 
@@ -84,7 +86,7 @@ namespace UI.BusinessLogic.Managers
                 // and OnUserChanged reads BuildingValue back from the cached field.
                 return _nextFeatureNameDisplay ??= _nextFeatureNameDisplay = 
                     new TextValue(() => _facade, () => PropertyStrings.Next_Feature_Name,
-                            DisplayPropertyTooltip.None, AllowFocusForHighlightAndReadOnly: false)
+                            DisplayPropertyTooltip.None)
                     {
                         DataSource = () => NextFeatureName,
                         ValidChange = (proposedName) =>

@@ -25,9 +25,17 @@ namespace UI.BusinessLogic.Mapping
         /// matter since it's only being used to sort fields in relation to each other.
         /// Although, if it has a 'Group', this will be used to sort it within the Group.
         /// </param>
-        public CompositeAttribute(CompositeGroup group = CompositeGroup.None, string overriddenTemplate = null, int order = 1000, bool intersectable=true)
+        public CompositeAttribute(CompositeGroup group = CompositeGroup.None, string overriddenTemplate = null, int order = 1000, bool intersectable=true,
+            int sortIndex = 1000, int relativeOrder = 1000, string template = null, bool isTransient = false, bool liveUpdate = false,
+            bool major = false, bool addSeparatorOnTop = false)
         {
             Group = group;
+            order = order != 1000 ? order : sortIndex != 1000 ? sortIndex : relativeOrder;
+            overriddenTemplate ??= template;
+            IsTransient = isTransient;
+            LiveUpdate = liveUpdate;
+            Major = major;
+            AddSeparatorOnTop = addSeparatorOnTop;
             // When no template is given, the template is read from the TemplateAttribute key on
             // the group's enum member. It may stay null if that member has none.
             Template = overriddenTemplate ?? GARSALIA.Core.EnumHelper.GetAttribute<TemplateAttribute, CompositeGroup>(group)?.Key;
@@ -68,6 +76,18 @@ namespace UI.BusinessLogic.Mapping
         /// This bool is for determining if the object isnt involved in the overall intersection and should be evaluated on its own to see what free & overconstrained stuff is.
         /// </summary>
         public bool Intersectable { get; set; }
+
+        /// <summary>Whether the composite is rebuilt each time instead of kept.</summary>
+        public bool IsTransient { get; set; }
+
+        /// <summary>Whether edits apply while typing.</summary>
+        public bool LiveUpdate { get; set; }
+
+        /// <summary>Whether this is the main composite of its group.</summary>
+        public bool Major { get; set; }
+
+        /// <summary>Whether a separator is drawn above the composite.</summary>
+        public bool AddSeparatorOnTop { get; set; }
     }
 
 }

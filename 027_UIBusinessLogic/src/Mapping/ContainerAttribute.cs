@@ -20,13 +20,15 @@ namespace UI.BusinessLogic.Mapping
         /// matter since it's only being used to sort fields in relation to each other.
         /// Although, if it has a 'Group', this will be used to sort it within the Group.</param>
         /// <param name="preferedTemplate">This is to choose when you want something to DataTemplate to make</param>
-        public ContainerAttribute(Group self, Group parent = Group.None, int order = 1000, string preferedTemplate = null, bool noExpander = false)
+        public ContainerAttribute(Group self, Group parent = Group.None, int order = 1000, string preferedTemplate = null, bool noExpander = false,
+            int priority = 1000, bool isCollapsible = true, bool isDrillableContainer = true)
         {
             Self = self;
             Parent = parent;
-            Order = order;
+            Order = order != 1000 ? order : priority;
             PreferedTemplate = preferedTemplate;
-            NoExpander = noExpander;
+            NoExpander = noExpander || !isCollapsible;
+            IsDrillableContainer = isDrillableContainer;
         }
 
         /// <summary>
@@ -57,6 +59,9 @@ namespace UI.BusinessLogic.Mapping
         /// Don't add the container as a thing that can be expanded. This is mainly done because the header is taking care of it.
         /// </summary>
         public bool NoExpander { get; set; }
+
+        /// <summary>Whether the container can be drilled into.</summary>
+        public bool IsDrillableContainer { get; set; }
 
         /// <inheritdoc />
         public bool Equals(ContainerAttribute second)

@@ -78,7 +78,7 @@ public static class MapHelper
             {
                 var processedProps = properties.Properties
                     .Select(p => new { p, attr = p.Value as PropertyAttribute })
-                    .Select(a => new { a, hasComposite = (a.attr!.Composite != CompositeType.Values.VALUE_NONE) })
+                    .Select(a => new { a, hasComposite = (a.attr!.Composite != CompositeGroup.None) })
                     .Select(a => new { val = a, matchedCompositeAttr = parentCompositeAttrs?.FirstOrDefault(c => c.Group == a.a.attr!.Composite) ?? typeCompositeAttrs.FirstOrDefault(i => i.Group == a.a.attr!.Composite) })
                     .Where(a => !removeNonintersectable || a.val.a.attr!.Intersectable)
                     .Where(a => !a.val.a.attr!.Hide && !(a.val.a.attr.HideWhenDrillDiscovered && drilling))
@@ -124,7 +124,7 @@ public static class MapHelper
                     // A drillable with a group opens a default container for the nested fields;
                     // CurrentDefaultContainerComplete closes it after the recursion, so the two
                     // calls must stay paired.
-                    if(prop.attr!.Group != PropertyGroup.Values.GROUP_NONE)
+                    if(prop.attr!.Group != Group.None)
                         map.SetCurrentDefaultContainerWithGroup(prop.attr.Group);
                     
                     var compAttrs = prop.compAttrs;
@@ -139,7 +139,7 @@ public static class MapHelper
                     // HideWhenDrillDiscovered, and keeps the top-level intersectability rule.
                     FillMap(new List<object>{prop.value!}, ref map, removeNonintersectable, compAttrs, true);
 
-                    if (prop.attr.Group != PropertyGroup.Values.GROUP_NONE)
+                    if (prop.attr.Group != Group.None)
                         map.CurrentDefaultContainerComplete();
 
                 }

@@ -29,8 +29,29 @@ namespace UI.BusinessLogic.Mapping
                                  [Localizable(false)]string template = null,
                                  CompositeGroup compositeGroup = CompositeGroup.None,
                                  bool hide = false,
-                                 bool hideWhenDrillDiscovered = false)
+                                 bool hideWhenDrillDiscovered = false,
+                                 int sortIndex = 1000, int sortOrder = 1000, int priority = 1000, int orderedGroup = 1000, int computeOrder = 1000,
+                                 string preferedTemplate = null, string preferredTemplate = null, string templateName = null,
+                                 string styleKey = null, string preferredView = null, string labelResource = null,
+                                 CompositeGroup composite = CompositeGroup.None, CompositeGroup compositeAssignment = CompositeGroup.None,
+                                 bool intersect = true, bool editable = true, bool mapEditable = true, bool isReadOnly = false,
+                                 bool canLoad = false, bool canShow = true, bool canSetMultiple = false, bool aggregateResult = true,
+                                 bool shouldNotify = false, bool isWaterfallProperty = false, int tabOrder = 1000, int colMinWidth = 0)
         {
+            // The other names are aliases the callers use for order, template, composite and intersectable.
+            order = new[] { order, sortIndex, sortOrder, priority, orderedGroup, computeOrder }.FirstOrDefault(o => o != 1000, 1000);
+            template ??= preferedTemplate ?? preferredTemplate ?? templateName ?? styleKey ?? preferredView ?? labelResource;
+            compositeGroup = compositeGroup != CompositeGroup.None ? compositeGroup : composite != CompositeGroup.None ? composite : compositeAssignment;
+            intersectable &= intersect;
+            Editable = editable && mapEditable && !isReadOnly;
+            CanLoad = canLoad;
+            CanShow = canShow;
+            CanSetMultiple = canSetMultiple;
+            AggregateResult = aggregateResult;
+            ShouldNotify = shouldNotify;
+            IsWaterfallProperty = isWaterfallProperty;
+            TabOrder = tabOrder;
+            ColMinWidth = colMinWidth;
             // The defaults place the property in no group or composite, let it take part in
             // intersection, and give it a middle sort order of 1000 so explicit orders can come
             // before or after it.
@@ -83,6 +104,39 @@ namespace UI.BusinessLogic.Mapping
         /// Hides this property when at least 1 feature is discovered.
         /// </summary>
         public bool HideWhenDrillDiscovered { get; set; }
+
+        /// <summary>Whether the property panel may edit the value.</summary>
+        public bool Editable { get; set; }
+
+        /// <summary>Whether the value is loaded from a stored template.</summary>
+        public bool CanLoad { get; set; }
+
+        /// <summary>Whether the property is shown.</summary>
+        public bool CanShow { get; set; }
+
+        /// <summary>Whether a value may be set on several selected items at once.</summary>
+        public bool CanSetMultiple { get; set; }
+
+        /// <summary>Whether the value of several selected items is aggregated into one.</summary>
+        public bool AggregateResult { get; set; }
+
+        /// <summary>Whether a change raises a notification.</summary>
+        public bool ShouldNotify { get; set; }
+
+        /// <summary>Whether the value flows down to the dependent items.</summary>
+        public bool IsWaterfallProperty { get; set; }
+
+        /// <summary>Keyboard tab order.</summary>
+        public int TabOrder { get; set; }
+
+        /// <summary>Minimal width of the value column.</summary>
+        public int ColMinWidth { get; set; }
+
+        /// <summary>Whether the property is browsable in the panel.</summary>
+        public bool IsBrowsable { get; set; } = true;
+
+        /// <summary>Whether the property can be picked in a selection.</summary>
+        public bool AvailableForSelection { get; set; }
     }
 
 }

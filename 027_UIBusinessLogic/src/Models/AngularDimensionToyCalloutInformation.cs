@@ -44,7 +44,7 @@ namespace UI.BusinessLogic.Models
             var cdto = dto as DimensionableCharacteristicLength;
             if (cdto != null)
             {
-                var helper = new LengthLabelDragHelper(vm.Facade, dim, DimensionController.Main, cdto);
+                var helper = new LengthLabelDragHelper(vm.Facade, dim, (int)cdto.ID, cdto);
                 return LinearDimensionToyCalloutInformation.GetAnchorPosition(customAnchor, helper);
             }
 

@@ -35,7 +35,7 @@ namespace UI.BusinessLogic.Models
                 return NVector3.Invalid;
 
             var dragHelper =
-                ((LinearDimensionToyViewModel)this.ToyVm).LabelManager.GetDragHelper(Components.Annotation) as
+                ((LinearDimensionToyViewModel)this.ToyVm).LabelManager.GetDragHelper((int)DimensionableCharacteristicID.LengthID) as
                     LengthLabelDragHelper;
 
             return GetAnchorPosition(customAnchor, dragHelper);

@@ -172,7 +172,7 @@ namespace UI.BusinessLogic.Models
                     // step.
                     var scanPointsInstruction = new ToyHolder<ScanInstructionToy>();
                     var scanInstructionSetHolder = new ToyHolder<ScanInstructionSetToy> { Toy = InstructionSet };
-                    prompt.Add(new AddNewScanPointsInstructionStep(facade, scanInstructionSetHolder, scanPointsInstruction));
+                    prompt.Add(new AddNewScanPointsInstructionStep(facade, scanInstructionSetHolder, scanPointsInstruction, new List<PerimeterToy>()));
 
                     prompt.Add(new AddPerimeterToInputBucketStep(facade, scanInstructionSetHolder, () => scanPointsInstruction.Toy));
 
@@ -184,7 +184,7 @@ namespace UI.BusinessLogic.Models
 
         public static SelectInstrumentCustomCommandStep SelectInstrumentStep(IFacade facade, Func<ScanInstructionSetToy> instruction, Func<Instrument, ICommandBase> getCommand)
         {
-            return new SelectInstrumentCustomCommandStep(facade, getCommand, CannotSelectAlreadySelectedOrLockedInstrument(instruction), canSkip:true);
+            return new SelectInstrumentCustomCommandStep(facade, getCommand, CannotSelectAlreadySelectedOrLockedInstrument(instruction), forceSelection: false);
         }
 
         /// <summary>

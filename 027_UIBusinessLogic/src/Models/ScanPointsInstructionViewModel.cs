@@ -113,7 +113,7 @@ namespace UI.BusinessLogic.Models
                     () => ScanInstruction.ActiveScanType,
                     () => PropertyStrings.Scan_Type,
                     DisplayPropertyTooltip.None,
-                    getDescriptionFunc: (ScanType scanType) => EnumHelper.GetLocalizationKey(scanType))
+                    namer: (ScanType scanType) => EnumHelper.GetLocalizationKey(scanType))
             {
                 // The combo box does not write the value itself; the change goes through a command
                 // applied to the instruction.

@@ -135,5 +135,14 @@ namespace UI.BusinessLogic.Models
         public void SetToy(Toy toy)
         {
         }
+
+        // Lifecycle, menu and serialization calls go to the wrapped model.
+        public void OnDeleted() => TargetToyViewModel.OnDeleted();
+        public void OnRestored() => TargetToyViewModel.OnRestored();
+        public void OnFacadeAssigned() => TargetToyViewModel.OnFacadeAssigned();
+        public void OnProjectFileProtectionToggled() => TargetToyViewModel.OnProjectFileProtectionToggled();
+        public HashSet<Type> GetMenuItems() => TargetToyViewModel.GetMenuItems();
+        public void AddToMainGraphicsFilterIfAppropriate() => TargetToyViewModel.AddToMainGraphicsFilterIfAppropriate();
+        public void Serialize(BlurSerializer s) => TargetToyViewModel.Serialize(s);
     }
 }

@@ -10,6 +10,7 @@ using UI.BusinessLogic.Commands;
 using UI.Interfaces.Prompting;
 using UI.Localization;
 using GARSALIA.Graphics;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting
 {

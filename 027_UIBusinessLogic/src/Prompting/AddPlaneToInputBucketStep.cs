@@ -5,6 +5,7 @@ using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting
 {

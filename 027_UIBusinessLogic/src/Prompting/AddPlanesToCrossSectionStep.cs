@@ -8,6 +8,7 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Data.Framework;
 
 
 namespace UI.BusinessLogic.Prompting {

@@ -7,6 +7,7 @@ using GARSALIA.Geometry;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting
 {

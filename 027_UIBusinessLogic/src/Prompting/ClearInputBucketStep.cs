@@ -6,6 +6,7 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces.Prompting;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting
 {

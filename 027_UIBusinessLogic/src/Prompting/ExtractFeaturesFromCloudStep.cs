@@ -11,6 +11,7 @@ using UI.BusinessLogic.Prompting.Steps;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Data.Framework;
 
 namespace UI.BusinessLogic.Prompting;
 

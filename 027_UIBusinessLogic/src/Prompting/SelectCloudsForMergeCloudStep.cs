@@ -7,6 +7,7 @@ using System.Linq;
 using UI.BusinessLogic.Managers;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
+using GARSALIA.Data.Metrology;
 
 namespace UI.BusinessLogic.Prompting
 {

@@ -5,6 +5,7 @@ using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Data.Framework;
 
 namespace UI.BusinessLogic.Prompting
 {

@@ -20,10 +20,11 @@ namespace UI.BusinessLogic.Scripting
         /// <param name="deprecationDate"></param>
         /// <param name="deprecationType"></param>
         /// <param name="suggestedTarget"></param>
-        public DeprecatedAttribute(DeprecationReason reason, string deprecationDate, DeprecationType deprecationType, string suggestedTarget, string? deprecatedCtor=null)
+        /// <param name="replacementCommand">Another name for suggestedTarget that names a command; the deprecation then applies to a command.</param>
+        public DeprecatedAttribute(DeprecationReason reason, string deprecationDate, DeprecationType deprecationType = DeprecationType.Property, string suggestedTarget = null, string? deprecatedCtor=null, string replacementCommand = null)
         {
             ReasonForDeprecation = reason;
-            DeprecationType = deprecationType;
+            DeprecationType = replacementCommand == null ? deprecationType : DeprecationType.Command;
 
             // Stays at default(DateTime) when the string does not match the en-US short date
             // pattern, so a bad date never throws.
@@ -37,14 +38,42 @@ namespace UI.BusinessLogic.Scripting
                 _deprecationDateActual = date;
             }
 
-            SuggestedTarget = suggestedTarget;
+            SuggestedTarget = suggestedTarget ?? replacementCommand;
             DeprecatedConstructor = deprecatedCtor;
+        }
+
+        /// <summary>
+        /// The date first; the deprecation applies to a property.
+        /// </summary>
+        public DeprecatedAttribute(string deprecationDate, DeprecationReason reason) : this(reason, deprecationDate)
+        {
+        }
+
+        /// <summary>
+        /// A command deprecated since the given date in favour of the fallback command.
+        /// </summary>
+        public DeprecatedAttribute(DeprecationReason type, string since, string fallback) : this(type, since, DeprecationType.Command, fallback)
+        {
         }
 
         public DeprecationReason ReasonForDeprecation { get; }
         public DateTime DeprecationDate => _deprecationDateActual;
-        public DeprecationType DeprecationType { get; }
-        public string? SuggestedTarget { get; }
+        public DeprecationType DeprecationType { get; set; }
+        public string? SuggestedTarget { get; set; }
+
+        /// <summary>Same as <see cref="DeprecationType"/>.</summary>
+        public DeprecationType Type { get => DeprecationType; set => DeprecationType = value; }
+
+        /// <summary>The command that replaces a deprecated command.</summary>
+        public string ReplacementTypeName
+        {
+            get => SuggestedTarget;
+            set
+            {
+                SuggestedTarget = value;
+                DeprecationType = DeprecationType.Command;
+            }
+        }
 
         public string DeprecationString { get; set; }
 
@@ -56,7 +85,7 @@ namespace UI.BusinessLogic.Scripting
         /// <summary>
         /// Carries the same data as the base, marking a deprecation that applies to a constructor.
         /// </summary>
-        public DeprecatedAttributeInConstructor(DeprecationReason reason, string deprecationDate, DeprecationType deprecationType, string suggestedTarget,  string deprecatedCtor = null)
+        public DeprecatedAttributeInConstructor(DeprecationReason reason, string deprecationDate, DeprecationType deprecationType = DeprecationType.Constructor, string suggestedTarget = null,  string deprecatedCtor = null)
             : base(reason, deprecationDate, deprecationType, suggestedTarget, deprecatedCtor)
         {
         }

@@ -7,5 +7,17 @@ public enum DeprecationReason
 {
     Renamed,
     Replaced,
-    Removed
+    Removed,
+    Augment,
+    FunctionalityChanged,
+    AlreadyDone,
+    NotesWrong,
+    ScriptingApiIsDifferent,
+    Rename = Renamed,
+    nameNoLongerIndicatesTheFunctionality = Renamed,
+    Removal = Removed,
+    Replacement = Replaced,
+    Superseded = Replaced,
+    CubbyStructureOverhaulReplacement = Replaced,
+    DeprecatedInFavorOfSomethingElse = Replaced
 }

@@ -32,7 +32,7 @@ namespace UI.BusinessLogic.Scripting
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
     public class RunAttribute : Attribute
     {
-        public RunAttribute(string description)
+        public RunAttribute(string description = null)
         {
             Description = description;
         }

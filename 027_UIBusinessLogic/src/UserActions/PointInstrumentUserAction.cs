@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;
@@ -10,7 +11,7 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 
-namespace UI.BusinessLogic.UserActions
+namespace UI.BusinessLogic
 {
     public abstract class PointInstrumentUserActionBase : SubscribingUserAction
     {

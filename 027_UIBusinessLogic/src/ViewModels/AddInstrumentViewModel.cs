@@ -31,7 +31,7 @@ namespace UI.BusinessLogic.ViewModels
         private AsyncDelegateCommand<object> _onConfigure;
         private ConnectionAttributes _connectionAttributes;
 
-        public AddInstrumentViewModel() : base(new WindowParameters { AllowOutOfBoundsMoves = true, IsResizable = true }, parent: null, useFacade: true, isModalDialog: true)
+        public AddInstrumentViewModel() : base(new WindowParameters(modal: true) { AllowOutOfBoundsMoves = true, IsResizable = true })
         {
             var lastSelectedPluginAndInst = InstrumentAppDefaultSettings.Instance.LastSelectedPluginAndInst;
 
@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.ViewModels
                 if (_manufacturersDisplay == null) {
                     // Selecting a manufacturer by the user rebuilds the instrument list; the
                     // display string is the translated manufacturer name.
-                    _manufacturersDisplay = new SelectableValue<string>(true, () => _manufacturers, () => _selectedManufacturer, () => PropertyStrings.Manufacturer, processChange: mfrName => mfrName.Translate()) {
+                    _manufacturersDisplay = new SelectableValue<string>(true, () => _manufacturers, () => _selectedManufacturer, () => PropertyStrings.Manufacturer, namer: mfrName => mfrName.Translate()) {
                         OnUserChanged = () => {
                             _selectedManufacturer = _manufacturersDisplay.CurrentSelection;
                             OnNewManufacturerSelected(lastSelectedPluginAndInst: PluginAndInst.Undefined);
@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.ViewModels
             {
                 if (_instrumentsDisplay == null) {
                     _instrumentsDisplay =
-                        new SelectableValue<InstInfo>(true, () => _instInfosForManufacturer, () => SelectedInstInfo, () => Strings.Instrument, IsValidSelectionChecker: () => IsSelectionValid, processChange: instInfo => instInfo?.Name.Translate()) {
+                        new SelectableValue<InstInfo>(true, () => _instInfosForManufacturer, () => SelectedInstInfo, () => Strings.Instrument, enabledFunc: () => IsSelectionValid, namer: instInfo => instInfo?.Name.Translate()) {
                             CommandWhenChanged = newValue => {
                                 SelectedInstInfo = newValue;
                                 OnNewInstrumentSelected();

@@ -34,12 +34,12 @@ public class CADSettingsViewModel : ViewModelBase
             // The value is built once on first read and cached, so every later read returns the
             // same instance and its callback.
             return _preferredImportUnits ??= new SelectableValue<CADModelUnits>(
-                isReadOnly: false,
-                namerFunc: () => PropertyStrings.ImportUnitlessCadIn,
-                getValueFunc: () => CADSettings.PreferredImportCADModelUnits,
-                getValuesFunc: () => Enum.GetValues(typeof(CADModelUnits)).OfType<CADModelUnits>()
+                false,
+                () => Enum.GetValues(typeof(CADModelUnits)).OfType<CADModelUnits>()
                     .Where(u => u != CADModelUnits.Unknown),
-                tooltip: DisplayPropertyTooltip.None)
+                () => CADSettings.PreferredImportCADModelUnits,
+                () => PropertyStrings.ImportUnitlessCadIn,
+                DisplayPropertyTooltip.None)
             {
                 // The new selection is written straight into the shared settings profile;
                 // returning null here means no further action follows.

@@ -46,7 +46,7 @@ namespace UI.BusinessLogic.ViewModels
         /// </summary>
         public DialogButton DialogResult { get; set; } = DialogButton.Cancel;
 
-        public CloudFitSettingsViewModel() : base(new WindowParameters { AllowOutOfBoundsMoves = true, IsResizable = true }, parent: null, useFacade: true, isModalDialog: true)
+        public CloudFitSettingsViewModel() : base(new WindowParameters(modal: true) { AllowOutOfBoundsMoves = true, IsResizable = true })
         {
         }
 

@@ -43,7 +43,7 @@ namespace UI.BusinessLogic.ViewModels
             AlongZ
         }
 
-        public CreateOffsetPointsViewModel() : base(new WindowParameters { AllowOutOfBoundsMoves = false, IsResizable = true }, parent: null, useFacade: true, isModalDialog: true)
+        public CreateOffsetPointsViewModel() : base(new WindowParameters(modal: true) { AllowOutOfBoundsMoves = false, IsResizable = true })
         {
             // Stored modes that are missing or do not parse as a member name fall back to Points
             // and FromSelection.

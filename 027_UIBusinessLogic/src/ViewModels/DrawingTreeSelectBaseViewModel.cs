@@ -29,9 +29,7 @@ namespace UI.BusinessLogic.ViewModels
         /// subclasses close it through their own commands.
         /// </summary>
         public DrawingTreeSelectBaseViewModel(IFacade facade, ICubbyViewModel rootCubbyViewModel)
-            : base(new WindowParameters(key: null, forOneInstance: true,
-                parent: IoC.GetInstance<IApplicationHelper>().FirstWindowOfType<IDrawingWindow>(), maximizeOnX: true, maximizeOnY: true),
-                forOneInstance: true, useInjectionForResolution: false, keepAlive: true, canClose: false, facade: facade)
+            : base(new WindowParameters(parent: IoC.GetInstance<IApplicationHelper>().FirstWindowOfType<IDrawingWindow>()), facade: facade)
         {
             // Cloning calls the abstract IsSelectable, so subclass fields assigned after the base
             // constructor are not yet set when it runs.

@@ -21,8 +21,7 @@ namespace UI.BusinessLogic.ViewModels
         /// while the dialog is open.
         /// </summary>
         public EditDataFieldViewModel(DataFieldToyViewModel dataFieldToyViewModel, Func<string> userSpecifiedInfo)
-            : base(new WindowParameters(key: null, forOneInstance: true, parent: null, maximizeOnX: true, maximizeOnY: true),
-                forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: true, facade: null)
+            : base(new WindowParameters())
         {
             _userSpecifiedIno = userSpecifiedInfo;
             DataFieldToyViewModel = dataFieldToyViewModel;

@@ -32,8 +32,7 @@ namespace UI.BusinessLogic.ViewModels
         /// property when Apply runs.
         /// </summary>
         public EditDeleteOutlierToleranceViewModel(IFacade facade, List<IDeleteOutlierPoints> inputs, double outlierThreshold)
-            : base(new WindowParameters(key: null, forOneInstance: true, parent: null, maximizeOnX: true, maximizeOnY: true),
-                  forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: true, facade: null)
+            : base(new WindowParameters())
         {
             _facade = facade;
             _inputs = inputs;

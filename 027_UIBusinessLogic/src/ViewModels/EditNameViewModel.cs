@@ -34,8 +34,7 @@ namespace UI.BusinessLogic.ViewModels
         }});
 
         public EditNameViewModel(IFacade facade, Func<string> dialogTitle, Func<string> applyButtonText, string startingText, Action<string> onApplyNewName)
-            : base(new WindowParameters(key: null, forOneInstance: true, parent: null, maximizeOnX: true, maximizeOnY: true),
-                  forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: true, facade: null)
+            : base(new WindowParameters())
         {
             _facade = facade;
             text = startingText;

@@ -26,10 +26,7 @@ namespace UI.BusinessLogic.ViewModels
         /// </summary>
         public ExtractFeaturesFromCadViewModel(IFacade facade, bool repeat = true, Action<IEnumerable<PhysicalToy>> customAction = null)
             : base(
-                new WindowParameters(key: null, forOneInstance: false, parent: null, maximizeOnX: true,
-                    maximizeOnY: true),
-                forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: false,
-                facade: facade)
+                new WindowParameters(), facade: facade)
         {
             _repeat = repeat;
             _customAction = customAction;

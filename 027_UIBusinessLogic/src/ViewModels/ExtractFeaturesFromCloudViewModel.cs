@@ -17,8 +17,7 @@ namespace UI.BusinessLogic.ViewModels
    public class ExtractFeaturesFromCloudViewModel : ViewBoss
    {
       public ExtractFeaturesFromCloudViewModel() : base(
-          new  WindowParameters(key: null, forOneInstance: false, parent: null, maximizeOnX: true, maximizeOnY: true),
-          forOneInstance: true,  useInjectionForResolution: true, keepAlive: true, canClose: true)
+          new WindowParameters())
       {
          // The setting is stored as text; an unparseable or missing value falls back to the enum
          // default.

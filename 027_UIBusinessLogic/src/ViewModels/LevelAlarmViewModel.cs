@@ -9,6 +9,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
+using UI.BusinessLogic.Bindables.Instruments;
 using PropertyStrings = UI.Localization.PropertyStrings;
 using CommandStrings = UI.Localization.CommandStrings;
 
@@ -30,7 +31,7 @@ namespace UI.BusinessLogic.ViewModels
 		}
 		
 		public LevelAlarmViewModel(IFacade facade, LevelViewModel levelVm) : base(
-			new WindowParameters(noTaskBar: true, stacked:true), null, true, true, true, true, facade)
+			new WindowParameters(), null, true, true, true, true, facade)
 		{
 			LevelVm = levelVm;
 		}

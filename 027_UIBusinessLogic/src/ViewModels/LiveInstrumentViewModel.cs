@@ -1490,15 +1490,15 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
 
         switch (func)
         {
-            case (int)CustomProgrammableButtonFunction.NextTarget:
+            case (int)UserSelectableProgrammableButtons.NextConfirm:
                 Facade.PlayToysManager.NextPlayTarget.Execute();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.DeleteMeasurement:
+            case (int)UserSelectableProgrammableButtons.DeleteLastMeasurement:
                 InstToyVM?.MeasurementController.OnDeleteLastRequestedByInstrument();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.DeleteMeasurementTarget:
+            case (int)UserSelectableProgrammableButtons.DeleteLastFeature:
                 var cubby = ((Toy)InstToyVM?.MeasurementController.MeasurementTarget)?.GetFirstHolderOfMe();
                 if (cubby == null)
                     break;
@@ -1506,34 +1506,34 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                 deleteCommand.Run().Wait();                    
                 break;
 
-            case (int)CustomProgrammableButtonFunction.CycleTargets:
+            case (int)UserSelectableProgrammableButtons.IterateSelectableTarget:
                 InstToyVM?.LiveInstrument.CycleTargets();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.CycleTooling:
+            case (int)UserSelectableProgrammableButtons.IterateSelTargTooling:
                 InstToyVM?.LiveInstrument.CycleTooling();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.PreviousTarget:
+            case (int)UserSelectableProgrammableButtons.PreviousFeature:
                 Facade.PlayToysManager.PreviousPlayTarget.Execute();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.ToggleTargetMode:
+            case (int)UserSelectableProgrammableButtons.ToggleCloudAndClippingPlane:
                 var toggleActiveMeasurementBetweenCloudAndClippingPlaneCommand =
                     new ToggleActiveMeasurementBetweenCloudOrClippingPlaneCommand(Facade, InstrumentToy);
                 toggleActiveMeasurementBetweenCloudAndClippingPlaneCommand.Run().Wait();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.FitAll:
+            case (int)UserSelectableProgrammableButtons.FitAll:
                 ((UserAction)Facade.MainGraphicsViewModel.GraphicsPaneViewModel.FitAll).ExecuteAsync(null).Wait();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.FitSelected:
+            case (int)UserSelectableProgrammableButtons.FitSelected:
                 ((UserAction)Facade.MainGraphicsViewModel.GraphicsPaneViewModel.FitSelected).ExecuteAsync(null).Wait();
                 break;
 
             // A button linked to a play item that no longer exists shows a warning and stops here.
-            case (int)CustomProgrammableButtonFunction.PlayItemProgButtonActivation:
+            case (int)UserSelectableProgrammableButtons.RunPlayAction:
                 var playToy = ProgrammableButtonSettings.GetPlayToyFromProgrammableButton(GetPlayToys(), b);
                 if (playToy == null)
                 {
@@ -1547,7 +1547,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                 setActiveCommand.Run().Wait();
                 break;
 
-            case (int)CustomProgrammableButtonFunction.Remeasure:
+            case (int)UserSelectableProgrammableButtons.Remeasure:
                 var t = InstToyVM?.MeasurementController.MeasurementTarget;
                 if (t != null)
                 {

@@ -39,7 +39,7 @@ namespace UI.BusinessLogic.ViewModels
 
         private readonly SketchPad SketchPad;
 
-        public MakeOffsetCopiesViewModel(IFacade facade, Thing destinationParent, bool prototypeIsFirstCopy) : base(new WindowParameters(null, false), moveable:true, greedyFocus:true, registeredForEventAggregator:true, sizeByContent:false, facade: facade)
+        public MakeOffsetCopiesViewModel(IFacade facade, Thing destinationParent, bool prototypeIsFirstCopy) : base(new WindowParameters(null, false), facade: facade)
         {
             // A Cubby destination is used as-is; any other thing falls back to the first holder of
             // its toy, and a null destination leaves this null.

@@ -19,7 +19,7 @@ namespace UI.BusinessLogic.ViewModels
 
         public override string Title => PropertyStrings.EnterPassword;
 
-        public PasswordAuthenticateViewModel(IFacade facade, IPasswordGuard passGuard) : base(new WindowParameters(), moveable:true, greedyFocus: true, registeredForEventAggregator: true,facade: facade)
+        public PasswordAuthenticateViewModel(IFacade facade, IPasswordGuard passGuard) : base(new WindowParameters(), facade: facade)
         {
             _passGuard = passGuard;
         }

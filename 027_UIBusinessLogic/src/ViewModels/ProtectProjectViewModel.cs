@@ -24,7 +24,7 @@ namespace UI.BusinessLogic.ViewModels
         private AsyncDelegateCommand _apply;
         public override string Title { get;} = Strings.ProtectProject;
 
-        public ProtectProjectViewModel(IFacade facade, IPasswordGuard passGuard, IFunctionGuardSettings settings) : base(new WindowParameters(), moveable:true, greedyFocus: true, registeredForEventAggregator: true, facade: facade)
+        public ProtectProjectViewModel(IFacade facade, IPasswordGuard passGuard, IFunctionGuardSettings settings) : base(new WindowParameters(), facade: facade)
         {
             _passGuard = passGuard;
             _settings = settings;

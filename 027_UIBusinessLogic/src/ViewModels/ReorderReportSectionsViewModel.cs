@@ -24,7 +24,7 @@ namespace UI.BusinessLogic.ViewModels
         
         public ReportSectionsBindable ReportSectionsBindable { get; }
 
-        public ReorderReportSectionsViewModel(ReportToy reportToy) : base(new WindowParameters(), moveable:true, greedyFocus: true, registeredForEventAggregator: true)
+        public ReorderReportSectionsViewModel(ReportToy reportToy) : base(new WindowParameters())
         {
             ReportToy = reportToy;
             ReportSectionsBindable = ((ReportToyViewModel)Facade.ViewModelManager.ViewModelForToy(ReportToy)).ReportSectionsBindable;

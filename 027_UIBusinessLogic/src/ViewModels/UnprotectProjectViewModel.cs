@@ -22,10 +22,7 @@ public class UnprotectProjectViewModel : ViewBoss
     private AsyncDelegateCommand _remove;
     public override string Title { get; } = Strings.UnprotectProject;
 
-    public UnprotectProjectViewModel(IFacade facade, IPasswordGuard passGuard, IFunctionGuardSettings settings) : base(
-        parameters: new WindowParameters(null, true, null, true, true),
-        depreciatedClose: null, blockInput: true, reflectState: true, addMetadata: true, addHeader: true,
-        facade: facade)
+    public UnprotectProjectViewModel(IFacade facade, IPasswordGuard passGuard, IFunctionGuardSettings settings) : base(new WindowParameters(null, true, null, true, true), null, true, true, true, true, facade)
     {
         _passGuard = passGuard;
         _settings = settings;

@@ -8,7 +8,6 @@ using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Converters;
 using UI.Settings;
 using UI.Settings.Base;
 

@@ -7,7 +7,6 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
 using UI.Navigation.ViewModels.Dialog.SettingsProfiles;
-using UI.Navigation.ViewModels.Pane;
 using UI.Settings;
 using UI.Settings.Base;
 

@@ -8,7 +8,6 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Injection;
 using UI.Interfaces;
 using UI.Interfaces.Managers;
-using UI.Interfaces.NativeInterfaces;
 using UI.Interfaces.UI;
 using ModifierKeys = UI.Interfaces.UI.ModifierKeys;
 

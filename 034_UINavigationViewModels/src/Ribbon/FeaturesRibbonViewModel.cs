@@ -568,7 +568,7 @@ namespace UI.Navigation.ViewModels.Ribbon
                 ConstructionHolder holder = new ConstructionHolder(() => beh);
                 List<IPromptStep> steps = new List<IPromptStep>
                 {
-                    new CreateConstructionStep(Facade, holder: holder, parentCubby: parent, bucketRequestedByName: name),
+                    new CreateConstructionStep(Facade, holder: holder, createPlayToy: true, parent: parent, customName: name),
                     new ShowToyPropertiesStep(Facade, () => holder.Toy.Yield()),
                     new CopyPointsToCloudStep(Facade, PromptingStrings.Select_cloud_points_to_fit)
                     {
@@ -620,7 +620,7 @@ namespace UI.Navigation.ViewModels.Ribbon
             // pattern inputs; with Shift held the selection was already passed to the command,
             // even if it turned out empty.
             if (cubs == null) 
-                steps.Add(new AddToPatternInputBucketStep(Facade, () => holder.Toy.GetFeaturesBucket().YieldList()));
+                steps.Add(new AddToPatternInputBucketStep(Facade, () => ((Toy)holder.Toy.GetFeaturesBucket()).YieldList()));
 
             Facade.PromptingManager.BeginPrompt(new PromptWorkflow(Facade, steps, () => CommandStrings.Create_Pattern)
                                                     {LogSingleCommandToScriptRecorder = typeof (CreatePatternCommand)});

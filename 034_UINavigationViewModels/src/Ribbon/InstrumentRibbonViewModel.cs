@@ -165,7 +165,7 @@ namespace UI.Navigation.ViewModels.Ribbon
 
    public class InstrumentItem : ViewModelBase
    {
-      public InstrumentItem(PluginAndInst pAndI) : base(useParameterlessConstructor: true)
+      public InstrumentItem(PluginAndInst pAndI) : base()
       {
          _pluginAndInst = pAndI;
       }
@@ -226,7 +226,7 @@ namespace UI.Navigation.ViewModels.Ribbon
 
    public abstract class RibbonViewModelBase : ViewModelBase
    {
-      protected RibbonViewModelBase() : base(useParameterlessConstructor: true)
+      protected RibbonViewModelBase() : base()
       {
          // used to update IsLicensed
          Inspire.OnLicenseStateChanged += InspireOnOnLicenseStateChanged;

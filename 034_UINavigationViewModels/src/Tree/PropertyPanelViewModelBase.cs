@@ -11,7 +11,6 @@ using GARSALIA.Data.Framework;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
-using UI.Interfaces.Indicators;
 using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels;
@@ -55,7 +54,7 @@ namespace UI.Navigation.ViewModels.Tree
         #region Construction
 
         protected PropertyPanelViewModelBase(IFacade facade)
-            : base(facade, showReloadButton: true, showRibbonPanelTitleBar: true, showContext: true)
+            : base(facade)
         {
             _items = new List<IToyViewModel>();
             _refreshTokens = new List<IDisposable>();

@@ -24,7 +24,7 @@ namespace UI.Licensing.ViewModels
         public AboutViewModel(ILicensingManager manager, IGarsaliaUserLicenseData license)
             :base(new WindowParameters
                   {
-                     Resizeable = false,
+                     IsResizable = false,
                      SizeToContent = true
                   })
         {

@@ -10,10 +10,9 @@ namespace UI.Licensing.ViewModels
     public class EulaViewModel : ViewBoss
     {
         public EulaViewModel(IGarsaliaWindow parent)
-            :base(new WindowParameters
+            :base(new WindowParameters(parent: parent)
                   {
-                     Parent = parent,
-                     Resizeable = false,
+                     IsResizable = false,
                      SizeToContent = true
                   })
         { }

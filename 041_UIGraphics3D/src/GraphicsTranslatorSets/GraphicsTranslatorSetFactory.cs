@@ -1,4 +1,3 @@
-using UI.BusinessLogic.ReportingViewModels;
 using UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet;
 using UI.Graphics3D.GraphicsTranslators.GraphicsTranslatorSets.DefaultTranslatorSet;
 using UI.Interfaces.Graphics;

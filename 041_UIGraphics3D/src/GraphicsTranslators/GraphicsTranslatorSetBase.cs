@@ -157,7 +157,12 @@ namespace UI.Graphics3D.GraphicsTranslators
         #region IGraphicsTranslator Members
         public abstract Type GetSupportedType();
 
-        public abstract void OnUpdateObjectRequest(object obj, int updateLevel, GARSALIA.Graphics.IGraphicsProvider gPro, GraphicsEntitySet gfxSet);
+        /// <summary>
+        /// By default nothing is drawn for the object.
+        /// </summary>
+        public virtual void OnUpdateObjectRequest(object obj, int updateLevel, GARSALIA.Graphics.IGraphicsProvider gPro, GraphicsEntitySet gfxSet)
+        {
+        }
 
         /// <summary>
         /// By default, autoscaling fits every entity in the set.

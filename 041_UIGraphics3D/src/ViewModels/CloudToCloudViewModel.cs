@@ -10,7 +10,6 @@ using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
 using UI.Interfaces.PopupViews;
 using UI.Interfaces.UI;

@@ -4,14 +4,10 @@ using Prism.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.WindowParameterObjects;
 using UI.Interfaces.Attributes;
-using UI.Interfaces.Colors;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.ImageObjects;
 using UI.Interfaces.PopupViews;
-using UI.Interfaces.UI.ViewBosses;
 using UI.Localization;
 
 namespace UI.Graphics3D.ViewModels;
@@ -25,7 +21,7 @@ public class DeleteCustomViewViewModel : ViewBoss
     /// The first saved view is preselected. With no saved views the selection is null and Delete
     /// stays disabled.
     /// </summary>
-    public DeleteCustomViewViewModel(IFacade facade, WindowParameters winParams) : base(winParams, generateReport: true, facade: facade)
+    public DeleteCustomViewViewModel(IFacade facade, WindowParameters winParams) : base(winParams, facade: facade)
     { SelectedOption = facade.SavedCameraViews.FirstOrDefault(); }
 
     public override string Title => PropertyStrings.DeleteCustomCameraViewDialogTitle;

@@ -3,7 +3,6 @@ using System.Linq;
 using GARSALIA.GraphicsPanes;
 using Prism.Events;
 using UI.BusinessLogic;
-using UI.BusinessLogic.Settings;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -24,7 +23,7 @@ namespace UI.Graphics3D.ViewModels
         public ICanTakeScreenshots ViewForScreenshots { get; set; }
         public MainGraphicsViewModel(IFacade facade) : base(facade)
         {
-            GraphicsPaneViewModel = new GraphicsPaneViewModel(facade, reportable: true, GraphicViewRole.MainGraphics, facade.MainGraphicSettings);
+            GraphicsPaneViewModel = new GraphicsPaneViewModel(facade, filteredPane: false, GraphicViewRole.MainGraphics, facade.MainGraphicSettings);
             GraphicsPaneViewModel.AddOnPaneCreatedAction(InitializeGraphicsAndOverlyForNewContext);
             ToastOverlayViewModel = new ToastOverlayViewModel();
 

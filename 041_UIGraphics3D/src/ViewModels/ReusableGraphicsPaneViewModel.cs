@@ -16,7 +16,7 @@ namespace UI.Graphics3D.ViewModels
     public class ReusableGraphicsPaneViewModel : GraphicsPaneViewModel, IReusableGraphicsPaneViewModel
     {
         public ReusableGraphicsPaneViewModel(IFacade facade, GraphicViewRole graphicViewRole, IGraphicSettings graphicSettings, DrawingGraphicalBase drawingGraphics = null) :
-            base(facade, reportable: true, graphicViewRole, graphicSettings, drawingGraphics)
+            base(facade, filteredPane: true, graphicViewRole, graphicSettings, drawingGraphics)
         {
         }
 

@@ -2,18 +2,16 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using Prism.Commands;
 using Prism.Events;
 using UI.BusinessLogic;
-using UI.BusinessLogic.Settings;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Settings; using GARSALIA.Core;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Events;
-using UI.Settings.ActiveUser;
 using UI.Settings.Base;
 
 namespace UI.Graphics3D.ViewModels

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
@@ -20,7 +21,7 @@ namespace UI.Settings.Base
         {
             // Schema 1 saves the active profile by Guid; older files stored its name instead,
             // which the constructor still reads.
-            s.Write<byte>(_activeProfileId.ToByteArray());
+            s.Write<byte[]>(_activeProfileId.ToByteArray());
             var namedProfiles = new Dictionary<string, ISettingsProfile>();
             foreach (var profileId in _profileIds)
             {

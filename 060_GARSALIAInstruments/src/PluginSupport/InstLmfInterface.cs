@@ -21,7 +21,8 @@ namespace GARSALIA.Instruments.PluginSupport
         Radial,
         Separator,
         Sim,
-        Unknown
+        Unknown,
+        GET
     }
 }
 

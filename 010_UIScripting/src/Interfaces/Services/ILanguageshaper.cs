@@ -31,7 +31,7 @@ namespace UI.Scripting.Interfaces.Services
         string FormatString(string input);
 
         // this returns the formatted version of the given value
-        string FormatValue(IFacade facade, Object value, bool recorder, String startingString = "", bool verboseFormat = true);
+        string FormatValue(IFacade facade, Object value, bool recorder = false, String startingString = "", bool verboseFormat = true);
 
         // these functions are used for parsing the script to determine whether a command is potentially
         // the one being edited.

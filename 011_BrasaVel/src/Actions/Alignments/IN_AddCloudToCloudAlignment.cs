@@ -11,6 +11,7 @@ using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Instruments;
 using UI.BusinessLogic.Scripting;
+using UI.BusinessLogic.ViewModels.Toys.Alignments;
 
 namespace BrasaVel.Actions.Alignments
 {
@@ -94,7 +95,7 @@ namespace BrasaVel.Actions.Alignments
 
             // The output is set here too, so a command restored from the command rather than run
             // still reports its alignment.
-            Alignment = new IN_CloudToCloudAlignment(alignmentToy.GetViewModel(cmd.Facade));            
+            Alignment = new IN_CloudToCloudAlignment((CloudToCloudAlignmentToyViewModel)alignmentToy.GetViewModel(cmd.Facade));            
         }
 
         protected override AddCloudToCloudAlignmentCommand OnGetCommandFromThis()
@@ -172,7 +173,7 @@ namespace BrasaVel.Actions.Alignments
             _command.Facade.DemandSweep();
             // Rewraps the view model after the sweep so the output reflects the recomputed
             // alignment.
-            this.Alignment = new IN_CloudToCloudAlignment(_command.NewToy.GetViewModel(_command.Facade));
+            this.Alignment = new IN_CloudToCloudAlignment((CloudToCloudAlignmentToyViewModel)_command.NewToy.GetViewModel(_command.Facade));
         }
     }
 }

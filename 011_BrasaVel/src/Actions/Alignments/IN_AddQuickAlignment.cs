@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using UI.Interfaces.Data;
 using BrasaVel.Actions.Base;
-using BrasaVel.Actions.Facets;
 using BrasaVel.Actions.Features;
 using BrasaVel.Data;
 using GARSALIA.Core.Annotations;
@@ -13,18 +12,11 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Fitting;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.General;
 using UI.BusinessLogic.Commands.Instruments;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Models.Measurements;
-using UI.BusinessLogic.ViewModels.Models.SetItems;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
-using UI.BusinessLogic.ViewModels.Toys.GdTs;
-using UI.BusinessLogic.ViewModels.Toys.Points;
-using UI.BusinessLogic.ViewModels.Toys.Points.Correctors;
-using UI.BusinessLogic.ViewModels.Toys.Setups;
 using UI.Localization;
 
 namespace BrasaVel.Actions.Alignments
@@ -130,7 +122,7 @@ namespace BrasaVel.Actions.Alignments
                     {
                         var cadMarker =
                             ((IConstructionToyVmBase) cmd.Facade.ViewModelManager.ViewModelForToy(child.GetToy())).TemporaryCadMarker;
-                        var pointSelection = cadMarker.ComponentSelection;
+                        var pointSelection = (ICadComponentSelection)cadMarker.ComponentSelection;
                         
                         if (cadModel == null)
                             cadModel = (CADToy)pointSelection.Toy;

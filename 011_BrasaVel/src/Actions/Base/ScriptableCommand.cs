@@ -2,7 +2,6 @@
 
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
-using GARSALIA.Core._3D;
 using GARSALIA.Geometry;
 using System.Collections.Generic;
 using System.Linq;

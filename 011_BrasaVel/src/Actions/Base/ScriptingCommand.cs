@@ -19,7 +19,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using BrasaVel.Actions.Analysis.MetrologyReports;
 
 #endregion
 

@@ -18,7 +18,6 @@ using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using VectorGroup = GARSALIA.Data.Metrology.VectorGroup;
 
 #endregion
 
@@ -43,7 +42,10 @@ public abstract class
 
     #region ICommandWrapperBase Members
 
-    protected abstract TWrappedCommand OnGetCommandFromThis();
+    /// <summary>
+    /// A wrapper that only maps recorded commands (MappedSetCommand) builds no command of its own.
+    /// </summary>
+    protected virtual TWrappedCommand OnGetCommandFromThis() => null;
 
     /// <summary>
     /// A non-null MappedCommand takes the place of the built command, which is then dropped and

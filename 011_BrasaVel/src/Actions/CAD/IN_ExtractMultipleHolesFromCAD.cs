@@ -2,9 +2,7 @@ using UI.BusinessLogic.Scripting;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Services;
 using UI.Interfaces;
-using UI.Interfaces.Services;
 using UI.Settings.Base;
 using UI.Settings;
 using System.Linq;
@@ -18,6 +16,7 @@ using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GraphicsPanes;
 using UI.Interfaces.Dialogs;
+using UI.Interfaces.Data;
 
 namespace BrasaVel.Actions.CAD;
 

@@ -4,15 +4,11 @@ using System.Linq;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
-using BrasaVel.Exceptions;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
-using UI.BusinessLogic.Loggers;
-using UI.BusinessLogic.Loggers.Data;
-using UI.BusinessLogic.Loggers.Data.SharedProperties;
 using UI.BusinessLogic.Scripting;
 
 namespace BrasaVel.Actions.EditOperations

@@ -8,9 +8,6 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Loggers;
-using UI.BusinessLogic.Loggers.Data;
-using UI.BusinessLogic.Loggers.Data.SharedProperties;
 using UI.BusinessLogic.Scripting;
 using UI.Localization;
 

@@ -16,11 +16,9 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.Toys.Base;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.Enums;
 using UI.Interfaces.Data;
 using UI.Localization;
 

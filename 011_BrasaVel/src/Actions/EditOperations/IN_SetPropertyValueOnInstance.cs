@@ -133,14 +133,14 @@ public class IN_SetPropertyValueOnInstance : ScriptingCommand
             var finalViewModel = CurrentFacade.ViewModelManager.ViewModelForToy(dataItem.GetToy());
             var dataToModify = finalViewModel.GetPropOrField(fieldToModify.FieldName);
             
-            command = new SetViewModelPropertyCommand(CurrentFacade, dataToModify, dataItem.GetToy(), vm => vm, NewValue, () => string.Format(Localization.Strings.Set__0_, fieldToModify.FieldFriendlyName));
+            command = new SetViewModelPropertyCommand(CurrentFacade, dataToModify, dataItem.GetToy(), vm => vm, NewValue, () => string.Format(UI.Localization.Strings.Set__0_, fieldToModify.FieldFriendlyName));
             RunSync(command);
         }
         else
         {
             setPropertyCommand = new SetPropertyOrFieldCommand(CurrentFacade, dataInstanceToUse, fieldToModify.FieldName, NewValue, dataItem.GetToy())
             {
-                Description = string.Format(Localization.Strings.Set__0_, fieldToModify.FieldFriendlyName)
+                Description = string.Format(UI.Localization.Strings.Set__0_, fieldToModify.FieldFriendlyName)
             };
             RunSync(setPropertyCommand);
         }

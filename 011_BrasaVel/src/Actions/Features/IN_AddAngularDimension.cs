@@ -6,7 +6,6 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using UI.BusinessLogic;
-using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.DimensionUserActions;
 using UI.BusinessLogic.Scripting;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using UI.BusinessLogic.ViewModels.Toys.SketchToys;
 using CircleToy = GARSALIA.Data.Metrology.CircleToy;
 
 namespace BrasaVel.Actions.Features

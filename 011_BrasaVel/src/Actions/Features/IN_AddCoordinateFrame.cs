@@ -8,7 +8,6 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic;
-using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -107,7 +106,7 @@ namespace BrasaVel.Actions.Features
 			var frameToy = _command.NewToy?.GetActual();
 			this.Actual = new IN_Frame(
 					this._command.Facade.ViewModelManager.ViewModelForToy(frameToy)
-					as PhysicalToys.FrameToyViewModel);
+					as UI.BusinessLogic.ViewModels.Toys.PhysicalToys.FrameToyViewModel);
 		}
 
 		/// <summary>

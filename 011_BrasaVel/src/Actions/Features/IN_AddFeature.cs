@@ -5,10 +5,10 @@ using BrasaVel.Data;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Data;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Commands;
+using UI.BusinessLogic;
 using IExposeToy = GARSALIA.Data.Framework.IExposeToy;
 using Task = System.Threading.Tasks.Task;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BrasaVel.Actions.Base;
-using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;

@@ -3,10 +3,8 @@ using GARSALIA.Core.Annotations;
 using System.Collections.Generic;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using Line = GARSALIA.Data.Metrology.Line;
 using System.ComponentModel;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.Toys.SketchToys;
 using LineToy = GARSALIA.Data.Metrology.LineToy;
 
 namespace BrasaVel.Actions.Features

@@ -8,9 +8,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.DimensionUserActions;
-using UI.BusinessLogic.Data;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
+using UI.BusinessLogic;
 
 namespace BrasaVel.Actions.Features
 {
@@ -113,7 +113,7 @@ namespace BrasaVel.Actions.Features
 
             // A non-blank name goes onto the new toy. Otherwise the dimension's inputs are renamed
             // automatically.
-            if (!CustomName.IsNullOrWhiteSpace())
+            if (!string.IsNullOrWhiteSpace(CustomName))
             {
                 _command.NewToy.Name = CustomName;
             }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using BrasaVel.Actions.Base;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Core.Conversion;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands.Thing;

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using UI.BusinessLogic.ViewModels.Toys.SketchToys;
 
 namespace BrasaVel.Actions.Features
 {

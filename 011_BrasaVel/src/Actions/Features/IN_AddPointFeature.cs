@@ -3,10 +3,8 @@ using GARSALIA.Core.Annotations;
 using System.Collections.Generic;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using Point = GARSALIA.Data.Metrology.Point;
 using System.ComponentModel;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.Toys.SketchToys;
 using PointToy = GARSALIA.Data.Metrology.PointToy;
 
 namespace BrasaVel.Actions.Features

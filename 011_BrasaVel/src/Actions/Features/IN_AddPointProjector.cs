@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Core.Conversion;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;

@@ -4,7 +4,6 @@ using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -45,7 +44,7 @@ public class IN_AddSlotFeature : IN_AddFeature
 
         // This cast assumes the settings are SlotBehaviorSettings; any other type gives null and a
         // NullReferenceException.
-        this.SlotType = System.Enum.GetName(typeof(GARSALIA.Geometry.Slot.TypeOfSlot), (slot.TypedBehavior.Settings as SlotBehaviorSettings).SlotType);
+        this.SlotType = System.Enum.GetName(typeof(GARSALIA.Geometry.Slot.TypeOfSlot), (slot.Behavior.Settings as SlotBehaviorSettings).SlotType);
     }
 
     protected override void HarvestResults()
@@ -60,7 +59,7 @@ public class IN_AddSlotFeature : IN_AddFeature
         // the behavior settings.
         InputValidator.Parse<GARSALIA.Geometry.Slot.TypeOfSlot>(() => this.SlotType, out System.Enum mySlotType);
 
-        var settings = slot.TypedBehavior.Settings as SlotBehaviorSettings;
+        var settings = slot.Behavior.Settings as SlotBehaviorSettings;
 
         if (settings != null)
         {
@@ -77,7 +76,7 @@ public class IN_AddSlotFeature : IN_AddFeature
         var slotToy = ((Construction)this.NewFeature.Object.GetToy()).GetActual();
         this.Actual = new IN_Slot(
             this._command.Facade.ViewModelManager.ViewModelForToy(slotToy)
-            as PhysicalToys.SlotToyViewModel);
+            as UI.BusinessLogic.ViewModels.Toys.PhysicalToys.SlotToyViewModel);
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using System.ComponentModel;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.Toys.SketchToys;
 using SphereToy = GARSALIA.Data.Metrology.SphereToy;
 
 namespace BrasaVel.Actions.Features

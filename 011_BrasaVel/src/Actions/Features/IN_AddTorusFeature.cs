@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.BuildingLogic.Toys.CommandInterfaces;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -44,7 +43,7 @@ namespace BrasaVel.Actions.Features
 			// The cast with as gives null if the view model is not a TorusToyViewModel.
 			this.Actual = new IN_Torus(
 					this._command.Facade.ViewModelManager.ViewModelForToy(torusToy)
-					as PhysicalToys.TorusToyViewModel);
+					as UI.BusinessLogic.ViewModels.Toys.PhysicalToys.TorusToyViewModel);
 		}
 
 

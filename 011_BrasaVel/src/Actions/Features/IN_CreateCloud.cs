@@ -5,7 +5,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
-using UI.Settings.Metrology;
 using BrasaVel.Actions.Base;
 using GARSALIA.Data.Framework;
 

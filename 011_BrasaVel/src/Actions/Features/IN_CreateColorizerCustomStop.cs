@@ -8,7 +8,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
-using UI.Interfaces.Modules.UIAutoflowApp;
 
 namespace BrasaVel.Actions.Features;
 

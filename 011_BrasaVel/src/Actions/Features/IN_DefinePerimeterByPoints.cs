@@ -7,7 +7,6 @@ using BrasaVel.Data.Base;
 using GARSALIA.Core;
 using GARSALIA.Geometry;
 using GARSALIA.GraphicsPanes;
-using UI.BusinessLogic.Dialogs;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;

@@ -93,8 +93,8 @@ public class IN_ExtractFeatureFromCAD : ScriptingCommandWithFacade<CreateConstru
 		InputValidator.Parse(() => ReferenceLocation, out Cubby referenceParentCubby);
 		InputValidator.Parse<CadExtractionMode>(() => ExtractionMode, out Enum extractionMode);
 		return new CreateConstructionFromPhysicalToyExtractCommand(CurrentFacade, cadSelections, parentCubby, (CadExtractionMode)extractionMode,
-																	Name, referenceLocation: referenceParentCubby, index: Index, 
-																	projectToCloud: ProjectToCloud, useProjectionPlane: UseProjectionPlane);
+																	Name, refParentCubby: referenceParentCubby, index: Index, 
+																	projectToCloud: ProjectToCloud, useProjPlane: UseProjectionPlane);
 	}
 	/// <summary>
 	/// Returns with no output when no command was created.

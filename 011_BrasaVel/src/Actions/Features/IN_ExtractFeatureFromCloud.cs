@@ -7,7 +7,6 @@ using BrasaVel.Data;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;

@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Linq;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
+using GARSALIA.Geometry;
 
 namespace BrasaVel.Actions.Features
 {

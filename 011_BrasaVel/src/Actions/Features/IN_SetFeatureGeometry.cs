@@ -6,27 +6,13 @@ using BrasaVel.Data;
 using BrasaVel.Data.Base;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Serialization.MetrologyV5Toys.Features.Constructions;
-using UI.BusinessLogic.AggregateModels;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Loggers;
-using UI.BusinessLogic.Loggers.Data;
-using UI.BusinessLogic.Loggers.Data.SharedProperties;
-using UI.BusinessLogic.Messages;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.Utilities;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.FeatureSettings;
-using UI.FeatureSettings.SettingGroups;
-using UI.FeatureSettings.SettingGroups.Constructions;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
-using UI.Interfaces.Manufacturing;
-using UI.Interfaces.Sequence;
-using UI.Interfaces.ThingViewModel;
-using UI.Interfaces.Tools;
 using UI.Localization;
 
 namespace BrasaVel.Actions.Features

@@ -10,6 +10,7 @@ using BrasaVel.Data;
 using BrasaVel.Data.Base;
 using System.ComponentModel;
 using System.Linq.Expressions;
+using UI.Interfaces.Data;
 namespace BrasaVel.Actions.GDT
 {
 	/// <summary>
@@ -252,7 +253,7 @@ namespace BrasaVel.Actions.GDT
 			InputValidator.Parse<IGDTBucket>(() => FeatureName, out var featBucket);
 			// The feature is marked dirty and a sweep is requested so that changed datum
 			// references are recomputed.
-			CurrentFacade.Building.ComputeEngine.MarkDirty(featBucket.GetFirstHolderOfMe(), false);
+			CurrentFacade.Building.ComputeEngine.MarkDirty(((Toy)featBucket).GetFirstHolderOfMe(), false);
 			CurrentFacade.DemandSweep();
 		}
 

@@ -1,17 +1,14 @@
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
-using BrasaVel.Data.Metrology;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Loader;
 using GARSALIA.Fitting;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.GDT;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Scripting;
 using UI.Injection;
-using UI.Interfaces.Commands.Layout;
 using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.GDT;
@@ -21,6 +18,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace BrasaVel.Actions.GDT
 {
@@ -60,8 +58,8 @@ namespace BrasaVel.Actions.GDT
                 var dimCheck = new IN_AddGDTDimensionCheck(
                     bucketHolder.GetPath(),
                     cmd.CheckToy.DescriptiveName,
-                    gdtCheckDimensionToy.Tolerance.Low,
-                    gdtCheckDimensionToy.Tolerance.High);
+                    ((GDTDimensionTolLimit)gdtCheckDimensionToy.Tolerance).Low,
+                    ((GDTDimensionTolLimit)gdtCheckDimensionToy.Tolerance).High);
                 MappedSetCommand = dimCheck;
             }
             else
@@ -501,8 +499,8 @@ namespace BrasaVel.Actions.GDT
                     // on it. When several dimension checks are present, the last one's limits are
                     // kept.
                     SetFacade(cmd.Facade);
-                    ToleranceLowerLimit = ConvertFromBuildingToDisplayLength(checkDimensionToy.Tolerance.Low);
-                    ToleranceUpperLimit = ConvertFromBuildingToDisplayLength(checkDimensionToy.Tolerance.High);
+                    ToleranceLowerLimit = ConvertFromBuildingToDisplayLength(((GDTDimensionTolLimit)checkDimensionToy.Tolerance).Low);
+                    ToleranceUpperLimit = ConvertFromBuildingToDisplayLength(((GDTDimensionTolLimit)checkDimensionToy.Tolerance).High);
                 }
             }
             base.OnSetThisFromCommand(cmd);

@@ -14,6 +14,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
+using BrasaVel.Data.Base;
 
 namespace BrasaVel.Actions.GDT;
 
@@ -78,7 +79,7 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
 
             var tolerance = ((GDTCheckBasicTolToy)newToy).ToleranceZone;
 
-            Tolerance = ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance);
+            Tolerance = ScriptableObject.ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance);
         }
     }
 
@@ -165,7 +166,7 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
     }
 
     protected override ICommandBase MappedCommand =>
-        new AddGDTCheckCommand(CurrentFacade, _newCheckToy, _featureParent);
+        new AddGDTCheckCommand(CurrentFacade, _newCheckToy, (IGDTBucket)_featureParent);
 
     [AutoCompleteFiltered]
     public static AutoCompleteItems Helper(IFacade facade, string propertyName, object filterValue)
@@ -174,7 +175,7 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
         {
             // filterValue is the FeatureName argument (FilterArgIndex 0). A cubby that is found is
             // assumed to hold a GeometryConstruction, so a PatternToy makes the cast throw.
-            var cubby = FindCubbyForFacade(facade, (string)filterValue);
+            var cubby = ScriptableObject.FindCubbyForFacade(facade, (string)filterValue);
             if (cubby != null)
             {
                 var geometryConstruction = (GeometryConstruction)cubby.Data;

@@ -14,6 +14,7 @@ using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.GDT;
 
 namespace BrasaVel.Actions.GDT;
 
@@ -77,7 +78,7 @@ public class IN_AddGDTCheckBase : ScriptingCommandWithFacade<SwapOutCheckToyComm
             else if (cmd.NewCheck is GDTCheckDimensionToy dim)
             {
                 MappedSetCommand = new IN_AddGDTDimensionCheck(_featureParent.GetPath(), cmd.NewCheck.DescriptiveName,
-                                                               dim.Tolerance.Low, dim.Tolerance.High
+                                                               ((GDTDimensionTolLimit)dim.Tolerance).Low, ((GDTDimensionTolLimit)dim.Tolerance).High
                 )
                                        {
                                            _featureParent = _featureParent

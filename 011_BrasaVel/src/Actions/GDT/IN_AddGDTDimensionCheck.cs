@@ -53,16 +53,16 @@ public class IN_AddGDTDimensionCheck : IN_AddGDTCheckBase
             var validCheckTypes = ValidCheckTypes;
             var newToy = ValidateAndCreateNewCheckToy(cmd.Facade, validCheckTypes);
             newToy.OnToyAttachedToBuilding(cmd.Facade.Building);
-            var tolerance = ((GDTCheckDimensionToy)newToy).Tolerance;
+            var tolerance = (GDTDimensionTolLimit)((GDTCheckDimensionToy)newToy).Tolerance;
 
 
-            ToleranceLowerLimit = ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance.Low);
-            ToleranceUpperLimit = ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance.High);
+            ToleranceLowerLimit = ScriptableObject.ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance.Low);
+            ToleranceUpperLimit = ScriptableObject.ConvertFromBuildingToDisplayLength(cmd.Facade, LengthUnit, AngleUnit, tolerance.High);
         }
     }
 
     protected override ICommandBase MappedCommand =>
-        new AddGDTCheckCommand(CurrentFacade, _newCheckToy, _featureParent);
+        new AddGDTCheckCommand(CurrentFacade, _newCheckToy, (IGDTBucket)_featureParent);
 
     /// <summary>
     /// This is the inverse of IN_AddGDTCheck: only a diameter or radius check is accepted.
@@ -107,8 +107,8 @@ public class IN_AddGDTDimensionCheck : IN_AddGDTCheckBase
                 SetFacade(CurrentFacade);
                 
                 
-                checkDimension.Tolerance.Low = ConvertToBuildingLength(ToleranceLowerLimit);
-                checkDimension.Tolerance.High = ConvertToBuildingLength(ToleranceUpperLimit);
+                ((GDTDimensionTolLimit)checkDimension.Tolerance).Low = ConvertToBuildingLength(ToleranceLowerLimit);
+                ((GDTDimensionTolLimit)checkDimension.Tolerance).High = ConvertToBuildingLength(ToleranceUpperLimit);
             }
         }
     }
@@ -118,7 +118,7 @@ public class IN_AddGDTDimensionCheck : IN_AddGDTCheckBase
     {
         if (propertyName == "CheckType")
         {
-            var cubby = FindCubbyForFacade(facade, (string)filterValue);
+            var cubby = ScriptableObject.FindCubbyForFacade(facade, (string)filterValue);
             if (cubby != null)
             {
                 var geometryConstruction = (GeometryConstruction)cubby.Data;

@@ -3,7 +3,6 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Data;
 using BrasaVel.Actions.Base;
-using UI.BusinessLogic.ViewModels.Graphics;
 using System.ComponentModel;
 using BrasaVel.Data;
 namespace BrasaVel.Actions.Graphics

@@ -1,7 +1,6 @@
 using BrasaVel.Actions.Base;
 using BrasaVel.Data;
 using GARSALIA.Core;
-using GARSALIA.Geometry.Mesh;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Scripting;

@@ -187,7 +187,7 @@ namespace BrasaVel.Actions.ImportExport
         ///     Gets or sets a value indicating whether to import points as measured points.
         /// </summary>
         [Input("Import the data as measurements.", 12, false, "False",
-            MappedArgument = $"{nameof(TargetOptions)}.{nameof(TargetOptions.ImportAsMeasurements)}")]
+            MappedArgument = $"{nameof(ImportFileCommand.TargetOptions)}.{nameof(ImportTargetOptions.ImportAsMeasurements)}")]
         public bool ImportAsMeasurements { get; set; }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace BrasaVel.Actions.ImportExport
         /// <value>The instrument.</value>
         [CanBeNull]
         [ToyInput("Instrument assigned to the measurements.", typeof(GARSALIA.Data.Metrology.Instrument), null, 13, false, "None",
-            MappedArgument = $"{nameof(TargetOptions)}.{nameof(TargetOptions.MeasurementInstrument)}")]
+            MappedArgument = $"{nameof(ImportFileCommand.TargetOptions)}.{nameof(ImportTargetOptions.MeasurementInstrument)}")]
         public string Instrument { get; set; }
 
         #endregion Inputs

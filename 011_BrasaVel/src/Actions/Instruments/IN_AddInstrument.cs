@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using BrasaVel.Actions.Base;
-using BrasaVel.Attributes;
 using BrasaVel.Data.Base;
 using BrasaVel.Data;
 using GARSALIA.Data.Framework;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using BrasaVel.Actions.Base;
-using BrasaVel.Attributes;
 using BrasaVel.Data;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;

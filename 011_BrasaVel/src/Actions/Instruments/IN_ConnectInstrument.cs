@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
 using BrasaVel.Actions.Base;
-using BrasaVel.Attributes;
 using BrasaVel.Data;
 using BrasaVel.Data.Base;
 using GARSALIA.Core;

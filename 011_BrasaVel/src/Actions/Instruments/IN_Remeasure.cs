@@ -55,7 +55,7 @@ public class IN_Remeasure : ScriptingCommandWithFacade<RemeasureCommand>
              if (playMeasTarget != null)
             {
                 // Assumes an active play measurement target always has a measurement target.
-                NextMeasurementTarget = playMeasTarget.GetMeasurementTarget()!.GetPath(false);
+                NextMeasurementTarget = ((Toy)playMeasTarget.GetMeasurementTarget()!).GetPath(false);
             }
         }
     }
@@ -82,7 +82,7 @@ public class IN_Remeasure : ScriptingCommandWithFacade<RemeasureCommand>
         if (nextMeasTarget != null)
         {
             // Targets the primary HUD's item; if there is no primary HUD, null is passed.
-            RunSync(new SetMeasurementTargetCommand(_command.Facade, _command.Facade.InstManager.PrimaryHudModel?.Toy, nextMeasTarget, syncWithToyOnNavigate: SyncMeasurementTargetWithPlayAction));
+            RunSync(new SetMeasurementTargetCommand(_command.Facade, _command.Facade.InstManager.PrimaryHudModel?.Toy, nextMeasTarget, syncWithPlayToy: SyncMeasurementTargetWithPlayAction));
         }
     }
 }

@@ -12,7 +12,6 @@ using UI.Interfaces.Data;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
-using GARSALIA.Data.Framework.Data.Enums;
 
 namespace BrasaVel.Actions.Instruments
 {

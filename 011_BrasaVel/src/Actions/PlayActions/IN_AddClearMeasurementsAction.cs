@@ -77,7 +77,7 @@ public class IN_AddClearMeasurementsAction : IN_AddActionBase<AddPlayToyCommand<
         // error is raised.
         if (playActionViewModel != null)
         {
-            _ = InputValidator.Parse(() => MeasurementsToClear, out List<Cubby> cubbies);
+            InputValidator.Parse(() => MeasurementsToClear, out List<Cubby> cubbies);
             if (cubbies != null && cubbies.Any())
             {
                 //First add all input to a new bucket.

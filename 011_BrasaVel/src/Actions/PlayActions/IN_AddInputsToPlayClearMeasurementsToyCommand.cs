@@ -2,7 +2,6 @@ using System.ComponentModel;
 using BrasaVel.Actions.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.Utilities;
 using UI.Interfaces.Commands;
 
 namespace BrasaVel.Actions.PlayActions;

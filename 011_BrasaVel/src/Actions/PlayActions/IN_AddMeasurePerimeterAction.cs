@@ -16,6 +16,7 @@ namespace BrasaVel.Actions.PlayActions
     using UI.BusinessLogic.Scripting;
     using UI.BusinessLogic.ViewModels.Toys.PlayToys;
     using UI.Localization;
+    using Strings = UI.Localization.Strings;
 
     /// <summary>
     /// Scripting command for adding a PlayMeasurePerimetersToy

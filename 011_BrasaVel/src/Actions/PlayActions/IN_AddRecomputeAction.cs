@@ -7,7 +7,6 @@ using System.Linq;
 using BrasaVel.Actions.Base;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Columns;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
@@ -15,7 +14,6 @@ using UI.BusinessLogic.Scripting;
 using BrasaVel.Data;
 using UI.Interfaces.Commands;
 using UI.Localization;
-using UI.Localization.Attributes;
 
 namespace BrasaVel.Actions.PlayActions;
 
@@ -84,7 +82,7 @@ public class IN_AddRecomputeAction : IN_AddActionBase<AddPlayToyCommand<PlayReco
                 {
                     // Copying the parsed cubbies into the toy's data links the chosen features to
                     // the step.
-                    CopyCommand createDataLinkCmd = new(_command.Facade, inputCubbies, _command.NewToy.GetData(), parentGuid: -1);
+                    CopyCommand createDataLinkCmd = new(_command.Facade, inputCubbies, _command.NewToy.GetData(), index: -1);
 
                     RunSync(createDataLinkCmd);
                 }

@@ -11,6 +11,7 @@ using BrasaVel.Data;
 using UI.BusinessLogic.Scripting;
 using UI.Interfaces.Commands.Base;
 using UI.Localization;
+using UI.BusinessLogic.Bindables;
 
 namespace BrasaVel.Actions.PlayActions;
 
@@ -59,7 +60,7 @@ public class IN_AddRemeasureOutOfTolerancePlayAction : IN_AddActionBase<AddPlayT
         if(_command.Facade.ViewModelManager.ViewModelForToy(_command.NewToy) is PlayRemeasureOutOfToleranceViewModel viewModel)
         {
             // Only a changed retry count adds a command, so an equal value runs nothing.
-            if(!MaxRetries.Equals(viewModel.MaxRetriesDisplay.DisplayProperty.BuildingValue))
+            if(!MaxRetries.Equals(((IntIterator)viewModel.MaxRetriesDisplay).DisplayProperty.BuildingValue))
             {
                 setPropertyCommands.Add( viewModel.CreateModifyMaxRetriesCommand( MaxRetries ) );
             }

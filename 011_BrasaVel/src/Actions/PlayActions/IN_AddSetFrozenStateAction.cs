@@ -33,7 +33,7 @@ namespace BrasaVel.Actions.PlayActions
         {
             // The same localized Freeze_Thaw string serves as both the command name and the toy
             // name; toyScriptID of -1 is passed explicitly rather than left to a default.
-            return new AddPlayToyCommand<PlayFrozenStateWithInputBucket>(CurrentFacade, PropertyStrings.Freeze_Thaw, CurrentFacade.PlayToysManager.ActivePlayList, PropertyStrings.Freeze_Thaw, toyScriptID: -1);
+            return new AddPlayToyCommand<PlayFrozenStateWithInputBucket>(CurrentFacade, PropertyStrings.Freeze_Thaw, CurrentFacade.PlayToysManager.ActivePlayList, PropertyStrings.Freeze_Thaw, index: -1);
         }
 
         /// <summary>

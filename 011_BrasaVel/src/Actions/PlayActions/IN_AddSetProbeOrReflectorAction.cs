@@ -19,6 +19,8 @@ using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
+using UI.Interfaces.Data;
+using UI.BusinessLogic;
 
 namespace BrasaVel.Actions.PlayActions
 {

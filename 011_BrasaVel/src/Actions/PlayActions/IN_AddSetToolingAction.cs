@@ -1,11 +1,9 @@
 using BrasaVel.Actions.Base;
-using BrasaVel.Actions.Helper;
 using BrasaVel.Data;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Play_Toys;
 using GARSALIA.Core.Annotations;
-using GARSALIA.Core.Orientation;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,19 +11,11 @@ using System.Linq;
 using GARSALIA.Core;
 using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
 using UI.BusinessLogic.Bindables.Instruments;
-using UI.BusinessLogic.Bindables.Prescribed;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.PreScribed;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
-using UI.BusinessLogic.Graphics.GraphicsPanes.Views;
-using UI.BusinessLogic.Graphics.MessageAndResults;
-using UI.BusinessLogic.Injection.Core;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.StaticHelpers;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Localization;
-using UI.Injection.Interfaces;
 using UI.Settings;
 using UI.Settings.Base;
 using UI.Settings.SettingsModels;
@@ -104,7 +94,7 @@ namespace BrasaVel.Actions.PlayActions
                     // that repeats the current tooling issues no command.
                     if (!toolingType.Equals(setToolingVm.ToolingDefinition.ToolingDefinitionType))
                     {
-                        var command = new SetToolingTypeCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, toolingType);
+                        var command = new SetToolingTypeCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, toolingType, null);
                         RunSync(command);
                     }
 
@@ -280,7 +270,7 @@ namespace BrasaVel.Actions.PlayActions
         }
 
         [ViewModelToyInput("Target Instrument", typeof(PlaySetToolingViewModel), typeof(PlaySetTooling), typeof(Instrument), (PrescribedChild)13, null, 6, false, "", null, -1, false, "",
-            MappedArgument = nameof(NewToy))]
+            MappedArgument = nameof(AddPlayToyWithDataCommand<PlaySetTooling, Instrument>.NewToy))]
         [CanBeNull]
         public string Instrument { get; set; }
 
@@ -316,7 +306,7 @@ namespace BrasaVel.Actions.PlayActions
                 var tooling_items = new AutoCompleteItem(typeof(string));
                 // A throwaway pin-nest definition is built only so the bindable can list every
                 // tooling type name; the chosen type does not limit that list.
-                ToolingDefinition list = new ToolingDefinition() { ToolingDefinitionType = new PinNestToolingType() };
+                ToolingDefinition list = new ToolingDefinition() { ToolingDefinitionType = new PinNestToolingType(0, 0) };
                 SetToolingPlayToyToolingDefinitionBindable tooling = new SetToolingPlayToyToolingDefinitionBindable(facade, list, () => null);
 
                 tooling_items.AddRange(tooling.ToolingTypes.Select(v => new ValueDetail() { Value = v.Name, Description = v.Name }));

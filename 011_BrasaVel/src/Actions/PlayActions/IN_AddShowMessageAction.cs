@@ -40,7 +40,7 @@ namespace BrasaVel.Actions.PlayActions
         protected override AddPlayToyCommand<PlayInstruction> OnGetCommandFromThis()
         {
             return new AddPlayToyCommand<PlayInstruction>(CurrentFacade, "Show Message", 
-                                                          CurrentFacade.PlayToysManager.ActivePlayList);
+                                                          CurrentFacade.PlayToysManager.ActivePlayList, "Show Message");
         }
 
         /// <summary>

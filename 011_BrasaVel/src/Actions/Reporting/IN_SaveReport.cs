@@ -45,7 +45,7 @@ public class IN_SaveReport : ShowAndSaveReport
     {
         // One report name resolves to a single ReportToy; the result flag is discarded, as in
         // IN_ShowReport.
-        _ = InputValidator.Parse(() => Report, out ReportToy report);
+        InputValidator.Parse(() => Report, out ReportToy report);
         var cmd = new ShowReportCommand(CurrentFacade, new List<ReportToy>{report});
         // SaveOnly together with ReportFileName marks this as a save, which ShowAndSaveReport uses
         // to map back to IN_SaveReport.

@@ -41,7 +41,7 @@ public class IN_ShowReport : ShowAndSaveReport
     {
         // The parse result is discarded, so the report names are resolved into ReportToy objects
         // without stopping on a failed parse.
-        _ = InputValidator.Parse(() => Reports, out List<ReportToy> reports);
+        InputValidator.Parse(() => Reports, out List<ReportToy> reports);
         // SaveOnly stays at its default here, which ShowAndSaveReport reads as a show when mapping
         // back.
         return new ShowReportCommand(CurrentFacade, reports);

@@ -11,6 +11,7 @@ using UI.BusinessLogic.Scripting;
 
 using UI.Injection;
 using BrasaVel.Data;
+using GARSALIA.Core;
 
 namespace BrasaVel.Actions.TreeOperations
 {

@@ -114,7 +114,7 @@ namespace BrasaVel.Actions.TreeOperations
 
             await CurrentFacade.SelectionManager.SetSelection([.. toSelect], UI.Interfaces.Prompting.SelectionSource.Automation);
 
-            Base.ScriptableObject.ScriptLogger.Log($"Selected {toSelect.Count} items");
+            Data.Base.ScriptableObject.ScriptLogger.Log($"Selected {toSelect.Count} items");
         }
 
         /// <summary>

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BrasaVel.Data.Enums;
 using GARSALIA.Core.Annotations;
 using UI.BusinessLogic.ViewModels;
-using UI.Interfaces.Threads;
 
 namespace BrasaVel.Data.Base
 {

@@ -1,7 +1,6 @@
 using GARSALIA.Data.Framework;
 using System;
 using System.Collections.Generic;
-using UI.BusinessLogic.Commands.Modifications.AddInputBucketItem;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.Scripting;
 using GARSALIA.Data.Metrology;

@@ -173,6 +173,14 @@ namespace BrasaVel.Data.Base
             WaitForChangesInternal(CurrentFacade);
         }
 
+        /// <summary>
+        /// Waits on the given facade, or on the current one when none is given.
+        /// </summary>
+        protected void WaitForChanges(IFacade facade)
+        {
+            WaitForChangesInternal(facade ?? CurrentFacade);
+        }
+
         #region Unit conversion
 
         public double ConvertToBuildingLength(double dispVal) => ConvertToBuildingLength(CurrentFacade, LengthUnit, AngleUnit, dispVal);

@@ -23,6 +23,10 @@ namespace BrasaVel.Data.Base
         {
         }
 
+        public IN_DataTyped(IN_Data other) : base(other)
+        {
+        }
+
         /// <summary>
         /// The wrapped view model; default when the item is missing or of another type.
         /// </summary>

@@ -137,6 +137,15 @@ namespace BrasaVel.Data.Base
             return bldgVal * LengthFactor(facade, lengthUnits, false);
         }
 
+        /// <summary>
+        /// The checks whose tolerance zone, in the script's units, equals the tolerance to match.
+        /// </summary>
+        public static List<GDTCheckToy> MatchCheckToTolerance(IFacade facade, List<GDTCheckToy> checks, double toleranceToMatch, UnitOfLength.UnitType lengthUnits, UnitOfAngle.UnitType angleUnits)
+        {
+            return checks.Where(c => c is GDTCheckBasicTolToy tolCheck
+                && ConvertFromBuildingToDisplayLength(facade, lengthUnits, angleUnits, tolCheck.ToleranceZone).IsEqualWithinTolerance(toleranceToMatch)).ToList();
+        }
+
         public static double ConvertFromBuildingToDisplayAngle(IFacade facade, UnitOfLength.UnitType lengthUnits, UnitOfAngle.UnitType angleUnits, double bldgVal)
         {
             return UnitOfAngle.Convert(bldgVal, Converter(facade).BuildingUnits.AngleUnits, angleUnits);

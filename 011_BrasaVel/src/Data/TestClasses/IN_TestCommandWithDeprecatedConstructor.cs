@@ -33,5 +33,10 @@ namespace BrasaVel.Data.TestClasses
 
 		[Input("Test argument, 0, false", 0, false, "", null, -1, false, "", false)]
 		public object Argname { get; set; }
+
+		protected override async Task RunTask()
+		{
+			throw new InvalidOperationException();
+		}
 	}
 }

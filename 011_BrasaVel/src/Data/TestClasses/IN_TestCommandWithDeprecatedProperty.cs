@@ -14,5 +14,10 @@ namespace BrasaVel.Data.TestClasses
 		public bool IsDeprecated { get; } = true;
 
 		public bool HasBeenOverridden { get; } = true;
+
+		protected override async Task RunTask()
+		{
+			throw new InvalidOperationException();
+		}
 	}
 }

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Graphics;
-using GARSALIA.Graphics.Spatial;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;

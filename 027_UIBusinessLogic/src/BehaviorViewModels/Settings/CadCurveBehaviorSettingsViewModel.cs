@@ -10,6 +10,7 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Data.Metrology.Constructions;
 
 namespace UI.BusinessLogic.BehaviorViewModels.Settings
 {

@@ -74,13 +74,13 @@ namespace UI.BusinessLogic.BehaviorViewModels.Settings
         [Property(Group.Geomfit_Settings, true, 20)]
         [ExposeFieldToScripting(nameof(CADFeatureBehaviorSettings.SurfaceFilterDistance), "Surface Filter Distance",
             "Set the maximum deviation from the surface for which input data will be considered to apply to that surface.",
-            nameof(GeometryConstructionToyViewModel.BehaviorSettings), typeof(CADFeatureBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
+            "BehaviorSettings", typeof(CADFeatureBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
         public LengthValue SurfaceFilterDistanceDisplay { get; private set; }
 
         [Property(Group.Geomfit_Settings, true, 25)]
         [ExposeFieldToScripting(nameof(CADFeatureBehaviorSettings.EdgeFilterDistance), "Edge Filter Distance",
             "Set the distance from edges that input data will be filtered before comparing to the surface.",
-            nameof(GeometryConstructionToyViewModel.BehaviorSettings), typeof(CADFeatureBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
+            "BehaviorSettings", typeof(CADFeatureBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
         public LengthValue EdgeFilterDistanceDisplay { get; private set; }
     }
 }

@@ -12,6 +12,8 @@ using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
+using UI.BusinessLogic.ViewModels.Tolerance.ToyWithToleranceAdapter;
 
 namespace UI.BusinessLogic.Bindables.Components;
 
@@ -61,7 +63,7 @@ public class CheckCompositeGDTWrapper : RefreshableGDTBase<GDTCheckCompositeToy>
     {
         // Uses the LowerTierAdapter so the factory works on the lower-tier tolerance, not the main
         // one. May return null.
-        return CreateTolDisplayFactory(Facade, CheckToys,  ToyWithToleranceAdapter.ToyWithHighTolerance.LowerTierAdapter);
+        return CreateTolDisplayFactory(Facade, CheckToys,  ToyWithHighTolerance.LowerTierAdapter);
     }
 
     [Refreshable]

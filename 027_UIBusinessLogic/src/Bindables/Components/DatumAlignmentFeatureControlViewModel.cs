@@ -111,7 +111,7 @@ namespace UI.BusinessLogic.Bindables.Components
                 return;
             }
 
-            var owningFeature = GetFeatureThatOwnsCheck()?.GetToy();
+            var owningFeature = GetFeatureThatOwnsCheck() as Toy;
             var cubbyVm = owningFeature?.GetFirstHolderOfMe()?.GetViewModel(_facade);
             var toyVm = owningFeature?.GetViewModel(_facade);
             // Nothing happens unless both the holder view model and the feature view model are

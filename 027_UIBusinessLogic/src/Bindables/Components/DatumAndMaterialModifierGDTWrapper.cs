@@ -12,6 +12,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace UI.BusinessLogic.Bindables.Components
 {

@@ -8,6 +8,7 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace UI.BusinessLogic.Bindables.Components
 {

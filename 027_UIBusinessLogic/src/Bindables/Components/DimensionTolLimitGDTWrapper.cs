@@ -9,6 +9,7 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace UI.BusinessLogic.Bindables.Components
 {

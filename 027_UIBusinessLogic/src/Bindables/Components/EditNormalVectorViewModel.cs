@@ -75,11 +75,11 @@ namespace UI.BusinessLogic.Bindables.Components
                         // value) counts as missing and is defaulted.
                         if (!direction.IsValid())
                         {
-                            newList.Add(ptToyVm.Toy);
+                            newList.Add((PointToy)ptToyVm.Toy);
                         }
                         else if (direction.IsZero())
                         {
-                            newList.Add(ptToyVm.Toy);
+                            newList.Add((PointToy)ptToyVm.Toy);
                         }
                     }
 

@@ -15,6 +15,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
 using UI.Interfaces.Attributes;
 using UI.Localization;
+using UI.BusinessLogic.Bindables.Components.GDT;
 
 namespace UI.BusinessLogic.Bindables.Components
 {

@@ -6,6 +6,7 @@ using UI.Localization;
 using GARSALIA.Instruments;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Core;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments;
 /// <summary>

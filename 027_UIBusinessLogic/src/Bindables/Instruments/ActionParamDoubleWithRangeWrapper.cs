@@ -7,6 +7,7 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.Core;
 using GARSALIA.Instruments;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments
 {

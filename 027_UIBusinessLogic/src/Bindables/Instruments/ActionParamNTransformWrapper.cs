@@ -6,6 +6,7 @@ using GARSALIA.Core;
 using GARSALIA.Instruments;
 using GARSALIA.Fitting.Geometry;
 using UI.Interfaces.Commands.Base;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments;
 /// <summary>

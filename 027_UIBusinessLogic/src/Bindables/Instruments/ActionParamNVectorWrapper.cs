@@ -6,6 +6,7 @@ using GARSALIA.Core;
 using GARSALIA.Instruments;
 using GARSALIA.Fitting.Geometry;
 using UI.Interfaces.Commands.Base;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments;
 /// <summary>
@@ -47,8 +48,8 @@ public class ActionParamNVectorWrapper : ActionParameterWrapper<IActionParamNVec
         _displayValue ??= new ButtonValue(
             () => $"({DisplayProperty.BindableText},{DisplayProperty.BindableText2},{DisplayProperty.BindableText3})",
             () => null,
-            toolTip: DisplayPropertyTooltip.None,
-            align: HorizontalAlignment.Center)
+            tooltip: DisplayPropertyTooltip.None,
+            horizontalAlignment: HorizontalAlignment.Center)
         {
             OnUserClicked = () => default,
             VisibilityCheck = () => true

@@ -7,6 +7,7 @@ using UI.Localization;
 using GARSALIA.Core;
 using GARSALIA.Instruments;
 using GARSALIA.Fitting.Geometry;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments;
 /// <summary>

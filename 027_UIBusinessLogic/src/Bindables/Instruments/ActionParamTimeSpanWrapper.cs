@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using GARSALIA.Core;
 using GARSALIA.Instruments;
 using UI.Interfaces.Data;
+using UI.BusinessLogic.Bindables.Instruments.ActionParameters;
 
 namespace UI.BusinessLogic.Bindables.Instruments;
 /// <summary>

@@ -16,6 +16,7 @@ using UI.Localization.Interfaces;
 using UI.Settings;
 using UI.Settings.Base;
 using GARSALIA.Data.Metrology;
+using UI.BusinessLogic.ViewModels;
 
 namespace UI.BusinessLogic.Bindables.Instruments
 {

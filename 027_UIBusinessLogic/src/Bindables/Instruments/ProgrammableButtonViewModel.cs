@@ -47,14 +47,13 @@ namespace UI.BusinessLogic.Bindables.Instruments
             get
             {
                 return _programmableActions ?? (_programmableActions = new SelectableValue<ProgrammableButton>(
-                   userCanEditValue: false,
-                   choicesFunc: () => _initialProgrammableButtonOptions,
-                   currentValueSetFunc: () => ProgrammableButton,
-                   getTitle: () => "Button Action",
-                   setTip: DisplayPropertyTooltip.None,
-                   getDisplayStringForString: null,
-                   getDisplayString: GetLabelForActionInt,
-                   compare: ProgrammableButton.DoValuesMatch)
+                   listCanChange: false,
+                   optionSource: () => _initialProgrammableButtonOptions,
+                   dataSource: () => ProgrammableButton,
+                   label: () => "Button Action",
+                   tooltip: DisplayPropertyTooltip.None,
+                   namer: GetLabelForActionInt,
+                   equality: ProgrammableButton.DoValuesMatch)
                 {
                     OnUserChanged = () =>
                     {

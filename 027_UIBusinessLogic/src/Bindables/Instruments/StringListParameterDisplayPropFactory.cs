@@ -40,14 +40,17 @@ namespace UI.BusinessLogic.Bindables.Instruments
 			// The command delegate refers to newDisplayProp before it is assigned. That works only
 			// because the delegate runs later, once the property exists, and reads
 			// CurrentSelection at that moment.
-			newDisplayProp = new SelectableValue<IActionParamString>(isReadonly: false,
+			newDisplayProp = new SelectableValue<IActionParamString>(false,
 				() => parameter.Modes,
 				() => parameter.Selected,
 				() => GetLabel(parameter),
 				DisplayPropertyTooltip.None,
-				(() => new SetPropertyOrFieldCommand(Facade, parameter, nameof(parameter.Selected), newDisplayProp.CurrentSelection, ToUpdateWhenChange))
-				, (object param) => GetOptionName(param),
-				CheckOptionEquality);
+				null,
+				param => GetOptionName(param),
+				CheckOptionEquality)
+			{
+				OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, parameter, nameof(parameter.Selected), newDisplayProp.CurrentSelection, ToUpdateWhenChange)
+			};
 			return newDisplayProp;
 		}
 	}

@@ -21,7 +21,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
 				() => Facade,
 				() => GetLabel(parameter),
 				DisplayPropertyTooltip.None,
-				isReadonly: true)
+				isReadOnly: true)
 			{ 
 				DataSource = () => parameter.value,
 			};

@@ -198,14 +198,11 @@ namespace UI.BusinessLogic.Bindables.Instruments
             {
                 return _toolingType ??= new SelectableValue<ToolingType>(
                     false,
-                    dataSource: () => ToolingTypes,
-                    selection: () => ToolingDefinition.ToolingDefinitionType,
-                    caption: () => Strings.Tooling,
-                    type: DisplayPropertyTooltip.None,
-                    toolTip: null,
-                    name: t => t?.Name,
-                    testAutomationID: null,
-                    valueTestAutomationID: null
+                    optionSource: () => ToolingTypes,
+                    dataSource: () => ToolingDefinition.ToolingDefinitionType,
+                    label: () => Strings.Tooling,
+                    tooltip: DisplayPropertyTooltip.None,
+                    namer: t => t?.Name
                 )
                 {
                     OnUserChanged = () => new SetToolingTypeCommand(
@@ -242,17 +239,17 @@ namespace UI.BusinessLogic.Bindables.Instruments
             get
             {
                 _radialOffsetValue ??= new DisplayOnlyLengthValue(
-                    facadeProvider: () => _facade,
-                    caption: () => Strings.Radial_Offset,
-                    displayUnits: () => ToolingDefinition.DisplayAs,
-                    type: DisplayPropertyTooltip.None,
-                    isEditable: false)
+                    facade: () => _facade,
+                    label: () => Strings.Radial_Offset,
+                    lengthUnitFunc: () => ToolingDefinition.DisplayAs,
+                    toolTip: DisplayPropertyTooltip.None,
+                    readOnly: true)
                 {
                     DataSource = () => ToolingDefinition.ToolingDefinitionType.RadialOffset,
                     OnUserChanged = () => new SetToolingRadialOffsetCommand(
                         _facade,
-                        instProvider: GetActiveInstrument,
-                        model: ToolingDefinition,
+                        instrument: GetActiveInstrument,
+                        toolingDefinition: ToolingDefinition,
                         _radialOffsetValue.BuildingValue,
                         () => _facade.RequestRefresh(this)),
                     VisibilityCheck = () => ToolingDefinition.ToolingDefinitionType.AffectsRadialOffset && ToolingDefinition.ToolingDefinitionType is not RetroProbeToolingType
@@ -267,17 +264,17 @@ namespace UI.BusinessLogic.Bindables.Instruments
             get
             {
                 _planarOffsetValue ??= new DisplayOnlyLengthValue(
-                    facadeProvider: () => _facade,
-                    caption: () => Strings.Planar_Offset,
-                    displayUnits: () => ToolingDefinition.DisplayAs,
-                    type: DisplayPropertyTooltip.None,
-                    isEditable: false)
+                    facade: () => _facade,
+                    label: () => Strings.Planar_Offset,
+                    lengthUnitFunc: () => ToolingDefinition.DisplayAs,
+                    toolTip: DisplayPropertyTooltip.None,
+                    readOnly: true)
                 {
                     DataSource = () => ToolingDefinition.ToolingDefinitionType.PlanarOffset,
                     OnUserChanged = () => new SetToolingPlanarOffsetCommand(
                         _facade,
-                        instProvider: GetActiveInstrument,
-                        model: ToolingDefinition,
+                        instrument: GetActiveInstrument,
+                        toolingDefinition: ToolingDefinition,
                         _planarOffsetValue.BuildingValue,
                         () => _facade.RequestRefresh(this)),
                     VisibilityCheck = () => ToolingDefinition.ToolingDefinitionType.AffectsPlanarOffset

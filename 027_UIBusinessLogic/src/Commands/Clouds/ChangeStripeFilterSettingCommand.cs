@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.Commands.Clouds
             }
             // The passes are marked dirty so that results derived from the stripe filter are
             // recomputed.
-            Building.ComputeEngine.MarkDirty(toys.Cast<Thing>());
+            Building.ComputeEngine.MarkDirty(toys.Cast<GARSALIA.Data.Framework.Thing>());
             RequestDirtSweep();
         }
     }

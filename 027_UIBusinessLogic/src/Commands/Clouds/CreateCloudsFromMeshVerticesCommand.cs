@@ -76,7 +76,7 @@ namespace UI.BusinessLogic.Commands.Clouds
                 var vertsAsList = vertNormalPairs.Keys.ToList();
                 var normalAsList = vertNormalPairs.Values.ToList();
 
-                var cloudCubby = Building.AddCloud(Building.DataNode, GARSALIA.Data.Metrology.Strings.Cloud + "1");
+                var cloudCubby = Building.AddCloud(Building.DataNode, GARSALIA.Data.Metrology.Strings.Cloud + "1", CloudType.MeshDerivedCloud);
                 var cloudtoy = (Cloud) cloudCubby.GetToy();
 
                 // Clouds take the mesh's transform because the points are in the mesh's local

@@ -124,7 +124,7 @@ namespace UI.BusinessLogic.Commands.DimensionUserActions
                         }
                         // Naming is kept out of the script log so a replayed script does not
                         // record a separate rename.
-                        new RenameToyCommand(facade, newDim, newName, false, suppressNamingLogForScriptRecording: true, leaveAnyScriptSessionDocumentHolderDisconnected: true).Do();
+                        new RenameToyCommand(facade, newDim, newName, false).Do();
                     }
                 }
             }

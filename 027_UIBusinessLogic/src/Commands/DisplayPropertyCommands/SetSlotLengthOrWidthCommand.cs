@@ -87,7 +87,7 @@ namespace UI.BusinessLogic.Commands.DisplayPropertyCommands
             }
 
             // The changed slots are marked dirty before the sweep, so the sweep recomputes them.
-            Building.ComputeEngine.MarkDirty(toys, suppressEvents: false);
+            Building.ComputeEngine.MarkDirty(toys);
             RequestDirtSweep();
         }
 

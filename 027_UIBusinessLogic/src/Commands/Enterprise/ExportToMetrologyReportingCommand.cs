@@ -291,7 +291,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
         /// Criteria in this set count as Point dimensions when their display name does not parse to
         /// a dimension type.
         /// </summary>
-        private static HashSet<Criteria> PositionCriteria = new HashSet<Criteria>()
+        private static HashSet<GARSALIA.Data.Metrology.Criteria> PositionCriteria = new HashSet<GARSALIA.Data.Metrology.Criteria>()
         {
             GARSALIA.Data.Metrology.Criteria.NominalXPosition,
             GARSALIA.Data.Metrology.Criteria.NominalYPosition,

@@ -11,6 +11,7 @@ using System.Threading;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 
 namespace UI.BusinessLogic.Commands.ImportPLY
 {

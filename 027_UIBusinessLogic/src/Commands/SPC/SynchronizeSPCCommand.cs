@@ -86,7 +86,7 @@ namespace UI.BusinessLogic.Commands.SPC
                 // Paths are stored instead of instrument objects because syncing may replace the
                 // instrument toys; the paths are looked up again after the sync.
                 instrumentPathsToReconnect = connectedInstruments.Select(i => i.GetPath()).ToList();
-                var disconnectInstrumentCommand = new DisconnectInstrumentCommand(Facade, connectedInstruments, includeReconnectCommands: false, silentMode: true);
+                var disconnectInstrumentCommand = new DisconnectInstrumentCommand(Facade, connectedInstruments);
                 DoNestedCommand(disconnectInstrumentCommand, cancelToken);
             }
 
@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.Commands.SPC
             Facade.PauseBuildingChangeQueue();
 
             var cubbiesToRemove = new List<Cubby>();
-            var thingsToDirty = new HashSet<Thing>();
+            var thingsToDirty = new HashSet<GARSALIA.Data.Framework.Thing>();
             // One serializer is shared by every sample; PrepareNewDuplicateSet starts a fresh set
             // for each sample so duplicates are not shared between samples.
             using var duplicationSerializer = new DuplicationSerializer(Facade, new List<MetrologyBuildingToy> { controlNode },
@@ -177,7 +177,7 @@ namespace UI.BusinessLogic.Commands.SPC
         /// <param name="sampleNode">The sample node with potentially outdated content</param>
         /// <param name="localReferencesToUpdate">Keeps track of references to local toys where the toy might not have been updated yet (it may get updated later in the algorithm); don't update those until after this algorithm finishes</param>
         /// <param name="cubbiesToRemove">Keep track of duplicates that will be deleted so we only delete them once (the same duplicate may appear multiple times through the control, and if we don't keep track of them we could potentially call DoNestedCommand twice for the same cubby which will cause problems)</param>
-        private void UpdateSampleForControlParent(Thing controlParent, SPCSampleNode sampleNode, List<(Cubby existingCubby, Cubby cubbyToUpdate)> localReferencesToUpdate, DuplicationSerializer duplicationSerializer, List<Cubby> cubbiesToRemove, HashSet<Thing> thingsToDirty)
+        private void UpdateSampleForControlParent(GARSALIA.Data.Framework.Thing controlParent, SPCSampleNode sampleNode, List<(Cubby existingCubby, Cubby cubbyToUpdate)> localReferencesToUpdate, DuplicationSerializer duplicationSerializer, List<Cubby> cubbiesToRemove, HashSet<GARSALIA.Data.Framework.Thing> thingsToDirty)
         {
             // Throws when the sample has no equivalent for this control parent.
             var sampleThing = GetEquivalentSampleThing(controlParent, sampleNode);
@@ -276,7 +276,7 @@ namespace UI.BusinessLogic.Commands.SPC
             }
         }
 
-        private void UpdateLocalReferences(List<(Cubby existingCubby, Cubby cubbyToUpdate)> localReferencesToUpdate, SPCSampleNode sampleNode, HashSet<Thing> thingsToDirty)
+        private void UpdateLocalReferences(List<(Cubby existingCubby, Cubby cubbyToUpdate)> localReferencesToUpdate, SPCSampleNode sampleNode, HashSet<GARSALIA.Data.Framework.Thing> thingsToDirty)
         {
             foreach (var (existingCubbyReferencedInSample, cubbyReferencingTheExistingCubby) in localReferencesToUpdate)
             {
@@ -335,7 +335,7 @@ namespace UI.BusinessLogic.Commands.SPC
             return true;
         }
 
-        private Thing GetEquivalentSampleThing(Thing controlParent, SPCSampleNode sampleNode)
+        private GARSALIA.Data.Framework.Thing GetEquivalentSampleThing(GARSALIA.Data.Framework.Thing controlParent, SPCSampleNode sampleNode)
         {
             // A toy parent is looked up through its first holder, and the sample's toy is returned
             // rather than the cubby.

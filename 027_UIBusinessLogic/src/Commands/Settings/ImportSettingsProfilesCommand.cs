@@ -8,6 +8,7 @@ using UI.BusinessLogic.Settings;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Localization;
+using UI.Interfaces;
 
 namespace UI.BusinessLogic.Commands.Settings
 {

@@ -6,6 +6,7 @@ using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Localization;
+using UI.Interfaces;
 
 namespace UI.BusinessLogic.Commands.Settings
 {

@@ -19,7 +19,7 @@ namespace UI.BusinessLogic.Commands.Thing
 
         public override Exception CanExecuteException => null;
 
-        private IEnumerable<Criteria> CriteriaWatchList { get; }
+        private IEnumerable<GARSALIA.Data.Metrology.Criteria> CriteriaWatchList { get; }
 
         public override string Description
         {
@@ -27,7 +27,7 @@ namespace UI.BusinessLogic.Commands.Thing
             set { }
         }
 
-        public AddCriteriaWindowToyCommand(Instrument instrument, IEnumerable<Criteria> criteriaWatchList, IFacade facade)
+        public AddCriteriaWindowToyCommand(Instrument instrument, IEnumerable<GARSALIA.Data.Metrology.Criteria> criteriaWatchList, IFacade facade)
             : base(facade)
         {
             _instrument = instrument;

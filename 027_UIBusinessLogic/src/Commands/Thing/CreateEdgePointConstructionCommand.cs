@@ -38,12 +38,9 @@ public class CreateEdgePointConstructionCommand : CommandWithToyResult<Construct
         var createEdgeConstructionCommand = new CreateConstructionCommand(
             this.Facade,
             new EdgePointBehavior(),
-            parent: Facade.Building.DataNode, //need top level container to avoid issues with clones for TOP parts
-            isDesiredConstructionMethod: true,
-            commandName: name,
-            ignoreWaitForToysViewModel: true,
-            getNextName: true,
-            makeThingNameUniqueImmediately: true);
+            true,
+            Facade.Building.DataNode, //need top level container to avoid issues with clones for TOP parts
+            customName: name);
         DoNestedCommand(createEdgeConstructionCommand, cancelToken);
 
         //"Put cad input into Edge Point Construction"

@@ -76,7 +76,7 @@ public class DuplicateToyAndViewModelCommand(IFacade facade, IEnumerable<Cubby> 
             // need to wait for building changes to drain so GetNextUniqueName can work accurately
             Facade.WaitForBuildingChangeQueueToCatchUp();
             string newName = Building.FindUniqueNameForToy(destinationBuilding);
-            new RenameToyCommand(Facade, destinationBuilding, newName).Do(cancelToken);
+            new RenameToyCommand(Facade, destinationBuilding, newName, false).Do(cancelToken);
         }
 
         // View models, callouts and play actions are handled only after every item is duplicated,

@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.Commands.Thing
                     var clippingPlaneBucket = cloud.GetClippingPlaneBucket();
                     // With no usable plane on the cloud, a new one is built in the cloud's
                     // clipping plane bucket under the clip plane name.
-                    var command = new CreateConstructionCommand(Facade, new PlaneBehavior(), true, clippingPlaneBucket.GetFirstHolderOfMe(), null, true, CommandStrings.Clip_Plane, false, true, select: true);
+                    var command = new CreateConstructionCommand(Facade, new PlaneBehavior(), true, clippingPlaneBucket.GetFirstHolderOfMe(), null, true, CommandStrings.Clip_Plane, false, true);
                     DoNestedCommand(command, cancelToken);
                 } 
             }

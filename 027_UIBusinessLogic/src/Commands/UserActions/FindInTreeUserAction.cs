@@ -28,7 +28,7 @@ public class FindInTreeUserAction : UserAction, IMenuUserAction
             Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Tree);
         }
 
-        await Facade.TreeViewModel.ExpandItemIntoView(_toFind);
+        await Facade.TreeViewModel.ExpandItemIntoView(_toFind, true);
     }
 
     public override int Priority => 1;

@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.Commands.UserActions
             {
                 if (Facade.TreeViewModel?.TreeView != null)
                 {
-                    await Facade.TreeViewModel.ExpandItemIntoView(newGroupCubbyViewModel);
+                    await Facade.TreeViewModel.ExpandItemIntoView(newGroupCubbyViewModel, true);
                     listView = Facade.TreeViewModel.TreeView.ListView;
                 }
             }
@@ -81,7 +81,7 @@ namespace UI.BusinessLogic.Commands.UserActions
             {
                 if (Facade.PlayListViewModel != null)
                 {
-                    await Facade.PlayListViewModel.ExpandItemIntoView(newGroupCubbyViewModel);
+                    await Facade.PlayListViewModel.ExpandItemIntoView(newGroupCubbyViewModel, true);
                     listView = Facade.PlayListViewModel.PlayListView;
                 }
             }

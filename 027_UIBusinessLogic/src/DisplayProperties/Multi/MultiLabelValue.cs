@@ -1,4 +1,5 @@
 using UI.BusinessLogic.DisplayProperties.Base;
+using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Managers;
 

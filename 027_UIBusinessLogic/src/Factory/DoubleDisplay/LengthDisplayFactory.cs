@@ -14,7 +14,7 @@ public class LengthDisplayFactory : IDoubleDisplayFactory
     private readonly IFacade _facade;
     private readonly Func<IFacade, IMultiPanel> _getMultiPanel;
 
-    public LengthDisplayFactory(IFacade facade, Func<IFacade, IMultiPanel> getMultiPanel)
+    public LengthDisplayFactory(IFacade facade, Func<IFacade, IMultiPanel> getMultiPanel = null)
     {
         _facade = facade;
         _getMultiPanel = getMultiPanel;

@@ -40,7 +40,7 @@ public class QDASObjects
         var projectInfo = new ProjectInfoKFields(projectSettings);
         var part = new SerialNumberKField(projectSettings.SerialNumber);
         // Local time of the export itself, not of the measurement.
-        var currentDateTime = new DateTimeKField(DateTime.Now); 
+        var currentDateTime = new DateTimeKField(System.DateTime.Now); 
         return new QDASObjects
         {
             TotalCharacteristicsInFile = totalCharacteristicsInFile,

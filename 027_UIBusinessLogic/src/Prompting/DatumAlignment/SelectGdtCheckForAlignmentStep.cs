@@ -5,6 +5,7 @@ using UI.Interfaces.Prompting;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Framework;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting.DatumAlignment;
 

@@ -12,6 +12,7 @@ using UI.Interfaces;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting.Steps
 {

@@ -14,6 +14,7 @@ using UI.BusinessLogic.ViewModels.Toys.Cloud;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.BusinessLogic.Managers;
 
 namespace UI.BusinessLogic.Prompting.Steps
 {

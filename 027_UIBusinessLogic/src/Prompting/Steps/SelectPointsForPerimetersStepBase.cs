@@ -29,6 +29,7 @@ using GARSALIA.Graphics;
 using UI.BusinessLogic.ViewModels.Toys.Data;
 using GARSALIA.Data;
 using UI.Interfaces.Utils;
+using UI.BusinessLogic.Managers;
 
 namespace UI.BusinessLogic.Prompting.Steps
 {

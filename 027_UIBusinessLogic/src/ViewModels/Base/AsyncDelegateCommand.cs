@@ -45,6 +45,10 @@ public class AsyncDelegateCommand<TArgType> : IAsyncCommand<TArgType>
         }
     }
 
+    public void Execute() => Execute(null);
+
+    public Task ExecuteAsync() => ExecuteAsync(default);
+
     public async Task ExecuteAsync(TArgType parameter)
     {
         try

@@ -56,7 +56,7 @@ public abstract class GarsaliaLightVmBase : INotifyPropertyChanged, IDisposable
 
     #endregion
 
-    protected static IServiceLocator Injector => IoC.Current.Container;
+    public static IServiceLocator Injector => IoC.Current.Container;
 
     /// <summary>
     /// A second call does nothing, because the flag is set before OnDispose runs.

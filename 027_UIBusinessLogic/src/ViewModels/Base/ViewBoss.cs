@@ -33,9 +33,14 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
     private static IGarsaliaDialogService Service { get; } = Injector.GetInstance<IGarsaliaDialogService>();
     private static IGarsaliaRegionManager RegionManager { get; } = Injector.GetInstance<IGarsaliaRegionManager>();
 
-    protected ViewBoss(WindowParameters winParams = null, string regionName = null, bool reactToUnitChangeEvent = true, bool reactToWorkingFrameChangeEvent = true, bool reactToApplicationOptionsChangeEvent = true, bool manageFacade = true, IFacade facade = null) :
+    protected ViewBoss(WindowParameters winParams = null, string regionName = null, bool reactToUnitChangeEvent = true, bool reactToWorkingFrameChangeEvent = true, bool reactToApplicationOptionsChangeEvent = true, bool manageFacade = true, IFacade facade = null,
+        bool allowProfileEdit = false, bool enablePlaceholderTitle = false, bool useAssociatedViewModelTitle = false, bool showErrors = false) :
         base(reactToUnitChangeEvent, reactToWorkingFrameChangeEvent, reactToApplicationOptionsChangeEvent, manageFacade, facade)
     {
+        AllowProfileEdit = allowProfileEdit;
+        EnablePlaceholderTitle = enablePlaceholderTitle;
+        UseAssociatedViewModelTitle = useAssociatedViewModelTitle;
+        ShowErrors = showErrors;
         _regionName = regionName;
         this._winParams = winParams;
         // Only windows that ask for it close when the facade dies; region panes and a null
@@ -43,6 +48,12 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
         if (winParams?.ForceCloseOnNewFacade == true)
             _facadeWillDieToken = Notifier.RegisterAppEvent(AppProjectEvent.OnFacadeDieEvent, OnFacadeWillDieEvent);
     }
+
+    /// <summary>Window chrome options the view reads.</summary>
+    public bool AllowProfileEdit { get; }
+    public bool EnablePlaceholderTitle { get; }
+    public bool UseAssociatedViewModelTitle { get; }
+    public bool ShowErrors { get; }
 
     public override void OnCultureChanged()
     {

@@ -9,8 +9,13 @@ public class WindowParameters
     /// </summary>
     public WindowParameters(System.Action onClose = null,
         bool modal = false, IGarsaliaWindow parent = null, bool useDefaultParent = true,
-        bool forceCloseOnNewFacade = true)
+        bool forceCloseOnNewFacade = true, bool showClose = false, bool dimBehindWindow = false,
+        bool clearErrorsActionOnClose = true, bool isRapidCloseWindow = false)
     {
+        ShowClose = showClose;
+        DimBehindWindow = dimBehindWindow;
+        ClearErrorsActionOnClose = clearErrorsActionOnClose;
+        IsRapidCloseWindow = isRapidCloseWindow;
         OnClose = onClose;
         Modal = modal;
         Parent = parent;
@@ -23,4 +28,12 @@ public class WindowParameters
     public IGarsaliaWindow Parent { get; }
     public bool UseDefaultParent { get; }
     public bool ForceCloseOnNewFacade { get; }
+    public bool ShowClose { get; }
+    public bool DimBehindWindow { get; }
+    public bool ClearErrorsActionOnClose { get; }
+    public bool IsRapidCloseWindow { get; }
+    public bool IsResizable { get; set; }
+    public bool CanMaximize { get; set; }
+    public bool AllowOutOfBoundsMoves { get; set; }
+    public bool SizeToContent { get; set; }
 }

@@ -105,7 +105,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
                 ICriteriaDisplaySingleFactory => y.CriteriaDisplayFactory is ICriteriaDisplaySingleFactory &&
                                                  CriteriaIdAndParentFeatureEqualityComparer.Instance.Equals(x, y),
                 ICriteriaDisplayMultiFactory => y.CriteriaDisplayFactory is ICriteriaDisplayMultiFactory &&
-                                                RepresentsSameCriteriaTypeEqualityComparer.Instance.Equals(x, y),
+                                                IntersectableEqualityComparer.Instance.Equals(x, y),
                 _ => false
             };
 
@@ -117,7 +117,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
             {
                 ICriteriaDisplaySingleFactory =>
                     CriteriaIdAndParentFeatureEqualityComparer.Instance.GetHashCode(obj),
-                _ => RepresentsSameCriteriaTypeEqualityComparer.Instance.GetHashCode(obj),
+                _ => IntersectableEqualityComparer.Instance.GetHashCode(obj),
             };
         }
 

@@ -388,7 +388,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
             // replaced.
             if (CriteriaItemForDisplay != oldDisplay)
             {
-                CriteriaSelectionManager.SelectionChanged();
+                CriteriaSelectionManager.SelectionChanged(null, null, true);
             }
 
             // This is a copy, so the next rebuild compares against this load even if Items is

@@ -204,7 +204,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
                     _criteriaDetails.Reorder(
                         viewModels,
                         Intersect.Instance,
-                        RepresentsSameCriteriaTypeEqualityComparer.Instance );
+                        IntersectableEqualityComparer.Instance );
                     break;
                 case FilterCriteriaItems.Union:
                     // Leaving intersect mode disposes the intersected wrappers and stops the units
@@ -332,12 +332,12 @@ namespace UI.BusinessLogic.ViewModels.Criteria
                         return false;
                     // Intersected details are matched by what their inner detail represents, not
                     // by reference, so rebuilt wrappers match the old ones.
-                    return RepresentsSameCriteriaTypeEqualityComparer.Instance.Equals( x.MultiCriteriaDetail, y.MultiCriteriaDetail );
+                    return IntersectableEqualityComparer.Instance.Equals( x.MultiCriteriaDetail, y.MultiCriteriaDetail );
                 }
 
                 public int GetHashCode( IntersectedCriteriaDetail obj )
                 {
-                    return RepresentsSameCriteriaTypeEqualityComparer.Instance.GetHashCode( obj.MultiCriteriaDetail );
+                    return IntersectableEqualityComparer.Instance.GetHashCode( obj.MultiCriteriaDetail );
                 }
             }
 

@@ -13,6 +13,7 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.ViewModels.Tolerance;
 using UI.Interfaces;
 using UI.Interfaces.Data;
+using UI.BusinessLogic.ViewModels.Tolerance.ToyWithToleranceAdapter;
 
 namespace UI.BusinessLogic.ViewModels.Criteria;
 
@@ -98,7 +99,7 @@ public class TolerancedCriteriaProvider : IDisposable, ITolerancedCriteriaProvid
     private IToyWithTolerance CreateToyWithTolerance()
     {
         var toyWithToleranceAdapter =
-            ToyWithToleranceAdapter.ToyWithHighTolerance.Create(_tolerancedCriteriaSetProvider.Toy, Value.GetTolerance());
+            ToyWithHighTolerance.Create(_tolerancedCriteriaSetProvider.Toy, Value.GetTolerance());
 
         // The deviation form is used when it can be built; otherwise the plain adapter is
         // returned.

@@ -36,7 +36,7 @@ namespace UI.BusinessLogic.ViewModels.Dialogs
             ICollectionNamedSettingsProfiles profiles,
             string newName = null,
             DelegateCommand<Guid?> openDialogCommand = null) 
-            : base(new WindowParameters(), showCancel: true, facade: facade)
+            : base(new WindowParameters(), facade: facade)
         {
             NewObject = settings;
             _profiles = profiles;

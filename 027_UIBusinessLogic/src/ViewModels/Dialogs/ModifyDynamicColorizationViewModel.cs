@@ -5,6 +5,7 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Commands;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs;
 

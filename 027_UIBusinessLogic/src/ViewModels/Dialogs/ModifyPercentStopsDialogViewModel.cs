@@ -11,6 +11,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Localization;
+using UI.BusinessLogic.Commands;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs;
 

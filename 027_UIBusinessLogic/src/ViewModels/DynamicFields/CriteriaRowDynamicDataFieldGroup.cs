@@ -35,7 +35,7 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
         private static List<IDynamicDataField> AllFields(IFacade facade, CriteriaId criteriaId)
         {
             return new List<IDynamicDataField>(
-                EnumHelper.GetEnumValues<CriteriaDataField>()
+                EnumExtensionMethods.GetEnumValues<CriteriaDataField>()
                     .Select(c => GetDynamicDataField(facade, criteriaId, c)).ToList());
         }
 

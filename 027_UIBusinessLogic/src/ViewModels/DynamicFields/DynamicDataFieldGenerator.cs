@@ -153,10 +153,10 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
 		public static IEnumerable<CriteriaDynamicDataField> RetrieveDynamicDataFieldsFromCriteria(IFacade facade)
 		{
 			// Produces one field for every criteria and data field pair.
-			var allCriteria = EnumHelper.GetEnumValues<GARSALIA.Data.Metrology.Criteria>();
+			var allCriteria = EnumExtensionMethods.GetEnumValues<GARSALIA.Data.Metrology.Criteria>();
 			foreach (var data in allCriteria)
 			{
-				foreach (var field in EnumHelper.GetEnumValues<CriteriaDataField>())
+				foreach (var field in EnumExtensionMethods.GetEnumValues<CriteriaDataField>())
 				{
 					var newData = new CriteriaDynamicDataField(facade, new CriteriaId(data), field);
 					yield return newData;

@@ -47,7 +47,7 @@ namespace UI.BusinessLogic.ViewModels.Spreadsheet
 		}
 
 		public SpreadsheetViewModel(IFacade facade, SpreadsheetToyViewModel toyVm, IScheduler scheduler) :
-			base(new WindowParameters(showLoadingIndicatorOnLoad: true), facade: facade)
+			base(new WindowParameters(), facade: facade)
 		{
 			this.ToyVm = toyVm;
 			CubbyViewModelsWithData = GetCubbyVmsWithDynamicData(facade.DataNode);

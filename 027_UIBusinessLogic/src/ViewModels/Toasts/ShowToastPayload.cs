@@ -1,6 +1,8 @@
 using Prism.Events;
 using System;
+using System.IO;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Injection;
 using UI.Interfaces;

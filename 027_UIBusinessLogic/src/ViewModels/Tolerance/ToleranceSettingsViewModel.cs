@@ -69,7 +69,7 @@ public class ToleranceSettingsViewModel : RefreshableVmBase, IEditToleranceViewM
         // that shows a watermark when values differ.
         return selectableSettings.Count == 1
             ? SelectableValueBuilder.Create(selectableSettings[0])
-            : SelectableValueBuilder.CreateMulti(selectableSettings, DisplayPropertyConstants.MultipleWatermark);
+            : SelectableValueBuilder.CreateMulti(selectableSettings, DisplayPropertyConstants.MultipleWatermark, true);
 
         #region local methods
 

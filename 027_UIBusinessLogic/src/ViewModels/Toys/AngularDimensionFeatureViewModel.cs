@@ -22,12 +22,14 @@ using UI.BusinessLogic.Mapping;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
+	using Criteria = GARSALIA.Data.Metrology.Criteria;
+
 	/// <summary>
 	/// Defines the <see
 	/// cref="AngularDimensionFeatureViewModel" />
 	/// </summary>
 	[Blur("AngularDimensionFeatureViewModel", 0)]
-	public class AngularDimensionFeatureViewModel : DimensionFeatureViewModel<AngularDimensionFeatureToy>
+	public class AngularDimensionFeatureViewModel : DimensionFeatureViewModel<AngularDimensionFeatureToy>, ICalloutProvider
 	{
 		/// <summary>
 		/// The apex name

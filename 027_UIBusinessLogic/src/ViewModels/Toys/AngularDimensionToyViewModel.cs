@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Dimensions;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
@@ -110,7 +111,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             bool isNearParallel = false, isParallel = false;
             NVector3 originParallel = default, endpointParallel = default;
             NTransform frame = default;
-            geom.IsParallelOrNearParallel(ref isNearParallel, ref isParallel, ref originParallel, ref endpointParallel, ref frame);
+            geom.IsParallelOrNearParallel(out isNearParallel, out isParallel, out originParallel, out endpointParallel, out frame);
             // Near-parallel edges are always drawn as a length. Exactly parallel edges are drawn
             // as a length only outside an opposite-angle feature toy.
             if (isNearParallel || (!isFeatureToyChild && isParallel))

@@ -23,6 +23,8 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.ViewModels.Panes;
 using UI.Localization;
+using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
+using Group = UI.BusinessLogic.Mapping.Group;
 
 namespace UI.BusinessLogic.ViewModels.Toys {
    [Blur("CadToyViewModel", 1)]
@@ -95,7 +97,7 @@ namespace UI.BusinessLogic.ViewModels.Toys {
       #endregion
       #region Specific To This View Model
       [Property(Group.Geometry, true, order:15, template:"ToyTransformTemplate")]
-      TransformValue TransformDisplay => _transformDisplay??=new TransformValue(() => Facade, () => PropertyStrings.Transform, enabled:true) {
+      TransformValue TransformDisplay => _transformDisplay??=new TransformValue(() => Facade, () => PropertyStrings.Transform, DisplayPropertyTooltip.None, true) {
          DataSource = ()=>Toy.Transform
       };
 

@@ -329,7 +329,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public LengthValue NominalDisplay => _nominalDisplay ??= new(
             () => Facade,
             () => Strings.Length,
-            isReadOnly: true)
+            readOnly: true)
         {
             DataSource = () => Toy.GetCaliperToy()?.Nominal?.Length,
             EnabledCheck = () => !Toy.Locked
@@ -347,7 +347,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public LengthValue ActualDisplay => _actualDisplay ??= new(
             () => Facade,
             () => Strings.Length,
-            isReadOnly: true)
+            readOnly: true)
         {
             DataSource = () => Toy.GetCaliperToy()?.Actual?.Length,
             EnabledCheck = () => !Toy.Locked

@@ -22,9 +22,11 @@ using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     [Blur(nameof(CircularPatternDimensionToyViewModel), 1)]
     public class CircularPatternDimensionToyViewModel : ToyViewModel<CircularPatternDimensionToy>,
-        ICriteria
+        ICriteria, ICalloutProvider
     {
         #region Fields
         private ContainerDetail? _patternInputs;
@@ -163,7 +165,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         };
 
         [Property(Group.None, true, 1000, null, CompositeGroup.None, false, false, Group = Group.Settings, PreferedTemplate = "UpDownLabelLeft", Intersectable = true, Order = 18)]
-        public UnitlessIterator DimensionRadiusFactor => _radiusFactor ??= new(() => Facade, new(() => Facade, () => PropertyStrings.Dimension_Radius_Factor, DisplayPropertyTooltip.None, pIsNotUserEditable: false, -1) 
+        public UnitlessIterator DimensionRadiusFactor => _radiusFactor ??= new(() => Facade, new(() => Facade, () => PropertyStrings.Dimension_Radius_Factor, DisplayPropertyTooltip.None, readOnly: false, lengthPrecision: -1) 
         { 
             DataSource = () => Toy.RadiusFactorForDimensions,
             CommandWhenChanged = (value) => new SetPropertyOrFieldCommand(Facade, Toy, nameof(Toy.RadiusFactorForDimensions), value, Toy),

@@ -150,7 +150,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
         public IHaveColorizableData GetColorizableOutput()
         {
-            return Toy.GetColorizableOutput();
+            return Toy.GetColorizableOutput(PrescribedChild.Generic);
         }
 
         public override string IconResource => "ComparisonIcon";
@@ -306,7 +306,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         /// is flagged by the toy's tolerance check.
         /// </summary>
         [Drillable(Group.Summary), Composite(CompositeGroup.ComparisonSummary, null, 0, false)]
-        public IStatisticsBindable Statistics => _statistics ??= new StatisticsBindable(Facade, () => new StatisticsDouble(Toy.GetEResiduals()), val => Toy.IsOutsideTolerance(val));
+        public IStatisticsBindable Statistics => _statistics ??= new StatisticsBindable(Facade, () => new StatisticsDouble(Toy.GetEResiduals(null)), val => Toy.GetTolerance().IsOutsideTolerance(val));
 
         [Refreshable]
         public MeshToyViewModel MeshToyVm => Toy.GetColoredMesh()?.GetViewModel(Facade) as MeshToyViewModel;

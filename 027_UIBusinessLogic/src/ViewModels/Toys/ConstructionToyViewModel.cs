@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using GARSALIA.Data.Metrology;
 using Prism.Events;
 using Prism.Ioc;
 using Prism.Mvvm;

@@ -23,12 +23,13 @@ using UI.Interfaces.InstrumentInterfaces;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
+using DataTemplates = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
     [Blur("ConstructionToyViewModelBase", 0)]
     public abstract class ConstructionToyViewModelBase<TConstruction, TConstructionBehaviorVm, TConstructionBehaviorSettingsVm> : MeasurementTargetViewModel<TConstruction>,
-                                                                                                                                 IConstructionToyVmBase
+                                                                                                                                 IConstructionToyVmBase, ICalloutProvider
         where TConstruction : Construction
         where TConstructionBehaviorVm : class, IBlurSerializable, IConstructionBehaviorViewModelBase<TConstructionBehaviorSettingsVm>
         where TConstructionBehaviorSettingsVm : IConstructionBehaviorSettingsViewModel

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
+using GARSALIA.Data.Metrology;
 using Prism.Ioc;
 using Prism.Mvvm;
 using UI.BusinessLogic.Bindables;
@@ -26,6 +27,8 @@ using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
+    using Criteria = GARSALIA.Data.Metrology.Criteria;
+
     // TFS# 62863
     /// <summary>
     /// This class represents a Criteria Window toy view model.

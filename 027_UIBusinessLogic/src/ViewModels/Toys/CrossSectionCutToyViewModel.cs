@@ -29,6 +29,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Helpers;
+using DefaultTemplates = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys;
 

@@ -11,8 +11,11 @@ using UI.Interfaces.VM;
 using System;
 using System.Collections.Generic;
 using UI.BusinessLogic.DisplayProperties;
+using DefaultTemplates = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys;
+
+using Criteria = GARSALIA.Data.Metrology.Criteria;
 
 [Blur("CustomFeatureToyViewModel", 1)]
 public class CustomFeatureToyViewModel : ToyViewModel<CustomFeature>, ICriteria

@@ -40,7 +40,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
         DataFieldsBindable _dataFieldsBindable;
         [Property(Group.Fields, preferedTemplate: "DataFieldsTemplate")]
-        public DataFieldsBindable DataFields => _dataFieldsBindable ?? (_dataFieldsBindable = new DataFieldsBindable(Facade, GetToy()));
+        public DataFieldsBindable DataFields => _dataFieldsBindable ?? (_dataFieldsBindable = new DataFieldsBindable(Facade, Toy));
         #endregion
     }
 }

@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		TransformValue _locatorPointTransform;
 		[Property(Group.Inputs, canShow: true, order: 10, preferedTemplate: "ToyTransformTemplate")]
 		public TransformValue LocatorPointTransform => _locatorPointTransform ?? (_locatorPointTransform = new TransformValue(
-												() => Facade, () => PropertyStrings.Locator_Point)
+												() => Facade, () => PropertyStrings.Locator_Point, DisplayPropertyTooltip.None, false)
 		{
 			DataSource = () => (LocatorPoint as PhysicalToy)?.Transform,
 			OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, LocatorPoint, nameof(LocatorPoint.Transform), _locatorPointTransform.BuildingValue, LocatorPoint),

@@ -22,7 +22,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public bool SkipNextRenameUndo 
         {
             set => Name.OnUserChanged = () => 
-                new RenameToyCommand(Facade, Toy, _name.BuildingValue) { ForceSkipUndo = value };
+                new RenameToyCommand(Facade, Toy, _name.BuildingValue, true, false) { ForceSkipUndo = value };
         }
 
         public FolderToyViewModel(Node toy, IFacade facade) : base(toy, facade, VisibilityState.PartiallyShown)

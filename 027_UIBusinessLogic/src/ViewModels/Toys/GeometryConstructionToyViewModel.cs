@@ -6,8 +6,8 @@ using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions.CardinalPoints;
 using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.Fitting.Geometry.CircleExtraction;
-using GARSALIA.Fitting.Geometry.SlotExtraction;
+using static GARSALIA.Fitting.Geometry.CircleExtraction;
+using static GARSALIA.Fitting.Geometry.SlotExtraction;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -35,6 +35,7 @@ using UI.Interfaces.Spreadsheet;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
+using LocalTemplateNames = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
@@ -282,7 +283,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 			// change on this view model.
 			_allActiveInToleranceChanged = CriteriaSetProvider.ObservePropertyChanged()
 				 .Where(ep => ep.EventArgs.PropertyName == nameof(UI.Interfaces.ITolerancedCriteriaSetProvider.AllActiveAreInTolerance))
-				 .Subscribe(_ => RaisePropertyChanged(nameof(UI.Interfaces.Data.IToyViewModel.ToleranceState)));
+				 .Subscribe(_ => RaisePropertyChanged(nameof(UI.Interfaces.Data.IMeasurementTargetViewModel.ToleranceState)));
 		}
 
 		/// <summary>
@@ -449,7 +450,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				// passed, and point reducibles from both are added.
 				case ConstructionMethod.FilterGeometryToCenter:
 					var children = Toy.GetInputBucket().GetChildToysAndDrillContainersOrdered();
-					var singlePointContents = new InputBucketContents(children);
+					var singlePointContents = new InputBucketContents(children, true);
 					itemsToSelect.AddRange(singlePointContents.PointReducibles.OfType<Toy>());
 					var doublePointContents = new InputBucketContents(children, false);
 					itemsToSelect.AddRange(doublePointContents.PointReducibles.OfType<Toy>());
@@ -574,7 +575,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 			RaisePropertyChanged(nameof(FormDisplay));
 			RaisePropertyChanged(nameof(DatumLabel));
 			RaisePropertyChanged(nameof(ShowFitSucceededNoResults));
-			((ErrorStatisticsViewModel)FitSummaryBindable).RaisePropertyChanged(nameof(IFitSummaryBindable.FitResults));
+			((ErrorStatisticsViewModel)FitSummaryBindable).RaisePropertyChanged(nameof(ErrorStatisticsViewModel.FitResults));
 		}
 
 		protected override void OnBehaviorChanged()
@@ -645,12 +646,12 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				// Created once; the delegates read the toy each time they run, so results track
 				// later fits without rebuilding this object.
 				_errorStatisticsViewModel ??= new ErrorStatisticsViewModel(Facade,
-						toyErrorStatistics: () => ((Construction)Toy).ErrorStatistics,
-						lastErrorSet: () => ((Construction)Toy).LastErrorSet,
-						isOutsideTolerance: val => ((Construction)Toy).GetTolerance().IsOutsideTolerance(val),
-						isOutsideOfStdDev: val => ((IToyWithTolerancedCriteriaSet)Toy).GetOrCreateDefaultTolerance(Criteria.StandardDeviation, ApplicationSettings.Instance.DefaultTolerances).IsOutsideTolerance(val),
-						isReadOnly: () => !Toy.Locked,
-						isRejectOutliersVisible: () => IsRejectOutliersVisible)
+						() => ((Construction)Toy).ErrorStatistics,
+						() => ((Construction)Toy).LastErrorSet,
+						val => ((Construction)Toy).GetTolerance().IsOutsideTolerance(val),
+						val => ((IToyWithTolerancedCriteriaSet)Toy).GetOrCreateDefaultTolerance(Criteria.StandardDeviation, ApplicationSettings.Instance.DefaultTolerances).IsOutsideTolerance(val),
+						() => !Toy.Locked,
+						() => IsRejectOutliersVisible)
 						{ FitDetails = FitDetailsBindable };
 				return _errorStatisticsViewModel;
 			}

@@ -389,7 +389,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         {
             get
             {
-                return _instrumentTransformDisplay ?? (_instrumentTransformDisplay = new TransformValue(() => Facade, () => PropertyStrings.Transform, isReadOnly: false)
+                return _instrumentTransformDisplay ?? (_instrumentTransformDisplay = new TransformValue(() => Facade, () => PropertyStrings.Transform, DisplayPropertyTooltip.None, true, readOnly: false)
                 {
                     DataSource = () => Toy.InstTrans,
                     CommandWhenChanged = (NTransform val) => new SetInstrumentTransformCommand(Facade, Toy.Yield(), val),
@@ -426,7 +426,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             {
                 // Only editable directly when the scale method is Simple; other methods expose
                 // their own buttons below.
-                return _instrumentScale ?? (_instrumentScale = new ScaleValue(() => Facade, () => PropertyStrings.Scale, isReadOnly: false)
+                return _instrumentScale ?? (_instrumentScale = new ScaleValue(() => Facade, () => PropertyStrings.Scale, DisplayPropertyTooltip.None, readOnly: false)
                 {
                     DataSource = () => Toy.GetOverallInstrumentScale(),
                     EnabledCheck = () => _scaleMethod == ScaleMethod.Simple && !LockedByUser,
@@ -698,7 +698,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             // if Connect throws, it stays false.
             GarsaliaLightVmBase.Injector.GetInstance<IAssemblyResolver>().ExitOnError = false; // to avoid errors from bad plugins in a production build
 
-            ConnectionAttributes ca = instConduit.Connect(ConnectionAttributes, Toy, ref statusChangedEventArgs);
+            ConnectionAttributes ca = instConduit.Connect(ConnectionAttributes, Toy, out statusChangedEventArgs);
 
             GarsaliaLightVmBase.Injector.GetInstance<IAssemblyResolver>().ExitOnError = true; //don't use bad plugins, but they don't need to crash the app
 

@@ -16,6 +16,8 @@ using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys;
 
+using Criteria = GARSALIA.Data.Metrology.Criteria;
+
 /// <summary>
 /// This class is a view model that represents a <see cref="LinearDimensionFeatureToy"/>. In
 /// addition to <see cref="DimensionFeatureViewModel{T}"/>, it also includes
@@ -23,7 +25,7 @@ namespace UI.BusinessLogic.ViewModels.Toys;
 /// individual dimension components.
 /// </summary>
 [Blur("LinearDimensionFeatureViewModel")]
-public class LinearDimensionFeatureViewModel : DimensionFeatureViewModel<LinearDimensionFeatureToy>
+public class LinearDimensionFeatureViewModel : DimensionFeatureViewModel<LinearDimensionFeatureToy>, ICalloutProvider
 {
     /// <inheritdoc />
     public LinearDimensionFeatureViewModel(LinearDimensionFeatureToy toy, IFacade facade)

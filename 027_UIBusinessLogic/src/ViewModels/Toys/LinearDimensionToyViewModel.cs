@@ -106,15 +106,15 @@ namespace UI.BusinessLogic.ViewModels.Toys
             get
             {
                 return _dimensionLabelRotationIterator ??= new(() => Facade,
-                    new AngleValue(() => Facade, () => PropertyStrings.Label_Rotation, isReadOnly: false)
+                    new AngleValue(() => Facade, () => PropertyStrings.Label_Rotation, readOnly: false)
                     {
                         MinValue = 0,
                         MaxValue = 180,
-                        DataSource = () => ((LengthLabelDragHelper)LabelManager.GetDragHelper((int)PointTreeIndex.Length))?.LabelPlaneRotation,
+                        DataSource = () => ((LengthLabelDragHelper)LabelManager.GetDragHelper((int)DimensionableCharacteristicID.LengthID))?.LabelPlaneRotation,
                         CommandWhenChanged = val => new SetPropertyOrFieldCommand(Facade,
-                            LabelManager.GetDragHelper((int)PointTreeIndex.Length), nameof(LengthLabelDragHelper.LabelPlaneRotation), val, Toy)
+                            LabelManager.GetDragHelper((int)DimensionableCharacteristicID.LengthID), nameof(LengthLabelDragHelper.LabelPlaneRotation), val, Toy)
                         { Description = PropertyStrings.Label_Rotation },
-                        EnabledCheck = () => LabelManager.GetDragHelper((int)PointTreeIndex.Length) is not null,
+                        EnabledCheck = () => LabelManager.GetDragHelper((int)DimensionableCharacteristicID.LengthID) is not null,
                     }, OnLabelRotationSlideChanging)
                 {
                     // The rotation moves in whole degrees.
@@ -130,7 +130,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         /// </summary>
         private void OnLabelRotationSlideChanging(double rot)
         {
-            ((LengthLabelDragHelper)LabelManager.GetDragHelper((int)PointTreeIndex.Length)).LabelPlaneRotation = rot;
+            ((LengthLabelDragHelper)LabelManager.GetDragHelper((int)DimensionableCharacteristicID.LengthID)).LabelPlaneRotation = rot;
             Facade.Building.AddNotificationToQueue(new GraphicsUpdate(Toy, false));
         }
     }

@@ -22,6 +22,7 @@ using UI.Interfaces.Prompting;
 using GARSALIA.GDT;
 using GARSALIA.Core;
 using UI.Localization;
+using ElementTemplateNames = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

@@ -2,6 +2,7 @@ using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Meshing;
 using GARSALIA.Meshing.Reshaper;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +21,7 @@ using UI.Interfaces.Settings;
 using UI.Localization;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.SettingsProfiles.ViewModels;
+using Res = UI.BusinessLogic.Resources.Icons;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
@@ -105,13 +107,13 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
 			// IsExpanded is read from Refine once, each time CommonInit runs, so the expander
 			// starts open only if refining was already on.
-			RefineContainer = new ContainerDetailWithCheckBox(() => Refine, isCheckedPropertyLocked: true)
+			RefineContainer = new ContainerDetailWithCheckBox(() => Refine, "CheckBoxExpanderStyle", alwaysShow: true)
 			{
 				IsExpanded = Refine.BuildingValue,
 				IsContentLocked = () => LockedByUser
 			};
 
-			ReduceContainer = new ContainerDetailWithCheckBox(() => Reduce, isCheckedPropertyLocked: true)
+			ReduceContainer = new ContainerDetailWithCheckBox(() => Reduce, "CheckBoxExpanderStyle", alwaysShow: true)
 			{
 				IsExpanded = Reduce.BuildingValue,
 				IsContentLocked = () => LockedByUser
@@ -204,7 +206,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				if (_averageEdgeLength == null)
 				{
 					_averageEdgeLength = new LengthValue(() => Facade, () => PropertyStrings.AverageEdgeLength, 
-						DisplayPropertyTooltip.AverageEdgeLengthTooltip, palpableChangesOnly: false)
+						DisplayPropertyTooltip.AverageEdgeLengthTooltip, readOnly: false)
 					{
 						DataSource = () => _settings.AverageEdgeLength,
 						CommandWhenChanged = x => new SetAverageEdgeLengthCommand(Facade, Toy, x),
@@ -235,7 +237,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				if (_smallestHoleDiameter == null)
 				{
 					_smallestHoleDiameter = new LengthValue(() => Facade, () => PropertyStrings.SmallestHoleDiameter,
-	                    DisplayPropertyTooltip.MeshSmallestHoldDiameterTooltip, palpableChangesOnly: false)
+	                    DisplayPropertyTooltip.MeshSmallestHoldDiameterTooltip, readOnly: false)
 					{
 						DataSource = () => _settings.SmallestHoleDiameter,
 						CommandWhenChanged = x => new SetSmallestHoleDiameterCommand(Facade, Toy, x),
@@ -289,7 +291,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				if (_smoothingDistanceIterator == null)
 				{
 	                _smoothingDistanceFactor = new UnitlessValue(() => Facade, () => PropertyStrings.SmoothingDistanceFactor,
-	                    DisplayPropertyTooltip.MeshSmoothingDistanceFactorTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+	                    DisplayPropertyTooltip.MeshSmoothingDistanceFactorTooltip, readOnly: false, lengthPrecision: -1)
 						{
 							DataSource = () =>_settings.SmoothingDistanceFactor,
 							MinValue = 1,
@@ -347,7 +349,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				{
 					// Only a lower bound of 0 is set here, so any non-negative ratio is accepted.
 					_maximalHoleElongationRatio = new UnitlessValue(() => Facade, () => PropertyStrings.MaxHoleElongationRatio,
-	                    DisplayPropertyTooltip.MaxHoleElongationRatioTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+	                    DisplayPropertyTooltip.MaxHoleElongationRatioTooltip, readOnly: false, lengthPrecision: -1)
 					{
 						DataSource = () => _settings.MaximalHoleElongationRatio,
 						CommandWhenChanged = x => new SetMaximalHoleElongationCommand(Facade, Toy, x),
@@ -395,7 +397,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_smoothingIterator == null)
                 {
                     _smoothing = new UnitlessValue(() => Facade, () => XamlStrings.Smoothing,
-                        DisplayPropertyTooltip.SmoothingIntensityTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+                        DisplayPropertyTooltip.SmoothingIntensityTooltip, readOnly: false, lengthPrecision: -1)
                     {
                         MinValue = 0,
                         MaxValue = 5,
@@ -451,7 +453,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_refineMaxDIterator == null)
                 {
                     _refineMaxDeviation = new UnitlessValue(() => Facade, () => PropertyStrings.MaxDeviation,
-                        DisplayPropertyTooltip.RefineMaxDeviationTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+                        DisplayPropertyTooltip.RefineMaxDeviationTooltip, readOnly: false, lengthPrecision: -1)
                     {
                         MinValue = 0.003,
                         MaxValue = 0.05,
@@ -483,7 +485,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_distanceWrongPointIterator == null)
                 {
                     _distanceWrongPoint = new UnitlessValue(() => Facade, () => PropertyStrings.DistanceWrongPoint,
-                        DisplayPropertyTooltip.DistanceWrongPointTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+                        DisplayPropertyTooltip.DistanceWrongPointTooltip, readOnly: false, lengthPrecision: -1)
                     {
                         MinValue = 0.5,
                         MaxValue = 3,
@@ -538,7 +540,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_reduceMaxDIterator == null)
                 {
                     _reduceMaxDeviation = new UnitlessValue(() => Facade, () => PropertyStrings.MaxDeviation,
-                        DisplayPropertyTooltip.ReduceMaxDeviationTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+                        DisplayPropertyTooltip.ReduceMaxDeviationTooltip, readOnly: false, lengthPrecision: -1)
                     {
                         MinValue = 0.003,
                         MaxValue = 0.05,
@@ -570,7 +572,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_reduceMaxEdgeLengthIterator == null)
                 {
                     _reduceMaxEdgeLength = new UnitlessValue(() => Facade, () => PropertyStrings.Variation,
-                        DisplayPropertyTooltip.ReduceMaxEdgeLengthTooltip, palpableChangesOnly: false, themeFormatLocationForUnit: -1)
+                        DisplayPropertyTooltip.ReduceMaxEdgeLengthTooltip, readOnly: false, lengthPrecision: -1)
                     {
                         MinValue = 0.5,
                         MaxValue = 7,

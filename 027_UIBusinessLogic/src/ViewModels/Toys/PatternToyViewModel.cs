@@ -97,7 +97,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 			safety.Pop();
 			return hashSet;
 		}
-		[Container(Group.PatternInputs, Group.None, 1000, null, false, Order = 30)]
+		[@Container(Group.PatternInputs, Group.None, 1000, null, false, Order = 30)]
 		public ContainerDetail PatternInputs => this._patternInputs ?? (this._patternInputs = new ContainerDetail
 		{
 			IsExpanded = true,

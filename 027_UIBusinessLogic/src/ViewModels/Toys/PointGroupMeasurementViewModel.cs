@@ -48,6 +48,7 @@ using UI.Settings;
 using UI.Settings.Base;
 using Buckets = GARSALIA.Data.Metrology.Buckets;
 using EnumerableExtensions = GARSALIA.Core.IEnumerableExtensions;
+using ToyWithToleranceAdapter = UI.BusinessLogic.ViewModels.Tolerance.ToyWithToleranceAdapter;
 namespace UI.BusinessLogic.ViewModels.Toys {
   [Blur( "PointGroupMeasurementViewModel", 1 )]
   public abstract class PointGroupMeasurementViewModel<TGroupMeas> : MeasurementTargetViewModel<TGroupMeas>, IPointGroupMeasurementViewModel

@@ -126,6 +126,12 @@ public class PointGroupToyViewModel : MeasurementTargetViewModel<PointGroupToy>,
         => Toy.Yield();
 
     /// <summary>
+    /// The point groups are their own input buckets, so one step adds points to all of them.
+    /// </summary>
+    private System.Collections.Generic.IEnumerable<UI.Interfaces.Prompting.IPromptStep> FirstAllowableStepsForSources(System.Collections.Generic.IEnumerable<Toy> sourceData)
+        => new[] { new AddToPointGroupInputBucketStep(Facade, () => sourceData.OfType<PointGroupToy>().Cast<Toy>().ToList()) };
+
+    /// <summary>
     /// Refreshing is allowed unless some source is locked while the SPC control node is active.
     /// </summary>
     private bool ValidatePromptWrapperRefreshing(System.Collections.Generic.IEnumerable<Toy> sourceData)

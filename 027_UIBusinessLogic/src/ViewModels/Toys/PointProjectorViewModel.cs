@@ -3,6 +3,7 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Constructions;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
@@ -10,6 +11,7 @@ using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
+using UI.Interfaces.Prompting;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys;
@@ -118,6 +120,20 @@ public class PointProjectorViewModel : ConstructionToyViewModel
 
     private System.Collections.Generic.IEnumerable<Toy> EnumerableYieldedToy()
         => Toy.Yield();
+
+    /// <summary>
+    /// Points first, then targets; the points step is skipped once every projector has points.
+    /// </summary>
+    private System.Collections.Generic.IEnumerable<IPromptStep> FirstAllowableStepsForSources(System.Collections.Generic.IEnumerable<Toy> sourceData)
+    {
+        var projectors = sourceData.Cast<Construction>().ToList();
+        var steps = new List<IPromptStep> { new SelectPointProjectorTargetStep(Facade, () => projectors) };
+        if (!projectors.All(c => c.GetInputBucket()?.GetPrescribedChildsToy(PrescribedChild.SELECTED_POINT_FEATURES)?.Children.Any() ?? false))
+        {
+            steps.Insert(0, new SelectPointProjectorPointsStep(Facade, () => projectors));
+        }
+        return steps;
+    }
 
     /// <summary>
     /// Any rather than All: a single unlocked source, while the prompt is not disabled, is enough

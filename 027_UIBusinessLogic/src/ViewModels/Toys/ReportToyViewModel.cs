@@ -16,6 +16,7 @@ using UI.Localization;
 using UI.Reporting.Reports;
 using UI.Settings;
 using UI.Settings.Base;
+using Templates = UI.BusinessLogic.Mapping.PreferedTemplates;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

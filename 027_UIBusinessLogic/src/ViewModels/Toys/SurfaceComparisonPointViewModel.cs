@@ -9,6 +9,8 @@ using UI.Interfaces.InstrumentInterfaces;
 
 namespace UI.BusinessLogic.ViewModels.Toys;
 
+using Criteria = GARSALIA.Data.Metrology.Criteria;
+
 [Blur(nameof(SurfaceComparisonPointViewModel))]
 public class SurfaceComparisonPointViewModel : GeometryConstructionToyViewModel {
     public SurfaceComparisonPointViewModel(GeometryConstruction toy, IFacade facade) : base(toy, facade) { }

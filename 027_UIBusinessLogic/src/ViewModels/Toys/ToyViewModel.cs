@@ -94,7 +94,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             
         }
 
-        protected ToyViewModel(T toy, IFacade facade, VisibilityState desiredVisibility)
+        protected ToyViewModel(T toy, IFacade facade, VisibilityState desiredVisibility = VisibilityState.Visible)
         {
             Facade = facade;
             Toy = toy;
@@ -179,8 +179,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
         {
             var displayProperty = new BoolValue(() => PropertyStrings.Frozen)
             {
-                DataSource = () => Toy.IsFrozen,
-                CommandWhenChanged = (val) => new FreezeOrThawCommand(Facade, new List<IComputable> { Toy }, val),
+                DataSource = () => ((IComputable)Toy).IsFrozen,
+                CommandWhenChanged = (val) => new FreezeOrThawCommand(Facade, new List<IComputable> { (IComputable)Toy }, val),
                 EnabledCheck = () => !Toy.Locked
             };
 
@@ -193,7 +193,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             var inDrag = false;
             var displayProperty = new ColorValue(showAlpha, () => PropertyStrings.Color, DisplayPropertyTooltip.ToyColor)
             {
-                DataSource = () => Toy.ObjectColor,
+                DataSource = () => ((IObjectColor)Toy).ObjectColor,
                 DragStarted = () => inDrag = true,
                 EnabledCheck = () => !Toy.Locked
             };
@@ -205,16 +205,16 @@ namespace UI.BusinessLogic.ViewModels.Toys
             displayProperty.DragCompleted = () =>
             {
                 // Reset, let the command reset it to the correct place
-                Toy.ObjectColor = originalColor.Value;
+                ((IObjectColor)Toy).ObjectColor = originalColor.Value;
                 
-                var command = new SetColorCommand(Facade, new List<IObjectColor> { Toy }, displayProperty.BuildingValue);
+                var command = new SetColorCommand(Facade, new List<IObjectColor> { (IObjectColor)Toy }, displayProperty.BuildingValue);
                 inDrag = false;
                 return command;
             };
 
             displayProperty.OnUserChanged = () =>
             {
-                var objectColor = Toy;
+                var objectColor = (IObjectColor)Toy;
 
                 // if we are not in drag, this color change is from the palette
                 // we then need to undo all the gfx setting we did when the color picker opened to preview colors,
@@ -246,7 +246,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             // colour.
             displayProperty.PaletteOpened = () =>
             {
-                originalColor = Toy.ObjectColor;
+                originalColor = ((IObjectColor)Toy).ObjectColor;
 
                 // Enable explicit colors in main graphics, so we can preview the color using objectcolor
                 // shoudn't be done via bindable, since this is not a bindable feature.
@@ -270,7 +270,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             var useAsDefaultButton = new BoolValue(specialColorLabelFunc ?? (() => string.Empty), tooltipType)
             {
                 DataSource = usingSpecialColorFunc,
-                CommandWhenChanged = (val) => new SetUseDefaultColorCommand(Facade, new List<IObjectColor> { Toy }, val),
+                CommandWhenChanged = (val) => new SetUseDefaultColorCommand(Facade, new List<IObjectColor> { (IObjectColor)Toy }, val),
                 VisibilityCheck = () => specialColorLabelFunc != null
 
             };
@@ -539,8 +539,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
             // Cached on first use and bound to the Toy at that moment. If Toy is replaced later,
             // this value still refers to the old toy.
             return _showCriteria ?? (_showCriteria =
-                new MultiCriteriaButtonValue(Facade, Toy.Yield(), 
-                    () => UI.Localization.Strings.Criteria));
+                new MultiCriteriaButtonValue(Facade, Toy.Yield(), null,
+                    () => UI.Localization.Strings.Criteria, DisplayPropertyTooltip.None));
         }
 
         #endregion Public Properties
@@ -645,7 +645,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 return safeToy?.Name;
             },
             ValidChange = (proposedName) =>  RenameToyUserAction.ValidChange(proposedName, Toy),
-            OnUserChanged = () => new RenameToyCommand(Facade, Toy, _name.BuildingValue),
+            OnUserChanged = () => new RenameToyCommand(Facade, Toy, _name.BuildingValue, true, false),
             EnabledCheck = IsNameEditable
         });
 

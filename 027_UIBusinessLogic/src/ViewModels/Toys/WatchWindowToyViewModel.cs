@@ -326,6 +326,12 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		public PromptInputsWrapper ProjectToWrapper => _projectToWrapper ??= new PromptInputsWrapper(Facade, () => Toy.Yield(), sourceData => sourceData.Cast<WatchWindowToy>().Select(wt => wt.GetReferenceBucket()), CreateProjectToPromptSteps, () => PropertyStrings.Project_To, () => PropertyStrings.Input, sourceData => sourceData.All(t => !t.Locked));
 
 		/// <summary>
+		/// One step that adds the picked projection targets to every watch window.
+		/// </summary>
+		private IEnumerable<IPromptStep> CreateProjectToPromptSteps(IEnumerable<Toy> sourceData)
+			=> new List<IPromptStep> { new AddProjectionTargetsToWatchWindow(Facade, () => sourceData.Cast<WatchWindowToy>()) };
+
+		/// <summary>
 		/// The OnSetWorkingFrame
 		/// </summary>
 		private void OnSetWorkingFrame()

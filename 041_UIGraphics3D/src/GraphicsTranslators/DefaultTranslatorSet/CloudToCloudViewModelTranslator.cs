@@ -27,7 +27,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       // Labels go on the fixed cloud's picks when any of its clouds passes the pane filter,
       // otherwise on the moving cloud's. Picks with no world points are dropped, so numbering
       // counts only non-empty picks.
-      if (fixedCloudSelectedPoints.Any(csp => Pane.DoesObjectPassFilter(vm.Facade.ViewModelManager.ViewModelForToy(csp.Cloud)))) selectedCloudsToProcess.AddRange(fixedCloudSelectedPoints.Where(csp => csp.SelectedPointsInWorld.Any()));
+      if (fixedCloudSelectedPoints.Any(csp => TranslatorSet.Pane.DoesObjectPassFilter(vm.Facade.ViewModelManager.ViewModelForToy(csp.Cloud)))) selectedCloudsToProcess.AddRange(fixedCloudSelectedPoints.Where(csp => csp.SelectedPointsInWorld.Any()));
       else selectedCloudsToProcess.AddRange(movingCloudSelectedPoints.Where(csp => csp.SelectedPointsInWorld.Any()));
 
       // Labels are rebuilt from scratch on every update; old ones are removed from the scene
@@ -48,8 +48,8 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         text.Alignment = TextAlignmentType.BottomCenter;
         text.Font = "Open Sans Bold";
         text.Background = true;
-        text.BackgroundColor = UI.Settings.Base.OverwriteSettingsProfile.Instance.DefaultColors.MeasurementConstructDefaultColor;
-        text.DisplayColor = UI.Settings.Base.OverwriteSettingsProfile.Instance.DefaultColors.MeasurementConstructAdditionalInformationDefaultColor;
+        text.BackgroundColor = UI.Settings.Base.OverwriteSettingsProfile<UI.Settings.ApplicationSettings>.Instance.DefaultColors.MeasurementConstructDefaultColor;
+        text.DisplayColor = UI.Settings.Base.OverwriteSettingsProfile<UI.Settings.ApplicationSettings>.Instance.DefaultColors.MeasurementConstructAdditionalInformationDefaultColor;
         // Drawn on top so the pick number is not hidden behind the cloud surface.
         text.AlwaysOnTop = true;
         gfxCollection.Add(text);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Media.Media3D;
 using GARSALIA.Core;
@@ -10,19 +11,14 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic;
 using System.Windows.Threading;
 using GARSALIA.Fitting;
-using GARSALIA.Backplane.Etm14;
-using UI.Shared;
-using UI.Data.Display_Settings_Data_Structures;
 using GARSALIA.CAD;
 using Prism.Events;
-using UI.Interfaces.Events;
 using static UI.Settings.UiStaticSettings;
 using UI.Localization;
 using GARSALIA.Geometry;
 using UI.Settings;
 using System.Windows;
 using UI.Interfaces.Data;
-using GARSALIA.Fitting.PointFilters;
 using GARSALIA.Instruments.PluginSupport;
 using GARSALIA.Logging;
 

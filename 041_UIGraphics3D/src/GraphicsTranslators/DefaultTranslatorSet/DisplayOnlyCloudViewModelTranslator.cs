@@ -60,7 +60,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       gfxPoints.Selected |= isSelected;
 
       // Example: a render size of 2 with a multiplier of 1.5 gives a point size of 3.
-      gfxPoints.PointSize = vm.RenderSize * OverwriteSettingsProfile.Instance.CloudPointSizeMultiplier;
+      gfxPoints.PointSize = vm.RenderSize * OverwriteSettingsProfile<ApplicationSettings>.Instance.CloudPointSizeMultiplier;
 
       gfxPoints.Frame = vm.Frame;
       gfxPoints.Update();

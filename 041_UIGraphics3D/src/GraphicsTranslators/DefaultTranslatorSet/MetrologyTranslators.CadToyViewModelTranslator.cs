@@ -32,7 +32,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       }
 
       gfx.Frame = toy.Transform;
-      gfx.ShowPMI = OverwriteSettingsProfile.Instance.ShowPmi;
+      gfx.ShowPMI = OverwriteSettingsProfile<ApplicationSettings>.Instance.ShowPmi;
       GiveEntityNormalToySettings(toy, vm, gfx);
       gfx.SetSelectedAndHighlightedEntities(vm.SelectedEntityPaths, vm.HighlightedEntityPaths);
       gfx.Update();
@@ -52,7 +52,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       // transparency is kept.
       if (((CadToyViewModel)vm).UsingSpecialColor)
       {
-        Color defaultCadColor = OverwriteSettingsProfile.Instance.DefaultColors.GetDefaultColorForToyType(toy.GetType(), PaneVm.InDrawing);
+        Color defaultCadColor = OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultColors.GetDefaultColorForToyType(toy.GetType(), PaneVm.InDrawing);
         cad.DisplayColor = Color.FromArgb(((IObjectColor)toy).ObjectColor.A, defaultCadColor);
       }
       else
@@ -65,7 +65,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       cad.UseBackFaceColor = cad.DisplayColor.A == 255;
       if (cad.UseBackFaceColor)
       {
-        cad.BackFaceColor = Color.FromArgb(255, OverwriteSettingsProfile.Instance.DefaultColors.GetDefaultColorForToyType(typeof(DefaultColors.CadBackfaceColorProxy), PaneVm.InDrawing));
+        cad.BackFaceColor = Color.FromArgb(255, OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultColors.GetDefaultColorForToyType(typeof(DefaultColors.CadBackfaceColorProxy), PaneVm.InDrawing));
       }
       // The colour overrides the model's own RGB only when the toy colour is used.
       cad.OverrideColorRGB = !((CadToyViewModel)vm).UsingSpecialColor;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Graphics;
@@ -8,7 +9,6 @@ using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Injection;
 using UI.Interfaces.UI;
-using UI.Shared;
 
 namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet; 
 

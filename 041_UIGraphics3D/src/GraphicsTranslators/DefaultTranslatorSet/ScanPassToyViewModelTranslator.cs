@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Media.Media3D;
-using GARSALIA.Backplane.Etm14;
 using GARSALIA.Core;
 using GARSALIA.CAD;
 using GARSALIA.Data.Metrology;
@@ -18,8 +18,6 @@ using Prism.Events;
 using UI.BusinessLogic;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.Window_Logic;
-using UI.Interfaces.Events;
 using UI.Settings;
 
 namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet; 

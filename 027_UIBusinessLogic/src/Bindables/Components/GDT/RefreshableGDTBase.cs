@@ -91,7 +91,7 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
                 checksList.Select(c => new ToleranceDisplayFactory(facade, createToleranceProvider(c), lengthDisplayFactory)).
                     Cast<IToleranceDisplaySingleFactory>().ToList();
             // A single check uses its own factory; several are merged into one multi factory.
-            var result = toleranceDisplayFactories.Count == 1
+            IToleranceDisplayFactory result = toleranceDisplayFactories.Count == 1
                 ? toleranceDisplayFactories[0]
                 : ToleranceDisplayMultiFactoryBuilder.Create(facade, toleranceDisplayFactories);
             return result;

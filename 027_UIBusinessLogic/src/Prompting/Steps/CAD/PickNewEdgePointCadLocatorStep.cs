@@ -14,6 +14,8 @@ using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
 using UI.Interfaces.SettingsManager;
 using UI.Localization;
+using UI.BusinessLogic.Commands;
+using GARSALIA.Graphics;
 
 namespace UI.BusinessLogic.Prompting.Steps.CAD
 {

@@ -7,6 +7,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.BusinessLogic.Managers;
 
 namespace UI.BusinessLogic.Prompting.Steps.CAD
 {

@@ -24,8 +24,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
         public override string MatchingViewOverride => "ModifyColorizerDialogView";
 
         public ModifyColorizerSettingsDialogViewModel(WorkingColorizerSettings settings, IRefreshable toRefresh)
-            : base(new WindowParameters(),
-                   isResizable: true)
+            : base(new WindowParameters { IsResizable = true })
         {
             _settings = settings;
 

@@ -10,6 +10,7 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using UI.Localization;
+using UI.BusinessLogic.Commands;
 
 namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
 {
@@ -18,8 +19,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
         public override string MatchingViewOverride => "ModifyPercentStopsDialogView";
 
         public ModifyPercentStopsSettingsDialogViewModel(IFacade facade, DynamicColorizerSettings settings)
-            : base(new WindowParameters(),
-                   isResizable: true,
+            : base(new WindowParameters { IsResizable = true },
                    facade: facade)
         {
             _settings = settings;

@@ -70,7 +70,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         private void CommonInit(out SelectableValue<Quadrant> desiredQuadrant)
         {
             desiredQuadrant = new SelectableValue<Quadrant>(false, () => QuadrantHelper.Options, 
-                () => Behavior.CircleBehaviorSettings.DesiredQuadrant, () => PropertyStrings.Quadrant, DisplayPropertyTooltip.CircleFromTangentLinesQuadrantTooltip, null, nameFunction: QuadrantHelper.Namer);
+                () => Behavior.CircleBehaviorSettings.DesiredQuadrant, () => PropertyStrings.Quadrant, DisplayPropertyTooltip.CircleFromTangentLinesQuadrantTooltip, null, namer: QuadrantHelper.Namer);
             desiredQuadrant.VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointDerivedCircle);
             // The command targets CircleBehaviorSettings directly, so the property name must match
             // a member of that type.

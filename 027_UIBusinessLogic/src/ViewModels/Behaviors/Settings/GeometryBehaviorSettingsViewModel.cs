@@ -120,7 +120,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                 () => GetRejectOutlierModes.FirstOrDefault(mode => mode == GeometryConstructionBehaviorSettings.RejectOutlierSetting.Off),
                 () => PropertyStrings.Reject_Outliers,
                 DisplayPropertyTooltip.RejectOutliersTooltip,
-                valueTranslation: mode => mode.GetLocalizationKey().Translate())
+                namer: mode => mode.GetLocalizationKey().Translate())
             {
                 DataSource = () => Toy.Behavior.Settings.RejectOutliers,
                 CommandWhenChanged =
@@ -166,7 +166,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                 () => GetSurfaceFilteringModes.FirstOrDefault(mode => mode == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Off),
                 () => Strings.Surface_Filtering,
                 DisplayPropertyTooltip.None,
-                valueTranslation: mode => mode.GetLocalizationKey().Translate())
+                namer: mode => mode.GetLocalizationKey().Translate())
             {
                 DataSource = () =>Toy.Behavior.Settings.SurfaceFiltering,
                 CommandWhenChanged =

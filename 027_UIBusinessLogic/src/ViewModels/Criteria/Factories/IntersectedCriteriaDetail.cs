@@ -9,6 +9,7 @@ using GARSALIA.Core;
 using UI.BusinessLogic.Panes.Mesh.Factories;
 using UI.Interfaces;
 using UI.Interfaces.Data;
+using UI.BusinessLogic.Factory.Tolerance;
 
 namespace UI.BusinessLogic.ViewModels.Criteria.Factories
 {

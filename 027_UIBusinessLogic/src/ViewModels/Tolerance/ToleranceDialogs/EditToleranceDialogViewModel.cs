@@ -45,7 +45,7 @@ public class EditToleranceDialogViewModel : ViewBoss
     public override string MatchingViewOverride => "EditToleranceDialogView";
 
     public EditToleranceDialogViewModel(IEditToleranceViewModel editToleranceVm, AcceptAction acceptAction)
-        : base(new WindowParameters(acceptButton: true))
+        : base(new WindowParameters())
     {
         _acceptActionAction = acceptAction;
         ToleranceViewModel = editToleranceVm;

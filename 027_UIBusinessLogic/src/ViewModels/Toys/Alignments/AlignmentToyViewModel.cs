@@ -11,7 +11,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
-using UI.BusinessLogic.ViewModels.Toys.Alignments.BestFitDisplays;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;

@@ -5,7 +5,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.BusinessLogic.Attributes;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;

@@ -93,7 +93,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         /// The summary passes FitDetailsBindable in, so reading this property also creates the fit
         /// details bindable.
         /// </summary>
-        [Property(Group.Summary, false, 0, DataTemplateResourceKeys.AlignmentFitSummaryTemplate)]
+        [Property(Group.Summary, false, 0, PreferedTemplates.AlignmentFitSummaryTemplate)]
         public FitSummaryAlignmentBindable FitSummaryAlignmentBindable =>
         _fitSummaryAlignmentBindable ??= new FitSummaryAlignmentBindable(
             Facade,
@@ -111,7 +111,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         /// Shares the summary template with the main fit, but is fed nominal results and the
         /// nominal fit details.
         /// </summary>
-        [Property(Group.NominalBestFitDetails, false, 0, DataTemplateResourceKeys.AlignmentFitSummaryTemplate)]
+        [Property(Group.NominalBestFitDetails, false, 0, PreferedTemplates.AlignmentFitSummaryTemplate)]
         public FitSummaryAlignmentBindable NominalFitSummaryAlignmentBindable =>
         _nominalFitSummaryAlignmentBindable ??= new FitSummaryAlignmentBindable(
             Facade,

@@ -18,7 +18,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
     [Blur("PointsToPointsAlignmentViewModel", 2)]
     public class PointsToPointsAlignmentViewModel : AlignmentToyViewModel,
                                                     IProvideColorizationSettingsViewModel,
-                                                    IToyViewModel<IHaveColorizedOutput>
+                                                    IToyViewModel<IHaveColorizedOutput>, IVectorGroupSettingsProvider
     {
         private FitSummaryAlignmentBindable _fitSummaryAlignmentBindable;
         private PointToPointBestFitSettingsBindable _pointToPointBindable;
@@ -109,7 +109,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
             // Disposes the previous vector group bindable so repeated initialisation does not
             // leave the old one live.
             _vectorGroupBindable?.Dispose();
-            _vectorGroupBindable = VectorGroupBindable.Create<PointsToPointsAlignmentViewModel>(Facade, this);
+            _vectorGroupBindable = Bindables.VectorGroupBindable.Create<PointsToPointsAlignmentViewModel>(Facade, this, PrescribedChild.ErrorVectors);
         }
 
         public override string IconResource => "BestFitPointsToPointsIcon";
@@ -120,7 +120,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         [Container(Group.Colorization, Group.None, 1000, Order = 60)]
         public SettingsProfileContainerDetail ColorizationGroup { get; private set; }
 
-        [Property(Group.Summary, false, 0, DataTemplateResourceKeys.AlignmentFitSummaryTemplate)]
+        [Property(Group.Summary, false, 0, PreferedTemplates.AlignmentFitSummaryTemplate)]
         public FitSummaryAlignmentBindable FitSummaryAlignmentBindable =>
         _fitSummaryAlignmentBindable ??= new FitSummaryAlignmentBindable(
             Facade,
@@ -134,7 +134,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         public PointToPointBestFitSettingsBindable Settings => _pointToPointBindable
                                                               ??= new PointToPointBestFitSettingsBindable(Facade, Toy.YieldList());
 
-        [Property(Group.Details, false, 0, DataTemplateResourceKeys.BestFitErrorSetVecTemplate)]
+        [Property(Group.Details, false, 0, PreferedTemplates.BestFitErrorSetVecTemplate)]
         public ErrorSetVecBestFitBindable FitDetailsBindable => _fitDetailsBindable
                                                                               ??= new ErrorSetVecBestFitBindable(Facade, Toy);
 
@@ -177,7 +177,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
             return VectorGroupBindable;
         }
 
-        [Property(PreferedTemplate = DataTemplateResourceKeys.ColorizerTemplate, Group = Group.Colorization)]
+        [Property(PreferedTemplate = PreferedTemplates.ColorizerTemplate, Group = Group.Colorization)]
         public IWorkingColorizerSettingsViewModel DynamicColorizerSettingsVm => _workingColorizerSettingsVm;
 
         public IWorkingColorizerSettingsViewModel GetColorizerSettingsViewModel(PrescribedChild _)

@@ -94,7 +94,7 @@ public class QuickAlignmentViewModel : AlignmentToyViewModel, IProvideColorizati
 
 
         _vectorGroupBindable?.Dispose();
-        _vectorGroupBindable = VectorGroupBindable.Create(Facade, this, PrescribedChild.AlignmentColorizerSettings);
+        _vectorGroupBindable = Bindables.VectorGroupBindable.Create(Facade, this, PrescribedChild.AlignmentColorizerSettings);
     }
 
     public override string IconResource => "QuickAlignmentIcon";

@@ -5,11 +5,9 @@ using System.Threading.Tasks;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
-using GARSALIA.Data.Framework.Logging;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Drawings;
-using GARSALIA.Data.Metrology.Graphics_Toys;
 using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Play_Toys;
@@ -230,9 +228,10 @@ public abstract class DrawingGraphicalBaseToyViewModel : DrawingItemBaseToyViewM
 
     [Property(group: Group.None, PreferedTemplate = "ButtonNoLabel", Intersectable = false, Order = 20)]
     public ButtonValue EditItemVisibility =>
-        _editItemVisibility ??= new ButtonValue(getter: () => PropertyStrings.Edit_Visible_Items, 
+        _editItemVisibility ??= new ButtonValue(labelFunc: () => PropertyStrings.Edit_Visible_Items, 
+                                                buttonLabelFunc: () => PropertyStrings.Edit_Visible_Items,
                                                 tooltip: DisplayPropertyTooltip.None,
-                                                alignment: HorizontalAlignment.Center)
+                                                horizontalAlignment: HorizontalAlignment.Center)
                                 { OnUserClicked = () =>
                                                   {
                                                       new EditDrawingGraphicsVisibilityViewModel(Facade, this).ShowAndForget();
@@ -321,7 +320,7 @@ public abstract class DrawingGraphicalBaseToyViewModel : DrawingItemBaseToyViewM
                               .OfType<DrawingColorBar>()
                               .Where(dcb => dcb.GetBuilding() != null
                                          && dcb.GetDrawingGraphicsItem() == Toy
-                                         && colorizedOutputs.Contains(dcb.GetItemsToy()))
+                                         && dcb.GetItemsToy() is IHaveColorizableData data && colorizedOutputs.Contains(data))
                               .Select(t => ((DrawingColorBar)t).GetFirstHolderOfMe())
                               .ToList();
 

@@ -7,8 +7,6 @@ using UI.Interfaces.Data;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.ViewModels.Toys.Reportables;
-using UI.Interfaces.Reports.Containers;
 using UI.Localization;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
 

@@ -3,29 +3,24 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Linq;
 
-using GARSALIA.Geometry.Mathematics;
 
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.Wrappers;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Localization;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
 using System.Threading.Tasks;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.Commands.UserActions;
 using UI.Injection;
 using UI.Interfaces;
-using UI.Interfaces.Help;
 using UI.Interfaces.Reports;
 using UI.Settings;
 using UI.Interfaces.UI;
-using UI.BusinessLogic.DataDisplays.Instruments;
 
 namespace UI.BusinessLogic.ViewModels.Toys.Drawings
 {
@@ -94,7 +89,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
             }
         }
 
-        [Container(group: Group.DrawingOptions, expandedGroup: Group.None, isDrillableContainer: false, Order = 50)]
+        [Container(self: Group.DrawingOptions, parent: Group.None, isDrillableContainer: false, Order = 50)]
         public ContainerDetail OptionsContainer
         {
             get
@@ -285,7 +280,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
             {
                 if (_zoomValue == null)
                 {
-                    _zoomValue = new PercentageValue(() => Facade, () => PropertyStrings.AdjustZoom, DisplayPropertyTooltip.None, isMinimal: true, useMinimalByDefault: true)
+                    _zoomValue = new PercentageValue(() => Facade, () => PropertyStrings.AdjustZoom, DisplayPropertyTooltip.None, readOnly: false, showProgressBar: false)
                     {
                         DataSource = () => _displayFactor * 100,
                         MinValue = ZoomMin,

@@ -5,16 +5,12 @@ using GARSALIA.Data.Metrology;
 using System.Windows.Media;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.ViewModels.LabelViewModels;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.ToyViewModels;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces;
-using GARSALIA.Core.GraphicsPanes.Data;
-using GARSALIA.Graphics.Instruments;
 using UI.Injection;
 using UI.BusinessLogic.Models;
 using UI.Interfaces.Commands.Base;
@@ -23,7 +19,6 @@ using UI.BusinessLogic.DisplayProperties.Base;
 using UI.Settings;
 using UI.Localization;
 using GARSALIA.Geometry;
-using UI.Interfaces.Drawing;
 using UI.Interfaces.Spreadsheet;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
@@ -191,7 +186,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 			}
 
 			string angleInDeg = Facade.Building.Converter.ToDisplayAngle(arc.SpanDeg).DisplayValue;
-			DimensionArc da = new DimensionArc(arc);
+			DimensionArc da = DimensionArc.CreateWithDefaultExtensionLines(arc);
 
 			DimensionableCharacteristicAngle dca = new DimensionableCharacteristicAngle(DimensionableCharacteristicID.dcAngle1, angleInDeg, null, null, new NTransform(arc.Frame), radius, 0, arc.SpanDeg, da);
 			ret.Add(dca);

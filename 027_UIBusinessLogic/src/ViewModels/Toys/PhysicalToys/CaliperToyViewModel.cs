@@ -3,8 +3,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.ViewModels.LabelViewModels;
-using UI.BusinessLogic.ViewModels.ToyViewModels;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
@@ -13,10 +11,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Mapping;
 using UI.Localization;
 using GARSALIA.Geometry;
-using GARSALIA.Core.GraphicsPanes.Data;
-using GARSALIA.Graphics.Instruments;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using UI.Interfaces.Drawing;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

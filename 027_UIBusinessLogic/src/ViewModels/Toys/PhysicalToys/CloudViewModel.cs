@@ -9,14 +9,12 @@ using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.Commands.UserActions;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
 using UI.BusinessLogic.Scripting;
-using UI.BusinessLogic.Serialization;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.BusinessLogic.ViewModels.Toasts;
@@ -157,13 +155,13 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             _colorBindable = GetColorDisplayProperty(false, () => Toy.CloudType != CloudType.ColorMap, () => PropertyStrings.Use_Default,() =>
                     _usingSpecialColor, DisplayPropertyTooltip.UseDefaultColorTooltip);
 
-            PlanarOffsetDisplay = new LengthValue(() => Facade, () => Strings.Planar_Offset, DisplayPropertyTooltip.PlanarOffsetTooltip, isReadOnly: true)
+            PlanarOffsetDisplay = new LengthValue(() => Facade, () => Strings.Planar_Offset, DisplayPropertyTooltip.PlanarOffsetTooltip, readOnly: true)
             {
                 DataSource = () => Toy.PlanarOffset,
                 VisibilityCheck = () => Toy.PlanarOffset != 0
             };
 
-            RadialOffsetDisplay = new LengthValue(() => Facade, () => Strings.Radial_Offset, DisplayPropertyTooltip.RadialOffsetTooltip, isReadOnly: true)
+            RadialOffsetDisplay = new LengthValue(() => Facade, () => Strings.Radial_Offset, DisplayPropertyTooltip.RadialOffsetTooltip, readOnly: true)
             {
                 DataSource = () => Toy.RadialOffset,
                 VisibilityCheck = () => Toy.RadialOffset != 0
@@ -259,14 +257,14 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             };
             
             CloudColoringModeDisplay = new SelectableValue<CloudColoringMode>(true, () => AvailableColoringModes(), () => ColoringMode,
-                () => PropertyStrings.ColoringMode, DisplayPropertyTooltip.CloudColoringModeTooltip, transformConverter: v => EnumHelper.GetLocalizationKey(v).Translate())
+                () => PropertyStrings.ColoringMode, DisplayPropertyTooltip.CloudColoringModeTooltip, namer: v => EnumHelper.GetLocalizationKey(v).Translate())
             {
                 CommandWhenChanged = val => new SetViewModelPropertyCommand(Facade, this.GetPropOrField(nameof(ColoringMode)), new List<Toy> {Toy}, vm => vm, val),
                 EnabledCheck = () => AvailableColoringModes().Count > 1 && !Toy.Locked
             };
 
             BoundaryRenderModeDisplay = new SelectableValue<BoundaryRenderMode>(true, () => AvailableBoundaryRenderModes(), () => BoundaryMode,
-                () => PropertyStrings.BoundaryMode, DisplayPropertyTooltip.ShowBoundaryPointsTooltip, transformConverter: v => EnumHelper.GetLocalizationKey(v).Translate())
+                () => PropertyStrings.BoundaryMode, DisplayPropertyTooltip.ShowBoundaryPointsTooltip, namer: v => EnumHelper.GetLocalizationKey(v).Translate())
             {
                 CommandWhenChanged = (BoundaryRenderMode val)
                     => new SetViewModelPropertyCommand(Facade, this.GetPropOrField(nameof(BoundaryMode)), new List<Toy> {Toy}, vm => vm, val,

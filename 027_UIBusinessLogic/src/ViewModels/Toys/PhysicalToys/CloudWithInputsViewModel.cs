@@ -11,11 +11,10 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Clouds;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.TooltipStrings;
+using UI.BusinessLogic.Prompting;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Prompting.Stack_Steps;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
@@ -98,7 +97,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                                                          () =>
                                                              ((CloudWithInputs)Toy).GetInputBucket().Yield(),
                                                          sourceData => sourceData,
-                                                         PromptingStrings.SelectCloudsOrScanPassesToAddToThisFeature,
+                                                         sourceData => new AddCloudsAndPassesToInputBucketStep(Facade, () => sourceData.ToList(), false, () => PromptingStrings.SelectCloudsOrScanPassesToAddToThisFeature).Yield(),
                                                          () => PropertyStrings.Inputs,
                                                          () => PromptingStrings.SelectCloudsOrScanPassesToAddToThisFeature,
                                                          a => !Toy.Locked || !Facade.SPCManager.ControlNodeIsActive);
@@ -112,7 +111,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                                                          () =>
                                                              ((CloudWithInputs)Toy).GetClippingPlaneBucket().Yield(),
                                                          sourceData => sourceData,
-                                                         PropertyStrings.Clipping_Planes,
+                                                         sourceData => new AddPlaneToInputBucketStep(Facade, () => sourceData.ToList()).Yield(),
                                                          () => PropertyStrings.Clipping_Planes,
                                                          () => PromptingStrings.AddPlaneToInputBucketStep_AddPlaneToInputBucketStep_Add_Clipping_Plane,
                                                          a => !Toy.Locked);

@@ -1,27 +1,16 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.GraphicsPanes.Interface;
-using GARSALIA.Meshing.Exporters;
 using GARSALIA.Meshing.Reshaper;
-using GARSALIA.SpatialData.BoundingNodes;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.DataModels;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
-using UI.BusinessLogic.Graphics;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.TagSupport;
-using UI.BusinessLogic.VisualModels;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Control;
 using UI.Interfaces.Data;
-using UI.Interfaces.Drawing;
-using UI.Interfaces.MetaDataManager.MetaDataPropertyTypes;
-using UI.Interfaces.MetaDataManager.MetaDataPropertyTypes.Tags.GlobalizedTags;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
 using UI.Settings;
@@ -58,25 +47,25 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
         public override string IconResource { get { return "ConeIcon"; } }
 
-        [Property(Order = 20, Splendid = 1000, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
+        [Property(sortIndex: 1000, Order = 20, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
         public BoolValue ShowDimensions
         {
             get { return GetShowDimensionsDisplayProperty(); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public LabelValue DimensionSizeControlText
         {
             get { return GetDimensionSizeControlText(() => Toy.ShowDimensions); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public LengthIterator DimensionLabelSizeValue
         {
             get { return GetDimensionLabelSizeValue(); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public BoolValue OverrideLabelSizeDefaultValue
         {
             get { return GetOverrideLabelSizeDefaultValue(); }
@@ -117,7 +106,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             {
                 if (_apexAngle == null)
                 {
-                    _apexAngle = new AngleValue(() => Facade, () => PropertyStrings.Apex_Angle, isComputed: Toy.IsComputedOutput)
+                    _apexAngle = new AngleValue(() => Facade, () => PropertyStrings.Apex_Angle, readOnly: Toy.IsComputedOutput)
                     {
                         OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.ConeGeom, "IncludedAngle", _apexAngle.BuildingValue, Toy),
                         DataSource = () => Toy.Valid ? Toy.ConeGeom.IncludedAngle : default(double?),

@@ -1,29 +1,19 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.GraphicsPanes.Interface;
 using GARSALIA.Meshing.Reshaper;
-using GARSALIA.SpatialData.BoundingNodes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.DataModels;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
-using UI.BusinessLogic.Graphics;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.TagSupport;
-using UI.BusinessLogic.VisualModels;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Control;
 using UI.Interfaces.Data;
-using UI.Interfaces.Drawing;
-using UI.Interfaces.MetaDataManager.MetaDataPropertyTypes;
-using UI.Interfaces.MetaDataManager.MetaDataPropertyTypes.Tags.GlobalizedTags;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
 using UI.Settings;
@@ -62,25 +52,25 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             set { _drawDirection = value; }
         }
 
-        [Property(Order = 20, Splendid = 1000, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
+        [Property(sortIndex: 1000, Order = 20, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
         public BoolValue ShowDimensions
         {
             get { return GetShowDimensionsDisplayProperty(); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public LabelValue DimensionSizeControlText
         {
             get { return GetDimensionSizeControlText(() => Toy.ShowDimensions); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public LengthIterator DimensionLabelSizeValue
         {
             get { return GetDimensionLabelSizeValue(); }
         }
 
-        [Property(Composite = CompositeGroup.DimensionLabelSize, Order = 21, Splendid = 21)]
+        [Property(sortIndex: 21, Composite = CompositeGroup.DimensionLabelSize, Order = 21)]
         public BoolValue OverrideLabelSizeDefaultValue
         {
             get { return GetOverrideLabelSizeDefaultValue(); }
@@ -93,7 +83,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
         }
 
         private BoolValue _drawDirectionDisplay;
-        [Property(Order = 30, Splendid = 1000, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
+        [Property(sortIndex: 1000, Order = 30, PreferedTemplate = "BoolEntryLabelLeft", Intersectable = true)]
         public BoolValue DrawDirectionDisplay
         {
             get

@@ -14,7 +14,6 @@ using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Geometry;
 using UI.Interfaces.Spreadsheet;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
@@ -79,7 +78,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
         [Property(Group.None, true, order: 1000, Intersectable = true, Order = 30,
             PreferedTemplate = "BoolEntryLabelLeft")]
         public BoolValue DrawDirectionDisplay => _drawDirectionDisplay ??=
-            new BoolValue(() => Localization.DrawDirection)
+            new BoolValue(() => Localization.PropertyStrings.DrawDirection)
             {
                 DataSource = () => _drawDirection,
                 OnUserChanged = () => new SetDrawDirectionCommand(Facade, Toy.YieldList(), _drawDirectionDisplay!.BuildingValue),
@@ -104,7 +103,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     // Built once on first access. Shows no value while the toy is invalid. A user
                     // edit writes MinorAxis on the geometry through a command on the toy.
                     _minorRadius =
-                        new LengthValue(() => Facade, () => Localization.Minor_Radius, isComputedOutput: Toy.IsComputedOutput)
+                        new LengthValue(() => Facade, () => Localization.PropertyStrings.Minor_Radius, readOnly: Toy.IsComputedOutput)
                         {
                             DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis : (double?)null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
@@ -128,7 +127,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                 if (_minorDiameter == null)
                 {
                     _minorDiameter =
-                        new LengthValue(() => Facade, () => Localization.Minor_Diameter, isComputedOutput: Toy.IsComputedOutput)
+                        new LengthValue(() => Facade, () => Localization.PropertyStrings.Minor_Diameter, readOnly: Toy.IsComputedOutput)
                         {
                             DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis*2 : (double?)null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
@@ -151,7 +150,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                 if (_majorRadius == null)
                 {
                     _majorRadius =
-                        new LengthValue(() => Facade, () => Localization.Major_Radius, isComputedOutput: Toy.IsComputedOutput)
+                        new LengthValue(() => Facade, () => Localization.PropertyStrings.Major_Radius, readOnly: Toy.IsComputedOutput)
                         {
                             DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis : (double?)null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
@@ -174,7 +173,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                 if (_majorDiameter == null)
                 {
                     _majorDiameter =
-                        new LengthValue(() => Facade, () => Localization.Major_Diameter, isComputedOutput: Toy.IsComputedOutput)
+                        new LengthValue(() => Facade, () => Localization.PropertyStrings.Major_Diameter, readOnly: Toy.IsComputedOutput)
                         {
                             DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis * 2 : (double?)null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,

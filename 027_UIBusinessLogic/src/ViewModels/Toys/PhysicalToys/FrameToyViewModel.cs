@@ -10,17 +10,15 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Mementos;
+using UI.BusinessLogic.Resources;
 using UI.BusinessLogic.Models;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Datums;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
-using Binding = UI.BusinessLogic.Bindables.Binding;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {
@@ -167,7 +165,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 			}
 		}
 
-		public override string IconResource => nameof(IconResources.FrameIcon);
+		public override string IconResource => nameof(Icons.FrameIcon);
 
 		/// <summary>
 		/// Returns the base icon when it is not None; the frame icon is shown only when no other
@@ -195,7 +193,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 			}
 		}
 
-		[Property(Group.None, true, 5, PreferedTemplate = nameof(PropertyTemplate.BoolEntryLabelLeft))]
+		[Property(Group.None, true, 5, PreferedTemplate = nameof(PreferedTemplates.BoolEntryLabelLeft))]
 		public BoolValue IsFrozenDisplay { get; private set; }
 
 		#region Graphic Size
@@ -307,7 +305,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.None, 
 			true, 
 			priority:100, 
-			preferedTemplate: nameof(PropertyTemplate.ButtonNoLabel))]
+			preferedTemplate: nameof(PreferedTemplates.ButtonNoLabel))]
 		public ButtonValue MakeFrameActive
 		{
 			get
@@ -332,7 +330,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.None, 
 			true, 
 			priority: 10, 
-			PreferedTemplate = nameof(PropertyTemplate.TextEntryLabelLeft))]
+			PreferedTemplate = nameof(PreferedTemplates.TextEntryLabelLeft))]
 		public TextValue Timestamp
 		{
 			get

@@ -5,23 +5,13 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
-using UI.BusinessLogic.ViewModels.Dialogs.ItemDescriptions;
-using UI.BusinessLogic.ViewModels.Dialogs.Settings;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Services;
-using UI.Localization.DimensionOptions;
-using UI.Localization.Dimensions;
-using UI.Localization.GlobalResources;
-using UI.Localization.Managers;
-using UI.Localization.Performance;
-using UI.Localization.Toys;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

@@ -5,7 +5,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Messages.BusinessLogic;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

@@ -4,9 +4,7 @@ using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Localization.GlobalResources;
 using UI.BusinessLogic.DisplayProperties;
-using UI.Localization.DimensionOptions;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {

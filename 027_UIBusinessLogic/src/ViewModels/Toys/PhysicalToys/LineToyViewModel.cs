@@ -8,16 +8,12 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Mementos;
+using UI.BusinessLogic.Resources;
 using UI.BusinessLogic.Models;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Datums;
-using UI.Interfaces.Extensions;
-using UI.Interfaces.FindActors;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
-using Binding = UI.BusinessLogic.Bindables.Binding;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 {
@@ -68,7 +64,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
 		#endregion
 
-		public override string IconResource => nameof(IconResources.LineIcon);
+		public override string IconResource => nameof(Icons.LineIcon);
 
 		/// <summary>
 		/// Plain accessors with no command or notification; user edits go through
@@ -93,7 +89,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 			priority: 1000,
 			Intersectable = true, 
 			Order = 20,
-			PreferedTemplate = nameof(PropertyTemplate.BoolEntryLabelLeft))]
+			PreferedTemplate = nameof(PreferedTemplates.BoolEntryLabelLeft))]
 		public virtual BoolValue ShowDimensions
 		{
 			get { return GetShowDimensionsDisplayProperty(); }
@@ -135,7 +131,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 			priority: 1000, 
 			Intersectable = true,
 			Order = 30, 
-			PreferedTemplate = nameof(PropertyTemplate.BoolEntryLabelLeft))]
+			PreferedTemplate = nameof(PreferedTemplates.BoolEntryLabelLeft))]
 		public virtual BoolValue DrawDirectionDisplay
 		{
 			get
@@ -181,7 +177,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.Geometry, 
 			true, 
 			priority:20,
-			preferedTemplate: nameof(PropertyTemplate.TextEntryLabelLeft))]
+			preferedTemplate: nameof(PreferedTemplates.TextEntryLabelLeft))]
 		[DynamicDataField(nameof(Length), DynamicDataFieldType.Length)]
 		public LengthValue Length
 		{
@@ -192,7 +188,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.Geometry, 
 			true, 
 			priority:30,
-			preferedTemplate:nameof(PropertyTemplate.ToyCoordinateTemplate))]
+			preferedTemplate:nameof(PreferedTemplates.ToyCoordinateTemplate))]
 		public CoordinateValue BeginCoordinate
 		{
 			get { return GetBeginCoordinateDisplayProperty(); }
@@ -201,7 +197,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.Geometry, 
 			true, 
 			priority: 40, 
-			preferedTemplate: nameof(PropertyTemplate.ToyCoordinateTemplate))]
+			preferedTemplate: nameof(PreferedTemplates.ToyCoordinateTemplate))]
 		public CoordinateValue EndCoordinate
 		{
 			get { return GetEndCoordinateDisplayProperty(); }
@@ -210,7 +206,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.Geometry, 
 			true, 
 			priority: 50, 
-			preferedTemplate: nameof(PropertyTemplate.SelectableValueLabelLeft))]
+			preferedTemplate: nameof(PreferedTemplates.SelectableValueLabelLeft))]
         public SelectableValue<OffsetHandling> OffsetCompensationMethodDisplay
 		{
 			get
@@ -243,7 +239,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		[Property(Group.Geometry_ProjectedAngles, 
 			true, 
 			priority:10, 
-			preferedTemplate: nameof(PropertyTemplate.ToyProjectedAnglesTemplate))]
+			preferedTemplate: nameof(PreferedTemplates.ToyProjectedAnglesTemplate))]
 		public ProjectedAnglesValue ProjectedAngles
 		{
 			get { return GetProjectedAnglesDisplayProperty(); }

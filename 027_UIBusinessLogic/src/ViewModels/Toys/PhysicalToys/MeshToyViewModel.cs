@@ -1,32 +1,22 @@
 using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
-using GARSALIA.CAD.CAD3D;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Colorization.WorkingData;
 using GARSALIA.Data.Metrology.Interfaces;
 using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.BaseCommands;
 using UI.BusinessLogic.Commands.UserActions;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.DisplayProperties.Command;
-using UI.BusinessLogic.Extensions;
-using UI.BusinessLogic.ITemService;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.Serialization;
-using UI.BusinessLogic.ViewModels.Info;
-using UI.BusinessLogic.WpfConfig;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
-using Blur = GARSALIA.Core.BlurAttribute;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 
@@ -227,7 +217,7 @@ public class MeshToyViewModel : PhysicalToyViewModel<MeshToy>, IProvideValuesFor
     /// </summary>
     public IStatisticsBindable SummaryStatisticsBindable => _summaryStatisticsBindable ?? (_summaryStatisticsBindable = new StatisticsBindable(Facade,
         () => Toy.ComputeRegionalValueStatistics(),
-        val =>Toy.IsOutsideTolerance(val)));
+        val =>Toy.GetTolerance().IsOutsideTolerance(val)));
 
     [Property(Group.Geometry, order: 15, preferredTemplate: "ToyTransformTemplate")]
     public DisplayProperties.TransformValue Transform => GetTransformDisplayProperty(true);

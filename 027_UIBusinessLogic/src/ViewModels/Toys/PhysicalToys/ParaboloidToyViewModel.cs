@@ -4,17 +4,12 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties.Base;
-using UI.BusinessLogic.ITemService;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.Serialization;
-using UI.BusinessLogic.ViewModels.Info;
-using UI.BusinessLogic.WpfConfig;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;
-using Blur = GARSALIA.Core.BlurAttribute;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 
@@ -54,7 +49,7 @@ public class ParaboloidToyViewModel : PhysicalToyViewModel<ParaboloidToy>
             {
                 // The output flag is taken from the toy when this property is first built and is
                 // not re-evaluated afterwards.
-                _focalLength = new DisplayProperties.LengthValue(() => Facade, () => PropertyStrings.Focal_Length, isOutput: Toy.IsComputedOutput);
+                _focalLength = new DisplayProperties.LengthValue(() => Facade, () => PropertyStrings.Focal_Length, readOnly: Toy.IsComputedOutput);
                 // Shows no value while the toy is invalid, rather than reading possibly stale
                 // geometry.
                 FocalLength.DataSource = () => Toy.Valid ? Toy.ParaboloidGeom.FocalLength : new double?();

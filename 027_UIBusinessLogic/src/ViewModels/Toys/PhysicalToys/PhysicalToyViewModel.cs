@@ -1,21 +1,21 @@
 using System.ComponentModel;
 using Microsoft.CSharp.RuntimeBinder;
+using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using GARSALIA.Geometry.Interfaces;
-using GARSALIA.Graphics.Primitives;
-using GARSALIA.Unicad;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
+using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.ViewModels.ListViews.ToyDescendantListViewModel;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.Settings;
 using UI.Settings.Base;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
@@ -129,6 +129,11 @@ public abstract class PhysicalToyViewModel<T> : ToyViewModel<T>, IPhysicalToyVie
     }
 
     /// <summary>
+    /// The dimensions of this toy; null while the toy is invalid or has none.
+    /// </summary>
+    public List<DimensionableCharacteristic> GetDimensions() => Toy.Valid ? GetDimensionsInner() : null;
+
+    /// <summary>
     /// Returns null here; types with dimensions supply their own list.
     /// </summary>
     protected virtual List<DimensionableCharacteristic> GetDimensionsInner()
@@ -221,7 +226,7 @@ public abstract class PhysicalToyViewModel<T> : ToyViewModel<T>, IPhysicalToyVie
     {
         // The list is rebuilt from the toy's contributors each time it is read, so it follows
         // changes to the sources. The row is hidden when there are none.
-        return new CollectionValue<IToyViewModel>(() => Toy.GetContributors().Select(c => Facade.ViewModelManager.ViewModelForToy(c)).ToList(), () => null, () => true, Strings.Sources, DisplayPropertyTooltip.SourcesTooltip)
+        return new CollectionValue<IToyViewModel>(() => Toy.GetContributors().OfType<Toy>().Select(c => Facade.ViewModelManager.ViewModelForToy(c)).ToList(), () => null, () => true, Strings.Sources, DisplayPropertyTooltip.SourcesTooltip)
             {
                 VisibilityCheck = () => Toy.GetContributors().Any()
             };
@@ -242,7 +247,7 @@ public abstract class PhysicalToyViewModel<T> : ToyViewModel<T>, IPhysicalToyVie
     }
 
     [NotNull]
-    protected TransformValue GetTransformDisplayProperty(bool showRotation)
+    protected TransformValue GetTransformDisplayProperty(bool showRotation = true)
     {
         // Shows no transform while the toy is invalid. The showRotation argument matters only on
         // the first call, because the value is cached after that.
@@ -410,6 +415,29 @@ public abstract class PhysicalToyViewModel<T> : ToyViewModel<T>, IPhysicalToyVie
                                              OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy, nameof (ILength.Length), _length.BuildingValue, Toy),
                                              EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() is null
                                          });
+    }
+
+    [NotNull]
+    protected CoordinateValue GetBeginCoordinateDisplayProperty()
+    {
+        // Only for toys with two ends (lines, cylinders); see GetBeginCoordinate.
+        return _beginCoordinate ??= new CoordinateValue(() => Facade, () => PropertyStrings.Start, DisplayPropertyTooltip.None, Toy.IsComputedOutput)
+                                     {
+                                         DataSource = () => Toy.GetBeginCoordinate(),
+                                         CommandWhenChanged = value => new SetStartCoordinateCommand(Facade, Toy, value),
+                                         EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() is null
+                                     };
+    }
+
+    [NotNull]
+    protected CoordinateValue GetEndCoordinateDisplayProperty()
+    {
+        return _endCoordinate ??= new CoordinateValue(() => Facade, () => Strings.End, DisplayPropertyTooltip.None, Toy.IsComputedOutput)
+                                   {
+                                       DataSource = () => Toy.GetEndCoordinate(),
+                                       CommandWhenChanged = value => new SetEndCoordinateCommand(Facade, Toy, value),
+                                       EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() is null
+                                   };
     }
 
     #region Colors

@@ -29,6 +29,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
         private LengthValue _planarOffset;
         private LengthValue _radialOffset;
 
+        /// <summary>The toy of this view model is always a <see cref="PointToy"/> (see the constructor).</summary>
+        private new PointToy Toy => (PointToy)base.Toy;
+
 
 
         public PointToyViewModel(PointToy toy, IFacade facade)
@@ -98,7 +101,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     () => Facade,
                     () => Strings.Planar_Offset,
                     DisplayPropertyTooltip.None,
-                    enabled: Toy.MyComputable != null
+                    readOnly: Toy.MyComputable == null
                 ) {
                     DataSource = () => Toy.GetTargetOffset(),
                     OnUserChanged = () => new SetPlanarOffsetCommand(Facade, Toy, _planarOffset.BuildingValue),
@@ -118,7 +121,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     () => Facade,
                     () => Strings.Radial_Offset,
                     DisplayPropertyTooltip.None,
-                    enabled: Toy.MyComputable != null
+                    readOnly: Toy.MyComputable == null
                 ) {
                     DataSource = () => Toy.GetTargetOffsetRadial(),
                     OnUserChanged = () => new SetRadialOffsetCommand(Facade, Toy, _radialOffset.BuildingValue),

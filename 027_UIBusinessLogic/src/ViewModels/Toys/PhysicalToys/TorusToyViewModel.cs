@@ -62,7 +62,7 @@ public class TorusToyViewModel : PhysicalToyViewModel<TorusToy>
                                        DisplayPropertyTooltip.None,
                                        Toy.IsComputedOutput)
         {
-          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(TorusBase.MinorRadius),
+          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(Torus.MinorRadius),
                                                               _minorRadius.BuildingValue, Toy),
           DataSource = () => Toy.Valid
                                ? Toy.TorusGeom.MinorRadius
@@ -94,7 +94,7 @@ public class TorusToyViewModel : PhysicalToyViewModel<TorusToy>
           DataSource = () => Toy.Valid
                                ? Toy.TorusGeom.MinorRadius * 2.0
                                : null,
-          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(TorusBase.MinorRadius),
+          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(Torus.MinorRadius),
                                                               _minorDiameter.BuildingValue / 2.0, Toy),
           EnabledCheck = () => Toy.Locked == false && Toy.GetDirectContributors() == null,
           MinValue = 0.0001
@@ -120,7 +120,7 @@ public class TorusToyViewModel : PhysicalToyViewModel<TorusToy>
                                        DisplayPropertyTooltip.None,
                                        Toy.IsComputedOutput)
         {
-          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(TorusBase.MajorRadius),
+          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(Torus.MajorRadius),
                                                               _majorRadius.BuildingValue, Toy),
           DataSource = () => Toy.Valid
                                ? Toy.TorusGeom.MajorRadius
@@ -152,7 +152,7 @@ public class TorusToyViewModel : PhysicalToyViewModel<TorusToy>
           DataSource = () => Toy.Valid
                                ? Toy.TorusGeom.MajorRadius * 2.0
                                : null,
-          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(TorusBase.MajorRadius),
+          OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.TorusGeom, nameof(Torus.MajorRadius),
                                                               _majorDiameter.BuildingValue / 2.0, Toy),
           EnabledCheck = () => Toy.Locked == false && Toy.GetDirectContributors() == null,
           MinValue = 0.0001

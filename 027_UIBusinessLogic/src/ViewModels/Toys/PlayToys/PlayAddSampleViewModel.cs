@@ -8,6 +8,7 @@ using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.BusinessLogic.Commands;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 {

@@ -39,9 +39,9 @@ public class PlayCustomDataFieldViewModel : PlayToyViewModel<PlayCustomDataField
 	{
 		// Fields are read in the same order Serialize writes them after the base; reordering
 		// either side breaks stored data.
-		s.Read(out _dataFieldDescription);
-		s.Read(out _fieldValue);
-		s.Read(out _promptForDataFieldEntry);
+		_dataFieldDescription = s.ReadString();
+		_fieldValue = s.ReadString();
+		_promptForDataFieldEntry = s.ReadBool();
 	}
 
 	public override void Serialize(BlurSerializer s)

@@ -43,9 +43,9 @@ public class PlayDrawingViewModel : PlayToyWithDataViewModel<PlayDrawing, Drawin
 	protected PlayDrawingViewModel(BlurSerializer s) : base(s)
 	{
 		// Read order must match Serialize after the base fields.
-		s.Read(out _windowCaption);
-		s.Read(out _dialogTimeoutEnabled);
-		s.Read(out _dialogTimeoutDuration);
+		_windowCaption = s.ReadString();
+		_dialogTimeoutEnabled = s.ReadBool();
+		_dialogTimeoutDuration = s.ReadDouble();
 		// Runs after reading so an empty stored caption still falls back to the toy name.
 		CommonInit();
 	}
@@ -107,7 +107,7 @@ public class PlayDrawingViewModel : PlayToyWithDataViewModel<PlayDrawing, Drawin
 	public UnitlessValue DialogTimeoutDurationValue => _dialogTimeoutDurationValue ?? (
 		_dialogTimeoutDurationValue = new UnitlessValue(() => Facade,
 			() => string.Format(PropertyStrings.DialogTimeout,
-				PropertyStrings.Timeout_in), () => DisplayPropertyTooltip.None, false,
+				PropertyStrings.Timeout_in), DisplayPropertyTooltip.None, false,
 			-1)
 		{
 			DataSource = () => _dialogTimeoutDuration,

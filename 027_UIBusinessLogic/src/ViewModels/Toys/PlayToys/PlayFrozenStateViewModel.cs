@@ -28,6 +28,11 @@ public partial class PlayFrozenStateViewModel : PlayToyWithDataViewModel<PlayFro
 	protected PlayFrozenStateViewModel(BlurSerializer s) : base(s)
 	{
 		// Read after the base fields to match the stored layout.
-		s.Read(out _freezeOrThaw);
+		_freezeOrThaw = s.Read<FreezeOrThawOption>();
 	}
+
+	/// <summary>
+	/// Obsolete step: nothing to play.
+	/// </summary>
+	protected override ICommandBase GetPlay() => null;
 }

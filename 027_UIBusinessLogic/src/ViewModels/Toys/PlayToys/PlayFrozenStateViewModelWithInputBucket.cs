@@ -69,7 +69,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// The wrapper is created lazily on first access and reused after that; selection is only
         /// editable while the toy is unlocked, and every child counts as valid.
         /// </summary>
-        [Property(Order = 15, Intersectable = false, PreferedTemplate = nameof(WrappedPhysicalToyInputsDataTemplateWithoutXYZ))]
+        [Property(Order = 15, Intersectable = false, PreferedTemplate = PreferedTemplates.WrappedPhysicalToyInputsDataTemplateWithoutXYZ)]
         public PromptInputsWrapper InputFeatures =>
             _inputFeatures ?? (_inputFeatures = new PromptInputsWrapper(Facade,
                 () => DataToy.Yield(),
@@ -98,7 +98,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// </summary>
         private static IEnumerable<FreezeOrThawOption> FreezeOrThawOptions => Enum.GetValues(typeof(FreezeOrThawOption)).Cast<FreezeOrThawOption>();
         
-        [Property(Group.None, true, 30, nameof(SelectableValueLabelLeft), CompositeGroup.None, false, false)]
+        [Property(Group.None, true, 30, PreferedTemplates.SelectableValueLabelLeft, CompositeGroup.None, false, false)]
         public SelectableValue<FreezeOrThawOption> FreezeOrThawDisplay =>
             _freezeOrThawDisplay ?? (_freezeOrThawDisplay = new SelectableValue<FreezeOrThawOption>
             (

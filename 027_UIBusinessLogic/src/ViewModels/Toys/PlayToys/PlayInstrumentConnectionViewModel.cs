@@ -65,7 +65,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         private ConnectOrDisconnectOption _connectOrDisconnect = ConnectOrDisconnectOption.CONNECT;
         private static IEnumerable<ConnectOrDisconnectOption> ConnectOrDisconnectOptions => Enum.GetValues(typeof(ConnectOrDisconnectOption)).Cast<ConnectOrDisconnectOption>();
 
-        [Property(Group.None, true, 30, nameof(SelectableValueLabelLeft), CompositeGroup.None, false, false)]
+        [Property(Group.None, true, 30, PreferedTemplates.SelectableValueLabelLeft, CompositeGroup.None, false, false)]
         public SelectableValue<ConnectOrDisconnectOption> ConnectOrDisconnectDisplay =>
             _connectOrDisconnectDisplay ?? (_connectOrDisconnectDisplay = new SelectableValue<ConnectOrDisconnectOption>
             (

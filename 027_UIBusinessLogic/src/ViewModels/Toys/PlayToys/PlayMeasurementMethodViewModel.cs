@@ -80,7 +80,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         
         private IEnumerable<LiveInstrumentViewModel.ScanOrProbeOption> ScanOrProbeOptions => GetScanProbeOptions();
 
-        [Property(Group.None, true, 30, nameof(SelectableValueLabelLeft), CompositeGroup.None, false, false)]
+        [Property(Group.None, true, 30, PreferedTemplates.SelectableValueLabelLeft, CompositeGroup.None, false, false)]
         public SelectableValue<LiveInstrumentViewModel.ScanOrProbeOption> ScanOrProbeDisplay =>
             _scanOrProbeDisplay ?? (_scanOrProbeDisplay = new SelectableValue<LiveInstrumentViewModel.ScanOrProbeOption>
             (

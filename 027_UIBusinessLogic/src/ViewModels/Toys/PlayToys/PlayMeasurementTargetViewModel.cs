@@ -131,7 +131,7 @@ public class PlayMeasurementTargetViewModel
     private ButtonValue? _pickTarget;
 
     [Property(Group.None, true, 1000,
-        PreferedTemplate = nameof(PropertyTemplateResourceKeys.CapsuleLabelLeft), Order = 15)]
+        PreferedTemplate = PreferedTemplates.CapsuleLabelLeft, Order = 15)]
     public ButtonValue PickTarget
     {
         get 

@@ -79,12 +79,12 @@ public class PlayRecomputeViewModel
     bool _recomputeEverything;
     BoolValue? _recomputeEverythingDisplay;
 
-    [Property(Group.None, true, 1000, PreferedTemplate = nameof(PropertyTemplateResourceKeys.BoolEntryLabelLeft), Order = 15)]
+    [Property(Group.None, true, 1000, PreferedTemplate = PreferedTemplates.BoolEntryLabelLeft, Order = 15)]
     public BoolValue RecomputeEverythingDisplay => _recomputeEverythingDisplay;
 
     private PromptInputsWrapper? _thingsToRecomputeWrapper;
 
-    [Property(Group.None, false, 16, nameof(PropertyTemplateResourceKeys.WrappedPhysicalToyInputsDataTemplateWithoutXYZ))]
+    [Property(Group.None, false, 16, PreferedTemplates.WrappedPhysicalToyInputsDataTemplateWithoutXYZ)]
     public PromptInputsWrapper ThingsToRecomputeWrapper
     {
         get

@@ -47,7 +47,7 @@ public class PlayRemeasureOutOfToleranceViewModel
     private IntIterator? _maxRetriesIterator;
 
     [Refreshable]
-    [Property(Group.None, true, 1000, PreferedTemplate = nameof(PropertyTemplateResourceKeys.UpDownLabelLeft),
+    [Property(Group.None, true, 1000, PreferedTemplate = PreferedTemplates.UpDownLabelLeft,
         Order = 15)]
     public IIterativeValue MaxRetriesDisplay
     {

@@ -34,7 +34,7 @@ public class PlayReportViewModel
     private ButtonValue? _selectDataForPlayToy;
 
     [Property(Group.None, true, 1000,
-        PreferedTemplate = nameof(PropertyTemplateResourceKeys.CapsuleLabelLeft), Order = 15)]
+        PreferedTemplate = PreferedTemplates.CapsuleLabelLeft, Order = 15)]
     public ButtonValue SelectDataForPlayToy
     {
         get

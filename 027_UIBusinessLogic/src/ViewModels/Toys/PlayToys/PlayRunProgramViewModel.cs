@@ -78,7 +78,7 @@ public class PlayRunProgramViewModel
 
     private ButtonValue? _programFileNameDisplay;
 
-    [Property(Group.None, true, 1000, PreferedTemplate = nameof(PropertyTemplateResourceKeys.CapsuleOverflowLabelLeft),
+    [Property(Group.None, true, 1000, PreferedTemplate = PreferedTemplates.CapsuleOverflowLabelLeft,
         Intersectable = false, Order = 15)]
     public ButtonValue ScriptFilenameDisplay
     {
@@ -120,7 +120,7 @@ public class PlayRunProgramViewModel
     private TextValue? _commandArgsDisplay;
 
     [Property(Group.None, true, 1000, Order = 25, Intersectable = false,
-        PreferedTemplate = nameof(PropertyTemplateResourceKeys.TextEntryLabelLeft))]
+        PreferedTemplate = PreferedTemplates.TextEntryLabelLeft)]
     public ITextValue CommandArgsDisplay
     {
         get
@@ -143,7 +143,7 @@ public class PlayRunProgramViewModel
     private BoolValue? _waitUntilFinishedDisplay;
 
     [Property(Group.None, true, 1000, Order = 30, Intersectable = false,
-        PreferedTemplate = nameof(PropertyTemplateResourceKeys.BoolEntryLabelLeft))]
+        PreferedTemplate = PreferedTemplates.BoolEntryLabelLeft)]
     public BoolValue WaitUntilFinishedDisplay
     {
         get
@@ -173,7 +173,7 @@ public class PlayRunProgramViewModel
             if (_timeoutWaitValueDisplay == null)
             {
                 // Only shown and enabled while waiting is on; the lowest value is 0.1 seconds.
-                _timeoutWaitValueDisplay = new UnitlessValue( () => Facade, () => PropertyStrings.Timeout_in, DisplayPropertyTooltip.None, false, numDigits:-1)
+                _timeoutWaitValueDisplay = new UnitlessValue( () => Facade, () => PropertyStrings.Timeout_in, DisplayPropertyTooltip.None, false, lengthPrecision: -1)
                 {
                     DataSource = () => _timeoutWaitValue,
                     OnUserChanged = () => GetSetTimeoutWaitCommand(_timeoutWaitValueDisplay.BuildingValue),

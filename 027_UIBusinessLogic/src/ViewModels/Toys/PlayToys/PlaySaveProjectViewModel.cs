@@ -131,7 +131,7 @@ public class PlaySaveProjectViewModel : PlayToyViewModel<PlaySaveProject>
             () => Enum.GetValues(typeof(SaveBehaviorOption)).OfType<SaveBehaviorOption>().ToList(),
             () => _saveBehavior,
             () => PropertyStrings.SaveBehavior,
-            getLabel: valueItem => valueItem.GetLocalizationKey())
+            namer: valueItem => valueItem.GetLocalizationKey())
         {
             // The selection is read when the user changes it, so the getter must be created before
             // this runs.

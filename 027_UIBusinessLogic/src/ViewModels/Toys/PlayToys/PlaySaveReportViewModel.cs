@@ -115,7 +115,7 @@ public class PlaySaveReportViewModel : PlayToyWithDataViewModel<PlaySaveReport, 
             () => Enum.GetValues(typeof(SaveBehaviorOption)).OfType<SaveBehaviorOption>().ToList(),
             () => _saveBehavior,
             () => PropertyStrings.SaveBehavior,
-            getLabel: valueItem => valueItem.GetLocalizationKey())
+            namer: valueItem => valueItem.GetLocalizationKey())
         {
             // Unlike the project step, the new value comes from the change callback itself, not
             // from the current selection.

@@ -100,7 +100,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             return new SaveSpreadsheetCommand(Facade, data, path, spreadsheetSaveFormat);
         }
 
-        [Property(Intersectable = true, Order = 15, PreferedTemplate = PropertyPreferedTemplate.CapsuleLabelLeft)]
+        [Property(Intersectable = true, Order = 15, PreferedTemplate = PreferedTemplates.CapsuleLabelLeft)]
         public ButtonValue SelectDataForPlayToy
         {
             get
@@ -111,7 +111,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             }
         }
 
-        [Property(Order = 30, PreferedTemplate = PropertyPreferedTemplate.BoolEntryLabelLeft)]
+        [Property(Order = 30, PreferedTemplate = PreferedTemplates.BoolEntryLabelLeft)]
         public BoolValue PromptForFilename
         {
             get
@@ -130,7 +130,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             }
         }
 
-        [Property(Intersectable = true, Order = 20, PreferedTemplate = PropertyPreferedTemplate.SelectableValueLabelLeft)]
+        [Property(Intersectable = true, Order = 20, PreferedTemplate = PreferedTemplates.SelectableValueLabelLeft)]
         public SelectableValue<SaveBehaviorOption> SaveBehaviorDisplay
         {
             get
@@ -152,7 +152,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             }
         }
 
-        [Property(Intersectable = false, Order = 40, PreferedTemplate = PropertyPreferedTemplate.CapsuleOverflowLabelLeft)]
+        [Property(Intersectable = false, Order = 40, PreferedTemplate = PreferedTemplates.CapsuleOverflowLabelLeft)]
         public ButtonValue ReportFilenameDisplay
         {
             get

@@ -101,11 +101,11 @@ public class PlaySetMeasurementProfileViewModel : PlayToyWithSingleInstrumentVie
             if (_availableAcquisitionModes == null)
             {
                 _availableAcquisitionModes = new SelectableValue<AcType>(true,
-                    getItems: () => InstrumentAction.AcquisitionModes.Where(e => e.GetLocalizationKey() != string.Empty),
-                    getCurrentSelection: () => _actionType,
-                    getCollectionLabel: () => PropertyStrings.Acquisition_Mode,
-                    getLabel: instActionVm => instActionVm.GetLocalizationKey(),
-                    getNoItemsString: () => GetNoItemsString(PropertyStrings.No_Acquisition_Modes));
+                    () => InstrumentAction.AcquisitionModes.Where(e => e.GetLocalizationKey() != string.Empty),
+                    () => _actionType,
+                    () => PropertyStrings.Acquisition_Mode,
+                    namer: instActionVm => instActionVm.GetLocalizationKey(),
+                    noItemsString: () => GetNoItemsString(PropertyStrings.No_Acquisition_Modes));
                 // The selection is read when the user changes it, so the getter must exist before
                 // this runs.
                 _availableAcquisitionModes.OnUserChanged = () => GetSetAcquisitionModesCommand(_availableAcquisitionModes.CurrentSelection);

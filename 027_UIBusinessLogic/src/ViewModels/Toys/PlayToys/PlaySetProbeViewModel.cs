@@ -183,8 +183,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 
                 _diameterDisplayValue = new LengthValue(
                     () => Facade,
-                    () => Strings.CustomDiameter, 
-                    isDisplayOnlyString: false);
+                    () => Strings.CustomDiameter);
 
                 _diameterDisplayValue.CommandWhenChanged = GetSetRadiusManuallyCommand;
                 // Settings store a radius but the field shows a diameter: radius 2.5 shows 5.0.

@@ -14,6 +14,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Localization;
+using UI.BusinessLogic.Mapping;
 
 /// <summary>
 /// Play step that moves the 3D view to one of the preset viewpoints or to a camera view saved on
@@ -70,10 +71,10 @@ public class PlaySetViewpointViewModel : PlayToyViewModel<PlaySetViewpoint>
     private void CommonInit()
     {
         _viewpointOptions = new SelectableValue<ViewpointForSelection>(
-            allowAllSelectedOption: true,
-            possibleChildrenFunction: () => BuildListOfAvailableViewpoints(Facade),
-            selectedChild: () => _selectedViewpoint,
-            name: () => PropertyStrings.Viewpoints)
+            true,
+            () => BuildListOfAvailableViewpoints(Facade),
+            () => _selectedViewpoint,
+            () => PropertyStrings.Viewpoints)
         {
             NamerFunc = (ViewpointForSelection selection) => selection.Name,
             OnUserChanged = () => GetSetViewpointCommand(_viewpointOptions!.CurrentSelection)

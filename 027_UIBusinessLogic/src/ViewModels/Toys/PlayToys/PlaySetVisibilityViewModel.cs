@@ -13,6 +13,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.BusinessLogic.Mapping;
 
 /// <summary>
 /// Play step that shows or hides the objects held under its input bucket.

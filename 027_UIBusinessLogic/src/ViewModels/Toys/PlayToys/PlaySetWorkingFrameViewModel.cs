@@ -11,6 +11,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using UI.BusinessLogic.Mapping;
 
 /// <summary>
 /// Play step that makes the frame held as this toy's data the active working frame.

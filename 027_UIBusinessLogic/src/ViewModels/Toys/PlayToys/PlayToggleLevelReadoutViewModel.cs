@@ -67,7 +67,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             return null;
         }
 
-        [Property(PreferedTemplate = PropertyPreferedTemplate.SelectableValueLabelLeft, Intersectable = true,
+        [Property(PreferedTemplate = PreferedTemplates.SelectableValueLabelLeft, Intersectable = true,
             Order = 30)]
         public SelectableValue<StartOrStopOption> StartOrStopDisplay
         {

@@ -11,7 +11,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// Returns the path with a date-and-time prefix or a free numbered name. Any other option
         /// returns an empty string.
         /// </summary>
-        public static string AugmentFileNameForSaveBehavior(SaveBehaviorOption saveBehavior, string origFilePath)
+        public static string AugmentFileNameForSaveBehavior(this SaveBehaviorOption saveBehavior, string origFilePath)
         {
             string newFilePath = "";
             var directoryName = Path.GetDirectoryName(origFilePath);

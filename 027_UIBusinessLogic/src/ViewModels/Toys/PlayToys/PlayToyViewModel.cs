@@ -20,6 +20,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Localization;
 using UI.BusinessLogic.Helpers;
+using UI.BusinessLogic.Commands.UserActions;
 using Timer = System.Timers.Timer;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
@@ -319,7 +320,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 			{
 				if (_timeoutDurationValue == null)
 				{
-					_timeoutDurationValue = new UnitlessValue(() => Facade);
+					_timeoutDurationValue = new UnitlessValue(() => Facade, null);
 					_timeoutDurationValue.DataSource = () => _timeoutDuration;
 					_timeoutDurationValue.OnUserChanged = () => GetSetTimeoutDurationCommand(_timeoutDurationValue.BuildingValue);
 					// The duration can be edited only while the timeout is switched on.

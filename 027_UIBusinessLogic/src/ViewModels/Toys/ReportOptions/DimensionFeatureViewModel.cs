@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using UI.BusinessLogic.Baseclasses;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;

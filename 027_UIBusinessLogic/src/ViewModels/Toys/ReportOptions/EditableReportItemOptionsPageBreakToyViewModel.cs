@@ -1,4 +1,3 @@
-using UI.BusinessLogic.Baseclasses;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;

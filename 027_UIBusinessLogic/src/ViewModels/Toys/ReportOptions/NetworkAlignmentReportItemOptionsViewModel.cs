@@ -1,6 +1,5 @@
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Mapping;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
@@ -40,10 +39,10 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
         /// </summary>
         private void CommonInit()
         {
-            AddReportOptionIfNotExisting(ReportOptionKeys.ShowGraph, true);
-            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowGraph);
-            AddReportOptionIfNotExisting(ReportOptionKeys.ShowSummary);
-            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowSummary);
+            AddReportOptionIfNotExisting((int)Options.ShowGraph, true);
+            AddDisplayPropKeyToDictionary((int)Options.ShowGraph);
+            AddReportOptionIfNotExisting((int)Options.ShowSummary);
+            AddDisplayPropKeyToDictionary((int)Options.ShowSummary);
         }
 
         [Property(Group.BoolReportItemOptions, Order = 30, PreferedTemplate = "ReportItemOptionBoolTemplate")]

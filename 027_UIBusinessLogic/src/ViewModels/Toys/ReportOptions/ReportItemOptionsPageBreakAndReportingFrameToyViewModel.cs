@@ -6,9 +6,9 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Reports;
 using UI.Interfaces.Data;
 using UI.Interfaces.Reports;
+using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
 {
@@ -38,11 +38,11 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
             AddDisplayPropKeyToDictionary((int)Options.ReportingFrame);
         }
 
-        [Property(Group.None, true, 10, PropertyStrings.ReportItemOptionCapsuleTemplate)]
+        [Property(Group.None, true, 10, nameof(PropertyStrings.ReportItemOptionCapsuleTemplate))]
         public virtual ButtonValue ReportingFrame => GetReportingFrameDisplayProperty();
 
 
-        [Property(Group.None, true, 10, PropertyStrings.ReportItemOptionButtonTemplate)]
+        [Property(Group.None, true, 10, nameof(PropertyStrings.ReportItemOptionButtonTemplate))]
         public ButtonValue DrawingReportingFrame
         {
             get

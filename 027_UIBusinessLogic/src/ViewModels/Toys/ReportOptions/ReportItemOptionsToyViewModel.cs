@@ -8,11 +8,9 @@ using System.Linq;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.Helpers.Report;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Reports;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
@@ -103,7 +101,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
         /// Never overwrites a stored value, so defaults apply only to options the project has not
         /// saved yet.
         /// </summary>
-        public void AddReportOptionIfNotExisting(int key, bool defaultValue)
+        public void AddReportOptionIfNotExisting(int key, bool defaultValue = true)
         {
             if (!_optionsDictionary.ContainsKey(key))
                 _optionsDictionary.Add(key, defaultValue);

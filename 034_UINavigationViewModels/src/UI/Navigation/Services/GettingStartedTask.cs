@@ -1,4 +1,3 @@
-using UI.Interfaces.Singleton;
 using UI.Navigation.ViewModels;
 using UI.Navigation.ViewModels.Dialog;
 using UI.Settings.Base;

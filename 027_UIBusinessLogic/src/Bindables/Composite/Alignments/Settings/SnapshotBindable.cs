@@ -37,7 +37,7 @@ namespace UI.BusinessLogic.Bindables.Composite.Alignments.Settings
                     // same instance.
                     _saveSnapshot = new ButtonValue(
                         labelFunc: () => null,
-                        valueFormatterFunc: () =>
+                        buttonLabelFunc: () =>
                         {
                             // With no alignments the label is an empty string.
                             if (_alignments.HasElements())
@@ -83,7 +83,7 @@ namespace UI.BusinessLogic.Bindables.Composite.Alignments.Settings
                 {
                     _restoreSnapshot = new ButtonValue(
                         labelFunc: () => null,
-                        valueFormatterFunc: () => Localization.CommandStrings.RestoreSnapshot
+                        buttonLabelFunc: () => Localization.CommandStrings.RestoreSnapshot
                     )
                     {
                         OnUserClicked = () => new RestoreAlignmentSnapshotCommand(_facade, _alignments),

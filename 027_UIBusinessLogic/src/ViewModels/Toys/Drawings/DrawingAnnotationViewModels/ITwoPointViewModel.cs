@@ -1,5 +1,3 @@
-using UI.BusinessLogic.EventServices;
-using UI.BusinessLogic.ViewModels.Toys.Drawings.Drawables;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels

@@ -2,7 +2,6 @@ using System.Windows.Media;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Services;
 using UI.Injection;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

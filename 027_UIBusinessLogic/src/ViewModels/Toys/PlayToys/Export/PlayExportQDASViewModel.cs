@@ -18,6 +18,7 @@ using UI.Settings;
 using UI.Settings.Base;
 using UI.Localization;
 using UI.Injection.Services.Interfaces;
+using UI.BusinessLogic.Mapping;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 {

@@ -1,0 +1,18 @@
+using GARSALIA.Data.Metrology;
+
+namespace UI.Interfaces;
+
+/// <summary>
+/// Nominal overrides are kept by the toy that owns the criteria.
+/// </summary>
+public static class TolerancedCriteriaProviderExtensions
+{
+    /// <summary>
+    /// The owner's override dictionary, or null when the owner cannot override nominals.
+    /// </summary>
+    public static Dictionary<CriteriaId, double> ParentsNominalOverrides(this ITolerancedCriteriaProvider provider) =>
+        (provider.Toy as IOverrideCriteriaNominals)?.CriteriaNominalOverrides;
+
+    public static bool ParentHasNominalOverrides(this ITolerancedCriteriaProvider provider) =>
+        provider.ParentsNominalOverrides() != null;
+}
