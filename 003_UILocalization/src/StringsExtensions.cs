@@ -209,6 +209,11 @@ public static class StringsExtensions
   }
 
   /// <summary>
+  /// The text in parentheses, e.g. "Figure" becomes "(Figure)"; null or empty text is returned as it is.
+  /// </summary>
+  public static string ToInParentheses(this string value) => string.IsNullOrEmpty(value) ? value : $"({value})";
+
+  /// <summary>
   /// Truncate the string if necessary to the desired maxLength, with a single unicode ellipsis as the suffix.
   /// </summary>
   /// <param name="maxLength">

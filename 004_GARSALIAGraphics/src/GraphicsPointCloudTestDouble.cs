@@ -34,6 +34,8 @@ internal class GraphicsPointCloudTestDouble : GraphicsEntityContainerTestDouble,
     public void SetPointColors(int startIndex, int count, Color color) { }
     public void SetPointColors(ICollection<int> pointIndices, Color color) { }
     public void RemovePointColors() { }
+    public void ShowDirections(int everyIth, PointCloudDisplayMode mode) { }
+    public void UpdatePointColors(int count) { }
     /// <summary>
     /// Always zero, even after Add, so code that sizes work by the point count sees an empty cloud.
     /// </summary>

@@ -148,6 +148,14 @@ public interface IGraphicsPointCloud : IGraphicsEntityContainer
     /// </summary>
     void UnsetPointVisibilities(ulong startIndex, ulong totalCount);
     ulong GetPointCount();
+    /// <summary>
+    /// Shows the direction of every everyIth point when the mode includes directions.
+    /// </summary>
+    void ShowDirections(int everyIth, PointCloudDisplayMode mode);
+    /// <summary>
+    /// Pushes changed point colors of the first count entries to the display.
+    /// </summary>
+    void UpdatePointColors(int count);
 }
 public interface IGraphicsEntityContainer : IGraphicsEntity { } // used just to tag entities that could consist of a collection of other entities so no infinite recursion is possible.  In other words, if an IGraphicsCylinder returns an IGraphicsParaboloid, the result will be the parabaloid but not signed up for resize and removal when the cylinder gets moved and removed so it will go stale causing memory leaks or worse.
 

@@ -25,6 +25,13 @@ public enum PointSizeUnits
     World
 }
 
+/// <summary>What a point cloud shows for each point: the point alone, or also its direction.</summary>
+public enum PointCloudDisplayMode
+{
+    Points,
+    ColorAndDirection
+}
+
 // Lets you customize aspects of a point cloud for display/performance
 public enum CloudPointMarkerType
 {

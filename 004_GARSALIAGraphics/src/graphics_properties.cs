@@ -11,7 +11,8 @@ public enum DisplayMode
     ShadedWithEdges,
     Flat,
     Shaded,
-    WireFrame
+    WireFrame,
+    eDisplayModeIsometric
 }
 
 public enum PresetView

@@ -33,6 +33,9 @@ namespace GARSALIA.Data.Metrology
 			Underconstrained = UnderConstrained,
 			Constrained = ExactlyConstrained,
 			Overconstrained = OverConstrained,
+			Aligned = ExactlyConstrained,
+			AlignedToAnywhere = OverConstrained,
+			Indeterminate = Unknown,
 		};
 
 		/// <summary>

@@ -140,6 +140,28 @@ namespace GARSALIA.Data.Metrology
         public override bool CanBeDuplicatedByUser { get { return false; } } // Must be duplicated via parent CrossSectionAnalysis
         public override bool CanBeDuplicatedAsChild { get { return true; } }
 
+        /// <summary>
+        /// The point on the polyline of the given cut curve nearest to the point; Invalid when the
+        /// curve does not exist.
+        /// </summary>
+        public NVector3 FindClosestPointOnCurveFrom(NVector3 point, int curveIndex)
+        {
+            var pts = PlaneModelIntersectResults?.Curves is { } curves && curveIndex >= 0 && curveIndex < curves.Count ? curves[curveIndex].Points : null;
+            if (pts == null || pts.Count == 0)
+                return NVector3.Invalid;
+            var best = pts[0];
+            for (int i = 1; i < pts.Count; i++)
+            {
+                var seg = pts[i] - pts[i - 1];
+                var lenSq = seg.Dot(seg);
+                var t = lenSq > 0 ? Math.Clamp((point - pts[i - 1]).Dot(seg) / lenSq, 0, 1) : 0;
+                var candidate = pts[i - 1] + seg * t;
+                if (candidate.Distance(point) < best.Distance(point))
+                    best = candidate;
+            }
+            return best;
+        }
+
         public PhysicalToy GetPhysicalToyIfCurveIsValidForFeatureExtraction(int curveIndex)
         {
             var curves = PlaneModelIntersectResults?.Curves;

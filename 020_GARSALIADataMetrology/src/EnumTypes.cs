@@ -468,7 +468,8 @@ public enum CriteriaDeviationState
     In,
     None,
     Out,
-    Pass
+    Pass,
+    NotApplicable = NoTolerance
 }
 #endregion
 

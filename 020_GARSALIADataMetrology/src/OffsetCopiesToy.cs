@@ -11,6 +11,27 @@ namespace GARSALIA.Data.Metrology
             
         }
 
+        /// <summary>
+        /// Copies of the prototype stepped along its Z axis (against it when ReverseTransform is set)
+        /// by StartingOffset plus OffsetSpacing per copy; with prototypeIsFirstCopy the first copy
+        /// takes no extra step.
+        /// </summary>
+        public static List<PhysicalToy> Create(PhysicalToy prototype, OffsetCopySettings settings, bool prototypeIsFirstCopy)
+        {
+            var sign = settings.ReverseTransform ? -1 : 1;
+            var start = settings.StartingTransform ?? prototype.Transform;
+            var copies = new List<PhysicalToy>();
+            for (var i = 0; i < settings.NumberOfCopies; i++)
+            {
+                var copy = prototype.CreateInstance();
+                copy.Set(prototype);
+                var transform = start.MakeCopy();
+                transform.ShiftTranslationAlongZAxis(sign * (settings.StartingOffset + (prototypeIsFirstCopy ? i : i + 1) * settings.OffsetSpacing));
+                copy.Transform = transform;
+                copies.Add(copy);
+            }
+            return copies;
+        }
 
     }
     /// <summary>

@@ -23,7 +23,8 @@ public enum ToastSeverity
 	Neutral = 8,
 	Ok = 9,
 	Severe = 10,
-	Success = 11
+	Success = 11,
+	Notice = Notification
 }
 
 public interface IToast

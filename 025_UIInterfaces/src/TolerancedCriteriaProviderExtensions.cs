@@ -15,4 +15,11 @@ public static class TolerancedCriteriaProviderExtensions
 
     public static bool ParentHasNominalOverrides(this ITolerancedCriteriaProvider provider) =>
         provider.ParentsNominalOverrides() != null;
+
+    /// <summary>True when the owner holds a nominal override for this criteria, given out.</summary>
+    public static bool HasNominalOverride(this ITolerancedCriteriaProvider provider, out double nominalOverride)
+    {
+        nominalOverride = 0;
+        return provider.ParentsNominalOverrides()?.TryGetValue(provider.Id, out nominalOverride) == true;
+    }
 }

@@ -26,5 +26,7 @@ namespace UI.BusinessLogic
         [AdvancedPrompting]    // If enabled, make the caller promise they want us to infer in this way. Reduces possibility of accidental state destruction.
         ProvideMeshMakerAndMeshAsOptions             = 1 << 8,
         AssumeOutputMeshFromMeshMaker                   = 1 << 9,               // Assume output mesh from mesh maker
+        RelaxedTransforms                               = 1 << 10,
+        RelaxedHolder                                   = 1 << 11,
     }
 }

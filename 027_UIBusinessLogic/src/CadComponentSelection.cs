@@ -3,7 +3,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.GraphicsPanes;
 using GARSALIA.Core;
 using UI.Interfaces.Data;
-using GARSALIA.CAD.OCC;
 using GARSALIA.CAD;
 
 namespace UI.BusinessLogic

@@ -1,10 +1,7 @@
-using GARSALIA.BackPlane;
 using GARSALIA.Core;
-using GARSALIA.Data.Framework.Collections;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces.Data;
-using UI.Interfaces.DryIoC;
 using UI.Settings;
 
 namespace UI.BusinessLogic;
@@ -29,13 +26,13 @@ public class CloudSelection : IndexBasedComponentSelection, ICloudSelection
             camDirection = transform.MultiplyRot(camDirection).Reverse();
             // The shared lock keeps the direction buffer steady while this reference to it is
             // read.
-            using (cloud.GetLockObject().GetShared())
+            using (new ScopedReadLock(cloud.GetLockObject()))
             {
                 var cloudDirs = cloud.GetAllDirectionsInCloudFrameAsReference();
                 var angThreshold = ApplicationSettings.Instance.SelectionAngleFilterThreshold;
                 try
                 {
-                    SelectedIndices.RemoveWhere(idx => cloudDirs[idx].AngleBetween(ref camDirection) > angThreshold);
+                    SelectedIndices.RemoveWhere(idx => cloudDirs[idx].AngleBetween(camDirection) > angThreshold);
                 }
                 catch
                 {

@@ -24,6 +24,11 @@ namespace UI.BusinessLogic
     public static class ClrExtensions
     {
         /// <summary>
+        /// True when the I/O error reports a full disk (Win32 ERROR_HANDLE_DISK_FULL or ERROR_DISK_FULL).
+        /// </summary>
+        public static bool IsDueToNoDiskSpace(this System.IO.IOException e) => (e.HResult & 0xFFFF) is 39 or 112;
+
+        /// <summary>
         /// A simple logger instance to log content to
         /// </summary>
         private static readonly ILogIt logger = LogItFactory.Instance.GetLogger(nameof(ClrExtensions));
@@ -36,6 +41,18 @@ namespace UI.BusinessLogic
         public static bool IsNaNOrInfinity(this double value)
         {
             return double.IsNaN(value) || double.IsInfinity(value);
+        }
+
+        /// <summary>
+        /// The item to select once current is removed: the next one, else the previous one, else
+        /// default when current is missing or alone.
+        /// </summary>
+        public static T GetNextElementInListIfCurrentRemoved<T>(this IList<T> list, T current)
+        {
+            var index = list.IndexOf(current);
+            if (index < 0 || list.Count < 2)
+                return default;
+            return list[index < list.Count - 1 ? index + 1 : index - 1];
         }
 
         /// <summary>
@@ -282,6 +299,15 @@ namespace UI.BusinessLogic
             {
                 action(item);
             }
+        }
+
+        /// <summary>
+        /// Adds every entry to the dictionary; a key already present throws.
+        /// </summary>
+        public static void AddRange<TKey, TValue, TItem>(this Dictionary<TKey, TValue> dict, IEnumerable<KeyValuePair<TKey, TItem>> toAdd) where TItem : TValue
+        {
+            foreach (var item in toAdd)
+                dict.Add(item.Key, item.Value);
         }
 
         /// <summary>

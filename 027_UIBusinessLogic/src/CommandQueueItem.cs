@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using GARSALIA.Core;
-using GARSALIA.Core.CoreExtensions;
 using GARSALIA.Logging;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Injection;

@@ -11,7 +11,6 @@ using Prism.Events;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using TaskEx = System.Threading.Tasks.Task;
-using UI.RichText;
 
 
 namespace UI.BusinessLogic

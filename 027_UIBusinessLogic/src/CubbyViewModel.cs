@@ -172,7 +172,7 @@ public class CubbyViewModel : ICubbyViewModel
       var parentsVM = manageThingViewModels.ViewModelForCubby(parentFirstHolder);
 
       // A parent that is itself a Cubby is never wrapped, so such nodes cannot be re-attached.
-      if (parent is not Cubby && ShouldWrapTypeCheck(parentToy.GetType()) && parentsVM != null)
+      if (parent is not GARSALIA.Data.Framework.Cubby && ShouldWrapTypeCheck(parentToy.GetType()) && parentsVM != null)
       {
         parentsVM.InsertCubbyVmInProperIndex(cvm.Cubby.IndexInParent(), cvm);
         return

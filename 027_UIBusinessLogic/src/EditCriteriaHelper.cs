@@ -50,7 +50,7 @@ public static class EditCriteriaHelper
 
         // for remaining criteria types only editing tolerance is supported and
         // this requires all the tolerances to intersect
-        return ToleranceViewModel.EditToleranceViewModelBuilder.CanIntersectTolerance(
+        return EditToleranceViewModelBuilder.CanIntersectTolerance(
             selected.GetToleranceFactories()
                 .Select(f => f.ToleranceProvider)
                 .Select(s => s.GetTolerance()).ToList());
@@ -64,4 +64,11 @@ public static class EditCriteriaHelper
         var firstSelected = selectedFactories[0];
         return selectedFactories.All(item => item.CreatesSameDisplayTypes(firstSelected));
     }
+
+    /// <summary>
+    /// Two factories make the same displays when they and their double display factories are of
+    /// the same types.
+    /// </summary>
+    private static bool CreatesSameDisplayTypes(this ICriteriaDisplaySingleFactory factory, ICriteriaDisplaySingleFactory other) =>
+        factory.GetType() == other.GetType() && factory.DoubleDisplayFactory?.GetType() == other.DoubleDisplayFactory?.GetType();
 }

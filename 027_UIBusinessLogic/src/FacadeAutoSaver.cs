@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;

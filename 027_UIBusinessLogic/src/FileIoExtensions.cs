@@ -10,7 +10,7 @@ namespace UI.BusinessLogic
         /// <summary>
         /// Check if a file is locked by attempting to open it with zero access allowed to it. If it is locked, that will throw, and we'll catch it.
         /// </summary>
-        public static bool IsFileLocked(string filePath)
+        public static bool IsFileLocked(this string filePath)
         {
             try
             {

@@ -20,7 +20,6 @@ using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
 using UI.Injection;
 using UI.Localization;
-using UI.Localization.Factories;
 
 namespace UI.BusinessLogic
 {
@@ -30,6 +29,24 @@ namespace UI.BusinessLogic
         private readonly SelectableValue<ContextNode> _spcNodesValue;
         public const int MAXDATALENGTH = 50;
         private const int MAXSAMPLENAMELENGTH = 35;
+
+        /// <summary>
+        /// Builds the SPC commands and the sample selector; Ctrl+F10 adds a sample.
+        /// </summary>
+        public SPCManager(IFacade facade)
+        {
+            _facade = facade;
+            _spcNodesValue = MakeSpcValues();
+            AddCommand = new DelegateCommand(() => Injector.GetInstance<ISPCAddEditSampleViewModel>().ShowAndForget(), () => Inspire.IsLicensed);
+            ManageCommand = new DelegateCommand(() => Injector.GetInstance<ISPCManageSamplesViewModel>().ShowAndForget(), () => SPCActive && Inspire.IsLicensed);
+            SynchronizeCommand = new AsyncDelegateCommand(ExecuteSynchronize, CanExecuteSynchronize);
+            Inspire.OnLicenseStateChanged += InspireOnOnLicenseStateChanged;
+            KeyboardShortcuts.ApplicationShortcuts.Push(() =>
+            {
+                if (AddCommand.CanExecute())
+                    AddCommand.Execute();
+            }, UI.Interfaces.UI.Key.F10, UI.Interfaces.UI.ModifierKeys.Control);
+        }
 
         /// <summary>
         /// Occurs when the license state changes

@@ -7,6 +7,7 @@ using UI.BusinessLogic.ViewModels.Toys.PlayToys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic
 {

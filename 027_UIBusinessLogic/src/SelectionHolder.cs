@@ -186,7 +186,7 @@ public class SelectionHolder : GarsaliaLightVmBase, ISelectionHolder
             hash.ExceptWith(remove);
             // The set is changed in place, so other references to the same selection object see
             // the change.
-            selection.SelectedIndices.Replace(hash);
+            selection.SelectedIndices.IntersectWith(hash);
         }
 
         foreach (var selection in oldSelection.Where(c => c.SelectedIndices.Count == 0))

@@ -32,7 +32,8 @@ public class CircleExtraction : GeometryExtraction
         RadialRandomSearch = 5,
         Thick = 6,
         Thin = 7,
-        FiniteTheCenter = 8
+        FiniteTheCenter = 8,
+        PlaneCutPoints = SectionCut
     }
 
     /// <summary>

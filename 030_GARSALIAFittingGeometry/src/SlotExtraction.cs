@@ -20,7 +20,8 @@ public class SlotExtraction : GeometryExtraction
         ThinAlgorithm = Thin,
         Automatic = 4,
         RadialRandomSearch = 5,
-        FiniteTheCenter = 6
+        FiniteTheCenter = 6,
+        PlaneCutPoints = SectionCut
     }
 
     static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotExtraction");

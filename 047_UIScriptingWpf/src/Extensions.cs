@@ -8,7 +8,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UI.BusinessLogic.Scripting;
+using UI.Interfaces.Data;
 using UI.Scripting.Services;
+using UI.Scripting.Shapers;
 
 namespace UI.Scripting.Wpf
 {
@@ -216,6 +218,22 @@ namespace UI.Scripting.Wpf
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Maps each variable the script assigns a command or typed object to ("name = Type(") to
+        /// the completion node of that type; later assignments win.
+        /// </summary>
+        public static Dictionary<string, CommandItem> PopulateMapAndReturnVariables(this IFacade facade, string scriptText)
+        {
+            var service = new CodeCompletionService(facade, new PythonShaper());
+            var map = new Dictionary<string, CommandItem>();
+            foreach (Match m in Regex.Matches(scriptText ?? string.Empty, @"^\s*(\w+)\s*=\s*(\w+)\s*\(", RegexOptions.Multiline))
+            {
+                if (service.CreateMapForCommand(m.Groups[2].Value, out var item) || service.CreateMapForTypedObject(m.Groups[2].Value, out item))
+                    map[m.Groups[1].Value] = item;
+            }
+            return map;
         }
 
         #endregion

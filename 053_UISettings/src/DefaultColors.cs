@@ -250,6 +250,28 @@ namespace UI.Settings
 			get { return _settings[typeof(CadBackfaceColorProxy)]; }
 			set { SetFromType( value, typeof( CadBackfaceColorProxy ) ); }
 		}
+		/// <summary>
+		/// Key types for the pick label colours of measurement constructs (background and text);
+		/// these are defaults only and are not saved.
+		/// </summary>
+		public class MeasurementConstructColorProxy
+		{
+		}
+
+		public class MeasurementConstructAdditionalInformationColorProxy
+		{
+		}
+
+		public Color MeasurementConstructDefaultColor
+		{
+			get { return _settings[typeof(MeasurementConstructColorProxy)]; }
+			set { SetFromType( value, typeof( MeasurementConstructColorProxy ) ); }
+		}
+		public Color MeasurementConstructAdditionalInformationDefaultColor
+		{
+			get { return _settings[typeof(MeasurementConstructAdditionalInformationColorProxy)]; }
+			set { SetFromType( value, typeof( MeasurementConstructAdditionalInformationColorProxy ) ); }
+		}
 		public Color AngularDimensionColor
 		{
 			get { return _settings[typeof(AngularDimensionToy)]; }
@@ -429,6 +451,8 @@ namespace UI.Settings
 							LineToyColor = Color.FromArgb( 255, 255, 255, 0 );
 							FrameToyColor = Color.FromArgb( 255, 255, 127, 0 );
 							CadCurveColor = Color.FromArgb(255, 255, 255, 0);
+							MeasurementConstructDefaultColor = Color.FromArgb( 255, 237, 139, 0 );
+							MeasurementConstructAdditionalInformationDefaultColor = Color.FromArgb( 255, 0, 0, 0 );
                             break;
 						}
 					// Black and GreyBlueish share the same theme-specific colours.
@@ -442,6 +466,8 @@ namespace UI.Settings
 							LineToyColor = Color.FromArgb( 255, 0, 170, 180 );
 							FrameToyColor = Color.FromArgb( 255, 121, 0, 115 );
                             CadCurveColor = Color.FromArgb( 255, 0, 170, 180 );
+							MeasurementConstructDefaultColor = Color.FromArgb( 255, 0, 0, 0 );
+							MeasurementConstructAdditionalInformationDefaultColor = Color.FromArgb( 255, 255, 255, 255 );
                             break;
 						}
 					default:

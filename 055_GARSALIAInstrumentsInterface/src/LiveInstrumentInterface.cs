@@ -441,6 +441,25 @@ namespace GARSALIA.Instruments.Interface
 
         public bool CanDriveToPoint => DriveToPointProfile != null;
 
+        /// <summary>
+        /// Drives to a point in instrument coordinates and waits for the drive to complete; false
+        /// when driving is unavailable, refused, unsuccessful or not done within MaxDriveTimeMs.
+        /// </summary>
+        public bool DriveToPoint(NVector3 driveToPoint)
+        {
+            var driver = _plugin.GetDrivingInterface();
+            if (driver == null || DriveToPointProfile == null)
+                return false;
+
+            // The waiter exists before the drive starts so an early completion is not missed.
+            _driveInProgressWaiter = new WaitForInstrumentPacket();
+            _lastDriveSuccessful = driver.DriveToPoint(DriveToPointProfile, driveToPoint);
+            var completed = _lastDriveSuccessful && _driveInProgressWaiter.WaitOne(MaxDriveTimeMs);
+            _driveInProgressWaiter.Dispose();
+            _driveInProgressWaiter = null;
+            return completed && _lastDriveSuccessful;
+        }
+
         private ActionProfiles _currentProbingProfiles;
 
         public ActionProfiles CurrentProbingProfiles

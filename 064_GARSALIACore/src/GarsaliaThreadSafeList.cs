@@ -78,6 +78,13 @@ namespace GARSALIA.Core
         }
 
         /// <summary>Removes the item and returns the index it had, or -1 when it was not present.</summary>
+        /// <summary>Removes each of the items under one lock.</summary>
+        public void Remove(IEnumerable<T> items)
+        {
+            var copy = items.ToList();
+            lock (_lock) { copy.ForEach(i => _list.Remove(i)); }
+        }
+
         public int RemoveAndGetIndex(T item)
         {
             lock (_lock)

@@ -40,6 +40,13 @@ namespace ICSharpCode.AvalonEdit.Rendering
         VisualLine VisualLine { get; }
     }
 
+    /// <summary>Told when it is added to or removed from a text view's renderers or transformers.</summary>
+    public interface ITextViewConnect
+    {
+        void AddToTextView(TextView textView);
+        void RemoveFromTextView(TextView textView);
+    }
+
     public interface IVisualLineTransformer
     {
         void Transform(ITextRunConstructionContext context, IList<VisualLineElement> elements);
@@ -140,6 +147,15 @@ namespace ICSharpCode.AvalonEdit.Rendering
         public TextView()
         {
             ClipToBounds = true;
+            ((ObservableCollection<IBackgroundRenderer>)BackgroundRenderers).CollectionChanged += OnConnectablesChanged;
+            ((ObservableCollection<IVisualLineTransformer>)LineTransformers).CollectionChanged += OnConnectablesChanged;
+        }
+
+        private void OnConnectablesChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            foreach (var c in e.OldItems?.OfType<ITextViewConnect>() ?? Enumerable.Empty<ITextViewConnect>()) c.RemoveFromTextView(this);
+            foreach (var c in e.NewItems?.OfType<ITextViewConnect>() ?? Enumerable.Empty<ITextViewConnect>()) c.AddToTextView(this);
+            Redraw();
         }
 
         public event EventHandler VisualLinesChanged;

@@ -214,6 +214,33 @@ namespace Telerik.Windows.Controls
         public string EmptyContent { get; set; }
         public bool SelectionOnFocus { get; set; }
         public bool TextMode { get; set; }
+
+        public static readonly DependencyProperty ClearButtonStyleProperty = DependencyProperty.Register(nameof(ClearButtonStyle), typeof(Style), typeof(RadMaskedTextInput));
+        public static readonly DependencyProperty ClearCommandProperty = DependencyProperty.Register(nameof(ClearCommand), typeof(System.Windows.Input.ICommand), typeof(RadMaskedTextInput));
+
+        public Style ClearButtonStyle { get => (Style)GetValue(ClearButtonStyleProperty); set => SetValue(ClearButtonStyleProperty, value); }
+        public System.Windows.Input.ICommand ClearCommand { get => (System.Windows.Input.ICommand)GetValue(ClearCommandProperty); set => SetValue(ClearCommandProperty, value); }
+    }
+
+    /// <summary>A command that runs the given action (and asks the optional predicate whether it may).</summary>
+    public class DelegateCommand : System.Windows.Input.ICommand
+    {
+        private readonly Action<object> _execute;
+        private readonly Predicate<object> _canExecute;
+
+        public DelegateCommand(Action<object> execute, Predicate<object> canExecute = null)
+        {
+            _execute = execute;
+            _canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) => _canExecute?.Invoke(parameter) ?? true;
+
+        public void Execute(object parameter) => _execute(parameter);
+
+        public void InvalidateCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public abstract class Theme

@@ -264,6 +264,25 @@ namespace Telerik.Windows.DragDrop.Behaviors
             foreach (var item in state.DraggedItems.Cast<object>().ToList())
                 state.SourceItemsSource.Remove(item);
         }
+
+        protected virtual bool IsMovingItems(DragDropState state) => state.Effects.HasFlag(DragDropEffects.Move);
+
+        protected virtual void RemoveItems(IList source, IEnumerable items)
+        {
+            foreach (var item in items.Cast<object>().ToList())
+                source.Remove(item);
+        }
+
+        /// <summary>Inserts at the index, or at the end when the index is -1 or past the end.</summary>
+        protected virtual void InsertItems(IList destination, int index, IEnumerable items)
+        {
+            index = index < 0 ? destination.Count : Math.Min(index, destination.Count);
+            foreach (var item in items.Cast<object>().ToList())
+                destination.Insert(index++, item);
+        }
+
+        protected virtual IEnumerable CopyDraggedItems(DragDropState state) =>
+            state.DraggedItems.Cast<object>().Select(i => i is ICloneable c ? c.Clone() : i).ToList();
     }
 }
 

@@ -26,6 +26,26 @@ namespace Telerik.Windows.Data
         public bool Passes(object item) => FilteringExpression == null || (item is T t && FilteringExpression(t));
     }
 
+    /// <summary>The grid's items as a list whose changes can be observed.</summary>
+    public class DataItemCollection : IEnumerable, System.Collections.Specialized.INotifyCollectionChanged
+    {
+        private readonly System.Windows.Controls.ItemCollection _items;
+
+        public DataItemCollection(System.Windows.Controls.ItemCollection items) => _items = items;
+
+        public event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged
+        {
+            add => ((System.Collections.Specialized.INotifyCollectionChanged)_items).CollectionChanged += value;
+            remove => ((System.Collections.Specialized.INotifyCollectionChanged)_items).CollectionChanged -= value;
+        }
+
+        public int Count => _items.Count;
+
+        public int IndexOf(object item) => _items.IndexOf(item);
+
+        public IEnumerator GetEnumerator() => ((IEnumerable)_items).GetEnumerator();
+    }
+
 }
 
 namespace Telerik.Windows.Controls
@@ -177,8 +197,13 @@ namespace Telerik.Windows.Controls
         }
     }
 
+    /// <summary>Base of the data-bound grids: a DataGrid holding the items it is given.</summary>
+    public class DataControl : DataGrid
+    {
+    }
+
     /// <summary>The grid: a DataGrid whose rows are GridViewRows and whose cells are GridViewCells.</summary>
-    public class GridViewDataControl : DataGrid
+    public class GridViewDataControl : DataControl
     {
         public static readonly RoutedEvent CellValidatingEvent = Reg<EventHandler<GridViewCellValidatingEventArgs>>("CellValidating");
         public static readonly RoutedEvent CellEditEndedEvent = Reg<EventHandler<GridViewCellEditEndedEventArgs>>("CellEditEnded");
@@ -309,6 +334,8 @@ namespace Telerik.Windows.Controls
     public class RadTreeListView : GridViewDataControl
     {
         public static readonly DependencyProperty DropPositionProperty = DependencyProperty.RegisterAttached("DropPosition", typeof(TreeListViewDropPosition), typeof(RadTreeListView));
+
+        public new DataItemCollection Items => new(base.Items);
 
         protected override DependencyObject GetContainerForItemOverride() => new TreeListViewRow();
 

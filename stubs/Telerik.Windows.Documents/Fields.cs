@@ -91,6 +91,20 @@ namespace Telerik.Windows.Documents.Model.Fields
 
         public static CodeBasedField CreateField(string fieldTypeName) => Factories.TryGetValue(fieldTypeName, out var make) ? make() : null;
     }
+
+    /// <summary>How a field type is updated: fields with a lower priority are updated later.</summary>
+    public class FieldTypeUpdateInfo
+    {
+        public int Priority { get; set; }
+    }
+
+    /// <summary>Holds the update info registered for each field type.</summary>
+    public static class FieldsUpdateManager
+    {
+        private static readonly Dictionary<Type, FieldTypeUpdateInfo> UpdateInfos = new();
+
+        public static void RegisterFieldUpdateInfo(Type fieldType, FieldTypeUpdateInfo info) => UpdateInfos[fieldType] = info;
+    }
 }
 
 namespace Telerik.Windows.Documents.Model

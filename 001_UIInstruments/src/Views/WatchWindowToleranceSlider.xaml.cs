@@ -4,7 +4,7 @@ using UI.BusinessLogic.Bindables.Instruments;
 
 namespace UI.Instruments.Views;
 
-public partial class WatchWindowToleranceSlider
+public partial class WatchWindowToleranceSlider : System.Windows.Controls.UserControl
 {
     /// <summary>
     /// Width and height are bound from outside so the slider can lay itself out in the space its

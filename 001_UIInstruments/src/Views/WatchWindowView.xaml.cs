@@ -160,7 +160,7 @@ namespace UI.Instruments.Views
 			var pane = this.FindAncestor<UI.WpfCore.Base.GarsaliaPane>();
 			_dockStateToken?.Dispose();
 
-			_dockStateToken = pane?.DockingEventManager.Register(UI.WpfCore.Base.GarsaliaDocking.DockingState.Docking,
+			_dockStateToken = pane?.DockingEventManager.Register(UI.WpfCore.Base.GarsaliaDocking.DockingState.Docked,
 				RegisterNewToolWindow);
 			// Clearing saved position and size makes the next float take the window's own
 			// placement.

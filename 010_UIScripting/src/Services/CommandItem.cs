@@ -46,7 +46,13 @@ namespace UI.Scripting.Services
 
             Method,
 
-            Constructor
+            Constructor,
+
+            Property = Input,
+
+            InObjectProperty = Parameter,
+
+            InSeqProperty = Output
         }
     }
 

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using UI.Navigation.ViewModels;
-using UI.Navigation.ViewModels.Headers;
 using UI.WpfCore.WindowSupport;
 using Red5Docking = global::Telerik.Windows.Controls.Docking;
 using Red5GridView = global::Telerik.Windows.Controls.GridView;

@@ -5,7 +5,6 @@ using UI.Interfaces.UI;
 using UI.Navigation.ViewModels;
 using UI.Settings;
 using UI.WpfCore.Base;
-using WindowsContextRequestProvider = UI.WpfCore.WindowSupport.WindowsContextRequestProvider;
 
 namespace UI.Navigation.Wpf.Views;
 

@@ -6,10 +6,8 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.UI;
 using UI.Navigation.ViewModels;
-using UI.Navigation.ViewModels.NewView;
 using UI.Settings;
 using UI.WpfCore.Base;
-using WindowsContextRequestProvider = UI.WpfCore.WindowSupport.WindowsContextRequestProvider;
 
 namespace UI.Navigation.Wpf.Views;
 

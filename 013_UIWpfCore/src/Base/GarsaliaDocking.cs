@@ -13,7 +13,8 @@ public class GarsaliaDocking : DependencyObject
     {
         Docked,
         Floating,
-        Disposed
+        Disposed,
+        UnDocked = Floating
     }
 
     public static readonly DependencyProperty ToolWindowProperty = DependencyProperty.RegisterAttached(

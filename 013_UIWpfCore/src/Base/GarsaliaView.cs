@@ -8,6 +8,7 @@ using UI.Injection;
 using UI.Interfaces.UI;
 using UI.WpfCore.CoreLogic;
 using UI.WpfCore.WindowSupport;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 
 namespace UI.WpfCore.Base;
 

@@ -19,6 +19,8 @@ using UI.BusinessLogic.Commands;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using UI.WpfCore.CoreLogic;
+using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
+using GiveFeedbackEventArgs = Telerik.Windows.DragDrop.GiveFeedbackEventArgs;
 
 #endregion
 

@@ -87,7 +87,7 @@ namespace UI.WpfCore.Behaviors
             int index = GetIndexForDrop(e);
             // The first dragged item's parent is used as the target parent, and the index from
             // GetIndexForDrop is taken as absolute because relative is false.
-            var moveCommand = new MoveCommand(((ReportSectionsBindable)this.AssociatedObject.DataContext).Facade, dragging, dragging[0].Parent.GetToy(), relative: false, newIndex: index);
+            var moveCommand = new MoveCommand(((ReportSectionsBindable)this.AssociatedObject.DataContext).Facade, dragging, dragging[0].Parent.GetToy(), false, index);
             moveCommand.Run();
         }
         #endregion

@@ -27,7 +27,7 @@ public partial class FeatureControlFrameUserControl : UserControl
                 return;
 
             // The brush is passed by resource key name, not as a brush object.
-            uc.ControlFrame.Content = CheckToyToFCFViewboxConverter.GetFeatureControlFrameVbox(frame, foreground: "PrimaryForegroundBrush");
+            uc.ControlFrame.Content = CheckToyToFCFViewboxConverter.GetFeatureControlFrameVbox(frame, foregroundResource: "PrimaryForegroundBrush");
             // Depending on the framing mode, adjust the height of the control to accommodate
             // everything.
             if (frame.TwoTiered)

@@ -19,6 +19,7 @@ using GARSALIA.Data.Framework;
 using Telerik.Windows.Controls.GridView;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
+using Key = System.Windows.Input.Key;
 
 namespace UI.WpfCore.Controls
 {

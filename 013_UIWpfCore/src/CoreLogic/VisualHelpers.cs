@@ -99,6 +99,20 @@ namespace UI.WpfCore.CoreLogic
         }
 
         /// <summary>
+        /// Walks up the visual tree (logical parent where there is no visual one) to the first ancestor that
+        /// implements T; null when there is none.
+        /// </summary>
+        public static T FindInterfacedAncestor<T>(this DependencyObject dependencyObject) where T : class
+        {
+            if (dependencyObject == null)
+            {
+                return null;
+            }
+            var parent = (dependencyObject is Visual visual ? VisualTreeHelper.GetParent(visual) : null) ?? LogicalTreeHelper.GetParent(dependencyObject);
+            return parent == null ? null : parent as T ?? parent.FindInterfacedAncestor<T>();
+        }
+
+        /// <summary>
         /// Collects every logical descendant of type T in depth-first order. A parent that is not a
         /// DependencyObject is passed on as null.
         /// </summary>

@@ -20,7 +20,7 @@ public class BitmapImageService : IBitmapImageService {
     /// </summary>
     /// <param name="image">The Image object to be converted to a BitmapImage.</param>
     /// <returns>A tuple indicating success and the new BitmapImage.</returns>
-    public (bool success, object bitmapImage) ToBitmapImage(Image image) {
+    public (bool, object) ToBitmapImage(Image image) {
         // Every overload returns (false, null) or (false, partial image) on failure instead of
         // throwing. The image is frozen so it can be used from other threads.
         BDMBitmapImage bitmapImage = null;
@@ -51,7 +51,7 @@ public class BitmapImageService : IBitmapImageService {
     /// </summary>
     /// <param name="bytes">The byte array to be converted to a BitmapImage.</param>
     /// <returns>A tuple indicating success and the new image.</returns>
-    public (bool success, object bitmapImage) ToBitmapImage(byte[] bytes) {
+    public (bool, object) ToBitmapImage(byte[] bytes) {
         BDMBitmapImage bitmapImage = null;
         var success = true;
         using (var ms = new MemoryStream(bytes)) {
@@ -74,7 +74,7 @@ public class BitmapImageService : IBitmapImageService {
     /// </summary>
     /// <param name="filePath">The path to the resource from which to create the BitmapImage.</param>
     /// <returns>A tuple indicating success and the new BitmapImage.</returns>
-    public (bool success, object bitmapImage) ToBitmapImage(string filePath) {
+    public (bool, object) ToBitmapImage(string filePath) {
         BDMBitmapImage bitmapImage = null;
         var success = true;
         try {

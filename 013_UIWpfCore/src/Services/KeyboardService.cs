@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using ICSharpCode.AvalonEdit.Editing;
-using UI.BusinessLogic.KeyboardShortcuts;
+using static UI.BusinessLogic.KeyboardShortcuts;
 using UI.Interfaces.UI;
 using Keyboard = System.Windows.Input.Keyboard;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
@@ -24,7 +24,7 @@ namespace UI.WpfCore.Services
         /// <param name="isPreview">if a preview event</param>
         /// <param name="isKeyUp">if it is key up event</param>
         /// <param name="localShortcuts">shortcuts for the current workflow</param>
-        public static bool HandleKeyEvent(KeyEventArgs e, bool isPreview, bool isKeyUp, IKeyboardShortcutStack localShortcuts)
+        public static bool HandleKeyEvent(KeyEventArgs e, bool isPreview, bool isKeyUp, IKeyboardShortcutStack localShortcuts = null)
         {
             // The text-control check applies only with no modifier or with Shift alone. Typed
             // characters then reach the control, while Ctrl or Alt combinations still go to

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Telerik.Windows.Controls.Navigation;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 
 namespace UI.WpfCore.UIElements
 {

@@ -1306,10 +1306,10 @@ namespace UI.WpfCore.ViewModels
 
         public ICommand CheckForCurrentlySubscribedTokens => new DelegateCommand(async () =>
         {
-            var field = typeof(GarsaliaLightVmBase).GetField("_tokens", BindingFlags.NonPublic | BindingFlags.Static);
+            var @field = typeof(GarsaliaLightVmBase).GetField("_tokens", BindingFlags.NonPublic | BindingFlags.Static);
             // "_tokens" is a private static field, so the instance passed to GetValue is ignored.
             // The result is null if the field is renamed or has another type.
-            var dict = field.GetValue(this) as GarsaliaThreadSafeDictionary<WeakReference<GarsaliaLightVmBase>, GarsaliaThreadSafeList<IDisposable>>;
+            var dict = @field.GetValue(this) as GarsaliaThreadSafeDictionary<WeakReference<GarsaliaLightVmBase>, GarsaliaThreadSafeList<IDisposable>>;
 
             var listStr = new List<string>();
             foreach (var kvp in dict)

@@ -54,12 +54,12 @@ namespace UI.WpfCore.ViewModels {
                                                 // pair can be reordered together; entering 3 as the
                                                 // min while the max is 2 leaves them as the ordered
                                                 // pair 2 and 3.
-                                                var field = this.GetPropOrField(nameof(_minCircleDiameter));
+                                                var @field = this.GetPropOrField(nameof(_minCircleDiameter));
                                                 return new SetPropertyAndReorderCollectionCommand(Facade,
                                                   _circleDiameterMin.BuildingValue,
-                                                  field,
+                                                  @field,
                                                   new List<IPropFieldEx> {
-                                                    field,
+                                                    @field,
                                                     this.GetPropOrField(nameof(_maxCircleDiameter))
                                                   },
                                                   this);
@@ -75,13 +75,13 @@ namespace UI.WpfCore.ViewModels {
                                                 // The list stays in min-then-max order whichever
                                                 // field is being edited, so the reorder sees the
                                                 // same pair from both sides.
-                                                var field = this.GetPropOrField(nameof(_maxCircleDiameter));
+                                                var @field = this.GetPropOrField(nameof(_maxCircleDiameter));
                                                 return new SetPropertyAndReorderCollectionCommand(Facade,
                                                   _circleDiameterMax.BuildingValue,
-                                                  field,
+                                                  @field,
                                                   new List<IPropFieldEx> {
                                                     this.GetPropOrField(nameof(_minCircleDiameter)),
-                                                    field
+                                                    @field
                                                   },
                                                   this);
                                               }
@@ -103,12 +103,12 @@ namespace UI.WpfCore.ViewModels {
                                                 OnUserChanged = () => {
                                                   // The same min/max pairing as for circles, applied
                                                   // to the cylinder diameter range.
-                                                  var field = this.GetPropOrField(nameof(_minCylinderDiameter));
+                                                  var @field = this.GetPropOrField(nameof(_minCylinderDiameter));
                                                   return new SetPropertyAndReorderCollectionCommand(Facade,
                                                     _cylinderDiameterMin.BuildingValue,
-                                                    field,
+                                                    @field,
                                                     new List<IPropFieldEx> {
-                                                      field,
+                                                      @field,
                                                       this.GetPropOrField(nameof(_maxCylinderDiameter))
                                                     },
                                                     this);
@@ -124,13 +124,13 @@ namespace UI.WpfCore.ViewModels {
                                                 DataSource = () => _maxCylinderDiameter,
                                                 MinValue = 0,
                                                 OnUserChanged = () => {
-                                                  var field = this.GetPropOrField(nameof(_maxCylinderDiameter));
+                                                  var @field = this.GetPropOrField(nameof(_maxCylinderDiameter));
                                                   return new SetPropertyAndReorderCollectionCommand(Facade,
                                                     _cylinderDiameterMax.BuildingValue,
-                                                    field,
+                                                    @field,
                                                     new List<IPropFieldEx> {
                                                       this.GetPropOrField(nameof(_minCylinderDiameter)),
-                                                      field
+                                                      @field
                                                     },
                                                     this);
                                                 }
@@ -144,12 +144,12 @@ namespace UI.WpfCore.ViewModels {
                                                 OnUserChanged = () => {
                                                   // Length is paired only with length, never with
                                                   // diameter; each range is reordered on its own.
-                                                  var field = this.GetPropOrField(nameof(_minCylinderLength));
+                                                  var @field = this.GetPropOrField(nameof(_minCylinderLength));
                                                   return new SetPropertyAndReorderCollectionCommand(Facade,
                                                     _cylinderLengthMin.BuildingValue,
-                                                    field,
+                                                    @field,
                                                     new List<IPropFieldEx> {
-                                                      field,
+                                                      @field,
                                                       this.GetPropOrField(nameof(_maxCylinderLength))
                                                     },
                                                     this);
@@ -163,13 +163,13 @@ namespace UI.WpfCore.ViewModels {
                                               OnUserChanged = () => {
                                                 // The list is min then max, matching
                                                 // CylinderLengthMin.
-                                                var field = this.GetPropOrField(nameof(_maxCylinderLength));
+                                                var @field = this.GetPropOrField(nameof(_maxCylinderLength));
                                                 return new SetPropertyAndReorderCollectionCommand(Facade,
                                                   _cylinderLengthMax.BuildingValue,
-                                                  field,
+                                                  @field,
                                                   new List<IPropFieldEx> {
                                                     this.GetPropOrField(nameof(_minCylinderLength)),
-                                                    field
+                                                    @field
                                                   },
                                                   this);
                                               }

@@ -65,9 +65,10 @@ namespace UI.WpfCore.ViewModels
                 if (_selectableTestingLoop != null) return _selectableTestingLoop;
                 _selectableTestingLoop = new SelectableValue<TestingLoop>
                     (
-                     currentSelection:     () => Enum.GetValues(typeof(TestingLoop)).OfType<TestingLoop>(),
-                     displayProperty:      () => _currentLoop,
-                     nameProperty:         () => "TestingLoop"
+                     listCanChange:        false,
+                     optionSource:         () => Enum.GetValues(typeof(TestingLoop)).OfType<TestingLoop>(),
+                     dataSource:           () => _currentLoop,
+                     label:                () => "TestingLoop"
                     ) 
                 {
                     OnUserChanged = () =>
@@ -95,9 +96,10 @@ namespace UI.WpfCore.ViewModels
                 if (_availableOptions != null) return _availableOptions;
                 _availableOptions = new SelectableValue<LoopOperations>
                     (
-                     currentSelection: () => Enum.GetValues(typeof(LoopOperations)).OfType<LoopOperations>(),
-                     displayProperty: () => _currrentLoopOperation,
-                     nameProperty: () => "LoopOperation"
+                     listCanChange: false,
+                     optionSource: () => Enum.GetValues(typeof(LoopOperations)).OfType<LoopOperations>(),
+                     dataSource: () => _currrentLoopOperation,
+                     label: () => "LoopOperation"
                     ) 
                 {
                     OnUserChanged = () =>

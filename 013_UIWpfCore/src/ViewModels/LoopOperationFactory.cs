@@ -294,7 +294,7 @@ public static class LoopOperationFactory
     {
         facade.DemandSweep();
         facade.WaitForBuildingChangeQueueToCatchUp();
-        await treeViewModel.ExpandItemIntoView(cubbyVm);
+        await treeViewModel.ExpandItemIntoView(cubbyVm, true);
 
         foreach (var child in cubbyVm.Children)
         {

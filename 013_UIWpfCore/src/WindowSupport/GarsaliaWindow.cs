@@ -25,8 +25,10 @@ using UI.WpfCore.Behaviors;
 using UI.WpfCore.Services;
 using Application = System.Windows.Application;
 using Color = System.Windows.Media.Color;
+using Key = System.Windows.Input.Key;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using Screen = System.Windows.Forms.Screen;
+using WindowState = System.Windows.WindowState;
 
 namespace UI.WpfCore.WindowSupport
 {

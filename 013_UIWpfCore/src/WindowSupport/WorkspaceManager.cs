@@ -35,6 +35,7 @@ using UI.Navigation.ViewModels.Tree;
 using UI.Scripting.ViewModels;
 using UI.WpfCore.Services;
 using UI.WpfCore.Utilities;
+using DockPosition = Telerik.Windows.Controls.Docking.DockPosition;
 
 namespace UI.WpfCore.WindowSupport
 {

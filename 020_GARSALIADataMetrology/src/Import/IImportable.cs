@@ -82,7 +82,8 @@ public enum ImportField
     NorthDirection = 65,
     PlusTolSize = 66,
     PointName = 67,
-    UpperBonusDiameterOnFoS = 68
+    UpperBonusDiameterOnFoS = 68,
+    Blank = Ignored
 }
 
 /// <summary>

@@ -153,6 +153,20 @@ public partial class CaliperFeatureToy : MetrologyBuildingToy, IComputable, IToy
         return GetCaliperToy().Valid ? actualResult : nominalResult ?? actualResult;
     }
     
+    /// <summary>
+    /// The normal at a point on a cross-section cut turned into the cut plane, so the caliper
+    /// measures within the section; a normal along the plane's normal is returned unchanged.
+    /// </summary>
+    public static NVector3 AdjustNormalForCutPlane(NVector3 point, NVector3 normal, PlaneToy plane)
+    {
+        var planeNormal = plane?.GetDirection() ?? NVector3.Invalid;
+        if (!normal.IsValid() || !planeNormal.IsValid() || planeNormal.Length() == 0)
+            return normal;
+        planeNormal = planeNormal.Normalize();
+        var inPlane = normal - planeNormal * normal.Dot(planeNormal);
+        return inPlane.Length() > 1e-9 ? inPlane.Normalize() : normal;
+    }
+
     /// <summary> True if directions are opposite or at least oppositeish </summary>
     public static bool DirectionsAreRoughlyOpposite(NVector3 n1, NVector3 n2)
     {

@@ -36,5 +36,16 @@ public enum AdornmentIcon
 	LoadingPoints = Computing,
 	DisconnectClicker = InstrumentConnected,
 	ConnectClicker = InstrumentDisconnected,
-	Worklist = SimulatedMeasurement
+	Worklist = SimulatedMeasurement,
+	BlankControlTemplate = None,
+	DirtyIcon = Dirty,
+	ExclamationWithInfoIcon = Invalid,
+	ExclamationIcon = Exclamation,
+	ProximAlignedIcon = ApproximateAlignment,
+	InstConnectedTreeIcon = InstrumentConnected,
+	InstDisconnectedIcon = InstrumentDisconnected,
+	ActiveFrameAdornmentIcon = ActiveFrame,
+	WouldBreakPhysicalToyIcon = WouldBreakPhysicalToy,
+	InfoIcon = Info,
+	IsSimulatedIcon = SimulatedMeasurement
 }

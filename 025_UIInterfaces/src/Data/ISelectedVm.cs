@@ -34,7 +34,11 @@ public enum MeasurementTargetToleranceState
     NoCriteria,
     OutOfTol,
     Unmeasured,
-    Valid
+    Valid,
+    None = NoTolNoMeasurements,
+    NotMeasured = TolNoMeasurements,
+    InsufficientMeasurements = TolInsufficientMeasurements,
+    MeasuredButNotToleranced = MeasurementsNoTol
 }
 
 /// <summary>

@@ -131,5 +131,6 @@ public enum SelectionMode
     Single,
     Multiple,
     Extended,
-    Object
+    Object,
+    Simple
 }

@@ -55,5 +55,14 @@ public enum VisibilityState
     ExplicitHidden = Hidden,
     ImplicitHidden = AncestorHidden,
     Partial = PartiallyShown,
-    NoShow = CannotShow
+    NoShow = CannotShow,
+    ReadingsOnly = InACubby + 1,
+    BinaryReadingsOnly,
+    HiddenUnfit,
+    VisibleDisabled,
+    Unknown,
+    VisibleAsInvisible,
+    VisibleAsIndependent,
+    HiddenExplicit = Hidden,
+    On = Visible
 }

@@ -77,5 +77,16 @@ public enum InstrumentState
     WAITINGFORMOVE = 44,
     WAITINGFORSTABLE = 45,
     WAITINGFORTARGET = 46,
-    WaitingToFinishMeasurement = 47
+    WaitingToFinishMeasurement = 47,
+    FatalError = 48,
+    NotResponding = 49,
+    Parked = 50,
+    Warning = 51,
+    Wiring = 52,
+    WarmingUp = 53,
+    TotalStationLaserTrackerSmr = 54,
+    ConnectedOk = Connected,
+    SearchingTarget = Searching,
+    WaitingForNextMeasurement = WaitingForMove,
+    WaitingForStablePoint = WaitingForStable
 }

@@ -99,7 +99,8 @@ public enum ScanMode
     Active,
     Disabled,
     Probing,
-    Scanning
+    Scanning,
+    ScanningTarget = Scanning
 }
 
 public enum InstrumentMeasurementType

@@ -93,5 +93,21 @@ public enum PaneType
     Property = Properties,
     PropertyPanel = Properties,
     Recorder = ScriptRecorder,
-    TreeView = Tree
+    TreeView = Tree,
+    Instruments = Instrument,
+    InstrumentList = Instrument,
+    PlayList = Playlist,
+    MainGraphics = Graphics,
+    CriteriaPanel = Criteria,
+    PropertyMap = Properties,
+    RunScriptWindow = ScriptRunning,
+    ScriptRecorderWindow = ScriptRecorder,
+    CrossSectionPanel = CrossSection,
+    LevelWindow = Level,
+    Levels = Level,
+    Watch = WatchWindow,
+    PointCloudDeltas = CloudToCloud,
+    CloudGuidepointDeltas = CloudToCAD,
+    RightPanel = Properties,
+    LeftPanel = Criteria
 }

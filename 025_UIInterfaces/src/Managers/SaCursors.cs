@@ -41,4 +41,24 @@ public enum SaCursors
     /// Cursors fall into families of a base cursor and its add, remove and toggle forms.
     /// </summary>
     SizeAll,
+    OverrideCursorBackup,
+
+    ArrowRemove = ArrowSubtract,
+    PolygonalLassoClose = PolygonalLassoClosed,
+    Zoom = ZoomWindow,
+    ArrowSelectDisabled = No,
+    Move = SizeAll,
+    WinDrag = SizeAll,
+    Normal = Arrow,
+    Default = Arrow,
+    DefaultCursor = Arrow,
+    Selecting = Picker,
+    CrossHair = Precision,
+    CrossHairMinus = PrecisionRemove,
+    FreeOrbit = Orbit,
+    Grabber = HandOpen,
+    Pusher = HandClosed,
+    Pan = HandClosed,
+    Span = SizeAll,
+    PointingHand = ArrowLink,
 }

@@ -68,7 +68,12 @@ public enum SelectionSource
     TreeView,
     Undefined,
     User,
-    UserInput
+    UserInput,
+    UIViewElement,
+    ContextMenu,
+    Background,
+    ActivePane,
+    Browser = Tree
 }
 
 public enum PromptingEvents

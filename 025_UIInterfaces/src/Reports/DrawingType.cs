@@ -24,6 +24,7 @@ public enum DrawingType
     TITLE_PAGE,
     Titlepage,
     TitlePageTemplate,
+    DrillKey,
     Report = Drawing,
     NoPrint = TitlePage,
     Annotation = Figure

@@ -18,7 +18,7 @@ public interface IShowDrawingViewModel : IViewBoss, IDriveDialog, IRefreshable
     /// </summary>
     void LoadFromToy(
         DrawingToy toy, 
-        (bool, double) dialogTimeout,
+        (bool timeout, double timeSeconds) dialogTimeout,
         bool readOnly = false);
 
     void SetTitle(Func<string> titleString);

@@ -15,5 +15,6 @@ public enum ReportFormats
     Excel,
     Html,
     Txt,
-    XLSX
+    XLSX,
+    MicrosoftWord_2007
 }

@@ -9,5 +9,6 @@ public enum DynamicDataRetrievalStatus
     FieldNotFound,
     IncorrectType,
     NotFound,
-    Successful
+    Successful,
+    ParamRetrievalFailure
 }

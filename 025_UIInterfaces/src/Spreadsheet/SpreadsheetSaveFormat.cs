@@ -8,5 +8,6 @@ public enum SpreadsheetSaveFormat
     Text,
     Csv,
     Pdf,
-    Txt
+    Txt,
+    Xlsx = Excel
 }

@@ -11,5 +11,7 @@ public enum GraphicViewRole
     Lightbox,
     MainGraphics,
     ReportManager,
-    ReportsFlat
+    ReportsFlat,
+    BestFitView,
+    Measuring
 }

@@ -5,7 +5,7 @@ public interface IContextMenuService
     /// <summary>
     /// Items are title and action pairs, added in the order given.
     /// </summary>
-    Task AddMenuItems(params (string title, Action action)[] items);
+    Task AddMenuItems(params (string titleKey, Action actionForItem)[] items);
 
     /// <summary>
     /// These flags set menu behaviour for Alt key presses and for mouse capture.

@@ -55,7 +55,7 @@ public class AngularDimensionInputsBindable : DimensionInputsBindable
           // features before building input steps.
           var localData = _pickAngularDimensionInputs.Data().OfType<AngularDimensionFeatureToy>();
           // Fills the ref list in place; the workflow below must be built after this call.
-          AddAngularDimensionUserAction.AddInputSteps(Facade!, () => localData, ref localSteps);
+          AddAngularDimensionUserAction.AddInputSteps(Facade!, () => localData, ref localSteps, true);
 
           Facade!.PromptingManager.BeginPrompt(new PromptWorkflow(Facade, localSteps, () => Strings.Set_Dimension_Endpoints));
 
@@ -63,7 +63,7 @@ public class AngularDimensionInputsBindable : DimensionInputsBindable
           return null;
         },
         Data = () => _toy.Yield(),
-        EnabledCheck = () => !Vm.InCreationPrompt && !_toy.Locked
+        EnabledCheck = () => !((AngularDimensionFeatureViewModel)Vm).InCreationPrompt && !_toy.Locked
       };
       return _pickAngularDimensionInputs;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GARSALIA.Extensions;
 using GARSALIA.Fitting;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;

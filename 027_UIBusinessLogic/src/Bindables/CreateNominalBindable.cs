@@ -5,7 +5,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.MetrologyProvider.Operations;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Base;

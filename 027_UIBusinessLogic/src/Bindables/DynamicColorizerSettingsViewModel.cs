@@ -12,7 +12,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Factory.DoubleDisplay;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Utilities;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;

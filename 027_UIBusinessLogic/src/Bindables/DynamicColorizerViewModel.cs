@@ -11,7 +11,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Factory;
 using UI.BusinessLogic.Factory.DoubleDisplay;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Utilities;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Commands;
@@ -65,8 +64,8 @@ public class DynamicColorizerViewModel : RefreshableVmBase, IDynamicColorizerVie
         // The style is read from the colorizer on each call, and a change is applied only by
         // running the created command.
         ColorizerSettingsSelectorSettings = new ColorizerSettingsSelectorSettings(
-            getValue: () => dynamicColorizer.Settings.StopColorSettings.GetColorizerStyleType(),
-            createCommand: newStyleType => new SetStopColorSettingsCommand_ExposeToScripting(_facade, _dynamicColorizer, _scriptSupport, newStyleType)
+            getCurrentSelected: () => dynamicColorizer.Settings.StopColorSettings.GetColorizerStyleType(),
+            getCommand: newStyleType => new SetStopColorSettingsCommand_ExposeToScripting(_facade, _dynamicColorizer, _scriptSupport, newStyleType)
         );
         StyleSelector = SelectableValueBuilder.Create(this.ColorizerSettingsSelectorSettings);
     }
@@ -104,7 +103,7 @@ public class DynamicColorizerViewModel : RefreshableVmBase, IDynamicColorizerVie
     private static LengthValue CreateDisplayValueFromStop(IFacade facade, Func<WorkingColorStop> getStop, Func<string> label)
     {
         return new LengthValue(
-            getFacade: () => facade,
+            facade: () => facade,
             label: label,
             DisplayPropertyTooltip.None
            ){

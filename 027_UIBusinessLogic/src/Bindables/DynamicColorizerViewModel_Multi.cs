@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using GARSALIA.Core;
-using GARSALIA.GDT2014;
 using UI.BusinessLogic.Bindables.Components;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Factory;

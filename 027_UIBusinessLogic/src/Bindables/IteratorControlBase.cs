@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Input;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Factory.Prism.Command;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;

@@ -96,7 +96,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
           var localData = _pickLinearDimensionInputs.Data().OfType<LinearDimensionFeatureToy>();
           // The steps list is passed by ref and filled by the user action, so it must exist before
           // the workflow is built from it.
-          AddLinearDimensionUserAction.AddInputSteps(Facade!, () => localData, ref localSteps);
+          AddLinearDimensionUserAction.AddInputSteps(Facade!, () => localData, ref localSteps, true, false);
 
           Facade!.PromptingManager.BeginPrompt(new PromptWorkflow(Facade, localSteps, () => Strings.Set_Dimension_Endpoints));
 
@@ -105,7 +105,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
           return null;
         },
         Data = () => _toy.Yield(),
-        EnabledCheck = () => !Vm.InCreationPrompt && !_toy.Locked
+        EnabledCheck = () => !((LinearDimensionFeatureViewModel)Vm).InCreationPrompt && !_toy.Locked
       };
       return _pickLinearDimensionInputs;
     }

@@ -53,7 +53,7 @@ namespace UI.BusinessLogic.Bindables
         }
         [Refreshable]
         public SelectableValue<PointGroupMeasurementCycleViewModel> MeasurementCycles => _measurementCycles
-            ?? (_measurementCycles = new SelectableValue<PointGroupMeasurementCycleViewModel>(true, GetToys, () => SelectedCycleToyVm, () => nameof(MeasurementCycles), equalityCheck: (cycle1, cycle2) => cycle1?.GetToy() == cycle2?.GetToy())
+            ?? (_measurementCycles = new SelectableValue<PointGroupMeasurementCycleViewModel>(true, GetToys, () => SelectedCycleToyVm, () => nameof(MeasurementCycles), equality: (cycle1, cycle2) => cycle1?.GetToy() == cycle2?.GetToy())
                 {
                     OnUserChanged = () =>
                     {

@@ -9,20 +9,12 @@ using UI.BusinessLogic.ViewModels.Base;
 using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.CAD;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Data.Metrology.Pipeline_Stuff;
-using GARSALIA.Data.Metrology.TunnelModel;
-using GARSALIA.GDT.MetrologyBuilding.Frames;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Interfaces.Settings;
-using UI.Settings.General.DimensionsProfile;
-using UI.Settings.General.FailOut;
-using UI.Settings.General.InputsProfile;
-using UI.Settings.Profiles;
 using static GARSALIA.Data.Metrology.MetrologyBuilding_Toys.DimensionFeatureToy;
 
 namespace UI.BusinessLogic.Bindables

@@ -18,7 +18,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.Localization.Extensions;
 using ButtonValue = UI.BusinessLogic.DisplayProperties.ButtonValue;
 using UnitVectorValue = UI.BusinessLogic.DisplayProperties.UnitVectorValue;
 

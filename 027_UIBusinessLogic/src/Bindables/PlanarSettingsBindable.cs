@@ -13,7 +13,6 @@ using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Extensions;
 using System;
 using ButtonValue = UI.BusinessLogic.DisplayProperties.ButtonValue;
 using HorizontalAlignment = UI.BusinessLogic.DisplayProperties.HorizontalAlignment;

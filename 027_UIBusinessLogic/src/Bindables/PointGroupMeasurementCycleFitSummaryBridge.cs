@@ -42,6 +42,6 @@ namespace UI.BusinessLogic.Bindables
 
         [Refreshable]
         public ScaleValue BestFittedScaleFreeScaleFactor => _bestFittedScaleFreeScaleFactor
-           ?? (_bestFittedScaleFreeScaleFactor = new ScaleValue(() => _facade, () => PropertyStrings.Scale_Factor, showInErrorBox: true) { DataSource = () => Owner.BestFittedScaleFreeScaleFactor });
+           ?? (_bestFittedScaleFreeScaleFactor = new ScaleValue(() => _facade, () => PropertyStrings.Scale_Factor, DisplayPropertyTooltip.None, readOnly: true) { DataSource = () => Owner.BestFittedScaleFreeScaleFactor });
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Prism;
 using System.Threading.Tasks;
-using UI.BusinessLogic.Toys;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
@@ -81,7 +80,7 @@ namespace UI.BusinessLogic.Bindables
 		[Refreshable]
 		public CollectionValue<PointToyViewModel> TouchstonePointsDisplay => _touchstonePointsDisplay ?? (_touchstonePointsDisplay = new CollectionValue<PointToyViewModel>(
 				() => ParseReferenceForPoints(_touchstoneBucket?.GetDirectChildToys().ToList()), () => null,
-				() => !_pointGroupMeasurement.Locked)
+				() => !_pointGroupMeasurement.Locked, null)
 			{
 				// Hides the list when the bucket is missing or holds no points, since a missing
 				// bucket parses to an empty list.

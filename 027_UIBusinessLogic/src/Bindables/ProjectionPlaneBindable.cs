@@ -68,7 +68,7 @@ namespace UI.BusinessLogic.Bindables
         }
         
         [Property(Group.None, true, 1000, labelResource: "CapsuleLabelLeft",
-            compGroup: CompositeGroup.None, Order = 50)]
+            compositeGroup: CompositeGroup.None, Order = 50)]
         public IButtonValue? SelectProjectionPlane
         {
             get

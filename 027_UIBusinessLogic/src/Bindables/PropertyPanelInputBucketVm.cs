@@ -5,7 +5,6 @@ using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
-using UI.Interfaces.Manager;
 using UI.Settings;
 using UI.Localization;
 

@@ -1,7 +1,6 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Presenters.Tolerance;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Tolerance;
 using UI.BusinessLogic.ViewModels.Tolerance.ToyWithToleranceAdapter;

@@ -7,7 +7,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Misc;
 using UI.BusinessLogic.ViewModels;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;

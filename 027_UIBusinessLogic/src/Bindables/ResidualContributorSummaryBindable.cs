@@ -6,7 +6,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.DataTables;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;

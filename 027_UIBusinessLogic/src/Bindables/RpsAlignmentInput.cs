@@ -5,7 +5,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Debugging;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;

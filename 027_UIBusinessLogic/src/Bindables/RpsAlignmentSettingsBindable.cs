@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Exceptions;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Managers;

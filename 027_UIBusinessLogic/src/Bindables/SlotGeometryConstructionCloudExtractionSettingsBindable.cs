@@ -1,4 +1,3 @@
-using UI.BusinessLogic.ClassExtensions;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;

@@ -7,7 +7,6 @@ using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
-using UI.Interfaces.CoordinateMeasuringMachine;
 using UI.Interfaces.Data;
 using UI.Interfaces.Spreadsheet;
 using UI.Localization;

@@ -5,7 +5,6 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Tolerance;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Properties;
 
 namespace UI.BusinessLogic.Bindables
 {

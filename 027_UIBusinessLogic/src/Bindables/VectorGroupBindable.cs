@@ -7,7 +7,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Mapping.DialogSelections;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -3,7 +3,6 @@ using GARSALIA.Core.Annotations;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Interfaces;
-using GARSALIA.Logging.ToFileManager;
 using Prism.Commands;
 using System.Collections;
 using System.ComponentModel;
@@ -13,8 +12,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.SettingsManagement;
-using UI.BusinessLogic.DataTemplates;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Factory.DoubleDisplay;
 using UI.BusinessLogic.Mapping;
@@ -22,7 +19,6 @@ using UI.BusinessLogic.SettingsProfiles.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles;
-using UI.BusinessLogic.ViewModels.DisplayDouble;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
@@ -52,7 +48,7 @@ public class WorkingColorizerSettingsViewModel_Multi : RefreshableVmBase, IWorki
         List<ISelectableValueSettings_withCommand<string>> selectors = singles.Select(s => s.SelectorSettings).ToList();
         StopCreationModeSelector = SelectableValueBuilder.CreateMulti(selectors
             ,DisplayProperty.MultipleWatermark
-            , isHighlighted: true
+            , addsMismatchedToOptions: true
         );
 
         // Any single's stop value change triggers one refresh of this combined view. Only value
@@ -400,7 +396,7 @@ public class WorkingColorizerViewModel : RefreshableVmBase, IWorkingColorizerVie
         }
     }
 
-    [Property(Group.None, true,1000,CompositeGroup:CompositeGroup.Colorizer)]
+    [Property(Group.None, true,1000,compositeGroup:CompositeGroup.Colorizer)]
     [CanBeNull]
     public ICommand EditCustomStyles { get; }
 

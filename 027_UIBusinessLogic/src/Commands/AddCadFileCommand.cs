@@ -17,7 +17,6 @@ using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.DataTree.Buildings;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Interfaces;

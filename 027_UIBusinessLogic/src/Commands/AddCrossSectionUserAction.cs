@@ -6,19 +6,13 @@ using UI.Interfaces.Managers;
 using GARSALIA.Core;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Grid;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.ProjectionPlanes;
-using UI.Interfaces.Data.Planes;
 using UI.Interfaces.Prompting;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.GDT.Primitives;
 using GARSALIA.Logging;
 using UI.Settings;
 using UI.Localization;
-using UI.BusinessLogic.Analytics;
-using UI.BusinessLogic.ProjectionPlaneResolution;
 using Prism.Properties;
 #if UIKIT
 using Aspect.Native;
@@ -43,7 +37,7 @@ namespace UI.BusinessLogic.Commands
 			{
 				new AddToyStep<CrossSectionAnalysis>(Facade, () => crossSectionCmd, csHolder),
 				new ShowToyPropertiesStep(Facade, () => csHolder.Toy.Yield()),
-				new SelectCrossSectionNominalStep(Facade, () => csHolder.Toy, allowCancel: true),
+				new SelectCrossSectionNominalStep(Facade, () => csHolder.Toy, false),
 				new AddActualsForCrossSectionStep(Facade, () => csHolder.Toy.YieldList()),
 				new AddPlanesToCrossSectionStep(Facade, () => csHolder.Toy),
 			};

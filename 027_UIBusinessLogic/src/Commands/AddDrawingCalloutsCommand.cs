@@ -5,7 +5,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Drawings;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Scope;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Injection;

@@ -4,12 +4,9 @@ using System.Linq;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Drawings;
-using GARSALIA.Geometry.Nurbs;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Scope;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Metrology;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands

@@ -16,13 +16,9 @@ using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
 using UI.Settings;
-using MoreLinq;
 using UI.Localization;
-using UI.BusinessLogic.Analytics;
-using UI.BusinessLogic.ProjectionPlaneResolution;
 using UI.Settings.Base;
 using Prism.Properties;
-using Sigma;
 
 namespace UI.BusinessLogic.Commands
 {
@@ -125,7 +121,7 @@ namespace UI.BusinessLogic.Commands
 				height = _settings.DrawingType == DrawingType.Figure ? PageLayoutSettings.Instance.FigureHeight : PageLayoutSettings.Instance.PageHeight;
 			}
 
-			viewModel.UpdatePageSizeAndOrientation(PageLayoutSettings.Instance.PageName, PageLayoutSettings.Instance.PageOrientation, width, height, skipDescendants: true);
+			viewModel.UpdatePageSizeAndOrientation(PageLayoutSettings.Instance.PageName, PageLayoutSettings.Instance.PageOrientation, width, height);
 
 			// A quick drawing gets the cross section when one is set, otherwise a graphical view.
 			if (_settings.QuickDrawing)

@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Geometry.Nurbs;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Scope;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Metrology;
 using UI.Injection;
 using UI.Interfaces.UI;
 using UI.Localization;
@@ -64,7 +61,7 @@ namespace UI.BusinessLogic.Commands
             AddToUndo(graphics, cancelToken, DeletionMode.Default);
             drawingGraphics.SetItemsToy(ToyToWrap);
 
-            var pageVm = Facade.ViewModelManager.WaitForToyToBeWrapped(DrawingToy).AsDrawingToyViewModel();
+            var pageVm = (DrawingToyViewModel)Facade.ViewModelManager.WaitForToyToBeWrapped(DrawingToy);
 
             var graphicalVm = (DrawingGraphicalBaseToyViewModel)Facade.ViewModelManager.WaitForToyToBeWrapped(drawingGraphics);
             var crossSectionVm = (CrossSectionCutToyViewModel)Facade.ViewModelManager.WaitForToyToBeWrapped(ToyToWrap);
@@ -111,16 +108,15 @@ namespace UI.BusinessLogic.Commands
             // it is centred.
             graphicalVm.CalculatePositionAndSize(
                 colorBarIsInDrawing ? DisplayProperties.HorizontalAlignment.Left : DisplayProperties.HorizontalAlignment.Center,
-                VerticalAlignment.Top,
-                updateChildren:false);
+                VerticalAlignment.Top);
 
             // The table goes at the bottom centre below the top-aligned view.
-            drawingTableViewModel.CalculatePositionAndSize(DisplayProperties.HorizontalAlignment.Center, VerticalAlignment.Bottom, updateChildren: false);
-            colorBarViewModel?.CalculatePositionAndSize(DisplayProperties.HorizontalAlignment.Right, VerticalAlignment.Top, updateChildren: false);
+            drawingTableViewModel.CalculatePositionAndSize(DisplayProperties.HorizontalAlignment.Center, VerticalAlignment.Bottom);
+            colorBarViewModel?.CalculatePositionAndSize(DisplayProperties.HorizontalAlignment.Right, VerticalAlignment.Top);
             
             // Works on a copy so the cross-section's own settings, including its callout list, are
             // unchanged.
-            var graphicsSettings = new GraphicSettings(crossSectionVm.GraphicSettings)
+            var graphicsSettings = new GraphicSettings((GraphicSettings)crossSectionVm.GraphicSettings)
             {
                 ShowFpsMeter = false
             };

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Planes;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Logging;
 using UI.Localization;
-using UI.BusinessLogic.Analytics;
 using GARSALIA.Core;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -36,7 +34,7 @@ namespace UI.BusinessLogic.Commands
 			var csHolder = new ConstructionHolder(() => new FrameWizardBehavior());
 			var steps = new List<IPromptStep>
 			{
-				new CreateConstructionStep(Facade, csHolder, primary: false, assignmentsBucket: null, useRelativeHCByDefault: false, namePrefix: null, use3ptPlaneDefEnabled: true),
+				new CreateConstructionStep(Facade, csHolder, false),
 				new ShowToyPropertiesStep(Facade, () => csHolder.Toy.YieldList()),
 				new SelectInputsForFrameFromAxesStep(Facade, () => csHolder.Toy, () => csHolder.Toy.GetPrimaryBucket(), () => UI.Localization.PromptingStrings.SelectPrimaryFeaturesPrompt),
 				new SelectInputsForFrameFromAxesStep(Facade, () => csHolder.Toy, () => csHolder.Toy.GetSecondaryBucket(), () => UI.Localization.PromptingStrings.SelectSecondaryFeaturesPrompt, () => !csHolder.Toy.GetPrimaryBucket().GetDirectChildToys().Any()),

@@ -75,7 +75,7 @@ namespace UI.BusinessLogic.Commands
                 throw CanExecuteException;
             
             var gdtBucketResult = GetOrAddInputBucketSynchronously((MetrologyBuildingToy)GdtBucketHolder, PrescribedChild.checks, cancelToken);
-            var gdtBucket = gdtBucketResult.bucket;
+            var gdtBucket = gdtBucketResult.cubby;
             // The bucket is remembered only if this command created it, so Undo removes a new
             // bucket but leaves one that already existed.
             _gdtBucketCreated = gdtBucketResult.isNew ? gdtBucket : null;

@@ -1,4 +1,3 @@
-using UI.BusinessLogic.Instruments;
 using System.Linq;
 using System.Threading.Tasks;
 using GARSALIA.Data.Metrology;
@@ -39,7 +38,7 @@ namespace UI.BusinessLogic.Commands
         public static async Task AddInstrument(IFacade facade, PluginAndInst pluginAndInst, bool connectAfterAdd, ConnectionAttributes connectionAttributes)
         {
             // An unavailable plugin or instrument is skipped silently.
-            if (!pluginAndInst.IsAvailable())
+            if (!InstrumentPluginManager.IsAvailable(pluginAndInst))
             {
                 return;
             }
@@ -90,6 +89,18 @@ namespace UI.BusinessLogic.Commands
         {
             Name = name;
             PluginAndInst = pluginAndInst;
+        }
+
+        public override void Do(System.Threading.CancellationToken cancelToken = default)
+        {
+            // Without a given name the plugin's instrument name is used; imported instruments have none.
+            var name = Name
+                ?? (InstrumentPluginManager.IsAvailable(PluginAndInst) ? InstrumentPluginManager.GetInstInfo(PluginAndInst)?.Name : null)
+                ?? UI.Localization.Strings.Instrument;
+            _addedInst = new Instrument { PluginId = PluginAndInst.PluginId, InstId = PluginAndInst.InstId };
+            AddToUndo(Building.AddInstrument(Building.DataNode, name, _addedInst), cancelToken);
+            logger.Info($"Added instrument {_addedInst.Name} ({PluginAndInst.InstId})");
+            RequestDirtSweep();
         }
 
         public UI.Interfaces.Data.GroupNodeName GroupType => UI.Interfaces.Data.GroupNodeName.Instruments;

@@ -14,8 +14,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using UI.Settings;
 using UI.Localization;
-using UI.BusinessLogic.Analytics;
-using Sigma;
 using UI.Interfaces.Prompting;
 
 

@@ -1,23 +1,15 @@
 using System;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Play_Data_Selectors;
-using GARSALIA.GraphicsPanes.Settings.AppSettings;
-using GARSALIA.SettingsFramework;
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Commands.Bundles.Forms.Questions;
 using UI.BusinessLogic.Models.QDAS;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Utils;
-using UI.BusinessLogic.Views.OutputListing;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.Settings.Utils;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -12,7 +12,6 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Interfaces.Prompting;
 using GARSALIA.Data.Metrology.Play_Toys;
-using GARSALIA.Data.Metrology.Solids;
 
 namespace UI.BusinessLogic.Commands;
 

@@ -4,11 +4,9 @@ using UI.Interfaces.Data;
 using GARSALIA.Core;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
-using UI.BusinessLogic.Toolbox.Construction;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using UI.Localization;
-using UI.BusinessLogic.Analytics;
 using UI.Interfaces.Prompting;
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using GARSALIA.Core;
-using GARSALIA.Data.Framework.Extensions;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Fitting;

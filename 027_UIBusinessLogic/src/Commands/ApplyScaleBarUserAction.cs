@@ -5,7 +5,6 @@ namespace UI.BusinessLogic.Commands
 
     using GARSALIA.Data.Metrology;
 
-    using UI.BusinessLogic.Base.UserActions;
     using UI.Interfaces.Data;
     using UI.Localization;
     using Strings = UI.Localization.Strings;

@@ -5,11 +5,9 @@ using System.Threading;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Core;
-using GARSALIA.Data.Metrology.Instruments.Virtual;
 using GARSALIA.Data.Metrology.Instruments;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Constraint_Helpers;
 using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.Instruments;
@@ -42,10 +40,10 @@ namespace UI.BusinessLogic.Commands
                 return false;
 
             // there's no underlying point data, so we can be the owner
-            if (cld.CloudType == MetrologyConstants.CloudType.NilCloud)
+            if (cld.PointCount == 0)
                 return true;
 
-            if (cld.CloudType == MetrologyConstants.CloudType.ImportedCloud &&
+            if (cld.CloudType == CloudType.Imported &&
                 cld.MyComputable == null)
                 return true;
 

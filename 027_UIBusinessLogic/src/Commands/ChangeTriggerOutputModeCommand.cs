@@ -5,7 +5,6 @@ using System.Threading;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Instruments;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Constraint_Helpers;
 using UI.Interfaces.Data;
 using UI.Localization;
 

@@ -3,22 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using GARSALIA.CloudOperations.UploadOperations;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
 using GARSALIA.Instruments.PluginSupport;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Bindables.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.Processes;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Managers;
 using UI.Localization;
-using UI.Localization.Helpers;
 using Point = System.Windows.Point;
 
 namespace UI.BusinessLogic.Commands

@@ -12,7 +12,6 @@ namespace UI.BusinessLogic.Commands
     using GARSALIA.Instruments;
     using GARSALIA.Instruments.PluginSupport;
 
-    using UI.BusinessLogic.Base.UserActions;
     using UI.BusinessLogic.Bindables.Instruments;
     using UI.BusinessLogic.Helpers;
     using UI.BusinessLogic.ViewModels;
@@ -184,7 +183,7 @@ namespace UI.BusinessLogic.Commands
                         else
                         {
                             var instParams = new List<GARSALIA.Instruments.ConnectionAttributes>();
-                            var pluginAndInst = new GARSALIA.Instruments.PluginSupport.PluginAndInst(instrument.PluginId);
+                            var pluginAndInst = new GARSALIA.Instruments.PluginSupport.PluginAndInst(instrument.PluginId, instrument.InstId);
                             instParams.AddRange(GARSALIA.Instruments.PluginSupport.InstrumentPluginManager.GetDiscoverableConnectionParameters(pluginAndInst));
                             // With no discoverable connection parameters the method returns here,
                             // so the flags reset at the end are not applied.

@@ -9,9 +9,7 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
 using GARSALIA.CAD;
-using GARSALIA.CAD.Utils;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Services;
 
 namespace UI.BusinessLogic.Commands;
 

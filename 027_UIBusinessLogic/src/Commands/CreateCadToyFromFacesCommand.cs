@@ -1,31 +1,20 @@
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GraphicsPanes;
-using GARSALIA.Data.Metrology.Constructions.PlaneConstructions;
-using GARSALIA.Data.Metrology.Constructions.PointConstructions;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;
 using CommandStrings = UI.Localization.CommandStrings;
 using System.Linq;
 using System;
-using General = UI.Localization.General;
 using GARSALIA.Core;
 using GARSALIA.Geometry;
 using GARSALIA.Fitting;
 using GARSALIA.CAD;
-using GARSALIA.CAD.Utils;
-using GARSALIA.CAD.Services;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
 using System.Collections.Generic;
-using GARSALIA.Data.Framework.Services;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using UI.BusinessLogic.Services.NominalSetters;
-using GARSALIA.Data.Metrology.Services;
 using System.Threading;
-using UI.Localization.Dict;
-using UI.BusinessLogic.BuildingTools;
-using UI.BusinessLogic.Extensions;
 
 namespace UI.BusinessLogic.Commands;
 

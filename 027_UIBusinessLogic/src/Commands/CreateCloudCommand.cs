@@ -7,8 +7,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Base;
-using UI.Interfaces.Messages;
-using UI.Interfaces.RequestEvents;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;

@@ -1,13 +1,8 @@
-using UI.BusinessLogic.Analytics;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Menu;
-using UI.BusinessLogic.ViewModels.Lists;
 using UI.Interfaces.Data;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Core.Extensions;
 using GARSALIA.Instruments.Interface;
 using System.Linq;
 using System;

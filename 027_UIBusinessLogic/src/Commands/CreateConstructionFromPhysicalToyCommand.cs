@@ -2,7 +2,6 @@
 
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Geometry.Attributes;
 using UI.Interfaces;
 using UI.BusinessLogic.Base;
 using System.Threading;

@@ -2,16 +2,13 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Geometry.Attributes;
 using UI.Interfaces;
 using UI.BusinessLogic.Base;
-using GARSALIA.Framework.Exceptions;
 using System.Linq;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Geometry;
 using System.Threading;
-using GARSALIA.Data.Metrology.Constructions.LineSlotConstructions;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;

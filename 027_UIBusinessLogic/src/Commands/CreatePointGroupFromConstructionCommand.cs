@@ -45,7 +45,7 @@ namespace UI.BusinessLogic.Commands
             // Record the index and parent of the construction now because the construction is deleted later and the parent then becomes invalid.
             // Meaning unreferenceable (e.g. GetParent returns invalid cubby)
             int indexOfConstructionInBuilding = _construction.GetFirstHolderOfMe().IndexInParent();
-            var parentCubby = _construction.GetFirstHolderOfMe().GetParent().GetFirstHolderOfMe();
+            var parentCubby = _construction.GetFirstHolderOfMe().GetParent().GetToy().GetFirstHolderOfMe();
 
             // Create a pointGroup and move the points into it 
             var createCommand = DoNestedCommand(new CreatePointGroupCommand(Facade, parentCubby, setMeasurementTarget: false, addPlayToy: false, index: indexOfConstructionInBuilding), cancelToken);

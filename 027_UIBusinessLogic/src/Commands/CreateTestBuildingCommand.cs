@@ -22,7 +22,7 @@ namespace UI.BusinessLogic.Commands
 		public override void Do(System.Threading.CancellationToken cancelToken = default)
 		{
 			var building = Facade.Building;
-			MetrologyBuildingTestDataBuilder.BuildTestBuilding(building);
+			MetrologyBuildingTestDataBuilder.BuildTestBuildingAndSweep(building);
 			// The sweep is needed so the newly built data reaches the views.
 			RequestDirtSweep();
 		}

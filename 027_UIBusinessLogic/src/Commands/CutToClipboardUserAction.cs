@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Extensions;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;

@@ -7,16 +7,11 @@ using UI.Interfaces.Graphics;
 using GARSALIA.Logging;
 using GARSALIA.Geometry;
 using GARSALIA.Data.Framework;
-using CommandFailureException = GARSALIA.Framework.Exceptions.CommandFailureException;
 using UI.Localization;
 using GARSALIA.Fitting;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Geometry.Attributes;
-using UI.BusinessLogic.Constructions;
-using UI.BusinessLogic.Client;
 using System.Threading.Tasks;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Services;
 
 namespace UI.BusinessLogic.Commands;
 

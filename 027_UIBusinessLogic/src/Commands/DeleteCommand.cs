@@ -6,21 +6,15 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.ModelManipulation;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Enterprise.Core.Operations;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.Base;
-using UI.BusinessLogic.DataNodes.Base;
-using UI.BusinessLogic.Reports;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.Reports;
 using UI.Localization;
 using GARSALIA.Data.Framework.Interfaces;
-using GraphicsPane = UI.BusinessLogic.Panes.GraphicsPanes.GraphicsPane;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -1,6 +1,5 @@
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.Vm.UtilityCommands;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;

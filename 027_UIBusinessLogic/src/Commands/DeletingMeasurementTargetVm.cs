@@ -2,7 +2,6 @@ using GARSALIA.Backplane;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.FeatureToys;
 using UI.Interfaces.Data;
 using UI.Localization;
 

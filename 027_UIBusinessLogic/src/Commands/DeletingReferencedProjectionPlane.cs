@@ -3,7 +3,6 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Toasts;
 using UI.Localization;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using GARSALIA.Backplane.MeasurementRequest;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;

@@ -13,7 +13,6 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Localization;
-using GARSALIA.Enterprise.Core.Operations;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Toys;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
@@ -13,7 +12,6 @@ using UI.BusinessLogic.ViewModels;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.Base.Behaviors;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Localization;
@@ -219,7 +217,7 @@ namespace UI.BusinessLogic.Commands
             {
                 // Reversal happens only when directions are kept, since a cleared column has
                 // nothing to reverse.
-                Data.CldDirs = Data.CldDirs.ReverseDirections();
+                Data.CldDirs = Data.CldDirs.Select(d => d.Reverse()).ToList();
             }
 
             ExportIntensities = exportIntensities;
@@ -238,6 +236,50 @@ namespace UI.BusinessLogic.Commands
             if(!ExportBoundaries)
                 Data.BoundaryPointFlags = null;
             _progressUpdater = new ProgressUpdater();
+        }
+
+        /// <summary>
+        /// Writes one row per point toy, then one per cloud point, with X Y Z and the chosen
+        /// optional columns; point toys only fill their normal as direction.
+        /// </summary>
+        public override void Do(CancellationToken cancelToken = default)
+        {
+            var sep = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+            var header = new List<string> { "Name", "X", "Y", "Z" };
+            if (ExportDirections) header.AddRange(new[] { "I", "J", "K" });
+            if (ExportIntensities) header.Add("Intensity");
+            if (ExportQualities) header.Add("Quality");
+            if (ExportErrors) header.Add("Error");
+            if (ExportBoundaries) header.Add("Boundary");
+
+            var total = Data.GetPointCount() + (Data.PtDict != null ? Data.CldPts?.Count ?? 0 : 0);
+            var written = 0;
+            using var writer = new System.IO.StreamWriter(FilePath);
+            writer.WriteLine(string.Join(sep, header));
+            foreach (var pt in Data.PtDict?.Keys ?? Enumerable.Empty<PointToy>())
+            {
+                var row = new List<string> { pt.Name, pt.Point.x.ToString(), pt.Point.y.ToString(), pt.Point.z.ToString() };
+                if (ExportDirections)
+                    row.AddRange(pt.Normal.IsValid() ? new[] { pt.Normal.x.ToString(), pt.Normal.y.ToString(), pt.Normal.z.ToString() } : new[] { "", "", "" });
+                row.AddRange(Enumerable.Repeat("", header.Count - row.Count));
+                writer.WriteLine(string.Join(sep, row));
+                _progressUpdater.UpdateProgress((ulong)++written, (ulong)total);
+            }
+
+            for (var i = 0; i < (Data.CldPts?.Count ?? 0); i++)
+            {
+                cancelToken.ThrowIfCancellationRequested();
+                var p = Data.CldPts[i];
+                var row = new List<string> { "", p.x.ToString(), p.y.ToString(), p.z.ToString() };
+                if (ExportDirections)
+                    row.AddRange(new[] { Data.CldDirs[i].x.ToString(), Data.CldDirs[i].y.ToString(), Data.CldDirs[i].z.ToString() });
+                if (ExportIntensities) row.Add(Data.Intensities[i].ToString());
+                if (ExportQualities) row.Add(Data.Qualities[i].ToString());
+                if (ExportErrors) row.Add(Data.Errors[i].ToString());
+                if (ExportBoundaries) row.Add(Data.BoundaryPointFlags[i] ? "1" : "0");
+                writer.WriteLine(string.Join(sep, row));
+                _progressUpdater.UpdateProgress((ulong)++written, (ulong)total);
+            }
         }
 
         public override string Description

@@ -6,7 +6,6 @@ using UI.BusinessLogic.Base;
 using CommandStrings = UI.Localization.CommandStrings;
 using GARSALIA.Core;
 using GARSALIA.Logging;
-using GARSALIA.CAD.Services;
 
 namespace UI.BusinessLogic.Commands;
 

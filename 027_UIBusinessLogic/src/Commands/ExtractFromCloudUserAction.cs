@@ -10,8 +10,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Settings;
-using UI.Settings.Units;
-using UI.Settings.Units.Formatters;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -1,6 +1,4 @@
 using System.Threading;
-using GARSALIA.Instruments.BuildingBlocks;
-using GARSALIA.CAD.StandardAPI;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
@@ -11,7 +9,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Fitting.Geometry;
-using GARSALIA.Functional;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Base;

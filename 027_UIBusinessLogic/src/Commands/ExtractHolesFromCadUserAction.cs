@@ -31,8 +31,7 @@ namespace UI.BusinessLogic.Commands
             var holeDefiner = new ToyHolder<PhysicalToy>();
             var steps = new List<IPromptStep>
             {
-                new SelectCadFacesStep(Facade, faceHolder, () => PromptingStrings.SelectCADFacesForHoles,
-                    allowMultiSelect:true, allowCreateNewSelection: true),
+                new SelectCadFacesStep(Facade, faceHolder, () => PromptingStrings.SelectCADFacesForHoles),
                 new SelectHoleDefiningFeatureStep(Facade, faceHolder, holeDefiner)
             };
 

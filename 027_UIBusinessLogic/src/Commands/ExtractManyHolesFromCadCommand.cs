@@ -194,7 +194,7 @@ namespace UI.BusinessLogic.Commands
                 // is redrawn until no existing top-level toy name starts with it.
                 var randomIdentifier = guid.ToString().Substring(0, 3);
 
-                var proposedName = CommandStrings.Set_Measurement_Target + randomIdentifier;
+                var proposedName = Strings.Set_Measurement_Target + randomIdentifier;
 
                 
                 while(usedNames.Any(toy => toy.Name.StartsWith(proposedName)))
@@ -202,7 +202,7 @@ namespace UI.BusinessLogic.Commands
                     guid = Guid.NewGuid();
                     randomIdentifier = guid.ToString().Substring(0, 3);
 
-                    proposedName = CommandStrings.Set_Measurement_Target + randomIdentifier;
+                    proposedName = Strings.Set_Measurement_Target + randomIdentifier;
                 }
 
                 var holesCubs = cloud != null ? new List<Cubby> { cloud.GetFirstHolderOfMe() } : null;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Actions;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Interfaces.Data;
 using UI.Localization;

@@ -5,7 +5,6 @@ using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Shared;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands

@@ -4,14 +4,11 @@ using System.Linq;
 using System.Threading;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.CommandModules.Base;
-using UI.Framework.Exceptions;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Modes;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands

@@ -6,7 +6,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
-using GARSALIA.Data.Metrology.Visualization;
 using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Base;
@@ -143,8 +142,7 @@ namespace UI.BusinessLogic.Commands
             CameraState cameraState = paneToFit.GetAutoscaledCamera(viewDir, xform.GetYAxis(), toys, null, null, 0.3);
 
             // The position animates over a quarter second with a low-priority request.
-            paneToFit.SetCameraState(cameraState,
-                positionTransitionTime: 0.5 / 2, positionAnimationFunction: AnimationFunction.EaseInCubic, isLowPriority: true);
+            paneToFit.SetCameraState(cameraState, 0.5 / 2);
         }
 
         private List<object> GetToyVmsToFit()

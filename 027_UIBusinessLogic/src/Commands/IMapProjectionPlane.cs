@@ -1,7 +1,6 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
-using UI.Interfaces.LocalXyz;
 
 namespace UI.BusinessLogic.Commands;
 

@@ -8,7 +8,6 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Instruments.PluginSupport;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands.Thing;
-using UI.BusinessLogic.Commands.Toy;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Injection;
 using UI.Interfaces.Commands.Base;

@@ -8,7 +8,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.Localization.Resources;
 
 namespace UI.BusinessLogic.Commands;
 

@@ -188,6 +188,15 @@ public partial class IterateRpsPointsCommand : CommandBase
     }
 
     /// <summary>
+    /// Fits the main view on the construction so the user can find the point to remeasure.
+    /// </summary>
+    private void FocusCameraOnConstruction(Construction construction)
+    {
+        if (Facade.ViewModelManager.ViewModelForToy(construction) is { } vm)
+            new GraphicsFitCommand(Facade) { ToyVmsToFit = new HashSet<IToyViewModel> { vm } }.Do();
+    }
+
+    /// <summary>
     /// waitForMeasurement is ignored. The method always blocks on the cleaned waiter until it is
     /// set or the iteration is cancelled.
     /// </summary>

@@ -101,6 +101,24 @@ namespace UI.BusinessLogic.Commands
             DestinationInstrument = jumpInstrumentInstruction.InstrumentTo;
         }
 
+        public override void Do(CancellationToken cancelToken = default)
+        {
+            var sourceVM = Facade.ViewModelManager.WaitForToyToBeWrapped(FromInstrument) as InstrumentToyViewModel
+                ?? throw new CommandFailureException(CommandStrings.Need_an_instrument_to_jump_from_);
+            // Without a destination, a new instrument for the same device is added to jump to.
+            if (DestinationInstrument == null)
+            {
+                var pluginAndInst = new GARSALIA.Instruments.PluginSupport.PluginAndInst(FromInstrument.PluginId, FromInstrument.InstId);
+                DestinationInstrument = DoNestedCommand(new AddInstrumentCommand(Facade, pluginAndInst, FromInstrument.Name), cancelToken).NewToy;
+            }
+
+            if (sourceVM.Connected)
+            {
+                TransferConnectionToLiveInstrument(FromInstrument, DestinationInstrument);
+            }
+            RequestDirtSweep();
+        }
+
         public override void Undo()
         {
             // On undo the destination is the instrument that may hold the live connection, so it

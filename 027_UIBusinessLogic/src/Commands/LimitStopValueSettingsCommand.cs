@@ -1,6 +1,5 @@
 using System;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.ScriptingSupport;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Data;
 using UI.Localization;

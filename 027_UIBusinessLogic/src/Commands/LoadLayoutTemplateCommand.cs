@@ -11,7 +11,6 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels;
 using UI.Interfaces.Commands.Base;
-using UI.Localization.Resources;
 
 namespace UI.BusinessLogic.Commands;
 

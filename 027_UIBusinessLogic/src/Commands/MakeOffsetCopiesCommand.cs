@@ -5,7 +5,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Resources;
 
 namespace UI.BusinessLogic.Commands;
 
@@ -89,8 +88,7 @@ public class MakeOffsetCopiesCommand : CommandWithCubbyResultsBase
 
         for (var i = 0; i < OffsetCopySettings.NumberOfCopies; i++)
         {
-            var newCubby = Facade.Building.AddToy(newGroupCubby, baseName,
-                newToys[i], scaleInFlag: true);
+            var newCubby = Facade.Building.AddToy(newGroupCubby, baseName, newToys[i]);
             AddToUndo(newCubby, cancelToken);
         }
 

@@ -5,7 +5,6 @@ using System.Threading;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.MeasurementActions;
 using UI.BusinessLogic.ViewModels;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -6,8 +6,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.MeasurementActions;
-using UI.BusinessLogic.IO.Input;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;

@@ -8,7 +8,6 @@ using System.Reactive.Concurrency;
 using System.Threading;
 using GARSALIA.Fitting;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Controllers;
 
 namespace UI.BusinessLogic.Commands
 {

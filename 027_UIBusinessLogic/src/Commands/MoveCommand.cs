@@ -6,7 +6,6 @@ using GARSALIA.Data.Framework.Interfaces;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.ViewManagement;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands;

@@ -54,7 +54,7 @@ public class MoveDrawingItemsCommand : MoveDrawingItemBaseCommand
             {
                 // Only items that actually moved get a recorded original position.
                 _oldIndicies.Add(item.Toy, index);
-                zIndexOrderedViewModels.Swap(index, newIndex);
+                (zIndexOrderedViewModels[index], zIndexOrderedViewModels[newIndex]) = (zIndexOrderedViewModels[newIndex], zIndexOrderedViewModels[index]);
             }
         }
 

@@ -9,15 +9,12 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Services;
 using UI.Localization;
-using UI.Settings.PhaseSpecific;
 using Localizable = UI.Localization.Strings;
 using CommandStrings = UI.Localization.CommandStrings;
 using UI.Interfaces.Data;
 using UI.Settings.Base;
 using UI.Settings;
-using UI.Settings.UserSettings;
 
 
 

@@ -4,9 +4,7 @@ using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Services;
 using UI.Localization;
-using UI.Localization.ExtensionMethods;
 
 namespace UI.BusinessLogic.Commands
 {

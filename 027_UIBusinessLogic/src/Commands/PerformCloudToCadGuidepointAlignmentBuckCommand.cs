@@ -14,7 +14,6 @@ using GARSALIA.Instruments.Interface;
 using GARSALIA.Fitting;
 using GARSALIA.GDT;
 using GARSALIA.Data.Metrology.Instruments;
-using GARSALIA.Data.Metrology.Instruments.Virtual;
 using static GARSALIA.Data.Metrology.ConstructionMethod;
 using IO = System.IO;
 

@@ -4,14 +4,11 @@ using System.Linq;
 using GARSALIA.Data.Framework;
 using GARSALIA.Logging;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Building;
-using GARSALIA.Data.Metrology.Solids;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Prompting;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using SelectItemPromptStep = UI.BusinessLogic.Prompting.SelectIBuildingDisplayItemPromptStep;
 namespace UI.BusinessLogic.Commands;
 
 /// <summary>

@@ -7,7 +7,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Tools;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;

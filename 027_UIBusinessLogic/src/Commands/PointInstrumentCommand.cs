@@ -59,6 +59,21 @@ public partial class PointInstrumentCommand(IFacade facade, Instrument instrumen
     private static bool DriveToInstPoint(LiveInstrumentInterface liveInstrument, NVector3 driveInst) =>
         liveInstrument.DriveToPoint(driveInst);
 
+    /// <summary>
+    /// Takes a building point into the instrument's frame, then from building length units into
+    /// the live instrument's units when it has a live view model.
+    /// </summary>
+    private static NVector3 MapBuildingPointToInstrument(IFacade facade, Instrument inst, NVector3 pointInBuilding)
+    {
+        var local = inst.MapPointToInstrumentCoordinates(pointInBuilding);
+        var liveVm = (facade.ViewModelManager.ViewModelForToy(inst) as InstrumentToyViewModel)?.LiveInstrumentVM;
+        if (liveVm == null || !local.IsValid())
+            return local;
+        var from = facade.Building.Converter.BuildingUnits.LengthUnits;
+        var to = liveVm.InstUnits.LengthUnits;
+        return new NVector3(UnitOfLength.Convert(local.x, from, to), UnitOfLength.Convert(local.y, from, to), UnitOfLength.Convert(local.z, from, to));
+    }
+
     public override void Do(CancellationToken cancelToken = default)
     {
         // Signals the watcher task to stop once the blocking drive has returned.

@@ -9,11 +9,8 @@ using UI.Interfaces.Data;
 using UI.Localization;
 using Localizable = UI.Localization.Strings;
 using System.Threading;
-using UI.Settings.PhaseSpecific;
 using UI.Settings.Base;
 using UI.Settings;
-using UI.Settings.UserSettings;
-using UI.Settings.Sampling;
 
 namespace UI.BusinessLogic.Commands
 {
@@ -150,7 +147,7 @@ namespace UI.BusinessLogic.Commands
                 _replacedPtsUndo[ptToDeletionTracker.Key] = undoDeletionTracker;
 
                 //If nominal, need to rename to original name.
-                if (_conversionMode == MetrologyBuilding.PointConversionMode.AsNominal)
+                if (_conversionMode == MetrologyBuilding.PointConversionMode.SetAsNominal)
                 {
                     // The feature's current name is given back to the old point, since a nominal
                     // conversion may leave the two names different.

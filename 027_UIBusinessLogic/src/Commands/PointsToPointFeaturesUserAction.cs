@@ -6,10 +6,8 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Services;
 using UI.Interfaces.UI;
 using UI.Localization;
-using UI.Localization.ExtensionMethods;
 
 namespace UI.BusinessLogic.Commands;
 
@@ -31,11 +29,10 @@ public class PointsToPointFeaturesUserAction : UserAction
 
         // The menu entries only set the mode through their callbacks; nothing is converted until
         // Show completes.
-        await contextMenuService.AddMenuItems([
-            (CommandStrings.SetAsNominal, () => { conversionMode = MetrologyBuilding.PointConversionMode.AsNominal; }),
-            (CommandStrings.SetAsInput, () => { conversionMode = MetrologyBuilding.PointConversionMode.AsInput; }),
-            (Localization.Strings.Create_Edge_Point, () => { conversionMode = MetrologyBuilding.PointConversionMode.AsMeasurePoint; })
-        ]);
+        await contextMenuService.AddMenuItems(
+            (CommandStrings.SetAsNominal, () => { conversionMode = MetrologyBuilding.PointConversionMode.SetAsNominal; }),
+            (CommandStrings.SetAsInput, () => { conversionMode = MetrologyBuilding.PointConversionMode.SetAsInput; }),
+            (Localization.Strings.Create_Edge_Point, () => { conversionMode = MetrologyBuilding.PointConversionMode.CreateEdgePoint; }));
 
         await contextMenuService.Show();
         if (conversionMode == MetrologyBuilding.PointConversionMode.None) return;

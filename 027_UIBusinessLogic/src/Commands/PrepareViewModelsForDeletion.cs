@@ -2,7 +2,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands.DeletionImpacts;
-using UI.BusinessLogic.Commands.Vm.Deletion.Utility;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Localization;

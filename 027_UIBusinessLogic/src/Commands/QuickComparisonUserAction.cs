@@ -32,7 +32,7 @@ public class QuickComparisonUserAction : SubscribingUserAction
 		List<IPromptStep> promptSteps = new List<IPromptStep>
 		{
 			new AddQuickComparisonStep(Facade, toyHolder),
-			new SelectCadOrMeshStep(Facade, () => toyHolder.Toy.GetReferenceBucket().Yield(), needsSpecificHud: true)
+			new SelectCadOrMeshStep(Facade, () => toyHolder.Toy.GetReferenceBucket().Yield(), false)
 		};
 		Facade.PromptingManager.BeginPrompt(new PromptWorkflow(Facade, promptSteps, () => Strings.CreateSurfacePointComparison));
 	}

@@ -4,12 +4,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using DryIoc;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Checkers;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.CommonParts;
 using UI.Interfaces.Data;
-using UI.Interfaces.Scritpting;
 using UI.Interfaces.Settings;
 using UI.Localization;
 

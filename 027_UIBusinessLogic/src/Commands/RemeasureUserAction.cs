@@ -11,9 +11,6 @@ using UI.Interfaces.UI;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
-using UI.Settings.DataCollect;
-using UI.Settings.Sampling;
-using UI.Settings.UserProgram;
 
 namespace UI.BusinessLogic.Commands;
 

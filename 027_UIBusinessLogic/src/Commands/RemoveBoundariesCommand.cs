@@ -110,7 +110,7 @@ namespace UI.BusinessLogic.Commands
             // selections on scan passes are appended to the passes and recorded in
             // _operationsAdded.
             _deletedIndices =
-                Cloud.RemoveBoundariesByVolumes(Building, _selectionOperations, ref _operationsAdded);
+                Cloud.RemoveBoundariesByVolumes(Building, _selectionOperations, out _operationsAdded);
             Facade.RequestSweep(cancelToken);
         }
 

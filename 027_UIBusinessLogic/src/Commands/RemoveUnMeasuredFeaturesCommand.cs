@@ -3,7 +3,6 @@ using System.Linq;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Constraint_Helpers;
 using UI.Localization;
 using System.Threading;
 using GARSALIA.Core;

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using UI.BusinessLogic.Commands;
-using UI.ExtensionMethods.AsyncCommand;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -23,7 +23,7 @@ namespace UI.BusinessLogic.Commands
         /// Without forceCreation, an alignment with no actual bucket yields null, and BeforeDo then
         /// refuses to run.
         /// </summary>
-        protected override InputBucket Container => _bestFitAlignmentToy?.GetActualInputBucket(forceCreation: false);
+        protected override InputBucket Container => _bestFitAlignmentToy?.GetActualInputBucket(addIfNeeded: false);
 
         // Ensure that the Command is unable to execute if the alignment is user-locked
         public override Exception CanExecuteException

@@ -1,7 +1,5 @@
 using GARSALIA.Core;
-using GARSALIA.CoreExtensions;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.CoreExtensions;
-using GARSALIA.CoreExtensions.Service.Logging;
-using GARSALIA.Graphics.ScriptableGraphics;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GraphicsPanes;
 using System;
@@ -9,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.GraphicalViewModels;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Localization;

@@ -1,6 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.CoreExtensions;
-using GARSALIA.CoreExtensions.Extensions;
 using GARSALIA.Data.Metrology;
 using System.Collections.Generic;
 using System.Linq;

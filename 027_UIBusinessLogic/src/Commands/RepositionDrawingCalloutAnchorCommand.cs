@@ -1,8 +1,5 @@
 using GARSALIA.Core;
-using GARSALIA.CoreExtensions;
-using GARSALIA.CoreExtensions.Service.Logging;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Graphics.ScriptableGraphics;
 using GARSALIA.GraphicsPanes;
 using System;
 using System.Collections.Generic;
@@ -10,7 +7,6 @@ using System.Linq;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using UI.BusinessLogic.ViewModels.Toys.GraphicalViewModels;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Localization;

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.CoreExtensions;
 using GARSALIA.Data.Metrology;
 using System;
 using System.Collections.Generic;

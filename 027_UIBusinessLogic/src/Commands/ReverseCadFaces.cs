@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
-using UI.BusinessLogic.Constraint_Helpers;
-using UI.Graphics.Helpers;
-using UI.HelperClasses;
 using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.Data.Framework;
@@ -17,6 +14,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Graphics;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Commands
 {

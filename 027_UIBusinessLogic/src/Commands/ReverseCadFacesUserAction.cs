@@ -1,8 +1,6 @@
 using System.Threading.Tasks;
 using UI.BusinessLogic.Prompting;
-using UI.Graphics.Helpers;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Selection;
 using UI.Interfaces.Graphics;
 using UI.Localization;
 

@@ -7,7 +7,6 @@ using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
-using UI.BusinessLogic.Views.OutputListing;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Messages;
 using UI.Interfaces.Data;
 using UI.Localization;
 

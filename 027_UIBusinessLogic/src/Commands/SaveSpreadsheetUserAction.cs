@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UI.BusinessLogic.Commands.Spreadsheet;
-using UI.BusinessLogic.Framework;
 using UI.Injection;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces.Commands.Base;

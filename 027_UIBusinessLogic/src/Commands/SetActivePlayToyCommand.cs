@@ -3,7 +3,6 @@ using System.Threading;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Utils;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -2,7 +2,6 @@ using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Process;
 using GARSALIA.Core;
 using UI.Localization;
 

@@ -7,7 +7,6 @@ using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.ValidationCommand;
 
 namespace UI.BusinessLogic.Commands
 {

@@ -8,7 +8,6 @@ using GARSALIA.Data.Framework;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.ValidationCommand;
 
 namespace UI.BusinessLogic.Commands
 {

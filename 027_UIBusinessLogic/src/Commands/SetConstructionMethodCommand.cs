@@ -51,7 +51,7 @@ namespace UI.BusinessLogic.Commands
         {
             construction.Behavior.DesiredConstructionMethod = method;
             // postAfterAll is false, so each construction's change is posted as it is made.
-            PostChangesToToy(construction, postAfterAll: false);
+            PostChangesToToy(construction);
         }
 
         #endregion

@@ -4,8 +4,6 @@ using System.Threading;
 using GARSALIA.Data.Framework;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.ValidationCommand;
-using UI.BusinessLogic.Helpers.Graphics;
 using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Commands

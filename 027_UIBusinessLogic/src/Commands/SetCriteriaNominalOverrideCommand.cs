@@ -1,11 +1,7 @@
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.Utility;
-using UI.BusinessLogic.ViewModels.Toys.Tolerancing;
-using UI.BusinessLogic.ViewModels.Toys.Tolerancing.Utilities;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.FeatureToys;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Commands;

@@ -8,7 +8,6 @@ using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.ValidationCommand;
 
 namespace UI.BusinessLogic.Commands
 {

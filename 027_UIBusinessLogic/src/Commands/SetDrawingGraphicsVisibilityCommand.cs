@@ -1,6 +1,5 @@
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.PanelManagement;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Data;
 using UI.Localization;

@@ -1,5 +1,4 @@
 using GARSALIA.Data.Framework;
-using GARSALIA.GraphicsPanes.Datums;
 using System.Collections.Generic;
 using System.Threading;
 using UI.BusinessLogic.Base;

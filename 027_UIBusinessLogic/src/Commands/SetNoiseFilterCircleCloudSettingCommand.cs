@@ -1,10 +1,8 @@
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
-using GARSALIA.Data.Framework.Infrastructure;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Constructions;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Hierarchy;
 using UI.Localization;
 using UI.Settings;
 using System;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommandStrings = UI.Localization.CommandStrings;
-using UI.Interfaces.Modes;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Toys;

@@ -4,6 +4,7 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces.Data;
+using GARSALIA.Core;
 
 // ReSharper disable once CheckNamespace - It's more convenient to not have this inside of the namespace above pragma warning disable IDE0130 // Namespace does not match folder structure
 namespace UI.BusinessLogic.Commands

@@ -4,7 +4,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
 using GARSALIA.Instruments.Interface;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.FileIO;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;

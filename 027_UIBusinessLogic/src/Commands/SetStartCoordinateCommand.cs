@@ -59,12 +59,12 @@ namespace UI.BusinessLogic.Commands
             if (CanExecuteException != null)
                 throw CanExecuteException;
 
-            NVector3 endpoint1, endpoint2;
+            NVector3 endpoint1 = default, endpoint2 = default;
 
             if (toy is CylinderToy)
             {
                 Cylinder cylinder = (Cylinder)toy.GetGeometry();
-                cylinder.GetEndPoints(out endpoint1, out endpoint2);
+                cylinder.GetEndPoints(ref endpoint1, ref endpoint2);
                 cylinder.SetEndPoints(value, endpoint2);
             }
             else if (toy is LineToy)

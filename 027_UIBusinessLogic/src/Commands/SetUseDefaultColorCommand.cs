@@ -15,7 +15,7 @@ namespace UI.BusinessLogic.Commands
         {
             get
             {
-                if (!ColorableToys.Any(t => t.Locked))
+                if (!ColorableToys.Any(t => (t as Toy)?.Locked == true))
                 {
                     return null;
                 }

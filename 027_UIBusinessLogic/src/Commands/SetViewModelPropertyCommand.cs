@@ -3,6 +3,7 @@ using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces.Data;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Commands
 {

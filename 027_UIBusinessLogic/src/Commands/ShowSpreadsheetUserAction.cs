@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
-using UI.BusinessLogic.Framework;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
-using UI.Interfaces.Exceptions;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands

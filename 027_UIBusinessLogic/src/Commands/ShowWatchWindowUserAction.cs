@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using UI.BusinessLogic.Framework;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Commands.Base;

@@ -4,7 +4,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Commands.UserActions;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands;

@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using GARSALIA.Core.Fit;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Metrology.Toy_Managers;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

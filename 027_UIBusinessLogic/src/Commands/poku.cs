@@ -1,8 +1,6 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Playback;
-using GARSALIA.Data.Metrology.PlayLists;
 using GARSALIA.Data.Metrology.Play_Toys;
 using GARSALIA.Geometry;
 using GARSALIA.Instruments.PluginSupport;
@@ -13,7 +11,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.ViewModels.Reporting;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;

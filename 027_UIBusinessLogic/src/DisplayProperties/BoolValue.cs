@@ -82,7 +82,7 @@ namespace UI.BusinessLogic.DisplayProperties
         protected Func<string> _buttonLabelFunc;
         protected string _buttonLabel;
 
-        public ButtonValue(Func<string> labelFunc, Func<string> buttonLabelFunc,
+        public ButtonValue(Func<string> labelFunc = null, Func<string> buttonLabelFunc = null,
             DisplayPropertyTooltip tooltip = DisplayPropertyTooltip.None, HorizontalAlignment horizontalAlignment = HorizontalAlignment.Left) :
             base(labelFunc, tooltip)
         {

@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Enterprise.CoreLibrary.DataTypes;
-using GARSALIA.Enterprise.CoreLibrary.Extensions;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.DisplayProperties

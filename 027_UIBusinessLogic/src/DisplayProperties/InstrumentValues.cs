@@ -1,8 +1,6 @@
 using System;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Enterprise.CoreLibrary.DataTypes;
-using GARSALIA.Enterprise.CoreLibrary.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces.Data;
 

@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using UI.Extensions;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Presentation.Data;
 
 namespace UI.BusinessLogic.DisplayProperties
 {

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.DisplayProperties;
-using UI.BusinessLogic.ViewModels.DisplayProperties.Multi;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Reflection;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.DisplayProperties;
-using UI.BusinessLogic.ViewModels.DisplayProperties.Multi;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Managers;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GARSALIA.CAD.Schema.ComponentsAndStates.Primitives;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;

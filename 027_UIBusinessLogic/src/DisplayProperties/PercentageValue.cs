@@ -1,5 +1,4 @@
 #nullable enable
-using GARSALIA.Core.Extensions;
 using GARSALIA.Data.Metrology;
 
 using System;

@@ -3,7 +3,6 @@ using UI.Interfaces.Data;
 using System.Diagnostics;
 using UI.Interfaces.Commands.Base;
 using GARSALIA.Data.Metrology;
-using GARSALIA.GDT.Geometry;
 using System;
 using UI.Localization;
 

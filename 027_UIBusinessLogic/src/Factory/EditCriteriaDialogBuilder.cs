@@ -1,4 +1,3 @@
-using UI.BusinessLogic.Bindables.Components;
 namespace UI.BusinessLogic.Factory;
 
 using Helpers;
@@ -20,7 +19,7 @@ public static class EditCriteriaDialogBuilder
     {
         if (detail is GDTCriteriaDetailViewModel gdt)
         {
-            GDTViewModel gdtVm = gdt.GdtDisplayFactory.CreateGDTViewModel(facade);
+            var gdtVm = gdt.GdtDisplayFactory.CreateGDTViewModel(facade);
             return new GDTEditorViewModel(facade, gdtVm);
         }
 

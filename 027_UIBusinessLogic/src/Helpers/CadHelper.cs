@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.Helpers
                     _currHighlight.Highlighted = false;
                     // The old highlight is redrawn through the pane manager so every pane drops
                     // it, using the same layer override 999 as other highlight updates.
-                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), graphicsLayerIndexOverride: 999);
+                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
                 }
 
                 _currHighlight = selCADInfo.SubEntity;
@@ -64,7 +64,7 @@ namespace UI.BusinessLogic.Helpers
                 // the filter draws it.
                 if (targetGraphicsPane.GetObjectFilter().Contains(_currHighlight))
                 {
-                    targetGraphicsPane.UpdateGraphicsForObjects(_currHighlight.Yield(), graphicsLayerIndexOverride: 999);
+                    targetGraphicsPane.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
                 }
                 else
                 {
@@ -81,7 +81,7 @@ namespace UI.BusinessLogic.Helpers
                     return;
 
                 _currHighlight.Highlighted = false;
-                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), graphicsLayerIndexOverride: 999);
+                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
                 _currHighlight = null;
             }
         }
@@ -213,7 +213,7 @@ namespace UI.BusinessLogic.Helpers
             if (_mouseOverMarker != null)
                 removeList.Add(_mouseOverMarker);
 
-            _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(updateList, graphicsLayerIndexOverride: 999);
+            _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(updateList, updateLevel: 999);
             _facade.GraphicsPaneMgr.RemoveGraphicsForObjects(removeList);
         }
 

@@ -72,7 +72,7 @@ namespace UI.BusinessLogic.Helpers
                                 continue;
 
                             //To make sure both the physToy and the tuple contain different geom variables
-                            physToy = result.SelectionGeometry.MakeCopy().MakePhysicalToyFromGeometryBase();
+                            physToy = MetrologyBuilding.MakePhysicalToyFromGeometryBase(result.SelectionGeometry.MakeCopy());
                         }
                         else if (extractionMode == CadExtractionMode.All)
                         {
@@ -297,11 +297,11 @@ namespace UI.BusinessLogic.Helpers
 
                 if(optype == CadFaceOperation.Delete)
                 {
-                    model.theModel.DeleteFacesFromModel(msgMaps[model].ToList());
+                    model.theModel.DeleteFacesFromModel(msgMaps[model].ToList(), CancellationToken.None);
                 }
                 else
                 {
-                    model.theModel.ReverseFaceNormals(msgMaps[model].ToList());
+                    model.theModel.ReverseFaceNormals(msgMaps[model].ToList(), CancellationToken.None);
                 }
 
                 // The old graphics are removed before the toy is marked dirty, and both queues are

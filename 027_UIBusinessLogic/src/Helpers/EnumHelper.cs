@@ -11,20 +11,16 @@ using GARSALIA.Geometry;
 using GARSALIA.GDT;
 using GARSALIA.Instruments;
 using GARSALIA.GraphicsPanes;
-using GARSALIA.GraphicsPanes.Toys;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Resources;
-using UI.BusinessLogic.Profiles;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.DynamicFields;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Utilities.Dimensions;
 using UI.Data.Data;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
-using UI.Interfaces.Files;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;
 using UI.Interfaces.Reports;
@@ -33,11 +29,8 @@ using UI.Interfaces.Spreadsheet;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.SettingsModels;
-using GARSALIA.Data.Metrology.ModelPackage;
-using GARSALIA.Core.Sight.ViewModels;
 using GARSALIA.Data.Metrology.Constructions;
 using PropertyStrings = UI.Localization.PropertyStrings;
-using StandardCurve = GARSALIA.Data.Metrology.StandardCurve;
 using PresetView = GARSALIA.Graphics.PresetView;
 using PhysicalToys = UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using PlayToys = UI.BusinessLogic.ViewModels.Toys.PlayToys;
@@ -54,6 +47,15 @@ namespace UI.BusinessLogic.Helpers
     /// </summary>
     public static class EnumHelper
     {
+        /// <summary>The first attribute of the given type on the member for the value, or null.</summary>
+        public static TAttribute GetAttribute<TAttribute, TEnum>(TEnum value)
+            where TAttribute : Attribute
+            where TEnum : Enum
+        {
+            var member = typeof(TEnum).GetField(value.ToString());
+            return member == null ? null : (TAttribute)Attribute.GetCustomAttribute(member, typeof(TAttribute));
+        }
+
         /// <summary>
         /// Gets the localized string of the PageOrientation
         /// </summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
-using UI.BusinessLogic.Commands.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using GARSALIA.Core;
 using GARSALIA.Logging;
-using UI.BusinessLogic.Enumerations;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Scripting;
 using UI.BusinessLogic.ViewModels.Base;

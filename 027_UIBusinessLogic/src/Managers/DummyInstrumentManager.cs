@@ -10,9 +10,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
-using UI.Interfaces.InstrumentInterfaces.Visuals;
 using UI.Interfaces.Managers;
-using UI.Interfaces.ViewModels;
 using UI.Interfaces.Settings.Instruments;
 
 namespace UI.BusinessLogic.Managers;

@@ -248,7 +248,7 @@ namespace UI.BusinessLogic.Managers
         /// <param name="filePath"></param>
         /// <param name="parentToy"></param>
         /// <returns></returns>
-        public (Cubby newCubby, LoadFileResult result) MergeFile(string filePath, IProgressDialogStatusUpdater statusUpdater, Toy parentToy = null)
+        public (Cubby, LoadFileResult) MergeFile(string filePath, IProgressDialogStatusUpdater statusUpdater, Toy parentToy = null)
         {
             // Blocks on the load, so this method must not run on a thread whose blocking would
             // stall the load.
@@ -348,7 +348,7 @@ namespace UI.BusinessLogic.Managers
             // save still reports success.
             try
             {
-                var fi = new FileInfo(inFileName);
+                var fi = new System.IO.FileInfo(inFileName);
                 var fileSecurity = fi.GetAccessControl();
                 fileSecurity.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null),
                                                                     FileSystemRights.Read,

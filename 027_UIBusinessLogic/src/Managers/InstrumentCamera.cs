@@ -16,7 +16,6 @@ using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
 using GARSALIA.Backplane;
 using UI.Interfaces.Managers;
-using UI.Interfaces.REST;
 using UI.Injection;
 using UI.Settings;
 using UI.Settings.Base;

@@ -11,26 +11,19 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using GARSALIA.GDT;
 using GARSALIA.Instruments;
-using GARSALIA.Instruments.Plugin;
 using GARSALIA.Instruments.PluginSupport;
 using GARSALIA.Logging;
-using GARSALIA.Meshing.MeshMath;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Injection;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
-using UI.Interfaces.InstrumentPlugins;
 using UI.Interfaces.Managers;
 using UI.Settings;
 using UI.Settings.Base;
 using GARSALIA.Fitting;
-using GARSALIA.Fitting.Constraints;
 using GARSALIA.Fitting.Geometry;
-using GARSALIA.Fitting.Geometry.CoordSystem;
-using GARSALIA.Fitting.Geometry.Fit3d;
-using GARSALIA.Fitting.Geometry.Move;
 
 namespace UI.BusinessLogic.Managers
 {

@@ -3,8 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using GARSALIA.Core.Exceptions;
-using GARSALIA.Logging.Interface;
 using Prism.Commands;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Prompting;
@@ -15,7 +13,6 @@ using UI.Interfaces.Managers;
 using UI.Interfaces.Prompting;
 using UI.Injection;
 using UI.Interfaces.UI;
-using UI.Interfaces.UI.Ribbon;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;

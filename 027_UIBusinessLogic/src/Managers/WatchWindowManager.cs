@@ -7,7 +7,6 @@ using GARSALIA.Data.Metrology;
 using UI.Injection;
 using UI.Interfaces.Data;
 using UI.Interfaces.Managers;
-using UI.BusinessLogic.Data;
 using UI.BusinessLogic.ViewModels.Toys;
 
 namespace UI.BusinessLogic.Managers

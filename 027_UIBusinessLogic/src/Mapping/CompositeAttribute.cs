@@ -38,7 +38,7 @@ namespace UI.BusinessLogic.Mapping
             AddSeparatorOnTop = addSeparatorOnTop;
             // When no template is given, the template is read from the TemplateAttribute key on
             // the group's enum member. It may stay null if that member has none.
-            Template = overriddenTemplate ?? GARSALIA.Core.EnumHelper.GetAttribute<TemplateAttribute, CompositeGroup>(group)?.Key;
+            Template = overriddenTemplate ?? Helpers.EnumHelper.GetAttribute<TemplateAttribute, CompositeGroup>(group)?.Key;
             Order = order;
             Intersectable = intersectable;
         }
@@ -59,7 +59,7 @@ namespace UI.BusinessLogic.Mapping
         {
             // If the template is null, the group's template key is looked up again on every read,
             // so changing Group later also changes the template.
-            get => _template!=null? _template : GARSALIA.Core.EnumHelper.GetAttribute<TemplateAttribute, CompositeGroup>(Group)?.Key;
+            get => _template!=null? _template : Helpers.EnumHelper.GetAttribute<TemplateAttribute, CompositeGroup>(Group)?.Key;
 
             set => _template = value;
         }

@@ -19,7 +19,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.TemplatedTabs;
 using UI.Interfaces.Data;
 using UI.Injection;
 using Prism.Commands;

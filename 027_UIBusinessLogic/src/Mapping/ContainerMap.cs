@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Text;
 using GARSALIA.Core;
 using GARSALIA.Logging;
-using UI.BusinessLogic.ColumnVoyant;
 
 namespace UI.BusinessLogic.Mapping
 {

@@ -1,10 +1,7 @@
 using System;
 using System.ComponentModel;
-using GARSALIA.Backplane.Model.Dimensions;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Effects;
-using UI.BusinessLogic.ViewModels.OnDemand.Statistics;
 using UI.Interfaces.Attributes;
 
 namespace UI.BusinessLogic.Mapping
@@ -137,6 +134,9 @@ namespace UI.BusinessLogic.Mapping
 
         /// <summary>Whether the property can be picked in a selection.</summary>
         public bool AvailableForSelection { get; set; }
+
+        /// <summary>Event types published when the property's value changes.</summary>
+        public Type[] GenerateEvents { get; set; }
     }
 
 }

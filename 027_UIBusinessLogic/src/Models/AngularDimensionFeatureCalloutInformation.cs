@@ -4,7 +4,6 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Graphics.Helpers;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces;

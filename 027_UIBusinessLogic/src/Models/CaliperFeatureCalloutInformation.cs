@@ -4,7 +4,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Fitting.FeatureFitting;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces;
 using UI.Interfaces.Data;

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Media.Media3D;
 using UI.Interfaces;
 using GARSALIA.Core;
-using GARSALIA.Core.MathLibrary.Mesh;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;

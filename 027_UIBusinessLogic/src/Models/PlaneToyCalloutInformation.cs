@@ -1,7 +1,6 @@
 using GARSALIA.Core;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.GraphicsManipulation;
 using UI.Interfaces;
 
 namespace UI.BusinessLogic.Models

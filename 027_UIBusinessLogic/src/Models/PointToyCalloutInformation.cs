@@ -3,7 +3,6 @@ using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using GARSALIA.Data.Metrology;
 using System.Collections.Generic;
 using System.Linq;
-using UI.BusinessLogic.GraphicsManipulation;
 using UI.Interfaces;
 
 namespace UI.BusinessLogic.Models

@@ -1,24 +1,19 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Instruments;
-using GARSALIA.Instruments.Interface.Interfaces;
 using GARSALIA.Data.Metrology;
 using System.Collections.Generic;
 using System.Composition;
 using System.Windows.Input;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.InstrumentsAndMeasurement;
-using UI.BusinessLogic.ViewModels.PerformanceAnalyzer;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using UI.BusinessLogic.ViewModels.Transformations;
 using UI.Interfaces;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Settings.Instruments;
 using UI.Injection;
-using UI.BusinessLogic.GraphicsManipulation;
 
 namespace UI.BusinessLogic.Models
 {

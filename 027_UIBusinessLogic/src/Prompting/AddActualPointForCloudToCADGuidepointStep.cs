@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.CadComparison;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Prompting;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.CAD;
-using GARSALIA.Data.Metrology.CadComparison;
 using GARSALIA.Graphics;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;

@@ -90,7 +90,7 @@ namespace UI.BusinessLogic.Prompting {
       var toy = ((IToyViewModel)selectedObjects[0]).GetToy();
 
       // Waits for the callout to be added before the prompt repeats.
-      new AddCalloutCommand(Facade, toy.YieldList(), pane.GraphicSettings, pickedPoint, CalloutGroup.Toy).Run().Wait();
+      new AddCalloutCommand(Facade, toy.YieldList(), (GraphicSettings)pane.GraphicSettings, pickedPoint, CalloutGroup.Toy).Run().Wait();
 
       return null;
     }

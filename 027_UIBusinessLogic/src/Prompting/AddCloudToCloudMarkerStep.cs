@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.CadComparison;
 using GARSALIA.Fitting;
 using GARSALIA.Graphics;
 using UI.Interfaces.Data;
@@ -30,6 +29,18 @@ namespace UI.BusinessLogic.Prompting
         /// </summary>
         private readonly Func<List<BestFitPoint>> _resultGuidePoints;
         private bool _pointHasBeenSelected;
+
+        /// <summary>
+        /// The prompt names the cloud of the active pane and the number of the next point to pick.
+        /// </summary>
+        public AddCloudToCloudMarkerStep(IFacade facade, ICloudToCloudViewModel viewModel, Func<List<BestFitPoint>> resultGuidePoints)
+            : base(facade, () => viewModel.FirstPaneActive
+                ? string.Format(PromptingStrings.PickFixedCloudAlignmentPointNPrompt, viewModel.FixedCloudSelectedPoints.Count + 1)
+                : string.Format(PromptingStrings.PickMovingCloudAlignmentPointNPrompt, viewModel.MovingCloudSelectedPoints.Count + 1))
+        {
+            _viewModel = viewModel;
+            _resultGuidePoints = resultGuidePoints;
+        }
 
         protected override IPromptStep OnMakeCopy()
         {

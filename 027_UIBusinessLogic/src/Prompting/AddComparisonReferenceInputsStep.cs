@@ -114,7 +114,7 @@ namespace UI.BusinessLogic.Prompting
                 {
                     // setAsCounterpart is false, so the new CAD toy is only moved into the bucket
                     // and not tied back to the faces.
-                    var createCadCommand = new CreateCadToyFromFacesCommand(Facade, cadSelections.Select(c => c.ComponentInfo), setAsCounterpart: false);
+                    var createCadCommand = new CreateCadToyFromFacesCommand(Facade, cadSelections.Select(c => c.ComponentInfo), hideOriginCadToys: false);
                     createCadCommand.Run().Wait();
 
                     // Only the first new cubby is moved, which assumes the command yields one

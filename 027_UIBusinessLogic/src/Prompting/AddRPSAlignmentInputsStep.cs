@@ -13,6 +13,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Prompting;
 
@@ -193,7 +194,7 @@ public class AddRPSAlignmentInputsStep : SelectionStep
     {
         // A selection that already holds a target is ignored, so a double click does not add a
         // second input.
-        if (selection.ContainsTarget())
+        if (Facade.CadHelper.ContainsTarget(selection))
         {
             return null;
         }

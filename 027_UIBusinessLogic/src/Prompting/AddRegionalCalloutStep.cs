@@ -110,7 +110,7 @@ namespace UI.BusinessLogic.Prompting {
             return null;
         }
       }
-      return new AddRegionalCalloutCommand(Facade, toy.YieldList(), selectedPoint.YieldList(), forDrawing ? null : _paneVmFunc().GraphicSettings, CalloutGroup?.Toy);
+      return new AddRegionalCalloutCommand(Facade, toy.YieldList(), selectedPoint.YieldList(), forDrawing ? null : (GraphicSettings)_paneVmFunc().GraphicSettings, CalloutGroup?.Toy);
     }
   }
 }

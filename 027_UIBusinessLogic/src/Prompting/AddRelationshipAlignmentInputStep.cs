@@ -11,6 +11,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Prompting;
 

@@ -20,7 +20,7 @@ public class AddToConstructionInputBucketStep : AddToInputBucketStepBase
     private readonly List<Construction> _constructions;
 
     public AddToConstructionInputBucketStep(IFacade facade, List<Construction> constructions)
-        : base(facade, () => constructions.Select(c => c.GetInputBucket()).ToList(), () => PromptingStrings.SelectInputsToAddPrompt)
+        : base(facade, () => constructions.Select(c => (Toy)c.GetInputBucket()).ToList(), () => PromptingStrings.SelectInputsToAddPrompt)
     {
         _constructions = constructions;
     }

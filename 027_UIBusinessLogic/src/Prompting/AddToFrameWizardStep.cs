@@ -13,6 +13,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
 using GARSALIA.Graphics;
+using UI.Interfaces.Graphics;
 
 namespace UI.BusinessLogic.Prompting
 {
@@ -189,7 +190,8 @@ namespace UI.BusinessLogic.Prompting
                     var command =
                         new CreateConstructionFromPhysicalToyExtractCommand(Facade, 
                             cadSelection.YieldList(),
-                            Facade.Building.DataNode);
+                            Facade.Building.DataNode,
+                            CadExtractionMode.PrimitiveGeometry);
 
                     // The construction must exist before its nominal and actual can be wrapped, so
                     // the command runs synchronously first.

@@ -1,7 +1,5 @@
 using System;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Conditions;
-using GARSALIA.Data.Framework.Conditions.Operators;
 using GARSALIA.Data.Metrology;
 
 namespace UI.BusinessLogic.Prompting

@@ -15,6 +15,7 @@ using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;
 using UI.Interfaces.PopupViews;
 using UI.Interfaces.Prompting;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Prompting;
 

@@ -3,7 +3,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using System.Collections.Generic;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Managers;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;

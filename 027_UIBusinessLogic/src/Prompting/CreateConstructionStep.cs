@@ -9,7 +9,6 @@ using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Prompting.Steps;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Injection;
-using UI.Interfaces.Commands.Data;
 using UI.Interfaces.Data;
 using UI.Interfaces.Managers;
 using UI.Interfaces.Prompting;

@@ -10,16 +10,11 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.Messages;
-using UI.BusinessLogic.Sections.ControlPanel.ViewModels;
-using UI.BusinessLogic.Sections.ControlPanel.ViewModels.AttachedItemProviders;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Services;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Prompting

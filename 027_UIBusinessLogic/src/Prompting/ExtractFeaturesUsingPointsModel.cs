@@ -8,8 +8,6 @@ using GARSALIA.Geometry;
 using GARSALIA.GraphicsPanes;
 using Prism.Events;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.Messages;
-using UI.BusinessLogic.Sections.Graphics;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
@@ -17,7 +15,6 @@ using UI.Injection;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Logging;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Prompting;

@@ -132,7 +132,7 @@ namespace UI.BusinessLogic.Prompting
 						cmd = new DeleteCadFacesCommand(Facade, selectedObjects.Cast<CadComponentSelection>().Select(c => c.ComponentInfo), selectedObjects.Cast<CadComponentSelection>().Select(c => (CADToy) c.Toy).ToList());
 						break;
 					case CadFaceOperation.Copy:
-						cmd = new CreateCadToyFromFacesCommand(Facade, selectedObjects.Cast<CadComponentSelection>().Select(c => c.ComponentInfo), setAsCounterpart: true);
+						cmd = new CreateCadToyFromFacesCommand(Facade, selectedObjects.Cast<CadComponentSelection>().Select(c => c.ComponentInfo), hideOriginCadToys: true);
 						break;
 					case CadFaceOperation.ExtractConstruction:
 						cmd = new CreateConstructionFromPhysicalToyExtractCommand(Facade,

@@ -118,7 +118,7 @@ public partial class MakeOffsetPointFromSelectionStep : SelectionStep
         {
             return false;
         }
-        if (_vm.OffsetDirectionMode == PipelineSolution.BestFitPointOCVM.DirectionMode.BasedOnItem)
+        if (_vm.OffsetDirectionMode == CreateOffsetPointsViewModel.OffsetDirectionModes.FromSelection)
         {
             return toy is IDirection g && g.GetDirection().IsValid();
         }
@@ -154,7 +154,7 @@ public partial class MakeOffsetPointFromSelectionStep : SelectionStep
         {
             return false;
         }
-        if (_vm.OffsetDirectionMode == PipelineSolution.BestFitPointOCVM.DirectionMode.BasedOnItem)
+        if (_vm.OffsetDirectionMode == CreateOffsetPointsViewModel.OffsetDirectionModes.FromSelection)
         {
             return info is IDirection g && g.GetDirection().IsValid();
         }
@@ -176,6 +176,32 @@ public partial class MakeOffsetPointFromSelectionStep : SelectionStep
     protected override void OnMouseLeave(CadComponentSelection cadInfo)
     {
         UpdateOffsetPreviewPoint(null, string.Empty);
+    }
+
+    /// <summary>
+    /// Moves the preview point to the item's point offset by the signed distance along the chosen
+    /// direction and shows the item's name; a null item hides the preview.
+    /// </summary>
+    private void UpdateOffsetPreviewPoint(PhysicalToy toy, string name)
+    {
+        _vm.HighlightedToyName = name;
+        if (toy is not IPointReducible reducible)
+        {
+            TargetedGraphicsPaneViewModel.GraphicsPane.RemoveGraphicsForObjects(_offsetPreviewPointVm.Yield());
+            return;
+        }
+
+        var frame = Facade.Building.Converter.WorkingFrame;
+        var dir = _vm.OffsetDirectionMode switch
+        {
+            CreateOffsetPointsViewModel.OffsetDirectionModes.AlongX => frame.GetXAxis(),
+            CreateOffsetPointsViewModel.OffsetDirectionModes.AlongY => frame.GetYAxis(),
+            CreateOffsetPointsViewModel.OffsetDirectionModes.AlongZ => frame.GetZAxis(),
+            _ => toy is IDirection d ? d.GetDirection() : NVector3.Invalid,
+        };
+        var pt = reducible.GetReduciblePoint();
+        _previewPoint.Point = dir.IsValid() ? pt + dir * _vm.SignedOffsetDistanceInBuilding : pt;
+        TargetedGraphicsPaneViewModel.GraphicsPane.UpdateGraphicsForObjects(_offsetPreviewPointVm.Yield());
     }
 
     protected override IEnumerable<IPromptStep> OnSelected(List<object> selectedObjects, SelectionSource selectionSource)

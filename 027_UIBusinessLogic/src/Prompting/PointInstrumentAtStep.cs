@@ -39,6 +39,23 @@ namespace UI.BusinessLogic.Prompting
             return new PointInstrumentAtStep(Facade, _inst, _point);
         }
 
+        /// <summary>
+        /// Drives the instrument at the point of the picked CAD spot or point-like item; nothing
+        /// happens without a live instrument or a point.
+        /// </summary>
+        public static void Point(object selObj, Instrument inst, IFacade facade, ILiveInstrument liveInstrument)
+        {
+            var point = selObj switch
+            {
+                CadComponentSelection cad => cad.ComponentInfo.SelectedPointOnModel,
+                IToyViewModel tvm when tvm.GetToy() is IPointReducible reducible => reducible.GetReduciblePoint(),
+                _ => NVector3.Invalid,
+            };
+            if (liveInstrument == null || !point.IsValid())
+                return;
+            new Commands.PointInstrumentCommand(facade, inst, point).Run().Wait();
+        }
+
         public override SelectionManager.SelectionModes AllowedSelectionModes
         {
             get

@@ -8,8 +8,6 @@ using GARSALIA.Core;
 using GARSALIA.Graphics;
 using GARSALIA.Logging;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Extensions;
-using UI.BusinessLogic.Factories;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;

@@ -65,15 +65,15 @@ namespace UI.BusinessLogic.Prompting
 
             // We're only interested in what is actually being 
 			// measured when it comes to inputs.  
-            if (buckets.IsCounterpartOrCandidateAlreadyInBuckets(toy))
+            if (AmbiguityResolver.IsCounterpartOrCandidateAlreadyInBuckets(buckets, toy))
                 return false;
 
             var toySelBuckets = actualFeatures.Select(f => f.GetInputBucket()).Select(DimensionBucketStateHelper.WhatFeaturesAreValid).ToList();
 
             // hasPts and hasDir hold only when every dimension's bucket state agrees; otherwise
             // they are false.
-            var hasPts = toySelBuckets.Define(state => state.hasPts, false);
-            var hasDir = toySelBuckets.Define(state => state.hasDir, false);
+            var hasPts = toySelBuckets.Define(state => state.hasValidConstructions, false);
+            var hasDir = toySelBuckets.Define(state => state.hasValidRealThings, false);
 
             if (hasPts)
             {

@@ -91,7 +91,7 @@ namespace UI.BusinessLogic.Prompting
 
                 var toys = new List<InputBucket>(2) {nominalBucket, actualBucket};
 
-                if (toys.IsCounterpartOrCandidateAlreadyInBuckets(toy))
+                if (AmbiguityResolver.IsCounterpartOrCandidateAlreadyInBuckets(toys, toy))
                     return false;
             }
             

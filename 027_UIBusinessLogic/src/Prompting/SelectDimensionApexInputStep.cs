@@ -45,8 +45,8 @@ namespace UI.BusinessLogic.Prompting
       if (AmbiguityResolver.IsCounterpartOrCandidateAlreadyInBuckets(buckets, toy)) return false;
       // The bucket states decide whether constructions, outputs, or both can still be connected.
       var states = buckets.Select(DimensionBucketStateHelper.WhatFeaturesAreValid).ToList();
-      var thereAreAnyBucketsForConstructions = states.Define(state => state.CanConstructionsBeConnected, false);
-      var thereAreAnyBucketsForOutputs = states.Define(state => state.CanOutputsBeConnected, false);
+      var thereAreAnyBucketsForConstructions = states.Define(state => state.hasValidConstructions, false);
+      var thereAreAnyBucketsForOutputs = states.Define(state => state.hasValidRealThings, false);
       if (thereAreAnyBucketsForConstructions)
       {
         // A construction is judged by the toy its behavior would make, so a construction that has

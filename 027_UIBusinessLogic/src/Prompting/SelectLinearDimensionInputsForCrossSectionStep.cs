@@ -9,7 +9,6 @@ using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Exceptions;
 using UI.BusinessLogic.Managers;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;

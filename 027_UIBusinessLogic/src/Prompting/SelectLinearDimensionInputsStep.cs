@@ -79,8 +79,8 @@ namespace UI.BusinessLogic.Prompting
             var bucketStates = buckets.Select(DimensionBucketStateHelper.WhatFeaturesAreValid).ToList();
 
             // Which end is being filled is read from the bucket states, not from _firstEnd.
-            var bucketHasInputOne = bucketStates.Define(state => state.inputOne, false);
-            var bucketHasInputTwo = bucketStates.Define(state => state.inputTwo, false);
+            var bucketHasInputOne = bucketStates.Define(state => state.hasValidConstructions, false);
+            var bucketHasInputTwo = bucketStates.Define(state => state.hasValidRealThings, false);
 
             if (bucketHasInputOne)
             {

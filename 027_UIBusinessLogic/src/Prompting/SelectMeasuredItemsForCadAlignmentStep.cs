@@ -6,7 +6,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Compound;
 using UI.BusinessLogic.Managers;
 using UI.Interfaces;
 using UI.Interfaces.Data;

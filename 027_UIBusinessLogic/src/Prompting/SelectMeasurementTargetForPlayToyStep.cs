@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Compound;
 using UI.BusinessLogic.Managers;
 using UI.Interfaces;
 using UI.Interfaces.Data;

@@ -4,11 +4,9 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using GARSALIA.Data.Framework;
-using GARSALIA.Graphics.Mathematics;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.Services;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;
@@ -115,7 +113,7 @@ public class SelectQuickAlignmentInputStep : SelectionStep
         var cadSelection = (ICadComponentSelection)selectedObjects[0];
 
         // Skipped in unit tests, where the selection may already contain a target.
-        if (!Globals.InUnitTest && cadSelection.ContainsTarget())
+        if (!Globals.InUnitTest && Facade.CadHelper.ContainsTarget(cadSelection))
         {
             return null; // In case of Double click
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI.Interfaces.Data;
-using UI.Interfaces.Frameworks;
 using UI.Interfaces.Managers;
 using UI.Interfaces.Prompting;
 using GARSALIA.Data.Framework;

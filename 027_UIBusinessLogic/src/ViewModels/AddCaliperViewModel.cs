@@ -10,7 +10,6 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.UI;
 using UI.Localization;
-using UI.Resources;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Framework;
 using GARSALIA.Core;
@@ -38,7 +37,7 @@ namespace UI.BusinessLogic.ViewModels
                         new AddCaliperCommand(Facade, Facade.UIContext?.GetToy ()?.GetFirstHolderOfMe()), _holder),
                 new ShowToyPropertiesStep(Facade,
                         ()=> _holder.Toy.YieldList()),
-                new AddCaliperNominalLocationStep(Facade, _holder, delayStart: true)
+                new AddCaliperNominalLocationStep(Facade, _holder, firstPad: true)
             }, () => XamlStrings.AddCaliperUserAction_MenuTitle_Create_Caliper);
             // Closing is tied to the workflow end, so finishing or leaving the prompt also closes
             // this window.

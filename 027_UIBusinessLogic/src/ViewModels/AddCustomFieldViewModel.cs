@@ -9,14 +9,11 @@ using UI.Injection;
 using UI.Interfaces.Reports;
 using UI.Interfaces.UI;
 using UI.Localization;
-using UI.Resources;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using GARSALIA.Group;
 using System;
 using GARSALIA.Data.Framework;
-using UI.BusinessLogic.Results;
 using GARSALIA.Data.Metrology;
 
 namespace UI.BusinessLogic.ViewModels

@@ -52,7 +52,7 @@ namespace UI.BusinessLogic.ViewModels
             {
                 if (_rename == null) {
                     // An empty pattern counts as invalid.
-                    _rename = new TextValue(() => _facade, () => Strings.Format_For_Rename, validIfEmpty: false) {
+                    _rename = new TextValue(() => _facade, () => Strings.Format_For_Rename) {
                         DataSource = () => _renameFormat,
                         ValidChange = input => {
                             // Validation stores the outcome in ValidRename as a side effect, so

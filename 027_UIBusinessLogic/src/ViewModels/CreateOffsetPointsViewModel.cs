@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Input;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Instruments.Interface.PhywareCapable;
 using Prism.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;

@@ -37,10 +37,11 @@ namespace UI.BusinessLogic.ViewModels
             };
             // Every keystroke updates the pending value and re-evaluates whether Accept is
             // allowed.
-            Value.OnTextChanged = currString =>
+            Value.ValidChange = currString =>
             {
                 _currentValue = currString;
                 Accept.RaiseCanExecuteChanged();
+                return null;
             };
         }
 

@@ -6,7 +6,6 @@ using GARSALIA.Data.Metrology.Physical_Toys;
 using PropertyStrings = UI.Localization.PropertyStrings;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.Interfaces.Behavior;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Settings.Base;

@@ -139,7 +139,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         if (!isLicensed)
         {
             var disconnectCommand = new DisconnectInstrumentCommand(Facade,
-                InstrumentToy.YieldList(), hardDisconnect: true);
+                InstrumentToy.YieldList(), connectionUnexpectedlyTerminated: true);
             disconnectCommand.Run();
         }
     }
@@ -185,7 +185,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                     //perform the action prior to sending it to the instrument. The instrument will have no known about changes that are necessary.
                     //updating the instrument action prior to updating the instrument will cause a need to sync when the sync for the actions occurs. 
                     //this will cause the action profiles to have a cloned copy of the instrumentaction object
-                    LiveInstrument.UpdateApplyUiWithOkButton(pak.contents, creatingNewProfile:false);
+                    LiveInstrument.UpdateApplyUiWithOkButton(pak.contents, closedWithOK: false);
                 });
             applyUiWithOKButtonViewModel.ShowAndForget();
         };
@@ -464,6 +464,11 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     public NTransform ProbingCameraTransform => LiveInstrument.ProbingCameraTransform;
 
     public NTransform ScanningCameraTransform => LiveInstrument.ScanningCameraTransform;
+
+    /// <summary>
+    /// Maps a point from measurement (world) coordinates into the instrument's machine frame.
+    /// </summary>
+    public NVector3 MapMeasToMach(NVector3 pointInWorld) => InstrumentToy.MapPointToInstrumentCoordinates(pointInWorld);
     
     public double CurrentRadialOffset => RadialOffset;
     
@@ -1261,7 +1266,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     private void OnConnectionUnexpectedlyTerminated()
     {
         var disconnectCommand =
-            new DisconnectInstrumentCommand(Facade, InstrumentToy.YieldList(), hardDisconnect:true);
+            new DisconnectInstrumentCommand(Facade, InstrumentToy.YieldList(), connectionUnexpectedlyTerminated: true);
         disconnectCommand.Run();
     }
 
@@ -1552,8 +1557,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                 if (t != null)
                 {
                     var remeasureCommand =
-                        new RemeasureCommand(Facade, ((Toy)t).YieldList(), true, false,
-                            canExecute: true);
+                        new RemeasureCommand(Facade, ((Toy)t).YieldList(), true, false);
                     remeasureCommand.Run().Wait();
                 }
                 break;
@@ -1615,11 +1619,11 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     }
 
     /// <summary>
-    /// Any point-scan signal other than BEGIN returns the mode to Probe.
+    /// Any point-scan signal other than ScanStarted returns the mode to Probe.
     /// </summary>
     private void OnInstPakPointScan()
     {
-        if (LiveInstrument.LastPointScanSignal == InstPakPointScanSignal.Signal.BEGIN)
+        if (LiveInstrument.LastPointScanSignal == InstPakPointScanSignal.Signal.ScanStarted)
             MeasureMode = InstrumentMeasurementType.PointScan;
         else
         {

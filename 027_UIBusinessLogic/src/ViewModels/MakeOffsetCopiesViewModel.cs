@@ -202,11 +202,11 @@ namespace UI.BusinessLogic.ViewModels
                            {
                                var makeOffsetCopiesCommand = new MakeOffsetCopiesCommand(
                                    facade: Facade,
-                                   prototypeToy: _prototypeToy,
-                                   settings: OffsetSettings,
-                                   prototypeIsTheFirstCopy: _prototypeIsTheFirstCopy,
-                                   destinationParent: null,
-                                   destinationParentCubby: _destinationParentCubby
+                                   toyToCopy: _prototypeToy,
+                                   copySettings: OffsetSettings,
+                                   treatToyAsFirstCopy: _prototypeIsTheFirstCopy,
+                                   newgroupName: null,
+                                   destinationCubby: _destinationParentCubby
                                );
                                await makeOffsetCopiesCommand.Run();
                                ForceClose();

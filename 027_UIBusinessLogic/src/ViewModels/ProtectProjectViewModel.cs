@@ -101,8 +101,8 @@ namespace UI.BusinessLogic.ViewModels
         {
             get { return _apply ?? (_apply = new AsyncDelegateCommand(async _ =>
                            {
-                               var command = new SetPasswordProtectionCommand(Facade, _passGuard, userResponse: null, 
-                                                   newPassword: _password, settings: _settings, new FunctionGuardSettings {HideToyLockControls = HideLockControls});
+                               var command = new SetPasswordProtectionCommand(Facade, _passGuard, null, 
+                                                   _password, _settings, new FunctionGuardSettings {HideToyLockControls = HideLockControls});
                                await command.Run();
                                ForceClose();
                            }, 

@@ -12,7 +12,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.Workers;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;
@@ -207,7 +206,7 @@ namespace UI.BusinessLogic.ViewModels
         {
             get
             {
-                _scaleFactorDisplay ??= new UnitlessValue(() => Facade, () => PropertyStrings.Calculated_Scale, canEditYourOwn: true)
+                _scaleFactorDisplay ??= new UnitlessValue(() => Facade, () => PropertyStrings.Calculated_Scale)
                 {
                     DataSource = CalculateScaleFactor,
                 };
@@ -219,7 +218,7 @@ namespace UI.BusinessLogic.ViewModels
         {
             get
             {
-                _selectedMaterialCTE ??= new UnitlessValue(() => Facade, () => Strings.Cte_, canEditYourOwn: false, numOfPlaces: 8)
+                _selectedMaterialCTE ??= new UnitlessValue(() => Facade, () => Strings.Cte_, lengthPrecision: 8)
                 {
                     EnabledCheck = () => _selectedMaterial == Materials.Custom,
                     DataSource = () =>

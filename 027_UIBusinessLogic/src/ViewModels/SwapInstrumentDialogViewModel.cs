@@ -8,7 +8,6 @@ using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModelsData;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels

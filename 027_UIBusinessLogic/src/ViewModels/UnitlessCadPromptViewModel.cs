@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Prism.Commands;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModelsData;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels;

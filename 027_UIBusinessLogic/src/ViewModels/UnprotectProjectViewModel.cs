@@ -82,7 +82,7 @@ public class UnprotectProjectViewModel : ViewBoss
         {
             // Passing null as the new password is what removes the protection; the current
             // password is passed so the command can act on it.
-            var c = new SetPasswordProtectionCommand(Facade, _passGuard, _currentPassword, null, _settings);
+            var c = new SetPasswordProtectionCommand(Facade, _passGuard, _currentPassword, null, _settings, null);
             await c.Run();
             // The dialog closes only after the command finishes; if Run throws, the window stays
             // open.

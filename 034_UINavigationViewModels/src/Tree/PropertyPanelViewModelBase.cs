@@ -401,7 +401,7 @@ namespace UI.Navigation.ViewModels.Tree
 
         #region Disposable
 
-        public enum Events { Disposed, ItemsChanged }
+        public enum Events { Disposed, ItemsChanged, Loaded = ItemsChanged, OnModelChanged = ItemsChanged }
 
         public bool IsDisposed => _disposed;
 

@@ -13,7 +13,6 @@ using UI.Injection;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;
 using UI.Interfaces.UI;
-using UI.Interfaces.UI.Shared;
 using UI.WpfCore.Views;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
 
@@ -63,8 +62,8 @@ namespace UI.Graphics3D.Views
 			{
 				OnCalloutsAdded(callouts);
 			}
-			_calloutsAddedToken = gfxSettings.EventManager.Register(CalloutEvents.Added, OnCalloutsAdded);
-			_calloutsRemovedToken = gfxSettings.EventManager.Register(CalloutEvents.WillRemove, OnWillRemoveCallouts);
+			_calloutsAddedToken = gfxSettings.EventManager.Register(CalloutEvents.CalloutsAdded, OnCalloutsAdded);
+			_calloutsRemovedToken = gfxSettings.EventManager.Register(CalloutEvents.CalloutsWillBeRemoved, OnWillRemoveCallouts);
 			_settingsWillChangeToken = _paneVm.EventManager.Register(GraphicsPaneEvent.GraphicSettingsWillChange, OnGraphicSettingsWillChange);
 		}
 

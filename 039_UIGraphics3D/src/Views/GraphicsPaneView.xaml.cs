@@ -32,6 +32,7 @@ using UI.Settings;
 using UI.Settings.Base;
 using UI.WpfCore.Controls;
 using Key = UI.Interfaces.UI.Key;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 using MouseButton = System.Windows.Input.MouseButton;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
 
@@ -133,7 +134,7 @@ namespace UI.Graphics3D.Views
                                                                                        }));
                 UpdateCursor();
 
-                _contextMenuToken = _vm.EventManager.Register(GraphicsPaneEvent.OnRightMouse,
+                _contextMenuToken = _vm.EventManager.Register(GraphicsPaneEvent.RightClick,
                                                               ShowContextMenu);
 
                 SizeChanged += Container_OnSizeChanged;
@@ -203,7 +204,7 @@ namespace UI.Graphics3D.Views
                                                                                         List<IUserAction> ambiguousUa = new List<IUserAction>();
                                                                                         List<ICubbyViewModel> vms = _vm.Facade.ViewModelManager.ViewModelForCubby(tm.GetToy().GetFirstHolderOfMe()).YieldList();
                                                                                         // Get User Actions
-                                                                                        ambiguousUa.AddRange(vms.GetDistinctUserActionsFor());
+                                                                                        ambiguousUa.AddRange(UserAction.GetDistinctUserActionsFor(vms, true));
 
                                                                                         // Creates the parent menu item and adds it to the root context menu
                                                                                         MenuItem subMenu = new MenuItem
@@ -238,9 +239,9 @@ namespace UI.Graphics3D.Views
                                                                                                 ambiguousUa.Add(ua);
                                                                                             }
 
-                                                                                            ambiguousUa.SetContextOnUserActions(_vm.Facade.ViewModelManager.ViewModelForCubby(tm.GetToy().GetFirstHolderOfMe()).YieldList());
+                                                                                            ContextMenuHelper.SetContextOnUserActions(ambiguousUa, _vm.Facade.ViewModelManager.ViewModelForCubby(tm.GetToy().GetFirstHolderOfMe()).YieldList());
 
-                                                                                            ambiguousUa.PopulateMenuItems(subMenu, _vm, tm);
+                                                                                            ContextMenuHelper.PopulateMenuItems(ambiguousUa, subMenu, _vm, tm);
                                                                                         }
                                                                                     }
 
@@ -250,7 +251,7 @@ namespace UI.Graphics3D.Views
                                                                                 }
                                                                                 else
                                                                                 {
-                                                                                    userActions.AddRange(context.YieldList().GetDistinctUserActionsFor());
+                                                                                    userActions.AddRange(UserAction.GetDistinctUserActionsFor(context.YieldList(), true));
 
                                                                                     // Adds the Find In Tree Option
                                                                                     userActions.Add(new FindInTreeUserAction(_vm.Facade, context));
@@ -273,15 +274,15 @@ namespace UI.Graphics3D.Views
                                                                                     }
 
                                                                                     // Set the context for the user actions
-                                                                                    userActions.SetContextOnUserActions(context.YieldList());
+                                                                                    ContextMenuHelper.SetContextOnUserActions(userActions, context.YieldList());
 
-                                                                                    showContextMenu = userActions.PopulateMenuItems(Container.ContextMenu,
+                                                                                    showContextMenu = ContextMenuHelper.PopulateMenuItems(userActions, Container.ContextMenu,
                                                                                                                                     _vm);
                                                                                 }
                                                                             }
                                                                             else
                                                                             {
-                                                                                userActions.AddRange(_vm.Facade.SelectionManager.SelectedCubbyViewModels.GetDistinctUserActionsFor());
+                                                                                userActions.AddRange(UserAction.GetDistinctUserActionsFor(_vm.Facade.SelectionManager.SelectedCubbyViewModels, true));
 
                                                                                 // The callout action is offered for a selection only
                                                                                 // when every selected object can take a callout; one
@@ -300,7 +301,7 @@ namespace UI.Graphics3D.Views
                                                                                     userActions.Add(ua);
                                                                                 }
 
-                                                                                showContextMenu = userActions.PopulateMenuItems(Container.ContextMenu, _vm);
+                                                                                showContextMenu = ContextMenuHelper.PopulateMenuItems(userActions, Container.ContextMenu, _vm);
                                                                             }
 
                                                                             if (showContextMenu)
@@ -326,7 +327,7 @@ namespace UI.Graphics3D.Views
             _vm.Facade.SelectionManager.Context = null;
             // Menu items own user actions that must be disposed once the menu closes, since a new
             // set is built on every right click.
-            Container.ContextMenu.DisposeUserItemsInMenu();
+            ContextMenuHelper.DisposeUserItemsInMenu(Container.ContextMenu);
         }
 
         public System.Windows.Controls.Border AttachPoint => Container;

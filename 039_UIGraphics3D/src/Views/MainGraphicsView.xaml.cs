@@ -12,9 +12,7 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.GraphicsPanes;
 using GARSALIA.Instruments;
-using GARSALIA.Instruments.Live;
 using UI.BusinessLogic;
-using UI.BusinessLogic.Graphics.Annotations;
 using UI.BusinessLogic.ViewModels;
 using UI.Data.Data;
 using UI.Graphics3D.ViewModels;
@@ -24,16 +22,15 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Injection;
 using UI.Instruments.Views;
-using UI.Metrology.Pane;
 using UI.Settings;
 using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
-using UI.BusinessLogic.TwoWayCoupling;
-using UI.BusinessLogic.ViewModels.History;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.RunThread;
-using UI.BusinessLogic.Commands.Measurement;
 using GARSALIA.Data.Metrology;
+using UI.BusinessLogic.Commands.UserActions;
+using UI.BusinessLogic.Managers;
+using UI.Interfaces.Reports;
+using DragEventArgs = System.Windows.DragEventArgs;
 
 namespace UI.Graphics3D.Views
 {
@@ -110,6 +107,42 @@ namespace UI.Graphics3D.Views
         private void ResetDropBorder()
         {
             DropBorder.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Dropped files are imported. A dropped measurement target is measured again, a cross
+        /// section opens its (first) cut view, a drawing opens in the editor, and reports, watch
+        /// windows and criteria windows are shown by their show actions.
+        /// </summary>
+        private void InnerDropLogic(DragEventArgs e)
+        {
+            IFacade facade = ViewModel.Facade;
+            switch (ValidDrop(e))
+            {
+                case IDataObject data:
+                    ((GraphicsPaneViewModel)ViewModel.GraphicsPaneViewModel).OnGraphicsPaneFilesDropped((string[])data.GetData(DataFormats.FileDrop));
+                    break;
+                case CrossSectionAnalysis analysis when analysis.GetSectionCutsOrdered().FirstOrDefault() is { } firstCut:
+                    CrossSectionCutViewsManager.AddNewCutView(firstCut);
+                    break;
+                case CrossSectionCutToy cut:
+                    CrossSectionCutViewsManager.AddNewCutView(cut);
+                    break;
+                case DrawingToy drawing:
+                    Injector.GetInstance<IDrawingManager>().ShowEditor(drawing);
+                    break;
+                case Toy toy and not CrossSectionAnalysis:
+                    UserAction action = toy switch
+                    {
+                        IMeasurementTarget => new RemeasureUserAction(facade),
+                        ReportToy => new ShowReportUserAction(facade),
+                        WatchWindowToy => new ShowWatchWindowUserAction(facade),
+                        _ => new ShowCriteriaWindowUserAction(facade)
+                    };
+                    action.OverrideSelection = facade.ViewModelManager.ViewModelForCubby(toy.GetFirstHolderOfMe()).YieldList();
+                    action.Execute(null);
+                    break;
+            }
         }
 
         /// <summary>

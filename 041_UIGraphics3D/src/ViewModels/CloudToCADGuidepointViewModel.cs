@@ -200,6 +200,26 @@ namespace UI.Graphics3D.ViewModels
             return markerToUpdate;
         }
 
+        /// <summary>
+        /// Each pane shows its own toys, this view model (for the picked markers) and its hover marker.
+        /// </summary>
+        private void CreateViewFilters()
+        {
+            List<object> Filter(IEnumerable<Toy> toys, LocationMarker hover) =>
+                toys.Select(t => (object)Facade.ViewModelManager.ViewModelForToy(t)).Where(v => v != null).Append(this).Append(hover).ToList();
+            _referenceViewFilter = Filter(References, ReferenceHoverMarker);
+            _actualViewFilter = Filter(Actuals, ActualHoverMarker);
+        }
+
+        /// <summary>
+        /// Restricts the pane to the filter objects and fits the camera to them.
+        /// </summary>
+        private static void InitializeCamera(IGraphicsPane graphicsPane, List<object> viewFilter)
+        {
+            graphicsPane.SetObjectFilter(viewFilter);
+            graphicsPane.AutoScale(viewFilter);
+        }
+
         private void InitializeActualGraphicsPane(IGraphicsPane graphicsPane)
         {
             InitializeCamera(graphicsPane, _actualViewFilter);

@@ -64,6 +64,17 @@ namespace UI.Graphics3D.ViewModels
             Task.WaitAll(tasks);
         }
 
+        /// <summary>
+        /// The pane shows only its cloud and this view model (the pick labels), with the camera
+        /// fitted to the cloud.
+        /// </summary>
+        private void InitializeGraphicsPane(GARSALIA.GraphicsPanes.IGraphicsPane graphicsPane, Cloud cloud)
+        {
+            var cloudVm = Facade.ViewModelManager.ViewModelForToy(cloud);
+            graphicsPane.SetObjectFilter(new object[] { cloudVm, this });
+            graphicsPane.AutoScale(new List<object> { cloudVm });
+        }
+
         private void InitializeGraphicsPaneViewModels()
         {
             // Each pane gets its own copy of the main view's settings, so changing one pane's

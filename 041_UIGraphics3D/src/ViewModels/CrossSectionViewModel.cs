@@ -98,6 +98,28 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
         SectionList.ProcessorRefresh(); // Requested Raises events which would cause things to refresh infinitely, so force it manually.
     }
 
+    /// <summary>
+    /// Shows the cut in the pane: a fresh scene of its items under its own settings, its stored
+    /// camera (or one square to the section plane), and the event hookups for this cut.
+    /// </summary>
+    private void SetupPaneView(CrossSectionCutToy cutToy)
+    {
+        CutToyVm = (CrossSectionCutToyViewModel)Facade.ViewModelManager.ViewModelForToy(cutToy);
+        Facade.SetUIContext(CutToyVm);
+        GraphicsPaneViewModel.InitializeFreshScene(CutToyVm.GraphicSettings, CutToyVm.GetItemsForGraphicsDisplay());
+        GraphicsPane.SetCameraState(CutToyVm.GraphicSettings.CameraState ?? CutToyVm.GetUpdatedCrossSectionCameraState(true, GraphicsPane));
+
+        _crossSectionViewEventToken?.Dispose();
+        _onMouseOverEventToken?.Dispose();
+        _onMouseLeaveEventToken?.Dispose();
+        _crossSectionViewEventToken = CutToyVm.ViewEventManager.Register(CrossSectionViewEvents.ReverseView, OnCameraUpdateRequested);
+        _onMouseOverEventToken = GraphicsPaneViewModel.EventManager.Register(GraphicsPaneEvent.OnMouseOver, OnVectorHighlightClicked);
+        _onMouseLeaveEventToken = GraphicsPaneViewModel.EventManager.Register(GraphicsPaneEvent.OnMouseLeave, OnVectorRemoveHighlightClicked);
+        Facade.ViewModelManager.OnToyViewModelAddedToFacade -= OnToyViewModelAddedToFacade;
+        Facade.ViewModelManager.OnToyViewModelAddedToFacade += OnToyViewModelAddedToFacade;
+        OnRefreshRequested();
+    }
+
     private void OnToyViewModelAddedToFacade(Toy newToy, IToyViewModel newToyVm)
     {
         // Only view models whose toy lies on a path to the current cut's toy are added to the
@@ -139,7 +161,7 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
 
     #region Vector Magnitude
     [Refreshable]
-    public LengthValue VectorMagnitude => _vectorMagnitude ??= new(() => Facade)
+    public LengthValue VectorMagnitude => _vectorMagnitude ??= new(() => Facade, () => PropertyStrings.Magnitude)
     {
         EnabledCheck = () => false,
         DataSource = () => GetHighlightedVectorMagnitude(),

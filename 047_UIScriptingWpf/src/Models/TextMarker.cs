@@ -246,7 +246,7 @@ namespace UI.Scripting.Wpf.Models
         /// segment collection stays consistent.
         /// </summary>
         int ITextMarker.StartOffset { get => base.StartOffset; set => base.StartOffset = value; }
-        void ITextMarker.set_Length(int value) => base.Length = value;
+        int ITextMarker.Length { get => base.Length; set => base.Length = value; }
         #endregion
     }
 }

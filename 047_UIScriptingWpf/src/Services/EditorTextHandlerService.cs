@@ -10,7 +10,6 @@ using ICSharpCode.AvalonEdit.Rendering;
 using UI.Scripting.Interfaces.Services;
 using UI.Scripting.Wpf.Models;
 using UI.Settings;
-using UI.Settings.Extensions;
 
 #endregion
 

@@ -344,14 +344,14 @@ namespace UI.Scripting.Wpf.Services
                 Brush foregroundBrush = null, backgroundBrush = null;
                 if (tm.ForegroundColor != null)
                 {
-                    foregroundBrush = new SolidColorBrush(tm.ForegroundColor.Value);
+                    foregroundBrush = new SolidColorBrush((Color)tm.ForegroundColor);
                     // Brushes are frozen so the per-element callback can reuse them without WPF
                     // change tracking.
                     foregroundBrush.Freeze();
                 }
                 if (tm.BackgroundColor != null)
                 {
-                    backgroundBrush = new SolidColorBrush(tm.BackgroundColor.Value);
+                    backgroundBrush = new SolidColorBrush((Color)tm.BackgroundColor);
                     backgroundBrush.Freeze();
                 }
 
@@ -371,8 +371,8 @@ namespace UI.Scripting.Wpf.Services
                         var tf = element.TextRunProperties.Typeface;
                         element.TextRunProperties.SetTypeface(new Typeface(
                             tf.FontFamily,
-                            tm.FontStyle ?? tf.Style,
-                            tm.FontWeight ?? tf.Weight,
+                            (FontStyle?)tm.FontStyle ?? tf.Style,
+                            (FontWeight?)tm.FontWeight ?? tf.Weight,
                             tf.Stretch
                             ));
                     });

@@ -3,7 +3,6 @@ using System.Windows;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Scripting.ViewModels;
 using UI.WpfCore;
-using UI.WpfCore.Behaviour;
 using UI.WpfCore.WindowSupport;
 
 namespace UI.Scripting.Wpf.Views

@@ -21,12 +21,13 @@ namespace UI.Reporting.Wpf.Converters {
                             case VisibilityState.AncestorHidden:
                                 return Application.Current.FindResource("AncestorHiddenTreeIcon");
                             case VisibilityState.Hidden:
-                            case VisibilityState.SelfHidden:
+                            case VisibilityState.Invisible:
                                 return Application.Current.FindResource("HiddenTreeIcon");
                             case VisibilityState.Visible:
                                 return Application.Current.FindResource("VisibleIcon");
-                            // Masked items get an empty template, so no icon is drawn.
-                            case VisibilityState.Masked:
+                            // Items that do not apply, or mixed ones, get an empty template, so no icon is drawn.
+                            case VisibilityState.NotApplicable:
+                            case VisibilityState.MixedOrGhost:
                                 return Application.Current.FindResource("BlankControlTemplate");
                             default:
                                 // A new VisibilityState value without a case here throws while

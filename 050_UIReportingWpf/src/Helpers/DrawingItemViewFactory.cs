@@ -8,6 +8,8 @@ using UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
 using UI.Interfaces;
 using UI.Interfaces.UI;
+using Size = System.Windows.Size;
+using Thickness = System.Windows.Thickness;
 using UI.Reporting.Wpf.Reports;
 using UI.Reporting.Wpf.ViewModels;
 using UI.Reporting.Wpf.Views;
@@ -46,7 +48,7 @@ namespace UI.Reporting.Wpf.Helpers
                     GraphicViewRole role = GraphicViewRole.BestFitView;
                     if (drawingGraphicalViewModel is DrawingCrossSectionGraphicalViewToyViewModel)
                     {
-                        role = GraphicViewRole.CrossSectionView;
+                        role = GraphicViewRole.CrossSection;
                     }
                     var graphicsContext = drawingViewModel.GetInitializedGraphicsForView(control.GraphicsView3D.AttachPoint, (GARSALIA.Data.Metrology.Drawings.DrawingGraphicalBase)drawingGraphicalViewModel.Toy);
                     graphicsContext.GraphicViewRole = role;

@@ -51,6 +51,11 @@ namespace UI.Reporting.Wpf.Helpers
             }
         }
         /// <summary>
+        /// Replaces the selection with the given items.
+        /// </summary>
+        public void SetSelection(List<DrawingItemBaseToyViewModel> items) => SetSelection(items, _selectedItems.ToList());
+
+        /// <summary>
         /// A batch update. Per-item events are held back, and one SelectionChanged event fires at
         /// the end. An item in both lists stays selected. Either list may be null.
         /// </summary>

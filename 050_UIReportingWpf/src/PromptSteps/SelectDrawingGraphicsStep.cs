@@ -8,7 +8,6 @@ using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
 using UI.Localization;
 using UI.Reporting.Wpf.ViewModels;
-using Drawing = GARSALIA.Data.Metrology.Drawings.Drawing;
 using DrawingGraphicalBase = GARSALIA.Data.Metrology.Drawings.DrawingGraphicalBase;
 
 namespace UI.Reporting.Wpf.PromptSteps
@@ -41,7 +40,7 @@ namespace UI.Reporting.Wpf.PromptSteps
 
         public override IGraphicsPaneViewModel TargetedGraphicsPaneViewModel => _drawingWindowViewModel.DrawingViewModel.SharedGraphicsPaneViewModel;
 
-        public override SelectionManager.SelectionModes AllowedSelectionModes => SelectionManager.SelectionModes.SingleSelect;
+        public override SelectionManager.SelectionModes AllowedSelectionModes => SelectionManager.SelectionModes.Object;
 
         protected override void OnBegin()
         {
@@ -77,7 +76,7 @@ namespace UI.Reporting.Wpf.PromptSteps
             // graphic.
             if (graphicsToy != null)
             {
-                _graphicsHolder.Toy = graphicsToy;
+                _graphicsHolder.Toy = (DrawingGraphicalBase)graphicsToy;
                 RequiresInput = false;
                 StepComplete(null);
                 EnableEditModeForGraphics();
@@ -100,7 +99,7 @@ namespace UI.Reporting.Wpf.PromptSteps
         {
             // Single-select mode means the first graphic view model is the one chosen; First
             // throws if none is present.
-            _graphicsHolder.Toy = selectedObjects.OfType<DrawingGraphicalBaseToyViewModel>().Select(dgb => dgb.Toy).First();
+            _graphicsHolder.Toy = selectedObjects.OfType<DrawingGraphicalBaseToyViewModel>().Select(dgb => (DrawingGraphicalBase)dgb.Toy).First();
             EnableEditModeForGraphics();
             return null;
         }
@@ -110,7 +109,7 @@ namespace UI.Reporting.Wpf.PromptSteps
             // Waits for the view model wrapper because the toy may not be wrapped yet when it is
             // chosen automatically.
             var toyVm = (DrawingGraphicalBaseToyViewModel) Facade.ViewModelManager.WaitForToyToBeWrapped(_graphicsHolder.Toy);
-            _drawingWindowViewModel.EnableEditMode(toyVm, selectGraphicsInEditMode:true);
+            _drawingWindowViewModel.EnableEditMode(toyVm);
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic;
+using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;

@@ -14,7 +14,7 @@ namespace UI.Reporting.Wpf.ReportGenerator
             // Only the spreadsheet format gets the spreadsheet generator; every other format goes
             // to the paginated WPF generator. The second argument is the inverse of the
             // single-sheet option.
-            if (reportToyVm.ReportFormat == ReportFormats.EXCEL)
+            if (reportToyVm.ReportFormat == ReportFormats.Excel)
                 return new ExcelReportGenerator(reportToyVm.Facade, !reportToyVm.ExcelSingleSheet);
             return new WpfReportGenerator(reportToyVm.Facade);
         }

@@ -194,6 +194,15 @@ public abstract class TableReportProvider
     public abstract void SetCellAlignment(HorizontalAlignment hAlign, VerticalAlignment vAlign, int col, int row = -1);
 
     /// <summary>
+    /// Right-aligns the value cells (all but the first column) of the last row.
+    /// </summary>
+    public void SetCellAlignment()
+    {
+        for (int col = 1; col < NumberOfColumns; col++)
+            SetCellAlignment(HorizontalAlignment.Right, VerticalAlignment.Center, col);
+    }
+
+    /// <summary>
     /// Uses the last cached table format to setup the new table.
     /// </summary>
     /// <param name="format">Table Format.</param>

@@ -18,6 +18,8 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Interfaces.UI;
+using Thickness = System.Windows.Thickness;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 using UI.Reporting.Wpf.ViewModels;
 using UI.Reporting.Wpf.Views;
 using UI.Settings;
@@ -176,7 +178,7 @@ namespace UI.Reporting.Wpf.ReportGenerator
             //this is just done to help with the agressive memory management during report generation
             Facade.GraphicsPaneMgr.WaitForQueueToCatchUp();
 
-            if (ReportFormat == ReportFormats.Pdf)
+            if (ReportFormat == ReportFormats.PDF)
             {
                 ExportToPdf(theReport);
             }
@@ -465,8 +467,8 @@ namespace UI.Reporting.Wpf.ReportGenerator
                     mainGrid.Children.Add(drawView);
 
                     //use the larger margin between current panel margin and page template panel margin
-                    Thickness currPanelMargin = drawVm.ViewModel.PageMargin;
-                    Thickness templatePanelMargin = drawVm.ViewModel.GetPageMarginFromContentRegion(new UI.Interfaces.UI.Size(fp.Width, fp.Height));
+                    Thickness currPanelMargin = (Thickness)drawVm.ViewModel.PageMargin;
+                    Thickness templatePanelMargin = (Thickness)drawVm.ViewModel.GetPageMarginFromContentRegion(new UI.Interfaces.UI.Size(fp.Width, fp.Height));
                     _currContentPanel.Margin = new Thickness(Math.Max(templatePanelMargin.Left, currPanelMargin.Left),
                         Math.Max(templatePanelMargin.Top, currPanelMargin.Top),
                         Math.Max(templatePanelMargin.Right, currPanelMargin.Right),

@@ -20,12 +20,12 @@ public class CircularPatternDimensionToyReport : TableReport
         // The column format must agree with the usingCharIds flag passed to the rows, or the cells
         // shift against the columns.
         var format = usingCharIds
-            ? TableReportProvider.ColumnFormats.AllColsWithJsonDiffs
-            : TableReportProvider.ColumnFormats.NoCharIdsWithJsonDiffs;
+            ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
+            : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
         ReportGenerator.TableReportProvider.SetupNewTable(toy.Name + " (" + Strings.Pattern_Dimension + ")", format,
             ToyVmToReport.IconResource);
 
         AddCriteriaToTable((ICriteria)ToyVmToReport, usingCharIds);
-        FinalizeAndAddTable(withTablePad: true);
+        FinalizeAndAddTable(true);
     }
 }

@@ -7,7 +7,6 @@ using UI.Localization;
 using UI.Reporting.Wpf.ReportGenerator;
 using UI.Settings;
 using UI.Settings.Base;
-using Resources = UI.BusinessLogic.Properties.Resources;
 
 namespace UI.Reporting.Wpf.Reports
 {
@@ -114,7 +113,7 @@ namespace UI.Reporting.Wpf.Reports
                         // the contrast text colour for readability.
                         if (luma < 16900)
                         {
-                            ReportGenerator.TableReportProvider.SetCellTextColor(ReportGenerator.ReportGenerator.ContrastForegroundColor, 10, -1);
+                            ReportGenerator.TableReportProvider.SetCellTextColor(Wpf.ReportGenerator.ReportGenerator.ContrastForegroundColor, 10, -1);
                         }
                     }
                 }

@@ -13,7 +13,6 @@ using UI.Reporting.Wpf.ReportGenerator;
 using UI.Settings;
 using UI.Settings.Base;
 using PropertyStrings = UI.Localization.PropertyStrings;
-using Resources = UI.BusinessLogic.Properties.Resources;
 
 namespace UI.Reporting.Wpf.Reports
 {
@@ -114,12 +113,12 @@ namespace UI.Reporting.Wpf.Reports
 
                     // The font and alignment apply to the row just added, whether it is the
                     // invalid-frame row or the zeroed-axes row.
-                    ReportGenerator.TableReportProvider.SetCellFont(TableReportProvider.RobotoMonoFont, 9, false, true);
+                    ReportGenerator.TableReportProvider.SetCellFont(TableReportProvider.RobotoMonoFont, 9, false, true, 0);
                     ReportGenerator.TableReportProvider.SetCellAlignment(System.Windows.HorizontalAlignment.Left,
-                        System.Windows.VerticalAlignment.Center);
+                        System.Windows.VerticalAlignment.Center, 0);
                 }
 
-                FinalizeAndAddTable(isLong: true);
+                FinalizeAndAddTable(true);
             }
 
             // Both extrema view models are used without null checks inside
@@ -227,8 +226,8 @@ namespace UI.Reporting.Wpf.Reports
         {
             bool useRefIds = geometryConstructionToyVm.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
             TableReportProvider.ColumnFormats format = useRefIds
-                ? TableReportProvider.ColumnFormats.CriteriaRefIdTolDimError
-                : TableReportProvider.ColumnFormats.CriteriaTolDimError;
+                ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
+                : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
 
             ReportGenerator.TableReportProvider.SetupNewTable(TableTitle() + ": " + name, format,
                 ToyVmToReport.IconResource);

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
-using GARSALIA.GDT.GDTResults_old;
+using static GARSALIA.GDT.GDTResults_old;
 using UI.BusinessLogic.ViewModels.Criteria;
 using UI.Interfaces;
 

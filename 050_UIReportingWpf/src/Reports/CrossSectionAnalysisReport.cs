@@ -5,7 +5,6 @@ using GARSALIA.Data.Framework;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Localization;
 using UI.Reporting.Wpf.ReportGenerator;
-using Resources = UI.BusinessLogic.Properties.Resources;
 
 namespace UI.Reporting.Wpf.Reports
 {
@@ -38,13 +37,13 @@ namespace UI.Reporting.Wpf.Reports
             }
 
             CrossSectionAnalysis csa =
-                (CrossSectionAnalysis)((UI.Interfaces.IExposeToy)ToyVmToReport).GetToy();
+                (CrossSectionAnalysis)((GARSALIA.Data.Framework.IExposeToy)ToyVmToReport).GetToy();
 
             bool hasNominal = csa.Nominals?.Any() == true;
             var tolerance = csa.GetTolerance();
 
 			ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), 
-                hasNominal? TableReportProvider.ColumnFormats.CrossSectionGroupNomInclCnt : TableReportProvider.ColumnFormats.CrossSectionGroupInclCnt,
+                hasNominal? TableReportProvider.ColumnFormats.SectionNamePointsAbsError : TableReportProvider.ColumnFormats.SectionNamePointsCount,
                 ToyVmToReport.IconResource);
 
 			// An invalid cut still gets a row of "---" sized to the active column format, so the
@@ -84,12 +83,12 @@ namespace UI.Reporting.Wpf.Reports
                     // max, and so on.
                     if (minVal != null && tolerance.IsOutsideTolerance((double)minVal))
                     {
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.OutOfToleranceColor, 2);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.OutOfToleranceColor, 2);
                     }
 
                     if (maxVal != null && tolerance.IsOutsideTolerance((double)maxVal))
                     {
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.OutOfToleranceColor, 3);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.OutOfToleranceColor, 3);
                     }
                 }
 				else

@@ -5,7 +5,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Localization;
 using UI.Reporting.Wpf.ReportGenerator;
-using Resources = UI.BusinessLogic.Properties.Resources;
 
 namespace UI.Reporting.Wpf.Reports
 {
@@ -69,13 +68,13 @@ namespace UI.Reporting.Wpf.Reports
                     // Column 1 is the value cell of the row just added.
                     if (tolerance.IsOutsideTolerance(minVal))
                     {
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.OutOfToleranceColor, 1);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.OutOfToleranceColor, 1);
                     }
 
                     ReportGenerator.TableReportProvider.AddRow(Strings.Max, maxDisplayLength.DisplayValue);
                     if (tolerance.IsOutsideTolerance(maxVal))
                     {
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.OutOfToleranceColor, 1);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.OutOfToleranceColor, 1);
                     }
 
                     ReportGenerator.TableReportProvider.AddRow(PropertyStrings.RMS, displayRMS.DisplayValue);

@@ -1,7 +1,6 @@
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using Resources = UI.BusinessLogic.Properties.Resources;
 
 namespace UI.Reporting.Wpf.Reports
 {
@@ -19,7 +18,7 @@ namespace UI.Reporting.Wpf.Reports
 
             if (drawing != null && ReportGenerator != null)
             {
-                if (drawing.DrawingType == UI.Interfaces.Reports.DrawingType.Pdf)
+                if (drawing.DrawingType == UI.Interfaces.Reports.DrawingType.PageTemplate)
                 {
                     ReportGenerator.SetPageTemplate(drawing);
                 }

@@ -5,7 +5,7 @@ namespace UI.Reporting.Wpf.Reports
     using System;
     using UI.Localization;
     using UI.Reporting.Wpf.ReportGenerator;
-    using GARSALIA.Graphics.LightGraphics;
+    using GARSALIA.Core;
     using Strings = GARSALIA.Data.Metrology.Strings;
 
     /// <summary>
@@ -53,15 +53,15 @@ namespace UI.Reporting.Wpf.Reports
                         ReportGenerator.TableReportProvider.SetCell(2, PropertyStrings.Pass_Status);
                         // The status cell's background colour follows its pass, fail or unknown
                         // text.
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.InToleranceColor, 2, -1);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.InToleranceColor, 2, -1);
                         break;
                     case GDTResults_old.Status.Fail:
                         ReportGenerator.TableReportProvider.SetCell(2, Strings.Fail);
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.OutOfToleranceColor, 2, -1);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.OutOfToleranceColor, 2, -1);
                         break;
                     default:
                         ReportGenerator.TableReportProvider.SetCell(2, Strings.Unknown);
-                        ReportGenerator.TableReportProvider.SetCellBkgndColor(ReportGenerator.ReportGenerator.UnknownColor, 2, -1);
+                        ReportGenerator.TableReportProvider.SetCellBkgndColor(Wpf.ReportGenerator.ReportGenerator.UnknownColor, 2, -1);
                         break;
                 }
 

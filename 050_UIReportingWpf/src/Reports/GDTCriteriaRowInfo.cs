@@ -1,7 +1,7 @@
 using System.Windows.Media;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
-using GARSALIA.GDT.GDTResults_old;
+using static GARSALIA.GDT.GDTResults_old;
 using UI.Localization;
 using UI.Reporting.Wpf.ReportGenerator;
 
@@ -27,7 +27,7 @@ public class GDTCriteriaRowInfo : CriteriaRowInfo
             ];
         }
 
-        if (GDTStatus == Status.NotEvaluated)
+        if (GDTStatus == Status.NotCalculated)
         {
             return
             [

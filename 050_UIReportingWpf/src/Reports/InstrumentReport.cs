@@ -1,7 +1,7 @@
 namespace UI.Reporting.Wpf.Reports
 {
     using GARSALIA.Data.Metrology;
-    using GARSALIA.Graphics.LightGraphics;
+    using GARSALIA.Core;
     using UI.Localization;
     using UI.Reporting.Wpf.ReportGenerator;
 

@@ -2,7 +2,7 @@ namespace UI.Reporting.Wpf.Reports
 {
     using GARSALIA.Data.Framework;
     using GARSALIA.Data.Metrology;
-    using GARSALIA.Graphics.LightGraphics;
+    using GARSALIA.Core;
     using UI.Interfaces;
     using UI.Localization;
     using UI.Reporting.Wpf.ReportGenerator;
@@ -24,8 +24,8 @@ namespace UI.Reporting.Wpf.Reports
             // The column layout has to match AddCriteriaToTable's flag, or the ID column and the
             // cells would not line up.
             TableReportProvider.ColumnFormats tableColumnFormat = includeCharacteristicIds
-                    ? TableReportProvider.ColumnFormats.CriteriaWithCharacteristicIds
-                    : TableReportProvider.ColumnFormats.Criteria;
+                    ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
+                    : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
 
             ReportGenerator.TableReportProvider.SetupNewTable(patternToy.Name + " (" + Strings.Pattern + ")",
                 tableColumnFormat, ToyVmToReport.IconResource, null, null);

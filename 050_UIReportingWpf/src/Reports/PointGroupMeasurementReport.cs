@@ -9,7 +9,6 @@ namespace UI.Reporting.Wpf.Reports
     using UI.Reporting.Wpf.ReportGenerator;
     using GARSALIA.Data.Framework;
     using GARSALIA.Core;
-    using GARSALIA.Graphics.LightGraphics;
     using GARSALIA.Fitting;
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace UI.Reporting.Wpf.Reports
     using System.Windows;
     using GARSALIA.Data.Framework;
     using GARSALIA.Data.Metrology;
-    using GARSALIA.Graphics.LightGraphics;
+    using GARSALIA.Core;
     using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
     using UI.Interfaces;
     using UI.Interfaces.Data;

@@ -8,15 +8,8 @@ namespace UI.Reporting.Wpf.Reports
     using UI.BusinessLogic.ViewModels.Toys;
     using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
     using UI.BusinessLogic.ViewModels.Toys.Drawings;
-    using UI.BusinessLogic.ViewModels.Toys.Features;
-    using UI.BusinessLogic.ViewModels.Toys.Constructions.CrossSection;
-    using UI.BusinessLogic.ViewModels.Toys.Constructions;
-    using UI.BusinessLogic.ViewModels.Toys.Patterns;
-    using UI.BusinessLogic.ViewModels.Toys.Physical;
-    using UI.BusinessLogic.ViewModels.Toys.VectorGroupToyViewModels;
     using UI.Interfaces;
     using UI.Interfaces.Data;
-    using UI.Interfaces.Drawings;
     using UI.Interfaces.Reports;
     using UI.Reporting.Reports;
     using UI.Reporting.Wpf.Reports.AlignmentReports;
@@ -26,9 +19,7 @@ namespace UI.Reporting.Wpf.Reports
     using ReportingGeneratorInterface = UI.Reporting.Reports.IReportGenerator;
     using System.Composition;
     using UI.Localization;
-    using UI.BusinessLogic.ViewModels.Toys.GDT;
     using UI.Interfaces.UI;
-    using UI.Interfaces.Data.GDT;
 
     /// <summary>
     /// Exported through MEF as a shared factory, so one instance serves every caller.

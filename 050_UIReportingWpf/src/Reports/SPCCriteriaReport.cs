@@ -2,17 +2,10 @@ namespace UI.Reporting.Wpf.Reports
 {
     using GARSALIA.Data.Framework;
     using GARSALIA.Data.Metrology;
-    using GARSALIA.Graphics.LightGraphics;
-    using UI.BusinessLogic.Services.Database;
-    using UI.BusinessLogic.Services.Spc;
-    using UI.BusinessLogic.ViewModels.Drawings.Dimensions.Tolerance;
-    using UI.BusinessLogic.ViewModels.Drawings.Dimensions.Tolerance.Upper_And_Lower;
-    using UI.BusinessLogic.ViewModels.Drawings.Selection;
-    using UI.BusinessLogic.ViewModels.Reports;
+    using GARSALIA.Core;
     using UI.BusinessLogic.ViewModels.Toys;
     using UI.Interfaces;
     using UI.Interfaces.UI;
-    using UI.Interfaces.ViewModels.Tolerance;
     using UI.Localization;
     using UI.Reporting.Wpf.ReportGenerator;
     using UI.WpfCore.PropertiesDialogTemplates;
@@ -33,11 +26,11 @@ namespace UI.Reporting.Wpf.Reports
                 return;
             }
             // The ID setting is passed to AddCriteriaToTable, but the column format stays
-            // EmptySPCChart either way.
+            // SPCComposite either way.
             bool includeCharacteristicIds = criteria.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
 
             // Title
-            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.EmptySPCChart, ToyVmToReport.IconResource, null, null);
+            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.SPCComposite, ToyVmToReport.IconResource, null, null);
 
             AddCriteriaToTable(criteria, includeCharacteristicIds);
 

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Logging.Antecedents;
 using GARSALIA.Fitting;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
@@ -18,18 +17,9 @@ using UI.BusinessLogic.Factory.DoubleDisplay.Tolerance;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Criteria;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
-using UI.BusinessLogic.ViewModels.Files;
-using UI.BusinessLogic.ViewModels.Markers;
-using UI.BusinessLogic.ViewModels.Markers.SensorModel;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.Calibration;
-using UI.BusinessLogic.ViewModels.Toys.ImportExportVMs;
-using UI.BusinessLogic.ViewModels.Toys.Sensors;
-using UI.BusinessLogic.ViewModels.Toys.SensorViewSettings;
-using UI.BusinessLogic.WindowsManaging;
 using UI.Injection;
 using UI.Interfaces;
-using UI.Interfaces.Asset;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Interfaces.UI;
@@ -39,15 +29,15 @@ using UI.Reporting.Views;
 using UI.Reporting.Wpf.ReportGenerator;
 using UI.Settings;
 using UI.WpfCore.Controls;
-using UI.WpfCore.Controls.SummaryView.SpyglassView;
 using UI.WpfCore.ViewModels;
-using UI.WpfCore.ViewModels.SummaryView;
-using UI.WpfCore.ViewModels.SummaryView.Spyglass;
-using UI.WpfCore.Views.Edit;
-using UI.WpfCore.Views.RichText;
 
 namespace UI.Reporting.Wpf.Reports
 {
+    using HorizontalAlignment = System.Windows.HorizontalAlignment;
+    using VerticalAlignment = System.Windows.VerticalAlignment;
+    using Thickness = System.Windows.Thickness;
+    using ReportGenerator = UI.Reporting.Wpf.ReportGenerator.ReportGenerator;
+
     /// <summary>
     /// An abstract class for managing the data bound to
     /// various controls and content of a report in producing a RTF document. 
@@ -87,7 +77,7 @@ namespace UI.Reporting.Wpf.Reports
             return ToleranceLabelBuilder.GetToleranceString(tolerance, AngleDisplayFactory);
         }
 
-        protected void FinalizeAndAddTable(bool includeComments,bool includeReportingFrame)
+        protected void FinalizeAndAddTable(bool includeComments = true, bool includeReportingFrame = true)
         {
             // An explicit non-working frame takes precedence; otherwise the criteria toy's
             // reporting frame is used, and non-criteria view models give none.
@@ -203,7 +193,7 @@ namespace UI.Reporting.Wpf.Reports
             ReportGenerator.TableReportProvider.SetCellBorders(borders, 1);
         }
 
-        protected void AddLong(string descriptor, ulong? val, ulong tolerance)
+        protected void AddLong(string descriptor, ulong? val, ulong tolerance = 0)
         {
             ReportGenerator.TableReportProvider.AddRow(descriptor, val?.ToString("N0") ?? "---");
             ReportGenerator.TableReportProvider.SetCellFont(TableReportProvider.RobotoMonoFont, 9, false, false, 1);
@@ -255,7 +245,7 @@ namespace UI.Reporting.Wpf.Reports
             ReportGenerator.TableReportProvider.AddRow(descriptor, percentage?.ToString("0.0%") ?? "---");
         }
 
-        protected void AddLength(string descriptor, double? val, IToleranceDeviation tolerance, bool onlyShowIfOutOfTolerance = false)
+        protected void AddLength(string descriptor, double? val, IToleranceDeviation tolerance = null, bool onlyShowIfOutOfTolerance = false)
         {
             bool isOutOfTolerance = false;
             var rowData = new List<object>
@@ -288,7 +278,7 @@ namespace UI.Reporting.Wpf.Reports
                 ReportGenerator.TableReportProvider.SetCellBkgndColor(isOutOfTolerance ? ReportGenerator.OutOfToleranceColor : ReportGenerator.InToleranceColor, ReportGenerator.TableReportProvider.NumberOfColumns - 1);
         }
 
-        protected void AddAngle(string descriptor, double? val, ISetToleranceDeviation angleTolerance)
+        protected void AddAngle(string descriptor, double? val, ISetToleranceDeviation angleTolerance = null)
         {
             bool isOutOfTolerance = false;
             var rowData = new List<object>
@@ -344,7 +334,7 @@ namespace UI.Reporting.Wpf.Reports
                 ReportGenerator.TableReportProvider.SetCellBkgndColor(isOutsideToleranceCheck(vectorInBuilding.Length()) ? ReportGenerator.OutOfToleranceColor : ReportGenerator.InToleranceColor, 4);
         }
 
-        protected void AddNVector(string descriptor, NVector3 vectorToAdd, bool showMagnitude, Func<double, bool> isOutsideTolerance)
+        protected void AddNVector(string descriptor, NVector3 vectorToAdd, bool showMagnitude = false, Func<double, bool> isOutsideTolerance = null)
         {
             var displayCoordinate = Converter.ToDisplayCoordinate(FrameOfReference, vectorToAdd);
             AddDisplayVectorValue(descriptor, displayCoordinate, vectorToAdd, showMagnitude, isOutsideTolerance);
@@ -359,7 +349,7 @@ namespace UI.Reporting.Wpf.Reports
         /// <summary>
         /// Adds a row with a length vector whose values are displayed in the properties display units.
         /// </summary>
-        protected void AddLengthVector(string descriptor, NVector3 vectorToAdd, bool showMagnitude, Func<double, bool> isOutsideTolerance)
+        protected void AddLengthVector(string descriptor, NVector3 vectorToAdd, bool showMagnitude, Func<double, bool> isOutsideTolerance = null)
         {
             var displayVector = Converter.ToDisplayLengthVector(vectorToAdd);
             AddDisplayVectorValue(descriptor, displayVector, vectorToAdd, showMagnitude, isOutsideTolerance);

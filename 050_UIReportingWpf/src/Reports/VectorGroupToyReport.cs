@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Logging.Antecedents;
 using GARSALIA.Fitting;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
@@ -7,30 +6,17 @@ using System.Windows;
 using System.Windows.Controls;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Services.Instruments.Stored;
-using UI.BusinessLogic.TransientProperties;
-using UI.BusinessLogic.Validation;
 using UI.BusinessLogic.ViewModels.Criteria;
-using UI.BusinessLogic.ViewModels.Files;
-using UI.BusinessLogic.ViewModels.Markers;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.ImportExportVMs;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
-using UI.BusinessLogic.ViewModels.Toys.Sensors;
-using UI.BusinessLogic.ViewModels.Toys.SensorViewSettings;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Interfaces.UI;
 using UI.Localization;
-using UI.Navigation.Behaviors;
 using UI.Reporting.Wpf.ReportGenerator;
 using UI.Settings;
 using UI.WpfCore.Controls;
-using UI.WpfCore.Controls.Behaviors;
-using UI.WpfCore.Controls.Chart;
 using UI.WpfCore.ViewModels;
-using UI.WpfCore.ViewModels.SummaryView;
-using UI.WpfCore.ViewModels.SummaryView.Spyglass;
 using UI.WpfCore.Views;
 
 namespace UI.Reporting.Wpf.Reports
@@ -58,8 +44,8 @@ namespace UI.Reporting.Wpf.Reports
             // A direct cast, so any other options type throws. Null options skip the details
             // table.
             var options = (ReportItemOptionsDetailsAndReportingFrameToyViewModel)ReportItemOptions;
-            if (options?.GetReportOption(ToyReportOption.Details) == true)
-                AddVectorGroupTable(toy, options.GetReportOption(ToyReportOption.NestedObjects));
+            if (options?.GetReportOption((int)ReportItemOptionsToyViewModel.Options.ShowDetails) == true)
+                AddVectorGroupTable(toy, options.GetReportOption((int)ReportItemOptionsToyViewModel.Options.ShowOutOfToleranceOnly));
         }
 
     }

@@ -9,7 +9,6 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using System.Linq;
 using UI.BusinessLogic.Resources;
-using UI.Injection.Wpf;
 using UI.Reporting.Wpf.ViewModels;
 
 #endregion

@@ -16,7 +16,6 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using UI.Graphics3D.Wpf.Scene;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
@@ -24,11 +23,11 @@ using UI.Interfaces.Reports;
 using UI.Interfaces.UI;
 using UI.Settings;
 using UI.Settings.Base;
+using UI.Localization;
 using ToastSeverity = UI.Interfaces.ToastSeverity;
 using UI.Injection;
 using UI.Injection.Services.Interfaces;
 using DrawingType = UI.Interfaces.Reports.DrawingType;
-using Strings = UI.Localization.Strings;
 
 namespace UI.Reporting.Wpf.ViewModels;
 
@@ -144,23 +143,23 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
     /// </summary>
     private void CommonInit()
     {
-        // Only new Regular or ModularPage drawings can choose a template or switch to figure mode.
+        // Only new Layout or Figure drawings can choose a template or switch to figure mode.
         // Editing an existing drawing, or creating any other drawing type, shows neither choice.
         if (_newDrawingSettings is null || (_newDrawingSettings.DrawingType is
-            not DrawingType.Regular and not DrawingType.ModularPage))
+            not DrawingType.Layout and not DrawingType.Figure))
         {
             ShowTemplateSelection = false;
             ShowFigureSelector = false;
             // When there is no drawing being edited, the null comparison is false, so the dialog
             // starts in page mode.
-            IsFigure = DrawingToyVm?.DrawingType == DrawingType.ModularPage; 
+            IsFigure = DrawingToyVm?.DrawingType == DrawingType.Figure; 
             PageSizeEnabled = true;
         }
         else
         {
             ShowTemplateSelection = true;
             ShowFigureSelector = true;
-            IsFigure = _newDrawingSettings.DrawingType == DrawingType.ModularPage; 
+            IsFigure = _newDrawingSettings.DrawingType == DrawingType.Figure; 
             // A remembered template is preselected and locks the page size, since the template
             // supplies its own size.
             if (!string.IsNullOrEmpty(OverwriteSettingsProfile<PageLayoutSettings>.Instance.TemplateName))
@@ -201,8 +200,9 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
                 true,
                 () => TemplateSelectionItems,
                 () => _selectedTemplateItem!,
-                null,
-                onUserChanged: () =>
+                null)
+                {
+                    OnUserChanged = () =>
                 {
                     // Choosing "From Disk…" opens a file dialog. If the user cancels, the previous
                     // selection is kept.
@@ -260,7 +260,8 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
                     Facade?.RequestRefresh(TemplateSelectionValue);
 
                     return null;
-                });
+                }
+                };
 
     private bool _pageSizeEnabled = true;
 
@@ -306,7 +307,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
     public LengthValue WidthValue => _widthValue ??= new LengthValue(
                                          () => Facade,
-                                         isDecimalWidth: false)
+                                         null)
                                          {
                                              DataSource = () => _width,
                                              OnUserChanged = () =>
@@ -325,7 +326,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
     public LengthValue HeightValue => _heightValue ??= new LengthValue(
                                           () => Facade,
-                                          isDecimalWidth: false)
+                                          null)
                                           {
                                               DataSource = () => _height,
                                               OnUserChanged = () =>
@@ -342,7 +343,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
     public LengthValue FigureWidthValue => _figureWidthValue ??= new LengthValue(
                                                () => Facade,
-                                               isDecimalWidth: false)
+                                               null)
                                                {
                                                    DataSource = () => _figureWidth,
                                                    OnUserChanged = () =>
@@ -358,7 +359,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
     public LengthValue FigureHeightValue => _figureHeightValue ??= new LengthValue(
                                                 () => Facade,
-                                                isDecimalWidth: false)
+                                                null)
                                                 {
                                                     DataSource = () => _figureHeight,
                                                     OnUserChanged = () =>
@@ -396,21 +397,24 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
                                                     false,
                                                     () => OverwriteSettingsProfile<PageLayoutSettings>.Instance.GetPageSizes().Select(p => p.PaperName),
                                                     () => _selectedPageSize ?? PaperKind.Letter.ToString(),
-                                                    () => Strings.Paper_Size,
-                                                    onUserChanged: () =>
+                                                    () => Strings.Paper_Size)
+                {
+                    OnUserChanged = () =>
                                                                    {
                                                                        _selectedPageSize = PageSizes.BuildingValue;
                                                                        SetWidthHeight();
                                                                        return null;
-                                                                   });
+                                                                   }
+                };
 
     public SelectableValue<PageOrientation> PageOrientations => _pageOrientations ??=
                                                                     new SelectableValue<PageOrientation>(
                                                                         false,
                                                                         () => [PageOrientation.Portrait, PageOrientation.Landscape],
                                                                         () => _selectedPageOrientation,
-                                                                        () => Strings.Orientation,
-                                                                        onUserChanged: () =>
+                                                                        () => Strings.Orientation)
+                {
+                    OnUserChanged = () =>
                                                                         {
                                                                             _selectedPageOrientation = PageOrientations.BuildingValue;
                                                                             // Picking an orientation that does not match the
@@ -424,8 +428,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
                                                                             }
 
                                                                             return null;
-                                                                        })
-                                                                    {
+                                                                        },
                                                                         // Orientation names are shown through their
                                                                         // localization keys, not the enum names.
                                                                         NamerFunc = (PageOrientation orientation) =>
@@ -450,12 +453,12 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
             // being edited, not only when saving.
             if (_newDrawingSettings is not null)
             {
-                _newDrawingSettings.DrawingType = IsFigure ? DrawingType.ModularPage : DrawingType.Regular;
+                _newDrawingSettings.DrawingType = IsFigure ? DrawingType.Figure : DrawingType.Layout;
             }
 
             if (DrawingToyVm is not null)
             {
-                DrawingToyVm.DrawingType = IsFigure ? DrawingType.ModularPage : DrawingType.Regular;
+                DrawingToyVm.DrawingType = IsFigure ? DrawingType.Figure : DrawingType.Layout;
             }
 
             RaisePropertyChanged(nameof(IsFigure));
@@ -621,7 +624,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
         // A named paper size is used only for non-figure drawings. Figures always take their
         // stored dimensions.
-        if (!string.IsNullOrWhiteSpace(_selectedPageSize) && drawingToyViewModel?.DrawingType != DrawingType.ModularPage)
+        if (!string.IsNullOrWhiteSpace(_selectedPageSize) && drawingToyViewModel?.DrawingType != DrawingType.Figure)
         {
             CustomSize = false;
             DefinedSize = true;

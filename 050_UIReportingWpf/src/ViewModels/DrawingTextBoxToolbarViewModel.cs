@@ -6,21 +6,15 @@ using System.Threading.Tasks;
 using System.Windows;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Decorations;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.RichTextBoxCommands;
 using UI.BusinessLogic;
-using UI.BusinessLogic.Command;
-using UI.BusinessLogic.Command.Metrology;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Decorations;
-using UI.BusinessLogic.ViewModels.MetrologyLightVms;
 using UI.Injection;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Metrology;
 using UI.Interfaces.Reports;
 using UI.Interfaces.UI;
 using UI.Localization;
@@ -110,7 +104,7 @@ namespace UI.Reporting.Wpf.ViewModels
             _selectedLockChangedTokens.ForEach(t => t.Dispose());
             _selectedLockChangedTokens.Clear();
             _selectedLockChangedTokens.AddRange(
-                SelectedTextBoxes.Keys.Select(vm => vm.GetViewModel(Facade).EventManager.Register(ToyVmEvent.LockChanged, UpdateToolbarAvailability))
+                SelectedTextBoxes.Keys.Select(vm => vm.GetViewModel(Facade).EventManager.Register(ToyVmEvent.LockStateChanged, UpdateToolbarAvailability))
                 );
             // Called even when the new selection is empty, so the bindings re-read ToolBarEnabled
             // and every command getter and the toolbar reflects the new selection straight away.

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reactive.Linq;
 using GARSALIA.Core;
-using GARSALIA.Data.Base;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Drawings;
 using GARSALIA.Graphics;
@@ -16,7 +15,6 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Graphics3D;
 using UI.Graphics3D.ViewModels;
-using UI.Graphics3D.ViewModels.Translators;
 using UI.Injection;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
@@ -38,7 +36,7 @@ namespace UI.Reporting.Wpf.ViewModels
         public List<DrawingItemBaseToyViewModel> DrawingItems { get; set; } = new();
 
         public ObservableCollection<DrawingItemBaseToyViewModel> DrawingItemsObservable { get; set; } = new();
-        public List<DrawingAnnotationViewModels.TextBoxAnnotationViewModel> TextBoxAnnotationViewModelsForReporting { get; } = new();
+        public List<UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels.TextBoxAnnotationViewModel> TextBoxAnnotationViewModelsForReporting { get; } = new();
 
         public DrawingViewModel() : base(true, true, true, true)
         {
@@ -48,7 +46,7 @@ namespace UI.Reporting.Wpf.ViewModels
         /// A null pane leaves the field empty, so GetInitializedGraphicsForView creates a pane on
         /// first use; a non-null pane is reused by every view on this page.
         /// </summary>
-        public DrawingViewModel(int pageNumber,ReusableGraphicsPaneViewModel sharedGraphicsPaneViewModel ) : base(true, true, true, true)
+        public DrawingViewModel(int pageNumber, ReusableGraphicsPaneViewModel sharedGraphicsPaneViewModel = null) : base(true, true, true, true)
         {
             PageNumber = pageNumber;
             if (sharedGraphicsPaneViewModel != null)
@@ -113,7 +111,7 @@ namespace UI.Reporting.Wpf.ViewModels
                 {
                     // Read-only drawings are built once; only editable ones rebuild when the
                     // drawing changes.
-                    _toks.Add(ViewModel.EventManager.Register(ToyVmEvent.DrawingUpdated, () => BuildItemList(false)));
+                    _toks.Add(ViewModel.EventManager.Register(ToyVmEvent.DataRefreshed, () => BuildItemList(false)));
                 }
 
                 // ReadOnly is set before BuildItemList so the items are built with the final mode.
@@ -147,7 +145,7 @@ namespace UI.Reporting.Wpf.ViewModels
         {
             var graphVM = new ReusableGraphicsPaneViewModel(Facade, GraphicViewRole.Measuring, new GraphicSettings(), drawingGraphics);
             var gpf = IoC.GetInstance<IGraphicsProviderFactory>();
-            var translatorSet = GraphicsTranslatorSets.GraphicsTranslatorSetFactory.GetTranslatorSet(graphVM);
+            var translatorSet = UI.Graphics3D.GraphicsTranslatorSets.GraphicsTranslatorSetFactory.GetTranslatorSet(graphVM);
             var graphicsPane = Facade.GraphicsPaneMgr.AddPane(true, translatorSet, attachPoint, graphVM,
                 OverwriteSettingsProfile<ApplicationSettings>.Instance.GraphicsEffects, Facade.Building.Converter.BuildingUnits, gpf);
             graphVM.SetPane(graphicsPane);

@@ -31,7 +31,6 @@ using UI.Localization;
 using UI.Navigation.ViewModels.Tree;
 using UI.Reporting.Wpf.Helpers;
 using UI.Reporting.Wpf.PromptSteps;
-using UI.Reporting.Wpf.ReportPanes;
 using UI.Reporting.Wpf.Reports;
 using UI.Reporting.Wpf.Views;
 
@@ -57,7 +56,7 @@ namespace UI.Reporting.Wpf.ViewModels
         private readonly IDisposable _selectionChangedToken;
 		private IDisposable _toyDeletedToken;
         private DrawingSelectionManager _selectionManager;
-        private IPropertyPanel _propertyPanel;
+        private PropertyMapViewModel _propertyPanel;
         private Cursor _overrideCursor;
         private bool _textMode = false;
         private bool _ellipseMode = false;
@@ -214,7 +213,7 @@ namespace UI.Reporting.Wpf.ViewModels
         public bool ToolsShouldBeEnabled => DrawingViewModel.ViewModel != null && !DrawingViewModel.Toy.Locked;
 
         public DrawingItemPositionAndSizeViewModel PositionAndSize { get; set; }
-        public IPropertyPanel PropertyPanel
+        public PropertyMapViewModel PropertyPanel
         {
             get => _propertyPanel;
             private set
@@ -321,7 +320,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _ellipseMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
                 RaisePropertyChanged(nameof(EllipseMode));
             }
         }
@@ -336,7 +335,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _rectangleMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
                 RaisePropertyChanged(nameof(RectangleMode));
             }
         }
@@ -350,7 +349,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _lineMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
                 RaisePropertyChanged(nameof(LineMode));
             }
         }
@@ -519,8 +518,8 @@ namespace UI.Reporting.Wpf.ViewModels
         /// </summary>
         public ICommand AddCalloutCommand =>
             new AsyncDelegateCommand<object>(
-                executeMethod: async _ => AddCallout(false),
-                canExecuteMethod: _ => (DrawingViewModel?.ContainsGraphics ?? false) && !DrawingViewModel.Toy.Locked
+                asyncExecute: async _ => AddCallout(false),
+                canExecute: _ => (DrawingViewModel?.ContainsGraphics ?? false) && !DrawingViewModel.Toy.Locked
                 );
 
         /// <summary>
@@ -529,8 +528,8 @@ namespace UI.Reporting.Wpf.ViewModels
         /// </summary>
         public ICommand AddRegionalCalloutCommand =>
             new AsyncDelegateCommand<object>(
-                executeMethod: async _ => AddCallout(true),
-                canExecuteMethod: _ => DrawingViewModel?.ContainsGraphics == true
+                asyncExecute: async _ => AddCallout(true),
+                canExecute: _ => DrawingViewModel?.ContainsGraphics == true
                                        && (!DrawingViewModel.Toy.Locked || DrawingViewModel.Toy.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>() is SPCSampleNode)
             );
 
@@ -547,7 +546,7 @@ namespace UI.Reporting.Wpf.ViewModels
 
             steps.Add(new SelectDrawingGraphicsStep(Facade, graphicsHolder, this));
             steps.Add(new AddToyStep<Node>(Facade,
-                () => new CreateGroupCommand(Facade, DrawingViewModel.Toy.GetFirstHolderOfMe(), null, newName: Strings.Callouts ?? ""), node));
+                () => new CreateGroupCommand(Facade, DrawingViewModel.Toy.GetFirstHolderOfMe(), null, groupName: Strings.Callouts ?? ""), node));
 
 			if (regional) steps.Add(new AddDrawingRegionalCalloutStep(Facade, node, graphicsHolder));
 			else steps.Add(new AddDrawingCalloutStep(Facade, node, graphicsHolder));
@@ -602,7 +601,7 @@ namespace UI.Reporting.Wpf.ViewModels
 		public ICommand NewPageLayout =>
 			new AsyncDelegateCommand<object>(async _ =>
 			{
-				DocumentSettingsViewModel viewmodel = new DocumentSettingsViewModel(new NewDrawingSettings() { DrawingType = DrawingType.LayoutTemplate, QuickDrawing = false }, GetDrawingWindow());
+				DocumentSettingsViewModel viewmodel = new DocumentSettingsViewModel(new NewDrawingSettings() { DrawingType = DrawingType.PageTemplate, QuickDrawing = false }, GetDrawingWindow());
 				await viewmodel.Show();
 			});
 
@@ -610,7 +609,7 @@ namespace UI.Reporting.Wpf.ViewModels
             new AsyncDelegateCommand<object>(async _ =>
             {
                 bool operationCompleted = false;
-                var ser = LayoutTemplateSerializer.LoadTemplateUsingDialog(ref operationCompleted, "", "*.*");
+                var ser = LayoutTemplateSerializer.LoadTemplateUsingDialog(out operationCompleted, "", "*.*");
                 if (ser != null)
                 {
                     var cmd = new LoadLayoutTemplateCommand(Facade, ser.DrawingVm, ser.DrawingItems);
@@ -643,7 +642,7 @@ namespace UI.Reporting.Wpf.ViewModels
 						case DrawingType.TitlePage:
 							filter = Strings.Title_Page + " (*.int)|*.int";
 							break;
-						case DrawingType.LayoutTemplate:
+						case DrawingType.PageTemplate:
 							filter = Strings.Page_Template + " (*.inp)|*.inp";
 							break;
 					}
@@ -665,7 +664,7 @@ namespace UI.Reporting.Wpf.ViewModels
 
                     // Only layout templates are saved as the default page template. Every other
                     // drawing type, including plain drawings, is saved as the default title page.
-                    if (DrawingViewModel.ViewModel.DrawingType == DrawingType.LayoutTemplate)
+                    if (DrawingViewModel.ViewModel.DrawingType == DrawingType.PageTemplate)
                     {
                         LayoutTemplateSerializer.SaveAsDefaultPageTemplate(serializer);
                     }
@@ -687,7 +686,7 @@ namespace UI.Reporting.Wpf.ViewModels
         public ICommand RestoreFactoryDefaultPageTemplate =>
             new DelegateCommand(async () =>
             {
-                var cmd = new GetOrAddDefaultDrawingCommand(Facade, DrawingType.LayoutTemplate, true);
+                var cmd = new GetOrAddDefaultDrawingCommand(Facade, DrawingType.PageTemplate, true);
                 await cmd.Run();
                 LoadDrawing(cmd.ResultDrawingToy);
             });
@@ -773,7 +772,7 @@ namespace UI.Reporting.Wpf.ViewModels
             {
                 PropertyPanel?.LoadItems(SelectionManager.SelectedItems.Cast<IToyViewModel>().ToList());
                 _lockChangedTokens.AddRange(SelectionManager.SelectedItems.Select(vm => 
-                    (vm.EventManager.Register(ToyVmEvent.LockChanged, LockChangedConcerns))));
+                    (vm.EventManager.Register(ToyVmEvent.LockStateChanged, LockChangedConcerns))));
             }
             // Null when nothing is selected, so the position and size view shows nothing for an
             // empty selection.
@@ -841,7 +840,7 @@ namespace UI.Reporting.Wpf.ViewModels
 
 					// Deletion runs after copying, so the buffer already holds containers for the
 					// removed items.
-					new DeleteCommand(Facade, toCopyAndDelete.Select(s => s.GetToy().GetFirstHolderOfMe()), DeletionMode.DeleteOnlyIfLastCopy).Run();
+					new DeleteCommand(Facade, toCopyAndDelete.Select(s => s.GetToy().GetFirstHolderOfMe()), DeletionMode.DeleteInstance).Run();
 				}, () => IsControlContext);
 
 		public ICommand Paste =>

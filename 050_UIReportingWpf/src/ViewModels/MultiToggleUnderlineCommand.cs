@@ -38,9 +38,9 @@ namespace UI.Reporting.Wpf.ViewModels {
             if (!toUpdate.Any()) { return; }
 
             foreach (DrawingAnnotation box in toUpdate) {
-                oldStates.Add(box, RtfFormatter.Export(_boxes[box].Document));
+                oldStates.Add(box, MultiRadRichTextCommand.RtfFormatter.Export(_boxes[box].Document));
                 _boxes[box].ToggleUnderline();
-                newStates.Add(box, RtfFormatter.Export(_boxes[box].Document));
+                newStates.Add(box, MultiRadRichTextCommand.RtfFormatter.Export(_boxes[box].Document));
             }
 
             new SetDrawingTextBoxTextCommand(Facade, newStates, oldStates).Run();

@@ -15,7 +15,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Telerik.Windows.Documents.Model.Structures;
-using UI.Injection.Wpf;
 
 namespace UI.Reporting.Wpf.ViewModels
 {

@@ -9,7 +9,6 @@ using UI.Interfaces.Reports;
 using Image = System.Drawing.Image;
 using ImageView = System.Windows.Controls.Image;
 using GARSALIA.GraphicsPanes;
-using UI.Navigation.Wpf.Views.Base;
 
 namespace UI.Reporting.Wpf.Views
 {

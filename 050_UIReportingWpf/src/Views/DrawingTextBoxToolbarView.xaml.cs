@@ -23,7 +23,6 @@ using UI.Injection;
 using UI.Localization;
 using UI.Reporting.Wpf.Helpers;
 using UI.Reporting.Wpf.ViewModels;
-using UI.WpfCore.Extensions;
 using UI.WpfCore.Services;
 
 namespace UI.Reporting.Wpf.Views

@@ -6,7 +6,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels;
 using System.Linq;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using UI.Interfaces.Toys;
 using UI.WpfCore.Services;
 using GARSALIA.Data.Metrology;
 using Telerik.Windows.Documents.FormatProviders.Txt;

@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels;
-using UI.Interfaces.Toys;
-using UI.Interfaces.Annotations;
 using MessageBox = System.Windows.MessageBox;
 using Point = System.Windows.Point;
 using UserControl = System.Windows.Controls.UserControl;
@@ -22,7 +20,7 @@ namespace UI.Reporting.Wpf.Views
     /// <summary>
     /// Interaction logic for DrawingView.xaml
     /// </summary>
-    public partial class DrawingView
+    public partial class DrawingView : UserControl
     {
         public DrawingViewModel ViewModel => this.DataContext as DrawingViewModel;
 
@@ -42,7 +40,7 @@ namespace UI.Reporting.Wpf.Views
             InitializeComponent();
         }
 
-        public void Cleanup(bool readOnly)
+        public void Cleanup(bool readOnly = false)
         {
             // Runs through the dispatcher because the children of RawArea and MainGrid can only be
             // touched on the UI thread.

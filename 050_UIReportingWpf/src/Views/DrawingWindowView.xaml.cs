@@ -15,21 +15,15 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
-using GARSALIA.CAD.ToyPipPackage;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
 using GARSALIA.Graphics;
-using GARSALIA.Graphics.CAD.Abstractions;
-using GARSALIA.Graphics.Interfaces.Graphics3D;
-using GARSALIA.GraphicsPanes.WPF;
-using GARSALIA.GraphicsPanes.WPF.MeasureUI;
 using Prism.Events;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
-using UI.Attributes;
 using UI.BusinessLogic;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
@@ -42,14 +36,11 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Managers;
 using UI.Interfaces.Reports;
-using UI.Interfaces.Reporting;
 using UI.Interfaces.UI;
 using UI.Injection;
 using UI.Navigation.Wpf.Views.Tree;
-using UI.Reporting.Interactions;
 using UI.Reporting.Wpf.Adorners;
 using UI.Reporting.Wpf.Helpers;
-using UI.Reporting.Wpf.Layout;
 using UI.Reporting.Wpf.Thumbs;
 using UI.Reporting.Wpf.UserActions;
 using UI.Reporting.Wpf.ViewModels;
@@ -57,6 +48,10 @@ using UI.Settings;
 using UI.WpfCore;
 using UI.WpfCore.Controls;
 using UI.WpfCore.WindowSupport;
+using Key = System.Windows.Input.Key;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
+using UiKey = UI.Interfaces.UI.Key;
+using UiModifierKeys = UI.Interfaces.UI.ModifierKeys;
 
 namespace UI.Reporting.Wpf.Views;
 
@@ -455,6 +450,14 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
     }
 
     /// <summary>
+    /// The toys the drag carries as a toy list, or null when it carries none.
+    /// </summary>
+    private static List<Toy> GetDroppedToys(DragEventArgs e)
+    {
+        return e.Data.GetData(typeof(List<Toy>)) is List<Toy> { Count: > 0 } toys ? toys : null;
+    }
+
+    /// <summary>
     /// Returns a list of image paths, a list of toys, or null when the drop cannot be used.
     /// DragEnter and Drop both call it, so the checks run on each of those events.
     /// </summary>
@@ -689,7 +692,7 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
         if (tempContent is LineItemWrapper lineItem)
         {
             //Adjust the lines end point
-            MovePointThumb.AdjustLineForDragDelta(lineItem, new Point(lineItem.X1, lineItem.Y1), disableSnappingToScale: false);
+            MovePointThumb.AdjustLineForDragDelta(lineItem, new Point(lineItem.X1, lineItem.Y1), firstPoint: false);
         }
         else
         {
@@ -784,7 +787,7 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
                 .ToList();
 
             //Populate the context menu with the correct commands
-            var userActions = UserAction.GetDistinctUserActionsFor(cubbyViewModels).ToList();
+            var userActions = UserAction.GetDistinctUserActionsFor(cubbyViewModels, false).ToList();
 
             // Edit is offered only when every selected item can be edited.
             if (selections.All(di => di.CanEdit))
@@ -917,14 +920,36 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
         ((ICommandRunner)ViewModel.Facade.CommandRunner).Run(command);
     }
 
+    /// <summary>
+    /// Window shortcuts: Delete removes the selection, the arrows nudge it (with Alt by a large
+    /// step), Ctrl with plus or minus (main row or keypad) zooms, and F fits the view.
+    /// </summary>
+    private void SetupHotkeys()
+    {
+        WindowShortcuts.Push(DeleteSelectedItems, UiKey.Delete);
+        WindowShortcuts.Push(NudgeLeft, UiKey.Left);
+        WindowShortcuts.Push(NudgeLeftAlt, UiKey.Left, UiModifierKeys.Alt);
+        WindowShortcuts.Push(NudgeRight, UiKey.Right);
+        WindowShortcuts.Push(NudgeRightAlt, UiKey.Right, UiModifierKeys.Alt);
+        WindowShortcuts.Push(NudgeUp, UiKey.Up);
+        WindowShortcuts.Push(NudgeUpAlt, UiKey.Up, UiModifierKeys.Alt);
+        WindowShortcuts.Push(NudgeDown, UiKey.Down);
+        WindowShortcuts.Push(NudgeDownAlt, UiKey.Down, UiModifierKeys.Alt);
+        WindowShortcuts.Push(ZoomInHotkey, UiKey.OemPlus, UiModifierKeys.Control);
+        WindowShortcuts.Push(ZoomInAlternateHotkey, UiKey.Add, UiModifierKeys.Control);
+        WindowShortcuts.Push(ZoomOutHotkey, UiKey.OemMinus, UiModifierKeys.Control);
+        WindowShortcuts.Push(ZoomOutAlternateHotkey, UiKey.Subtract, UiModifierKeys.Control);
+        WindowShortcuts.Push(FitSelectedOrView, UiKey.F);
+    }
+
     private void NudgeLeft() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Left);
-    private void NudgeLeftAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Left, altPressed: true);
+    private void NudgeLeftAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Left, largeNudge: true);
     private void NudgeRight() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Right);
-    private void NudgeRightAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Right, altPressed: true);
+    private void NudgeRightAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Right, largeNudge: true);
     private void NudgeUp() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Up);
-    private void NudgeUpAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Up, altPressed: true);
+    private void NudgeUpAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Up, largeNudge: true);
     private void NudgeDown() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Down);
-    private void NudgeDownAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Down, altPressed: true);
+    private void NudgeDownAlt() => ViewModel.Nudge(DrawingWindowViewModel.NudgeDirection.Down, largeNudge: true);
     private void ZoomInHotkey() => ViewModel.DrawingViewModel.ViewModel.StepZoom(true);
     private void ZoomInAlternateHotkey() => ViewModel.DrawingViewModel.ViewModel.StepZoom(true);
     private void ZoomOutHotkey() => ViewModel.DrawingViewModel.ViewModel.StepZoom(false);

@@ -88,7 +88,7 @@ namespace UI.Reporting.Wpf.Views
             var dwgGraphicalBaseToyVm = ((EditDrawingGraphicsVisibilityViewModel)DataContext).DrawingGraphicalBaseToyVm;
             var facade = dwgGraphicalBaseToyVm.Facade;
             // On mouse down, the pressed item's current state picks the target state for the whole
-            // gesture: Invisible or FullyVisible go to PartiallyVisible, anything else goes to
+            // gesture: Invisible or Visible go to PartiallyVisible, anything else goes to
             // Invisible.
             _treeVisHelper.DownAction = (IToyViewModel tvm, out VisibilityState desiredVisState) =>
                                         {
@@ -96,7 +96,7 @@ namespace UI.Reporting.Wpf.Views
                                             bool someInvisible;
                                             var currVisState = dwgGraphicalBaseToyVm.VisibilityStateForToyVm(toyViewModel, out someInvisible);
 
-                                            if (currVisState == VisibilityState.Invisible || currVisState == VisibilityState.FullyVisible)
+                                            if (currVisState == VisibilityState.Invisible || currVisState == VisibilityState.Visible)
                                                 desiredVisState = VisibilityState.PartiallyVisible;
                                             else
                                                 desiredVisState = VisibilityState.Invisible;

@@ -22,7 +22,8 @@ namespace GARSALIA.Instruments.PluginSupport
         Separator,
         Sim,
         Unknown,
-        GET
+        GET,
+        VerticalDamperBumpSimulator18Inch
     }
 }
 

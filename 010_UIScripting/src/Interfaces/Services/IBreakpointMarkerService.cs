@@ -19,7 +19,12 @@ namespace UI.Scripting.Interfaces.Services
             InStepOut,
             InStepOver,
             Continue,
-            Stop
+            Stop,
+            None = Off,
+            Break = AtDebugMarker,
+            StepIn = InStepIn,
+            StepOut = InStepOut,
+            StepOver = InStepOver
         }
 
         DebuggingState DebuggerState { get; set; }

@@ -1,5 +1,7 @@
 using System.Composition;
 using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Threading;
 
 using UI.Settings;
@@ -69,12 +71,12 @@ public class OptionsTemplateSelector : DataTemplateSelector
 		{
 			UI.Interfaces.Settings.Options.Interface                => InterfaceOptions,
 			UI.Interfaces.Settings.Options.Selection                => SelectionOptions,
-			UI.Interfaces.Settings.Options.Display                  => DisplayOptions,
+			UI.Interfaces.Settings.Options.Graphics                 => DisplayOptions,
 			UI.Interfaces.Settings.Options.CAD                      => CADOptions,
-			UI.Interfaces.Settings.Options.Unit                     => UnitsOptions,
+			UI.Interfaces.Settings.Options.Units                    => UnitsOptions,
 			UI.Interfaces.Settings.Options.Measurement              => MeasurementOptions,
-			UI.Interfaces.Settings.Options.Tolerance                => ToleranceOptions,
-			UI.Interfaces.Settings.Options.DefaultColors            => DefaultColorOptions,
+			UI.Interfaces.Settings.Options.Tolerances               => ToleranceOptions,
+			UI.Interfaces.Settings.Options.Colors                   => DefaultColorOptions,
 			UI.Interfaces.Settings.Options.GDT                      => GDTOptions,
 			UI.Interfaces.Settings.Options.Reporting                => ReportingOptions,
 			_ => throw new System.NotImplementedException()

@@ -1,8 +1,10 @@
 using System.Composition;
+using System.Windows;
 
 using UI.Interfaces.UI;
 using UI.WpfCore;
 using UI.WpfCore.WindowSupport;
+using VerticalAlignment = System.Windows.VerticalAlignment;
 
 
 namespace UI.Navigation.Wpf.Views.Dialog;

@@ -1,4 +1,7 @@
 using System.Composition;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Primitives;

@@ -1,4 +1,5 @@
 using System.Composition;
+using System.Windows;
 
 using UI.WpfCore;
 using UI.WpfCore.WindowSupport;

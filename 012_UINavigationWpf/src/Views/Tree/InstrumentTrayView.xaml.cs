@@ -7,7 +7,6 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.UI;
 using UI.Navigation.ViewModels.Tree;
 using UI.WpfCore.Base;
-using WindowsContextRequestProvider = UI.WpfCore.WindowSupport.WindowsContextRequestProvider;
 
 namespace UI.Navigation.Wpf.Views.Tree;
 

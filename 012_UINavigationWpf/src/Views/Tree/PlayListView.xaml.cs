@@ -28,6 +28,7 @@ using UI.WpfCore.Controls;
 using UI.WpfCore.UIElements.Styles;
 using UI.WpfCore.Views;
 using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
+using Key = System.Windows.Input.Key;
 
 namespace UI.Navigation.Wpf.Views.Tree
 {
@@ -162,7 +163,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                 // A click on empty space gets only the group action with an empty target list.
                 var emptyUserActions = new List<IUserAction>{new GroupUserAction(ViewModel.Facade, SelectionSource.Background)};
                 ContextMenuHelper.SetContextOnUserActions(emptyUserActions, new List<ICubbyViewModel>());
-                ContextMenuHelper.PopulateMenuItems(emptyUserActions, PlayList.ContextMenu);
+                ContextMenuHelper.PopulateMenuItems(emptyUserActions, PlayList.ContextMenu, null);
                 return;
             }
 
@@ -175,7 +176,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             actions.Add(new RenameToyUserAction(this){ Facade = ViewModel.Facade, OverrideSelection = targets });
             // Selection context is set only when menu items were actually added, and is cleared on
             // closing.
-            if (ContextMenuHelper.PopulateMenuItems(actions, PlayList.ContextMenu))
+            if (ContextMenuHelper.PopulateMenuItems(actions, PlayList.ContextMenu, null))
                 ViewModel.Facade.SelectionManager.Context = cubbyVm;
         }
 

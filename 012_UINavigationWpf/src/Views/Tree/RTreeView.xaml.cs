@@ -31,6 +31,8 @@ using IEnumerableExtensions = GARSALIA.Core.IEnumerableExtensions;
 using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
 using DragDropEffects = System.Windows.DragDropEffects;
 using DataObject = System.Windows.DataObject;
+using Key = System.Windows.Input.Key;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 
 #endregion
 

@@ -9,6 +9,7 @@ using Interfaces.Data;
 using Interfaces.Managers;
 using Interfaces.UI;
 using WpfCore.Views;
+using ModifierKeys = System.Windows.Input.ModifierKeys;
 
 [Export, Export(typeof(ITreeView))]
 public partial class TreeView : DockableViewBase, ITreeView {

@@ -47,7 +47,7 @@ public class TreeVisibilityHelper {
       this._visCmds = [];
       // The first command fixes the target state, On or Off, for the rest of the drag.
       ICommandBase? cmd = this.DownAction(toyViewModel, out this._desiredVis);
-      _ = cmd.Do();
+      cmd.Do();
       this.AfterDo?.Invoke();
       this._visCmds.Add(cmd);
       this._hoveredButton = (Button)senderCtrl;
@@ -92,7 +92,7 @@ public class TreeVisibilityHelper {
       return;
     }
     this._hoveredButton = button;
-    _ = cmd.Do();
+    cmd.Do();
     this.AfterDo?.Invoke();
     this._visCmds!.Add(cmd);
   }
@@ -108,7 +108,7 @@ public class TreeVisibilityHelper {
       if (this._isClick) {
         ICubbyViewModel cubbyViewModel = (ICubbyViewModel)((FrameworkElement)sender).DataContext;
         ICommandBase cmd = this.ClickAction(cubbyViewModel, this._desiredVis);
-        _ = cmd.Do();
+        cmd.Do();
         this.AfterDo?.Invoke();
         this._visCmds!.Add(cmd);
       }

@@ -3,7 +3,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.Managers.Selection;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
 using UI.Interfaces.Attributes;

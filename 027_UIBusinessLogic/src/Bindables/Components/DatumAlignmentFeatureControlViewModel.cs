@@ -121,7 +121,7 @@ namespace UI.BusinessLogic.Bindables.Components
 
             // Order matters: first select the feature, then push it to the criteria panel, then
             // select the check inside it.
-            _facade.SelectionManager.SetSelection(cubbyVm);
+            _facade.SelectionManager.SetSelection(cubbyVm, SelectionSource.Program);
             new PushToCriteriaPanelUserAction(_facade).PushToCriteriaPanel(toyVm.Yield(), true);
             _facade.CriteriaPanelViewModel.SelectCheckAsync(check);
         }

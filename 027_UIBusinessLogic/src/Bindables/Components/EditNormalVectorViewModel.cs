@@ -8,7 +8,6 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using Prism.Commands;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.BaseCommands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;

@@ -25,7 +25,7 @@ public class GDTCrossSectionCriteriaToleranceWrapper : NonDimensionRefreshableGD
 
 	private LengthValue CreateCrossSectionCriteriaTolerance()
 	{
-		LengthValue crossSectionCriteriaTolerance = new (() => this.Facade, () => PropertyStrings.Cross_Section_Tolerance, DisplayPropertyTooltip.None, allowMpInput: false);
+		LengthValue crossSectionCriteriaTolerance = new (() => this.Facade, () => PropertyStrings.Cross_Section_Tolerance, DisplayPropertyTooltip.None);
 		// Checks without cross-section criteria contribute null, which the base then compares with
 		// the other values.
 		crossSectionCriteriaTolerance.DataSource = () => this.GetDataSourceAndCheckDiffValues(this.CheckToys.Select(c => (c as IHaveGDTCrossSectionCriteria)?.CrossSectionCriteria), crossSectionCriteriaTolerance);

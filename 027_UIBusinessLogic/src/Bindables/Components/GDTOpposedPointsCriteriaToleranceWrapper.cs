@@ -25,7 +25,7 @@ public class GDTOpposedPointsCriteriaToleranceWrapper : NonDimensionRefreshableG
 
 	private LengthValue CreateOpposedPointsCriteriaTolerance()
 	{
-		LengthValue opposedPointsCriteriaTolerance = new (() => this.Facade, () => PropertyStrings.Opposed_Points_Tolerance, DisplayPropertyTooltip.None, allowMpInput: false);
+		LengthValue opposedPointsCriteriaTolerance = new (() => this.Facade, () => PropertyStrings.Opposed_Points_Tolerance, DisplayPropertyTooltip.None);
 		// Checks without opposed-points criteria contribute null, which the base then compares
 		// with the other values.
 		opposedPointsCriteriaTolerance.DataSource = () => this.GetDataSourceAndCheckDiffValues(this.CheckToys.Select(c => (c as IHaveGDTOpposedPointsCriteria)?.OpposedPointsCriteria), opposedPointsCriteriaTolerance);

@@ -197,8 +197,8 @@ namespace UI.BusinessLogic.Bindables.Components
                 () => _facade, 
                 () => Strings.Percent_Of_Tolerance_Range,
                 DisplayPropertyTooltip.None,
-                showInterval: false,
-                stdFormatting: true) 
+                readOnly: false,
+                showProgressBar: false) 
             {
                 DataSource = () => _settings.PercentOfTolerance,
                 CommandWhenChanged = val => new LimitStopValueSettingsCommand_ModifyPercentValue(

@@ -21,7 +21,7 @@ namespace UI.BusinessLogic.Bindables.Components
         {
             // Each property wraps the matching property of every single item, in the order the
             // list gives. Mixed values show the multiple-values watermark.
-            LimitBehavior = SelectableValueBuilder.CreateMulti(singles.Select(s => s.StopLimitValueBehaviorSelectorSettings).ToList(), placeholder: DisplayProperty.MultipleWatermark);
+            LimitBehavior = SelectableValueBuilder.CreateMulti(singles.Select(s => s.StopLimitValueBehaviorSelectorSettings).ToList(), DisplayProperty.MultipleWatermark, addsMismatchedToOptions: false);
             // The panel is passed as a delegate, so it is looked up only when the combined
             // properties ask for it.
             UserSpecifiedValue = MultiDoubleDisplayPropertyBuilder.CreateMulti(singles.Select(s => s.UserSpecifiedValue).ToList(), getMultiPanel);

@@ -6,7 +6,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
-using UI.Interfaces.Processors;
 using UI.Localization;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;

@@ -4,7 +4,6 @@ using System.Linq;
 using GARSALIA.Core;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.LocalizationTools;
 
 namespace UI.BusinessLogic.Bindables.Components
 {

@@ -271,7 +271,7 @@ namespace UI.BusinessLogic.Bindables.Components
                             if ((!value && CheckToys.All(c => c is IHaveProjectedZone))
                                 || !CheckToys.Define(c => (c as IHaveProjectedZone)?.ProjectedZone, false).HasValue)
                             {
-                                new SetGDTProjectedZoneCommand(Facade, CheckToysBase).Run();
+                                new SetGDTProjectedZoneCommand(Facade, CheckToysBase, null).Run();
                             }
 
                             _isProjectedZoneEnabled = value;

@@ -5,7 +5,6 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Interfaces;
 using UI.Settings;
 
 namespace UI.BusinessLogic.Bindables.Instruments

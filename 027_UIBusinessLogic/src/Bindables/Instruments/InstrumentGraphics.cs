@@ -1,7 +1,6 @@
 using GARSALIA.CAD;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.GDT.CAD;
 using GARSALIA.Geometry;
 using GARSALIA.GraphicsPanes;
 using GARSALIA.Instruments;
@@ -9,7 +8,6 @@ using GARSALIA.Meshing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UI.BusinessLogic.Commands.Base;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
@@ -79,6 +77,26 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
             InstModelPieces.Clear();
             InstModel = null;
+        }
+
+        public void CreateInstrumentGraphics(InstrumentModel model, IGraphicsPane pane)
+        {
+            if (InstModelPieces.Count > 0)
+                RemoveGraphics();
+
+            InstModel = model;
+            ModelKey = model?.ModelId;
+            // One piece per model part, in model order as the translator reads them: an NBX part's
+            // meshes, or the scene object loaded from a CAD part's file.
+            foreach (var part in model?.Models ?? new List<InstrumentModelData>())
+            {
+                if (part is NbxInstrumentModelData nbx)
+                    InstModelPieces.Add(nbx.MeshData);
+                else if (part is CADInstrumentModelData)
+                    InstModelPieces.Add(pane.LoadSceneObjectFromFile(part.ModelFile));
+            }
+
+            UpdateInstGraphics();
         }
 
         public void UpdateKinematicModel()

@@ -11,6 +11,7 @@ using UI.Settings;
 using UI.Settings.Base;
 using GarsaliaLog = GARSALIA.Logging.LogItFactory;
 using GarsaliaLogger = GARSALIA.Logging.ILogIt;
+using UI.Localization;
 
 namespace UI.BusinessLogic.Bindables.Instruments
 {

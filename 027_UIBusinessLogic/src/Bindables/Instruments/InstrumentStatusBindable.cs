@@ -16,7 +16,6 @@ using UI.Interfaces.InstrumentInterfaces;
 using UI.Interfaces.Navigation;
 using UI.Interfaces.UI;
 using UI.Interfaces.Attributes;
-using UI.BusinessLogic.Unified;
 using System.Collections.Concurrent;
 using GARSALIA.Core;
 using GARSALIA.Instruments;
@@ -111,7 +110,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
 				{
 					// Graphics are redrawn only when a building is loaded, so the instrument
 					// colours follow the new state.
-					_facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(InstrumentVm.Yield(), preferSubOperationGraphics: false);
+					_facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(InstrumentVm.Yield());
 				}
 			}
 		}
@@ -165,7 +164,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
 							    // Declared before assignment so the cancel callback can reach the
 							    // dialog it belongs to.
 							    StatusDialogViewModel statusVm = null;
-							    statusVm = new StatusDialogViewModel(progressBehavior, cancel: () =>
+							    statusVm = new StatusDialogViewModel(progressBehavior, cancelAction: () =>
 							    {
 								    // Cancel stops the search and completes the dialog;
 								    // DoTargetSearch then returns and the dialog is disposed

@@ -7,7 +7,6 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Localization.Interfaces;
 using UI.Settings;
 using UI.Interfaces.Commands.Base;
 using GARSALIA.Data.Metrology;

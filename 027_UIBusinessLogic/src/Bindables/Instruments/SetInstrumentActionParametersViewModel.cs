@@ -154,7 +154,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
             // The bound collection is rebuilt only when the set of options changed or the old list
             // was empty; this avoids needless list resets in the view.
-            if (!existingCopy.AreValuesEqual(Options) || !existingCopy.Any())
+            if (!existingCopy.SequenceEqual(Options) || !existingCopy.Any())
             {
                 InstrumentActionOptions.Clear();
                 InstrumentActionOptions.AddRange(Options);
@@ -207,7 +207,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 // Only the parameter list is replaced, with a deep copy, so later edits never
                 // change the stored preset. The editor is then rebuilt around the same action
                 // object.
-                _action.parameters = preset.InstrumentAction.parameters.DeepCopy().ToList();
+                _action.parameters = preset.InstrumentAction.parameters.MakeCopy().ToList();
                 _instrumenActionVm = GetInstrumentActionVm(_action);
                 RaisePropertyChanged(nameof(InstrumentActionVm));
             }

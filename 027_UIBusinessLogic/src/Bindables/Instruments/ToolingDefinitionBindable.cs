@@ -24,7 +24,6 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings.Instruments;
-using UI.Interfaces.Settings.Instruments.Bindable;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;

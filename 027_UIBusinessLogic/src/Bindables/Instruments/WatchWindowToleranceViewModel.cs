@@ -17,7 +17,6 @@ using System.Threading.Tasks;
 using UI.Interfaces.Attributes;
 using UI.Localization;
 using UI.Interfaces.Data;
-using UI.BusinessLogic.ViewModels.Editables;
 using GARSALIA.Data.Framework;
 using LengthValue = UI.BusinessLogic.DisplayProperties.LengthValue;
 using AngleValue = UI.BusinessLogic.DisplayProperties.AngleValue;

@@ -841,7 +841,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
                     _axisDisplay = new SelectableValue<CoordinateSystem>(
                         false,
                         () => Enum.GetValues(typeof(CoordinateSystem)).Cast<CoordinateSystem>(),
-                        () => ToyViewModel.CoordinateDisplay)
+                        () => ToyViewModel.CoordinateDisplay,
+                        () => null)
                     {
                         OnUserChanged = () => new SetViewModelPropertyCommand(
                             Facade,
@@ -1137,7 +1138,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                     UpdateResultName(target);
 
 
-                    var cartDiff = _projectionTask.GetDelta(ref projdata);
+                    var cartDiff = _projectionTask.GetDelta(projdata);
                     // The delta is converted as a free vector, not a coordinate, so only the
                     // rotation into the reference frame applies and no frame origin is added; the
                     // no-target branch uses a coordinate because it measures a position.

@@ -9,7 +9,6 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.Interfaces.Data.FineFeatures;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Fitting;

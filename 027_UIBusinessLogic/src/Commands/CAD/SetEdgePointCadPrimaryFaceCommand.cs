@@ -5,7 +5,6 @@ using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
 using static GARSALIA.Core.IEnumerableExtensions;
-using CADMaterial = GARSALIA.Data.Metrology.Constructions.GeometryConstructions.Material;
 using UI.BusinessLogic.Commands.Thing;
 using GARSALIA.Data.Metrology.Constructions.GeometryConstructions;
 

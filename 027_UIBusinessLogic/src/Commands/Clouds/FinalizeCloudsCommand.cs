@@ -61,7 +61,7 @@ namespace UI.BusinessLogic.Commands.Clouds
                     return null;
                 }
 
-                if (!cloud.GetCommonOffsetsFromInputs(ref offsetX1, ref offsetY1))
+                if (!cloud.GetCommonOffsetsFromInputs(out offsetX1, out offsetY1))
                 {
                     errorReason = BuildingStrings.AllCloudOffsetsMustMatch;
                     return null;
@@ -140,7 +140,7 @@ namespace UI.BusinessLogic.Commands.Clouds
             _cloudHolders = new Dictionary<CloudWithInputs, List<Cubby>>();
             foreach (var inputCloud in CloudsToFinalize)
             {
-                inputCloud.GetCommonOffsetsFromInputs(ref offsetX, ref offsetY);
+                inputCloud.GetCommonOffsetsFromInputs(out offsetX, out offsetY);
                 HashSet<INTransform> allContributors = inputCloud.GetContributors();
                 // Moves the data rather than copying it, so the source is left without points
                 // until undo moves them back.

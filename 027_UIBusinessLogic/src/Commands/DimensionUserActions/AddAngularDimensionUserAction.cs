@@ -115,12 +115,12 @@ namespace UI.BusinessLogic.Commands.DimensionUserActions
                         var toyB = childToys[1];
                         if (childToys.Count == 2)
                         {
-                            newName = Strings.AToB.F(toyA.Name, toyB.Name) + "-1";
+                            newName = string.Format(Strings.AToB, toyA.Name, toyB.Name) + "-1";
                         }
                         else
                         {
                             var toyC = childToys[2];
-                            newName = PropertyStrings.AToBAngleFromC.F(toyA.Name, toyB.Name, toyC.Name) + "-1";
+                            newName = string.Format(PropertyStrings.AToBAngleFromC, toyA.Name, toyB.Name, toyC.Name) + "-1";
                         }
                         // Naming is kept out of the script log so a replayed script does not
                         // record a separate rename.

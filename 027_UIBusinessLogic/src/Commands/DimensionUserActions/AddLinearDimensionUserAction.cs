@@ -122,7 +122,7 @@ namespace UI.BusinessLogic.Commands.DimensionUserActions
                     {
                         var toyA = childToys[0];
                         var toyB = childToys[1];
-                        string newName = Strings.AToB.F(toyA.Name, toyB.Name) + "-1";
+                        string newName = string.Format(Strings.AToB, toyA.Name, toyB.Name) + "-1";
                         new RenameToyCommand(facade, newDim, newName, false).Do();
                     }
                 }

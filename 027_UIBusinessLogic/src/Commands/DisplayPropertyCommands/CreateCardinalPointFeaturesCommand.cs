@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Commands.BaseCommands;
-using UI.BusinessLogic.Handlers;
 using UI.BusinessLogic.Helpers;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using UI.Interfaces.Data;
 using System.Windows;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Boxes.GroupBoxes;
-using UI.Interfaces.ObjectEvents.Args;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Geometry.Display;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands.DisplayPropertyCommands

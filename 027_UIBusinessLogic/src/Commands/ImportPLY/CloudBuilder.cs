@@ -35,10 +35,10 @@ namespace UI.BusinessLogic.Commands.ImportPLY
             // cloud.
             var cloud = new Cloud("willBeRenamed", CloudType.Raw);
 
-            var stuff = new List<Projection.ProjectionData>();
+            var stuff = new List<GARSALIA.Data.Metrology.Projection.ProjectionData>();
             foreach (var plyVertex in plyFile.Vertices)
             {
-                var pd = new Projection.ProjectionData
+                var pd = new GARSALIA.Data.Metrology.Projection.ProjectionData
                 {
                     ProjectedPoint = plyVertex.Vector,
                     Normal = plyVertex.Normal,

@@ -135,7 +135,7 @@ public class AddAlignmentCommandForScripting : CommandWithToyResult<Alignment>, 
 		// Frame-to-frame alignments also get a frame construction placed in their input bucket.
 		if (AlignmentBehavior is AlignmentFrameToFrame)
 		{
-			Cubby frameContainer = Building.AddConstruction(alignment.GetActualInputBucket(), Strings.Frame, new FrameWizardBehavior(), -1, displayInputBehaviorInDocumentOrder: true);
+			Cubby frameContainer = Building.AddConstruction(alignment.GetActualInputBucket(), Strings.Frame, new FrameWizardBehavior(), -1);
 			AddToUndo(frameContainer, cancelToken);
 		}
 		if (AlignInstruments.Any())

@@ -1,13 +1,7 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Spatial;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.ViewModels.Reports;
-using UI.BusinessLogic.Driving;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.PersistencePack;
-using UI.BusinessLogic.ShortLists;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Reports;
 using UI.Interfaces.Data;
 using UI.Settings;
 

@@ -48,7 +48,7 @@ namespace UI.BusinessLogic.Commands.Instruments
 
             // Only trackers with a socket target qualify, plus the "Fake_Tracker" id so the action
             // also works without hardware.
-            return instrumentVM != null && (instrumentVM.LiveInstrument.TargetType == targetType.TrackerTargetSocket || instrumentVM.Toy.InstId == "Fake_Tracker");
+            return instrumentVM != null && (instrumentVM.LiveInstrumentVM.TargetType == targetType.TrackerTargetSocket || instrumentVM.Toy.InstId == "Fake_Tracker");
         }
 
         protected override async Task OnExecute()

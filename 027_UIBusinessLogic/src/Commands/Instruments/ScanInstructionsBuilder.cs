@@ -4,7 +4,6 @@ using UI.BusinessLogic.Base;
 using GARSALIA.Data.Metrology.Play_Toys;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
-using GARSALIA.GDT.Types.Primitives;
 using GARSALIA.Logging;
 
 namespace UI.BusinessLogic.Commands.Instruments

@@ -1,4 +1,3 @@
-using GARSALIA.Core.Extensions;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;

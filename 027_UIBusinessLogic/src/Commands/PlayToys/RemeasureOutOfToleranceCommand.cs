@@ -1,6 +1,5 @@
 using System.Reactive.Linq;
 using GARSALIA.Core;
-using GARSALIA.Core.Entity;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Play_Toys;

@@ -7,7 +7,6 @@ using UI.Interfaces;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.Interfaces.Events;
 
 namespace UI.BusinessLogic.Commands.SPC
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Base;
 using GARSALIA.Core;
-using GARSALIA.Core.Attributes;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
@@ -14,12 +13,9 @@ using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.GDT;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Tensors;
-using GARSALIA.Geometry.Vectors;
 using GARSALIA.Importers;
 using GARSALIA.Meshing;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.HUD.Cameras;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
@@ -28,7 +24,6 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Reports;
-using UI.Interfaces.Tools;
 using UI.Localization;
 using UI.BusinessLogic.ViewModels.Base;
 
@@ -108,7 +103,7 @@ namespace UI.BusinessLogic.Commands.SPC
             for (var i = 0; i < totalCount; i++)
             {
                 var sampleNode = sampleNodes[i];
-                StatusUpdater.Update(CommandStrings.Synchronizing__0_.LocalizedFormatted(sampleNode.Name) + $" ({i + 1}/{totalCount})");
+                StatusUpdater.Update(string.Format(CommandStrings.Synchronizing__0_, sampleNode.Name) + $" ({i + 1}/{totalCount})");
 
                 var localReferencesToUpdate = new List<(Cubby existingCubby, Cubby cubbyToUpdate)>();
 
@@ -214,7 +209,7 @@ namespace UI.BusinessLogic.Commands.SPC
                         // Duplicate the cubby from the control and insert it into the sample node
                         var sampleCubby = new Cubby(controlChildToy, controlChild.ChildTag);
                         // A reference cubby holds the control's own toy rather than a copy.
-                        sampleThing.InsertChild(index, sampleCubby, doNotSendHoldingNotifications: true, doSustainablyReplicateOnInsert: true, permitChildrenWithSamePartNumbers: true);
+                        sampleThing.InsertChild(index, sampleCubby, enforceUniqueSiblingNames: false, notify: false);
                         thingsToDirty.Add(sampleCubby);
                     }
                     else if (deepSync)
@@ -225,14 +220,14 @@ namespace UI.BusinessLogic.Commands.SPC
                         // The new cubby points at the control toy for now; UpdateLocalReferences
                         // later swaps in the sample's equivalent of the toy's first holder.
                         localReferencesToUpdate.Add((controlChildToy.GetFirstHolderOfMe(), sampleCubby));
-                        sampleThing.InsertChild(index, sampleCubby, doNotSendHoldingNotifications: true, doSustainablyReplicateOnInsert: true, permitChildrenWithSamePartNumbers: true);
+                        sampleThing.InsertChild(index, sampleCubby, enforceUniqueSiblingNames: false, notify: false);
                     }
                     else
                     {
                         // This is not a reference, and the toy has no children to find references in
                         // Create a duplicate; if it's also in the top-level playlist the serializer will return an existing copy of that duplicate
                         var newToy = duplicationSerializer.GetTargetToyAndPrepareViewModel(controlChildToy);
-                        sampleThing.InsertChild(index, new Cubby(newToy, controlChild.ChildTag), doNotSendHoldingNotifications: true, doSustainablyReplicateOnInsert: true, permitChildrenWithSamePartNumbers: true);
+                        sampleThing.InsertChild(index, new Cubby(newToy, controlChild.ChildTag), enforceUniqueSiblingNames: false, notify: false);
                         thingsToDirty.Add(newToy);
                     }
                 }
@@ -412,7 +407,7 @@ namespace UI.BusinessLogic.Commands.SPC
                             continue;
                         foreach (var dataFieldToy in dataFieldToys)
                         {
-                            if (rtfHelper.UpdateField(textBoxAnnVm, dataFieldToy, ref data))
+                            if (rtfHelper.UpdateField(textBoxAnnVm, dataFieldToy, out data))
                                 textBoxAnnVm.TextSource = data;
                         }
                     }

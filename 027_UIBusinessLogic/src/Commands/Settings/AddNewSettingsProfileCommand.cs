@@ -12,19 +12,13 @@ using UI.Localization;
 using System;
 
 using GARSALIA.Core;
-using GARSALIA.Core.Attributes;
-using GARSALIA.Core.Interfaces.Global_Toy;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.HUD.Cameras;
-using UI.BusinessLogic.ViewModels.Selectors;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Reports;
-using UI.Interfaces.Tools;
-using UI.Interfaces.Views.Interfaces;
 
 namespace UI.BusinessLogic.Commands.Settings
 {
@@ -79,7 +73,7 @@ namespace UI.BusinessLogic.Commands.Settings
             {
                 // Nothing was added, so undo is turned off before the failure is reported.
                 CanUndo = false;
-                throw new CommandFailureException(Strings.The_name___0___is_already_in_use_.LocalizedFormatted(_newName));
+                throw new CommandFailureException(string.Format(Strings.The_name___0___is_already_in_use_, _newName));
             }
         }
 

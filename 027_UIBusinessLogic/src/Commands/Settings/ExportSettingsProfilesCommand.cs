@@ -35,7 +35,7 @@ namespace UI.BusinessLogic.Commands.Settings
             {
                 using (var fileStream = new FileStream(_fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
                 {
-                    fileStream.Serialize(_profiles);
+                    BlurSerializer.Serialize(fileStream, _profiles);
                 }
             }
             catch (Exception ex)

@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Threading;
 using UI.BusinessLogic.Base;
-using UI.BusinessLogic.Settings;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Localization;
@@ -32,7 +31,7 @@ namespace UI.BusinessLogic.Commands.Settings
             {
                 using (var fileStream = new FileStream(_fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    var newProfiles = (ICollectionNamedSettingsProfiles)fileStream.Deserialize();
+                    var newProfiles = (ICollectionNamedSettingsProfiles)BlurSerializer.Deserialize(fileStream);
 
                     if (newProfiles.Active.GetType() != _profiles.Active.GetType())
                     {

@@ -6,6 +6,7 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
+using MetrologyBuilding_Toys = GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 
 namespace UI.BusinessLogic.Commands.Thing
 {

@@ -7,7 +7,6 @@ using UI.BusinessLogic.Prompting.Steps;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Injection;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.UI;
 using UI.Injection;

@@ -2,19 +2,15 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands.Clouds;
-using UI.BusinessLogic.Notifications;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.Toys.Cloud;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.UI.Announcements;
 using UI.Injection;
 using UI.Interfaces.Managers;
 using UI.Localization;
 using UI.Settings.Base;
-using UI.Settings.Profiles;
 
 namespace UI.BusinessLogic.Commands.UserActions;
 

@@ -4,15 +4,12 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Models.QDAS;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.UserControls.ExportToQDAS;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
-using UI.Settings.Profiles;
 using UI.Injection;
-using UI.Interfaces.Data.DataExport;
 using UI.Interfaces.UI;
 using UI.Interfaces.Managers;
 

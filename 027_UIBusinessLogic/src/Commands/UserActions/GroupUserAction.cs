@@ -10,9 +10,9 @@ using System.Threading.Tasks;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Framework.Interfaces;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Core.Extensions;
 using UI.Interfaces.Prompting;
 using UI.Interfaces.UI;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Commands.UserActions
 {
@@ -32,7 +32,7 @@ namespace UI.BusinessLogic.Commands.UserActions
         {
             // Items whose ancestor is also selected are ignored; grouping is refused when any item
             // is locked or is an output of a computable.
-            return ContextCubbies.RemoveChildrenWithParentsInList().All(c => !c.GetToy().Locked && !(c.GetToy() is ICanBeComputableOutput { MyComputable: { } }));
+            return MoveCopyCubbiesTrackerBase.RemoveChildrenWithParentsInList(ContextCubbies).All(c => !c.GetToy().Locked && !(c.GetToy() is ICanBeComputableOutput { MyComputable: { } }));
         }
 
         protected override async Task OnExecute()

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.UserActions;
 using UI.Interfaces.Data;
 using UI.Localization;
 using GARSALIA.Data.Framework;

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels;
-using UI.Interfaces.Commands.UserActions;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Commands.UserActions;

@@ -52,10 +52,10 @@ namespace UI.BusinessLogic.Factory.Tolerance
 
         public IDoubleDisplayValue CreateLowerDisplayProperty()
             => CreateDisplayProperty(() => PropertyStrings.Set_Low_Tolerance, false).SetDataSource(() => Tolerance.Lower)
-                .EnabledCheck(() => Tolerance.UseLower).SetMinValue(ToleranceMinValue).SetCommandWhenChanged(val => CreateSetToleranceCommand(Tolerance.NewSetLow(val)));
+                .SetEnabledCheck(() => Tolerance.UseLower).SetMinValue(ToleranceMinValue).SetCommandWhenChanged(val => CreateSetToleranceCommand(Tolerance.NewSetLow(val)));
 
         public IDoubleDisplayValue CreateUpperDisplayProperty()
-            => CreateDisplayProperty(() => PropertyStrings.Set_High_Tolerance, false).SetDataSource(() => Tolerance.Upper).EnabledCheck(() => Tolerance.UseUpper).SetMinValue(ToleranceMinValue)
+            => CreateDisplayProperty(() => PropertyStrings.Set_High_Tolerance, false).SetDataSource(() => Tolerance.Upper).SetEnabledCheck(() => Tolerance.UseUpper).SetMinValue(ToleranceMinValue)
                 .SetCommandWhenChanged(val => CreateSetToleranceCommand(Tolerance.NewSetHigh(val)));
 
         public IBoolValue CreateUseLowerDisplayProperty()

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Models.QDAS.Characteristics;
-using UI.BusinessLogic.ViewModels.MeasuredObjectViewModel;
 
 namespace UI.BusinessLogic.Models.QDAS
 {

@@ -157,7 +157,7 @@ public abstract class CloudPointSelectionStep : SelectionStep
 			// A hit on a composite cloud is applied to its enabled upstream inputs, since the
 			// inputs hold the points.
 			var cloudsToApplyTo = hitCloud is CloudWithInputs hitAsComposite
-				                      ? hitAsComposite.GetUpstreamInputs(includeDisabled: false)
+				                      ? hitAsComposite.GetUpstreamInputs(includeThisAndUpstreamCloudsWithInputs: false)
 				                      : [hitCloud];
 
 			foreach (var targetCloud in cloudsToApplyTo)

@@ -1,5 +1,4 @@
 using GARSALIA.Data.Metrology.Play_Toys;
-using GARSALIA.Instruments.Interface.Scanning;
 using UI.BusinessLogic.Commands.Instruments;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;

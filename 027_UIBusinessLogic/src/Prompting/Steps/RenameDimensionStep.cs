@@ -5,15 +5,12 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.ViewModels.Metrology;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
 using UI.Localization;
-using UI.Settings.Temporary;
-using DimensionCreator = GARSALIA.Metrology.DimensionCreator;
 
 namespace UI.BusinessLogic.Prompting.Steps
 {

@@ -10,9 +10,7 @@ using GARSALIA.Data.Framework;
 using System.Linq;
 using UI.BusinessLogic.Managers;
 using GARSALIA.Data.Metrology;
-using UI.Settings.Temporary;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using UI.BusinessLogic.ViewModels.Data;
 using System.Collections.Concurrent;
 
 namespace UI.BusinessLogic.Prompting.Steps

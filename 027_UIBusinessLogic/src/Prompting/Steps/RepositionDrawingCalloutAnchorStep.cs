@@ -65,7 +65,7 @@ public class RepositionDrawingCalloutAnchorStep : SelectionStep
 			var dwgVm = dwgMgr.FindExistingWindow().InterfacedViewModel;
 			dwgVm.PrepareForGraphicsPrompt();
 			var graphicalVm = _coVms[0].GraphicalViewToyViewModel;
-			dwgVm.EnableEditMode(graphicalVm, tempEnable: true);
+			dwgVm.EnableEditMode(graphicalVm);
 		});
 	}
 

@@ -5,11 +5,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Displays;
-using UI.BusinessLogic.ViewModels.Overlays;
-using UI.BusinessLogic.ViewModels.Overlays.OverlayLists;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
-using UI.BusinessLogic.YieldActionSystem;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.Prompting.Steps;

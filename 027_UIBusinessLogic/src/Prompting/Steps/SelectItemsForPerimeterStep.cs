@@ -5,9 +5,7 @@ using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using System;
 using System.Collections.Generic;
-using UI.BusinessLogic.Async;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Metrology;
 using UI.Interfaces;
 using GARSALIA.Core;
 using UI.Interfaces.Data;
@@ -15,7 +13,6 @@ using UI.Interfaces.Prompting;
 using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Commands;
 using UI.Localization;
-using GARSALIA.Metrology;
 using System.Collections.Concurrent;
 using System.Linq;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
@@ -23,11 +20,7 @@ using GARSALIA.Logging;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Helpers;
 using GARSALIA.Data;
-using UI.BusinessLogic.ViewModels.Toys.Cloud;
-using UI.Interfaces.Utils;
-using UI.Settings.Temporary;
 using System.Runtime.CompilerServices;
-using UI.BusinessLogic.Commands.Toys;
 
 namespace UI.BusinessLogic.Prompting.Steps
 {
@@ -69,7 +62,7 @@ namespace UI.BusinessLogic.Prompting.Steps
         /// as it changes.
         /// </summary>
         private bool ShiftIsDown => 
-            (Facade.PromptingManager.CurrentModifierKeys & KeyModifiersDownThisMoment.ShiftDown) != 0;
+            (Facade.PromptingManager.CurrentModifierKeys & UI.Interfaces.UI.ModifierKeys.Shift) != 0;
 
         /// <summary>
         /// CAD components are only highlighted while Shift is held; otherwise hovering shows
@@ -138,6 +131,44 @@ namespace UI.BusinessLogic.Prompting.Steps
         protected override bool IsSelectable(CloudSelection cloudSelection) => true;
 
         protected override bool IsSelectable(MeshSelection meshSelection) => true;
+
+        /// <summary>
+        /// Adds the picked item to the perimeter feature: perimeters go to its perimeters bucket,
+        /// other items to its inputs; a picked spot (a point, or a point on CAD, cloud or mesh)
+        /// becomes a new point in the inputs. The command is started and not awaited.
+        /// </summary>
+        public static void AddSelectionToPerimeterInput(IFacade facade, PerimeterFeature perimeter, object selected, GraphicalSelectionMethod selMethod)
+        {
+            if (selected is IToyViewModel tvm)
+            {
+                var toy = tvm.GetToy();
+                var bucket = toy is PerimeterToy or PerimeterFeature ? perimeter.GetPerimetersBucket() : perimeter.GetInputsBucket();
+                _ = new CopyCommand(facade, toy.GetFirstHolderOfMe().Yield(), bucket).Run();
+                return;
+            }
+
+            var point = selected switch
+            {
+                NVector3 pt => pt,
+                CadComponentSelection cad => cad.ComponentInfo.SelectedPointOnModel,
+                CloudSelection cloud => cloud.SelectedPoint,
+                MeshSelection mesh => mesh.SelectedPoint,
+                _ => NVector3.Invalid,
+            };
+            if (!point.IsValid())
+                return;
+
+            var inputs = perimeter.GetInputsBucket();
+            var cubby = new Cubby(new PointToy { Point = point, Name = Strings.Point });
+            var cmd = new GenericCommand(facade);
+            cmd.OnDo = () =>
+            {
+                inputs.AddChildAugmentToyNameIfNeeded(cubby);
+                facade.Building.ComputeEngine.MarkDirty(inputs, false);
+            };
+            cmd.OnUndo = () => facade.Building.RemoveCubby(cubby);
+            _ = cmd.Run();
+        }
 
         protected override IEnumerable<IPromptStep> OnSelected(List<object> selectedObjects, SelectionSource selectionSource, GraphicalSelectionMethod selMethod)
         {

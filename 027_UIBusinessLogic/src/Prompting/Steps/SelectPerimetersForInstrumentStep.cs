@@ -9,8 +9,6 @@ using GARSALIA.Graphics;
 using GARSALIA.Instruments;
 using GARSALIA.Logging;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Metrology;
-using UI.BusinessLogic.ViewModels.Toys.Cloud;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;

@@ -110,7 +110,7 @@ namespace UI.BusinessLogic.Prompting.Steps
             }
         }
 
-        private bool IsPatchScan => _action.actionType == ActionTypes.PatchScan;
+        private bool IsPatchScan => _action.actionType == AcType.AcPatchScan;
 
         protected override async Task DoSomethingWithSelectedPerimeters(List<Perimeter> perimeters)
         {

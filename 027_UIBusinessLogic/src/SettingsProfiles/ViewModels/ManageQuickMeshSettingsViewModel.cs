@@ -1,4 +1,3 @@
-using GARSALIA.Data.Framework.Enumerations;
 using GARSALIA.Meshing.Reshaper;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using UI.Settings;
-using UI.ViewModels;
 
 namespace UI.BusinessLogic.ViewModels.Base;
 

@@ -22,10 +22,10 @@ namespace UI.BusinessLogic.ViewModels.Behaviors
         /// Adds Length, enabled, to the base defaults. Add throws if the base already contains
         /// Length.
         /// </summary>
-        public override Dictionary<Criteria, bool> GetDefaultCriteria()
+        public override Dictionary<GARSALIA.Data.Metrology.Criteria, bool> GetDefaultCriteria()
         {
-            Dictionary<Criteria, bool> defaultCriteria = base.GetDefaultCriteria();
-            defaultCriteria.Add(Criteria.Length, true);
+            Dictionary<GARSALIA.Data.Metrology.Criteria, bool> defaultCriteria = base.GetDefaultCriteria();
+            defaultCriteria.Add(GARSALIA.Data.Metrology.Criteria.Length, true);
             return defaultCriteria;
         }
 

@@ -20,6 +20,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
 {
     using GARSALIA.Core;
     using GARSALIA.Data.Metrology;
+    using Strings = UI.Localization.Strings;
 
     public class MultiCriteriaSetViewModel : RefreshableVmBase, ICriteriaSetViewModel, ISynchronizeCriteriaDetails
     {
@@ -162,8 +163,8 @@ namespace UI.BusinessLogic.ViewModels.Criteria
             // Refreshes before raising the property changes, so ShowItemColumn reads the updated
             // filter.
             _onRefreshNeeded( this );
-            RaisePropertyChanged( () => ShowItemColumn );
-            RaisePropertyChanged( () => CurrentFilter );
+            RaisePropertyChanged( nameof(ShowItemColumn) );
+            RaisePropertyChanged( nameof(CurrentFilter) );
         }
 
         private void UpdateCriteriaDetails()
@@ -204,7 +205,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
                     _criteriaDetails.Reorder(
                         viewModels,
                         Intersect.Instance,
-                        IntersectableEqualityComparer.Instance );
+                        Intersect.Instance.UnwrappedComparer );
                     break;
                 case FilterCriteriaItems.Union:
                     // Leaving intersect mode disposes the intersected wrappers and stops the units
@@ -294,7 +295,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria
             // added.
             _criteriaDetails.ForEach( c => c.ProcessorRefresh() );
             base.ProcessorRefresh();
-            RaisePropertyChanged( () => UsingCharacteristicsIdColumn );
+            RaisePropertyChanged( nameof(UsingCharacteristicsIdColumn) );
         }
 
 

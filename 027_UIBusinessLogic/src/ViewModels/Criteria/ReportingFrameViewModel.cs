@@ -58,7 +58,7 @@ public class ReportingFrameViewModel : RefreshableVmBase
     /// A new command is built on every read; calling it with no frame argument resets the reporting
     /// frame to the working frame.
     /// </summary>
-    public ICommand SetToWorkingFrame => new DelegateCommand(() => { _facade.CommandRunner.Run(_critSetViewModel.CreateSetReportingFrameCommand()); });
+    public ICommand SetToWorkingFrame => new DelegateCommand(() => { _facade.CommandRunner.Run(_critSetViewModel.CreateSetReportingFrameCommand(null)); });
 
     public ICommand PickFrame => _pickFrame ??= CreatePickFrame();
 

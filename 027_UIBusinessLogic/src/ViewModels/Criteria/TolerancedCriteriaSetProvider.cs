@@ -46,7 +46,7 @@ public class TolerancedCriteriaSetProvider :
             .Subscribe(_ => this.UpdateTolerancedCriteriaSet());
     }
 
-    private Func<List<Criteria>> GetFilter { get; }
+    private Func<List<GARSALIA.Data.Metrology.Criteria>> GetFilter { get; }
 
     public static TolerancedCriteriaSetProvider CreateUsingWorkingFrame(ICriteria toyVm, IFacade facade)
     {

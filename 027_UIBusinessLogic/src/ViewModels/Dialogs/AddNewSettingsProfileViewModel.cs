@@ -4,15 +4,12 @@ using UI.BusinessLogic.ViewModels.Base;
 using GARSALIA.Core.Interfaces;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Models;
-using UI.Interfaces.Services;
 using UI.Interfaces.Settings;
 using UI.Localization;
 using UI.Interfaces.Attributes;
 
 using System;
 using Prism.Commands;
-using UI.BusinessLogic.ViewModels.DisplayModels;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs
 {
@@ -146,7 +143,7 @@ namespace UI.BusinessLogic.ViewModels.Dialogs
         public System.Windows.Input.ICommand Apply => new AsyncDelegateCommand(async _ =>
             {
                 var cmd = new AddNewSettingsProfileCommand(Facade, NewObject, _nameValue,
-                    _profiles);
+                    _profiles, false);
                 await cmd.Run();
                 // On failure NewObject keeps the passed-in settings and ValidName keeps its last
                 // value.

@@ -16,7 +16,6 @@ using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
-using UI.Interfaces.Logging;
 using UI.Localization;
 using UI.Settings;
 

@@ -57,7 +57,7 @@ public class ModifyPercentStopsDialogViewModel : ViewBoss
         // stays between 0 and 30.
         var value = new DisplayProperties.IntValue(
             facade: () => Facade, 
-            displayName: () =>PropertyStrings.Number_of_Stops)
+            label: () =>PropertyStrings.Number_of_Stops)
         {
             DataSource = () => _percentStopColorCharacteristics.NumberOfStops + 2,
             CommandWhenChanged = val => new ModifyPercentStopsCommand(Facade, _dynamicColorizer.Settings.StopColorSettings, _percentStopColorCharacteristics,val - 2, _percentStopColorCharacteristics.PercentStopsColorStyle),
@@ -70,7 +70,7 @@ public class ModifyPercentStopsDialogViewModel : ViewBoss
     {
         var value = CreateNumberOfStopsIntValue();
         var iterator = new IntIterator(
-            getFacade: () => Facade,
+            facade: () => Facade,
             property: value,
             _ => { });
         return iterator;

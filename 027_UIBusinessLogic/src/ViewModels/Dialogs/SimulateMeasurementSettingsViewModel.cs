@@ -11,11 +11,8 @@ using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
-using UI.Interfaces.Metrology;
-using UI.Interfaces.MonikerNames;
 using UI.Localization;
 using UI.Settings.Base;
-using UI.Settings.UI;
 using AppSettings = UI.Settings.Base.OverwriteSettingsProfile<UI.Settings.ApplicationSettings>;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs;

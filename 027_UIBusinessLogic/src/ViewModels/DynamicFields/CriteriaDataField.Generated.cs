@@ -3,9 +3,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Extensions;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.ViewModels.Tolerance.ToleranceTableManager.Dialog;
-using UI.Interfaces.DisplayProperties;
-using UI.Localization.GlobalResources;
 
 namespace UI.BusinessLogic.ViewModels.DynamicFields
 { 

@@ -4,14 +4,7 @@ using GARSALIA.Core;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.Toasts;
-using UI.BusinessLogic.ViewModels.Toasts.Core;
 using UI.Interfaces.Managers;
-using UI.Interfaces.WeatherStation;
-using UI.Localization.GlobalResources;
-using UI.Localization.Instrumentation.PressureMeter;
-using UI.Localization.Instrumentation.TemperatureSensor;
-using UI.Localization.WeatherStation;
 
 namespace UI.BusinessLogic.ViewModels.Toasts
 {

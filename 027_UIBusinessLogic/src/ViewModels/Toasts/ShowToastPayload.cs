@@ -33,8 +33,8 @@ namespace UI.BusinessLogic.ViewModels.Toasts
         public TimeSpan ToastDuration { get; set; } = TimeSpan.FromSeconds(4);
 
         public ShowToastPayload() { }
-        public ShowToastPayload(string message, ToastSeverity severity) : this(null, message, severity) { }
-        public ShowToastPayload(string? title, string message, ToastSeverity severity)
+        public ShowToastPayload(string message, ToastSeverity severity = ToastSeverity.Notification) : this(null, message, severity) { }
+        public ShowToastPayload(string? title, string message, ToastSeverity severity = ToastSeverity.Notification)
         {
             ToastTitle = title;
             ToastMessage = message;

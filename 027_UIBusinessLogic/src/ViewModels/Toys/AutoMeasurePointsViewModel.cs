@@ -82,10 +82,10 @@ namespace UI.BusinessLogic.ViewModels.Toys {
         private List<MeasurementMode> AvailableModes => _availableModes ??= new List<MeasurementMode>{ MeasurementMode.Manual, MeasurementMode.Multi };
 
         [Property(Group.Measurements, Composite = CompositeGroup.AutoMeasureModeControl)]
-        public SelectableValue<MeasurementMode> Modes => _modes ??= new SelectableValue<MeasurementMode>(enabled: false,
-            availableValues: () => AvailableModes,
-            currentValue: () => AvailableModes.First(i=>i== CurrentMode),
-            labelText: () => Strings.Mode) {
+        public SelectableValue<MeasurementMode> Modes => _modes ??= new SelectableValue<MeasurementMode>(false,
+            () => AvailableModes,
+            () => AvailableModes.First(i=>i== CurrentMode),
+            () => Strings.Mode) {
             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy, nameof(Toy.NumberOfPasses), _modes.BuildingValue == MeasurementMode.Multi?2:0, Toy) {
                 Description = PropertyStrings.Set_Measurement_Mode
             },

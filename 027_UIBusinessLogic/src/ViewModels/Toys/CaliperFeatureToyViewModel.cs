@@ -47,7 +47,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
         #region Settings Group
 
-        [Container(Group.Settings, Group.None, 1000, order: 75)]
+        [Container(Group.Settings, Group.None, 1000, Order = 75)]
         public ContainerDetail SettingsContainer { get; } = new() { IsExpanded = true };
 
         [Property(Group.Settings, order: 5, Composite = CompositeGroup.CaliperLockedRadius)]
@@ -148,7 +148,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         
         #region Inputs Group
 
-        [Container(Group.Inputs, Group.None, 1000, order: 75)]
+        [Container(Group.Inputs, Group.None, 1000, Order = 75)]
         public ContainerDetail InputsContainer { get; } = new() { IsExpanded = true };
 
         [Property(Group.Inputs, preferedTemplate: nameof(DisplayProperty.ButtonNoLabel), order: 10)]
@@ -210,9 +210,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         // location step is used. A point toy that is also an IProjectionTarget
                         // counts as point-capable.
                         if (hasPointCapable)
-                            promptSteps.Add(new AddCaliperNominalLocationStep(Facade, prompt));
+                            promptSteps.Add(new AddCaliperNominalLocationStep(Facade, prompt, true));
                         else
-                            promptSteps.Add(new AddCaliperActualLocationStep(Facade, prompt));
+                            promptSteps.Add(new AddCaliperActualLocationStep(Facade, prompt, true));
                     }
                 }
                 
@@ -321,7 +321,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
         #region Nominal Group
         
-        [Container(Group.Nominal, Group.None, 1000, order: 150)]
+        [Container(Group.Nominal, Group.None, 1000, Order = 150)]
         public ContainerDetail NominalGroup { get; } = new() { IsExpanded = true };
         
         [Property(Group.Nominal, composite: CompositeGroup.None, preferedTemplate: nameof(DisplayProperty.TextEntryLabelLeft),
@@ -339,7 +339,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         
         #region Measured Group
         
-        [Container(Group.Actual, Group.None, 1000, order: 200)]
+        [Container(Group.Actual, Group.None, 1000, Order = 200)]
         public ContainerDetail ActualGroup { get; } = new() { IsExpanded = true };
         
         [Property(Group.Actual, composite: CompositeGroup.None, preferedTemplate: nameof(DisplayProperty.TextEntryLabelLeft),

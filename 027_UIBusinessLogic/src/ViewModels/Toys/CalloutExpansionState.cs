@@ -13,6 +13,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
         /// <summary>
         /// The callout is expanded.
         /// </summary>
-        Normal
+        Normal,
+
+        Expanded = Normal
     }
 }

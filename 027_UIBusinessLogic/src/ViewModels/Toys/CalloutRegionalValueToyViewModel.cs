@@ -13,7 +13,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Models;
-using UI.BusinessLogic.ViewModels.Toys.Base;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
@@ -294,19 +293,19 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public string ReportingFrame { get; }
         
 		[Refreshable]
-        [DynamicDataField("ErrorMag", DynamicDataFieldType.None, filterOrder: 0)]
+        [DynamicDataField("ErrorMag", DynamicDataFieldType.None, orderPriority: 0)]
         public LengthValue ErrorMag { get; private set; }
 
         [Refreshable]
-        [DynamicDataField("ErrorDx", DynamicDataFieldType.None, filterOrder: 0)]
+        [DynamicDataField("ErrorDx", DynamicDataFieldType.None, orderPriority: 0)]
         public LengthValue ErrorDx { get; private set; }
 
         [Refreshable]
-        [DynamicDataField("ErrorDy", DynamicDataFieldType.None, filterOrder: 0)]
+        [DynamicDataField("ErrorDy", DynamicDataFieldType.None, orderPriority: 0)]
         public LengthValue ErrorDy { get; private set; }
 
         [Refreshable]
-        [DynamicDataField("ErrorDz", DynamicDataFieldType.None, filterOrder: 0)]
+        [DynamicDataField("ErrorDz", DynamicDataFieldType.None, orderPriority: 0)]
         public LengthValue ErrorDz { get; private set; }
 
         [Property(Group.None, intersectable: true, order: 1000,

@@ -12,7 +12,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Helpers;
 using UI.Localization;
 using Prism.Commands;
 using GARSALIA.Data.Framework;
@@ -398,13 +397,13 @@ public abstract class CalloutToyViewModelBase : ToyViewModel<CalloutToy>, ICallo
             {
                 if(_expansionStateDisplay == null)
                 {
-                    _expansionStateDisplay = new SelectableValue<CalloutExpansionState>(enableUnderlyingValueTracking: false
-                    , all: () => AllExpansionStatesAvailable(DataVM)
-                    , current: () => ExpansionState
-                    , label: () => Localization.PropertyStrings.Expansion_State
-                    , tooltip: DisplayPropertyTooltip.None
-                    , allValues: null
-                    , toString: opt => EnumHelper.GetLocalizationKey(opt).Translate()
+                    _expansionStateDisplay = new SelectableValue<CalloutExpansionState>(false
+                    , () => AllExpansionStatesAvailable(DataVM)
+                    , () => ExpansionState
+                    , () => Localization.PropertyStrings.Expansion_State
+                    , DisplayPropertyTooltip.None
+                    , null
+                    , opt => EnumHelper.GetLocalizationKey(opt).Translate()
                     ); //Only show the ones that has data
                     // With no callout data only Collapsed is offered, so the selector is hidden.
                     _expansionStateDisplay.VisibilityCheck = () => AllExpansionStatesAvailable(DataVM).Count() > 1;

@@ -1,14 +1,9 @@
 using System.Runtime.CompilerServices;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Enumerations;
-using UI.BusinessLogic.EventServices;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Dialogs.Settings;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Localization.Performance;
-using UI.Localization.Toys;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

@@ -168,7 +168,7 @@ public class CloudFeatureViewModel : MeasurementTargetViewModel<CloudFeature>, I
                 {
                     var customSteps = new List<IPromptStep>
                     {
-                        new AddCloudsAndPassesToInputBucketStep(Facade, () => sourceData.ToList(), showNoneOption: false, () => PromptingStrings.SelectCloudsOrScanPassesToAddToThisFeature)
+                        new AddCloudsAndPassesToInputBucketStep(Facade, () => sourceData.ToList(), clearExistingSelection: false, () => PromptingStrings.SelectCloudsOrScanPassesToAddToThisFeature)
                     };
                     return customSteps;
                 };
@@ -216,7 +216,7 @@ public class CloudFeatureViewModel : MeasurementTargetViewModel<CloudFeature>, I
         _clippingPlanes ?? (_clippingPlanes = new PromptInputsWrapper(Facade,
                 () => Toy.GetClippingPlaneBucket().Yield(),
                 sourceData => sourceData, // No special filtering/sorting needed for first level
-                sourceData => sourceData.ToAddPlaneToInputBucketSteps(Facade, addDistanceStep:false),
+                sourceData => new AddPlaneToInputBucketStep(Facade, () => sourceData.ToList()).Yield(),
                 () => PropertyStrings.Clipping_Planes,
                 () => PromptingStrings.AddPlaneToInputBucketStep_AddPlaneToInputBucketStep_Add_Clipping_Plane,
                 _ => !Toy.Locked));

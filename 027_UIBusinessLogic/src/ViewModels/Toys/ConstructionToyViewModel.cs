@@ -5,25 +5,14 @@ using Prism.Ioc;
 using Prism.Mvvm;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Bindables.Instruments;
-using UI.BusinessLogic.Commands.Displayables;
-using UI.BusinessLogic.Commands.Mouse;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Events;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Operations.Delete;
-using UI.BusinessLogic.Operations.Export;
-using UI.BusinessLogic.Operations.Gauged;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
-using UI.BusinessLogic.ViewModels.Bindables.Tolerancing;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.Dialogs.NominalDialogs;
-using UI.BusinessLogic.ViewModels.Panes.Factory;
 using UI.Interfaces;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Data;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
-using UI.Interfaces.OutputData;
 using UI.Interfaces.Settings;
 
 namespace UI.BusinessLogic.ViewModels.Toys

@@ -6,7 +6,6 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Helpers;
 using Prism.Commands;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Mapping;

@@ -9,19 +9,13 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Commands.UserActions;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Events;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Operations.Export.VSR;
-using UI.BusinessLogic.Operations.Gauged;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Injection;
 using UI.Interfaces;
 using UI.Interfaces.Commands;
 using UI.Interfaces.Data;
-using UI.Interfaces.Devices.Data;
-using UI.Interfaces.Devices.I;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
 using UI.Localization;
 
@@ -150,7 +144,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                     {
                         // The editor receives a copy of the criteria list as a HashSet, so editing
                         // in the dialog does not change the item's list directly.
-                        var dialog = new CriteriaFormatEditorViewModel(Toy.WindowCriteriaList.ToHashSet(), label: Toy, windowToy: CriteriaWindow);
+                        var dialog = new CriteriaFormatEditorViewModel(Toy.WindowCriteriaList.ToHashSet(), Toy, CriteriaWindow);
                         dialog.ShowAndForget();
                         return null;
                     };

@@ -5,17 +5,13 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Interfaces;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Commands.Show;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
-using UI.Interfaces.OutputData;
 using UI.Interfaces.Settings;
-using Property = UI.BusinessLogic.Mapping.Property;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

@@ -1,22 +1,12 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Framework.Enumerations;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.EventServices;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Commands;
-using UI.BusinessLogic.ViewModels.Dialogs.ItemDescriptions;
-using UI.BusinessLogic.ViewModels.Dialogs.Settings;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Services;
-using UI.Interfaces.UserNotifier;
 using UI.Injection;
-using UI.Localization.Graphics;
-using UI.Localization.Performance;
-using UI.Localization.Toys;
 using CommonServiceLocator;
 
 namespace UI.BusinessLogic.ViewModels.Toys

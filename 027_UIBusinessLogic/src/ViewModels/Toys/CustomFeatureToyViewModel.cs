@@ -1,13 +1,10 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Annotation;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Criteria;
 using UI.Interfaces;
 using UI.Interfaces.Attributes;
-using UI.Interfaces.Criteria;
 using UI.Interfaces.Data;
-using UI.Interfaces.VM;
 using System;
 using System.Collections.Generic;
 using UI.BusinessLogic.DisplayProperties;

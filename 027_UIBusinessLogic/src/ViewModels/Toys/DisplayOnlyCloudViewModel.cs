@@ -3,7 +3,6 @@ using GARSALIA.Data.Framework;
 using System.Collections.Generic;
 using System.Drawing;
 using UI.Interfaces.Data;
-using UI.Interfaces.Data.Viewing.Graphics;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

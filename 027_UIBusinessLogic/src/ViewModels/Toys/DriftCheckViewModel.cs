@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         ButtonValue _addCheck;
         [Property(Group.Checks, Composite = CompositeGroup.DriftCheckChecks)]
         public ButtonValue AddCheck => _addCheck ?? (_addCheck = new ButtonValue(() => Strings.Click_____to_add_a_drift_check, () => null, 
-            displayPropertyToolTip: DisplayPropertyTooltip.None, horizontalAlignment: HorizontalAlignment.Left) 
+            DisplayPropertyTooltip.None, horizontalAlignment: HorizontalAlignment.Left) 
         {
             OnUserClicked = () =>
             {

@@ -1,6 +1,4 @@
 using GARSALIA.Data.Framework;
-using UI.Localization.GlobalResources;
-using UI.Localization.Performance;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

@@ -15,10 +15,8 @@ using System;
 using System.Reactive.Linq;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Bindables.Components;
-using UI.BusinessLogic.Settings;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.PropertyGridBindables.Bindables.Base;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys

@@ -1,14 +1,10 @@
 using CommonServiceLocator;
 using GARSALIA.Core;
-using GARSALIA.Core.Enumerations;
-using GARSALIA.Core.Extensions;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.EventServices;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;
 using UI.Interfaces.Data;

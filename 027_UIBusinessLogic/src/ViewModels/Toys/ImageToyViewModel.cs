@@ -1,5 +1,4 @@
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces.Commands.Base;
@@ -7,7 +6,6 @@ using UI.Interfaces.Data;
 using Microsoft.Win32;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Instruments.IO;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
 using System;

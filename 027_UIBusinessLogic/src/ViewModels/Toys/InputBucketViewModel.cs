@@ -1,5 +1,4 @@
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

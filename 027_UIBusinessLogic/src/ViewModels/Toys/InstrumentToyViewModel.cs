@@ -1,15 +1,10 @@
-using Base.Platform;
 using GARSALIA.Backplane;
 using GARSALIA.CloudOperations;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Results;
-using GARSALIA.Enterprise.Analytics;
 using GARSALIA.Fitting;
-using GARSALIA.GDT.Master;
 using GARSALIA.Geometry;
-using GARSALIA.Importers.Navigation;
 using GARSALIA.Instruments;
 using GARSALIA.Instruments.Interface;
 using GARSALIA.Instruments.PluginSupport;
@@ -25,22 +20,14 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using UI.BusinessLogic.Bindables.Components;
 using UI.BusinessLogic.Bindables.Instruments;
-using UI.BusinessLogic.Bindables.Toys.Alignments;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.AddToyCommands;
 using UI.BusinessLogic.Commands.Instruments;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Prompting.ScanSteps;
-using UI.BusinessLogic.Prompting.ToySteps;
-using UI.BusinessLogic.Prompting.VerificationSteps;
-using UI.BusinessLogic.Prompting.VerificationSteps.Parameters;
-using UI.BusinessLogic.SecurityModules;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Base.GarsaliaDockWindowHost;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
@@ -50,10 +37,8 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
-using UI.Interfaces.Localization;
 using UI.Interfaces.Managers;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Security;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
@@ -405,9 +390,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
             get
             {
                 return _scaleMethodDisplay ?? (_scaleMethodDisplay = new SelectableValue<ScaleMethod>(false,
-                    options: () => Enum.GetValues(typeof(ScaleMethod)).OfType<ScaleMethod>().ToList(),
-                    currentValue: () => _scaleMethod,
-                    name: () =>  PropertyStrings.Scale_Method)
+                    () => Enum.GetValues(typeof(ScaleMethod)).OfType<ScaleMethod>().ToList(),
+                    () => _scaleMethod,
+                    () =>  PropertyStrings.Scale_Method)
                 {
                     // The command sets the private _scaleMethod field by reflection on this view
                     // model, so renaming that field breaks this binding.

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reactive.Linq;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
 using UI.Interfaces.Data;

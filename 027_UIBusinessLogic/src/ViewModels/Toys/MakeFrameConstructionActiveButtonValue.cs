@@ -5,7 +5,6 @@ using UI.Interfaces.Commands.Base;
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Commands;
-using UI.Interfaces.Plugins;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.BusinessLogic.ViewModels.Base;
 using GARSALIA.Data.Metrology;

@@ -64,14 +64,14 @@ namespace UI.BusinessLogic.ViewModels.Toys
         private void CommonInit()
         {
             _outputModeDisplay = new SelectableValue<MeasurementTriggerOutputMode>(
-                readOnly: false,
-                valuesFunc: () => _outputModes,
-                valueFunc: () => Toy.OutputMode,
-                titleFunc: () => UI.Localization.PropertyStrings.OutputMode,
-                tooltip: DisplayPropertyTooltip.None,
-                unitStringFunc: null,
-                displayFunc: null,
-                numericLimitFunc: null)
+                false,
+                () => _outputModes,
+                () => Toy.OutputMode,
+                () => UI.Localization.PropertyStrings.OutputMode,
+                DisplayPropertyTooltip.None,
+                null,
+                null,
+                null)
             {
                 OnUserChanged = () => new ChangeTriggerOutputModeCommand(Facade, Toy.YieldList(), _outputModeDisplay.CurrentSelection),
                 NamerFunc = type => EnumHelper.GetLocalizationKey(type).Translate(null),
@@ -79,8 +79,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
             };
 
             _createAndOpenWatchWindowDisplay = new ButtonValue(
-                titleFunc: () => UI.Localization.PropertyStrings.Add_Watch_Window,
-                tooltipFunc: () => UI.Localization.PropertyStrings.Add_Watch_Window,
+                () => UI.Localization.PropertyStrings.Add_Watch_Window,
+                () => UI.Localization.PropertyStrings.Add_Watch_Window,
                 DisplayPropertyTooltip.None,
                 HorizontalAlignment.Center)
             {

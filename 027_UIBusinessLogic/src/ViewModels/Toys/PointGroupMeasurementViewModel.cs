@@ -1,25 +1,11 @@
 using GARSALIA.CAD;
-using GARSALIA.CAD.Importers;
-using GARSALIA.CAD.Models;
 using GARSALIA.Core;
 using GARSALIA.Data;
-using GARSALIA.Data.CAD;
-using GARSALIA.Data.CloudOperations;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.GraphicsPanes;
-using GARSALIA.Data.Instrument;
-using GARSALIA.Data.Materials;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Misc;
-using GARSALIA.Data.UserManagement;
-using GARSALIA.Data.Workflow;
-using GARSALIA.Enterprise;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
-using GARSALIA.Instrument;
 using GARSALIA.Logging;
-using GARSALIA.Processes;
-using GARSALIA.Sensors;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -27,18 +13,11 @@ using System.Linq;
 using System.Reflection;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Facets;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Filters;
-using UI.BusinessLogic.Filters.GraphicsPaneFilters;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Notifications.Common;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Reporting.Templates;
-using UI.BusinessLogic.Services;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Tolerance;
-using UI.BusinessLogic.ViewModels.UsabilityExtensions;
 using UI.Injection;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
@@ -46,7 +25,6 @@ using UI.Interfaces.Prompting;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
-using Buckets = GARSALIA.Data.Metrology.Buckets;
 using EnumerableExtensions = GARSALIA.Core.IEnumerableExtensions;
 using ToyWithToleranceAdapter = UI.BusinessLogic.ViewModels.Tolerance.ToyWithToleranceAdapter;
 namespace UI.BusinessLogic.ViewModels.Toys {
@@ -167,7 +145,7 @@ namespace UI.BusinessLogic.ViewModels.Toys {
         () => string.Empty,
         () => PropertyStrings.Make_Measurement_Target,
         tooltip: DisplayPropertyTooltip.None,
-        halign: HorizontalAlignment.Left ) {
+        HorizontalAlignment.Left ) {
           OnUserClicked = () => new SetMeasurementTargetCommand( Facade, Toy.GetInstrument(), Toy.GetTouchstoneBucket(), true, false ),
           EnabledCheck = () => this.InstrumentReference?.Connected ?? false,
         } );
@@ -180,12 +158,12 @@ namespace UI.BusinessLogic.ViewModels.Toys {
     [Property( Group.ReferencePoints, editable: false, composite: CompositeGroup.GroupMeasurementBaselineReferences )]
     public PromptInputsWrapper TouchStoneBucketWrappedPhysicalToys => _inputBucketsWrapper ??= new PromptInputsWrapper(
       Facade,
-      gatherPromptingMembersFunc: () => Toy.Yield(),
-      funcGetPromptingMemberInput: targets => Toy.GetTouchstoneBucket().YieldList(),
-      createPromptStepsFunc: targets => new List<IPromptStep> { new AddTouchstoneInputsStep( Facade, () => Toy ) },
-      titleCreator: () => PropertyStrings.PointGroup,
-      promptCreator: () => PromptingStrings.SelectDriftCheckReferencesPrompt,
-      inputEditCheck: targets => !Toy.Locked );
+      () => Toy.Yield(),
+      targets => Toy.GetTouchstoneBucket().YieldList(),
+      targets => new List<IPromptStep> { new AddTouchstoneInputsStep( Facade, () => Toy ) },
+      () => PropertyStrings.PointGroup,
+      () => PromptingStrings.SelectDriftCheckReferencesPrompt,
+      targets => !Toy.Locked );
 
     /// <summary>
     /// IUserSelectableProperty that provides a button that causes the instrument to point at
@@ -197,7 +175,7 @@ namespace UI.BusinessLogic.ViewModels.Toys {
         () => PropertyStrings.Point_At,
         () => PropertyStrings.Point_At,
         tooltip: DisplayPropertyTooltip.None,
-        halign: HorizontalAlignment.Center ) {
+        HorizontalAlignment.Center ) {
           OnUserClicked = () =>
             TouchStoneBucketWrappedPhysicalToys.PropertyPanelInputCubbyManager.SelectedItems.FirstOrDefault()?.Toy is IPointReducible selectedToy
               ? new PointInstrumentCommand( Facade, Toy.GetInstrument(), selectedToy.GetReduciblePoint() )

@@ -2,7 +2,6 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Outline;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;

@@ -1,4 +1,4 @@
-using CTEMaterial = GARSALIA.Core.Materials;
+using CTEMaterial = UI.BusinessLogic.Materials;
 namespace UI.BusinessLogic.ViewModels.Toys;
 
 /// <summary>

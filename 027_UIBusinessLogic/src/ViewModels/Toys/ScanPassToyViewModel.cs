@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GARSALIA.CloudOperations;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
-using UI.BusinessLogic.Behaviors;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Clouds;
 using UI.BusinessLogic.Commands.Thing;

@@ -1,7 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Construction;
-using GARSALIA.Graphics.Core.New.Graphics;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;

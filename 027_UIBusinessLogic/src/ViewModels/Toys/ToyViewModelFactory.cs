@@ -1,6 +1,5 @@
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
-using UI.BusinessLogic.ViewModels.Toys.Callouts;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;

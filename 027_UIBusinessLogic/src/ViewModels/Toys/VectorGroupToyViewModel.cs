@@ -212,7 +212,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
          Drillable(Group.Statistics),
          DynamicDataGroup("Statistics", DynamicDataFieldGroup.Statistics)]
         public IStatisticsBindable SummaryStatisticsBindable =>
-           _summaryStatisticsBindable ?? (_summaryStatisticsBindable = new StatisticsBindable(Facade, statsFunc: () => new StatisticsDouble(Toy?.GetSignedMagnitudes()), isOOTFunc: val => Toy.GetTolerance()?.IsOutsideTolerance(val) == true));
+           _summaryStatisticsBindable ?? (_summaryStatisticsBindable = new StatisticsBindable(Facade, () => new StatisticsDouble(Toy?.GetSignedMagnitudes()), val => Toy.GetTolerance()?.IsOutsideTolerance(val) == true));
         #endregion
 
         #region FitDetails

@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using UI.Localization.GlobalResources;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {

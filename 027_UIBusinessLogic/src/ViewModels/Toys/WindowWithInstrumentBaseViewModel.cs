@@ -1,7 +1,6 @@
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
@@ -12,7 +11,6 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces.Data;
-using UI.Interfaces.Prompting.Steps;
 namespace UI.BusinessLogic.ViewModels.Toys
 {
     /// <summary>

@@ -11,13 +11,13 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Data.Data;
-using UI.GraphicPanes.Events;
 using UI.Injection;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
 using UI.Interfaces.UI;
+using UI.Settings;
 using UI.Settings.Base;
-using UI.Settings.DefaultColors;
+using static UI.Settings.DefaultColors;
 
 namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 {
@@ -69,6 +69,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             }
 
             var gfxCloud = (IGraphicsPointCloud)gfxSet.GetOrCreateEntity(gPro.AddPointCloud);
+            var colorizationMode = DesiredColorizationMode(vm.Facade, cloud, vm);
 
             // The initial values of -1 and int.MinValue make the first update always take the
             // rebuild branch.
@@ -86,14 +87,14 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             IList<NVector3> pointsOnGfx = default;
 
             // Check if we need to recompute points.
-            if (lastUpdate.NumberOfRenderedPoints != cloud.NumberOfPoints ||
+            if (lastUpdate.NumberOfRenderedPoints != cloud.PointCount ||
                 lastUpdate.ModifiedPointRevision != cloud.ModifiedPointRevision ||
                 lastUpdate.ModifiedBoundaryRevision != cloud.ModifiedBoundaryRevision ||
                 lastUpdate.BoundaryMode != vm.BoundaryMode ||
                 lastUpdate.ModifiedDirectionRevision != cloud.ModifiedDirectionRevision)
             {
                 lastUpdate.BoundaryMode = vm.BoundaryMode;
-                lastUpdate.NumberOfRenderedPoints = cloud.NumberOfPoints;
+                lastUpdate.NumberOfRenderedPoints = cloud.PointCount;
                 lastUpdate.ModifiedPointRevision = cloud.ModifiedPointRevision;
                 lastUpdate.ModifiedBoundaryRevision = cloud.ModifiedBoundaryRevision;
                 lastUpdate.ModifiedDirectionRevision = cloud.ModifiedDirectionRevision;
@@ -113,7 +114,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 gfxCloud.Clear();
 
                 // An empty cloud leaves the entity cleared, and nothing is added.
-                if (cloud.NumberOfPoints > 0)
+                if (cloud.PointCount > 0)
                 {
                     gfxCloud.Add(pointsOnGfx);
                 }
@@ -138,11 +139,11 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 };
                 // Changing the colorization mode alone (for example to Gray) also forces a
                 // recolor.
-                sameAsLastUpdate &= lastUpdate.ColorizationMode == vm.ColorizationMode;
+                sameAsLastUpdate &= lastUpdate.ColorizationMode == colorizationMode;
 
                 if (!sameAsLastUpdate)
                 {
-                    var currentColorizationMode = vm.ColorizationMode;
+                    var currentColorizationMode = colorizationMode;
                     IColorService colorService = IoC.GetInstance<IColorService>();
                     var boundaryColor = OverwriteSettingsProfile<PaneSettings>.Instance.Point3DPaneSettings.BoundaryCloudColor;
                     bool colorsWereAddedProgressively = false;
@@ -273,13 +274,13 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                     var chooseSelection = vm.BoundaryMode;
                     if (chooseSelection != CloudViewModel.BoundaryRenderMode.BoundaryOnly)
                     {
-                        SetPointColors(0, cloud.NumberOfPoints - 1);
+                        SetPointColors(0, cloud.PointCount - 1);
                     }
                     else
                     {
                         // In boundary-only mode, the colored range is the boundary length, not the
                         // full point count.
-                        SetPointColors(0, cloud.GetBoundary().Length - 1);
+                        SetPointColors(0, cloud.GetAllBoundaryIndicesAsReference().Count - 1);
                     }
 
                     var selectionColor = GetColorForColorizerSelectionMode();
@@ -297,7 +298,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 // These are recorded even when nothing changed, so the next call compares against
                 // the current modes.
                 lastUpdate.ColoringMode = vm.ColoringMode;
-                lastUpdate.ColorizationMode = vm.ColorizationMode;
+                lastUpdate.ColorizationMode = colorizationMode;
                 lastUpdate.ColorRevision = vm.WorkingColorizerSettingsVm?.WorkingColorizer?.RevisionLevel ?? 0;
             }
             else

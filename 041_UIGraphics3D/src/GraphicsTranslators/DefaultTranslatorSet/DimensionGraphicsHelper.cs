@@ -49,6 +49,67 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 			return false;
 		}
 
+		/// <summary>
+		/// Slots: 0-1 extension lines, 2 the dimension line through the label, 3-4 the arrow heads,
+		/// 5 the label (shared with the angle label).
+		/// </summary>
+		private static void CreateGraphicsForLengthDimension(IDimensionableToyViewModel vm,
+			DimensionableCharacteristicLength lengthDim, IGraphicsProvider gPro, List<IGraphicsEntity> gfxList, bool showLabel, Color displayColor)
+		{
+			if (IsGraphicsListEmpty(gfxList, out _, out var lastDrewAngularDimension))
+				gfxList.AddRange(Enumerable.Repeat<IGraphicsEntity>(null, 6));
+			else if (lastDrewAngularDimension)
+			{
+				RemoveElementsInRange(gfxList, 0, gfxList.Count - 1);
+				gfxList.AddRange(Enumerable.Repeat<IGraphicsEntity>(null, 6));
+			}
+
+			var dragHelper = (LengthLabelDragHelper)vm.LabelManager.GetDragHelper((int)lengthDim.ID);
+			var dimLine = dragHelper.GetDimensionLineOffsetForLabel() ?? new Line(lengthDim.PtA, lengthDim.PtB);
+			dimLine.GetEndPoints(out var a, out var b);
+			var world = new NTransform();
+			AddStraightPolyLine(gfxList, gPro, 0, lengthDim.PtA, a, world, displayColor, vm);
+			AddStraightPolyLine(gfxList, gPro, 1, lengthDim.PtB, b, world, displayColor, vm);
+			AddStraightPolyLine(gfxList, gPro, 2, a, b, world, displayColor, vm);
+
+			DetermineLinearDimensionArrowCharacteristics((b - a).Length(), out var arrowHalfWidth, out var arrowLength, out _);
+			var along = (b - a).Normalize();
+			// The wings open towards the offset side; with no offset any square direction is used.
+			var side = a - lengthDim.PtA;
+			side = side.Length() > 1e-12 ? side.Normalize() : along.Cross(GARSALIA.Data.Metrology.MetrologyBuilding_Toys.LinearDimensionFeatureToy.DetermineArbitraryClockVector(along)).Normalize();
+			void AddArrow(int index, NVector3 tip, NVector3 dir)
+			{
+				var arrow = (IGraphicsPolyLine)gfxList[index];
+				if (arrow == null)
+				{
+					arrow = gPro.AddPolyLine();
+					gfxList[index] = arrow;
+					SetCommonGraphicsTraits(arrow, vm);
+				}
+				arrow.Points.Clear();
+				arrow.Points.Add(tip + dir * arrowLength + side * arrowHalfWidth);
+				arrow.Points.Add(tip);
+				arrow.Points.Add(tip + dir * arrowLength - side * arrowHalfWidth);
+				arrow.Frame = world;
+				arrow.DisplayColor = displayColor;
+			}
+			AddArrow(3, a, along);
+			AddArrow(4, b, along * -1);
+
+			if (showLabel)
+			{
+				var labelPos = dragHelper.LabelPositionInDimensionFrame.IsValid()
+					? dragHelper.GetDimensionFrameAdjustedForUserRotation(lengthDim) * dragHelper.LabelPositionInDimensionFrame
+					: (a + b) * 0.5;
+				CreateAndUpdateDimensionLabel(lengthDim, gfxList, 5, vm, gPro, labelPos, displayColor);
+			}
+			else if (gfxList[5] != null)
+			{
+				gfxList[5].Remove();
+				gfxList[5] = null;
+			}
+		}
+
 		private static void CreateGraphicsForAngleDimension(IDimensionableToyViewModel vm,
 			DimensionableCharacteristicAngle angleDim, IGraphicsProvider gPro, List<IGraphicsEntity> gfxList, bool showLabel, Color displayColor)
 		{

@@ -3,6 +3,7 @@ using GARSALIA.Graphics;
 using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Data.Data;
+using UI.Settings;
 using UI.Settings.Base;
 
 
@@ -49,7 +50,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       // alpha 80 gives (80,128,128,128).
       if (!isSelected && !isHighlighed)
       {
-        var colorization = DesiredColorizationMode(vm.Facade);
+        var colorization = DesiredColorizationMode(vm.Facade, vm.Toy as GARSALIA.Core.IRegionalValues, vm);
         gfxPoints.DisplayColor = colorization == ColorizationMode.SolidColor ? System.Drawing.Color.FromArgb(vm.Color.A, 128, 128, 128) : vm.Color;
       }
 

@@ -14,7 +14,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 using UI.Settings;
 using UI.Settings.Base;
-using UI.Settings.DefaultColors;
+using static UI.Settings.DefaultColors;
 
 
 namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
@@ -42,7 +42,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             gfx.DisplayColor = ((PhysicalToy)vm.Toy).ObjectColor;
             if (gfx.Frame.IsIdentity())
                 gfx.Frame = new(((PhysicalToy)vm.Toy).Transform);
-            gfx.AppendMesh(toAppend, null);
+            gfx.AppendMesh(toAppend, null, 0);
             gfx.Update();
         }
 

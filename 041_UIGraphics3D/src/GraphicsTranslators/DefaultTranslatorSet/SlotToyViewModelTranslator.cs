@@ -28,7 +28,7 @@ internal class SlotToyViewModelTranslator : PhysicalToyViewModelTranslator
 
         var slotToyGeom = toy.SlotGeom;
         gfxSlot.Frame = slotToyGeom.Frame;
-        gfxSlot.Shape = toy.SlotGeom.SlotType;
+        gfxSlot.Shape = (SlotShape)toy.SlotGeom.SlotType;
         gfxSlot.Length = toy.SlotGeom.Length;
         gfxSlot.Width = toy.SlotGeom.Width;
 

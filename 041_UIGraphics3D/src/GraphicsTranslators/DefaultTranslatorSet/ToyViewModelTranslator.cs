@@ -350,7 +350,8 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 
         protected ColorizationMode DesiredColorizationMode(IFacade facade, IRegionalValues regionalValueToy, IToyViewModel vm)
         {
-            var colorizationMode = PaneVm.GraphicSettings.CurrentColorizationMode(regionalValueToy);
+            // A toy without regional values gets the same default as an unlisted one.
+            var colorizationMode = regionalValueToy is null ? ColorizationMode.ScalarUsingTheoretical : PaneVm.GraphicSettings.CurrentColorizationMode(regionalValueToy);
             // During a selection prompt, toys that are not valid choices switch to
             // FixedDesaturated, whatever the pane's mode.
             if (facade.PromptingManager.ActivePrompt?.CurrentStep is SelectionStep selectionStep)

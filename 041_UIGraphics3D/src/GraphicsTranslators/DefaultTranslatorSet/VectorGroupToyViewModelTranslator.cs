@@ -325,8 +325,9 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 					switch (gfx)
 					{
 						case IGraphicsLine line:
-							line.Vector1 = startPos;
-							line.Vector2 = startPos + delta;
+							var segment = new GARSALIA.Geometry.Line(startPos, startPos + delta);
+							line.Frame = segment.Frame;
+							line.Length = segment.Length;
 							break;
 
 						case IGraphicsPolyLine line:

@@ -66,10 +66,10 @@ public class AlignmentFeaturePointsReport : AlignmentReport
            // A feature with zero overall weight shows an invalid vector instead of its delta, so
            // it is never marked out of tolerance.
            if (overallWeight.IsEqualWithinTolerance(0,1e-14))
-                AddLengthVector(errorItem.Name, NVector3.Invalid, validity: true );
+                AddLengthVector(errorItem.Name, NVector3.Invalid, showMagnitude: true );
            else
                 AddLengthVector(errorItem.Name, errorItem.Delta,
-                        validity: true, delta => Tolerance.IsOutsideTolerance(delta)); 
+                        showMagnitude: true, delta => Tolerance.IsOutsideTolerance(delta)); 
            // Cell 5 of the row just added is the weight column.
            ReportGenerator.TableReportProvider.SetCell(5, weightDetails);
            // Axes with zero weight get their delta cells blanked.
@@ -78,6 +78,6 @@ public class AlignmentFeaturePointsReport : AlignmentReport
            if (xyzWeight.z.IsEqualWithinTolerance(0, 1e-14) ) ReportGenerator.TableReportProvider.SetCell(3, "");
         }
 
-        FinalizeAndAddTable(hasErrorItems: true);
+        FinalizeAndAddTable(true);
     }
 }

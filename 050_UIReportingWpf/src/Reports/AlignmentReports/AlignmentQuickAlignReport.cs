@@ -1,7 +1,6 @@
 using System.Windows;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Categories.Core;
 using UI.BusinessLogic.ViewModels.Toys.Alignments;
 using UI.BusinessLogic.ViewModels.Toys.ReportOptions;
 using UI.Localization;

@@ -35,8 +35,8 @@ public class GeometryConstructionReport : TableReport
         // The Id column is present only when characteristic ids are in use, so rows added later
         // must match this column layout.
         TableReportProvider.ColumnFormats colFormats = showIds
-            ? TableReportProvider.ColumnFormats.IdNameNominalActualXDevnSpecConf
-            : TableReportProvider.ColumnFormats.NameNominalActualXDevnSpecConf;
+            ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
+            : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
@@ -57,7 +57,7 @@ public class GeometryConstructionReport : TableReport
 
         // The chart and worst-error details below are added after the table is finalized, so they
         // appear beneath it.
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
 
         if (toyVm.FitDetailsBindable.ShowErrorChart && model?.GetReportOption(3) is true)
         {

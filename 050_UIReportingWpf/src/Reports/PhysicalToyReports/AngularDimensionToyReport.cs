@@ -20,8 +20,8 @@ public class AngularDimensionToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.NameNominalActual,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.NameNominalActual,
+            iconResource: ToyVmToReport.IconResource);
 
         // A missing nominal or actual passes null, which the converter formats as its empty
         // display value.
@@ -29,7 +29,7 @@ public class AngularDimensionToyReport : TableReport
         string actualAngle = Converter.ToDisplayAngle(adt.Actual?.SpanDeg).DisplayValue;
         ReportGenerator.TableReportProvider.AddRow(UI.Localization.PropertyStrings.Angle, nominalAngle, actualAngle);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: false);
+        FinalizeAndAddTable(true, false);
     }
 
     public AngularDimensionToyReport() { }

@@ -28,8 +28,8 @@ public class CircleToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: circleVM.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: circleVM.IconResource);
 
         // Invalid defaults keep every row in the table when the circle is not valid, so the layout
         // stays the same and only the values are empty.
@@ -47,13 +47,13 @@ public class CircleToyReport : TableReport
             diaEst = 2 * radEst;
         }
 
-        AddNVector(PropertyStrings.Center, Xyz, false, units: null);
+        AddNVector(PropertyStrings.Center, Xyz, false, null);
         AddUnitVector(PropertyStrings.Direction__ijk_, ijk);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
-        AddLength(PropertyStrings.Radius, radEst, units: null);
-        AddLength(PropertyStrings.Diameter, diaEst, units: null);
+        AddLength(PropertyStrings.Radius, radEst, null);
+        AddLength(PropertyStrings.Diameter, diaEst, null);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
@@ -71,7 +71,7 @@ public class CircleToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public CircleToyReport() { }

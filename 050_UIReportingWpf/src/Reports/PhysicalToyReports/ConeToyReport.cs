@@ -23,8 +23,8 @@ public class ConeToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 xyz = NVector3.Invalid;
         NVector3 ijk = NVector3.Invalid;
@@ -49,7 +49,7 @@ public class ConeToyReport : TableReport
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
-        AddLength(Strings.Length, length, units: null);
+        AddLength(Strings.Length, length, null);
         AddAngle(PropertyStrings.Included_Angle, includedAngle);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
@@ -65,7 +65,7 @@ public class ConeToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public ConeToyReport() { }

@@ -22,8 +22,8 @@ public class CylinderToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         // Invalid values are kept when the cylinder is not valid, so all rows are still written
         // with empty values.
@@ -51,9 +51,9 @@ public class CylinderToyReport : TableReport
         AddUnitVector(PropertyStrings.Direction__ijk_, ijk);
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
-        AddLength(Strings.Length, length, units: null);
-        AddLength(PropertyStrings.Radius, radEst, units: null);
-        AddLength(PropertyStrings.Diameter, diaEst, units: null);
+        AddLength(Strings.Length, length, null);
+        AddLength(PropertyStrings.Radius, radEst, null);
+        AddLength(PropertyStrings.Diameter, diaEst, null);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
         AddIntermediateHeaderToTable(
@@ -68,7 +68,7 @@ public class CylinderToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public CylinderToyReport() { }

@@ -22,8 +22,8 @@ public class EllipseToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 Xyz = NVector3.Invalid;
         NVector3 ijk = NVector3.Invalid;
@@ -44,15 +44,15 @@ public class EllipseToyReport : TableReport
             majorDia = factor * majorRad;
         }
 
-        AddNVector(PropertyStrings.Center, Xyz, false, units: null);
+        AddNVector(PropertyStrings.Center, Xyz, false, null);
         AddUnitVector(PropertyStrings.Direction__ijk_, ijk);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
-        AddLength(PropertyStrings.Minor_Radius, minorRad, units: null);
-        AddLength(PropertyStrings.Minor_Diameter, minorDia, units: null);
-        AddLength(PropertyStrings.Major_Radius, majorRad, units: null);
-        AddLength(PropertyStrings.Major_Diameter, majorDia, units: null);
+        AddLength(PropertyStrings.Minor_Radius, minorRad, null);
+        AddLength(PropertyStrings.Minor_Diameter, minorDia, null);
+        AddLength(PropertyStrings.Major_Radius, majorRad, null);
+        AddLength(PropertyStrings.Major_Diameter, majorDia, null);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
@@ -68,7 +68,7 @@ public class EllipseToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public EllipseToyReport() { }

@@ -24,8 +24,8 @@ public class FrameToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 origin = NVector3.Invalid;
         NVector3 i = NVector3.Invalid;
@@ -95,7 +95,7 @@ public class FrameToyReport : TableReport
                 frameToy.TimeStamp.ToString(CultureInfo.CurrentCulture));
         }
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public FrameToyReport() { }

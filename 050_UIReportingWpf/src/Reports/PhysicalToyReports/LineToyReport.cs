@@ -22,8 +22,8 @@ public class LineToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 begin = NVector3.Invalid;
         NVector3 end = NVector3.Invalid;
@@ -43,7 +43,7 @@ public class LineToyReport : TableReport
         AddUnitVector(PropertyStrings.Direction__ijk_, ijk);
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
-        AddLength(Strings.Length, length, units: null);
+        AddLength(Strings.Length, length, null);
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
 
         AddIntermediateHeaderToTable(
@@ -58,7 +58,7 @@ public class LineToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public LineToyReport() { }

@@ -20,15 +20,15 @@ public class LinearDimensionToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.NameNominalActual,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.NameNominalActual,
+            iconResource: ToyVmToReport.IconResource);
 
         // Either side may be missing; null lengths are handed to the converter rather than
         // skipped.
         string nominalDistance = Converter.ToDisplay(ldt.Nominal?.Length).DisplayValue;
         string actualDistance = Converter.ToDisplay(ldt.Actual?.Length).DisplayValue;
         ReportGenerator.TableReportProvider.AddRow(Strings.Length, nominalDistance, actualDistance);
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: false);
+        FinalizeAndAddTable(true, false);
     }
 
     public LinearDimensionToyReport() { }

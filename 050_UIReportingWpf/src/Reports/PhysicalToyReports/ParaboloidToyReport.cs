@@ -22,8 +22,8 @@ public class ParaboloidToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 focus = NVector3.Invalid;
         double? focalLength = null;
@@ -37,7 +37,7 @@ public class ParaboloidToyReport : TableReport
             ijk = PAR.GetDirection();
         }
 
-        AddNVector(PropertyStrings.Focus, focus, false, units: null);
+        AddNVector(PropertyStrings.Focus, focus, false, null);
         AddUnitVector(PropertyStrings.Direction__ijk_, ijk);
 
         ReportGenerator.TableReportProvider.AddRow(""); // Blank line
@@ -59,7 +59,7 @@ public class ParaboloidToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public ParaboloidToyReport() { }

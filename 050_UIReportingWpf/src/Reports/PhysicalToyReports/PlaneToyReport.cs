@@ -22,8 +22,8 @@ public class PlaneToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 origin = NVector3.Invalid;
         NVector3 ijk = NVector3.Invalid;
@@ -40,12 +40,12 @@ public class PlaneToyReport : TableReport
             planeToy.BoundedPlaneGeom.GetCoefficientsInFrame(FrameOfReference, ref abc, ref d);
         }
 
-        AddNVector(PropertyStrings.Centroid, origin, false, units: null);
+        AddNVector(PropertyStrings.Centroid, origin, false, null);
         ReportGenerator.TableReportProvider.AddRow("");
 
         // The unit normal doubles as the A, B, C coefficients, so one row serves for both.
         AddUnitVector(PropertyStrings.Direction__ijk__ABC, ijk);
-        AddLength("D", planeToy.Valid? d:null, units: null);
+        AddLength("D", planeToy.Valid? d:null, null);
         ReportGenerator.TableReportProvider.AddRow("");
         
         AddIntermediateHeaderToTable(
@@ -60,7 +60,7 @@ public class PlaneToyReport : TableReport
 
         AddProjectedAngles(PropertyStrings.Projected_Angles, ijk);
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public PlaneToyReport() { }

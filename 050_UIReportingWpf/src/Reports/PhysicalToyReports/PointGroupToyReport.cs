@@ -24,18 +24,18 @@ public class PointGroupToyReport : TableReport
         {
             ReportGenerator.TableReportProvider.SetupNewTable(
                 TableTitle(),
-                colFormats: TableReportProvider.ColumnFormats.NoData,
-                iconPath: ToyVmToReport.IconResource);
+                columnFormat: TableReportProvider.ColumnFormats.NoData,
+                iconResource: ToyVmToReport.IconResource);
 
-            FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: false);
+            FinalizeAndAddTable(true, false);
 
             return;
         }
         
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
         
         // Points are listed in the order the descendant lookup returns them; invalid points are
         // added unchanged.
@@ -44,7 +44,7 @@ public class PointGroupToyReport : TableReport
             AddNVector(point.Name, point.Point,false, null);
         }
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public PointGroupToyReport() { }

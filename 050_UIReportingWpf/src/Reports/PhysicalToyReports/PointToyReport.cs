@@ -22,8 +22,8 @@ public class PointToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconPath: ToyVmToReport.IconResource);
+            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconResource: ToyVmToReport.IconResource);
 
         NVector3 position = NVector3.Invalid;
         if (pointToyNoSearch.Valid)
@@ -31,7 +31,7 @@ public class PointToyReport : TableReport
             position = pointToyNoSearch.Point;
         }
 
-        AddNVector(PropertyStrings.Coordinate, position, false, units: null);
+        AddNVector(PropertyStrings.Coordinate, position, false, null);
 
         // Only a TargetToy with at least one observation gets the contributor and time rows.
         if (pointToyNoSearch is TargetToy tar && tar.GetLatestObservation() is not null)
@@ -42,7 +42,7 @@ public class PointToyReport : TableReport
                 tar.GetLatestObservation()!.TimeStamp.ToString(CultureInfo.CurrentCulture));
         }
 
-        FinalizeAndAddTable(rowOptionalEntries: true, secondRowStarsHaveNotes: true);
+        FinalizeAndAddTable(true, true);
     }
 
     public PointToyReport() { }

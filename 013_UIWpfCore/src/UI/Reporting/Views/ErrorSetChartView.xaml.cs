@@ -18,6 +18,7 @@ using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using Key = UI.Interfaces.UI.Key;
 using ModifierKeys = UI.Interfaces.UI.ModifierKeys;
+using Size = System.Windows.Size;
 
 
 namespace UI.Reporting.Views;
@@ -204,16 +205,14 @@ public partial class ErrorSetChartView : GarsaliaViewBase, ISupportDialog {
         if (Window.GetWindow(this) is not IGarsaliaWindow window)
             return;
 
-        window.WindowShortcuts.Push(RemoveSelectedPointsFromErrorSet, Key.Delete, ModifierKeys.None,
-            isSelfManaged: true);
-        window.WindowShortcuts.Push(DeselectAll, Key.A, ModifierKeys.Control | ModifierKeys.Shift,
-            isSelfManaged: true);
+        window.WindowShortcuts.Push(RemoveSelectedPointsFromErrorSet, Key.Delete, ModifierKeys.None);
+        window.WindowShortcuts.Push(DeselectAll, Key.A, ModifierKeys.Control | ModifierKeys.Shift);
 
         // Both the main-row and the numeric-keypad plus and minus keys zoom, with Ctrl held.
-        window.WindowShortcuts.Push(() => ZoomChart(true), Key.OemPlus, ModifierKeys.Control, isSelfManaged: true);
-        window.WindowShortcuts.Push(() => ZoomChart(true), Key.Add, ModifierKeys.Control, isSelfManaged: true);
-        window.WindowShortcuts.Push(() => ZoomChart(false), Key.OemMinus, ModifierKeys.Control, isSelfManaged: true);
-        window.WindowShortcuts.Push(() => ZoomChart(false), Key.Subtract, ModifierKeys.Control, isSelfManaged: true);
+        window.WindowShortcuts.Push(() => ZoomChart(true), Key.OemPlus, ModifierKeys.Control);
+        window.WindowShortcuts.Push(() => ZoomChart(true), Key.Add, ModifierKeys.Control);
+        window.WindowShortcuts.Push(() => ZoomChart(false), Key.OemMinus, ModifierKeys.Control);
+        window.WindowShortcuts.Push(() => ZoomChart(false), Key.Subtract, ModifierKeys.Control);
     }
 
     public object FitDetails {

@@ -168,7 +168,7 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
             {
                 _outerToleranceDisplay.RepresentsDifferentValues = false;
             }
-            return outerToleranceValues.Define(v => v, allowNulls: false);
+            return outerToleranceValues.Define(v => v, avoidNull: true);
         }
 
         private IPropFieldEx GetUnequallyDisposedToleranceMember()
@@ -251,6 +251,6 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
         }
 
         protected override Func<IUnequallyDisposedComposite, IPropFieldEx> GetMember => check => check.GetPropOrField(nameof(IUnequallyDisposedComposite.OuterToleranceLowerTier));
-        protected override Func<GDTCheckBasicTolToy, ISetHighTolerance?> GetBaseTolerance => check => (ISetHighTolerance?)check.GetPropOrField(nameof(IUnequallyDisposedComposite.ToleranceLowerTier)).GetValue(check);
+        protected override Func<GDTCheckBasicTolToy, ISetHighTolerance?> GetBaseTolerance => check => (ISetHighTolerance?)check.GetPropOrField(nameof(GDTCheckCompositeToy.ToleranceLowerTier)).GetValue(check);
     }
 }

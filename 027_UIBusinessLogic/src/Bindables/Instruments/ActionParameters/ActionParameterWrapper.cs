@@ -4,7 +4,6 @@ using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Localization;
-using UI.Localization.Interfaces;
 
 namespace UI.BusinessLogic.Bindables.Instruments.ActionParameters
 {

@@ -158,7 +158,7 @@ namespace UI.BusinessLogic.Bindables.Single.Alignments
             // queue. It is disposed when the run finishes.
             var dedicatedRunner = new QueuedCommandRunner(manipulateCommandsSource, _facade);
 
-            _iterateRpsPointsCommand = new IterateRpsPointsCommand(_facade, _toy) { Runner = dedicatedRunner };
+            _iterateRpsPointsCommand = new IterateRpsPointsCommand(_facade, _toy, false) { Runner = dedicatedRunner };
             _iterateRpsPointsCommand.Run()
                 .ContinueWith(t =>
                 {

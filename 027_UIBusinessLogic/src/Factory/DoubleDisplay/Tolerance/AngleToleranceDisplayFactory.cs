@@ -6,6 +6,7 @@ using Interfaces.Data;
 using Interfaces.UI;
 using Localization;
 using GARSALIA.Data.Metrology;
+using Strings = UI.Localization.Strings;
 
 /// <summary>
 /// Builds angle tolerance fields. Plain and multi fields reuse the AngleDisplayFactory behaviour,

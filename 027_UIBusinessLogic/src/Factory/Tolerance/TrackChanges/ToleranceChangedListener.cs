@@ -4,7 +4,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using GARSALIA.Core;
 using GARSALIA.Core.Tolerance;
-using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Element;
 
 namespace UI.BusinessLogic.Factory.Tolerance.TrackChanges;
 

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Geometries;
 using UI.BusinessLogic.Helpers;
 using GARSALIA.Core.Tolerance;
 

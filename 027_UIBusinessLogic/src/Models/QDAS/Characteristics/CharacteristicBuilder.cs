@@ -6,7 +6,6 @@ using UI.BusinessLogic.Models.QDAS.Characteristics.QDASTolerances;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.SystemSettings;
 
 namespace UI.BusinessLogic.Models.QDAS.Characteristics
 {

@@ -7,14 +7,11 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.BusinessLogic.ViewModels.TreeNodes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
-using UI.Interfaces.SettingsManager;
 
 namespace UI.BusinessLogic.Prompting.Steps.CAD
 {

@@ -9,9 +9,7 @@ using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
-using UI.Interfaces.SettingsManager;
 using System.Linq;
 
 namespace UI.BusinessLogic.Prompting.Steps.CAD

@@ -9,9 +9,7 @@ using UI.BusinessLogic.Managers;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
-using UI.Interfaces.SettingsManager;
 using UI.Localization;
 
 namespace UI.BusinessLogic.Prompting.Steps.CAD

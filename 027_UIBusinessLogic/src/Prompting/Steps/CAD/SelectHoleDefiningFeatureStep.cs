@@ -3,7 +3,6 @@ using System.Linq;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.Prompting.ModifiableSteps;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
-using UI.BusinessLogic.Prompting.ModifiableSteps;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;

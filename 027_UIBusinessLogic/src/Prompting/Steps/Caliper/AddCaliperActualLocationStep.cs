@@ -7,7 +7,6 @@ using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.Managers;
-using UI.BusinessLogic.Projection;
 using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;

@@ -9,6 +9,7 @@ using UI.BusinessLogic.ViewModels.Toys.PhysicalToys;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using GARSALIA.Core;
 
 namespace UI.BusinessLogic.Prompting.Steps.Caliper
 {

@@ -1,11 +1,9 @@
 using GARSALIA.Core;
-using GARSALIA.Core.Extensions;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Projection;
-using GARSALIA.Data.Metrology.ToyLoading;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
@@ -134,6 +132,83 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
                 referenceToy = (Toy)geomLockable;
             }
             return (referenceToy, pointToy);
+        }
+
+        /// <summary>
+        /// Shows the point the hovered item gives as the pending pad of the caliper; for the second
+        /// pad the point is first moved onto the caliper line. Nothing usable clears the preview.
+        /// </summary>
+        protected void GenerateHoverGraphics(List<object> candidates, NVector3 lastMousePoint)
+        {
+            var (referenceToy, pointToy) = GetReferenceAndPointToyFromSelection(Facade, candidates, lastMousePoint);
+            if (pointToy == null)
+            {
+                ClearHoverGraphics();
+                return;
+            }
+
+            _pendingReferenceToy = referenceToy;
+            var caliperToy = _caliperHolder.Toy.GetCaliperToy();
+            if (!_firstPad)
+                ProjectPointToRayTargetIntersection(pointToy, caliperToy.Nominal);
+            var pending = new PointGeometry(pointToy.Point, pointToy.Normal);
+            if (_firstPad)
+                caliperToy.PendingStartPoint = pending;
+            else
+                caliperToy.PendingEndPoint = pending;
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), 999, false);
+        }
+
+        /// <summary>
+        /// Points where the line crosses the CAD surfaces, found by stepping along the line through
+        /// the model's box and bisecting each change of side; kept per CAD toy for the step.
+        /// </summary>
+        private List<NVector3> GetCadIntersectionPoints(Line line, CADToy cadToy)
+        {
+            if (_cadIntersectionCache.TryGetValue(cadToy, out var cached))
+                return cached;
+
+            var result = new List<NVector3>();
+            var box = cadToy.GetOrComputeModelBoundingBox();
+            if (box != null)
+            {
+                var origin = line.GetOrigin();
+                var axis = line.GetAxis();
+                double reach = box.max.Distance(box.min) + origin.Distance((box.min + box.max) * 0.5);
+                const int steps = 200;
+                double Side(double t)
+                {
+                    var p = origin + axis * t;
+                    var proj = cadToy.ProjectPoint(p, NVector3f.Invalid);
+                    return proj == null || !proj.normal.IsValid() ? double.NaN : (p - proj.point).Dot(proj.normal);
+                }
+
+                double prevT = -reach, prev = Side(prevT);
+                for (int i = 1; i <= steps; i++)
+                {
+                    double t = -reach + 2 * reach * i / steps, cur = Side(t);
+                    if (!double.IsNaN(prev) && !double.IsNaN(cur) && Math.Sign(prev) != Math.Sign(cur))
+                    {
+                        double lo = prevT, hi = t, loSide = prev;
+                        for (int k = 0; k < 30; k++)
+                        {
+                            double mid = (lo + hi) / 2, midSide = Side(mid);
+                            if (double.IsNaN(midSide) || Math.Sign(midSide) == Math.Sign(loSide)) { lo = mid; loSide = midSide; }
+                            else hi = mid;
+                        }
+                        var hit = origin + axis * ((lo + hi) / 2);
+                        // A side change away from the surface (an edge of a face) is not a crossing.
+                        var onSurface = cadToy.ProjectPoint(hit, NVector3f.Invalid);
+                        if (onSurface != null && onSurface.point.Distance(hit) < 1e-3 * reach)
+                            result.Add(hit);
+                    }
+                    prevT = t;
+                    prev = cur;
+                }
+            }
+
+            _cadIntersectionCache[cadToy] = result;
+            return result;
         }
 
         protected void ClearHoverGraphics()

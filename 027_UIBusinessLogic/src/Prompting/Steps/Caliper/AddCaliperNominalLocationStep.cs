@@ -13,9 +13,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using GARSALIA.Graphics;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
-using UI.Interfaces.SettingsManager;
 using Toy = GARSALIA.Data.Framework.Toy;
 using UI.Localization;
 

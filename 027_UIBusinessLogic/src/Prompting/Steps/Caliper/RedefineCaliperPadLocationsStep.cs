@@ -7,9 +7,7 @@ using UI.BusinessLogic.Managers;
 
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
-using UI.Interfaces.Logging;
 using UI.Interfaces.Managers;
-using UI.Interfaces.SettingsManager;
 
 namespace UI.BusinessLogic.Prompting.Steps.Caliper
 {

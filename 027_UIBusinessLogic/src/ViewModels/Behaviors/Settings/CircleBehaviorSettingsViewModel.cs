@@ -16,7 +16,7 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.PrinciteLibrary.Data;
+using GARSALIA.Data.Metrology.Constructions;
 
 #endregion
 

@@ -9,7 +9,6 @@ using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.PrinciteLibrary.Data;
 
 #endregion
 

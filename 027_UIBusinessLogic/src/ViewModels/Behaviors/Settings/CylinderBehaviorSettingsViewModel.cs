@@ -1,18 +1,13 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Enterprise.Mapping;
 using GARSALIA.Fitting.Geometry;
 using System.Collections.Generic;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
-using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Mapping.Enterprise;
-using UI.BusinessLogic.Mapping.Enterprise.Extensions;
-using UI.BusinessLogic.Settings;
 using UI.Interfaces.Data;
 using UI.Localization;
 
@@ -143,9 +138,11 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         /// </summary>
         [Property(Group.Geomfit_Settings, true, 52, null, CompositeGroup.None, false, false,
             GenerateEvents = new[] {typeof(SelectedItemChangedEvent)}, PreferedTemplate = "ComboBoxLabelLeft")]
-        public SelectableValue<CylinderFit.FitType> FitType => _fitType ?? (_fitType = new SelectableValue<CylinderFit.FitType>(() => _fitTypes, () => Behavior.CylinderBehaviorSettings.DesiredFitAlgorithm,
-            () => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings, nameof(CylinderBehaviorSettings.DesiredFitAlgorithm),
-                _fitType.CurrentSelection, Toy), () => !Toy.Locked, () => Strings.Fit_Type, (x) => x.GetLocalizationKey().Translate())
-        );
+        public SelectableValue<CylinderFit.FitType> FitType => _fitType ?? (_fitType = new SelectableValue<CylinderFit.FitType>(false, () => _fitTypes, () => Behavior.CylinderBehaviorSettings.DesiredFitAlgorithm,
+            () => Strings.Fit_Type, DisplayPropertyTooltip.None, () => !Toy.Locked, (x) => x.GetLocalizationKey().Translate())
+            {
+                OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings, nameof(CylinderBehaviorSettings.DesiredFitAlgorithm),
+                    _fitType.CurrentSelection, Toy)
+            });
     }
 }

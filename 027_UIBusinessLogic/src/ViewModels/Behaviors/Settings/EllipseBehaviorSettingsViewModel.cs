@@ -1,10 +1,7 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Enterprise.Mapping;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Mapping.Enterprise;
-using UI.BusinessLogic.Mapping.Enterprise.Extensions;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors.Settings

@@ -15,6 +15,7 @@ using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.Interfaces.Attributes;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 {
@@ -122,10 +123,10 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                 DisplayPropertyTooltip.RejectOutliersTooltip,
                 namer: mode => mode.GetLocalizationKey().Translate())
             {
-                DataSource = () => Toy.Behavior.Settings.RejectOutliers,
+                DataSource = () => Behavior.TypedSettings.RejectOutliers,
                 CommandWhenChanged =
                     val =>
-                        new SetPropertyOrFieldCommand(_facade, Toy.Behavior.Settings.Yield(), "RejectOutliers", val, Toy.Yield()),
+                        new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings.Yield(), "RejectOutliers", val, Toy.Yield()),
                 VisibilityCheck = IsCandidateForOutlierDisplay,
                 EnabledCheck = () => !Toy.Locked
             };
@@ -141,13 +142,13 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                     _outlierSigmaDisplay = new UnitlessValue(() => _facade, () => PropertyStrings.Auto_Rejection_Sigma,
                         DisplayPropertyTooltip.OutlierSigmaTooltip, false)
                     {
-                        DataSource = () => Toy.Behavior.Settings.OutlierSigma,
+                        DataSource = () => Behavior.TypedSettings.OutlierSigma,
                         CommandWhenChanged =
-                            val => new SetPropertyOrFieldCommand(_facade, Toy.Behavior.Settings.Yield(),
+                            val => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings.Yield(),
                                 "OutlierSigma", val, Toy.Yield()),
                         VisibilityCheck = IsCandidateForOutlierDisplay,
                         MinValue = 0,
-                        EnabledCheck = () => !Toy.Locked && Toy.Behavior.Settings.RejectOutliers != GeometryConstructionBehaviorSettings.RejectOutlierSetting.RansacTypical
+                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.RejectOutliers != GeometryConstructionBehaviorSettings.RejectOutlierSetting.RansacTypical
                     };
                 }
                 return _outlierSigmaDisplay;
@@ -168,7 +169,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                 DisplayPropertyTooltip.None,
                 namer: mode => mode.GetLocalizationKey().Translate())
             {
-                DataSource = () =>Toy.Behavior.Settings.SurfaceFiltering,
+                DataSource = () =>Behavior.TypedSettings.SurfaceFiltering,
                 CommandWhenChanged =
                     val => new SetSurfaceFilterCommand(_facade, Toy.Yield(), val),
                 VisibilityCheck = IsCandidateForSurfaceFilteringDisplay,
@@ -189,13 +190,13 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                     _criticalWavelengthDisplay = new LengthValue(() => _facade, () => PropertyStrings.Critical_Wavelength,
                         DisplayPropertyTooltip.CriticalWavelengthTooltip, false)
                     {
-                        DataSource = () => Toy.Behavior.Settings.CriticalWavelength,
+                        DataSource = () => Behavior.TypedSettings.CriticalWavelength,
                         CommandWhenChanged =
-                            val => new SetPropertyOrFieldCommand(_facade, Toy.Behavior.Settings.Yield(),
+                            val => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings.Yield(),
                                 "CriticalWavelength", val, Toy.Yield()),
-                        VisibilityCheck = () => IsCandidateForSurfaceFilteringDisplay()&& Toy.Behavior.Settings.SurfaceFiltering != GeometryConstructionBehaviorSettings.SurfaceFilterSetting.IsotropicAutocorrelation,
+                        VisibilityCheck = () => IsCandidateForSurfaceFilteringDisplay()&& Behavior.TypedSettings.SurfaceFiltering != GeometryConstructionBehaviorSettings.SurfaceFilterSetting.IsotropicAutocorrelation,
                         MinValue = 1e-8,
-                        EnabledCheck = () => !Toy.Locked && Toy.Behavior.Settings.SurfaceFiltering == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Gaussian
+                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.SurfaceFiltering == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Gaussian
                     };
                 }
                 return _criticalWavelengthDisplay;
@@ -268,9 +269,9 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                     _maxPointsToFitDisplay = new IntValue(() => _facade, () => PropertyStrings.Max_Points,
                         DisplayPropertyTooltip.None, false)
                     {
-                        DataSource = () => Toy.Behavior.Settings.MaxPointsToUse,
+                        DataSource = () => Behavior.TypedSettings.MaxPointsToUse,
                         CommandWhenChanged =
-                            val => new SetPropertyOrFieldCommand(_facade, Toy.Behavior.Settings.Yield(),
+                            val => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings.Yield(),
                                 "MaxPointsToUse", val, Toy.Yield()),
                         MinValue = 1,
                         MaxValue = MaxPointsToFit,

@@ -5,25 +5,15 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Bindables.Composite;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.EventServices;
-using UI.BusinessLogic.Extensions;
 using GARSALIA.Fitting;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.DetailsPage.LiveMeasurements;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
 using UI.Interfaces.InstrumentInterfaces;
-using UI.Interfaces.PressureMeter;
-using UI.Interfaces.RtiSender;
-using UI.Interfaces.Services;
-using UI.Interfaces.SharingService;
-using UI.Interfaces.TemperatureSensor;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
-using GARSALIA.Geometry.Numeric;
-using UI.BusinessLogic.ViewModels.Dialogs.Sharing;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 {

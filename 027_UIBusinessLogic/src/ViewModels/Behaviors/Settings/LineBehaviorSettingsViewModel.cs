@@ -39,7 +39,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         /// Has the same group, order value and composite as ReverseProjectionOffset, so the two are
         /// shown together as line settings.
         /// </summary>
-        [Property(Group.Geomfit_Settings, true, 35.0, null, CompositeGroup.None, false, false, Composite = CompositeGroup.LineSetting)]
+        [Property(Group.Geomfit_Settings, true, 35, null, CompositeGroup.None, false, false, Composite = CompositeGroup.LineSetting)]
         public BoolValue OffsetLineInProjectionPlane
         {
             get
@@ -94,7 +94,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 
         private SelectableValue<NVector3.Component> _fromObjectAxis;
 
-        [Property(Group.Inputs, true, 40.0, null, CompositeGroup.None, false, false, PreferedTemplate = "SelectableValueLabelLeft")]
+        [Property(Group.Inputs, true, 40, null, CompositeGroup.None, false, false, PreferedTemplate = "SelectableValueLabelLeft")]
         public SelectableValue<NVector3.Component> FromObjectAxis
         {
             get

@@ -4,7 +4,6 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Mapping;
 using GARSALIA.Fitting.Geometry;
-using InstructSettingsViewModel = UI.BusinessLogic.Settings.ViewModels.InstructSettingsViewModel;
 
 using UI.Interfaces.Data;
 

@@ -8,7 +8,6 @@ using UI.Localization;
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Fitting.Geometry;
-using InstructSettingsViewModel = UI.BusinessLogic.Settings.ViewModels.InstructSettingsViewModel;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
@@ -56,7 +55,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         /// not a PlaneBehavior, the data source gives null, but the cast in the change command
         /// would still be dereferenced.
         /// </summary>
-        [Property(Group.Output, true, 35.0, null, CompositeGroup.None, false, false, PreferedTemplate = "TextEntryLabelLeft")]
+        [Property(Group.Output, true, 35, null, CompositeGroup.None, false, false, PreferedTemplate = "TextEntryLabelLeft")]
         public LengthValue ConstructedPlaneOffset => _constructedPlaneOffset ?? (_constructedPlaneOffset = new LengthValue(() => _facade, () =>  PropertyStrings.Plane_Offset, DisplayPropertyTooltip.None, false)
         {
             DataSource = constructedPlaneOffset,

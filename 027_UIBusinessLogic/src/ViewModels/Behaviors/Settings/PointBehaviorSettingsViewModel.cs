@@ -4,7 +4,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ConstructionBehaviors;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
 using UI.BusinessLogic.Helpers;

@@ -18,7 +18,6 @@ using TypeOfSlot = GARSALIA.Geometry.Slot.TypeOfSlot;
 
 namespace UI.BusinessLogic.ViewModels.Behaviors.Settings;
 
-using static UI.BusinessLogic.Environment.GeometryProperties;
 
 [Blur("SlotBehaviorSettingsViewModel")]
 public class SlotBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<SlotBehavior>, IPlanarSettingBehaviorViewModel
@@ -55,7 +54,7 @@ public class SlotBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<S
     /// </summary>
     private static System.Collections.Generic.IEnumerable<TypeOfSlot> PossibleSlotTypes => System.Enum.GetValues(typeof(TypeOfSlot)).Cast<TypeOfSlot>();
 
-    [ExposeFieldToScripting(nameof(SlotType), "Slot Type", "Set the slot type.", nameof(BehaviorSettings), typeof(SlotBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
+    [ExposeFieldToScripting(nameof(SlotType), "Slot Type", "Set the slot type.", "BehaviorSettings", typeof(SlotBehaviorSettings), typeof(GeometryConstructionToyViewModel))]
     [Property(Group.Output, order: 30, preferedTemplate: PreferedTemplates.SelectableValueLabelLeft)]
     public SelectableValue<TypeOfSlot> SlotType =>
         _slotType ??= new SelectableValue<TypeOfSlot>(false, () => PossibleSlotTypes, () => Behavior.SlotBehaviorSettings.SlotType,

@@ -7,7 +7,6 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.DisplayProperties.Base;
-using UI.BusinessLogic.DisplayProperties.Feedback;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Data;
 using UI.Localization;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Factory.Tolerance;
-using UI.BusinessLogic.Panes.Mesh.Factories;
 using GARSALIA.Data.Metrology;
 using UI.Interfaces;
 using UI.BusinessLogic.Factory.DoubleDisplayProp;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UI.BusinessLogic.Factory.Tolerance;
-using UI.BusinessLogic.Panes.Mesh.Factories;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
-using GARSALIA.Core.Extensions;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Characteristics;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces;
@@ -114,7 +112,7 @@ public class CriteriaDisplayFactory : ICriteriaDisplaySingleFactory
         IDoubleDisplayValue displayProperty;
         if (Criteria is CriteriaGDT { NominalOverrideIsAnAngle: true })
         {
-            displayProperty = new AngleValue(() => _facade, () => Strings.Nominal, DisplayPropertyTooltip.None, isReadOnly: false);
+            displayProperty = new AngleValue(() => _facade, () => Strings.Nominal, DisplayPropertyTooltip.None, readOnly: false);
         }
         else
         {

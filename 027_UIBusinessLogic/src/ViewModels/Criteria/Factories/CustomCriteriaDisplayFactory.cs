@@ -111,7 +111,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
         public IBoolValue CreateNominalOverriddenDisplayProperty()
         {
             var property = _displayFactory.CreateNominalOverriddenDisplayProperty();
-            property.DataSource = () => true;
+            ((IHaveDataSource<bool?>)property).DataSource = () => true;
 
             bool NeverVisibleForCustomCriteria() => false;
 

@@ -3,7 +3,6 @@ using GARSALIA.GDT;
 using System.Collections.Generic;
 using UI.BusinessLogic.Bindables.Components;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.DisplayProperties.TableEntries;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Tolerance.Label;
@@ -80,7 +79,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
 
         public IBoolValue CreateDidPassDisplayProperty()
         {
-            var viewModel = new BoolValue(tooltip: DisplayPropertyTooltip.None) {DataSource = () => CriteriaGDT.DidPass};
+            var viewModel = new BoolValue(null, DisplayPropertyTooltip.None) {DataSource = () => CriteriaGDT.DidPass};
             return viewModel;
         }
 

@@ -26,7 +26,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
 
         public IBoolValue CreateDidPassDisplayProperty()
         {
-            return new BoolValue(tooltip: DisplayPropertyTooltip.None) { DataSource = GetPassState };
+            return new BoolValue(null, DisplayPropertyTooltip.None) { DataSource = GetPassState };
         }
         
         /// <summary>

@@ -6,7 +6,6 @@ using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Subjects;
 using GARSALIA.Core;
-using UI.BusinessLogic.Panes.Mesh.Factories;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Factory.Tolerance;

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using UI.BusinessLogic.Commands.Colorizer.FixedColorStops;
-using UI.BusinessLogic.SettingsViewModels;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.ViewModels.UI;
 using UI.Interfaces.Data;
 using UI.Interfaces.UI;
 
@@ -180,12 +179,12 @@ public class ColorBarInstructionBuilder
                 tickMark,
                 StopColorPickerVm.CreateForBelowColor(currentStop,
                     info => SetColorizerStopColorCommand.ModifyBelowColor(facade, currentStop.StopColor,
-                        info.PreviousColor,
-                        info.NewColor),
+                        info.initial,
+                        info.result),
                     ColorPickerArrowDirection.Down),
                 StopColorPickerVm.CreateForAboveColor(nextStop,
-                    info => SetColorizerStopColorCommand.ModifyAboveColor(facade, nextStop.StopColor, info.PreviousColor,
-                        info.NewColor),
+                    info => SetColorizerStopColorCommand.ModifyAboveColor(facade, nextStop.StopColor, info.initial,
+                        info.result),
                     ColorPickerArrowDirection.Up),
                 currentStop);
             pushInstruction(instruction);

@@ -5,7 +5,6 @@ using GARSALIA.Core.Annotations;
 using Prism.Commands;
 using UI.BusinessLogic.Commands.Colorizer.FixedColorStops;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.SettingsViewModels;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using GARSALIA.Core.Annotations;
 using UI.BusinessLogic.Commands.Colorizer.FixedColorStops;
-using UI.BusinessLogic.SettingsViewModels;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 

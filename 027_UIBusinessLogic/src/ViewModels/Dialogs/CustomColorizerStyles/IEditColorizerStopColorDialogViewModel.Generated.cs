@@ -2,9 +2,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GARSALIA.Core;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.Wrappers;
-using UI.Interfaces.AppHelpers;
-using UI.Interfaces.Views;
 
 namespace UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles
 {

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Windows.Input;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.DisplayProperties;
@@ -93,4 +94,61 @@ public class ProjectSettingsToyViewModel : IToyViewModel
     {
         ProjectInfoViewModel.ProcessorRefresh();
     }
+
+    #region IToyViewModel
+
+    private EventManager<ToyVmEvent>? _eventManager;
+
+    public EventManager<ToyVmEvent> EventManager => _eventManager ??= new EventManager<ToyVmEvent>(ToyVmEvent.PropertiesChanged);
+
+    public IFacade Facade
+    {
+        get => GetFacade();
+        set => _facade = value;
+    }
+
+    public VisibilityState VisibilityState { get; set; }
+    public bool IsSelectable { get; set; }
+    public bool IsComputing { get; set; }
+    public bool IsGraphicallyHighlighted { get; set; }
+    public bool IsGraphicalContext { get; set; }
+    public bool IsGraphicallySelected { get; set; }
+    public bool NameChangedByUser { get; set; }
+
+    public bool LockedByUser => GetToy().Locked;
+
+    /// <summary>
+    /// The settings row has no computation, graphics, menu or adornment of its own, and its name
+    /// is the fixed project information label.
+    /// </summary>
+    public bool IsNameEditable() => false;
+    public bool IsValid => true;
+    public bool IsFrozen => false;
+    public string AdornmentToolTip => null;
+    public AdornmentIcon AdornmentIcon => AdornmentIcon.None;
+    public ICommand OnAdornmentClick => null;
+    public bool IsAdormentClickEnabled => false;
+    public HashSet<IToyViewModel> GraphicItemsIAffect(RecursionSafety safety = null) => new();
+    public HashSet<Type> GetMenuItems() => new();
+
+    /// <summary>
+    /// The row always shows the building's data node, so neither a new toy, deletion, restoring nor
+    /// prompts change it.
+    /// </summary>
+    public void SetToy(Toy toy) { }
+    public void OnDeleted() { }
+    public void OnRestored() { }
+    public void OnViewModelCreatedWithinPrompt(bool promptIsActive = true) { }
+    public void AddToMainGraphicsFilterIfAppropriate() { }
+
+    /// <summary>
+    /// A new facade gets a new project info view model on next use.
+    /// </summary>
+    public void OnFacadeAssigned() => _projectInfoViewModel = null;
+
+    public void OnProjectFileProtectionToggled() => RaisePropertyChanged(nameof(LockedByUser));
+
+    public void RaisePropertyChanged(string propName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propName));
+
+    #endregion
 }

@@ -9,7 +9,6 @@ using GARSALIA.Geometry;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Instruments;
 using UI.BusinessLogic.Helpers;
-using UI.Interfaces.Tasks;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys

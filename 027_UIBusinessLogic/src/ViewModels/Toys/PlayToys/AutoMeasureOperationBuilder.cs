@@ -2,7 +2,6 @@ using System;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Instruments;
-using UI.BusinessLogic.ViewModels.Models;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 {
@@ -11,7 +10,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
     /// </summary>
     public class AutoMeasureOperationBuilder : IInstrumentOperationBuilder<AutoMeasurePoints, AutoMeasureOperation>
     {
-        public (Instrument instrument, AutoMeasureOperation instrumentOperation) Build(AutoMeasurePoints obj)
+        public (Instrument Instrument, AutoMeasureOperation InstrumentOperation) Build(AutoMeasurePoints obj)
         {
             var instrument = obj.GetInstrument();
             if (instrument == null)

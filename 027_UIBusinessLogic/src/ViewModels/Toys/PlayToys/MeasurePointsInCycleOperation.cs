@@ -118,7 +118,7 @@ public class MeasurePointsInCycleOperation : IInstrumentOperation, IInstrumentOp
 
     private void SetCycleAsMeasurementTarget(IFacade facade, Instrument instrument)
     {
-        var setCmd = new SetMeasurementTargetCommand(facade, instrument, _cycle, onlyAssignIfNull: false, ignoreCycleActivation: false);
+        var setCmd = new SetMeasurementTargetCommand(facade, instrument, _cycle);
 
         setCmd.Run().Wait();
 

@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         }
 
 
-        [Property(Group.None, true, 1000, order: 35, preferedTemplate: "TextEntryLabelLeft",
+        [Property(Group.None, order: 35, preferedTemplate: "TextEntryLabelLeft",
             intersectable: false)]
         public ITextValue SampleNameDisplay
         {

@@ -4,7 +4,6 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Play_Toys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.Localization;
 using UI.Localization;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;

@@ -11,7 +11,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.ViewModels.Toys.ToyHolders;
 using UI.Interfaces.Commands.Base;
 using UI.Localization;
 using UI.Interfaces.Data;

@@ -4,7 +4,6 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.InstrumentControlCommands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.Interfaces.Commands.Base;
 using UI.Localization;

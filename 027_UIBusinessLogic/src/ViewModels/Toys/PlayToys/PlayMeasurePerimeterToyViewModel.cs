@@ -8,7 +8,6 @@ using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using UI.Settings.Framework;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 {

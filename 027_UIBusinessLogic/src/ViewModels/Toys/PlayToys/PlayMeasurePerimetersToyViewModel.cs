@@ -9,7 +9,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Models;
 using UI.BusinessLogic.Prompting;
-using UI.BusinessLogic.Prompting.ConcretePrompts;
 using UI.BusinessLogic.Prompting.Steps;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces;

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Bindables.PromptInput;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
-using UI.BusinessLogic.ViewModels.CommonProperties;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.BusinessLogic.Mapping;
@@ -139,8 +137,8 @@ public class PlayMeasurementTargetViewModel
             if (_pickTarget == null)
             {
                 _pickTarget = new ButtonValue(() => PropertyStrings.Target,
-                    getString: () => DataToy?.Name ?? Strings.Pick,
-                    tooltip: DisplayPropertyTooltip.None, ha: HorizontalAlignment.Stretch);
+                    () => DataToy?.Name ?? Strings.Pick,
+                    DisplayPropertyTooltip.None, HorizontalAlignment.Stretch);
                 SetupButton(_pickTarget);
             }
             return _pickTarget;

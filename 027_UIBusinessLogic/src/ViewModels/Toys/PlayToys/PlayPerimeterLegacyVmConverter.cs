@@ -13,7 +13,6 @@ using UI.BusinessLogic.Models;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Localization;
-using PerimeterFace = GARSALIA.Data.Metrology.PerimeterFace;
 using PerimeterToy = GARSALIA.Data.Metrology.PerimeterToy;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys

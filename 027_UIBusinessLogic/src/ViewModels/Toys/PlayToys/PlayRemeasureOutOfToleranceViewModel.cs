@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using GARSALIA.Core;
 using UI.BusinessLogic.Bindables;
-using UI.BusinessLogic.Bindables.PromptInput;
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.Commands.PlayToys;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;

@@ -5,7 +5,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Overlays.DesignSheet;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;

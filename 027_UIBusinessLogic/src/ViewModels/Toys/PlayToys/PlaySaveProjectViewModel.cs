@@ -1,4 +1,3 @@
-using BlurForge.Building.InstrumentProperties;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Play_Toys;
@@ -11,14 +10,10 @@ using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.InstrumentExtensions;
-using UI.BusinessLogic.ViewModels.Outputs;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.Interfaces;
 using UI.Interfaces.Data;
-using UI.Interfaces.Threads;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
@@ -143,11 +138,11 @@ public class PlaySaveProjectViewModel : PlayToyViewModel<PlaySaveProject>
     /// Settings change through commands that set the private field by reflection, so field renames
     /// must keep the nameof.
     /// </summary>
-    public SetViewModelPropertyCommand GetSetPromptForFilenameCommand(bool newValue) => new(Facade, GetPropOrField(this, nameof(_promptForFilename)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetPromptForFilenameCommand(bool newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_promptForFilename)), Toy, toyVm => toyVm, newValue);
 
-    public SetViewModelPropertyCommand GetSetProjectFilenameCommand(string newValue) => new(Facade, GetPropOrField(this, nameof(_projectFileName)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetProjectFilenameCommand(string newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_projectFileName)), Toy, toyVm => toyVm, newValue);
 
-    public SetViewModelPropertyCommand GetSetSaveBehaviorCommand(SaveBehaviorOption newValue) => new(Facade, GetPropOrField(this, nameof(_saveBehavior)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetSaveBehaviorCommand(SaveBehaviorOption newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_saveBehavior)), Toy, toyVm => toyVm, newValue);
 
     private string GetProjectFileName()
     {

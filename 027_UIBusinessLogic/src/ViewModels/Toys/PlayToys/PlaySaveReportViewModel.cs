@@ -1,4 +1,3 @@
-using BlurForge.Building.InstrumentProperties;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
@@ -11,12 +10,8 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.InstrumentExtensions;
-using UI.BusinessLogic.ViewModels.Outputs;
-using UI.Containers.Toys;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.Interfaces;
 using UI.Interfaces.Data;
 using UI.Localization;
 using UI.Settings;
@@ -123,11 +118,11 @@ public class PlaySaveReportViewModel : PlayToyWithDataViewModel<PlaySaveReport, 
             EnabledCheck = () => !Toy.Locked
         };
 
-    public SetViewModelPropertyCommand GetSetPromptForFilenameCommand(bool newValue) => new(Facade, GetPropOrField(this, nameof(_promptForFilename)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetPromptForFilenameCommand(bool newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_promptForFilename)), Toy, toyVm => toyVm, newValue);
 
-    public SetViewModelPropertyCommand GetSetReportFilenameCommand(string newValue) => new(Facade, GetPropOrField(this, nameof(_reportFileName)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetReportFilenameCommand(string newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_reportFileName)), Toy, toyVm => toyVm, newValue);
 
-    public SetViewModelPropertyCommand GetSetSaveBehaviorCommand(SaveBehaviorOption newValue) => new(Facade, GetPropOrField(this, nameof(_saveBehavior)), Toy, toyVm => toyVm, newValue);
+    public SetViewModelPropertyCommand GetSetSaveBehaviorCommand(SaveBehaviorOption newValue) => new(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_saveBehavior)), Toy, toyVm => toyVm, newValue);
 
     private string GetReportFilename()
     {

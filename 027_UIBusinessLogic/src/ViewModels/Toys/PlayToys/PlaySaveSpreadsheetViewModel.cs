@@ -224,7 +224,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         {
             // Default: empty path, delimited format, prompt for the name, overwrite an existing
             // file.
-            return new SaveSpreadsheetSettings(string.Empty, SpreadsheetSaveFormat.Delimited, true, SaveBehaviorOption.Overwrite);
+            return new SaveSpreadsheetSettings(string.Empty, SpreadsheetSaveFormat.Csv, true, SaveBehaviorOption.Overwrite);
         }
 
         /// <summary>

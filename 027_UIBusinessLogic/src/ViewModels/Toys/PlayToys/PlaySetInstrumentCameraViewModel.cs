@@ -5,10 +5,9 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.ViewModels.InstrumentExtensions;
-using UI.Containers.Toys;
 using UI.Interfaces.Data;
 using UI.Localization;
+using UI.Interfaces.Graphics;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;
 /// <summary>
@@ -48,5 +47,5 @@ public class PlaySetInstrumentCameraViewModel : PlayToyViewModel<PlaySetInstrume
     /// Sets the camera flag on the main graphics pane; the pane must exist when the step plays.
     /// </summary>
     protected override Interfaces.Commands.Base.ICommandBase GetPlay()
-        => new SetPropertyOrFieldCommand(Facade, Facade.MainGraphicsViewModel.GraphicsPaneViewModel!.Yield(), nameof(GraphicsPaneViewModel.InstCameraEnabled), _enable);
+        => new SetPropertyOrFieldCommand(Facade, Facade.MainGraphicsViewModel.GraphicsPaneViewModel!.Yield(), nameof(IGraphicsPaneViewModel.InstCameraEnabled), _enable);
 }

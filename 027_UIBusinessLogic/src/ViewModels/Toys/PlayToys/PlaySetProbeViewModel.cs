@@ -1,6 +1,5 @@
 using System;
 using GARSALIA.Core;
-using GARSALIA.Data.Interfaces.Metrology;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Injection;
 using UI.Localization;
-using UI.Settings.Plugin;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 {
@@ -166,7 +165,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
     /// The displays are created lazily on first access and then cached. The edit handlers go
     /// through commands, so every change in the editor can be undone.
     /// </summary>
-    [Property(Group = Group.None, IsBrowsable = true, Order = 30, EntryLabel = LabelStyle.BoolEntryLabelLeft)]
+    [Property(Group = Group.None, Order = 30, PreferedTemplate = PreferedTemplates.BoolEntryLabelLeft)]
     public BoolValue PromptForInfo =>
       _promptForInfoDisplay ?? (_promptForInfoDisplay = new BoolValue(() => PropertyStrings.Prompt_To_Set)
       {
@@ -228,22 +227,22 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
       => new SetViewModelPropertyCommand(facade, this.GetPropOrField(nameof(_userName)), Toy, toyVm => toyVm, userName);
 
     public ICommandBase GetSetUserNameSettingsCommand(IFacade facade, string userName)
-      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(ISettings.UserName), userName);
+      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(IProjectSettings.UserName), userName);
 
     public ICommandBase GetSetPartNumberViewModelCommand(IFacade facade, string partNumber)
       => new SetViewModelPropertyCommand(facade, this.GetPropOrField(nameof(_partNumber)), Toy, toyVm => toyVm, partNumber);
 
     public ICommandBase GetSetPartNumberSettingsCommand(IFacade facade, string partNumber)
-      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(ISettings.PartNumber), partNumber);
+      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(IProjectSettings.PartNumber), partNumber);
 
     public ICommandBase GetSetJobNameViewModelCommand(IFacade facade, string jobName)
       => new SetViewModelPropertyCommand(facade, this.GetPropOrField(nameof(_jobName)), Toy, toyVm => toyVm, jobName);
 
     public ICommandBase GetSetJobNameSettingsCommand(IFacade facade, string jobName)
-      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(ISettings.JobName), jobName);
+      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(IProjectSettings.JobName), jobName);
 
     public ICommandBase GetSetSerialNumberSettingsCommand(IFacade facade, string serialNumber)
-      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(ISettings.SerialNumber), serialNumber);
+      => new SetPropertyOrFieldCommand(facade, facade.Settings, nameof(IProjectSettings.SerialNumber), serialNumber);
 
     public ICommandBase GetSetSerialNumberViewModelCommand(IFacade facade, string serialNumber)
       => new SetViewModelPropertyCommand(facade, this.GetPropOrField(nameof(_serialNumber)), Toy, toyVm => toyVm, serialNumber);

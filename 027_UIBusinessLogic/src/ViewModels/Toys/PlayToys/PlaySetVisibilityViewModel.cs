@@ -13,6 +13,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using Strings = UI.Localization.Strings;
 using UI.BusinessLogic.Mapping;
 
 /// <summary>
@@ -80,8 +81,8 @@ public class PlaySetVisibilityViewModel : PlayToyWithDataViewModel<PlaySetVisibi
             // Created lazily once. The lambdas read current state each time, so the cached
             // instance stays current.
             return _setVisibleDisplay ??= new DisplayProperties.BoolValue(
-                    name: () => PropertyStrings.Set_Visible,
-                    tooltip: DisplayProperties.DisplayPropertyTooltip.None)
+                    () => PropertyStrings.Set_Visible,
+                    DisplayProperties.DisplayPropertyTooltip.None)
             {
                 DataSource = () => SetVisible,
                 CommandWhenChanged = GetSetVisibilityCommand,
@@ -103,13 +104,13 @@ public class PlaySetVisibilityViewModel : PlayToyWithDataViewModel<PlaySetVisibi
             // The wrapper shows the bucket itself as the single input. Selection replaces its
             // contents through the step.
             return _inputFeatures ??= new PromptInputsWrapper(
-                facade: Facade,
-                selectedInputs: () => DataToy.Yield(),
-                findInputs: _ => DataToy.Yield(),
-                allSteps: _ => new SelectTargetsForPlaySetVisibilityStep(Facade, new ToyHolder<PlaySetVisibility>() { Toy = Toy }).YieldList(),
-                name: () => Strings.Objects,
-                buttonPromptName: () => PromptingStrings.Select_Objects,
-                buttonEnabledCheck: _ => !Toy.Locked)
+                Facade,
+                () => DataToy.Yield(),
+                _ => DataToy.Yield(),
+                _ => new SelectTargetsForPlaySetVisibilityStep(Facade, new ToyHolder<PlaySetVisibility>() { Toy = Toy }).YieldList(),
+                () => Strings.Objects,
+                () => PromptingStrings.Select_Objects,
+                _ => !Toy.Locked)
             {
                 ValidChild = _ => true
             };

@@ -11,6 +11,7 @@ using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Prompting;
 using UI.Localization;
+using Strings = UI.Localization.Strings;
 using UI.BusinessLogic.Mapping;
 
 /// <summary>
@@ -49,10 +50,10 @@ public class PlaySetWorkingFrameViewModel : PlayToyWithDataViewModel<PlayWorking
         get
         {
             return _selectFrame ??= new ButtonValue(
-                name: () => Strings.Set_Working_Frame,
+                () => Strings.Set_Working_Frame,
                 () => Toy.GetData()?.Name ?? PromptingStrings.Pick___,
-                tooltip: DisplayPropertyTooltip.None,
-                buttonContentAlignment: HorizontalAlignment.Stretch)
+                DisplayPropertyTooltip.None,
+                HorizontalAlignment.Stretch)
             {
                 OnUserClicked = () =>
                 {
@@ -70,7 +71,7 @@ public class PlaySetWorkingFrameViewModel : PlayToyWithDataViewModel<PlayWorking
                             selectFrameStep,
                             replaceDataStep,
                         },
-                        nameFunc: () => Strings.Set_Working_Frame));
+                        () => Strings.Set_Working_Frame));
 
                     // Nothing is returned here because the prompt workflow performs the change.
                     return null;

@@ -12,7 +12,6 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Dialogs;
-using UI.BusinessLogic.ViewModels.Settings.Classes;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;

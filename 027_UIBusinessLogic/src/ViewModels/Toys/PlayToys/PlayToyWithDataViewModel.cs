@@ -5,8 +5,6 @@ using GARSALIA.Data.Metrology;
 using System;
 using System.Collections.Generic;
 
-using UI.BusinessLogic.Commands.Base;
-using UI.BusinessLogic.Commands.Toys;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;

@@ -3,8 +3,6 @@ using GARSALIA.Core;
 using GARSALIA.Data;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Compute_Toys;
-using GARSALIA.Data.Metrology.Markers_Toys.VectorGroup_Toys;
 using GARSALIA.Data.Metrology.Play_Toys;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +11,6 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.Helpers.AttributeMapping;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
@@ -27,7 +24,6 @@ using UI.Interfaces.Prompting;
 using UI.Interfaces.Settings;
 using UI.Localization;
 using UI.Settings.Base;
-using ViewModel = UI.BusinessLogic.ViewModels.Base.ViewModel;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;
 
@@ -174,14 +170,14 @@ public class PlaySetSettingsProfileViewModel : PlayToyWithDataViewModel<PlaySetS
                 break;
             case PrescribedChild.Error_Cloud:
             {
-                var hasColorizable = DataToy.GetPrescribedChildsToy(PrescribedChild.Error_Cloud) is { } cloud && cloud.GetViewModel(Facade) is IProvideValuesForColorizedOutputVm { WorkingColorizerSettingsVm: WorkingColorizerSettingsViewModel cloudSettingsViewModel };
-                colorSettingsVm = hasColorizable ? cloudSettingsViewModel : null;
+                colorSettingsVm = DataToy.GetPrescribedChildsToy(PrescribedChild.Error_Cloud) is { } cloud && cloud.GetViewModel(Facade) is IProvideValuesForColorizedOutputVm { WorkingColorizerSettingsVm: WorkingColorizerSettingsViewModel cloudSettingsViewModel }
+                    ? cloudSettingsViewModel : null;
                 break;
             }
             case PrescribedChild.Error_Mesh:
             {
-                var hasColorizable = DataToy.GetPrescribedChildsToy(PrescribedChild.Error_Mesh) is { } mesh && mesh.GetViewModel(Facade) is IProvideValuesForColorizedOutputVm { WorkingColorizerSettingsVm: WorkingColorizerSettingsViewModel meshSettingsViewModel };
-                colorSettingsVm = hasColorizable ? meshSettingsViewModel : null;
+                colorSettingsVm = DataToy.GetPrescribedChildsToy(PrescribedChild.Error_Mesh) is { } mesh && mesh.GetViewModel(Facade) is IProvideValuesForColorizedOutputVm { WorkingColorizerSettingsVm: WorkingColorizerSettingsViewModel meshSettingsViewModel }
+                    ? meshSettingsViewModel : null;
                 break;
             }
         }

@@ -6,13 +6,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UI.BusinessLogic.Commands;
-using UI.BusinessLogic.Commands.Base;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.Mapping;
 using UI.Interfaces.Commands.Base;
-using UI.Interfaces.Commands.Client;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Localization;

@@ -3,20 +3,11 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.EventServices;
 using UI.BusinessLogic.Managers;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Dialogs.ItemDescriptions;
-using UI.BusinessLogic.ViewModels.Dialogs.Settings;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Graphics;
-using UI.Interfaces.Messages.Playback;
-using UI.Interfaces.Services;
-using UI.Localization.Graphics;
-using UI.Localization.Managers;
-using UI.Localization.PlayToy;
-using UI.Localization.Toys;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 {

@@ -11,7 +11,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;
 /// </summary>
 public class ScanInstrumentOperationBuilder: IInstrumentOperationBuilder<ScanInstructionSetToy,IInstrumentOperation>
 {
-    public (Instrument instrument, IInstrumentOperation operation) Build(ScanInstructionSetToy obj)
+    public (Instrument Instrument, IInstrumentOperation InstrumentOperation) Build(ScanInstructionSetToy obj)
     {
         if(IsAreaAndLineScanInstrument(obj))
             return (obj.Instrument, new ScanAreasAndLinesOperation(obj));

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UI.BusinessLogic.Commands.Instruments;
-using UI.BusinessLogic.ViewModels.MetrologyObjectStuff;
 using GARSALIA.Core;
 using GARSALIA.Instruments.Interface;
 using GARSALIA.Instruments;
@@ -120,6 +119,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         }
 
         private static readonly double _millimetersToInch = 1.0 / UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Inches);
+
+        /// <summary>Machine coordinates in inches, as the scan parameters expect.</summary>
+        private NVector3 TransformAndScale(NVector3 point) => _millimetersToInch * _liveInstVm.MapMeasToMach(point);
 
         /// <summary>
         /// Transformable parameters are handled before scalable ones; a parameter implementing both

@@ -1,6 +1,5 @@
 using UI.BusinessLogic.Commands.Instruments;
 using UI.BusinessLogic.Helpers;
-using UI.BusinessLogic.ViewModels.MetrologyObjectStuff;
 using UI.BusinessLogic.Commands;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
@@ -20,7 +19,6 @@ using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.Mapping;
-using UI.BusinessLogic.Thumbnails;
 using UI.Interfaces.Prompting;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;

@@ -280,7 +280,10 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.SelectionSync
 
                 // Keep collection manager consistent for other parts of the app
                 CollectionManager.SelectedItems.Clear();
-                CollectionManager.SelectedItems.AddRange(selectedContexts);
+                foreach (var ctx in selectedContexts)
+                {
+                    CollectionManager.SelectedItems.Add(ctx);
+                }
 
                 // Focus is deferred to Input priority so it runs after the ListBox finishes
                 // handling the click that changed the selection.

@@ -37,7 +37,7 @@ namespace UI.Navigation.Wpf.Behaviors
                 // The dragged items go to the parent of the first item, so every dragged item is
                 // assumed to share that parent.
                 MoveCommand mc = new MoveCommand(facade, vms.Select(t => t.Cubby).ToList(), firstCubbyVm.Cubby.Parent.GetToy(),
-                    moveOrCopyFacade: false, index: insertIndex);
+                    false, insertIndex);
                 mc.Run();
             }
         }

@@ -38,7 +38,7 @@ namespace UI.Navigation.Wpf.Behaviors
             var facade = firstVm.ToyVm.Facade;
             // Only the first item's holder is moved, even when several items are dragged.
             MoveCommand mc = new MoveCommand(facade, firstVm.Holder.YieldList(), firstVm.Holder.Parent.GetToy(),
-                moveOrCopyFacade: false, index: insertIndex);
+                false, insertIndex);
             mc.Run();
         }
 

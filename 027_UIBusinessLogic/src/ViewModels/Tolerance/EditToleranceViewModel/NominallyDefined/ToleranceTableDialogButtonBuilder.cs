@@ -1,6 +1,5 @@
 using GARSALIA.Core.Tolerance;
 using UI.BusinessLogic.DisplayProperties;
-using UI.BusinessLogic.Factory.DisplayFactory;
 using UI.BusinessLogic.Helpers;
 using UI.Interfaces;
 using UI.Interfaces.Commands.Base;

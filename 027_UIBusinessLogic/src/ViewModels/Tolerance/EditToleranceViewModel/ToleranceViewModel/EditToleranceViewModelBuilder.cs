@@ -1,6 +1,5 @@
 using GARSALIA.Core;
 using GARSALIA.Core.Tolerance;
-using UI.BusinessLogic.Factory.DisplayFactory;
 using UI.BusinessLogic.Factory.Tolerance;
 using UI.Interfaces;
 using UI.Interfaces.Data;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology.Play_Toys;
-using UI.BusinessLogic.Association;
 using UI.BusinessLogic.Commands.FileOperations;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Models;
@@ -19,6 +18,7 @@ using UI.Settings.Base;
 using UI.Localization;
 using UI.Injection.Services.Interfaces;
 using UI.BusinessLogic.Mapping;
+using UI.BusinessLogic.Helpers;
 
 namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using UI.Interfaces.Reports;
-using UI.Navigation.Views.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Commands.Base;
@@ -14,13 +13,14 @@ using UI.Reporting.Wpf.Helpers;
 using UI.Reporting.Wpf.UserActions;
 using UI.Reporting.Wpf.ViewModels;
 using UI.WpfCore.Controls;
+using ContextMenuEventArgs = System.Windows.Controls.ContextMenuEventArgs;
 
 namespace UI.Navigation.Wpf.Views.Tree
 {
     /// <summary>
     /// Interaction logic for DrawingLayersView.xaml
     /// </summary>
-    public partial class DrawingLayersView
+    public partial class DrawingLayersView : System.Windows.Controls.UserControl
     {
         [ImportingConstructor] // Required
         public DrawingLayersView()
