@@ -37,7 +37,6 @@ using UI.Settings;
 using UI.Settings.Base;
 using UI.WpfCore.Localization.Engine;
 using UI.WpfCore.Localization.Providers;
-using UI.WpfCore.ViewModels.Toasts;
 
 namespace SA {
 public partial class App : Application {

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Composition;
 using Telerik.Windows.Controls;
 using UI.BusinessLogic;
-using UI.Interfaces.Events;
-using UI.WpfCore.Extension;
 using UI.WpfCore.Injection;
 
 namespace SA

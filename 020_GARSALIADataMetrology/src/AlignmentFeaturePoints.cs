@@ -36,6 +36,7 @@ namespace GARSALIA.Data.Metrology
 			Aligned = ExactlyConstrained,
 			AlignedToAnywhere = OverConstrained,
 			Indeterminate = Unknown,
+			Underconstrained_LooksLikeOverThere = UnderConstrained,
 		};
 
 		/// <summary>

@@ -24,7 +24,9 @@ public enum ToastSeverity
 	Ok = 9,
 	Severe = 10,
 	Success = 11,
-	Notice = Notification
+	Notice = Notification,
+	Details = Info,
+	Bad = Error
 }
 
 public interface IToast

@@ -58,6 +58,16 @@ public class CADNbxConverter
 	}
 
 	/// <summary>
+	/// Meant to read an NBX file into the blobs. No NBX reader exists in this build, so every file
+	/// is refused: logged, and false returned.
+	/// </summary>
+	public bool ImportNBXFile(string path)
+	{
+		logger.Error("NBX File Import: the NBX format cannot be read in this build: " + path);
+		return false;
+	}
+
+	/// <summary>
 	/// Facets holds groups of a count followed by that many more ints; each group counts as one
 	/// facet. For {3,a,b,c,2,d,e} the result is 2.
 	/// </summary>

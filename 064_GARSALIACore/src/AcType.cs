@@ -8,8 +8,6 @@ namespace GARSALIA.Core
         Null,
         None,
         notSet,
-        /// <summary>The same as Null: what a profile lookup returns when there is no match.</summary>
-        NotYetSet = Null,
         NotApplicable,
         AC_pluginState,
         AcAreaScan,
@@ -73,6 +71,8 @@ namespace GARSALIA.Core
         SurfaceScanSpec,
         TARGET_SEARCH,
         TemporalScan,
-        WriteToInstrumentUi
+        WriteToInstrumentUi,
+        /// <summary>The same as Null: what a profile lookup returns when there is no match.</summary>
+        NotYetSet = Null
     }
 }

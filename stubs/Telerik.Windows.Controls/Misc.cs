@@ -65,6 +65,12 @@ namespace Telerik.Windows.Controls
 
         protected override DependencyObject GetContainerForItemOverride() => new RadRadialMenuItem();
     }
+
+    /// <summary>Holds the culture the controls' own texts are shown in.</summary>
+    public static class LocalizationManager
+    {
+        public static System.Globalization.CultureInfo DefaultCulture { get; set; }
+    }
 }
 
 namespace Telerik.Windows.Controls.RadialMenu

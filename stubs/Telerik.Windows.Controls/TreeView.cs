@@ -49,6 +49,7 @@ namespace Telerik.Windows.Controls
         public static readonly RoutedEvent SelectionChangedEvent = EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
         public static readonly RoutedEvent PreviewSelectionChangedEvent = EventManager.RegisterRoutedEvent("PreviewSelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
         public static readonly RoutedEvent ExpandedEvent = EventManager.RegisterRoutedEvent("Expanded", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(RadTreeView));
+        public static readonly RoutedEvent PreviewExpandedEvent = EventManager.RegisterRoutedEvent("PreviewExpanded", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(RadTreeView));
         public static readonly RoutedEvent CollapsedEvent = EventManager.RegisterRoutedEvent("Collapsed", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(RadTreeView));
         public static readonly DependencyProperty IsEditableProperty = DependencyProperty.Register(nameof(IsEditable), typeof(bool), typeof(RadTreeView));
         public static readonly DependencyProperty IsDragDropEnabledProperty = DependencyProperty.Register(nameof(IsDragDropEnabled), typeof(bool), typeof(RadTreeView),
@@ -83,6 +84,7 @@ namespace Telerik.Windows.Controls
         public event SelectionChangedEventHandler SelectionChanged { add => AddHandler(SelectionChangedEvent, value); remove => RemoveHandler(SelectionChangedEvent, value); }
         public event SelectionChangedEventHandler PreviewSelectionChanged { add => AddHandler(PreviewSelectionChangedEvent, value); remove => RemoveHandler(PreviewSelectionChangedEvent, value); }
         public event EventHandler<RadRoutedEventArgs> Expanded { add => AddHandler(ExpandedEvent, value); remove => RemoveHandler(ExpandedEvent, value); }
+        public event EventHandler<RadRoutedEventArgs> PreviewExpanded { add => AddHandler(PreviewExpandedEvent, value); remove => RemoveHandler(PreviewExpandedEvent, value); }
         public event EventHandler<RadRoutedEventArgs> Collapsed { add => AddHandler(CollapsedEvent, value); remove => RemoveHandler(CollapsedEvent, value); }
 
         public bool IsEditable { get => (bool)GetValue(IsEditableProperty); set => SetValue(IsEditableProperty, value); }
@@ -232,6 +234,14 @@ namespace Telerik.Windows.Controls
 
         protected override void OnExpanded(RoutedEventArgs e)
         {
+            // A handled PreviewExpanded keeps the item closed.
+            var preview = new RadRoutedEventArgs(RadTreeView.PreviewExpandedEvent, this);
+            RaiseEvent(preview);
+            if (preview.Handled)
+            {
+                IsExpanded = false;
+                return;
+            }
             base.OnExpanded(e);
             RaiseEvent(new RadRoutedEventArgs(RadTreeView.ExpandedEvent, this));
         }

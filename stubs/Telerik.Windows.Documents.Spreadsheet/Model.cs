@@ -481,14 +481,21 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
     public class SheetCollectionChangedEventArgs : EventArgs
     {
+        private readonly Sheet sheet;
+
         public SheetCollectionChangedEventArgs(SheetCollectionChangeType changeType, Worksheet sheet)
         {
             ChangeType = changeType;
-            Sheet = sheet;
+            this.sheet = sheet;
         }
 
         public SheetCollectionChangeType ChangeType { get; }
-        public Worksheet Sheet { get; }
+        public Worksheet Sheet => (Worksheet)sheet;
+    }
+
+    /// <summary>A sheet of a workbook.</summary>
+    public abstract class Sheet
+    {
     }
 
     public class WorksheetCollection : IEnumerable<Worksheet>
@@ -536,7 +543,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class Worksheet
+    public class Worksheet : Sheet
     {
         private readonly Dictionary<CellIndex, Cell> _cells = new();
         private string _name;

@@ -10,9 +10,7 @@ using GARSALIA.Data.Framework;
 using Telerik.Windows.Controls;
 using UI.BusinessLogic;
 using UI.Interfaces.Data;
-using UI.Interfaces.Global;
 using UI.Interfaces.Prompting;
-using UI.WpfCore.Helper;
 
 namespace UI.WpfCore.Behaviors
 {

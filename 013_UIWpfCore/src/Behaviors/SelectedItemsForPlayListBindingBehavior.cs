@@ -7,7 +7,6 @@ using UI.BusinessLogic;
 using UI.BusinessLogic.Managers;
 using UI.Injection;
 using UI.Interfaces.Data;
-using UI.Interfaces.Global;
 using UI.Interfaces.Prompting;
 using UI.Navigation.ViewModels.Tree;
 

@@ -6,6 +6,7 @@ using System.Windows.Threading;
 using UI.BusinessLogic.Helpers;
 using UI.Injection;
 using UI.Localization;
+using Timer = System.Timers.Timer;
 
 namespace UI.WpfCore.Controls
 {

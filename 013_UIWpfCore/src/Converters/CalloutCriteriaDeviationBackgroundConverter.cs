@@ -4,7 +4,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 using UI.BusinessLogic.ViewModels.Criteria;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
-using UI.WpfCore.Utils.CMMHelpers;
 using GARSALIA.Data.Metrology;
 using Telerik.Windows.Controls;
 

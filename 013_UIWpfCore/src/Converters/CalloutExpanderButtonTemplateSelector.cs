@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.CoreLogic;
 using UI.Injection;
 using UI.Interfaces;
 

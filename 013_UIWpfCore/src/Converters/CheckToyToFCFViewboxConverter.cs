@@ -5,14 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using UI.BusinessLogic.Bindables.Components;
 using UI.BusinessLogic.Helpers;
-using UI.WpfCore.Utils;
-using GARSALIA.Graphics.Logic.Image;
 using Microsoft.Xaml.Behaviors.Media;
 using System.Windows.Data;
 using GARSALIA.Data.Metrology;
-using UI.BusinessLogic.Bindables.Globals;
-using UI.BusinessLogic.ViewModels.Components.FCF;
-using UI.Interfaces.Metrology;
 
 namespace UI.WpfCore.Converters
 {

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
-using UI.BusinessLogic.ViewModels.Metrology;
 
 namespace UI.WpfCore.Converters
 {

@@ -1,7 +1,6 @@
 using DryIoc;
 using System;
 using System.Collections.Generic;
-using System.Composition.Hosting;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,44 +8,17 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using UI.BusinessLogic.Behaviors;
-using UI.BusinessLogic.Factories;
-using UI.BusinessLogic.Services;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.ViewModels.Graphics;
-using UI.BusinessLogic.ViewModels.Panes;
-using UI.BusinessLogic.ViewModels.Procedures;
-using UI.CoreLogic.Dialog;
-using UI.CoreLogic.Printing;
-using UI.CoreLogic.UI;
-using UI.CoreLogic.UI.Debug;
-using UI.CoreLogic.UI.Documents;
-using UI.CoreLogic.UI.Shutdown;
-using UI.Graphics3D.Core.State;
-using UI.Graphics3D.Enums;
-using UI.Graphics3D.Rendering;
-using UI.Graphics3D.Scripting;
-using UI.Graphics3D.ViewModel;
 using UI.Graphics3D.Views;
 using UI.Interfaces;
 using UI.Localization;
-using UI.Navigation.Contracts;
 using UI.WpfCore.Views;
 
 using Expop = System.Composition.ExportAttribute;
 
-using UI.CoreLogic.UI.Logging;
-using UI.Graphics3D.Input;
-using UI.CoreLogic.UI.Demos;
 using GARSALIA.Logging;
 using UI.Injection;
 using UI.Injection.Dry;
-using UI.CoreLogic.UI.SoundFx;
-using GARSALIA.CAD.Shared;
-using UI.CoreLogic.UI.Regions;
-using GARSALIA.CAD.Converters;
-using UI.BusinessLogic.ViewModels.Toys.CalloutToyViewModels;
-using UI.BusinessLogic.ViewModels.Overlays;
 
 namespace UI.WpfCore.Injection
 {

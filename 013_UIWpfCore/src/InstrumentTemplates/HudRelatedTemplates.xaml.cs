@@ -126,7 +126,7 @@ namespace UI.WpfCore.InstrumentTemplates
                 return;
 
             // Ends measuring by running a target command for this toy's facade.
-            new SetMeasurementTargetCommand(instToy.Facade, instToy.Toy).Run();
+            new SetMeasurementTargetCommand(instToy.Facade, instToy.Toy, null).Run();
         }
     }
 }

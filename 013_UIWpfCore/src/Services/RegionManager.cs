@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Prism.Navigation.Regions;
 using UI.Injection;
-using UI.WpfCore.Visualization;
 
 namespace UI.WpfCore.Services
 {

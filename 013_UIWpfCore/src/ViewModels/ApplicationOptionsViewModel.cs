@@ -16,7 +16,6 @@ using UI.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
-using UI.Interfaces.DataManager;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.Settings;
 using UI.Interfaces.UI;
@@ -101,7 +100,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Application Options
 
-        AppOptions = new(null,
+        AppOptions = new(false,
             () => Enum.GetValues(typeof(Options)).Cast<Options>(),
             () => SelectedOption,
             () => PropertyStrings.Options)
@@ -119,7 +118,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Interface Theme
 
-        CurrentInterfaceThemeDisplay = new(null,
+        CurrentInterfaceThemeDisplay = new(false,
             () => Enum.GetValues(typeof(ColorTheme)).Cast<ColorTheme>(),
             () => OverwriteSettingsProfile<ApplicationSettings>.Instance.ColorTheme,
             () => Strings.Theme)
@@ -141,7 +140,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Language
 
-        LanguageDisplay = new(null,
+        LanguageDisplay = new(false,
             () => ResxLocalizationProvider.AvailableCultures,
             () => OverwriteSettingsProfile<CultureSettings>.Instance.Current,
             () => Strings.Language)
@@ -162,7 +161,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Decimal Separator
 
-        DecimalSeparatorDisplay = new(null,
+        DecimalSeparatorDisplay = new(false,
             () => Enum.GetValues(typeof(DecimalSeparators)).Cast<DecimalSeparators>(),
             () => OverwriteSettingsProfile<CultureSettings>.Instance.DecimalSeparator,
             () => Strings.Decimal_Separator,
@@ -185,7 +184,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region List Separator
 
-        ListSeparatorDisplay = new(null,
+        ListSeparatorDisplay = new(false,
             () => Enum.GetValues(typeof(ListSeparators)).Cast<ListSeparators>(),
             () => OverwriteSettingsProfile<CultureSettings>.Instance.ListSeparator,
             () => Strings.List_Separator)
@@ -203,7 +202,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Digit Grouping Separator
 
-        DigitGroupingSeparatorDisplay = new(null,
+        DigitGroupingSeparatorDisplay = new(false,
             () => Enum.GetValues(typeof(DigitGroupingSeparators)).Cast<DigitGroupingSeparators>(),
             () => OverwriteSettingsProfile<CultureSettings>.Instance.DigitGroupingSeparator,
             () => Strings.Digit_Grouping_Separator)
@@ -221,7 +220,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Date Format
 
-        DateFormat = new(null,
+        DateFormat = new(false,
             () => Enum.GetValues(typeof(DateFormat)).Cast<DateFormat>(),
             () => OverwriteSettingsProfile<CultureSettings>.Instance.DefaultDateFormat,
             () => Strings.Date_Format)
@@ -277,7 +276,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
         // The button shows the folder setting itself, while AutomaticBackupPath shows where the
         // current project's backup will actually go. Both are refreshed after the dialog closes,
         // even if the user cancels the folder browser.
-        AutomaticBackupPathDisplay = new(() => Strings.Folder, () => FacadeAutoSaver.AutomaticBackupFolderPath, alignment: UI.BusinessLogic.DisplayProperties.HorizontalAlignment.Right)
+        AutomaticBackupPathDisplay = new(() => Strings.Folder, () => FacadeAutoSaver.AutomaticBackupFolderPath, horizontalAlignment: UI.BusinessLogic.DisplayProperties.HorizontalAlignment.Right)
         {
             OnUserClicked = () =>
             {
@@ -875,7 +874,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
     { StepSizeFunction = _ => stepSize };
 
     private static ScaleIterator CreateScaleIterator(Func<IFacade> facade, Func<string> label, Func<IPropFieldEx> propertyValue,
-        double minVal = 0, double maxVal = 5, double stepSize = 0.005) => new(facade, new ScaleValue(facade, label)
+        double minVal = 0, double maxVal = 5, double stepSize = 0.005) => new(facade, new ScaleValue(facade, label, DisplayPropertyTooltip.None)
     {
         DataSource = () => (double)propertyValue().GetValue(OverwriteSettingsProfile<ApplicationSettings>.Instance),
         CommandWhenChanged = value =>
@@ -895,7 +894,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
     /// 0.125 are not rounded away.
     /// </summary>
     private static UnitlessIterator CreateUnitlessIterator(Func<IFacade> facade, Func<string> label, Func<IPropFieldEx> propertyValue,
-        double minVal = 0, double maxVal = 5, double stepSize = 0.005, DisplayPropertyTooltip tooltip = default) => new(facade, new UnitlessValue(facade, label, tooltip, decimalPlaces: -1)
+        double minVal = 0, double maxVal = 5, double stepSize = 0.005, DisplayPropertyTooltip tooltip = default) => new(facade, new UnitlessValue(facade, label, tooltip, lengthPrecision: -1)
     {
         DataSource = () => (double)propertyValue().GetValue(OverwriteSettingsProfile<ApplicationSettings>.Instance),
         CommandWhenChanged = value =>

@@ -29,10 +29,10 @@ namespace UI.WpfCore.ViewModels {
     private double _maxCylinderLength = 10;
 
     /// <summary>
-    /// The second argument to WindowParameters and autoHook are passed through to ViewBoss
+    /// The second argument to WindowParameters and manageFacade are passed through to ViewBoss
     /// unchanged.
     /// </summary>
-    public ExtractMultipleHolesFromCadViewModel() : base(new WindowParameters(null, true), autoHook: true) {
+    public ExtractMultipleHolesFromCadViewModel() : base(new WindowParameters(null, true), manageFacade: true) {
     }
 
     #region Circles

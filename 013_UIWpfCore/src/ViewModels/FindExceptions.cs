@@ -13,13 +13,8 @@ using UI.BusinessLogic.ViewModels.Base;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.Interfaces;
 using UI.Interfaces.Data;
-using UI.Massage_Items;
-using UI.ScriptComponents;
-using UI.ScriptComponents.Filters;
 using UI.Settings;
 using UI.Settings.Base;
-using UI.Settings.FilterInfo;
-using UI.WpfCore.ViewAdaption;
 
 namespace UI.WpfCore.ViewModels
 {

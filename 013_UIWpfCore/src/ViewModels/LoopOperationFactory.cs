@@ -9,18 +9,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic;
-using GARSALIA.CAD.Dialogs;
 using GARSALIA.Core;
 using System.Collections.Generic;
-using GARSALIA.Data.DataModels;
 using GARSALIA.Data.Framework;
-using UI.BusinessLogic.UiEventManagers;
 using UI.Injection;
 using UI.Interfaces;
 using UI.Interfaces.Commands;
-using UI.Interfaces.Text;
-using UI.Interfaces.UI.Panels;
-using UI.Interfaces.Utilities;
 
 
 namespace UI.WpfCore.ViewModels;

@@ -5,7 +5,6 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic.ViewModels.Toys.Drawings;
 using UI.Interfaces.Graphics;
-using UI.WpfCore.Helpers;
 
 namespace UI.WpfCore.Views;
 

@@ -9,6 +9,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using UI.BusinessLogic;
+using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Graphics;
@@ -218,6 +219,15 @@ public abstract partial class CalloutViewBase : UserControl
         }
 
         vmC.Facade.GraphicsPaneMgr.RequestSceneUpdate(false);
+    }
+
+    private void OnMouseLeftButtonDown (object sender, MouseButtonEventArgs e)
+    {
+        // Starts a drag from the pressed point; move and release handlers live until release.
+        _lastPointInCanvas = e.GetPosition((FrameworkElement)Parent);
+        MouseMove += OnMouseMove;
+        MouseLeftButtonUp += OnMouseLeftButtonUp;
+        CaptureMouse();
     }
 
     private void OnMouseLeftButtonUp (object sender, MouseButtonEventArgs e)

@@ -16,6 +16,7 @@ using UI.WpfCore;
 using UI.WpfCore.ViewModels;
 using UI.WpfCore.WindowSupport;
 using UI.Interfaces.Dialogs;
+using Key = System.Windows.Input.Key;
 
 namespace UI.WpfCore.Views
 {

@@ -22,13 +22,13 @@ namespace SA.Views
             // exception.
             switch ((GettingStartedSteps) item)
             {
-                case GettingStartedSteps.default_welcome:
+                case GettingStartedSteps.WelcomePage:
                     return WelcomePage;
-                case GettingStartedSteps.default_instrument:
+                case GettingStartedSteps.DefaultInstrumentPage:
                     return DefaultInstrument;
-                case GettingStartedSteps.config_units:
+                case GettingStartedSteps.UnitsAndPrecisionPage:
                     return ConfigureUnits;
-                case GettingStartedSteps.config_gdt:
+                case GettingStartedSteps.ConfigureGDT:
                     return ConfigureGDT;
                 // Unknown steps get no template.
                 default:

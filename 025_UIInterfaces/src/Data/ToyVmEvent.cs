@@ -11,15 +11,17 @@ public enum ToyVmEvent
     Connected,
     Locked,
     Deleted,
-    DataRefreshed,
-    Destroyed,
-    InstrumentConnected,
     LocationChanged,
-    Lock,
-    LockStateChanged,
-    ObjectDeletedEvent,
     PropertiesChanged,
-    RefreshCascade,
-    ToyViewModelRefreshed,
-    VisibilityChanged
+    // The names the raisers and the listeners use for the events above.
+    DataRefreshed = Refresh,
+    RefreshCascade = Refresh,
+    ToyViewModelRefreshed = Refresh,
+    VisibilityChanged = Visibility,
+    InstrumentConnected = Connected,
+    Lock = Locked,
+    LockStateChanged = Locked,
+    Destroyed = Deleted,
+    ObjectDeletedEvent = Deleted,
+    DisplayPropertiesChanged = PropertiesChanged
 }

@@ -22,10 +22,10 @@ public enum SaveState
     AccessException,
     ErrorWritingFile,
     AccessDenied,
-    Ok,
     SerializationFailure,
-    Success,
     WarningReadOnly,
     ReadOnlyOrLocked = WarningReadOnly,
-    Failure = ErrorWritingFile
+    Failure = ErrorWritingFile,
+    Ok = NoErrors,
+    Success = NoErrors
 }

@@ -109,5 +109,6 @@ public enum PaneType
     PointCloudDeltas = CloudToCloud,
     CloudGuidepointDeltas = CloudToCAD,
     RightPanel = Properties,
-    LeftPanel = Criteria
+    LeftPanel = Criteria,
+    InstrumentLevel = Level
 }

@@ -14,11 +14,18 @@ public class CopyCommand : MoveOrCopyCommandBase
 
     public override System.Exception CanExecuteException => null;
 
+    /// <summary>
+    /// intersectWithCloudSelection is only recorded: a copied cubby holds the same toy, so the copy
+    /// is never narrowed to the cloud selection.
+    /// </summary>
     public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Cubby> cubbiesToCopy, GARSALIA.Data.Framework.Thing newParent,
-        bool clearDestination = false, int index = -1)
+        bool clearDestination = false, int index = -1, bool intersectWithCloudSelection = false)
         : base(facade, cubbiesToCopy, newParent, clearDestination, index)
     {
+        IntersectWithCloudSelection = intersectWithCloudSelection;
     }
+
+    public bool IntersectWithCloudSelection { get; }
 
     public CopyCommand(UI.Interfaces.Data.IFacade facade, IEnumerable<Toy> toysToCopy, GARSALIA.Data.Framework.Thing newParent,
                 bool clearDestination = false, int index = -1)

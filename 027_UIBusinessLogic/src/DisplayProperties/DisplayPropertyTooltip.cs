@@ -152,5 +152,10 @@ public enum DisplayPropertyTooltip
     StripeAngleFilter,
     StripeHoleSize,
     VoxelizeNewClouds_DefaultColoring,
-    VoxelSize_DefaultColoring
+    VoxelSize_DefaultColoring,
+    DecimalSeparatorHelp,
+    AutomaticBackup,
+    AutomaticBackupCount,
+    LargeHudFont,
+    SmallHudFont
 }

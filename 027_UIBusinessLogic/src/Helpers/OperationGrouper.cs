@@ -160,8 +160,8 @@ namespace UI.BusinessLogic.Helpers
             for (int i = 1; i < commands.Count; i++)
             {
                 System.Diagnostics.Debug.Assert(
-                    commands[i].Timestamp.TimeOfFirstConstruction >
-                    commands[i - 1].Timestamp.TimeOfFirstConstruction);
+                    commands[i].LastStart >
+                    commands[i - 1].LastStart);
             }
         }
 

@@ -276,7 +276,7 @@ namespace UI.BusinessLogic.Managers
             // named after the file so it lands in its own branch.
             if(parentToy == null || parentToy == _activeFacade.Building.DataNode.GetToy())
             {
-                var importedNode = new Node(isFileToy: true);
+                var importedNode = new Node();
                 importedNode.Name = Path.GetFileName(filePath);
                 _activeFacade.Building.DataNode.GetToy().AddChildAugmentToyNameIfNeeded(new Cubby(importedNode));
                 parentToy = importedNode;

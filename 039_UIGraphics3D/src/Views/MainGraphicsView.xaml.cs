@@ -26,6 +26,7 @@ using UI.Settings;
 using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
 using UI.BusinessLogic.Commands;
+using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Commands.UserActions;
 using UI.BusinessLogic.Managers;
@@ -129,7 +130,7 @@ namespace UI.Graphics3D.Views
                     CrossSectionCutViewsManager.AddNewCutView(cut);
                     break;
                 case DrawingToy drawing:
-                    Injector.GetInstance<IDrawingManager>().ShowEditor(drawing);
+                    IoC.Current.Container.GetInstance<IDrawingManager>().ShowEditor(drawing);
                     break;
                 case Toy toy and not CrossSectionAnalysis:
                     UserAction action = toy switch

@@ -5,7 +5,6 @@ using CommonServiceLocator;
 using GARSALIA.Core;
 using System.Composition;
 using UI.BusinessLogic;
-using UI.BusinessLogic.ViewModels.Messaging;
 
 namespace UI.Graphics3D.Views
 {

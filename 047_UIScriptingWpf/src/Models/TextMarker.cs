@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Media;
 using System;
 using UI.Injection;
+using GARSALIA.Core.Annotations;
 using UI.Scripting.Annotations;
 using UI.Scripting.Interfaces.Services;
 

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
+using GARSALIA.Core.Annotations;
 using UI.Scripting.Annotations;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Document;

@@ -100,13 +100,11 @@ namespace BrasaVel.Actions.Instruments
                 );
             targetPose.SetTranslation(ref translation);
 
-            // cancelIfMoving is always true, so a script cannot move an instrument that is already
-            // moving.
+            // The command refuses a move that would break a rigid body.
             return new SetInstrumentTransformCommand(
                 facade: CurrentFacade,
                 instruments: itoys,
-                newTransform: targetPose,
-                cancelIfMoving: true
+                newTransform: targetPose
             );
         }
     }

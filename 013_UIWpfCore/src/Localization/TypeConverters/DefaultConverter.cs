@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using UI.WpfCore.Engine.ExtensionMethods;
 
 namespace UI.WpfCore.Localization.TypeConverters;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using UI.WpfCore.Engine.ExtensionMethods;
 
 namespace UI.WpfCore.PropertiesDialogTemplates.GroupMeasurementTemplates;
 

@@ -12,11 +12,8 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Geometry;
 using System.Collections.Concurrent;
 using GARSALIA.Graphics;
-using UI.BusinessLogic.Extensions;
-using UI.WpfCore.Windows;
 using UI.Interfaces.Data;
 using UI.WpfCore.Controls;
-using UI.WpfCore.UIElements.Home;
 
 namespace UI.WpfCore.UIElements.Art
 {

@@ -27,7 +27,7 @@ namespace UI.WpfCore.UIElements.Styles
                 int count = value.Count;
                 // Example: 8 dragged cubbies show the first 5, and NMoreForDragVisual is formatted
                 // with 3. Five or fewer leave the text empty. The value must not be null.
-                TruncationText = count > MAX_LIST_SIZE ? string.Format(Localization.Strings.NMoreForDragVisual, count - MAX_LIST_SIZE) : string.Empty;
+                TruncationText = count > MAX_LIST_SIZE ? string.Format(global::UI.Localization.Strings.NMoreForDragVisual, count - MAX_LIST_SIZE) : string.Empty;
             }
         }
     }

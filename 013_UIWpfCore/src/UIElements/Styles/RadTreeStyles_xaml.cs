@@ -8,8 +8,6 @@ using System.Dynamic;
 using Telerik.Windows.Controls;
 using UI.BusinessLogic;
 using UI.WpfCore.Controls;
-using UI.WpfCore.Resources.Definition;
-using UI.WpfCore.UIElements.Home.Toolbox;
 using Application = System.Windows.Forms.Application;
 using UI.BusinessLogic.Bindables;
 using UI.WpfCore.Converters;

@@ -7,7 +7,6 @@ using UI.Interfaces.Data;
 using DryIoc;
 using UI.BusinessLogic;
 using GARSALIA.Data.Framework;
-using UI.BusinessLogic.HeavyStuff;
 using System.Threading;
 using System.Drawing;
 

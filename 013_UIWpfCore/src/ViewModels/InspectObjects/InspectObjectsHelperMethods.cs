@@ -12,13 +12,13 @@ using System.IO;
 
 namespace UI.WpfCore.ViewModels.InspectObjects
 {
-    public class InspectObjectsHelperMethods
+    public static class InspectObjectsHelperMethods
     {
         /// <summary>
         /// Writes one block per view model, headed by the header the selector returns, into one
         /// temp file that is then opened. An empty selection writes "Nothing selected." instead.
         /// </summary>
-        public static void DumpObjects(IEnumerable<IToyViewModel> toyVms, Func<IToyViewModel, (IBlurSerializable, string)> objectToDump, string fileName)
+        public static void DumpObjects(this IEnumerable<IToyViewModel> toyVms, Func<IToyViewModel, (IBlurSerializable, string)> objectToDump, string fileName)
         {
             try
             {

@@ -27,7 +27,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
         private readonly IFacade _facade;
         private OperationGrouper OperationGrouper { get; }
         private ToolingDefinitionBindable _selectedToolingDefinition;
-        public AddToolingViewModel(IFacade facade) : base(new WindowParameters(), backButton: true, cancelButton: true, saveButton: true, escapeButton: true)
+        public AddToolingViewModel(IFacade facade) : base(new WindowParameters())
         {
             _facade = facade;
             // The "none" profile is filtered out here and inserted again at index 0 on save, so

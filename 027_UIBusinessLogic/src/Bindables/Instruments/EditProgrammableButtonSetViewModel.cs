@@ -23,7 +23,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
         private readonly System.Action<ProgrammableButtonSet> _onSave;
         private readonly IEnumerable<PlayToy> _playToys;
 
-        public EditProgrammableButtonSetViewModel(ProgrammableButtonSet programmableButtonSet, string instrumentName, System.Action<ProgrammableButtonSet> onSave, IEnumerable<PlayToy> playToys) : base(new WindowParameters(), backButton:true, cancelButton:true, saveButton:true, escapeButton:true)
+        public EditProgrammableButtonSetViewModel(ProgrammableButtonSet programmableButtonSet, string instrumentName, System.Action<ProgrammableButtonSet> onSave, IEnumerable<PlayToy> playToys) : base(new WindowParameters())
         {
             _instrumentName = instrumentName;
             _onSave = onSave;

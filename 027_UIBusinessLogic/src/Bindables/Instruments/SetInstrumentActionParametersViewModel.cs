@@ -45,7 +45,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
         public SetInstrumentActionParametersViewModel(IFacade facade,
             InstrumentAction action,
             Instrument instrument,
-            Action<InstrumentAction> updateAction) : base(new WindowParameters(), leftJustifyHeader: true)
+            Action<InstrumentAction> updateAction) : base(new WindowParameters())
         {
             _facade = facade;
             _instrument = instrument;

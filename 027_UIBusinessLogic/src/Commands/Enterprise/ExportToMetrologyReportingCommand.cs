@@ -5,37 +5,23 @@ using System.Linq;
 using System.Threading;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands.DisplayPropertyCommands;
-using UI.BusinessLogic.Config;
 using UI.BusinessLogic.Factory.DoubleDisplay;
-using UI.BusinessLogic.Handlers;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
-using UI.BusinessLogic.ViewModels.Boxes.GroupBoxes;
 using UI.BusinessLogic.ViewModels.Criteria;
-using UI.BusinessLogic.ViewModels.Criteria.CriteriaDetails;
 using UI.BusinessLogic.ViewModels.Criteria.Factories;
-using UI.BusinessLogic.ViewModels.Grids;
-using UI.BusinessLogic.ViewModels.Grids.RowDetails;
-using UI.BusinessLogic.ViewModels.Tables;
 using UI.BusinessLogic.ViewModels.Toasts;
 using UI.BusinessLogic.ViewModels.Toys;
-using UI.Database.Entities;
-using UI.Database.Reporting;
-using UI.Geometry.Mesh;
 using UI.Interfaces;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
 using UI.Localization;
 using UI.Reporting.Reports;
-using UI.Settings.Services;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
-using GARSALIA.Data.Graph;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
-using GARSALIA.Data.Metrology.SPC;
-using GARSALIA.Data.Metrology.SPC.SFI;
 using GARSALIA.Enterprise.Models;
 using GARSALIA.Geometry;
 using GARSALIA.GDT;
@@ -347,13 +333,13 @@ namespace UI.BusinessLogic.Commands.Enterprise
                     EnterpriseDimension newDim = new EnterpriseDimension();
                     // The id is derived from serial number and criterion name, so repeated uploads
                     // of the same criterion produce the same Guid.
-                    newDim.DimensionId = $"{toy.SerialNumber} {critDetail.Name.BindableText}".GenerateUniqueGuidFromString();
+                    newDim.DimensionId = new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes($"{toy.SerialNumber} {critDetail.Name.BindableText}")));
                     newDim.FeatureIds.AddRange(linked);
                     newDim.DimensionName = toy.Name + "." + critDetail.Name.BindableText;
 
                     if (critDetail is GDTCriteriaDetailViewModel gdtCritRow)
                     {
-                        var fcf = FeatureControlFrame.CreateFeatureControlFrame(gdtCritRow.GDTViewModel);
+                        var fcf = FeatureControlFrame.CreateFeatureControlFrame((Bindables.Components.GDTViewModel)gdtCritRow.GDTViewModel);
                         newDim.Specification = fcf.GetFCFPlainText();
                         //SA-16171: Y14.5-2009 is sent for gdts instead of specific version
                         newDim.SpecificationFont = "Y14.5-2009";

@@ -2,7 +2,6 @@ using System;
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology;
-using GARSALIA.Data.Metrology.Building_Toys;
 using GARSALIA.Instruments;
 using System.Collections.Generic;
 using UI.BusinessLogic.Base;
@@ -13,13 +12,11 @@ using UI.Interfaces.Dialogs;
 using UI.Localization;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Play_Toys;
-using GARSALIA.Meshing.Primitives;
 
 namespace UI.BusinessLogic.Commands.Instruments
 {
     /// <summary>
-    /// Holds the inputs for a measurement simulation against a building toy; the command itself
-    /// only validates input and configures the progress dialog.
+    /// Simulates measurements of a building toy with an instrument and adds them to the building.
     /// </summary>
     public class SimulateMeasurementsCommand : CommandWithCubbyResultsBase
     {
@@ -68,6 +65,50 @@ namespace UI.BusinessLogic.Commands.Instruments
 
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Simulates points on the toy's geometry (or the chosen CAD faces) and adds them as
+        /// simulated measurements by the instrument: a scan pass of a new cloud when scanning,
+        /// otherwise one measured point each in the toy's measurement target.
+        /// </summary>
+        public override void Do(System.Threading.CancellationToken cancelToken = default)
+        {
+            if (CanExecuteException != null) throw CanExecuteException;
+
+            var (points, directions) = SimulationToy switch
+            {
+                CADToy cad => cad.SimulateMeasurements(CadFacePaths, MeasurementSpacing, NoiseMagnitude, PlanarOffset, RadialOffset),
+                Construction con => con.GetNominalOrComputedNominal()?.SimulateMeasurements(MeasurementSpacing, NoiseMagnitude, PlanarOffset, RadialOffset) ?? (null, null),
+                PhysicalToy phys => phys.SimulateMeasurements(MeasurementSpacing, NoiseMagnitude, PlanarOffset, RadialOffset),
+                _ => (null, null)
+            };
+            if (points == null || points.Count == 0)
+                throw new CommandFailureException(CommandStrings.Command_Failure);
+
+            if (SimulationType == SimulationType.Scanning)
+            {
+                var cloudCubby = Building.AddCloudWithInputs(Building.DataNode, SimulationToy.Name + " " + GARSALIA.Data.Metrology.Strings.Cloud, 0.0);
+                AddToUndo(cloudCubby, cancelToken);
+                var pass = (GARSALIA.Data.Metrology.Cloud_Stuff.ScanPassToy)Building.AddScanPass((CloudWithInputs)cloudCubby.GetToy(), GARSALIA.Data.Metrology.Strings.Pass_Noun + "1", Instrument, PlanarOffset, RadialOffset).GetToy();
+                pass.Simulated = true;
+                pass.AddChunk(new ScanChunk(points, directions?.Select(d => d.ToNVector3f()).ToList()));
+            }
+            else
+            {
+                // Points go where a real measurement of the toy would, else to the data node.
+                GARSALIA.Data.Framework.Thing parent = (SimulationToy as IMeasurementTarget)?.GetMeasurementTarget() ?? (GARSALIA.Data.Framework.Thing)Building.DataNode;
+                for (var i = 0; i < points.Count; i++)
+                {
+                    cancelToken.ThrowIfCancellationRequested();
+                    var obs = new ObservationXyz { Measurement = points[i], ProbingDirection = directions?[i] ?? NVector3.Invalid };
+                    var cubby = Building.AddMeasurement(parent, Strings.Point + (i + 1), obs, Instrument);
+                    if (cubby?.Data is MetrologyBuildingToy measured)
+                        measured.Simulated = true;
+                    AddToUndo(cubby, cancelToken);
+                }
+            }
+            RequestDirtSweep();
         }
 
         public override IProgressDialogBehavior ProgressDialogBehavior => new ProgressDialogBehavior

@@ -3,11 +3,9 @@ using System.Composition;
 using System.Windows.Controls;
 using GARSALIA.Core;
 using UI.BusinessLogic;
-using UI.BusinessLogic.CustomViews;
 using UI.Graphics3D.ViewModels;
 using UI.WpfCore;
 using GARSALIA.Graphics;
-using GARSALIA.Graphics.ManagedObjects;
 using UI.WpfCore.WindowSupport;
 
 namespace UI.Graphics3D.Wpf.Views

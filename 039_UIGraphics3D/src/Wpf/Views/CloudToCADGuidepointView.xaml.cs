@@ -2,7 +2,6 @@ using System.Composition;
 using System.Windows;
 using System.Windows.Media.Media3D;
 using UI.Graphics3D.ViewModels;
-using UI.Interfaces.Critometro;
 using UI.WpfCore.Views;
 using UI.Graphics3D.Views;
 using UI.WpfCore;

@@ -3,7 +3,6 @@ using CommonServiceLocator;
 using System.Composition;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using UI.Graphics3D.Wpf.ViewModels;
 
 
 namespace UI.Graphics3D.Wpf.Views

@@ -9,11 +9,8 @@ using UI.Graphics3D.Views;
 using UI.BusinessLogic;
 using UI.Graphics3D.ViewModels;
 using UI.Interfaces.Graphics;
-using UI.BusinessLogic.Graphics.Annotations;
 using UI.Data.Data;
-using GARSALIA.Graphics.ManagedObjects;
 using UI.Injection;
-using UI.WpfCore.Controls.Tooltip;
 using UI.Interfaces;
 using System.Linq;
 

@@ -5,6 +5,13 @@ namespace GARSALIA.Data.Framework;
 
 public partial class CloudSelectionCylinder
 {
+    internal CloudSelectionCylinder(NVector3f viewNormal, double directionFilterAngle, bool isAdditive, Ray ray, bool boundariesOnly)
+        : base(viewNormal, directionFilterAngle, isAdditive, boundariesOnly)
+    {
+        Ray = new Ray(ray);
+        _axisLine = new Line(ray);
+    }
+
     /// <summary>
     /// A copy with the axis and the view normal moved by <paramref name="worldToFrame"/>.
     /// </summary>

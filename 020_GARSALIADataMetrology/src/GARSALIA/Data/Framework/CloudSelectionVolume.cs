@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using GARSALIA.Geometry;
 
 namespace GARSALIA.Data.Framework;
 
@@ -90,6 +91,52 @@ public abstract class CloudSelectionVolume : ViewBasedSelectionOperation, IClone
     public bool IsAdditive { get; }
 
     public HashSet<int> ChunkIndicesToTest { get; set; }
+
+    /// <summary>
+    /// A volume from the rays through the corners of a selection polygon, in order: one ray gives a
+    /// cylinder along it, a convex polygon a frustum bounded by the planes through neighbouring rays,
+    /// any other a non-convex frustum (projected through the rays' common point; none when parallel).
+    /// </summary>
+    public static CloudSelectionVolume MakeWorldSelectionVolumeFromBoundingRays(NVector3 viewDirection,
+        double directionFilterAngle, bool isAdditive, List<Ray> rays, bool boundariesOnly)
+    {
+        NVector3f viewNormal = viewDirection.ToNVector3f();
+        if (rays.Count < 3)
+        {
+            return new CloudSelectionCylinder(viewNormal, directionFilterAngle, isAdditive, rays[0], boundariesOnly);
+        }
+
+        int n = rays.Count;
+        NVector3 axis = rays.Select(r => r.normal).Avg().Normalize();
+        NVector3 center = rays.Select(r => r.startPoint).Avg();
+        var turns = Enumerable.Range(0, n).Select(i =>
+        {
+            NVector3 a = rays[i].startPoint, b = rays[(i + 1) % n].startPoint, c = rays[(i + 2) % n].startPoint;
+            return (b - a).Cross(c - b).Dot(axis);
+        }).ToList();
+        if (turns.All(t => t >= 0) || turns.All(t => t <= 0))
+        {
+            var planes = new List<NVector4>(n);
+            for (int i = 0; i < n; i++)
+            {
+                NVector3 s = rays[i].startPoint;
+                NVector3 normal = rays[i].normal.Cross(rays[(i + 1) % n].startPoint - s).Normalize();
+                // Oriented so the inside of the polygon is on the positive side.
+                planes.Add(new NVector4(normal.Dot(center - s) < 0 ? -normal : normal, s));
+            }
+            return new ConvexFrustumCloudSelectionVolume(viewNormal, directionFilterAngle, isAdditive, planes, boundariesOnly);
+        }
+
+        var nearPlane = new Plane(new NTransform(rays[0].startPoint, axis));
+        // The common point of the rays: the point of ray 0 nearest the ray halfway round.
+        NVector3 d0 = rays[0].normal, dk = rays[n / 2].normal, w = rays[0].startPoint - rays[n / 2].startPoint;
+        double b = d0.Dot(dk), denom = d0.Dot(d0) * dk.Dot(dk) - b * b;
+        NVector3 apex = denom < 1e-12
+            ? NVector3.Invalid
+            : rays[0].startPoint + d0 * ((b * dk.Dot(w) - dk.Dot(dk) * d0.Dot(w)) / denom);
+        return new NonConvexFrustumCloudSelectionVolume(viewNormal, directionFilterAngle, isAdditive, nearPlane, apex,
+            rays.Select(r => nearPlane.ProjectPointToPlane(r.startPoint)).ToList(), boundariesOnly);
+    }
 
     public abstract CloudSelectionVolume GetCopyMappedFromWorldToFrame(NTransform frame);
 

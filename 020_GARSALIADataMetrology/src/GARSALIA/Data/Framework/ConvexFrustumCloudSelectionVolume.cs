@@ -17,7 +17,7 @@ public partial class ConvexFrustumCloudSelectionVolume : CloudSelectionVolume
 
     public List<NVector4> PlaneCoefficients { get; }
 
-    private ConvexFrustumCloudSelectionVolume(NVector3f viewNormal, double directionFilterAngle, bool isAdditive,
+    internal ConvexFrustumCloudSelectionVolume(NVector3f viewNormal, double directionFilterAngle, bool isAdditive,
         List<NVector4> planeInfo, bool boundariesOnly)
         : base(viewNormal, directionFilterAngle, isAdditive, boundariesOnly)
     {

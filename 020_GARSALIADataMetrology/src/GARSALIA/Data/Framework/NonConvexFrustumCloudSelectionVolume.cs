@@ -13,7 +13,7 @@ public partial class NonConvexFrustumCloudSelectionVolume : CloudSelectionVolume
     private readonly List<NVector3> _polygon;
     private readonly NVector3 _centerOfProjection;
 
-    private NonConvexFrustumCloudSelectionVolume(NVector3f viewNormal, double directionFilterAngle, bool isAdditive, Plane nearPlane,
+    internal NonConvexFrustumCloudSelectionVolume(NVector3f viewNormal, double directionFilterAngle, bool isAdditive, Plane nearPlane,
         NVector3 centerOfProjection, List<NVector3> polyPoints, bool showingBoundariesOnly)
         : base(viewNormal, directionFilterAngle, isAdditive, showingBoundariesOnly)
     {

@@ -2,10 +2,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using UI.Navigation.ViewModels.Map;
 using UI.Navigation.ViewModels.Tree;
 using UI.WpfCore.Base;
-using UI.WpfCore.Helpers.Layout;
 
 namespace UI.Navigation.Wpf.Helpers;
 

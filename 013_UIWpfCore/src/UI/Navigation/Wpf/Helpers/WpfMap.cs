@@ -1,5 +1,4 @@
 using UI.BusinessLogic.Mapping;
-using UI.Navigation.Wpf.Renderers;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;

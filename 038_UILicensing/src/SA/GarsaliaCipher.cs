@@ -1,0 +1,19 @@
+// Stand-in: the real build-date decryption of the licence metadata (and its key) is not part
+// of this source tree and is not to be recreated here, so every call is refused.
+using System.Security.Cryptography;
+
+namespace SA;
+
+/// <summary>
+/// Decryption of the licence metadata; unavailable in this build.
+/// </summary>
+public static class GarsaliaCipher
+{
+	/// <summary>
+	/// Always throws: the build-date metadata cannot be read here.
+	/// </summary>
+	public static DateTime DecryptDate(byte[] data, string version)
+	{
+		throw new CryptographicException("The build-date metadata cannot be read in this build.");
+	}
+}
