@@ -10,5 +10,5 @@ public enum GettingStartedSteps
     UnitsAndPrecisionPage,
     ConfigureGDT,
     ToolChecking,
-    Welcome
+    Welcome = WelcomePage
 }
