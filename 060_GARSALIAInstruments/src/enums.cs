@@ -11,7 +11,8 @@ public enum PowerType
     BatteryProblem,
     Accumulator,
     Error,
-    PoE
+    PoE,
+    BadPowerRequestedBySystem = BatteryProblem
 }
 
 public enum ConnectionProtocol

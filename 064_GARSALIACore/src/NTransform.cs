@@ -76,6 +76,8 @@ namespace GARSALIA.Core
         /// <summary>4x4 row-major numbers.</summary>
         public double[] GetAsRowMajorArray() => new[] { _x.x, _y.x, _z.x, _t.x, _x.y, _y.y, _z.y, _t.y, _x.z, _y.z, _z.z, _t.z, 0, 0, 0, 1.0 };
 
+        public double[] GetAsColMajorArray() => new[] { _x.x, _x.y, _x.z, 0, _y.x, _y.y, _y.z, 0, _z.x, _z.y, _z.z, 0, _t.x, _t.y, _t.z, 1.0 };
+
         /// <summary>The reflection through the plane at <paramref name="point"/> with normal <paramref name="normal"/>.</summary>
         public static NTransform MirrorAboutPlane(NVector3 point, NVector3 normal)
         {

@@ -175,6 +175,21 @@ namespace Telerik.Windows.Controls.Spreadsheet
         internal void OnUICommandExecuted(ICommand command, object parameter) => UICommandExecuted?.Invoke(this, new UICommandExecutedEventArgs(command, parameter));
     }
 
+    /// <summary>Shows the active worksheet's cells (a read-only grid) and finds the cell under a point.</summary>
+    public class NormalWorksheetEditorPresenter : DataGrid
+    {
+        /// <summary>The cell under the point (in this presenter's coordinates), or null when the point is over no cell.</summary>
+        public CellIndex GetNearestCellIndexFromViewPoint(Point point)
+        {
+            var element = InputHitTest(point) as DependencyObject;
+            while (element != null && element is not DataGridCell)
+                element = System.Windows.Media.VisualTreeHelper.GetParent(element);
+            if (element is not DataGridCell cell) return null;
+            var row = Items.IndexOf(cell.DataContext);
+            return row < 0 ? null : new CellIndex(row, cell.Column.DisplayIndex);
+        }
+    }
+
     public class RadWorksheetEditor : RadSheetEditorBase
     {
         internal RadWorksheetEditor(RadSpreadsheet owner)
@@ -187,7 +202,7 @@ namespace Telerik.Windows.Controls.Spreadsheet
         internal RadSpreadsheet Owner { get; }
         public WorkbookCommands Commands { get; }
         public Selection Selection { get; } = new();
-        public UIElement ActivePresenter => Owner.Grid;
+        public NormalWorksheetEditorPresenter ActivePresenter => Owner.Grid;
         internal CellSelection SelectedCells => Worksheet?.Cells[Selection.SelectedRanges];
 
         internal void CopyToClipboard(bool cut)
@@ -252,7 +267,7 @@ namespace Telerik.Windows.Controls
         public event EventHandler WorkbookChanged;
         public event EventHandler SelectionChanged;
 
-        internal DataGrid Grid { get; } = new() { IsReadOnly = true, AutoGenerateColumns = true, SelectionUnit = DataGridSelectionUnit.Cell };
+        internal NormalWorksheetEditorPresenter Grid { get; } = new() { IsReadOnly = true, AutoGenerateColumns = true, SelectionUnit = DataGridSelectionUnit.Cell };
         public Workbook Workbook { get => (Workbook)GetValue(WorkbookProperty); set => SetValue(WorkbookProperty, value); }
         public RadWorksheetEditor ActiveWorksheetEditor { get; }
         public Worksheet ActiveWorksheet { get => Workbook?.ActiveWorksheet; set { if (Workbook != null) Workbook.ActiveWorksheet = value; } }

@@ -131,6 +131,12 @@ namespace Telerik.Windows.Documents.Spreadsheet.PropertySystem
     {
         internal static long ConvertCellIndexToLong(int rowIndex, int columnIndex) => ((long)rowIndex << 32) | (uint)columnIndex;
     }
+
+    /// <summary>A property that cells (or other parts of a sheet) carry.</summary>
+    public interface IPropertyDefinition
+    {
+        string Name { get; }
+    }
 }
 
 namespace Telerik.Windows.Documents.Spreadsheet.Formatting.FormatStrings.Builders
@@ -355,7 +361,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
         public T Value { get; }
     }
 
-    public sealed class CellPropertyDefinition
+    public sealed class CellPropertyDefinition : PropertySystem.IPropertyDefinition
     {
         internal CellPropertyDefinition(string name)
         {

@@ -347,17 +347,17 @@ namespace UI.WpfCore.ViewModels
                     logger.Trace($"ComputeExtents Test: selected toy view model: {vm.GetType().Name}");
                     switch (vm)
                     {
-                        case PointToyViewModel pt:
+                        case TargetToyViewModel target:
                             {
-                                var point = pt.GetToy() as PointToy;
+                                var point = target?.GetToy() as TargetToy;
                                 var v = point?.Point ?? NVector3.Invalid;
                                 if (v.IsValid())
                                     spheres.Add(new Sphere(v, pointSphereRadius));
                                 break;
                             }
-                        case TargetToyViewModel target:
+                        case PointToyViewModel pt:
                             {
-                                var point = target?.GetToy() as TargetToy;
+                                var point = pt.GetToy() as PointToy;
                                 var v = point?.Point ?? NVector3.Invalid;
                                 if (v.IsValid())
                                     spheres.Add(new Sphere(v, pointSphereRadius));
@@ -1739,7 +1739,7 @@ namespace UI.WpfCore.ViewModels
 
             var cadModelWrapper = new CADModelEntityWrapper();
 
-            var cadExtractResults = cadModel.ExtractGeometryFromCAD(facade.Building.Converter.BuildingUnits, extractedSelectionPoint, entityPath);
+            var cadExtractResults = cadModel.ExtractGeometryFromCAD(facade.Building.Converter.BuildingUnits, extractedSelectionPoint, entityPath, true);
 
             var cadEntity = new CADModelEntity(cadModel, entityPath, entityType, cadExtractResults);
 

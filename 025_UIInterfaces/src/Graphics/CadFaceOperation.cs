@@ -23,7 +23,8 @@ public enum CadFaceOperation
     NewModelFromFaces,
     Plane,
     Profile,
-    Sphere
+    Sphere,
+    SelectComponent
 }
 
 #endregion ReverseCadFaces

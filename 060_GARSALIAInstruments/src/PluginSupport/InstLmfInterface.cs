@@ -23,7 +23,8 @@ namespace GARSALIA.Instruments.PluginSupport
         Sim,
         Unknown,
         GET,
-        VerticalDamperBumpSimulator18Inch
+        VerticalDamperBumpSimulator18Inch,
+        JuniperTSeries
     }
 }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UI.Interfaces;
 using UI.Interfaces.Data;
+using UI.Interfaces.UI;
 using UI.BusinessLogic.Factory;
 using UI.BusinessLogic.Factory.DoubleDisplay.Tolerance;
 using UI.BusinessLogic.Factory.DoubleDisplayProp;
@@ -82,6 +83,22 @@ namespace UI.WpfCore.ViewModels.Tolerance
             return new EditToleranceButtonViewModel(facade, toleranceAdapter, displayFactory, AcceptAction.DoNothing)
             {
                 ToleranceLabel = () => EnumHelper.GetLocalizationKey(tolType)
+            };
+        }
+
+        /// <summary>
+        /// One button for several default tolerances shown in the same units, e.g. linear dimensions and external
+        /// radius/chamfer heights; each edits its stored default directly.
+        /// </summary>
+        private static EditToleranceButtonViewModel CreateDefaultButtonViewModel(IFacade facade, IDefaultTolerances defaultTolerances,
+            IDoubleDisplayTolFactory displayFactory, Func<string> label, List<ToleranceType> toleranceTypes)
+        {
+            var factories = toleranceTypes.Select(t => ToleranceDisplayFactoryBuilder.Create(facade,
+                new SetHighToleranceAdapter(defaultTolerances.GetTolerance(t)), displayFactory)).ToList();
+
+            return new EditToleranceButtonViewModel(facade, ToleranceDisplayMultiFactoryBuilder.Create(facade, factories), AcceptAction.DoNothing)
+            {
+                ToleranceLabel = label
             };
         }
 
