@@ -178,6 +178,33 @@ namespace GARSALIA.Data.Metrology
             return Model?.SimulateMeasurements(new UnitsProfile(), entityPaths, measurementSpacing, noiseMagnitude, planarOffset, radialOffset) ?? (null, null);
         }
 
+        /// <summary>
+        /// Where the ray from start along direction crosses the model's tessellation, nearest first;
+        /// null when the model cannot be tessellated.
+        /// </summary>
+        public List<NVector3> GetPiercePointsAlongDirection(NVector3 start, NVector3 direction)
+        {
+            NMesh mesh = Model?.CreateMeshFromCADTessellation(GetBuildingUnits(), new CADTessellationParams(), false, IntPtr.Zero, out _, true, out _);
+            if (mesh == null) return null;
+            NVector3 d = direction.Normalize();
+            var hits = new List<(double t, NVector3 pt)>();
+            for (int f = 0; f + 2 < mesh.Faces.Count; f += 3)
+            {
+                // Moller-Trumbore ray/triangle test.
+                NVector3 a = mesh.Vertices[mesh.Faces[f]], e1 = mesh.Vertices[mesh.Faces[f + 1]] - a, e2 = mesh.Vertices[mesh.Faces[f + 2]] - a;
+                NVector3 p = d.Cross(e2);
+                double det = e1.Dot(p);
+                if (Math.Abs(det) < 1e-12) continue;
+                NVector3 s = start - a;
+                double u = s.Dot(p) / det;
+                NVector3 q = s.Cross(e1);
+                double v = d.Dot(q) / det, t = e2.Dot(q) / det;
+                if (u >= 0 && v >= 0 && u + v <= 1 && t >= 0)
+                    hits.Add((t, start + d * t));
+            }
+            return hits.OrderBy(h => h.t).Select(h => h.pt).ToList();
+        }
+
         public double? GetNominalValue()
         {
             return GetOrComputeModelBoundingBox().GetLargestDimension();

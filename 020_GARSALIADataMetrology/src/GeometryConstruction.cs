@@ -31,6 +31,12 @@ public class GeometryConstruction
 
 	private readonly object _computeLock = new();
 
+	/// <summary>Child kinds named by role; each maps to its prescribed child slot. Unordered children are the unprescribed ones.</summary>
+	public enum ChildrenTypes
+	{
+		UnorderedChildren = PrescribedChild.Unprescribed,
+	}
+
 	private string _datumLabel;
 
 	private static readonly List<PrescribedChild> _geomConPrescribedOutputs =

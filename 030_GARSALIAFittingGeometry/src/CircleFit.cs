@@ -90,6 +90,29 @@ namespace GARSALIA.Fitting.Geometry
             return 3;
         }
 
+        /// <summary>
+        /// Least squares solve the circle's system; the minimum circumscribed and maximum inscribed circles come
+        /// from the fit provider.
+        /// </summary>
+        public override bool RunFit(CancellationToken cancelTokenIn = default(CancellationToken))
+        {
+            if (desiredFitType == FitType.LeastSquares || desiredFitType == FitType.LeastSquareEquationSolving)
+                return base.RunFit(cancelTokenIn);
+            FitSuccessful = false;
+            Circle nominal = null;
+            if (LockRadius.HasValue && Guess(cancelTokenIn))
+            {
+                GetGeometryFromParams(out var guess);
+                nominal = (Circle)guess;
+            }
+            if (points.Count < GetRequiredPointCount() || !GeomFitProviderInstance.geomFitProvider.DoCircleFit(nominal, !MeasuredOutside,
+                    points, MapFitTypeToCircleFitMethod(desiredFitType), new UnitsProfile(), LockRadius.HasValue, out var circle))
+                return false;
+            SetParamsFromGeometry(circle);
+            FitSuccessful = ValidateGeometry();
+            return FitSuccessful;
+        }
+
         private static CircleFitMethod MapFitTypeToCircleFitMethod(FitType type)
         {
             switch (type)

@@ -2,6 +2,7 @@ using GARSALIA.Core;
 using GARSALIA.Core.Annotations;
 using GARSALIA.Geometry;
 using GARSALIA.Graphics;
+using GARSALIA.GraphicsPanes.Offscreen.UI;
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -111,5 +112,8 @@ namespace GARSALIA.GraphicsPanes
         Image CaptureGraphicsToImage(double scaleFactor = 1.0);
         void SetClippingPlanes(IEnumerable<Plane> clippingPlanes);
         WindowPos ConvertWorldToWindow(NVector3 worldPt);
+
+        /// <summary>Camera fitting that keeps the spherical center.</summary>
+        GraphicsCanvas GraphicsCanvas => new GraphicsCanvas(this);
     }
 }

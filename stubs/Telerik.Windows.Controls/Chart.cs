@@ -140,6 +140,19 @@ namespace Telerik.Windows.Controls.ChartView
         public double DragToZoomThreshold { get; set; } = 5;
     }
 
+    /// <summary>Shows a tooltip for the point under the mouse.</summary>
+    public class ChartTooltipBehavior : ChartBehavior
+    {
+    }
+
+    /// <summary>Selects data points on click and reports the added and removed points.</summary>
+    public class ChartSelectionBehavior : ChartBehavior
+    {
+#pragma warning disable CS0067
+        public event EventHandler<ChartSelectionChangedEventArgs> SelectionChanged;
+#pragma warning restore CS0067
+    }
+
     public class ChartSelectionChangedEventArgs : EventArgs
     {
         public ChartSelectionChangedEventArgs(IList<DataPoint> addedPoints, IList<DataPoint> removedPoints)

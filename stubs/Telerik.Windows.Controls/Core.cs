@@ -46,7 +46,12 @@ namespace Telerik.Windows.Controls
     {
         public static readonly DependencyProperty DropDownContentProperty = DependencyProperty.Register(nameof(DropDownContent), typeof(object), typeof(RadDropDownButton));
         public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register(nameof(IsOpen), typeof(bool), typeof(RadDropDownButton),
-            new PropertyMetadata(false, (d, e) => ((RadDropDownButton)d).Popup.IsOpen = (bool)e.NewValue));
+            new PropertyMetadata(false, (d, e) => ((RadDropDownButton)d).OnIsOpenChanged((bool)e.NewValue)));
+        public static readonly RoutedEvent DropDownOpenedEvent = EventManager.RegisterRoutedEvent(nameof(DropDownOpened), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
+        public static readonly RoutedEvent DropDownClosedEvent = EventManager.RegisterRoutedEvent(nameof(DropDownClosed), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
+
+        public event RoutedEventHandler DropDownOpened { add => AddHandler(DropDownOpenedEvent, value); remove => RemoveHandler(DropDownOpenedEvent, value); }
+        public event RoutedEventHandler DropDownClosed { add => AddHandler(DropDownClosedEvent, value); remove => RemoveHandler(DropDownClosedEvent, value); }
 
         private Popup _popup;
 
@@ -69,6 +74,12 @@ namespace Telerik.Windows.Controls
         {
             base.OnClick();
             IsOpen = !IsOpen;
+        }
+
+        private void OnIsOpenChanged(bool isOpen)
+        {
+            Popup.IsOpen = isOpen;
+            RaiseEvent(new RoutedEventArgs(isOpen ? DropDownOpenedEvent : DropDownClosedEvent, this));
         }
     }
 

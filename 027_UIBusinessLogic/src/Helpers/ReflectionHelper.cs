@@ -42,11 +42,11 @@ namespace UI.BusinessLogic.Helpers
         {
             try
             {
-                // Only the application's own libraries are indexed, matched by name containing
-                // "GARSALIA." or "UI." and excluding names ending in "Plugin". Only assemblies
+                // Only the application's own libraries are indexed: the engine GARSALIA, names containing
+                // "GARSALIA." or "UI.", excluding names ending in "Plugin". Only assemblies
                 // already loaded into the domain at first use of this class are seen.
                 var garsaliaAssemblies = AppDomain.CurrentDomain.GetAssemblies()
-                                             .Select(a => new { a, name = a.GetName().Name }).Where(a => (a.name.Contains("GARSALIA.") || a.name.Contains("UI.")) && !a.name.EndsWith("Plugin"))
+                                             .Select(a => new { a, name = a.GetName().Name }).Where(a => (a.name == "GARSALIA" || a.name.Contains("GARSALIA.") || a.name.Contains("UI.")) && !a.name.EndsWith("Plugin"))
                                              .Select(a => a.a).ToList();
                 var totalAssemblies = garsaliaAssemblies.Count;
 

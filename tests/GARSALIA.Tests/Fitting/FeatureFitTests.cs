@@ -47,6 +47,20 @@ namespace GARSALIA.Tests.Fitting
         }
 
         [Fact]
+        public void InscribedAndCircumscribedCirclesComeFromTheProvider()
+        {
+            var inscribed = new CircleFit { points = FitTestData.AroundAxis(_frame, 12.5, 24, [0]), desiredFitType = CircleFit.FitType.MaxInscribe };
+            var circumscribed = new CircleFit { points = FitTestData.AroundAxis(_frame, 12.5, 24, [0]), desiredFitType = CircleFit.FitType.MinCircumscribe };
+
+            Assert.True(inscribed.GuessAndRunFit());
+            Assert.True(circumscribed.GuessAndRunFit());
+            double rIn = ((Circle)inscribed.GetGeometryFromParams()).Radius, rOut = ((Circle)circumscribed.GetGeometryFromParams()).Radius;
+            Assert.True(rIn < rOut);
+            Assert.Equal(12.5, rIn, 0.005);
+            Assert.Equal(12.5, rOut, 0.005);
+        }
+
+        [Fact]
         public void SolverFitsStopAtTheLicenceCheck()
         {
             var plane = new PlaneFit { points = FitTestData.OnPlane(_frame, 20) };

@@ -28,10 +28,7 @@ public class SelectItemsForExportToQdasStep : SelectionStep
 		_facade = facade;
 	}
 
-	/// <summary>
-	/// Copies produce a SelectExportCriteriaItemsStep, not this type.
-	/// </summary>
-	protected override IPromptStep OnMakeCopy() => new SelectExportCriteriaItemsStep(Facade);
+	protected override IPromptStep OnMakeCopy() => new SelectItemsForExportToQdasStep(Facade);
 	public override bool AllowMultipleSelection => true;
 	public override SelectionManager.SelectionModes AllowedSelectionModes => SelectionManager.SelectionModes.Object;
 

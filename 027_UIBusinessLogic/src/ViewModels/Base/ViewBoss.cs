@@ -34,13 +34,16 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
     private static IGarsaliaRegionManager RegionManager { get; } = Injector.GetInstance<IGarsaliaRegionManager>();
 
     protected ViewBoss(WindowParameters winParams = null, string regionName = null, bool reactToUnitChangeEvent = true, bool reactToWorkingFrameChangeEvent = true, bool reactToApplicationOptionsChangeEvent = true, bool manageFacade = true, IFacade facade = null,
-        bool allowProfileEdit = false, bool enablePlaceholderTitle = false, bool useAssociatedViewModelTitle = false, bool showErrors = false) :
+        bool allowProfileEdit = false, bool enablePlaceholderTitle = false, bool useAssociatedViewModelTitle = false, bool showErrors = false,
+        bool makeChildOfInspectWindow = false, bool isNotifyOnly = false) :
         base(reactToUnitChangeEvent, reactToWorkingFrameChangeEvent, reactToApplicationOptionsChangeEvent, manageFacade, facade)
     {
         AllowProfileEdit = allowProfileEdit;
         EnablePlaceholderTitle = enablePlaceholderTitle;
         UseAssociatedViewModelTitle = useAssociatedViewModelTitle;
         ShowErrors = showErrors;
+        MakeChildOfInspectWindow = makeChildOfInspectWindow;
+        IsNotifyOnly = isNotifyOnly;
         _regionName = regionName;
         this._winParams = winParams;
         // Only windows that ask for it close when the facade dies; region panes and a null
@@ -54,6 +57,8 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
     public bool EnablePlaceholderTitle { get; }
     public bool UseAssociatedViewModelTitle { get; }
     public bool ShowErrors { get; }
+    public bool MakeChildOfInspectWindow { get; }
+    public bool IsNotifyOnly { get; }
 
     public override void OnCultureChanged()
     {
