@@ -27,7 +27,7 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>The grid's items as a list whose changes can be observed.</summary>
-    public class DataItemCollection : IEnumerable, System.Collections.Specialized.INotifyCollectionChanged
+    public class DataItemCollection : IList, System.Collections.Specialized.INotifyCollectionChanged
     {
         private readonly System.Windows.Controls.ItemCollection _items;
 
@@ -44,6 +44,20 @@ namespace Telerik.Windows.Data
         public int IndexOf(object item) => _items.IndexOf(item);
 
         public IEnumerator GetEnumerator() => ((IEnumerable)_items).GetEnumerator();
+
+        // The list side, so that XAML content can be added to the grid's items.
+        public object this[int index] { get => _items[index]; set => _items[index] = value; }
+        public bool IsReadOnly => ((IList)_items).IsReadOnly;
+        public bool IsFixedSize => ((IList)_items).IsFixedSize;
+        public int Add(object value) => _items.Add(value);
+        public void Clear() => _items.Clear();
+        public bool Contains(object value) => _items.Contains(value);
+        public void Insert(int index, object value) => _items.Insert(index, value);
+        public void Remove(object value) => _items.Remove(value);
+        public void RemoveAt(int index) => _items.RemoveAt(index);
+        public void CopyTo(Array array, int index) => _items.CopyTo(array, index);
+        public object SyncRoot => ((ICollection)_items).SyncRoot;
+        public bool IsSynchronized => ((ICollection)_items).IsSynchronized;
     }
 
 }

@@ -8,8 +8,6 @@ using Telerik.Windows.Controls;
 using UI.BusinessLogic.Bindables.Instruments;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels;
-using UI.BusinessLogic.Views;
-using UI.Interfaces.Controls;
 using UI.Interfaces.Data;
 using UI.Interfaces.InstrumentInterfaces;
 using UI.Injection;

@@ -9,6 +9,7 @@ using Telerik.Charting;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.ChartView;
 using UI.BusinessLogic;
+using UI.BusinessLogic.DisplayProperties;
 using UI.Reporting.Views;
 using UI.WpfCore.ViewModels;
 using UI.WpfCore.WindowSupport;
@@ -79,7 +80,7 @@ namespace UI.WpfCore.PropertiesDialogTemplates
             {
                 // The cast throws if the chart's context is not an ErrorSetChartViewModel; the
                 // catch below logs it instead of crashing.
-                var chartPoints = ((ErrorSetChartViewModel)ErrorChartView.ErrorSetCartesianChart.DataContext)?.FacadeHolder?.Errors?.Items?.OfType<IChartPoint>().ToList();
+                var chartPoints = (((ErrorSetChartViewModel)ErrorChartView.ErrorSetCartesianChart.DataContext)?.FacadeHolder?.Errors as IMultiSelectableValues)?.NonGenericDataSource?.OfType<IChartPoint>().ToList();
                 if (chartPoints is null) return;
                 var defaultLinebrush = Application.Current.TryFindResource("ChartNormalPointFillBrush") as SolidColorBrush;
                 var redLinebrush = Application.Current.TryFindResource("TableHeaderHoverBackgroundBrush") as SolidColorBrush;

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Effects;
 using System.Windows.Shell;
-using UI.WpfCore.Models;
 using UI.WpfCore.ViewModels;
 using UI.WpfCore.WindowSupport;
 using Microsoft.Win32;

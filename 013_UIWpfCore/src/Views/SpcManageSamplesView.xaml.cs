@@ -7,7 +7,6 @@ using System.Windows.Media.Effects;
 using System.Windows.Shell;
 using UI.BusinessLogic.Commands;
 using UI.WpfCore.Controls;
-using UI.WpfCore.Models;
 using UI.WpfCore.ViewModels;
 using UI.WpfCore.WindowSupport;
 using Microsoft.Win32;

@@ -698,8 +698,8 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
         {
             //Adjust the size of the temp item
             ResizeThumb.AdjustExtentsForDragDelta(tempContent, Mouse.GetPosition(DrawingView.RawArea), originalPoint,
-                disableSnappingToScale: false, disableScaleCheck: false,
-                altPressed: (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift);
+                verticalOnly: false, horizontalOnly: false,
+                lockAspectRatio: (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift, originalAspectRatio: 1);
 
             //Show the size adorner for a new drawing item
             if (initialSizeAdorner is null && tempContent is DrawingItemWrapper)
