@@ -47,8 +47,8 @@ public enum CloudPointSizeUnits
 {
     Pixels,
     World,
-    Pixel,
-    Screen
+    Screen,
+    Pixel = Pixels
 }
 
 // Whether the point cloude is moving and shouldnt update the memory on the GPU for performance

@@ -11,8 +11,8 @@ public enum DisplayMode
     ShadedWithEdges,
     Flat,
     Shaded,
-    WireFrame,
-    eDisplayModeIsometric
+    eDisplayModeIsometric,
+    WireFrame = Wireframe
 }
 
 public enum PresetView

@@ -70,7 +70,7 @@ public enum GDTMatMod
     Invalid = 5,
     LeastMaterialCondition = 6,
     MaximumMaterialCondition = 7,
-    NONE = 8
+    NONE = None
 }
 
 /// <summary>

@@ -98,13 +98,13 @@ namespace GARSALIA.Data.Metrology
         public enum ConstraintSituation { Unknown, UnderConstrained, ExactlyConstrained, OverConstrained, RedundancyDetected, SolverFailed,
  Constrained,
  MarginallyUnderconstrained,
- Overconstrained,
- Underconstrained,
  Underconstrained_LooksLikeOverThere,
  WeaklyConstrained,
  FailedToSolve,
  NoConstraint,
- Redundancy
+ Redundancy,
+ Underconstrained = UnderConstrained,
+ Overconstrained = OverConstrained
         }
         public ConstraintSituation LastConstraintSituation { get; set; }
 

@@ -130,7 +130,6 @@ public enum ConstructionMethod
     ObjectEndA = 94,
     ObjectEndB = 95,
     ObjectMiddle = 96,
-    ObjectMidpoint = 97,
     Plane = 98,
     Point = 99,
     PointByCircle = 100,
@@ -156,7 +155,8 @@ public enum ConstructionMethod
     UseGeometryFromPoints = 120,
     UseLineMidpoint = 121,
     UseMutualPerpendicularMidpoint = 122,
-    UsePlaneMidpoint = 123
+    UsePlaneMidpoint = 123,
+    ObjectMidpoint = ObjectMidPoint
 }
 
 #endregion
@@ -392,7 +392,6 @@ public enum Criteria
     ProfileOfASurface = 391,
     ProfileSurface = 392,
     RelativeOrientation = 393,
-    RMS = 394,
     RotationX = 395,
     RotationY = 396,
     RotationZ = 397,
@@ -440,7 +439,8 @@ public enum Criteria
     Form = AngleBetween,
     AngularLocation = PatternAngles,
     RadialLocation = PatternRadii,
-    StandardDeviation = 438
+    StandardDeviation = 438,
+    RMS = Rms
 }
 
 /// <summary>
@@ -450,8 +450,8 @@ public enum CriteriaIsRepresenting
 {
     Lengths,
     Angles,
-    Angle,
-    Length
+    Length = Lengths,
+    Angle = Angles
 }
 
 /// <summary>

@@ -13,5 +13,5 @@ public enum ListSeparators
     SemiColon,
     [LocalizedDescription("Comma")]
     Comma,
-    Semicolon
+    Semicolon = SemiColon
 }

@@ -42,14 +42,14 @@ public enum UserSelectableProgrammableButtons
     RunPlayAction = 1100,
     Remeasure = 1101,
     ALL = 1102,
-    DELETE_LAST_FEATURE = 1103,
-    DELETE_LAST_MEASUREMENT = 1104,
-    ITERATE_SELECTABLE_TARGET = 1105,
     ITERATE_SELECTABLE_TARGET_AND_TOOLING = 1106,
     NEXT_ACTION = 1107,
     PREVIOUS_ACTION = 1108,
-    REMEASURE = 1109,
     SELECTED = 1110,
     TOGGLE_CLOUD_CLIPPING_PLANE = 1111,
-    UseSelectedPointOrCircle = 1112
+    UseSelectedPointOrCircle = 1112,
+    DELETE_LAST_MEASUREMENT = DeleteLastMeasurement,
+    DELETE_LAST_FEATURE = DeleteLastFeature,
+    ITERATE_SELECTABLE_TARGET = IterateSelectableTarget,
+    REMEASURE = Remeasure
 }

@@ -7,5 +7,5 @@ public enum ConnectOrDisconnectOption
 	/// </summary>
 	Connect,
 	Disconnect,
-	CONNECT
+	CONNECT = Connect
 }

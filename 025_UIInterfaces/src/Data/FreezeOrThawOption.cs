@@ -7,5 +7,5 @@ public enum FreezeOrThawOption
 	/// </summary>
 	Freeze,
 	Thaw,
-	FREEZE
+	FREEZE = Freeze
 }

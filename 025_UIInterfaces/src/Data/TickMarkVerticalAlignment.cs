@@ -16,8 +16,8 @@ public enum ScaleMethod
     From_CTE,
     From_Scale_Bar,
     CoefficientOfThermalExpansion,
-    FromCTE,
-    FromScaleBar,
     ScaleBar,
-    Simple
+    Simple,
+    FromCTE = From_CTE,
+    FromScaleBar = From_Scale_Bar
 }

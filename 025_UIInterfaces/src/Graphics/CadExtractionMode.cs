@@ -23,7 +23,6 @@ namespace UI.Interfaces.Graphics
         ConnectedFace,
         Curve,
         Cylinder,
-        EdgePoint,
         Edges,
         HitPoint,
         Marker,
@@ -42,6 +41,7 @@ namespace UI.Interfaces.Graphics
         Truncated,
         Vertices,
         WholeElement,
-        Dimension
+        Dimension,
+        EdgePoint = EdgePoints
     }
 }

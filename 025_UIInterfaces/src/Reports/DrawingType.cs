@@ -12,7 +12,6 @@ public enum DrawingType
     Editable,
     Layout,
     Normal,
-    PAGE_LAYOUT,
     PageTemplate,
     Preflight,
     QuickReport,
@@ -21,11 +20,12 @@ public enum DrawingType
     ReportSection,
     Standard,
     ThreeD,
-    TITLE_PAGE,
-    Titlepage,
     TitlePageTemplate,
     DrillKey,
     Report = Drawing,
     NoPrint = TitlePage,
-    Annotation = Figure
+    Annotation = Figure,
+    TITLE_PAGE = TitlePage,
+    Titlepage = TitlePage,
+    PAGE_LAYOUT = PageLayout
 }

@@ -6,8 +6,8 @@ public enum SpreadsheetSaveFormat
     PDF,
     CSV,
     Text,
-    Csv,
-    Pdf,
     Txt,
-    Xlsx = Excel
+    Xlsx = Excel,
+    Pdf = PDF,
+    Csv = CSV
 }
