@@ -654,6 +654,8 @@ namespace GARSALIA.Data.Metrology
                     return AddEmptyPrescribedCubby(pc);
 
                 case PrescribedChild.ExtractionCloud:
+                case PrescribedChild.RingBandCloud:
+                case PrescribedChild.BestFitPointsCloud:
                     return AddPrescribedChild(new Cloud(string.Empty, CloudType.Extraction), pc, true);
                 case PrescribedChild.SurfaceFilterCloud:
                     return AddPrescribedChild(new Cloud(string.Empty, CloudType.Extraction), pc, true);

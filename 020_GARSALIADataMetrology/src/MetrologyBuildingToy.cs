@@ -374,6 +374,12 @@ public abstract class MetrologyBuildingToy : Toy
             PrescribedChild.GuidePoints => Strings.Guide_Points,
             PrescribedChild.Hidden => Strings.Hidden,
             PrescribedChild.Input => Strings.Input,
+            PrescribedChild.Inputs => Strings.Input,
+            PrescribedChild.InputBucket_AutoMeasurePoints => Strings.Automeasure,
+            PrescribedChild.InputBucket_InclusionPoints => Strings.Perimeters,
+            PrescribedChild.InputBucket_Instrument => Strings.Instrument,
+            PrescribedChild.InputBucket_ScanInstructions => Strings.Scan_Instruction,
+            PrescribedChild.InputBucket_ScanInstructionSets => Strings.Scan_Instruction,
             PrescribedChild.InstrumentsOld => Strings.Instruments,
             PrescribedChild.Instruments => Strings.Instruments,
             PrescribedChild.Mesh => Name + " " + Strings.Mesh,
@@ -404,6 +410,7 @@ public abstract class MetrologyBuildingToy : Toy
             PrescribedChild.NominalAxisWithActualCenterResultants => Name + " " + Strings.Nominal_Axis_to_Actual_Center,
             PrescribedChild.NominalCenterWithActualCenterResultants => Name + " " + Strings.Nominal_Center_to_Actual_Center,
             PrescribedChild.VertexCloud => Name + " " + Strings.Vertex_Cloud,
+            PrescribedChild.VoxelReducedCloud => Name + " " + Strings.Voxel_Cloud,
             PrescribedChild.OutputChild => Name + " " + Strings.Output,
             _ => base.GetDefaultNameForPrescribedChild(pc)
         };

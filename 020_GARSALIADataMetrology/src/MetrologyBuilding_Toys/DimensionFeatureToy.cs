@@ -339,9 +339,9 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
 
         public override Cubby MakePrescribedChild(PrescribedChild pc)
         {
-            // The reference frame is an optional slot, so it is created empty rather than through
-            // the base factory.
-            if (pc == PrescribedChild.ReferenceFrame)
+            // The reference frame and the frame of reference are optional slots, so they are created
+            // empty rather than through the base factory; their setters supply the frame.
+            if (pc == PrescribedChild.ReferenceFrame || pc == PrescribedChild.FrameOfReference)
             {
                 return AddEmptyPrescribedCubby(pc);
             }

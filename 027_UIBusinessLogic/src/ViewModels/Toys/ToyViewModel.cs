@@ -682,6 +682,12 @@ namespace UI.BusinessLogic.ViewModels.Toys
         protected void RenamePrescribedChildIfApplicable(PrescribedChild pc, List<Toy> runningListOfRenamedToys)
         {
             var toyToRename = Toy.GetPrescribedChildsToy(pc);
+            // A slot this toy does not hold is not applicable: there is nothing to rename, and the
+            // toy need not know a name for it.
+            if (toyToRename == null)
+            {
+                return;
+            }
             var nameToGive = Toy.GetDefaultNameForPrescribedChild(pc);
 
             UpdateToyName(toyToRename, nameToGive, runningListOfRenamedToys);
