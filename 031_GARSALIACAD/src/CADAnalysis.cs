@@ -14,8 +14,8 @@ public enum CADAnalysisErrorCode
 	FailedToCreateCADModelFromFaces = 3,
 	FailedToLoadNewCADModel = 4,
 	SUCCESS = None,
-	CannotLoadExtractedModel = 5,
-	ModelsHaveDifferentUnits = 6
+	CannotLoadExtractedModel = FailedToLoadNewCADModel,
+	ModelsHaveDifferentUnits = MixedUnits
 }
 
 /// <summary>
