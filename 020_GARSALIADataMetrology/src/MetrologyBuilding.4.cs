@@ -643,7 +643,8 @@ public partial class MetrologyBuilding : Building
             // Entering the lock inside the try means ExitReadLock also runs if EnterReadLock
             // throws.
             mesh.EnterReadLock();
-            return MeshingOperations.ConvertMeshToSTL(mesh.GetMeshDataInWorld(true), exportUnits, exportFrame, path);
+            // The mesh is held in the building's units, as the importers store it.
+            return MeshingOperations.ConvertMeshToSTL(mesh.GetMeshDataInWorld(true), Converter.BuildingUnits.LengthUnits, exportUnits, exportFrame, path);
         }
         finally
         {

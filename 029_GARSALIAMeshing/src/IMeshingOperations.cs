@@ -12,7 +12,11 @@ public interface IMeshingOperations : IDisposable
 {
     Task<bool> Init();
 
-    bool ConvertMeshToSTL(NMesh nMesh, UnitType exportUnits, NTransform exportFrame, string path);
+    /// <summary>
+    /// Writes the mesh, given in meshUnits and placed in the world, as STL in exportUnits relative
+    /// to exportFrame (whose translation is in meshUnits too).
+    /// </summary>
+    bool ConvertMeshToSTL(NMesh nMesh, UnitType meshUnits, UnitType exportUnits, NTransform exportFrame, string path);
 
     /// <summary>
     /// Takes the polygon object as a plain IDisposable, so its concrete type is not checked at

@@ -19,7 +19,7 @@ namespace GARSALIA.Meshing
         public Task<bool> Init()
             => (Task.Run(() => { return (true); }));
 
-        public bool ConvertMeshToSTL(NMesh nMesh, UnitType exportUnits, NTransform exportFrame, string path)
+        public bool ConvertMeshToSTL(NMesh nMesh, UnitType meshUnits, UnitType exportUnits, NTransform exportFrame, string path)
             => (false);
 
         public IMeshGenerator CreateMeshGenerator()

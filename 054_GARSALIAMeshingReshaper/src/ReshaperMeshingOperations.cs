@@ -96,18 +96,18 @@ namespace GARSALIA.Meshing.Reshaper
             return Operations.ConvertPolyToNMesh(polyObj as valradex.Data.Surface.IMGPolyhedron, false, default);
         }
 
-        public bool ConvertMeshToSTL(NMesh nMesh, UnitOfLength.UnitType exportUnits,NTransform exportFrame, string path)
+        public bool ConvertMeshToSTL(NMesh nMesh, UnitOfLength.UnitType meshUnits, UnitOfLength.UnitType exportUnits,NTransform exportFrame, string path)
         {
             bool modelExported = false;
 
            
-            // Factor from millimetres to the export unit. For inches it is 1/25.4, so a 25.4 mm
-            // edge is written as 1.
-            double toMillimeters = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeter, exportUnits);
+            // Factor from the mesh's units to the export unit. For a millimetre mesh exported in
+            // inches it is 1/25.4, so a 25.4 mm edge is written as 1.
+            double toExportUnits = UnitOfLength.GetConversionFactor(meshUnits, exportUnits);
             try
             {
                 // Any exception during export leaves the result false.
-                modelExported = ReshaperMesh.ConvertMeshToStl(nMesh, path, toMillimeters, exportFrame);
+                modelExported = ReshaperMesh.ConvertMeshToStl(nMesh, path, toExportUnits, exportFrame);
                 
             }
             catch (Exception ex)

@@ -52,16 +52,17 @@ public class MeshingOperationsReshaperTests
         var path = Path.Combine(Path.GetTempPath(), $"reshaper-{Guid.NewGuid()}.stl");
         try
         {
+            // An inch square (as a building in inches holds it) written in millimetres.
             var frame = new NTransform();
-            frame.SetTranslation(25.4, 0, 0);
-            Assert.True(Meshing.ConvertMeshToSTL(Square(25.4), UnitOfLength.UnitType.Inch, frame, path));
+            frame.SetTranslation(1, 0, 0);
+            Assert.True(Meshing.ConvertMeshToSTL(Square(1), UnitOfLength.UnitType.Inch, UnitOfLength.UnitType.Millimeter, frame, path));
 
             var bytes = File.ReadAllBytes(path);
             Assert.Equal(84 + 2 * 50, bytes.Length);
             Assert.Equal(2u, BitConverter.ToUInt32(bytes, 80));
             var xs = Enumerable.Range(0, 6).Select(v => BitConverter.ToSingle(bytes, 84 + (v / 3) * 50 + 12 + (v % 3) * 12)).ToList();
-            Assert.Equal(-1f, xs.Min(), 5);
-            Assert.Equal(0f, xs.Max(), 5);
+            Assert.Equal(-25.4f, xs.Min(), 4);
+            Assert.Equal(0f, xs.Max(), 4);
         }
         finally
         {
