@@ -92,20 +92,22 @@ namespace GARSALIA.Backplane
             ScannerOff,
             ScanStarted,
             ScanStopped,
-            Scanning,
-            Idle,
+            Idle = 5,
             toggleOnScanningMode = ScannerOn,
             toggleOffScanningMode = ScannerOff,
             startScan = ScanStarted,
             stopScan = ScanStopped,
             Started = ScanStarted,
             Ended = ScanStopped,
-            BEGIN = 6,
-            BEGIN_SCANNING = 7,
-            END = 8,
-            END_SCANNING = 9,
-            Off = 10,
-            On = 11
+            // The view model's names: END enters scanner mode (ColorScan) and BEGIN leaves it;
+            // BEGIN_SCANNING and END_SCANNING start and stop a scan.
+            END = ScannerOn,
+            BEGIN = ScannerOff,
+            BEGIN_SCANNING = ScanStarted,
+            END_SCANNING = ScanStopped,
+            // The sound manager's names.
+            On = ScannerOn,
+            Off = ScannerOff
         }
         public Signal signal;
     }
@@ -181,14 +183,15 @@ namespace GARSALIA.Backplane
         TargetInvalid,
         OutsideOfGuideTolerance,
         NewFeaturesProhibitedInSample,
-        CurrentFeatureIsInvalid,
-        InvalidForMeasurementType,
-        InvalidMeasurementTargetType,
-        NotWithinGuidance,
-        OutsideGuidanceEnvelope,
-        RmsExceedsMaximumRms,
-        RmsOutsideRejectTolerance,
-        SPCNotStarted
+        // The measurement controller's (raiser's) and the view model's (listener's) names.
+        RmsOutsideRejectTolerance = RmsExceeded,
+        RmsExceedsMaximumRms = RmsExceeded,
+        CurrentFeatureIsInvalid = TargetInvalid,
+        InvalidForMeasurementType = TargetInvalid,
+        OutsideGuidanceEnvelope = OutsideOfGuideTolerance,
+        NotWithinGuidance = OutsideOfGuideTolerance,
+        SPCNotStarted = NewFeaturesProhibitedInSample,
+        InvalidMeasurementTargetType = NewFeaturesProhibitedInSample
     }
     public class InstPakCommandForDoExecution : InstPak { public Object command; }
     /// <summary>
@@ -212,7 +215,7 @@ namespace GARSALIA.Backplane
     public enum EntitlementIssues
     {
         ScanningBlocked,
-        feature_scanClouds
+        feature_scanClouds = ScanningBlocked
     }
     public class InstPakEntitlementIssue : InstPak
     {

@@ -687,10 +687,11 @@ namespace GARSALIA.Instruments.Interface
                 case InstPakScanSignal.Signal.Started:
                     // A Started that arrives while still scanning clears the buffer first, so
                     // points from the earlier pass do not mix into the new one.
-                    if (LastScanSignal == InstPakScanSignal.Signal.Scanning)
+                    if (LastScanSignal == InstPakScanSignal.Signal.ScanStarted)
                     {
                         Connector.AddToIncomingQueue(new InstPakScanBufferAction { operation = InstPakScanBufferAction.Operation.Clear });
                     }
+                    scanning = true;
                     break;
                 case InstPakScanSignal.Signal.Ended:
                     Connector.AddToIncomingQueue(new InstPakScanBufferAction { operation = InstPakScanBufferAction.Operation.Clear });
@@ -698,9 +699,6 @@ namespace GARSALIA.Instruments.Interface
                 case InstPakScanSignal.Signal.Idle:
                     // Idle rereads scanning capabilities and the filter profile from the plugin.
                     SetupScanning();
-                    break;
-                case InstPakScanSignal.Signal.Scanning:
-                    scanning = true;
                     break;
             }
             if (pak.signal == InstPakScanSignal.Signal.Ended)

@@ -212,7 +212,7 @@ namespace GARSALIA.Instruments
             var programmableButtonSet = new ProgrammableButtonSet("Fake Buttons", buttons);
             // The indexer throws if the label and hit type passed here do not match an entry
             // created in the list above.
-            programmableButtonSet["1", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.AcquireProbe;
+            programmableButtonSet["1", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MeasureStop;
             programmableButtonSet["2", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.PlayToyFunction;
             programmableButtonSet["3", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.GuiHomeButtonFunction;
             programmableButtonSet["4", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MakeObject;
@@ -236,7 +236,7 @@ namespace GARSALIA.Instruments
             };
 
             var programmableButtonSet = new ProgrammableButtonSet("TProbe/Remote Buttons", buttons);
-            programmableButtonSet["A", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.AcquireProbe;
+            programmableButtonSet["A", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MeasureStop;
             programmableButtonSet["B", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.GuiHomeButtonFunction;
             programmableButtonSet["C", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.PlayToyFunction;
             // A raw function number, not an enum member. GetButtonFunction maps it to Nothing
@@ -257,7 +257,7 @@ namespace GARSALIA.Instruments
             };
 
             var programmableButtonSet = new ProgrammableButtonSet("AT Remote Buttons", buttons);
-            programmableButtonSet["A", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.AcquireProbe;
+            programmableButtonSet["A", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MeasureStop;
             programmableButtonSet["B", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.GuiHomeButtonFunction;
             programmableButtonSet["C", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.PlayToyFunction;
             programmableButtonSet["D", eButtonHitType.shortClick].Function = 2;
@@ -295,7 +295,7 @@ namespace GARSALIA.Instruments
             
             var programmableButtonSet = new ProgrammableButtonSet("RDS Arm Buttons", buttons);
             programmableButtonSet["1", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.PlayToyFunction;
-            programmableButtonSet["2", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.AcquireProbe;
+            programmableButtonSet["2", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MeasureStop;
             programmableButtonSet["3", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.GuiHomeButtonFunction;
             programmableButtonSet["1", eButtonHitType.longHold].Function  = (int)ProgrammableButtonFunctions.MakeObject;
             return programmableButtonSet;
@@ -319,7 +319,7 @@ namespace GARSALIA.Instruments
             };
 
             var programmableButtonSet = new ProgrammableButtonSet("Velnonor Tracker Buttons", buttons);
-            programmableButtonSet["1", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.AcquireProbe;
+            programmableButtonSet["1", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MeasureStop;
             programmableButtonSet["2", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.GuiHomeButtonFunction;
             programmableButtonSet["3", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.PlayToyFunction;
             programmableButtonSet["4", eButtonHitType.shortClick].Function = (int)ProgrammableButtonFunctions.MakeObject;

@@ -400,9 +400,11 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             {
                 instrumentName = "SimGARSALIA|Fake Inst|" + DateTime.Today.Date.ToString(),
             };
-            // The host receives the name before the connected and ready HUD states, and the
-            // modules are told only after that.
+            // The host receives the name, then Initialize (its capability setup, which opens this
+            // window) before the connected and ready HUD states, and the modules are told only
+            // after that.
             this.HostConnectEventHandler.OnStatusChangedHandler(statusArgs);
+            this.SendHudStatusMessage(hudStatusType.Initialize);
             this.SendHudStatusMessage(hudStatusType.hudTypePiersConnectedLocal);
             this.SendHudStatusMessage(hudStatusType.hudTypePiersMeasureReady);
 
@@ -664,12 +666,12 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         private void SimulateButtonPress(int buttonId)
         {
             var pr = this.Probing;
-            // Looks up the function with the disable hit type; only Measure and Show3d are handled
-            // here, the rest go back to Probing.
+            // Looks up the function with the disable hit type; only Measure/Stop and Send Update are
+            // handled here, the rest go back to Probing.
             var temp = pr.ProgrammableButtonSet.GetButtonFunction(buttonId, eButtonHitType.disable);
             switch (temp)
             {
-                case ProgrammableButtonFunctions.Measure:
+                case ProgrammableButtonFunctions.MeasureStop:
                     if (this.CurrentMeasurementMode == MeasurementMode.Probing)
                     {
                         this.Probing.Measure(this.Probing.GetCurrentAcquisitionProfile());
@@ -682,7 +684,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
                         break;
                     }
                     break;
-                case ProgrammableButtonFunctions.Show3d:
+                case ProgrammableButtonFunctions.SendUpdate:
                     var update = TrackerSimulatorProbing.SendRandomUpdate();
                     this.HostConnectEventHandler.OnUpdate(update);
                     break;

@@ -561,6 +561,8 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			_hostProbingEventHandler.OnMeasurement(singlePointMeas);
 			_hostProbingEventHandler.OnPointProbingStopped();
 			_isMeasuringSinglePt = false;
+			// The point is sent, so the measurement is done; the host's wait for it ends here.
+			_parent.SendHudStatusMessage(hudStatusType.hudTypePiersMeasureDone);
 			return true;
 		}
 

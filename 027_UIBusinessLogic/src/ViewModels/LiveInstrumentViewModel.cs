@@ -1571,7 +1571,8 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         Facade.PlayToysManager.ActivePlayList.GetPlayToys();
 
     /// <summary>
-    /// BEGIN and END mark entering and leaving scanner mode and rebuild the bindables.
+    /// END (the scanner switched on) enters scanner mode in ColorScan and BEGIN (switched off)
+    /// leaves it for Probe; both rebuild the bindables.
     /// BEGIN_SCANNING and END_SCANNING only toggle active scanning inside that mode.
     /// </summary>
     private void OnInstPakScanSignal()
