@@ -918,12 +918,21 @@ public class MeasurementController : MeasurementManager, IMeasurementController
         if (!AutoMeasurementTargetEnabled && !Facade.State.QuickComparisonMode && !Facade.State.IterativeRpsAlignmentMode && 
             ((MeasurementTarget?.SinglePointMeasurement ?? false) || CurrentMeasurementCount == MeasurementTargetCountLimit))
         {
-            var playToy = _facade.PlayToysManager.GetNextUnskippedPlayToy(false);
+            // Remeasuring out-of-tolerance targets, the play list stays on its remeasure step: the
+            // advance goes to the running remeasure command, which sets the next target.
+            if (Facade.State.RemeasureOutOfToleranceMode)
+            {
+                _facade.EventAggregator.GetEvent<OnAdvanceNextEvent>().Publish(newPoint);
+            }
+            else
+            {
+                var playToy = _facade.PlayToysManager.GetNextUnskippedPlayToy(false);
 
-            //  In this case, we don't want to auto advance, because it's confusing, especially with GD&T behaviors
-            var playVm = (IPlayToyViewModel)_facade.ViewModelManager.ViewModelForToy(playToy);
-            var cmd = new RunPlayToyCommand(_facade, playToy, playVm is { AutomaticallyAdvance: false });
-            _measurementAccumulator.AddAndDoCommand(cmd);
+                //  In this case, we don't want to auto advance, because it's confusing, especially with GD&T behaviors
+                var playVm = (IPlayToyViewModel)_facade.ViewModelManager.ViewModelForToy(playToy);
+                var cmd = new RunPlayToyCommand(_facade, playToy, playVm is { AutomaticallyAdvance: false });
+                _measurementAccumulator.AddAndDoCommand(cmd);
+            }
         }
 
 

@@ -25,7 +25,9 @@ namespace UI.BusinessLogic.Managers
             _facade = facade;
             MenuItemBase = new PlayActionMenuItem(() => Strings.Play_Action);
             PlayFromBeginningTarget = new DelegateCommand(PlayFromBeginning, () => FirstUnskipped(PlayToys) != null);
-            PreviousPlayTarget = new DelegateCommand(PlayPrevious, () => GetPreviousUnskippedPlayToy() != null);
+            // Remeasuring out-of-tolerance targets only goes forward (RemeasureOutOfToleranceCommand
+            // refreshes this as it turns the mode on and off).
+            PreviousPlayTarget = new DelegateCommand(PlayPrevious, () => !_facade.State.RemeasureOutOfToleranceMode && GetPreviousUnskippedPlayToy() != null);
             NextPlayTarget = new DelegateCommand(PlayNext, () => GetNextUnskippedPlayToy(true) != null);
         }
 
@@ -64,7 +66,20 @@ namespace UI.BusinessLogic.Managers
 
         private IList<PlayToy> PlayToys => ActivePlayList?.GetPlayToys() ?? new List<PlayToy>();
 
-        public void PlayNext() => Play(GetNextUnskippedPlayToy(true));
+        /// <summary>
+        /// While out-of-tolerance targets are remeasured, the list stays on its remeasure step and
+        /// the advance goes to the running RemeasureOutOfToleranceCommand, which sets the next
+        /// target.
+        /// </summary>
+        public void PlayNext()
+        {
+            if (_facade.State.RemeasureOutOfToleranceMode)
+            {
+                _facade.EventAggregator.GetEvent<OnAdvanceNextEvent>().Publish(null);
+                return;
+            }
+            Play(GetNextUnskippedPlayToy(true));
+        }
 
         public void PlayPrevious() => Play(GetPreviousUnskippedPlayToy());
 
