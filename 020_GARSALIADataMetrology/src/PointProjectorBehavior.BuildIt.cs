@@ -25,7 +25,7 @@ namespace GARSALIA.Data.Metrology
             List<Cloud> clouds = contents.Clouds;
             UpdateAndInvalidateOutput(points, clouds.Count > 0, parentConstruction, toyRemover);
 
-            var refToy = inputData.GetPrescribedChildsToy(PrescribedChild.InputPlane);
+            var refToy = (inputData.GetPrescribedChildsToy(PrescribedChild.InputPlane) as InputBucket)?.GetChildToysAndDrillContainers().FirstOrDefault();
             var refPhys = refToy is Construction con ? con.GetActualPhysicalToy() : refToy as PhysicalToy;
             Plane plane = (refPhys as IPlanar)?.GetPlane();
             bool project = DesiredConstructionMethod == ConstructionMethod.ProjectToReference;

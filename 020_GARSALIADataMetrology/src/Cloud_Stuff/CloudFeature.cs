@@ -61,6 +61,19 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
             }
         }
 
+        public override Cubby MakePrescribedChild(PrescribedChild pc)
+        {
+            // The input clouds and the clipping planes each get a bucket; the quick mesh is the
+            // preview mesh output meshed from the input clouds.
+            if (pc == PrescribedChild.inputBucket || pc == PrescribedChild.clippingPlaneBucket)
+                return AddPrescribedChild(new InputBucket(), pc, true);
+
+            if (pc == PrescribedChild.quickMesh)
+                return AddPrescribedChild(new MeshToy(), pc, true);
+
+            return base.MakePrescribedChild(pc);
+        }
+
         /// <summary>UH OH!  This is dangerous!  UserInfo-based DUPLICATION calls the SERIALIZER FIRST, and then Duplicate() on the resulting in-memory copy of the original!</summary>
         private static BlurSerializer FixLegacyFile(BlurSerializer s)
         {

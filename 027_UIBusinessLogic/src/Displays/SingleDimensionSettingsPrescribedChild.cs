@@ -1,10 +1,12 @@
+using GARSALIA.Data.Framework;
+
 namespace UI.BusinessLogic.Displays;
 
 /// <summary>
-/// Settings children the UI keeps on a toy, cast to PrescribedChild; numbered well past the
-/// engine's own values so they never collide.
+/// Children the UI asks a toy for, cast to PrescribedChild: each has the value of the slot it stands for.
 /// </summary>
 public enum SingleDimensionSettingsPrescribedChild
 {
-    MakeOffsetCopies = 10000
+    /// <summary>A cross-section analysis's section (cut) planes, where offset copies and new cut planes go.</summary>
+    MakeOffsetCopies = (int)PrescribedChild.Planes
 }

@@ -1,0 +1,181 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
+using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.GDT;
+using GARSALIA.Geometry;
+using GARSALIA.Tests.Fitting;
+
+namespace GARSALIA.Tests.Data
+{
+    /// <summary>
+    /// Toys whose child slots are made under one name and asked for under another, driven as the commands drive
+    /// them: each slot is made, named and found under the one value both sides share.
+    /// </summary>
+    public class SlotJoinTests
+    {
+        private readonly MetrologyBuilding _bld = new MetrologyBuilding();
+        private readonly NTransform _frame = FitTestData.TiltedFrame();
+
+        public SlotJoinTests() => FitTestData.InstallBootstrapperProviders();
+
+        List<Cubby> AddPoints(string group, IEnumerable<NVector3> points)
+        {
+            var parent = _bld.AddPointGroup(group);
+            return points.Select((p, i) => _bld.AddPoint(parent, $"P{i}", p)).ToList();
+        }
+
+        // As CopyCommand does with the selected toys: their holders copied into the bucket.
+        void Copy(IEnumerable<Cubby> cubbies, Thing bucket) => new CopyCubbiesTracker(_bld, cubbies.ToList(), bucket).CopyCubbies();
+
+        // As CreateConstructionCommand does with selected inputs: the construction added, the points copied in.
+        Construction AddConstruction(ConstructionBehavior behavior, IEnumerable<NVector3> points = null)
+        {
+            var construction = (Construction)_bld.AddConstruction(_bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
+            if (points != null)
+                Copy(AddPoints(behavior.DescriptiveName, points), construction.GetInputBucket());
+            _bld.ComputeEngine.DemandSweep();
+            return construction;
+        }
+
+        [Fact]
+        public void GdtCheckAndDatumOnAFittedCylinderStandInTheTree()
+        {
+            var datum = (GeometryConstruction)AddConstruction(new CylinderBehavior(), FitTestData.AroundAxis(_frame, 5, 36, [0, 4, 8, 12]).Select(f => f.pt));
+            datum.DatumLabel = "A";
+            var cylinder = (GeometryConstruction)AddConstruction(new CylinderBehavior(),
+                FitTestData.AroundAxis(_frame * new NTransform(new NVector3(30, 0, 0)), 3, 36, [0, 5, 10], 7).Select(f => f.pt));
+            Assert.True(cylinder.GetActualPhysicalToy().Valid);
+
+            // As AddGDTCheckCommand does: the feature's checks bucket, made when missing, takes the new check.
+            var bucket = cylinder.GetPrescribedChild(PrescribedChild.checks) ?? cylinder.MakePrescribedChild(PrescribedChild.checks);
+            var check = new GDTCheckParallelismToy();
+            _bld.AddToy(bucket, check.DescriptiveName, check);
+            // As AddSingleGDTDatumCommand does for the primary datum the script names: the datum copied into the bucket.
+            var datumBucket = check.GetPrescribedChildOrAdd(PrescribedChild.PrimaryDatumVar);
+            Copy(new[] { datum.GetFirstHolderOfMe() }, datumBucket.GetToy());
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Contains(check, cylinder.GetGDTBucket().GetDirectChildToys());
+            Assert.Same(datumBucket.GetToy(), check.GetDatumBucketPrimary());
+            Assert.Same(datum, check.GetPrimaryAndSecondaryDatums(GDTDatumOrder.PrimarySecondaryTertiary).PrimaryDatum);
+            Assert.Equal(Strings.Primary_Datums, datumBucket.GetToy().Name);
+            // Its outputs are the other checks in the feature's GD&T bucket.
+            Assert.Contains(cylinder.GetGDTBucket().GetDirectChildToys().OfType<GDTCheckCylindricityToy>().Single(), check.GetOutputs());
+            // The check was evaluated: the GD&T analysis stand-in answers unknown, which the check reports as a fail.
+            Assert.IsType<GDTEvalUnknown>(check.LastEvalResults);
+            Assert.Equal(Strings.Fail, check.InvalidComputationReason);
+        }
+
+        [Fact]
+        public void LineIsCreatedAndItsFitStopsAtTheLicenceCheck()
+        {
+            var line = AddConstruction(new LineBehavior(), Enumerable.Range(0, 10).Select(i => _frame * new NVector3(i * 5.0, 0.001 * (i % 2), 0)));
+
+            Assert.Equal(Strings.GeometryFitFailed, line.InvalidComputationReason);
+            Assert.NotNull(((GeometryConstruction)line).GetGDTBucket());
+        }
+
+        [Fact]
+        public void PatternPerimeterCaliperAndCircularPatternDimensionAreCreated()
+        {
+            var points = AddPoints("Holes", Enumerable.Range(0, 4).Select(i => _frame * new NVector3(20 * Math.Cos(i * Math.PI / 2), 20 * Math.Sin(i * Math.PI / 2), 0)));
+
+            var pattern = _bld.AddPatternToy(_bld.DataNode, "Pattern1").Item2;
+            Copy(points, pattern.GetFeaturesBucket());
+            var perimeter = (PerimeterFeature)_bld.AddPerimeterFeature(_bld.DataNode, "Perimeter1").GetToy();
+            Copy(points, perimeter.GetInputsBucket());
+            var caliper = (CaliperFeatureToy)_bld.AddCaliperToy(_bld.DataNode, "Caliper1").GetToy();
+            var pads = new[] { caliper.GetFirstPadCriticalPoint(), caliper.GetSecondPadCriticalPoint() };
+            var dimension = (CircularPatternDimensionToy)_bld.AddCircularPatternDimension(_bld.DataNode, "Pattern Dimension1").GetToy();
+            Copy(points, dimension.GetFeaturesBucket());
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(Strings.Features, pattern.GetFeaturesBucket().Name);
+            Assert.Equal(Strings.Input, perimeter.GetInputsBucket().Name);
+            Assert.Equal(new[] { Strings.First_Pad, Strings.Second_Pad }, new[] { caliper.GetFirstPadBucket().Name, caliper.GetSecondPadBucket().Name });
+            Assert.NotNull(caliper.GetFirstPadDirectionBucket());
+            Assert.Equal(new[] { Strings.First_Pad_Critical_Point, Strings.Second_Pad_Critical_Point }, pads.Select(p => p.Name));
+            Assert.Equal(4, dimension.GetFeaturesBucket().GetDirectChildToys().Count());
+            Assert.Equal(Strings.Origin, dimension.GetOriginBucket().Name);
+        }
+
+        [Fact]
+        public void MeasurementOfAPointFeatureGoesIntoANewTarget()
+        {
+            var inst = (Instrument)_bld.AddInstrument(_bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var point = AddConstruction(new PointBehavior());
+
+            var cubby = _bld.AddMeasurement(point.GetInputBucket(), "P1", new ObservationXyz { Measurement = new NVector3(1, 2, 3) }, inst);
+            _bld.ComputeEngine.DemandSweep();
+
+            var target = Assert.IsType<TargetToy>(cubby.GetToy());
+            Assert.Single(target.GetObservations());
+            var measured = inst.InstTrans * new NVector3(1, 2, 3);
+            Assert.True(target.Point.Distance(measured) < 1e-9);
+            Assert.True(((PointToy)point.GetActual()).Point.Distance(measured) < 1e-9);
+        }
+
+        [Fact]
+        public void ScanCloudIsCreatedWithItsInputAndClippingPlaneBuckets()
+        {
+            // As CreateCloudCommand does: the cloud with inputs, and a clipping plane in its clipping bucket.
+            var cloud = (CloudWithInputs)_bld.AddCloudWithInputs(_bld.DataNode, "Cloud1", 0, true).GetToy();
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(Strings.Input, cloud.GetInputBucket().Name);
+            Assert.Equal(Strings.Clipping, cloud.GetClippingPlaneBucket().Name);
+            Assert.Single(cloud.GetClippingPlaneBucket().GetDirectChildToys().OfType<GeometryConstruction>());
+        }
+
+        [Fact]
+        public void CrossSectionIsCreatedWithItsCutPlanes()
+        {
+            var analysis = (CrossSectionAnalysis)_bld.AddCrossSectionAnalysis(_bld.DataNode, "Cross Section").GetToy();
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(Strings.Cut_Planes, analysis.GetSectionPlaneInputBucket().Name);
+            Assert.Empty(analysis.GetSectionCutsOrdered());
+        }
+
+        [Fact]
+        public void PointProjectorProjectsItsPointsToThePlaneTarget()
+        {
+            var projector = AddConstruction(new PointProjectorBehavior());
+            var plane = new PlaneToy { BoundedPlaneGeom = new BoundedPlane(new Plane(_frame)), Valid = true };
+            var planeCubby = _bld.AddToy(_bld.DataNode, "Plane1", plane);
+            var points = AddPoints("Points", new[] { _frame * new NVector3(1, 2, 3), _frame * new NVector3(-4, 5, -6) });
+
+            // As the point and target steps do: selections copied into the projector's buckets.
+            Copy(points, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.points_to_project));
+            Copy(new[] { planeCubby }, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.targets_to_project_to));
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Null(projector.InvalidComputationReason);
+            var projected = projector.GetActual().GetDirectChildToys().OfType<PointToy>().Select(p => p.Point).ToList();
+            Assert.Equal(2, projected.Count);
+            Assert.True(projected[0].Distance(_frame * new NVector3(1, 2, 0)) < 1e-9);
+            Assert.True(projected[1].Distance(_frame * new NVector3(-4, 5, 0)) < 1e-9);
+        }
+
+        [Fact]
+        public void FrameFromThreePoints()
+        {
+            var frame = (Construction)_bld.AddConstruction(_bld.DataNode, "Frame1", new FrameWizardBehavior()).GetToy();
+            var points = AddPoints("Points", new[] { _frame * new NVector3(), _frame * new NVector3(0, 0, 10), _frame * new NVector3(10, 0, 0) });
+
+            // As the wizard's steps do: the primary, secondary and origin selections copied into the buckets the UI reads.
+            var inputs = frame.GetInputBucket();
+            Copy(new[] { points[1] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOrientationSourceBucket));
+            Copy(new[] { points[2] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameRotationSourceBucket));
+            Copy(new[] { points[0] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOriginSourceBucket));
+            _bld.ComputeEngine.DemandSweep();
+
+            Assert.Null(frame.InvalidComputationReason);
+            var actual = (FrameToy)frame.GetActual();
+            Assert.True(actual.Valid);
+            Assert.True(actual.Transform.IsEqualWithinTolerance(_frame));
+        }
+    }
+}
