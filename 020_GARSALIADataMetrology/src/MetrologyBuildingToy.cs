@@ -374,7 +374,6 @@ public abstract class MetrologyBuildingToy : Toy
             PrescribedChild.GuidePoints => Strings.Guide_Points,
             PrescribedChild.Hidden => Strings.Hidden,
             PrescribedChild.Input => Strings.Input,
-            PrescribedChild.Inputs => Strings.Input,
             PrescribedChild.InputBucket_AutoMeasurePoints => Strings.Automeasure,
             PrescribedChild.InputBucket_InclusionPoints => Strings.Perimeters,
             PrescribedChild.InputBucket_Instrument => Strings.Instrument,
