@@ -31,6 +31,7 @@ namespace GARSALIA.Importers.Ply.BinaryParsing
             switch (type)
             {
                 case "float32":
+                case "float":
                     var parseFloatAction = ParseDoubleAction.Create(name);
                     return littleEndian
                         ? ParseFloat32.CreateForLittleEndian(parseFloatAction)
