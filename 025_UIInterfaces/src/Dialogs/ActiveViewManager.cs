@@ -21,10 +21,11 @@ public enum SaveState
     NoErrors,
     AccessException,
     ErrorWritingFile,
-    AccessDenied,
-    SerializationFailure,
-    WarningReadOnly,
-    ReadOnlyOrLocked = WarningReadOnly,
+    // The save's (FacadeManager, SaveProjectFileCommand) and its callers' names for the values above.
+    AccessDenied = AccessException,
+    SerializationFailure = ErrorWritingFile,
+    WarningReadOnly = AccessException,
+    ReadOnlyOrLocked = AccessException,
     Failure = ErrorWritingFile,
     Ok = NoErrors,
     Success = NoErrors

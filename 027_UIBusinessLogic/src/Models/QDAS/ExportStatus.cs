@@ -10,5 +10,5 @@ public enum ExportStatus
     FileAlreadyExists,
     NoCharacteristicsToExport,
     ExceptionThrown,
-    Success
+    Success = NoError
 }
