@@ -40,9 +40,9 @@ namespace BrasaVel.Actions.FileOperations
             // The parsed value in file is not used; the command below is given FilePath as typed.
             InputValidator.Parse(() => FilePath, out file);
 
-            // The false flag and SaveBehaviorOption.NoChange are the same as in IN_SaveFile, so
+            // The false flag and SaveBehaviorOption.Overwrite are the same as in IN_SaveFile, so
             // the two commands differ only in the path they pass.
-            return new SaveProjectFileCommand(CurrentFacade, FilePath, false, SaveBehaviorOption.NoChange);
+            return new SaveProjectFileCommand(CurrentFacade, FilePath, false, SaveBehaviorOption.Overwrite);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace BrasaVel.Actions.FileOperations
         /// </summary>
         protected override SaveProjectFileCommand OnGetCommandFromThis()
         {
-            return new SaveProjectFileCommand(CurrentFacade, CurrentFacade.FilePath, false, SaveBehaviorOption.NoChange);
+            return new SaveProjectFileCommand(CurrentFacade, CurrentFacade.FilePath, false, SaveBehaviorOption.Overwrite);
         }
     }
 }

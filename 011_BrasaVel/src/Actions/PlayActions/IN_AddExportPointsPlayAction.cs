@@ -43,7 +43,7 @@ namespace BrasaVel.Actions.PlayActions
         {
             get;
             set;
-        } = Enum.GetName(typeof(SaveBehaviorOption), SaveBehaviorOption.OverwriteWithoutPrompt);
+        } = Enum.GetName(typeof(SaveBehaviorOption), SaveBehaviorOption.Overwrite);
         /// <summary>
         /// Gets or sets the file path to export to.
         /// </summary>

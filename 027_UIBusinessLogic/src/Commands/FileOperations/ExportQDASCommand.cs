@@ -40,8 +40,8 @@ namespace UI.BusinessLogic.Commands.FileOperations
 		public override void Do(CancellationToken cancelToken = default)
 		{
 			var outputPath = _exportSettings.OutputFilePath;
-			// Any option other than Save alters the file name before export.
-			if (_exportSettings.Option != SaveBehaviorOption.Save)
+			// Any option other than Overwrite alters the file name before export.
+			if (_exportSettings.Option != SaveBehaviorOption.Overwrite)
 			{
 				outputPath = PlayToyExtensions.AugmentFileNameForSaveBehavior(_exportSettings.Option, outputPath);
 			}

@@ -28,9 +28,5 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// Adds an increasing number to the file name instead of replacing an existing file.
         /// </summary>
         IncrementFilename,
-        NoChange,
-        None,
-        OverwriteWithoutPrompt,
-        Save
     }
 }

@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 			}
 
 			// finally, modify the file name to reflect the save behavior
-			if(ExportSettings.Option != SaveBehaviorOption.None)
+			if(ExportSettings.Option != SaveBehaviorOption.Overwrite)
 				ExportSettings.OutputFilePath = ExportSettings.Option.AugmentFileNameForSaveBehavior( ExportSettings.OutputFilePath );
 
 			// The path passed here already carries any save-behavior augmentation applied just

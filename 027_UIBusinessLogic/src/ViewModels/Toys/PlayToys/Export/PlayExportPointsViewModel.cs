@@ -223,7 +223,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 			var info = ExportedPointsInfo.GetPointsAndDirectionsForExport( allToys );
 
 			// finally, modify the file name to reflect the save behavior
-			if( ExportSettings.Option != SaveBehaviorOption.None)
+			if( ExportSettings.Option != SaveBehaviorOption.Overwrite)
 				ExportSettings.OutputFilePath = ExportSettings.Option.AugmentFileNameForSaveBehavior( ExportSettings.OutputFilePath );
 
 			// The export command receives both the toy list and the gathered point info.
