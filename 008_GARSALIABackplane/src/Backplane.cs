@@ -591,7 +591,7 @@ namespace GARSALIA.Backplane
                         filePath,
                         new Import.FileParseDetails
                         {
-                            ImportType = Import.ImportType.ValueList,
+                            ImportType = Import.ImportType.CloudPoints,
                             FileUnits = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters },
                             DelimeterType = Import.DelimeterType.Space,
                             FieldsToImport = new List<Import.ImportField> { Import.ImportField.PosX, Import.ImportField.PosY, Import.ImportField.PosZ, Import.ImportField.NormalI, Import.ImportField.NormalJ, Import.ImportField.NormalK }
@@ -762,7 +762,7 @@ namespace GARSALIA.Backplane
                         filepath,
                         new Import.FileParseDetails
                         {
-                            ImportType = Import.ImportType.ValueList,
+                            ImportType = Import.ImportType.CloudPoints,
                             FileUnits = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters },
                             DelimeterType = Import.DelimeterType.Comma,
                             FieldsToImport = new List<Import.ImportField> { Import.ImportField.PosX, Import.ImportField.PosY, Import.ImportField.PosZ }

@@ -23,6 +23,7 @@ using UI.Interfaces.Dialogs;
 using UI.Interfaces.UI;
 using UI.Localization;
 using UI.Settings;
+using UI.Settings.SettingsModels;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology.Import;
 using UnitType = GARSALIA.Core.UnitOfLength.UnitType;
@@ -87,7 +88,10 @@ namespace UI.Navigation.ViewModels
 			{
 				if (_importTypes == null)
 				{
-					var types = Enum.GetValues(typeof(ImportType)).OfType<ImportType>().ToList();
+					// Only the types with import defaults, which are the ones the settings seed and
+					// the importer reads.
+					var importDefaults = new ImportDefaults();
+					var types = Enum.GetValues(typeof(ImportType)).OfType<ImportType>().Where(t => importDefaults.GetDefaultFormats(t) != null).ToList();
 					_importTypes = new SelectableValue<ImportType>(false, () => types, () => CurrentFileParseDetails.ImportType, () => Strings.Import_As);
 					// Changing the type stores it in the profile and picks that profile's first
 					// format. FirstOrDefault gives null when the list is empty, and PreviewResults

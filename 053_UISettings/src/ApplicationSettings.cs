@@ -689,8 +689,8 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
         OffsetPointCreationMode = "Points";
         OffsetPointDirectionMode = "FromSelection";
 
-        // Windows versions with a major version below 10 get Txt. All others get Html.
-        ReportFormat = Environment.OSVersion.Version.Major < 10 ? ReportFormats.Txt : ReportFormats.Html; // txt for win8
+        // PDF, which the paginated report generator writes.
+        ReportFormat = ReportFormats.PDF;
         ProjectionMode = ProjectionMode.Orthographic;
 
         // LengthUnits must be set before ApplyUnitBasedDefaults, which chooses the inch or mm base

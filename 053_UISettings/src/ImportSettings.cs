@@ -28,7 +28,7 @@ namespace UI.Settings
         private UnitsProfile _fileUnits;
         private DecimalMark _decimalMark;
         private ThousandsSeparator _thousandsSeparator;
-        private ImportType _selectedImportType = ImportType.PointsCSV;
+        private ImportType _selectedImportType = ImportType.Points;
         private bool _importAsMeasurements;
         private bool _reverseDirections;
 
@@ -39,7 +39,7 @@ namespace UI.Settings
 
         public ImportSettings()
         {
-            ImportType = ImportType.PointsCSV;
+            ImportType = ImportType.Points;
             LinesToSkip = 0;
             CommentCharacters = @"#/\$'<>?*[]&";
             DelimeterType = DelimeterType.Tab;
@@ -105,11 +105,11 @@ namespace UI.Settings
                 _allImportFormats = (Dictionary<ImportType, List<List<ImportField>>>)s.ReadDictionaryValueNestedListOfValue<ImportType, ImportField>();
                 // Custom formats must be taken before the entry is overwritten; this throws if the
                 // stored dictionary has no points CSV key.
-                var customFormats = GetCustomFormats(ImportType.PointsCSV);
-                _allImportFormats[ImportType.PointsCSV] = ImportDefaults.GetDefaultFormats(ImportType.PointsCSV);
+                var customFormats = GetCustomFormats(ImportType.Points);
+                _allImportFormats[ImportType.Points] = ImportDefaults.GetDefaultFormats(ImportType.Points);
                 if (customFormats.Any())
                 {
-                    _allImportFormats[ImportType.PointsCSV].AddRange(customFormats);
+                    _allImportFormats[ImportType.Points].AddRange(customFormats);
                 }
                 _allImportFields = s.ReadDictionaryValueListOfValue<ImportType, ImportField>();
                 _selectedImportType = s.Read<ImportType>();
@@ -273,12 +273,7 @@ namespace UI.Settings
             }
         }
 
-        /// <summary>
-        /// Dollar-separated points share the points CSV field set.
-        /// </summary>
-        public List<ImportField> ImportFields => _selectedImportType is ImportType.PointsCSV or ImportType.PointsDollarSeparated
-            ? _allImportFields[ImportType.PointsCSV]
-            : _allImportFields[_selectedImportType];
+        public List<ImportField> ImportFields => _allImportFields[_selectedImportType];
 
         public ImportType SelectedImportType
         {
@@ -392,39 +387,21 @@ namespace UI.Settings
 
         /// <summary>
         /// Fields are overwritten with defaults every call; formats are only seeded for types that
-        /// have none, so custom formats survive.
+        /// have none, so custom formats survive. Every import type that has defaults is seeded, and
+        /// these are the types the import dialog offers.
         /// </summary>
         public void SetupDefaultFormatsAndFields()
         {
-            _allImportFields[ImportType.PointsCSV] = ImportDefaults.GetDefaultFields(ImportType.PointsCSV);
-            // Dollar-separated points take the points CSV default fields.
-            _allImportFields[ImportType.PointsDollarSeparated] = ImportDefaults.GetDefaultFields(ImportType.PointsCSV);
-            _allImportFields[ImportType.CuttingPlanePoints] = ImportDefaults.GetDefaultFields(ImportType.CuttingPlanePoints);
-            _allImportFields[ImportType.SRDPointOptions] = ImportDefaults.GetDefaultFields(ImportType.SRDPointOptions);
-            _allImportFields[ImportType.GeomagicControlPoints] = ImportDefaults.GetDefaultFields(ImportType.GeomagicControlPoints);
-            _allImportFields[ImportType.GeomagicControlMeshV1] = ImportDefaults.GetDefaultFields(ImportType.GeomagicControlMeshV1);
-            _allImportFields[ImportType.DmisProbePath] = ImportDefaults.GetDefaultFields(ImportType.DmisProbePath);
-            _allImportFields[ImportType.RevolveVectorLines] = ImportDefaults.GetDefaultFields(ImportType.RevolveVectorLines);
-            _allImportFields[ImportType.CuttingPlaneVectorLines] = ImportDefaults.GetDefaultFields(ImportType.CuttingPlaneVectorLines);
-            _allImportFields[ImportType.DCCForgeMeasure] = ImportDefaults.GetDefaultFields(ImportType.DCCForgeMeasure);
-            _allImportFields[ImportType.Excel] = ImportDefaults.GetDefaultFields(ImportType.Excel);
-            _allImportFields[ImportType.CreaformGeomagicCus] = ImportDefaults.GetDefaultFields(ImportType.CreaformGeomagicCus);
-            _allImportFields[ImportType.WaveFrontObj] = ImportDefaults.GetDefaultFields(ImportType.WaveFrontObj);
-            _allImportFields[ImportType.WaveFrontObjNGON] = ImportDefaults.GetDefaultFields(ImportType.WaveFrontObjNGON);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.PointsCSV), ImportType.PointsCSV);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.PointsDollarSeparated), ImportType.PointsDollarSeparated);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.CuttingPlanePoints), ImportType.CuttingPlanePoints);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.SRDPointOptions), ImportType.SRDPointOptions);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.GeomagicControlPoints), ImportType.GeomagicControlPoints);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.GeomagicControlMeshV1), ImportType.GeomagicControlMeshV1);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.DmisProbePath), ImportType.DmisProbePath);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.RevolveVectorLines), ImportType.RevolveVectorLines);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.CuttingPlaneVectorLines), ImportType.CuttingPlaneVectorLines);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.DCCForgeMeasure), ImportType.DCCForgeMeasure);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.Excel), ImportType.Excel);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.CreaformGeomagicCus), ImportType.CreaformGeomagicCus);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.WaveFrontObj), ImportType.WaveFrontObj);
-            AddIfNeeded(ImportDefaults.GetDefaultFormats(ImportType.WaveFrontObjNGON), ImportType.WaveFrontObjNGON);
+            foreach (var importType in Enum.GetValues(typeof(ImportType)).OfType<ImportType>())
+            {
+                var defaultFormats = ImportDefaults.GetDefaultFormats(importType);
+                if (defaultFormats == null)
+                {
+                    continue;
+                }
+                _allImportFields[importType] = ImportDefaults.GetDefaultFields(importType);
+                AddIfNeeded(defaultFormats, importType);
+            }
         }
 
         public void ClearImportFormats()

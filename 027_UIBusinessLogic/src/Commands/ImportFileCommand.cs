@@ -81,7 +81,7 @@ namespace UI.BusinessLogic.Commands
 		public override void Do(CancellationToken cancelToken = new CancellationToken())
 		{
 
-			if (ParseDetails.ImportType == ImportType.Cloud && ProviderStubHub.Entitlement.IsBlockingCloudOperations)
+			if (ParseDetails.ImportType == ImportType.CloudPoints && ProviderStubHub.Entitlement.IsBlockingCloudOperations)
 			{
 				throw new CommandFailureException(BuildingStrings.License_does_not_include_cloud_operations);
 			}

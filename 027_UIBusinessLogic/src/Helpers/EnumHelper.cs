@@ -1178,35 +1178,35 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (importType)
             {
-                case ImportType.Point:
+                case ImportType.Points:
                     return Strings.Points;
 
-                case ImportType.Cloud:
+                case ImportType.CloudPoints:
                     return Strings.Cloud_Points;
 
-                case ImportType.Point_Feature:
+                case ImportType.PointFeatures:
                     return Strings.Point_Features;
-                case ImportType.Circle:
+                case ImportType.Circles:
                     return PropertyStrings.Circles;
-                case ImportType.Ellipse:
+                case ImportType.Ellipses:
                     return Strings.Ellipses;
-                case ImportType.Plane:
+                case ImportType.Planes:
                     return PropertyStrings.Planes;
-                case ImportType.Cone:
+                case ImportType.Cones:
                     return PropertyStrings.Cones;
-                case ImportType.Line:
+                case ImportType.Lines:
                     return BuildingStrings.Line;
-                case ImportType.Slot:
+                case ImportType.Slots:
                     return Strings.Slot;
-                case ImportType.Cylinder:
+                case ImportType.Cylinders:
                     return PropertyStrings.Cylinders;
-                case ImportType.Sphere:
+                case ImportType.Spheres:
                     return PropertyStrings.Sphere;
-                case ImportType.Torus:
+                case ImportType.Torii:
                     return PropertyStrings.Torus;
-                case ImportType.Paraboloid:
+                case ImportType.Paraboloids:
                     return PropertyStrings.Paraboloid;
-                case ImportType.FrameFeature:
+                case ImportType.Frames:
                     return Strings.Frames;
             }
 

@@ -384,41 +384,41 @@ public class ImportDefaults
         return importType switch
         {
             ImportType.Points or
-            ImportType.Measurements => DefaultPointFormats,
-            ImportType.CloudOfPoints => DefaultCloudPointFormats,
+            ImportType.PointFeatures => DefaultPointFormats,
+            ImportType.CloudPoints => DefaultCloudPointFormats,
             ImportType.Circles => DefaultCircleFormats,
             ImportType.Planes => DefaultPlaneFormats,
             ImportType.Lines => DefaultLinesFormats,
             ImportType.Cylinders => DefaultCylindersFormats,
-            ImportType.SlotsOrPins => DefaultSlotFormats,
+            ImportType.Slots => DefaultSlotFormats,
             ImportType.Cones => DefaultConesFormats,
             ImportType.Spheres => DefaultSpheresFormats,
             ImportType.Ellipses => DefaultEllipsesFormats,
-            ImportType.Torus => DefaultTorusFormats,
+            ImportType.Torii => DefaultTorusFormats,
             ImportType.Paraboloids => DefaultParaboloidFormats,
             ImportType.Frames => DefaultFrameFormats,
             _ => null,
         };
     }
     /// <summary>
-    /// Returns null for any import type not listed; Points and Measurements share one column set.
+    /// Returns null for any import type not listed; Points and PointFeatures share one column set.
     /// </summary>
     public List<ImportField> GetDefaultFields(ImportType importType)
     {
         return importType switch
         {
             ImportType.Points or
-            ImportType.Measurements => DefaultPointFields,
-            ImportType.CloudOfPoints => DefaultCloudPointFields,
+            ImportType.PointFeatures => DefaultPointFields,
+            ImportType.CloudPoints => DefaultCloudPointFields,
             ImportType.Circles => DefaultCircleFields,
             ImportType.Planes => DefaultPlaneFields,
             ImportType.Lines => DefaultLineFields,
             ImportType.Cylinders => DefaultCylinderFields,
-            ImportType.SlotsOrPins => DefaultSlotFields,
+            ImportType.Slots => DefaultSlotFields,
             ImportType.Cones => DefaultConesFields,
             ImportType.Spheres => DefaultSpheresFields,
             ImportType.Ellipses => DefaultEllipsesFields,
-            ImportType.Torus => DefaultTorusFields,
+            ImportType.Torii => DefaultTorusFields,
             ImportType.Paraboloids => DefaultParaboloidFields,
             ImportType.Frames => DefaultFrameFields,
             _ => null,
