@@ -13,8 +13,8 @@ public enum ReportFormats
     PDF,
     [FileExtension("xlsx")]
     Excel,
-    Html,
-    Txt,
-    XLSX,
+    /// <summary>
+    /// No generator writes Word; it has no file extension and is not offered.
+    /// </summary>
     MicrosoftWord_2007
 }

@@ -25,12 +25,15 @@ namespace UI.Reporting.Wpf.Reports
             {
                 return;
             }
-            // The ID setting is passed to AddCriteriaToTable, but the column format stays
-            // SPCComposite either way.
+            // The headings match the cells AddCriteriaToTable writes, with the characteristic ID
+            // column when the ID setting is on.
             bool includeCharacteristicIds = criteria.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
+            var columnFormat = includeCharacteristicIds
+                ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
+                : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
 
             // Title
-            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.SPCComposite, ToyVmToReport.IconResource, null, null);
+            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), columnFormat, ToyVmToReport.IconResource, null, null);
 
             AddCriteriaToTable(criteria, includeCharacteristicIds);
 

@@ -7,8 +7,10 @@ using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using UI.BusinessLogic.ViewModels.Toys.PlayToys;
+using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
 using UI.Interfaces.Data;
 using UI.Interfaces.Settings;
@@ -95,7 +97,11 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public override string IconResource => "ReportToyIcon";
 
         // ========== Private Properties ==========
-        private static List<ReportFormats> ReportFormats { get; } = Enum.GetValues(typeof(ReportFormats)).Cast<ReportFormats>().ToList();
+        /// <summary>
+        /// Only the formats a generator writes, which are those with a file extension.
+        /// </summary>
+        private static List<ReportFormats> ReportFormats { get; } = Enum.GetValues(typeof(ReportFormats)).Cast<ReportFormats>()
+            .Where(f => EnumHelper.GetAttribute<FileExtensionAttribute, ReportFormats>(f) != null).ToList();
 
         // ========== Members ==========
         private SelectableValue<ReportFormats> _reportFormatValue;
@@ -128,7 +134,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 {
                     DataSource = () => ExcelSingleSheet,
                     CommandWhenChanged = (bool newValue) => new SetPropertyOrFieldCommand(Facade, this, nameof(ExcelSingleSheet), newValue, Toy),
-                    VisibilityCheck = () => ReportFormat == UI.Interfaces.Settings.ReportFormats.XLSX
+                    VisibilityCheck = () => ReportFormat == UI.Interfaces.Settings.ReportFormats.Excel
                 };
             }
         }
@@ -147,7 +153,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 {
                     DataSource = () => ConsolidateTables,
                     CommandWhenChanged = (bool newValue) => new SetPropertyOrFieldCommand(Facade, this, nameof(ConsolidateTables), newValue, Toy),
-                    VisibilityCheck = () => ReportFormat != UI.Interfaces.Settings.ReportFormats.XLSX
+                    VisibilityCheck = () => ReportFormat != UI.Interfaces.Settings.ReportFormats.Excel
                 };
             }
         }
