@@ -18,10 +18,10 @@ namespace BrasaVel.Actions.SPC
         }
 
         /// <summary>
-        /// Both inputs are mapped to the "SampleName" argument. The serial number is at position 1
-        /// and defaults to empty.
+        /// Mapped to the command's "SampleSerial" argument. The serial number is at position 1 and
+        /// defaults to empty.
         /// </summary>
-        [Input("Sample name", 1, true, "", "SampleName")]
+        [Input("Sample name", 1, true, "", "SampleSerial")]
         public string SampleSerialNumber { get; set; } = string.Empty;
 
         [Input("Sample name", 0, true, "", "SampleName")]
