@@ -213,6 +213,8 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
         await developerOptions.Show();
     }
 
+    public ICommand OnDeveloperOptions => new DelegateCommand(OnShowDeveloperOptions);
+
     #endregion
 
     #region FileSaveAction
