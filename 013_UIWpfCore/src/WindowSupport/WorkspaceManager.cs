@@ -55,7 +55,7 @@ namespace UI.WpfCore.WindowSupport
             Panes.Add(new PaneInfo(PaneType.InstrumentList, null, null));
             Panes.Add(new PaneInfo(PaneType.Tree, null, null));
             Panes.Add(new PaneInfo(PaneType.PlayList, null, null));
-            Panes.Add(new PaneInfo(PaneType.MainGraphics, null, null));
+            Panes.Add(new PaneInfo(PaneType.Graphics, null, null));
             Panes.Add(new PaneInfo(PaneType.CriteriaPanel, null, null));
             Panes.Add(new PaneInfo(PaneType.PropertyMap, null, null));
             Panes.Add(new PaneInfo(PaneType.RunScriptWindow, null, null));
@@ -226,7 +226,7 @@ namespace UI.WpfCore.WindowSupport
                 return position == DockPosition.Top || position == DockPosition.Bottom;
             }
             // Nothing may be tabbed in with the main graphics pane, so it always stays visible.
-            if (targetType == PaneType.MainGraphics && position == DockPosition.Center)
+            if (targetType == PaneType.Graphics && position == DockPosition.Center)
                 return false;
             // Any pane other than Tools and InstrumentList may dock anywhere else. Those two may
             // only sit to the side of other panes, never tabbed with them or above or below them.
@@ -359,7 +359,7 @@ namespace UI.WpfCore.WindowSupport
                 case PaneType.PlayList:
                     tMake = typeof(PlayListViewModel);
                     break;
-                case PaneType.MainGraphics:
+                case PaneType.Graphics:
                     tMake = typeof(MainGraphicsViewModel);
                     break;
                 case PaneType.CriteriaPanel:
@@ -643,7 +643,7 @@ namespace UI.WpfCore.WindowSupport
                 case PaneType.PlayList:
                     _facade.PlayListViewModel = (IPlayListViewModel)vm;
                     break;
-                case PaneType.MainGraphics:
+                case PaneType.Graphics:
                     _facade.MainGraphicsViewModel = (IMainGraphicsViewModel)vm;
                     break;
                 case PaneType.InstrumentList:

@@ -19,7 +19,6 @@ public enum VisibilityState
     HiddenByCamera,
     HiddenForChildOverride,
     HiddenWithParent,
-    Hide,
     InheritsHide,
     Minimized,
     MonogrammeOnly,
@@ -32,7 +31,6 @@ public enum VisibilityState
     Remove,
     SelectionHighlight,
     ShowFixedSelect,
-    Shown,
     Unhideable,
     VisibilityOverridden,
     Readonly,
@@ -64,5 +62,8 @@ public enum VisibilityState
     VisibleAsInvisible,
     VisibleAsIndependent,
     HiddenExplicit = Hidden,
-    On = Visible
+    On = Visible,
+    // The script's hide (IN_SetVisibility) and the toy view models' shown state, for the values above.
+    Hide = Hidden,
+    Shown = Visible
 }

@@ -80,7 +80,6 @@ public enum PaneType
     Level,
     ScriptRecorder,
     CriteriaWindow,
-    Playlist,
     ScriptOutput,
     ViewModel,
     Doc,
@@ -93,11 +92,9 @@ public enum PaneType
     Property = Properties,
     PropertyPanel = Properties,
     Recorder = ScriptRecorder,
-    TreeView = Tree,
     Instruments = Instrument,
     InstrumentList = Instrument,
     PlayList = Playlist,
-    MainGraphics = Graphics,
     CriteriaPanel = Criteria,
     PropertyMap = Properties,
     RunScriptWindow = ScriptRunning,
@@ -110,5 +107,7 @@ public enum PaneType
     CloudGuidepointDeltas = CloudToCAD,
     RightPanel = Properties,
     LeftPanel = Criteria,
-    InstrumentLevel = Level
+    InstrumentLevel = Level,
+    // The workspace's play list pane, whose layout tag is ActionsPane (TelerikDockingPaneFactory).
+    Playlist = Actions
 }

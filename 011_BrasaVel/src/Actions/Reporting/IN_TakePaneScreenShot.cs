@@ -84,7 +84,7 @@ public class IN_TakePaneScreenShot : ScriptingCommand
     {
         PaneType.Graphics,
         PaneType.ViewModel,
-        PaneType.TreeView,
+        PaneType.Tree,
         PaneType.Doc,
         PaneType.Plot3D,
     };
