@@ -547,6 +547,7 @@ public partial class Alignment
 		case PrescribedChild.Helpers:
 		case PrescribedChild.Instruments:
 		case PrescribedChild.Statistics:
+		case PrescribedChild.OutputToyBucket:
 		{
 			return AddPrescribedChild(new InputBucket(), pc);
 		}
@@ -577,6 +578,8 @@ public partial class Alignment
 		case PrescribedChild.Actual:
 			return Behavior is AlignmentFeaturePoints ? Strings.Features : Strings.Actual;
 		case PrescribedChild.ErrorVectors: return Name + " " + Strings.Alignment_Error_Vectors;
+		case PrescribedChild.InputBucketRole: return Strings.Input;
+		case PrescribedChild.OutputToyBucket: return Name + " " + Strings.Output;
 		}
 
 		return base.GetDefaultNameForPrescribedChild(pc);

@@ -80,12 +80,16 @@ namespace GARSALIA.Data.Metrology
         }
 
         /// <summary>
-        /// The base alignment behavior creates a vector group and statistics container.
+        /// The base alignment behavior creates the nominal and actual input buckets, a vector group
+        /// and statistics container.
         /// Since not every alignment will use these, override this and do not call base
         /// </summary>
         public virtual void MakeInputContainers(Alignment align)
         {
-            // Both containers are fetched or added, so repeated calls do not duplicate them.
+            // The containers are fetched or added, so repeated calls do not duplicate them. The
+            // commands fill the nominal and actual buckets right after the alignment is added.
+            align.GetNominalInputBucket(true);
+            align.GetActualInputBucket(true);
             align.GetPrescribedChildsToyOrAdd(PrescribedChild.Statistics);
             align.GetPrescribedChildsToyOrAdd(PrescribedChild.VectorGroup);
         }

@@ -1,0 +1,110 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Tests.Fitting;
+
+namespace GARSALIA.Tests.Data
+{
+    /// <summary>
+    /// Alignments as the commands add and compute them: their input slots, the RPS and quick alignments
+    /// on the test data builder's cases, the drift-check realignment's inputs.
+    /// </summary>
+    public class AlignmentTests
+    {
+        public AlignmentTests() => FitTestData.InstallBootstrapperProviders();
+
+        [Theory]
+        [InlineData(typeof(AlignmentFeaturePoints), PrescribedChild.Actual)]
+        [InlineData(typeof(AlignmentDatum), PrescribedChild.InputBucketRole)]
+        [InlineData(typeof(AlignmentRelationship), PrescribedChild.BucketOfResidualsWithCubbies)]
+        [InlineData(typeof(AlignmentCloudToCADOrMesh), PrescribedChild.Helpers)]
+        [InlineData(typeof(AlignmentQuickAlign), PrescribedChild.Actual)]
+        public void AddedAlignmentHoldsTheInputBucketItsBehaviorReads(Type behaviorType, PrescribedChild inputs)
+        {
+            // As AddAlignmentCommand does: the behavior makes its input containers when the alignment is added.
+            var bld = new MetrologyBuilding();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var behavior = (AlignmentBehavior)Activator.CreateInstance(behaviorType);
+            var align = (Alignment)bld.AddAlignment(behavior.DescriptiveName + "1", inst, behavior).GetToy();
+
+            Assert.IsType<InputBucket>(align.GetPrescribedChildsToy(inputs));
+            Assert.Contains(inst, align.GetInstruments());
+        }
+
+        [Fact]
+        public void AlignmentsWithTheirOwnInputsAreCreated()
+        {
+            var bld = new MetrologyBuilding();
+
+            // As AddCloudToCloudAlignmentCommand and AddNetworkAlignmentCommand do.
+            var cloudToCloud = (CloudToCloudAlignmentToy)bld.AddToy("Cloud to cloud", new CloudToCloudAlignmentToy(new AlignmentCloudToCloud())).GetToy();
+            var network = (AlignmentNetwork)bld.AddNetworkAlignment("Network", null).GetToy();
+
+            Assert.NotNull(cloudToCloud.GetFixedBucket());
+            Assert.NotNull(cloudToCloud.GetMovingBucket());
+            Assert.NotNull(network.GetPointGroupsBucket());
+            Assert.NotNull(network.GetNominalPointsBucket());
+        }
+
+        [Fact]
+        public void DriftCheckRealignmentInputsReachTheBestFitBuckets()
+        {
+            var bld = new MetrologyBuilding();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var align = (Alignment)bld.AddAlignment("Realign", inst, new AlignmentBestFit()).GetToy();
+
+            // DriftCheckJumpAndAlignCommand.ConfigureAlignment and AddDriftCheckReferenceInputsStep fill these.
+            var measured = align.GetPrescribedChildsToyOrAdd(PrescribedChild.AssociationToInstrumentsCurrentCoordinateSystem);
+            bld.AddMeasurement(measured, "T1", new ObservationXyz { Measurement = new NVector3(1, 2, 3) }, inst);
+            var reference = align.GetPrescribedChildsToyOrAdd(PrescribedChild.AssociationToReferenceCoordinateSystem);
+
+            Assert.Single(align.GetActualInputBucket().GetChildToysOfTypeAndDrillContainers<TargetToy>());
+            Assert.Same(align.GetNominalInputBucket(), reference);
+        }
+
+        public static TheoryData<Func<MetrologyBuilding, Cubby>, string, AlignmentFeaturePoints.ConstraintSituation> RpsCases => new()
+        {
+            // Measured: every feature gets its weight from its degrees of freedom, the fit reaches the solver.
+            { bld => MetrologyBuildingTestDataBuilder.BuildRPSAlignmentTest(bld, includeWeightToys: false), Strings.Failed_to_compute_alignment, AlignmentFeaturePoints.ConstraintSituation.SolverFailed },
+            // Nominals only: nothing is measured yet, so nothing constrains the fit.
+            { MetrologyBuildingTestDataBuilder.BuildRpsAlignmentUnderconstrained, Strings.Insufficient_Data, AlignmentFeaturePoints.ConstraintSituation.Unconstrained },
+        };
+
+        [Theory]
+        [MemberData(nameof(RpsCases))]
+        public void RpsAlignmentOnTheBuildersCaseRunsToTheSolverOrItsConstraintSituation(
+            Func<MetrologyBuilding, Cubby> build, string reason, AlignmentFeaturePoints.ConstraintSituation situation)
+        {
+            var bld = new MetrologyBuilding();
+            var align = (Alignment)build(bld).GetToy();
+            bld.ComputeEngine.DemandSweep();
+
+            var rps = (AlignmentFeaturePoints)align.Behavior;
+            Assert.Equal(reason, align.InvalidComputationReason);
+            Assert.Equal(situation, rps.LastConstraintSituation);
+            // Each feature got a weight toy; the surface point Z1 (nominal normal +Z) holds along Z only.
+            var features = align.GetActualInputBucket().Children;
+            Assert.All(features, c => Assert.NotNull(c.GetSpecificSingleChild<WeightToyVector>()));
+            var z1Weight = features.First().GetSpecificSingleChild<WeightToyVector>().GetWeightValueOrDefault(align);
+            Assert.Equal(new NVector3(0, 0, 1), z1Weight.ComponentWeights);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void QuickAlignmentOnTheBuildersPointPairsReachesTheSolver(bool pointAndNormal)
+        {
+            var bld = new MetrologyBuilding();
+            var align = (Alignment)MetrologyBuildingTestDataBuilder.BuildQuickAlignPointPairTestRealData(bld).GetToy();
+            var quickAlign = (AlignmentQuickAlign)align.Behavior;
+            quickAlign.TypedSettings.AllowPointNormalNominalsInsteadOfProjection = pointAndNormal;
+            bld.ComputeEngine.DemandSweep();
+
+            // With the nominal points and normals the fit is solved and stops at the licence refusal; without
+            // them the measured points need a CAD model to project onto, which this case has not.
+            Assert.Equal(pointAndNormal ? Strings.Failed_to_compute_alignment : Strings.Invalid_nominal_data, align.InvalidComputationReason);
+            Assert.Equal(6, align.GetActualInputBucket().GetDirectChildToysOfType<Construction>().Count);
+            Assert.Null(align.LastFitResults);
+        }
+    }
+}
