@@ -7,4 +7,9 @@ internal class GraphicsCylinderTestDouble : GraphicsSurfaceGeometryTestDouble, I
 {
     public double Length { get; set; }
     public double Radius { get; set; }
+    public GARSALIA.Core.NVector3 EndPointA { get; set; }
+    public GARSALIA.Core.NVector3 EndPointB { get; set; }
+    public double EndRadiusA { get; set; }
+    public double EndRadiusB { get; set; }
+    public int PickingPriority { get; set; }
 }

@@ -98,6 +98,11 @@ internal class GraphicsProviderTestDouble : IGraphicsProvider
     /// Each Add returns a fresh object that the provider does not track, so RemoveAll and Update
     /// have nothing to act on.
     /// </summary>
+    /// <summary>
+    /// The one material this provider shades with; every call hands back the same instance.
+    /// </summary>
+    public Material GetMaterial() { return _material; }
+    private readonly Material _material = new Material();
     public IGraphicsCylinder AddCylinder() { return new GraphicsCylinderTestDouble(); }
     public IGraphicsCircle AddCircle() { return new GraphicsCircleTestDouble(); }
     public IGraphicsEllipse AddEllipse() { return new GraphicsEllipseTestDouble(); }

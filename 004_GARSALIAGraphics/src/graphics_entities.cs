@@ -208,6 +208,23 @@ public interface IGraphicsCylinder : IGraphicsSurfaceGeometry
 {
     double Length { get; set; }
     double Radius { get; set; }
+    /// <summary>
+    /// The two end centres and end radii, for a cylinder placed by its ends rather than by Frame
+    /// and Length (as a perimeter's edges are).
+    /// </summary>
+    NVector3 EndPointA { get; set; }
+    NVector3 EndPointB { get; set; }
+    double EndRadiusA { get; set; }
+    double EndRadiusB { get; set; }
+    /// <summary>
+    /// Whether a pick can land on the cylinder: the entity's HitTestable under the name the
+    /// translators use.
+    /// </summary>
+    bool Pickable { get => HitTestable; set => HitTestable = value; }
+    /// <summary>
+    /// Where several entities lie under one pick, the one with the higher priority wins.
+    /// </summary>
+    int PickingPriority { get; set; }
 }
 
 public interface IGraphicsCone : IGraphicsSurfaceGeometry

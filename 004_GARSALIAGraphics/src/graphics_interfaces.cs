@@ -116,6 +116,10 @@ public interface IGraphicsProvider // travelling up to handle any needed scene a
     object CaptureGraphicsToImage(double scaleFactor = 1.0);    // in GDI/bitmapped mode, this returns a Bitmap object that can be displayed via SetImage() on a picture box or used to GDI draw onto another buffer
     void SetClippingPlanes(IList<Plane> clippingPlanes);
     void RemoveAll();
+    /// <summary>
+    /// The surface material the provider shades solid entities with.
+    /// </summary>
+    Material GetMaterial();
     IGraphicsCylinder AddCylinder();
     IGraphicsCircle AddCircle();
     IGraphicsEllipse AddEllipse();

@@ -13,5 +13,14 @@ namespace UI.Graphics3D
             var l = 0.2126 * Lin(color.R) + 0.7152 * Lin(color.G) + 0.0722 * Lin(color.B);
             return (l + 0.05) / 0.05 > 1.05 / (l + 0.05) ? Color.Black : Color.White;
         }
+
+        extension(Color color)
+        {
+            /// <summary>
+            /// Whether a colour was given: the empty colour stands for none (for example a toy's
+            /// override colour that the user never set).
+            /// </summary>
+            public bool IsValid => !color.IsEmpty;
+        }
     }
 }

@@ -9,8 +9,6 @@ using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.ViewModels.Toys;
 using UI.BusinessLogic;
 using GARSALIA.Fitting;
-using UI.Shared;
-using UI.Data.Display_Settings_Data_Structures;
 using GARSALIA.CAD;
 using static UI.Settings.UiStaticSettings;
 
