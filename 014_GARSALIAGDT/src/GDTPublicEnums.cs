@@ -39,12 +39,12 @@ public enum GDTEvaluationMethods
     UnimeasureOnePlusApprox,
     Unimeasure85,
     Unimeasure97,
-    ASMEY145 = 20,
     Calculated = 21,
     CircumscribedReference = 22,
     ClassicalLeastSquares = 23,
     InscribedReference = 24,
-    TangentPlaneReference = 25
+    TangentPlaneReference = 25,
+    ASMEY145 = ASME_Y14_5
 }
 
 /// <summary>
@@ -61,16 +61,7 @@ public enum GDTMatMod
     MMC,             // Maximum Material Condition; allocates tolerance as the part deviates from maximum material size.
     LMC,             //	Least Material Condition; allocates tolerance to ensure the part stays within its least material dimensions.
     AboutSpecifiedDatumElement, // Not size-dependent, like RFS.
-    Implicit = None,
-    RegardlessOfFeatureSize = RFS,
-    MaximumMatSize = MMC,
-    LeastMatSize = LMC,
-    MaxMatCondition = MMC,
-    LeastMatCondition = LMC,
-    Invalid = 5,
-    LeastMaterialCondition = 6,
-    MaximumMaterialCondition = 7,
-    NONE = None
+    Invalid = 5
 }
 
 /// <summary>
@@ -89,9 +80,9 @@ public enum GDTDatumOrder
 	PrimarySecondaryTertiary = Primary,
 	SecondaryTertiary = Secondary,
 	TertiaryOnly = Tertiary,
-	PrimaryDatum = 4,
-	SecondaryDatum = 5,
-	TertiaryDatum = 6
+	PrimaryDatum = Primary,
+	SecondaryDatum = Secondary,
+	TertiaryDatum = Tertiary
 }
 
 /// <summary>
@@ -116,10 +107,10 @@ public enum GDTZoneType
 	SphericalDiameter = Spherical,
 	TwoParallel = Planar,
 	Bilateral = Planar,
-	DIAMETER = 6,
-	SPHERE = 7,
 	SQUARE = 8,
-	WIDTH = 9
+	DIAMETER = Cylindrical,
+	SPHERE = Spherical,
+	WIDTH = Planar
 }
 
 /// <summary>

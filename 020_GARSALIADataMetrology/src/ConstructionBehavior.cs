@@ -415,7 +415,7 @@ public abstract class ConstructionBehavior : ITolerancedCriteriaSet, IOverrideCr
         // Baking fixes the copy to the method the source last resolved to, so an Auto source does
         // not re-resolve differently; Invalid means it never resolved and the desired method is
         // kept.
-        if (duplicationOptions.BakeConstructionBehaviors && sourceBehavior.LastConstructionMethod != ConstructionMethod.Invalid)
+        if (duplicationOptions.BakeConstructionBehaviors && sourceBehavior.LastConstructionMethod != ConstructionMethod.Unknown)
         {
             DesiredConstructionMethod = sourceBehavior.LastConstructionMethod;
         }

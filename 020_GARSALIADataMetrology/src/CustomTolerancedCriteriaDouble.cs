@@ -48,7 +48,7 @@ namespace GARSALIA.Data.Metrology
         private static void VerifyCustomCriteria(ICriteriaDouble criteriaDouble)
         {
             Criteria type = criteriaDouble.Id.Tag;
-            if (type != GARSALIA.Data.Metrology.Criteria.Angle && type != GARSALIA.Data.Metrology.Criteria.Distance)
+            if (type != GARSALIA.Data.Metrology.Criteria.CustomAngle && type != GARSALIA.Data.Metrology.Criteria.CustomLength)
             {
                 throw new InvalidOperationException();
             }

@@ -408,7 +408,7 @@ namespace GARSALIA.Data.Metrology
             foreach (var datum in datumBuckState.Children)
             {
                 var datumMatMod = datum.GetSpecificSingleChild<GDTMatModToy>();
-                if (datumMatMod != null && datumMatMod.Mod != GDTMatMod.RegardlessOfFeatureSize && datumMatMod.Mod != GDTMatMod.AboutSpecifiedDatumElement)
+                if (datumMatMod != null && datumMatMod.Mod != GDTMatMod.RFS && datumMatMod.Mod != GDTMatMod.AboutSpecifiedDatumElement)
                 {
                     var datumToy = datum.GetToy();
                     if (datumToy is ICanBeDatum)
@@ -443,7 +443,7 @@ namespace GARSALIA.Data.Metrology
             var findSizeChecks = false;
             if (checkToy is GDTCheckBasicTolWithMatModToy checkToyMatMod)
             {
-                if (checkToyMatMod.Mod != GDTMatMod.RegardlessOfFeatureSize && checkToyMatMod.Mod != GDTMatMod.AboutSpecifiedDatumElement)
+                if (checkToyMatMod.Mod != GDTMatMod.RFS && checkToyMatMod.Mod != GDTMatMod.AboutSpecifiedDatumElement)
                 {
                     //I know this check is supposed to be sized
                     findSizeChecks = true;
@@ -451,11 +451,11 @@ namespace GARSALIA.Data.Metrology
             }
             if (checkToy is GDTCheckCompositeTruePositionToy truePosCheck)
             {
-                if (truePosCheck.Mod != GDTMatMod.RegardlessOfFeatureSize && truePosCheck.Mod != GDTMatMod.AboutSpecifiedDatumElement)
+                if (truePosCheck.Mod != GDTMatMod.RFS && truePosCheck.Mod != GDTMatMod.AboutSpecifiedDatumElement)
                 {
                     findSizeChecks = true;
                 }
-                if (truePosCheck.ModLowerTier != GDTMatMod.RegardlessOfFeatureSize && truePosCheck.ModLowerTier != GDTMatMod.AboutSpecifiedDatumElement)
+                if (truePosCheck.ModLowerTier != GDTMatMod.RFS && truePosCheck.ModLowerTier != GDTMatMod.AboutSpecifiedDatumElement)
                 {
                     findSizeChecks = true;
                 }
@@ -847,7 +847,7 @@ namespace GARSALIA.Data.Metrology
                     {
                         Datum = gdtDatum,
                         DatumOrder = datumOrder,
-                        Mod = GDTMatMod.RegardlessOfFeatureSize
+                        Mod = GDTMatMod.RFS
                     };
                     
                     var datumMod = cubby.GetSpecificSingleChild<GDTMatModToy>();

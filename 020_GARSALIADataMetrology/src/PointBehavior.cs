@@ -34,7 +34,7 @@ public class PointBehavior : GeometryBehavior, ISingleInputPlanable
             if (DesiredConstructionMethod == ConstructionMethod.SinglePoint)
                 return true;
             if (DesiredConstructionMethod == ConstructionMethod.Auto
-                && (LastConstructionMethod == ConstructionMethod.Empty
+                && (LastConstructionMethod == ConstructionMethod.Unknown
                     || LastConstructionMethod == ConstructionMethod.SinglePoint))
                 return true;
 

@@ -107,7 +107,7 @@ namespace GARSALIA.Data.Metrology
             switch (method)
             {
                 case ConstructionMethod.Auto:
-                case ConstructionMethod.ExtractFromPoints:
+                case ConstructionMethod.FitToPoints:
                     geometry = (Sphere)DoGeomFit(isNominal,
                                                  info,
                                                  method,

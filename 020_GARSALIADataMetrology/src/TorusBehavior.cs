@@ -64,7 +64,7 @@ namespace GARSALIA.Data.Metrology
             switch (method)
             {
                 case ConstructionMethod.Auto:
-                case ConstructionMethod.ExtractFromPoints:
+                case ConstructionMethod.FitToPoints:
                     geometry = (Torus)DoGeomFit(isNominal,
                                                 info,
                                                 method,

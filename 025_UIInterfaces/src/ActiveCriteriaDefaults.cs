@@ -28,8 +28,8 @@ namespace UI.Interfaces
                 { Criteria.SingleFlatness, true },
                 { Criteria.SinglePerpendicularity, true },
                 { Criteria.SinglePosition, true },
-                { Criteria.Symmetry, true },
-                { Criteria.Parallelism, true },
+                { Criteria.GDTSymmetry, true },
+                { Criteria.GDTParallelism, true },
                 { Criteria.CircularRunoutObservation, true },
                 { Criteria.TotalRunoutObservation, true }
             };

@@ -9,13 +9,6 @@ namespace UI.Interfaces
         Actual,
         Delta,
         LowTol,
-        HighTol,
-        ActualValue,
-        DeviationValue,
-        HighTolerance,
-        Lower,
-        LowTolerance,
-        NominalValue,
-        Upper
+        HighTol
     }
 }

@@ -570,21 +570,21 @@ unsafe partial class GetGDT_PRCWalker : PRCWalker
 
             case A3DEMDGDTModifierType.A3DMD_M:
                 {
-                    return GDTMatMod.MaxMatCondition;
+                    return GDTMatMod.MMC;
                 }
 
             case A3DEMDGDTModifierType.A3DMD_L:
                 {
-                    return GDTMatMod.LeastMatCondition;
+                    return GDTMatMod.LMC;
                 }
 
             case A3DEMDGDTModifierType.A3DMD_F:
                 {
-                    return GDTMatMod.RegardlessOfFeatureSize;
+                    return GDTMatMod.RFS;
                 }
         }
 
-        return GDTMatMod.RegardlessOfFeatureSize; // the default
+        return GDTMatMod.RFS; // the default
     }
 
 

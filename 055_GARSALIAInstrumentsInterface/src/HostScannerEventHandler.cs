@@ -49,7 +49,7 @@ namespace GARSALIA.Instruments.Interface
                 default:
                     throw new System.NotImplementedException("Not implemented for " + featureType.GetType().Name);
             }
-            behavior.DesiredConstructionMethod = createCloudForMeasurementTarget ? Data.Metrology.ConstructionMethod.FitAsFreeForm : Data.Metrology.ConstructionMethod.FitAsPureGeometry;
+            behavior.DesiredConstructionMethod = createCloudForMeasurementTarget ? Data.Metrology.ConstructionMethod.FitToCloud : Data.Metrology.ConstructionMethod.FitToPoints;
             _instInterface.Connector.AddToIncomingQueue(new InstPakSetNewFeatureAsMeasurementTarget() { Behavior = behavior, CreateCloudForMeasurementTarget = createCloudForMeasurementTarget });
         }
 

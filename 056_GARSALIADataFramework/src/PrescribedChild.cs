@@ -149,9 +149,6 @@ namespace GARSALIA.Data.Framework
         CalloutRegionalValueProperties,
         Candidates,
         Cardinal,
-        CardinalPointsEndA,
-        CardinalPointsEndB,
-        CardinalPointsMid,
         CardinalPointsParent,
         CenterDeviation,
         CenterToAxisVector,
@@ -204,9 +201,6 @@ namespace GARSALIA.Data.Framework
         ControlNode,
         ControlScriptEnviroment_EditOrFree,
         CoordinateSystem,
-        CreatedObjectMidPoint,
-        CreatedPrimaryEndPoint,
-        CreatedSecondaryEndPoint,
         Criteria,
         CrossSectionAnalysisVectorGroupSettings,
         CrossSectionCutCloudSlice,
@@ -501,6 +495,13 @@ namespace GARSALIA.Data.Framework
         MeasYZ = DimensionYZ,
         ThreeD = Dimension3D,
         Meas3D = Dimension3D,
+        // A construction's cardinal points: made under the appended names, named under the Created* ones.
+        CardinalPointsEndA = CardinalPointEndA,
+        CreatedPrimaryEndPoint = CardinalPointEndA,
+        CardinalPointsEndB = CardinalPointEndB,
+        CreatedSecondaryEndPoint = CardinalPointEndB,
+        CardinalPointsMid = CardinalPointMiddle,
+        CreatedObjectMidPoint = CardinalPointMiddle,
     }
 
     /// <summary>

@@ -181,12 +181,12 @@ namespace GARSALIA.GDT.PrizMetrik
         {
             switch (mod)
             {
-                case GDTMatMod.Implicit:
-                case GDTMatMod.RegardlessOfFeatureSize:
+                case GDTMatMod.None:
+                case GDTMatMod.RFS:
                     return GdtMCM.RegardlessOfFeatureSize;
-                case GDTMatMod.MaximumMatSize:
+                case GDTMatMod.MMC:
                     return GdtMCM.MaximumMaterialCondition;
-                case GDTMatMod.LeastMatSize:
+                case GDTMatMod.LMC:
                     return GdtMCM.LeastMaterialCondition;
                 default:
                     return GdtMCM.RegardlessOfFeatureSize;

@@ -23,7 +23,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 		private readonly SelectableTargets _fakeSelectableTargets;
 		private AcquisitionProfile		_currentAcquisitionProfile = AcquisitionProfile.SinglePoint;
 		private IProbeEventHandler		_hostProbingEventHandler;
-		private targetType				_currentTargetType = targetType.HalfSphere;
+		private targetType				_currentTargetType = targetType.tt_reflector_default;
 		private string					_ballRadius = "3";
 		private string					_probeName = "3mm Probe Ball";
 		public ProgrammableButtonSet	ProgrammableButtonSet;
@@ -154,10 +154,10 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			{
 				targets =
 				{
-					new SelectableTarget(targetType.RRR, true) { name = "RRR 1.5in Rad", planarOffset = 19.05, radialOffset = 19.05 },
-					new SelectableTarget(targetType.RRR, true) { name = "RRR 0.5in Rad", planarOffset = 6.35, radialOffset = 6.35},
-					new SelectableTarget(targetType.BRR, true) { name = "BRR 1.5in Rad", planarOffset = 19.05, radialOffset = 19.05},
-					new SelectableTarget(targetType.BRR, true) { name = "BRR 0.5in Rad", planarOffset = 6.35, radialOffset = 6.35},
+					new SelectableTarget(targetType.tt_reflector_rrr, true) { name = "RRR 1.5in Rad", planarOffset = 19.05, radialOffset = 19.05 },
+					new SelectableTarget(targetType.tt_reflector_rrr, true) { name = "RRR 0.5in Rad", planarOffset = 6.35, radialOffset = 6.35},
+					new SelectableTarget(targetType.tt_reflector_brr, true) { name = "BRR 1.5in Rad", planarOffset = 19.05, radialOffset = 19.05},
+					new SelectableTarget(targetType.tt_reflector_brr, true) { name = "BRR 0.5in Rad", planarOffset = 6.35, radialOffset = 6.35},
 				}
 			};
 			// The first target starts as the selected one, so GetSelected has a target to return
@@ -284,7 +284,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 				radiusMM				= 0;
 				name					= "Fake Scanner";
 				isTargetSelectable		= true;
-				targAtt					= new TargetAttributes { targType = targetType.ScannerLaser };
+				targAtt					= new TargetAttributes { targType = targetType.tt_linescanner_tscan };
 				return true;
 			}
 			var selectedTarget = _fakeSelectableTargets.GetSelected();
@@ -299,7 +299,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			radiusMM					= selectedTarget.planarOffset;
 			name						= selectedTarget.name;
 			isTargetSelectable			= true;
-			targAtt						= new TargetAttributes { targType = targetType.HalfSphere };
+			targAtt						= new TargetAttributes { targType = targetType.tt_reflector_default };
 			return true;
 		}
 
@@ -315,7 +315,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			}
 			radiusMM					= selectedTarget.planarOffset;
 			name						= selectedTarget.name;
-			targAtt						= new TargetAttributes { targType = targetType.HalfSphere };
+			targAtt						= new TargetAttributes { targType = targetType.tt_reflector_default };
 			return true;
 		}
 
@@ -329,7 +329,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 
 		internal void SwitchToScanningTip()
 		{
-			var targAtt = new TargetAttributes { targType = targetType.ScannerLaser };
+			var targAtt = new TargetAttributes { targType = targetType.tt_linescanner_tscan };
 			OnTipChange(0, "Scanner", false, targAtt);
 		}
 

@@ -36,37 +36,37 @@ namespace UI.WpfCore.InstrumentTemplates
 
             switch (type)
             {
-                case targetType.SMR:
+                case targetType.tt_reflector_default:
                 case targetType.SCR5:
                 case targetType.Generic_SMR:
                     // Radii under 0.249 use the ruby tip icon. The cut sits just under a quarter,
                     // so a radius of exactly 0.25 still gets the plain tip.
                     return Application.Current.FindResource(tipRadius < 0.249 ? "ProbeTipRuby" : "ProbeTip");
 
-                case targetType.IntelliProbe:
+                case targetType.tt_6D_iprobe:
                     return Application.Current.FindResource("IntelliProbeIcon");
 
-                case targetType.VProbe:
+                case targetType.tt_6D_vprobe:
                     return Application.Current.FindResource("VProbeIcon");
 
-                case targetType.T_Probe:
+                case targetType.tt_6D_tprobe:
                     return Application.Current.FindResource("TProbeIcon");
 
-                case targetType.B_Probe:
-                case targetType.T_Scan_B_Probe:
+                case targetType.tt_6D_bprobe:
+                case targetType.tt_6D_bprobe_plus:
                     return Application.Current.FindResource("BProbeIcon");
 
-                case targetType.TMAC:
+                case targetType.tt_6D_tmac_basic:
                 case targetType.WristTActive:
                 case targetType.WristTPassive:
                 case targetType.FusionHeadActive:
                 case targetType.FusionHeadPassive:
                     return Application.Current.FindResource("TMacIcon");
 
-                case targetType.TScanner:
+                case targetType.tt_linescanner_tscan:
                     return Application.Current.FindResource("TScanIcon");
 
-                case targetType.LAS_SCANNER:
+                case targetType.tt_linescanner_LAS:
                     return Application.Current.FindResource("LASScannerIcon");
 
                 case targetType.SensorHead:
@@ -81,63 +81,63 @@ namespace UI.WpfCore.InstrumentTemplates
                 case targetType.LN_A2:
                     return Application.Current.FindResource("RsSquaredScannerIcon");
 
-                case targetType.AP35:
+                case targetType.tt_linescanner_faroarmscanner:
                     return Application.Current.FindResource("VelnonorArmScannerIcon");
 
                 case targetType.ReflectorlessCorner:
-                case targetType.ReflectorlessSurface:
+                case targetType.tt_reflectorless:
                     return Application.Current.FindResource("ReflectorlessTargetIcon");
 
-                case targetType.TapeTarget:
+                case targetType.tt_tape:
                     return Application.Current.FindResource("TapeTargetIcon");
 
                 // Same template as Simulation_SMR and Tooling_Ball further down.
                 case targetType.Generic_SMRS:
                     return Application.Current.FindResource("SMRonly");
 
-                case targetType.BRR:
+                case targetType.tt_reflector_brr:
                     return Application.Current.FindResource("BrrIcon");
 
-                case targetType.Simulation_RedRingRetro:
+                case targetType.tt_reflector_rrr:
                     return Application.Current.FindResource("RedRingRetroIcon");
 
-                case targetType.Simulation_ToolingBall:
+                case targetType.tt_reflector_tbr:
                     return Application.Current.FindResource("ToolingBallRetroIcon");
 
-                case targetType.Simulation_CatEyeRetro:
+                case targetType.tt_reflector_cateye:
                     return Application.Current.FindResource("CatEyeRetroIcon");
 
-                case targetType.Simulation_SuperCatEyeRetro:
+                case targetType.tt_reflector_sce:
                     return Application.Current.FindResource("SuperCatEyeRetroIcon");
 
                 case targetType.Simulation_SMR:
-                case targetType.Tooling_Ball:
+                case targetType.tt_toolingBall:
                     return Application.Current.FindResource("SMRonly");
 
-                case targetType.VelnonorArm_6Point:
+                case targetType.tt_6D_Velnonor6Probe:
                     return Application.Current.FindResource("Velnonor6ProbeIcon");
 
-                case targetType.Kreon_Skyline_Sim:
+                case targetType.tt_lineScanner_Kreon_Skyline:
                     return Application.Current.FindResource("KreonSkylineScannerIcon");
 
-                case targetType.LN_A1_Arm:
+                case targetType.tt_lineScanner_Arm_As1:
                     return Application.Current.FindResource("ArmAs1ScannerIcon");
 
-                case targetType.LN_A1XL_Arm:
+                case targetType.tt_lineScanner_Arm_As1xl:
                     return Application.Current.FindResource("ArmAs1XLScannerIcon");
 
-                case targetType.LN_A1_Freedom:
+                case targetType.tt_lineScanner_As1:
                     return Application.Current.FindResource("As1ScannerIcon");
 
-                case targetType.LN_A1XL_Freedom:
+                case targetType.tt_lineScanner_As1xl:
                     return Application.Current.FindResource("AS1XLScannerIcon");
 
-                case targetType.AP21:
+                case targetType.tt_lineScannerPositioner_AP21:
                     return Application.Current.FindResource("AP21Icon");
 
                 // FindResource throws if a key is missing, so every key named here must exist in
                 // application resources.
-                case targetType.None:
+                case targetType.tt_unknown:
                 default:
                     return Application.Current.FindResource("BlankControlTemplate");
                    

@@ -28,17 +28,17 @@ public enum MeasurementTargetToleranceState
     InTolerance,
     OutOfTolerance,
     MeasurementsNoTol,
-    InsuffientMeasurements,
-    InTol,
-    Measured,
-    NoCriteria,
-    OutOfTol,
-    Unmeasured,
     Valid,
     None = NoTolNoMeasurements,
     NotMeasured = TolNoMeasurements,
     InsufficientMeasurements = TolInsufficientMeasurements,
-    MeasuredButNotToleranced = MeasurementsNoTol
+    MeasuredButNotToleranced = MeasurementsNoTol,
+    NoCriteria = TolNoMeasurements,
+    InsuffientMeasurements = TolInsufficientMeasurements,
+    InTol = InTolerance,
+    OutOfTol = OutOfTolerance,
+    Measured = MeasurementsNoTol,
+    Unmeasured = NoTolNoMeasurements
 }
 
 /// <summary>

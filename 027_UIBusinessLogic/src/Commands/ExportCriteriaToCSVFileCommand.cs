@@ -190,17 +190,17 @@ namespace UI.BusinessLogic.Commands
             if(deviation.ToleranceProvider.GetTolerance().UseUpper)
             {
                 var upper = deviation.CreateUpperDisplayProperty().GetCurrentRawDisplayValue();
-                data.Add(new CriteriaLabelInfo(CriteriaLabel.Upper, upper));
+                data.Add(new CriteriaLabelInfo(CriteriaLabel.HighTol, upper));
             }
             if (deviation.ToleranceProvider.GetTolerance().UseLower)
             {
                 var lower = deviation.CreateLowerDisplayProperty().GetCurrentRawDisplayValue();
-                data.Add(new CriteriaLabelInfo(CriteriaLabel.Lower, lower));
+                data.Add(new CriteriaLabelInfo(CriteriaLabel.LowTol, lower));
             }
 
             var single = (IToleranceDisplaySingleFactory)detail.ToleranceDisplayFactory;
             var tolerance = single.CreateUpperDisplayProperty().GetCurrentRawDisplayValue();
-            data.Add(new CriteriaLabelInfo(CriteriaLabel.Upper, tolerance));
+            data.Add(new CriteriaLabelInfo(CriteriaLabel.HighTol, tolerance));
             return data;
         }
 

@@ -64,10 +64,10 @@ namespace UI.BusinessLogic.Commands
                 var matModToy = originalMatMods.FirstOrDefault();
                 // Only the first modifier is recorded; if a bucket held several different ones,
                 // Undo restores just that one, applied to every datum in the bucket.
-                _previousMatMods.Add(checkToy, matModToy?.Mod ?? GDTMatMod.NONE);
+                _previousMatMods.Add(checkToy, matModToy?.Mod ?? GDTMatMod.None);
                 // Overwritten for each check, so after Do this holds the value from the last check
                 // in the list.
-                CachedModifier = originalMatMods.FirstOrDefault()?.Mod ?? GDTMatMod.NONE;
+                CachedModifier = originalMatMods.FirstOrDefault()?.Mod ?? GDTMatMod.None;
 
 
                 foreach (var matModConstraint in originalMatMods)

@@ -321,9 +321,9 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Three_Plane_Intersection;
                 case ConstructionMethod.PointProjectedToLine:
                     return PropertyStrings.Point_Projected_to_Line;
-                case ConstructionMethod.LineLineMutualPerpendicularMidpoint:
+                case ConstructionMethod.LineLineMutualPerpMidpoint:
                     return PropertyStrings.Line_to_Line__Mutual_Perpendicular_Midpoint;
-                case ConstructionMethod.ObjectMidpoint:
+                case ConstructionMethod.ObjectMidPoint:
                     return PropertyStrings.Object_Midpoint;
                 case ConstructionMethod.PlanarLineLineIntersection:
                     return Strings.Planar_Line_to_Line_Intersection;
@@ -333,11 +333,11 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Fit_To_Points;
                 case ConstructionMethod.SinglePoint:
                     return PropertyStrings.Single_Point;
-                case ConstructionMethod.Probed:
+                case ConstructionMethod.ProbedEdgePoint:
                     return PropertyStrings.Probed;
-                case ConstructionMethod.CloudIntersection:
+                case ConstructionMethod.ExtractFromCloud:
                     return PropertyStrings.Extract_From_Cloud;
-                case ConstructionMethod.MeshIntersection:
+                case ConstructionMethod.ExtractFromMesh:
                     return PropertyStrings.Extract_From_Mesh;
                 case ConstructionMethod.CylinderPlaneIntersection:
                     return PropertyStrings.Cylinder_Plane_Intersection;
@@ -345,23 +345,23 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Cone_Plane_Intersection;
                 case ConstructionMethod.PlanePlaneIntersection:
                     return PropertyStrings.Plane_to_Plane_Intersection;
-                case ConstructionMethod.UseGeometryFromPoints:
+                case ConstructionMethod.LineProjectedToPlane:
                     return PropertyStrings.Line_Projected_to_Plane;
-                case ConstructionMethod.UseMutualPerpendicularMidpoint:
+                case ConstructionMethod.MutualPerpendicular:
                     return Strings.Mutual_Perpendicular;
                 case ConstructionMethod.BetweenPointAndLine:
                     return PropertyStrings.Between_Point_and_Line;
-                case ConstructionMethod.BetweenPointAndPlane:
+                case ConstructionMethod.BetweenPointAndIPlanar:
                     return PropertyStrings.Between_Point_And_Planar;
-                case ConstructionMethod.FromAxis:
+                case ConstructionMethod.FromObjectAxis:
                     return PropertyStrings.From_Object_Axis;
-                case ConstructionMethod.UseLineMidpoint:
+                case ConstructionMethod.LineLineBisector:
                     return PropertyStrings.Line_to_Line_Bisector;
                 case ConstructionMethod.ParallelThroughPoint:
                     return PropertyStrings.Parallel_Through_Point;
-                case ConstructionMethod.UsePlaneMidpoint:
+                case ConstructionMethod.PlanePlaneBisector:
                     return PropertyStrings.Plane_to_Plane_Bisector;
-                case ConstructionMethod.LinePointAndDirection:
+                case ConstructionMethod.PointAndDirection:
                     return PropertyStrings.Point_and_Direction;
                 case ConstructionMethod.OffsetPlane:
                     return PropertyStrings.Offset_Plane;
@@ -369,9 +369,9 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.FitToPointsAndClouds;
                 case ConstructionMethod.ConeCylinderIntersection:
                     return PropertyStrings.Cone_Cylinder_Intersection;
-                case ConstructionMethod.ObjectEndA:
+                case ConstructionMethod.EndA:
                     return PropertyStrings.Object_End_A;
-                case ConstructionMethod.ObjectEndB:
+                case ConstructionMethod.EndB:
                     return PropertyStrings.Object_End_B;
                 case ConstructionMethod.LineCircleIntersection:
                     return PropertyStrings.Line_Circle_Intersection;
@@ -380,9 +380,9 @@ namespace UI.BusinessLogic.Helpers
                 // The bracketed suffixes are fixed and appended after the localized name, so they
                 // stay the same in every language; for example a name of "Hemmed Edge" becomes
                 // "Hemmed Edge (BH)".
-                case ConstructionMethod.HemmedEdgeCentroid:
+                case ConstructionMethod.ScanEdgePointBH:
                     return PropertyStrings.HemmedEdge + " (BH)";
-                case ConstructionMethod.TrimmedEdgeCentroid:
+                case ConstructionMethod.ScanEdgePointBK:
                     return PropertyStrings.TrimmedEdge + " (BK)";
                 case ConstructionMethod.ConeConeIntersection:
                     return PropertyStrings.Cone_Cone_Intersection;
@@ -1086,85 +1086,85 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (targetType)
             {
-                case targetType.Unknown:
+                case targetType.tt_unknown:
                     return PropertyStrings.Unknown;
-                case targetType.AlrinorMetrologyProbe:
+                case targetType.tt_probe_default:
                     return Strings.DefaultProbe;
-                case targetType.AlrinorMetrologyReflector:
+                case targetType.tt_reflector_default:
                     return PropertyStrings.DefaultReflector;
-                case targetType.AlrinorMetrologyRedRing:
+                case targetType.tt_reflector_rrr:
                     return PropertyStrings.AlrinorRedRingRefletor;
-                case targetType.AlrinorBreakResistantReflector:
+                case targetType.tt_reflector_brr:
                     return PropertyStrings.AlrinorBreakResistantReflector;
-                case targetType.AlrinorToolingBall:
+                case targetType.tt_reflector_tbr:
                     return PropertyStrings.AlrinorToolingBallReflector;
-                case targetType.AlrinorMirror:
+                case targetType.tt_reflector_mirror:
                     return PropertyStrings.Mirror;
-                case targetType.AlrinorCatEye:
+                case targetType.tt_reflector_cateye:
                     return PropertyStrings.CatEyeRetroreflector;
-                case targetType.AlrinorSuperCatEye:
+                case targetType.tt_reflector_sce:
                     return PropertyStrings.AlrinorSuperCatEyeReflector;
-                case targetType.TBall:
+                case targetType.tt_toolingBall:
                     return PropertyStrings.ToolingBall;
-                case targetType.TProbe6D:
+                case targetType.tt_6D_tprobe:
                     return PropertyStrings.TProbe_6D;
-                case targetType.BProbe6D:
+                case targetType.tt_6D_bprobe:
                     return PropertyStrings.BProbe_6D;
                 // DualProbe shares the BProbe 6D label, so the two cannot be told apart by this
                 // text alone.
-                case targetType.DualProbe:
+                case targetType.tt_6D_bprobe_plus:
                     return PropertyStrings.BProbe_6D;
-                case targetType.Tmac:
+                case targetType.tt_6D_tmac_basic:
                     return PropertyStrings.Tmac_Basic;
-                case targetType.TmacExtended:
+                case targetType.tt_6D_tmac_extended:
                     return Strings.Tmac_Extended;
-                case targetType.TmacFrame:
+                case targetType.tt_6D_tmac_frame:
                     return PropertyStrings.Tmac_Frame;
-                case targetType.TmacInspect:
+                case targetType.tt_6D_tmac_inspect:
                     return PropertyStrings.Tmac_Inspect;
-                case targetType.TmacMultiface:
+                case targetType.tt_6D_tmac_multiface:
                     return PropertyStrings.Tmac_Multiface;
-                case targetType.TScan:
+                case targetType.tt_linescanner_tscan:
                     return PropertyStrings.TScan;
-                case targetType.LasScanner:
+                case targetType.tt_linescanner_LAS:
                     return PropertyStrings.LasScanner;
-                case targetType.IProbe6D:
+                case targetType.tt_6D_iprobe:
                     return PropertyStrings.iProbe_6D;
-                case targetType.VProbe6D:
+                case targetType.tt_6D_vprobe:
                     return PropertyStrings.vProbe_6D;
-                case targetType.IScan:
+                case targetType.tt_linescanner_iscan:
                     return PropertyStrings.iScan;
-                case targetType.Api:
+                case targetType.tt_activetarget_minime:
                     return PropertyStrings.ApiActiveTarget;
-                case targetType.GarrolorArmScanner:
+                case targetType.tt_lineScanner_hexarmscanner:
                     return PropertyStrings.GarrolorArmScanner;
-                case targetType.GarrolorAreaScanner:
+                case targetType.tt_areascanner_zeus:
                     return PropertyStrings.GarrolorAreaScanner_Zeus;
-                case targetType.VelnonorArmScanner:
+                case targetType.tt_linescanner_faroarmscanner:
                     return PropertyStrings.VelnonorArmScanner;
-                case targetType.ArmableProbeTip:
+                case targetType.tt_probe_dynamicprobetip:
                     return Strings.ArmProbeTip;
-                case targetType.VelnonorOnBoardLaser:
+                case targetType.tt_reflectorless:
                     return PropertyStrings.Reflectorless;
-                case targetType.VelnonorOnBoardSmr:
+                case targetType.tt_tape:
                     return PropertyStrings.TapeReflector;
-                case targetType.VelnonorWindowedSmr:
+                case targetType.tt_reflector_windowed:
                     return PropertyStrings.VelnonorWindowedSmr;
-                case targetType.Velnonor6Probe:
+                case targetType.tt_6D_Velnonor6Probe:
                     return PropertyStrings.Velnonor6Probe;
-                case targetType.KreonScanner:
+                case targetType.tt_lineScanner_Kreon_Skyline:
                     return PropertyStrings.Kreon_Scanner;
                 // The three Garrolor AS variants below share one scanner label, while plain
                 // GarrolorAS gets its own string.
-                case targetType.GarrolorASTtb:
+                case targetType.tt_lineScanner_As1:
                     return PropertyStrings.GarrolorASScanner;
-                case targetType.GarrolorASTouch:
+                case targetType.tt_lineScanner_Arm_As1:
                     return PropertyStrings.GarrolorASScanner;
-                case targetType.GarrolorASRotary:
+                case targetType.tt_lineScanner_As1xl:
                     return PropertyStrings.GarrolorASScanner;
-                case targetType.GarrolorAS:
+                case targetType.tt_lineScannerPositioner_AP21:
                     return Strings.AP21;
-                case targetType.Stick3DScanner:
+                case targetType.tt_ZG_MarvelScan:
                     return Strings.Handheld_3D_Scanner;
                 default:
                     // Any target without a case here returns its enum member name through ToString
@@ -1540,18 +1540,18 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (criteriaLabel)
             {
-                case CriteriaLabel.NominalValue:
+                case CriteriaLabel.Nominal:
                     return Strings.Nominal;
-                case CriteriaLabel.ActualValue:
+                case CriteriaLabel.Actual:
                     return Strings.Actual;
 
-                case CriteriaLabel.DeviationValue:
+                case CriteriaLabel.Delta:
                     return PropertyStrings.Amount_Out;
 
-                case CriteriaLabel.LowTolerance:
+                case CriteriaLabel.LowTol:
                     return PropertyStrings.Low_Tol;
 
-                case CriteriaLabel.HighTolerance:
+                case CriteriaLabel.HighTol:
                     return PropertyStrings.High_Tol;
             }
 
@@ -1568,7 +1568,7 @@ namespace UI.BusinessLogic.Helpers
             {
                 case GARSALIA.Data.Metrology.Criteria.None:
                     return Strings.None;
-                case GARSALIA.Data.Metrology.Criteria.Angle:
+                case GARSALIA.Data.Metrology.Criteria.AngleBetween:
                     return BuildingStrings.Angle_Between;
                 case GARSALIA.Data.Metrology.Criteria.Radius:
                     return PropertyStrings.Radius;
@@ -1595,11 +1595,11 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Origin + " Y";
                 case GARSALIA.Data.Metrology.Criteria.OriginZ:
                     return PropertyStrings.Origin + " Z";
-                case GARSALIA.Data.Metrology.Criteria.OriginRadius:
+                case GARSALIA.Data.Metrology.Criteria.OriginR:
                     return PropertyStrings.Origin + " " + Strings.r;
                 case GARSALIA.Data.Metrology.Criteria.OriginTheta:
                     return PropertyStrings.Origin + " " + Strings.theta;
-                case GARSALIA.Data.Metrology.Criteria.OriginDeviation:
+                case GARSALIA.Data.Metrology.Criteria.OriginMag:
                     return BuildingStrings.Origin_Deviation;
                 case GARSALIA.Data.Metrology.Criteria.FocalLength:
                     return PropertyStrings.Focal_Length;
@@ -1615,33 +1615,33 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.LengthXZ;
                 case GARSALIA.Data.Metrology.Criteria.LengthYZ:
                     return PropertyStrings.LengthYZ;
-                case GARSALIA.Data.Metrology.Criteria.Flatness:
+                case GARSALIA.Data.Metrology.Criteria.GDTFlatness:
                     return PropertyStrings.GDTFlatness;
-                case GARSALIA.Data.Metrology.Criteria.Circularity:
+                case GARSALIA.Data.Metrology.Criteria.GDTCircularity:
                     return PropertyStrings.GDTCircularity;
-                case GARSALIA.Data.Metrology.Criteria.Cylindricity:
+                case GARSALIA.Data.Metrology.Criteria.GDTCylindricity:
                     return PropertyStrings.GDTCylindricity;
-                case GARSALIA.Data.Metrology.Criteria.Straightness:
+                case GARSALIA.Data.Metrology.Criteria.GDTStraightness:
                     return PropertyStrings.GDTStraightness;
-                case GARSALIA.Data.Metrology.Criteria.LineProfile:
+                case GARSALIA.Data.Metrology.Criteria.GDTLineProfile:
                     return PropertyStrings.GDTLineProfile;
-                case GARSALIA.Data.Metrology.Criteria.SurfaceProfile:
+                case GARSALIA.Data.Metrology.Criteria.GDTSurfaceProfile:
                     return Strings.GDTSurfaceProfile;
-                case GARSALIA.Data.Metrology.Criteria.Perpendicularity:
+                case GARSALIA.Data.Metrology.Criteria.GDTPerpendicularity:
                     return PropertyStrings.GDTPerpendicularity;
-                case GARSALIA.Data.Metrology.Criteria.Parallelism:
+                case GARSALIA.Data.Metrology.Criteria.GDTParallelism:
                     return PropertyStrings.GDTParallelism;
-                case GARSALIA.Data.Metrology.Criteria.Angularity:
+                case GARSALIA.Data.Metrology.Criteria.GDTAngularity:
                     return Strings.GDTAngularity;
-                case GARSALIA.Data.Metrology.Criteria.TruePosition:
+                case GARSALIA.Data.Metrology.Criteria.GDTTruePosition:
                     return PropertyStrings.GDTTruePosition;
-                case GARSALIA.Data.Metrology.Criteria.Symmetry:
+                case GARSALIA.Data.Metrology.Criteria.GDTSymmetry:
                     return PropertyStrings.GDTSymmetry;
-                case GARSALIA.Data.Metrology.Criteria.CircularRunout:
+                case GARSALIA.Data.Metrology.Criteria.GDTCircularRunout:
                     return PropertyStrings.GDTCircularRunout;
-                case GARSALIA.Data.Metrology.Criteria.TotalRunout:
+                case GARSALIA.Data.Metrology.Criteria.GDTTotalRunout:
                     return PropertyStrings.GDTTotalRunout;
-                case GARSALIA.Data.Metrology.Criteria.Concentricity:
+                case GARSALIA.Data.Metrology.Criteria.GDTConcentricity:
                     return PropertyStrings.GDTConcentricity;
                 case GARSALIA.Data.Metrology.Criteria.GDTDiameter:
                     return PropertyStrings.GDTDiameter;
@@ -1649,11 +1649,11 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.GDTRadius;
                 case GARSALIA.Data.Metrology.Criteria.GDTWidth:
                     return PropertyStrings.GDTWidth;
-                case GARSALIA.Data.Metrology.Criteria.CompositePosition:
+                case GARSALIA.Data.Metrology.Criteria.GDTCompositeTruePosition:
                     return PropertyStrings.GDTCompositeTruePosition;
-                case GARSALIA.Data.Metrology.Criteria.CompositePositionSurface:
+                case GARSALIA.Data.Metrology.Criteria.GDTCompositeSurfaceProfile:
                     return PropertyStrings.GDTCompositeSurfaceProfile;
-                case GARSALIA.Data.Metrology.Criteria.CompositePositionLine:
+                case GARSALIA.Data.Metrology.Criteria.GDTCompositeLineProfile:
                     return PropertyStrings.GDTCompositeLineProfile;
                 case GARSALIA.Data.Metrology.Criteria.DiameterMin:
                     return PropertyStrings.Diameter_Min;
@@ -1663,15 +1663,15 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.PatternAngles;
                 case GARSALIA.Data.Metrology.Criteria.PatternRadii:
                     return PropertyStrings.PatternRadii;
-                case GARSALIA.Data.Metrology.Criteria.MaximumAbsoluteFitError:
+                case GARSALIA.Data.Metrology.Criteria.MaxFitError:
                     return BuildingStrings.Max_Abs_Fit_Error;
-                case GARSALIA.Data.Metrology.Criteria.MaxDeviation:
+                case GARSALIA.Data.Metrology.Criteria.MaxMinDeviation:
                     return Strings.MaxMinDeviation;
                 case GARSALIA.Data.Metrology.Criteria.Max:
                     return Strings.Max;
                 case GARSALIA.Data.Metrology.Criteria.Min:
                     return Strings.Min;
-                case GARSALIA.Data.Metrology.Criteria.RMS:
+                case GARSALIA.Data.Metrology.Criteria.Rms:
                     return PropertyStrings.RMS;
                 case GARSALIA.Data.Metrology.Criteria.Avg:
                     return PropertyStrings.Avg;                
@@ -1679,17 +1679,17 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Max_Length;
                 case GARSALIA.Data.Metrology.Criteria.MinLength:
                     return PropertyStrings.Min_Length;
-                case GARSALIA.Data.Metrology.Criteria.Distance:
+                case GARSALIA.Data.Metrology.Criteria.DistanceToAxis:
                     return BuildingStrings.Distance_To_Axis;
-                case GARSALIA.Data.Metrology.Criteria.CompensatedMagnitude:
+                case GARSALIA.Data.Metrology.Criteria.CompensatedMag:
                     return BuildingStrings.CompensatedMag;
-                case GARSALIA.Data.Metrology.Criteria.RotationX:
+                case GARSALIA.Data.Metrology.Criteria.RotationAboutX:
                     return PropertyStrings.RotationX;
-                case GARSALIA.Data.Metrology.Criteria.RotationY:
+                case GARSALIA.Data.Metrology.Criteria.RotationAboutY:
                     return PropertyStrings.RotationY;
-                case GARSALIA.Data.Metrology.Criteria.RotationZ:
+                case GARSALIA.Data.Metrology.Criteria.RotationAboutZ:
                     return PropertyStrings.RotationZ;
-                case GARSALIA.Data.Metrology.Criteria.HalfAngle:
+                case GARSALIA.Data.Metrology.Criteria.IncludedHalfAngle:
                     return BuildingStrings.Included_Half_Angle;
                 case GARSALIA.Data.Metrology.Criteria.CompensatedX:
                     return PropertyStrings.CompensatedX;
@@ -1701,7 +1701,7 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.CompensatedR;
                 case GARSALIA.Data.Metrology.Criteria.CompensatedTheta:
                     return PropertyStrings.CompensatedTheta;
-                case GARSALIA.Data.Metrology.Criteria.NormalDeviation:
+                case GARSALIA.Data.Metrology.Criteria.DeviationAlongNormal:
                     return BuildingStrings.DeviationAlongNormal;
                 case GARSALIA.Data.Metrology.Criteria.VertexX:
                     return Strings.Vertex + " X";
@@ -1709,7 +1709,7 @@ namespace UI.BusinessLogic.Helpers
                     return Strings.Vertex + " Y";
                 case GARSALIA.Data.Metrology.Criteria.VertexZ:
                     return Strings.Vertex + " Z";
-                case GARSALIA.Data.Metrology.Criteria.VertexRadius:
+                case GARSALIA.Data.Metrology.Criteria.VertexR:
                     return Strings.Vertex + " " + Strings.r;
                 case GARSALIA.Data.Metrology.Criteria.VertexTheta:
                     return Strings.Vertex + " " + Strings.theta;
@@ -1721,7 +1721,7 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.FocalPoint + " Y";
                 case GARSALIA.Data.Metrology.Criteria.FocalPointZ:
                     return PropertyStrings.FocalPoint + " Z";
-                case GARSALIA.Data.Metrology.Criteria.FocalPointRadius:
+                case GARSALIA.Data.Metrology.Criteria.FocalPointR:
                     return PropertyStrings.FocalPoint + " " + Strings.r;
                 case GARSALIA.Data.Metrology.Criteria.FocalPointTheta:
                     return PropertyStrings.FocalPoint + " " + Strings.theta;
@@ -1733,19 +1733,19 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Center + " Y";
                 case GARSALIA.Data.Metrology.Criteria.CenterZ:
                     return PropertyStrings.Center + " Z";
-                case GARSALIA.Data.Metrology.Criteria.CenterDeviation:
+                case GARSALIA.Data.Metrology.Criteria.CenterMag:
                     return BuildingStrings.Center_Deviation;
-                case GARSALIA.Data.Metrology.Criteria.CenterRadius:
+                case GARSALIA.Data.Metrology.Criteria.CenterR:
                     return PropertyStrings.Center + " " + Strings.r;
                 case GARSALIA.Data.Metrology.Criteria.CenterTheta:
                     return PropertyStrings.Center + " " + Strings.theta;
                 case GARSALIA.Data.Metrology.Criteria.MinorDiameter:
                     return PropertyStrings.Minor_Diameter;
 
-                case GARSALIA.Data.Metrology.Criteria.Derived_Length:
+                case GARSALIA.Data.Metrology.Criteria.CustomLength:
                     return PropertyStrings.CustomLengthCriteria;
 
-                case GARSALIA.Data.Metrology.Criteria.Derived_Angle:
+                case GARSALIA.Data.Metrology.Criteria.CustomAngle:
                     return PropertyStrings.CustomAngleCriteria;
             }
 

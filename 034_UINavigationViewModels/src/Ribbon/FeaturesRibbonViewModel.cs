@@ -78,7 +78,7 @@ namespace UI.Navigation.ViewModels.Ribbon
             OnCreateTorusFeature = MakeFeatureCreationCommand(() => new TorusBehavior(), false);
             OnCreateParaboloidFeature = MakeFeatureCreationCommand(() => new ParaboloidBehavior(), false);
             // Average point is a point behavior preset to average the selected items.
-            OnCreateAvgPointFeature = MakeFeatureCreationCommand(() => new PointBehavior { DesiredConstructionMethod = ConstructionMethod.AverageOfSelecteds }, true);
+            OnCreateAvgPointFeature = MakeFeatureCreationCommand(() => new PointBehavior { DesiredConstructionMethod = ConstructionMethod.FitToPoints }, true);
             // Shift held at execution time places the current selection into the new feature's
             // input.
             OnCreatePatternFeature = new DelegateCommand(() => CreatePattern(IsAddToInputModifierPressed()), () => CanFeatureBeCreated(false));

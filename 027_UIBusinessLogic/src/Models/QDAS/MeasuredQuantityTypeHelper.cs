@@ -12,20 +12,20 @@ namespace UI.BusinessLogic.Models.QDAS
         {
             switch (criteria)
             {
-                case Criteria.Flatness: return MeasuredQuantityType.Flatness;
+                case Criteria.GDTFlatness: return MeasuredQuantityType.Flatness;
                 case Criteria.Roundness: return MeasuredQuantityType.Roundness;
-                case Criteria.Cylindricity: return MeasuredQuantityType.Cylindricity;
-                case Criteria.Straightness: return MeasuredQuantityType.Straightness;
+                case Criteria.GDTCylindricity: return MeasuredQuantityType.Cylindricity;
+                case Criteria.GDTStraightness: return MeasuredQuantityType.Straightness;
                 case Criteria.ProfileOfALine: return MeasuredQuantityType.ProfileOfALine;
                 case Criteria.ProfileOfASurface: return MeasuredQuantityType.ProfileOfASurface;
-                case Criteria.Perpendicularity: return MeasuredQuantityType.Perpendicularity;
+                case Criteria.GDTPerpendicularity: return MeasuredQuantityType.Perpendicularity;
                 case Criteria.Parallel: return MeasuredQuantityType.Parallelism;
-                case Criteria.Angularity: return MeasuredQuantityType.Angularity;
-                case Criteria.TruePosition: return MeasuredQuantityType.TruePositionValue;
-                case Criteria.Symmetry: return MeasuredQuantityType.Symmetry;
+                case Criteria.GDTAngularity: return MeasuredQuantityType.Angularity;
+                case Criteria.GDTTruePosition: return MeasuredQuantityType.TruePositionValue;
+                case Criteria.GDTSymmetry: return MeasuredQuantityType.Symmetry;
                 case Criteria.Runout: return MeasuredQuantityType.Runout;
-                case Criteria.TotalRunout: return MeasuredQuantityType.TotalRunout;
-                case Criteria.Concentricity: return MeasuredQuantityType.Concentricity;
+                case Criteria.GDTTotalRunout: return MeasuredQuantityType.TotalRunout;
+                case Criteria.GDTConcentricity: return MeasuredQuantityType.Concentricity;
                 case Criteria.Diameter:
                 case Criteria.FormedDiameter: return MeasuredQuantityType.Diameter;
                 case Criteria.Radius:
@@ -52,7 +52,7 @@ namespace UI.BusinessLogic.Models.QDAS
                 case Criteria.UvwOrientation:
                 case Criteria.RelativeOrientation:
                     return MeasuredQuantityType.Coordiantes;
-                case Criteria.Angle:
+                case Criteria.CustomAngle:
                 case Criteria.AngleHAlignZY:
                 case Criteria.AngleHAlignZX:
                 case Criteria.JitterAngle:
@@ -60,7 +60,7 @@ namespace UI.BusinessLogic.Models.QDAS
                 case Criteria.URyRotation:
                 case Criteria.URzRotation:
                     return MeasuredQuantityType.Angle;
-                case Criteria.Distance:
+                case Criteria.CustomLength:
                 case Criteria.NonConcentric:
                 case Criteria.JitterMag:
                 case Criteria.JitterX:

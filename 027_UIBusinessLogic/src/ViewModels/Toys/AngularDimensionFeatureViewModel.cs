@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		/// <summary>
 		/// Gets the CriteriaToDefaultToTrue
 		/// </summary>
-		protected sealed override Criteria CriteriaToDefaultToTrue => Criteria.Form;
+		protected sealed override Criteria CriteriaToDefaultToTrue => Criteria.AngleBetween;
 
 		/// <summary>
 		/// graphic items iaffect.

@@ -255,11 +255,11 @@ namespace UI.BusinessLogic.ViewModels.Toys
         private Dictionary<Criteria, bool> GetDefaultCriteria()
         {
             var dict = ActiveCriteriaDefaults.AllGDTCriteriaActive;
-            dict.Add(Criteria.Angularity, true);
-            dict.Add(Criteria.AngularLocation, true);
+            dict.Add(Criteria.GDTAngularity, true);
+            dict.Add(Criteria.PatternAngles, true);
             dict.Add(Criteria.LinearRunoutFIM, true);
             dict.Add(Criteria.AngularRunoutFIM, true);
-            dict.Add(Criteria.RadialLocation, true);
+            dict.Add(Criteria.PatternRadii, true);
             dict.Add(Criteria.CircularLocation, true);
             dict.Add(Criteria.CustomMetric, true);
             return dict;

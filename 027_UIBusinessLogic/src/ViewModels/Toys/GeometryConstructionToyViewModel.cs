@@ -201,7 +201,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 						return true;
 
 					var behavior = Toy.GetActualBehavior();
-					if (behavior.EvaluatesToMethod(ConstructionMethod.FilteringTrimming) ||
+					if (behavior.EvaluatesToMethod(ConstructionMethod.ExtractFromCloud) ||
 						behavior.EvaluatesToMethod(ConstructionMethod.CircleToPlaneProjection) ||
 						behavior.EvaluatesToMethod(ConstructionMethod.Rake))
 						return true;
@@ -432,7 +432,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 			var itemsToSelect = new List<Toy>();
 			switch (method)
 			{
-				case ConstructionMethod.FilteringTrimming:
+				case ConstructionMethod.ExtractFromCloud:
 					var extractionCloud = ((GeometryConstruction)Toy).GetFeatureExtractionCloud();
 					if (extractionCloud != null)
 						itemsToSelect.Add(extractionCloud);
@@ -603,14 +603,14 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		{
 			get
 			{
-				// With an Automatic desired method the icon follows the method actually used,
-				// unless that was ErrorProcessing, in which case the Automatic icon is kept.
+				// With an Auto desired method the icon follows the method actually used, unless none
+				// could be chosen (Unknown), in which case the Automatic icon is kept.
 				var behavior = Toy.GetActualBehavior();
 				var temp = behavior.DesiredConstructionMethod;
 				switch (temp)
 				{
-					case ConstructionMethod.Automatic:
-						temp = behavior.LastConstructionMethod == ConstructionMethod.ErrorProcessing ? temp : behavior.LastConstructionMethod;
+					case ConstructionMethod.Auto:
+						temp = behavior.LastConstructionMethod == ConstructionMethod.Unknown ? temp : behavior.LastConstructionMethod;
 						break;
 				}
 
@@ -618,11 +618,11 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				{
 					case ConstructionMethod.FitToCloud:
 						return LocalTemplateNames.FitToCloudIcon;
-					case ConstructionMethod.AutomaticSinglePointCircles:
+					case ConstructionMethod.SinglePointCircle:
 						return LocalTemplateNames.SinglePointCirclesIcon;
-					case ConstructionMethod.FilteringTrimming:
+					case ConstructionMethod.ExtractFromCloud:
 						return LocalTemplateNames.ExtractedFromCloudIcon;
-					case ConstructionMethod.Automatic:
+					case ConstructionMethod.Auto:
 						return "AutomaticConstructionMethodIcon";
 					case ConstructionMethod.FilterGeometryToCenter:
 					case ConstructionMethod.Construction:
@@ -879,13 +879,13 @@ namespace UI.BusinessLogic.ViewModels.Toys
 					string typeSuffix = null;
 					switch (cardinalChild.Behavior.DesiredConstructionMethod)
 					{
-						case ConstructionMethod.EndPointA:
+						case ConstructionMethod.EndA:
 							typeSuffix = CommandStrings.End_Point_A;
 							break;
-						case ConstructionMethod.EndPointB:
+						case ConstructionMethod.EndB:
 							typeSuffix = CommandStrings.End_Point_B;
 							break;
-						case ConstructionMethod.ObjectMiddle:
+						case ConstructionMethod.ObjectMidPoint:
 							typeSuffix = CommandStrings.Object_Mid_Point;
 							break;
 					}

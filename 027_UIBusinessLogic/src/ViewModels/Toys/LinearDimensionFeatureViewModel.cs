@@ -46,7 +46,7 @@ public class LinearDimensionFeatureViewModel : DimensionFeatureViewModel<LinearD
     public override string IconResource => "LinearDimensionFeatureIcon";
 
     /// <inheritdoc />
-    protected sealed override Criteria CriteriaToDefaultToTrue => Criteria._3DLength;
+    protected sealed override Criteria CriteriaToDefaultToTrue => Criteria.Length;
 
     /// <summary>
     /// Gets a value indicating whether this instance is a temp model comprised of a linear

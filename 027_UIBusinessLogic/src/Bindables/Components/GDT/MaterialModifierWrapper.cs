@@ -111,8 +111,8 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
         public string Name => MatMod switch
         {
             GDTMatMod.None => PropertyStrings.None_Regardless_of_Feature_Size,
-            GDTMatMod.LeastMaterialCondition => PropertyStrings.Least_Material_Condition,
-            GDTMatMod.MaximumMaterialCondition => PropertyStrings.Maximum_Material_Condition,
+            GDTMatMod.LMC => PropertyStrings.Least_Material_Condition,
+            GDTMatMod.MMC => PropertyStrings.Maximum_Material_Condition,
             _ => DisplayProperty.MultipleWatermark
         };
     }
