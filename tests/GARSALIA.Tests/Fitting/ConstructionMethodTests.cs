@@ -1,0 +1,89 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.GDT;
+
+namespace GARSALIA.Tests.Fitting
+{
+    /// <summary>
+    /// Features built as the ribbon's create buttons build them (the behaviour the button makes, added with
+    /// AddConstruction, the selected points put in its input, a compute sweep), each reaching the construction
+    /// method its behaviour handles; and the enums the UI lists, listed once per value.
+    /// </summary>
+    public class ConstructionMethodTests
+    {
+        public ConstructionMethodTests() => FitTestData.InstallBootstrapperProviders();
+
+        static Construction Build(ConstructionBehavior behavior, IEnumerable<NVector3> points)
+        {
+            var bld = new MetrologyBuilding();
+            var con = (Construction)bld.AddConstruction(bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
+            foreach (var p in points)
+            {
+                var point = (PointToy)bld.AddPoint(bld.DataNode, "P", p).GetToy();
+                con.GetInputBucket().AddChild(new Cubby(point));
+            }
+            bld.ComputeEngine.DemandSweep();
+            return con;
+        }
+
+        static IEnumerable<NVector3> OnTorus(NTransform frame, double major, double minor)
+        {
+            var rnd = new Random(4);
+            for (var i = 0; i < 24; i++)
+                for (var j = 0; j < 8; j++)
+                {
+                    double u = i * 2 * Math.PI / 24, v = j * 2 * Math.PI / 8 + i * 0.3;
+                    var local = new NVector3((major + minor * Math.Cos(v)) * Math.Cos(u), (major + minor * Math.Cos(v)) * Math.Sin(u), minor * Math.Sin(v));
+                    yield return FitTestData.Jitter(frame * local, rnd);
+                }
+        }
+
+        [Fact]
+        public void TorusFromPointsIsFittedThroughPrizMetrik()
+        {
+            var frame = FitTestData.TiltedFrame();
+            var con = Build(new TorusBehavior(), OnTorus(frame, 20, 5));
+
+            var torus = ((TorusToy)con.GetActual()).TorusGeom;
+            Assert.Null(con.InvalidComputationReason);
+            Assert.Equal(ConstructionMethod.FitToPoints, con.Behavior.LastConstructionMethod);
+            Assert.Equal(20, torus.MajorRadius, 0.01);
+            Assert.Equal(5, torus.MinorRadius, 0.01);
+            Assert.True(torus.GetOrigin().Distance(frame.GetTranslation()) < 0.01);
+        }
+
+        [Fact]
+        public void SphereFromPointsReachesItsFitAndStopsAtTheLicenceCheck()
+        {
+            var con = Build(new SphereBehavior(), FitTestData.OnSphere(new NVector3(1, 2, 3), 8, 40).Select(f => f.pt));
+
+            // The fit path is taken (no invalid-method throw); its solver refuses the licence key.
+            Assert.Equal(ConstructionMethod.FitToPoints, con.Behavior.LastConstructionMethod);
+            Assert.Equal(Strings.GeometryFitFailed, con.InvalidComputationReason);
+            Assert.False(((PhysicalToy)con.GetActual()).Valid);
+        }
+
+        [Fact]
+        public void AveragePointIsTheMeanOfItsInputs()
+        {
+            // The average-point button's behaviour.
+            var con = Build(new PointBehavior { DesiredConstructionMethod = ConstructionMethod.FitToPoints },
+                new[] { new NVector3(0, 0, 0), new NVector3(4, 0, 2), new NVector3(2, 6, 1) });
+
+            var point = (PointToy)con.GetActual();
+            Assert.True(point.Valid);
+            Assert.Equal(new NVector3(2, 2, 1), point.Point);
+        }
+
+        [Theory]
+        [InlineData(typeof(Criteria))]
+        [InlineData(typeof(ConstructionMethod))]
+        [InlineData(typeof(GDTMatMod))]
+        public void ListedEnumListsEachValueOnce(Type listed)
+        {
+            var values = Enum.GetValues(listed).Cast<object>().ToList();
+            Assert.Equal(values.Distinct().Count(), values.Count);
+        }
+    }
+}
