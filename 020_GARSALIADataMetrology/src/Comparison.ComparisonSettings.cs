@@ -18,10 +18,7 @@ namespace GARSALIA.Data.Metrology
 			None,
 			VectorGroup,
 			Cloud,
-			Mesh,
-			Color,
-			Distance,
-			Vector
+			Mesh
 		}
 
 		public enum ProjectionMode

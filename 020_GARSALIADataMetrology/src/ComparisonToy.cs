@@ -691,15 +691,15 @@ namespace GARSALIA.Data.Metrology
                 {
                     var pd = toMap[i];
                     if (getErrors)
-                        signedErrors[i] = projTask.Axis == ProjectionData.ProjectionDirection.Undefined || projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
+                        signedErrors[i] = projTask.Axis == ProjectionData.ProjectionDirection.Undefined || Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
                             ? pd.DistanceFromSource
-                            : pd.GetAxisValue(projTask, projTask.OutputMode);
+                            : pd.GetAxisValue(projTask, Settings.DesiredProjectionMode);
                     if (getModifiedProbeSurfacePoints)
-                        modifiedProbeSurfacePoints[i] = pd.ProjectedPoint;
+                        modifiedProbeSurfacePoints[i] = projTask.GetCompensatedPoint(pd);
                     if (getDeltas)
-                        deltas[i] = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
+                        deltas[i] = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
                             ? pd.ProjectedPoint - pd.PointToProject
-                            : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode);
+                            : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode);
                 });
                 return (signedErrors, modifiedProbeSurfacePoints, deltas);
             }
@@ -714,9 +714,9 @@ namespace GARSALIA.Data.Metrology
                 Parallel.For(0, toMap.Count, (i) =>
                 {
                     ProjectionData pd = toMap[i];
-                    NVector3 delta = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
+                    NVector3 delta = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
                         ? pd.ProjectedPoint - pd.PointToProject
-                        : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode);
+                        : pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode);
                     ZeroOutComponents(ref delta);
 
                     if (getDeltas)
@@ -743,9 +743,9 @@ namespace GARSALIA.Data.Metrology
                 //Because the projection might have offset the point and yet we actually are interested in the movement needed along the surface normal
                 //In order to get from our target surface to the normal
 
-                NVector3 delta = projTask.OutputMode == ProjectionOutput.ProjectionModeOutputType.Total
+                NVector3 delta = Settings.DesiredProjectionMode == ProjectionOutput.ProjectionModeOutputType.Total
                         ? pd.ProjectedPoint - pd.PointToProject
-                        : (pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, projTask.OutputMode));
+                        : (pd.GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(projTask, Settings.DesiredProjectionMode));
                 ZeroOutComponents(ref delta);
                 NVector delta2 = delta; //This form is required to do the matrix multiplication
                 worldToReference.TransformVector(ref delta2);
@@ -826,6 +826,9 @@ namespace GARSALIA.Data.Metrology
             {
                 PrescribedChild.Measurement => Strings.Actuals,
                 PrescribedChild.NodeOutput => Strings.Points,
+                PrescribedChild.VectorOutput => $"{Strings.Vector_Group} ({Name})",
+                PrescribedChild.CloudOutput => $"{Strings.Error_Cloud} ({Name})",
+                PrescribedChild.TwoPointVectorBucket => $"{Strings.Error_Mesh} ({Name})",
                 _ => base.GetDefaultNameForPrescribedChild(pc)
             };
         }

@@ -173,7 +173,6 @@ namespace GARSALIA.Data.Framework
         CircularPatternDimension_OutputsNode,
         CircularPatternDimension_ReportingFrame,
         ClippingPlane,
-        ClippingPlaneBucket,
         clippingPlaneBucket,
         Cloud,
         CloudOutput,
@@ -203,7 +202,6 @@ namespace GARSALIA.Data.Framework
         ControlContext,
         ControlNode,
         ControlScriptEnviroment_EditOrFree,
-        CoordinateSystem,
         CreatedObjectMidPoint,
         CreatedPrimaryEndPoint,
         CreatedSecondaryEndPoint,
@@ -354,7 +352,6 @@ namespace GARSALIA.Data.Framework
         MainPlayList,
         MasterColorizer,
         MaxUncertaintyCallout,
-        MeasuredActual,
         MeasuredFeatureBucket,
         MeasuredItems,
         Measurement,
@@ -501,6 +498,9 @@ namespace GARSALIA.Data.Framework
         MeasYZ = DimensionYZ,
         ThreeD = Dimension3D,
         Meas3D = Dimension3D,
+        CoordinateSystem = Reference,
+        MeasuredActual = Measurement,
+        ClippingPlaneBucket = Clipping,
     }
 
     /// <summary>

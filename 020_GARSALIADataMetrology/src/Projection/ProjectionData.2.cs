@@ -51,21 +51,15 @@ namespace GARSALIA.Data.Metrology.Projection
 		public readonly NVector3 UnitVector => Normal.Normalize();
 
 		/// <summary>
-		/// Signed distance from <see cref="ProjectedPoint"/> to <see cref="PointToProject"/> along the normal, no offsets applied.
+		/// Signed distance of <see cref="PointToProject"/> from <see cref="ProjectedPoint"/> along the normal, compensated for
+		/// the target offsets and the surface offset: the <see cref="SignedDistance"/> the projection worked out.
 		/// </summary>
-		public readonly double DistanceFromSource
-		{
-			get
-			{
-				NVector3 delta = PointToProject - ProjectedPoint;
-				return Normal.IsValid() ? delta.Dot(UnitVector) : delta.Length();
-			}
-		}
+		public readonly double DistanceFromSource => SignedDistance;
 
 		/// <summary>
 		/// The source point's deviation along the task's axis, or <see cref="DistanceFromSource"/> for the total mode or no axis.
 		/// </summary>
-		public readonly double GetAxisValue(ProjectionTask task, ProjectionOutput.ProjectionModeOutputType mode)
+		public readonly double GetAxisValue(ProjectionTask task, ComparisonSettings.ProjectionMode mode)
 		{
 			NVector3 delta = PointToProject - ProjectedPoint;
 			return mode == ProjectionOutput.ProjectionModeOutputType.Total ? DistanceFromSource : task.Axis switch
@@ -80,7 +74,7 @@ namespace GARSALIA.Data.Metrology.Projection
 		/// <summary>
 		/// ProjectedPoint - PointToProject, reduced to its component along the task's axis unless the mode is total.
 		/// </summary>
-		public readonly NVector3 GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(ProjectionTask task, ProjectionOutput.ProjectionModeOutputType mode)
+		public readonly NVector3 GetDeltaVectorInCartesianSpaceButProjectedToAxisIfNecessary(ProjectionTask task, ComparisonSettings.ProjectionMode mode)
 		{
 			NVector3 delta = ProjectedPoint - PointToProject;
 			if (mode == ProjectionOutput.ProjectionModeOutputType.Total)

@@ -5,12 +5,14 @@ namespace GARSALIA.Data.Metrology.Projection
 	/// </summary>
 	public static class ProjectionOutput
 	{
-		public enum ProjectionModeOutputType
+		/// <summary>
+		/// The comparison's projection modes (<see cref="ComparisonSettings.ProjectionMode"/>, the value the user sets) as
+		/// the projection output reads them.
+		/// </summary>
+		public static class ProjectionModeOutputType
 		{
-			/// <summary>The whole deviation vector and distance.</summary>
-			Total,
-			/// <summary>Only the component along the projection task's axis.</summary>
-			AlongAxis
+			/// <summary>Projecting to the reference reports the whole deviation vector and distance from the reference.</summary>
+			public const ComparisonSettings.ProjectionMode Total = ComparisonSettings.ProjectionMode.ProjectToReference;
 		}
 	}
 }

@@ -6,15 +6,9 @@ namespace GARSALIA.Data.Metrology.Projection
     public partial class ProjectionTask
     {
         /// <summary>
-        /// The world axis deviations are reported along; Undefined reports the full distance.
+        /// The world axis deviations are reported along outside the total mode; Undefined (the default) reports the full distance.
         /// </summary>
         public ProjectionData.ProjectionDirection Axis { get; set; }
-
-        /// <summary>
-        /// Deviations are reported along <see cref="Axis"/> when one is set, else in total.
-        /// </summary>
-        public ProjectionOutput.ProjectionModeOutputType OutputMode => Axis == ProjectionData.ProjectionDirection.Undefined
-            ? ProjectionOutput.ProjectionModeOutputType.Total : ProjectionOutput.ProjectionModeOutputType.AlongAxis;
 
         /// <summary>
         /// The probed surface point: the projected point moved by the compensated signed distance along the normal.

@@ -106,10 +106,10 @@ namespace UI.BusinessLogic.Bindables
 
             projectionModeDisplayProperty.OnUserChanged = () => new SetComparisonDesiredProjectionModeCommand(facade, [comparisonToy], projectionModeDisplayProperty.CurrentSelection);
 
-            // The projection mode only matters for distance output, so the row is hidden for the
+            // The projection mode only matters for the distance (error cloud) output, so the row is hidden for the
             // vector and colour modes. Settings is read at check time, so the row appears as soon
             // as the output mode changes and the panel refreshes.
-            projectionModeDisplayProperty.VisibilityCheck =  () => Settings.DesiredOutput == ComparisonSettings.OutputMode.Distance;
+            projectionModeDisplayProperty.VisibilityCheck =  () => Settings.DesiredOutput == ComparisonSettings.OutputMode.Cloud;
             
             projectionModeDisplayProperty.EnabledCheck = () => !comparisonToy.Locked;
 
@@ -138,8 +138,8 @@ namespace UI.BusinessLogic.Bindables
             meshMaxEdgeLength.OnUserChanged = () => new SetPropertyOrFieldCommand(facade, [Settings], nameof(ComparisonSettings.MeshMaxEdgeLength), meshMaxEdgeLength.BuildingValue, [comparisonToy]);
 
             // The edge length only drives the colour-map mesh, so the row shows only when the
-            // output is Color.
-            meshMaxEdgeLength.VisibilityCheck = () => Settings.DesiredOutput == ComparisonSettings.OutputMode.Color;
+            // output is the colour-map Mesh.
+            meshMaxEdgeLength.VisibilityCheck = () => Settings.DesiredOutput == ComparisonSettings.OutputMode.Mesh;
 
             meshMaxEdgeLength.EnabledCheck = () => !comparisonToy.Locked;
 
@@ -174,7 +174,7 @@ namespace UI.BusinessLogic.Bindables
             IntValue maxVectorCount = new(() => facade, () => Strings.MaxVectorCount)
             {
                 DataSource = () => Settings.MaxVectorCount,
-                VisibilityCheck = () => Settings.DesiredOutput == ComparisonSettings.OutputMode.Vector,
+                VisibilityCheck = () => Settings.DesiredOutput == ComparisonSettings.OutputMode.VectorGroup,
             };
 
             maxVectorCount.OnUserChanged = () => new SetPropertyOrFieldCommand(facade, [Settings], nameof(ComparisonSettings.MaxVectorCount), maxVectorCount.BuildingValue, [comparisonToy]);

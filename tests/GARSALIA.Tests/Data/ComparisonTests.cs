@@ -1,0 +1,68 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+
+namespace GARSALIA.Tests.Data
+{
+    /// <summary>
+    /// A comparison of measured points to a nominal plane, made and filled as AddComparisonCommand and the
+    /// reference and actual input steps do (each step copies the picked toys into the comparison's bucket).
+    /// </summary>
+    public class ComparisonTests
+    {
+        static readonly NVector3[] Measured = { new(1, 2, 0.5), new(3, -1, -0.25), new(0, 0, 1) };
+
+        static (MetrologyBuilding bld, ComparisonToy comp) Compare(double surfaceOffset = 0)
+        {
+            var bld = new MetrologyBuilding();
+            var comp = (ComparisonToy)bld.AddComparisonToy(bld.DataNode, "Comparison1").GetToy();
+            comp.Settings.SurfaceOffset = surfaceOffset;
+            var plane = new PlaneToy();
+            plane.BoundedPlaneGeom.SetFromCoefficients(new NVector3(0, 0, 1));
+            var planeCubby = bld.AddToy("Plane1", plane);
+            var points = Measured.Select((p, i) => bld.AddPoint($"P{i}", p)).ToList();
+            new CopyCubbiesTracker(bld, new List<Cubby> { planeCubby }, comp.GetReferenceBucket()).CopyCubbies();
+            new CopyCubbiesTracker(bld, points, comp.GetInputBucket()).CopyCubbies();
+            bld.ComputeEngine.DemandSweep();
+            return (bld, comp);
+        }
+
+        [Theory]
+        [InlineData(0)]
+        [InlineData(0.1)]
+        public void PointsComparedToANominalPlaneGiveTheirSignedDeviations(double surfaceOffset)
+        {
+            var (_, comp) = Compare(surfaceOffset);
+
+            double[] expected = Measured.Select(p => p.z - surfaceOffset).ToArray();
+            Assert.Null(comp.InvalidComputationReason);
+            Assert.Equal(expected, comp.GetErrorSet().ErrorList.Select(e => Math.Round(e.Value, 9)));
+            Assert.Equal(Measured.Length, comp.Statistics.Count);
+            Assert.Equal(1 - surfaceOffset, comp.Statistics.MaxAbsMagnitude.Value, 9);
+            // Each vector runs from the plane to the probed surface point, as long as its deviation.
+            var vectors = comp.GetVectorGroup().Vectors.ToList();
+            Assert.Equal(expected, vectors.Select(v => Math.Round(v.GetSignedMagnitude(), 9)));
+            Assert.All(vectors, v => Assert.Equal(0, v.Origin.z, 9));
+        }
+
+        [Fact]
+        public void ProjectionModeSetByTheUserPlacesTheErrorCloud()
+        {
+            var (bld, comp) = Compare();
+            // As SetComparisonDesiredOutputModeCommand does, then SetComparisonDesiredProjectionModeCommand.
+            comp.Settings.DesiredOutput = ComparisonSettings.OutputMode.Cloud;
+            comp.Settings.DesiredOutputSetByUser = true;
+            comp.UpdateOutput(bld);
+            bld.ComputeEngine.DemandSweep();
+            var onPlane = comp.GetColoredCloud().GetPointsInWorldFrameStartingFromIndex(0);
+            Assert.Equal(Measured.Select(p => new NVector3(p.x, p.y, 0)), onPlane.Select(p => new NVector3(Math.Round(p.x, 6), Math.Round(p.y, 6), Math.Round(p.z, 6))));
+
+            comp.Settings.DesiredProjectionMode = ComparisonSettings.ProjectionMode.ProjectToActuals;
+            comp.UpdateOutput(bld);
+            bld.ComputeEngine.DemandSweep();
+            var atActuals = comp.GetColoredCloud().GetPointsInWorldFrameStartingFromIndex(0);
+            Assert.Equal(Measured, atActuals.Select(p => new NVector3(Math.Round(p.x, 6), Math.Round(p.y, 6), Math.Round(p.z, 6))));
+            Assert.Equal(Measured.Select(p => p.z), comp.GetErrorSet().ErrorList.Select(e => Math.Round(e.Value, 9)));
+        }
+    }
+}
