@@ -822,6 +822,8 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
     /// </summary>
     public void FinishReceiving()
     {
+        // Chunks still waiting in the queue are taken in first: freeing the queue drops them.
+        _scanComputeQueue.WaitForQueueToCatchUp();
         _scanComputeQueue.Dispose();
         _scanComputeQueue = null;
 

@@ -90,9 +90,9 @@ namespace UI.BusinessLogic.Commands
 		{
 			var importer = new PolyWorksScanLineImporter();
 
-			// Chunks are scaled from FileUnits to millimetres, so with the default of metres a
-			// coordinate of 1.2 becomes 1200.
-			var conversionFactor = UnitOfLength.GetConversionFactor(FileUnits, UnitOfLength.UnitType.Milimeter);
+			// Chunks are scaled from FileUnits to the building's units, so with the default of metres a
+			// coordinate of 1.2 becomes 1200 in a millimetre building.
+			var conversionFactor = UnitOfLength.GetConversionFactor(FileUnits, Building.Converter.BuildingUnits.LengthUnits);
 
 			if (importer.ImportPSLFile(FilePath))
 			{
