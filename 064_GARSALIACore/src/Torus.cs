@@ -7,7 +7,7 @@ namespace GARSALIA.Core
     /// radius <see cref="MajorRadius"/>; the tube itself has radius <see cref="MinorRadius"/>.
     /// </summary>
     [Blur("Torus")]
-    public class Torus : GeometryBase, IRadius, IInwardNormal
+    public class Torus : GeometryBase, IRadius, IInwardNormal, ISimulateMeasurements
     {
         public Torus()
         {
@@ -105,6 +105,21 @@ namespace GARSALIA.Core
                     ToWorld(new NVector3(c * MajorRadius, s * MajorRadius, MinorRadius))
                 };
             }).ToList();
+        }
+
+        /// <summary>
+        /// Simulated probe points about every <paramref name="spacing"/> around the ring and around the tube, with
+        /// random noise, moved off the surface by the offset, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int aroundRing = StepsFor(2 * Math.PI * MajorRadius, spacing, 3), aroundTube = StepsFor(2 * Math.PI * MinorRadius, spacing, 3);
+            var onTorus = Enumerable.Range(0, aroundRing).SelectMany(i => Enumerable.Range(0, aroundTube).Select(j =>
+            {
+                double u = 2 * Math.PI * i / aroundRing, v = 2 * Math.PI * j / aroundTube, r = MajorRadius + MinorRadius * Math.Cos(v);
+                return ToWorld(new NVector3(r * Math.Cos(u), r * Math.Sin(u), MinorRadius * Math.Sin(v)));
+            }));
+            return SimulateAt(onTorus, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()

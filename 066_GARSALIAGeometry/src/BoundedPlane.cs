@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Plane limited by one or more boundary polygons, each held as XY points in the plane frame (Z = 0).
     /// </summary>
     [Blur("BoundedPlane")]
-    public class BoundedPlane : Plane
+    public class BoundedPlane : Plane, ISimulateMeasurements
     {
         public BoundedPlane()
         {
@@ -108,6 +108,30 @@ namespace GARSALIA.Geometry
         {
             if (mesh?.Vertices != null && mesh.Vertices.Any())
                 SetBoundingPoints(mesh.Vertices, true);
+        }
+
+        /// <summary>
+        /// Simulated probe points on a grid of about <paramref name="spacing"/> inside the boundary polygons, with
+        /// random noise, moved off the plane by the planar offset, and their probing directions; none when unbounded.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            var onPlane = new List<NVector3>();
+            foreach (List<NVector3> set in BoundingXYSetsInPlaneFrame ?? new List<List<NVector3>>())
+            {
+                if (set.Count < 3)
+                    continue;
+                double x0 = set.Min(p => p.x), y0 = set.Min(p => p.y), w = set.Max(p => p.x) - x0, h = set.Max(p => p.y) - y0;
+                int nx = StepsFor(w, spacing, 1), ny = StepsFor(h, spacing, 1);
+                for (int i = 0; i < nx; i++)
+                    for (int j = 0; j < ny; j++)
+                    {
+                        var q = new NVector3(x0 + (i + 0.5) * w / nx, y0 + (j + 0.5) * h / ny, 0);
+                        if (IsInPolygon(set, q))
+                            onPlane.Add(ToWorld(q));
+                    }
+            }
+            return SimulateAt(onPlane, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()

@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// <see cref="StartOffsetFromOrigin"/> to <see cref="Length"/> along the axis; <see cref="IncludedAngle"/> is the full angle in degrees.
     /// </summary>
     [Blur("Cone")]
-    public class Cone : GeometryBase, IDirection, IPointReducible, IRay, ILength, ISurfaceGeometry, IInwardNormal
+    public class Cone : GeometryBase, IDirection, IPointReducible, IRay, ILength, ISurfaceGeometry, IInwardNormal, ISimulateMeasurements
     {
         public Cone()
         {
@@ -122,6 +122,23 @@ namespace GARSALIA.Geometry
         {
             if (mesh?.Vertices != null)
                 AdjustLengthUsingPoints(mesh.Vertices);
+        }
+
+        /// <summary>
+        /// Simulated probe points on rings about <paramref name="spacing"/> apart between the ends of the surface,
+        /// with random noise, moved off the surface by the offset, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int rings = StepsFor((Length - StartOffsetFromOrigin) / Math.Cos(HalfAngleRad), spacing, 1);
+            var onCone = Enumerable.Range(0, rings).SelectMany(k =>
+            {
+                double z = StartOffsetFromOrigin + (k + 0.5) * (Length - StartOffsetFromOrigin) / rings, r = GetRadiusAtDistanceFromVertex(z);
+                int around = StepsFor(2 * Math.PI * r, spacing, 3);
+                return Enumerable.Range(0, around).Select(i => ToWorld(new NVector3(
+                    r * Math.Cos(2 * Math.PI * i / around), r * Math.Sin(2 * Math.PI * i / around), z)));
+            });
+            return SimulateAt(onCone, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()

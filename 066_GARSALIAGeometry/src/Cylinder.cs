@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Cylinder: its axis starts at the frame origin (centre of the base) and runs <see cref="Length"/> along frame Z.
     /// </summary>
     [Blur("Cylinder")]
-    public class Cylinder : GeometryBase, IDirection, IRadius, IRay, ILength, ISurfaceGeometry, IInwardNormal
+    public class Cylinder : GeometryBase, IDirection, IRadius, IRay, ILength, ISurfaceGeometry, IInwardNormal, ISimulateMeasurements
     {
         public Cylinder()
         {
@@ -152,6 +152,18 @@ namespace GARSALIA.Geometry
                 return;
             List<double> zs = mesh.Vertices.Select(v => ToLocal(v).z).ToList();
             StretchLength(zs.Min(), zs.Max() - Length);
+        }
+
+        /// <summary>
+        /// Simulated probe points about every <paramref name="spacing"/> around and along the wall, with random noise,
+        /// moved off the wall by the offset, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int around = StepsFor(2 * Math.PI * Radius, spacing, 3), along = StepsFor(Length, spacing, 1);
+            var onWall = Enumerable.Range(0, along).SelectMany(j => Enumerable.Range(0, around).Select(i => ToWorld(new NVector3(
+                Radius * Math.Cos(2 * Math.PI * i / around), Radius * Math.Sin(2 * Math.PI * i / around), (j + 0.5) * Length / along))));
+            return SimulateAt(onWall, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()

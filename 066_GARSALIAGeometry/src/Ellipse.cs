@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// <see cref="MinorAxis"/> (along Y) are semi-axes.
     /// </summary>
     [Blur("Ellipse")]
-    public class Ellipse : GeometryBase, IDirection, IPlanar, IPointReducible, IInwardNormal
+    public class Ellipse : GeometryBase, IDirection, IPlanar, IPointReducible, IInwardNormal, ISimulateMeasurements
     {
         public Ellipse()
         {
@@ -103,6 +103,18 @@ namespace GARSALIA.Geometry
         public override double? GetSize() => 2 * MajorAxis;
 
         protected override double[] GetSizeValues() => new[] { MajorAxis, MinorAxis };
+
+        /// <summary>
+        /// Simulated probe points about every <paramref name="spacing"/> along the ellipse, with random noise, moved
+        /// off the outline by the radial offset (and the planar offset along the normal), and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            double a = MajorAxis, b = MinorAxis;
+            int count = StepsFor(Math.PI * (3 * (a + b) - Math.Sqrt((3 * a + b) * (a + 3 * b))), spacing, 3);
+            var onEllipse = Enumerable.Range(0, count).Select(i => ToWorld(new NVector3(a * Math.Cos(2 * Math.PI * i / count), b * Math.Sin(2 * Math.PI * i / count), 0)));
+            return SimulateAt(onEllipse, noiseMagnitude, radialOffset, GetAxis() * planarOffset);
+        }
 
         public override void SetWithRandomData()
         {

@@ -182,6 +182,44 @@ namespace GARSALIA.Geometry
 
         protected static PointAndNormal MakeResult(NVector3 point, NVector3 normal) => new PointAndNormal(point, normal);
 
+        /// <summary>Number of steps of about <paramref name="spacing"/> over <paramref name="extent"/>, at least <paramref name="min"/>.</summary>
+        protected static int StepsFor(double extent, double spacing, int min) =>
+            spacing > 0 && extent / spacing < int.MaxValue ? Math.Max(min, (int)Math.Ceiling(extent / spacing)) : min;
+
+        /// <summary>
+        /// The offset the projection takes back off a simulated point: the radial one where the feature compensates
+        /// radially and no planar one is given, none where it does not compensate, else the planar one.
+        /// </summary>
+        protected double GetSimulationOffset(double planarOffset, double radialOffset) => OffsetCompensationMethod switch
+        {
+            OffsetHandling.Radial when planarOffset == 0 => radialOffset,
+            OffsetHandling.None or OffsetHandling.NotApplicable or OffsetHandling.Ignore or OffsetHandling.IgnoreCompensation
+                or OffsetHandling.ProjectOnly => 0,
+            _ => planarOffset
+        };
+
+        /// <summary>
+        /// Simulated probe points on the feature at the given points: each is moved off the feature along its
+        /// projection normal by <paramref name="offset"/> and random noise (up to <paramref name="noiseMagnitude"/>
+        /// either way), then by <paramref name="shift"/>; the probing directions point into the feature.
+        /// </summary>
+        protected (List<NVector3>, List<NVector3>) SimulateAt(IEnumerable<NVector3> pointsOnFeature, double noiseMagnitude, double offset, NVector3 shift = default)
+        {
+            var pts = new List<NVector3>();
+            var dirs = new List<NVector3>();
+            foreach (NVector3 p in pointsOnFeature)
+            {
+                PointAndNormal pn = ProjectPoint(p);
+                if (pn == null)
+                    continue;
+                NVector3 outward = pn.normal.Normalize();
+                double noise = noiseMagnitude * (2 * Random.Shared.NextDouble() - 1);
+                pts.Add(pn.point + outward * (offset + noise) + shift);
+                dirs.Add(outward.Negate());
+            }
+            return (pts, dirs);
+        }
+
         /// <summary>Random value in [min, max) for test data.</summary>
         protected static double Rand(double min, double max) => min + Random.Shared.NextDouble() * (max - min);
 

@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Line segment: starts at the frame origin and runs <see cref="Length"/> along the frame Z axis.
     /// </summary>
     [Blur("Line")]
-    public class Line : GeometryBase, IDirection, IRay, ILength, INominalValueProvider
+    public class Line : GeometryBase, IDirection, IRay, ILength, INominalValueProvider, ISimulateMeasurements
     {
         private OffsetHandling _offsetHandling = OffsetHandling.Adjusted;
 
@@ -165,6 +165,17 @@ namespace GARSALIA.Geometry
         {
             if (mesh?.Vertices != null && mesh.Vertices.Any())
                 AdjustEndsToMatchExtrema(mesh.Vertices, true);
+        }
+
+        /// <summary>
+        /// Simulated probe points about every <paramref name="spacing"/> from end to end, with random noise, moved off
+        /// the line by the offset along its projection normal, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int steps = StepsFor(Length, spacing, 1);
+            return SimulateAt(Enumerable.Range(0, steps + 1).Select(i => GetOrigin() + GetAxis() * (i * Length / steps)), noiseMagnitude,
+                GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()

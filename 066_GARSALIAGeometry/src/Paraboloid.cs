@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// cut off at depth <see cref="Length"/>.
     /// </summary>
     [Blur("Paraboloid")]
-    public class Paraboloid : GeometryBase, IDirection, IRay, ILength, IPointReducible, ISurfaceGeometry, IInwardNormal
+    public class Paraboloid : GeometryBase, IDirection, IRay, ILength, IPointReducible, ISurfaceGeometry, IInwardNormal, ISimulateMeasurements
     {
         public Paraboloid()
         {
@@ -107,6 +107,23 @@ namespace GARSALIA.Geometry
         public override double? GetSize() => Math.Max(Length, 2 * RimRadius);
 
         protected override double[] GetSizeValues() => new[] { FocalLength, Length };
+
+        /// <summary>
+        /// Simulated probe points on rings about <paramref name="spacing"/> apart out to the rim, with random noise,
+        /// moved off the surface by the offset, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int rings = StepsFor(RimRadius, spacing, 1);
+            var onSurface = Enumerable.Range(0, rings).SelectMany(k =>
+            {
+                double r = (k + 0.5) * RimRadius / rings;
+                int around = StepsFor(2 * Math.PI * r, spacing, 3);
+                return Enumerable.Range(0, around).Select(i => ToWorld(new NVector3(
+                    r * Math.Cos(2 * Math.PI * i / around), r * Math.Sin(2 * Math.PI * i / around), r * r / (4 * FocalLength))));
+            });
+            return SimulateAt(onSurface, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
+        }
 
         public override void SetWithRandomData()
         {

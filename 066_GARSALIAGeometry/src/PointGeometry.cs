@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// A point (the frame origin), with an optional direction (frame Z).
     /// </summary>
     [Blur("PointGeometry")]
-    public class PointGeometry : GeometryBase, IPointReducible
+    public class PointGeometry : GeometryBase, IPointReducible, ISimulateMeasurements
     {
         public PointGeometry()
         {
@@ -39,6 +39,14 @@ namespace GARSALIA.Geometry
 
         public override void ScaleAngle(double s)
         {
+        }
+
+        /// <summary>
+        /// One simulated probe point at the point, with random noise along its direction, and its probing direction.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            return SimulateAt(new[] { GetOrigin() }, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         /// <summary>Every point projects onto the point itself, with the direction from it to the point as normal.</summary>

@@ -7,7 +7,7 @@ namespace GARSALIA.Geometry
     /// round ends or square corners.
     /// </summary>
     [Blur("Slot")]
-    public class Slot : GeometryBase, IDirection, IPointReducible, IPlanar, ILength, IInwardNormal
+    public class Slot : GeometryBase, IDirection, IPointReducible, IPlanar, ILength, IInwardNormal, ISimulateMeasurements
     {
         /// <summary>Shape of the slot ends.</summary>
         public enum TypeOfSlot
@@ -133,6 +133,15 @@ namespace GARSALIA.Geometry
         }
 
         /// <summary>Nearest point on the slot outline, in the slot plane, with the outline normal.</summary>
+        /// <summary>
+        /// Simulated probe points about every <paramref name="spacing"/> along the outline, with random noise, moved
+        /// off it by the radial offset (and the planar offset along the normal), and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            return SimulateAt(GetBoundaryPoints(StepsFor(Math.Max(Length, Width), spacing, 1) - 1), noiseMagnitude, radialOffset, GetAxis() * planarOffset);
+        }
+
         public override PointAndNormal ProjectPoint(NVector3 measuredPt, NVector3f measuredDirPartToInst = null)
         {
             NVector3 q = ToLocal(measuredPt).ZeroZComponent();

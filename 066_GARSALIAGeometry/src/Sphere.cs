@@ -6,7 +6,7 @@ namespace GARSALIA.Geometry
     /// Sphere centred on the frame origin.
     /// </summary>
     [Blur("Sphere")]
-    public class Sphere : GeometryBase, IRadius, IPointReducible, ISurfaceGeometry, IInwardNormal
+    public class Sphere : GeometryBase, IRadius, IPointReducible, ISurfaceGeometry, IInwardNormal, ISimulateMeasurements
     {
         public Sphere()
         {
@@ -72,6 +72,23 @@ namespace GARSALIA.Geometry
             NVector3 c = GetOrigin();
             return new[] { Frame.GetXAxis(), Frame.GetYAxis(), Frame.GetZAxis() }
                 .SelectMany(a => new[] { c + a * Radius, c - a * Radius }).ToList();
+        }
+
+        /// <summary>
+        /// Simulated probe points on rings about <paramref name="spacing"/> apart from pole to pole, with random
+        /// noise, moved off the sphere by the offset, and their probing directions.
+        /// </summary>
+        public (List<NVector3>, List<NVector3>) SimulateMeasurements(double spacing, double noiseMagnitude = 0, double planarOffset = 0, double radialOffset = 0)
+        {
+            int rings = StepsFor(Math.PI * Radius, spacing, 2);
+            var onSphere = Enumerable.Range(0, rings).SelectMany(k =>
+            {
+                double polar = (k + 0.5) * Math.PI / rings, r = Radius * Math.Sin(polar);
+                int around = StepsFor(2 * Math.PI * r, spacing, 3);
+                return Enumerable.Range(0, around).Select(i => ToWorld(new NVector3(
+                    r * Math.Cos(2 * Math.PI * i / around), r * Math.Sin(2 * Math.PI * i / around), Radius * Math.Cos(polar))));
+            });
+            return SimulateAt(onSphere, noiseMagnitude, GetSimulationOffset(planarOffset, radialOffset));
         }
 
         public override void SetWithRandomData()
