@@ -1,6 +1,8 @@
 using GARSALIA.Core;
 using GARSALIA.Geometry;
 using GARSALIA.Logging;
+using MathNet.Numerics.LinearAlgebra;
+using MathNet.Numerics.LinearAlgebra.Factorization;
 using PM = PrizMetrik.Geometry;
 
 namespace GARSALIA.Fitting.Geometry.PrizMetrik;
@@ -145,12 +147,44 @@ internal class PrizMetrikGeomFitProvider : IGeomFitProvider
         UnitsProfile unitsProfile, out Cone actualCone)
     {
         actualCone = null;
-        if (!Prepare(pointsToFit, 6, ref unitsProfile, out var pts) || nominalCone == null)
+        if (!Prepare(pointsToFit, 6, ref unitsProfile, out var pts))
             return false;
-        bool inward = inwardPositiveNormalsOverride ?? nominalCone.InwardPositiveNormals;
+        bool inward = inwardPositiveNormalsOverride ?? nominalCone?.InwardPositiveNormals ?? false;
         var cone = new PM.GeoCone();
-        SetSeed(cone, nominalCone.Frame, pts, unitsProfile);
-        cone.IncludedAngle = UnitOfAngle.Convert(nominalCone.IncludedAngle, unitsProfile, _prizUnitsProfile);
+        if (nominalCone != null)
+        {
+            SetSeed(cone, nominalCone.Frame, pts, unitsProfile);
+            cone.IncludedAngle = UnitOfAngle.Convert(nominalCone.IncludedAngle, unitsProfile, _prizUnitsProfile);
+        }
+        else
+        {
+            // Seed from the points: the axis through their centroid along the principal direction whose
+            // spread stands apart (around a surface of revolution the other two spread alike), then the
+            // line their distance from it makes along it (radius = a + b * height) for the vertex and the angle.
+            var c = new NVector3(pts.Average(p => p.X), pts.Average(p => p.Y), pts.Average(p => p.Z));
+            var cov = Matrix<double>.Build.Dense(3, 3);
+            foreach (var p in pts)
+            {
+                var d = Vector<double>.Build.Dense(new[] { p.X - c.x, p.Y - c.y, p.Z - c.z });
+                cov += d.OuterProduct(d);
+            }
+            var evd = cov.Evd(Symmetricity.Symmetric);
+            double[] spread = evd.EigenValues.Select(v => v.Real).ToArray();
+            int[] order = Enumerable.Range(0, 3).OrderBy(i => spread[i]).ToArray();
+            (int zi, int xi) = spread[order[1]] - spread[order[0]] < spread[order[2]] - spread[order[1]] ? (order[2], order[0]) : (order[0], order[2]);
+            var (ez, ex) = (evd.EigenVectors.Column(zi), evd.EigenVectors.Column(xi));
+            cone.SetFrame(c.x, c.y, c.z, ez[0], ez[1], ez[2], ex[0], ex[1], ex[2]);
+            var local = pts.Select(p => ToLocal(cone, p)).Select(l => (h: l.z, r: new NVector3(l.x, l.y, 0).Length())).ToList();
+            double hMean = local.Average(l => l.h), rMean = local.Average(l => l.r);
+            double shh = local.Sum(l => (l.h - hMean) * (l.h - hMean)), slope = shh > 0 ? local.Sum(l => (l.h - hMean) * (l.r - rMean)) / shh : 0;
+            if (slope == 0)
+                return false;
+            // The vertex lies where the radius reaches zero; the cone opens away from it.
+            PM.GeoTransform t = cone.Frame;
+            NVector3 axis = new NVector3(t.R1C3, t.R2C3, t.R3C3) * Math.Sign(slope);
+            NVector3 vertex = new NVector3(t.X, t.Y, t.Z) + new NVector3(t.R1C3, t.R2C3, t.R3C3) * (hMean - rMean / slope);
+            cone.XYZIJKA(vertex.x, vertex.y, vertex.z, axis.x, axis.y, axis.z, 2 * Math.Atan(Math.Abs(slope)) * 180 / Math.PI);
+        }
         if (!cone.Fit(pts))
             return false;
         cone.Offset(Extreme(cone, pts, ExtremeSide(coneFitMethod.ToString(), inward)) + Comp(pointsToFit, inward, p => p.offset, unitsProfile));
