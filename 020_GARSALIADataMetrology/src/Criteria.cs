@@ -246,13 +246,16 @@ namespace GARSALIA.Data.Metrology
             // Each of the three values may be null; a null one is skipped and the others are still
             // unwrapped.
             var nominal = Nominal;
-            nominal?.UnwrapAngle(angleRepresentation360);
+            if (nominal != null)
+                Nominal = nominal.Value.UnwrapAngle(angleRepresentation360);
 
             var actual = Actual;
-            actual?.UnwrapAngle(angleRepresentation360);
+            if (actual != null)
+                Actual = actual.Value.UnwrapAngle(angleRepresentation360);
 
             var delta = Delta;
-            delta?.UnwrapAngle(angleRepresentation360);
+            if (delta != null)
+                Delta = delta.Value.UnwrapAngle(angleRepresentation360);
         }
 
         /// <summary>

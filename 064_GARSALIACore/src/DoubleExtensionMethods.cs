@@ -53,12 +53,9 @@ namespace GARSALIA.Core
 
         public static double DegToRad(this int degrees) => DegToRad((double)degrees);
 
-        /// <summary>An angle in radians brought into [0, 2pi) or, by default, [-pi, pi).</summary>
-        public static double UnwrapAngle(this double radians, bool angleRepresentation360 = false)
-        {
-            double a = radians - 2 * Math.PI * Math.Floor(radians / (2 * Math.PI));
-            return !angleRepresentation360 && a >= Math.PI ? a - 2 * Math.PI : a;
-        }
+        /// <summary>An angle in degrees (as criteria hold them) brought into [0, 360) or, by default, [-180, 180).</summary>
+        public static double UnwrapAngle(this double degrees, bool angleRepresentation360 = false) =>
+            angleRepresentation360 ? degrees.UnwrapAngle360() : degrees.UnwrapAngle180();
 
         /// <summary>An angle in degrees brought into [0, 360).</summary>
         public static double UnwrapAngle360(this double degrees) => degrees - 360 * Math.Floor(degrees / 360);

@@ -1,0 +1,26 @@
+using GARSALIA.Data.Metrology;
+
+namespace GARSALIA.Tests.Data
+{
+    /// <summary>
+    /// Angle criteria are brought into their range (degrees) before they are reported, as the cone, plane,
+    /// ellipse and other behaviours do with their theta criteria.
+    /// </summary>
+    public class CriteriaAngleTests
+    {
+        [Theory]
+        [InlineData(false, 350, -190, 540, -10, 170, -180)]
+        [InlineData(true, -10, 370, 720, 350, 10, 0)]
+        public void ConeThetaCriterionIsUnwrappedIntoItsRange(bool angleRepresentation360, double nominal, double actual, double delta,
+            double expectedNominal, double expectedActual, double expectedDelta)
+        {
+            var theta = new CriteriaAngle(Criteria.VertexTheta) { Nominal = nominal, Actual = actual, Delta = delta };
+
+            theta.UnwrapAngles(angleRepresentation360);
+
+            Assert.Equal(expectedNominal, theta.Nominal.Value, 9);
+            Assert.Equal(expectedActual, theta.Actual.Value, 9);
+            Assert.Equal(expectedDelta, theta.Delta.Value, 9);
+        }
+    }
+}
