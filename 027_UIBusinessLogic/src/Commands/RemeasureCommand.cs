@@ -5,7 +5,10 @@ using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using UI.BusinessLogic.Base;
+using UI.BusinessLogic.ViewModels.Base;
+using UI.Interfaces;
 using UI.Interfaces.Data;
+using UI.Interfaces.Dialogs;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
@@ -52,6 +55,22 @@ namespace UI.BusinessLogic.Commands
         }
 
         /// <summary>
+        ///     Remeasures all: the measured data of every measurement target is removed, in the current document only
+        ///     unless <paramref name="newDocument"/> (then in every sample context), after the user agrees when
+        ///     <paramref name="confirm"/>; with <paramref name="rt"/> the instrument is then retargeted.
+        /// </summary>
+        public RemeasureCommand(IFacade facade, bool newDocument, bool rt, bool confirm) :
+            this(facade, null, clearOnly: !rt, currentContextOnly: !newDocument)
+        {
+            Confirm = confirm;
+        }
+
+        /// <summary>
+        ///     Asks the user before anything measured is removed.
+        /// </summary>
+        public bool Confirm { get; }
+
+        /// <summary>
         /// Maps each leaf's position in the measurement-features cubby list to the leaf, so the
         /// lowest position sorts first. Leaves whose cubby is not in that list, or whose play toy
         /// view model is missing or marked Skip, are dropped.
@@ -93,6 +112,22 @@ namespace UI.BusinessLogic.Commands
             // Add what will be cleared
             if (res.Any())
             {
+                // Any answer but Yes (No is the default) leaves everything as it was.
+                if (Confirm && GarsaliaLightVmBase.Injector.GetInstance<IGarsaliaMessageBoxService>().ShowCustom(new GarsaliaMessageBox
+                    {
+                        Title = CommandStrings.ConfirmAction,
+                        Header = CommandStrings.Remeasure,
+                        Message = CommandStrings.RemoveMeasurements,
+                        IconResource = "ExclamationIconForDialog",
+                        RightButton = DialogButton.No,
+                        LeftButton = DialogButton.Yes,
+                        DefaultButton = DialogButton.No,
+                    }) is not DialogButton.Yes)
+                {
+                    CanUndo = false;
+                    return;
+                }
+
                 // Toys listed for exclusion are kept even though the building marked them for
                 // clearing.
                 if (ToystoRemoveFromClearList.HasElements())

@@ -26,9 +26,9 @@ namespace UI.Navigation.ViewModels.Ribbon
                 delegate
                 {                                        
                     var isShiftPressed = IoC.GetInstance<IKeyboardHelper>().IsModifierKeyPressed(ModifierKeys.Shift);
-                    // A null toy list remeasures every target of the current document; there is
-                    // no confirmation prompt to skip with Shift.
-                    new RemeasureCommand(Facade, null).Run();
+                    // Holding Shift skips the confirmation prompt; the remeasure always runs on
+                    // the current document.
+                    new RemeasureCommand(Facade, newDocument: false, rt: true, confirm: !isShiftPressed).Run();
                 },
                 () => Inspire.IsLicensed);
         }
