@@ -179,9 +179,6 @@ namespace GARSALIA.Data.Framework
         CloudToCloudAlignmentToy_FixedCloud,
         CloudToCloudAlignmentToy_MovingCloud,
         ColorMap,
-        ComparisonBucketPointFeatureHighChild,
-        ComparisonBucketPointFeatureLowChild,
-        ComparisonBucketVectorGroupChild,
         ComparisonColorizer,
         ComparisonResolution,
         ComparisonsContainer,
@@ -501,6 +498,9 @@ namespace GARSALIA.Data.Framework
         CoordinateSystem = Reference,
         MeasuredActual = Measurement,
         ClippingPlaneBucket = Clipping,
+        ComparisonBucketPointFeatureHighChild = HighPoint,
+        ComparisonBucketPointFeatureLowChild = LowPoint,
+        ComparisonBucketVectorGroupChild = VectorOutput,
     }
 
     /// <summary>

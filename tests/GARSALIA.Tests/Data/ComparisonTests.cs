@@ -39,8 +39,11 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(expected, comp.GetErrorSet().ErrorList.Select(e => Math.Round(e.Value, 9)));
             Assert.Equal(Measured.Length, comp.Statistics.Count);
             Assert.Equal(1 - surfaceOffset, comp.Statistics.MaxAbsMagnitude.Value, 9);
-            // Each vector runs from the plane to the probed surface point, as long as its deviation.
-            var vectors = comp.GetVectorGroup().Vectors.ToList();
+            // High and low points and each vector, read as ComparisonToyReport reads them; each vector runs from
+            // the plane to the probed surface point, as long as its deviation.
+            Assert.Equal(Measured[2], ((PointToy)comp.GetOutputPointFeature(PrescribedChild.ComparisonBucketPointFeatureHighChild).GetActualPhysicalToy()).Point);
+            Assert.Equal(Measured[1], ((PointToy)comp.GetOutputPointFeature(PrescribedChild.ComparisonBucketPointFeatureLowChild).GetActualPhysicalToy()).Point);
+            var vectors = comp.GetVectorGroup(PrescribedChild.ComparisonBucketVectorGroupChild).Vectors.ToList();
             Assert.Equal(expected, vectors.Select(v => Math.Round(v.GetSignedMagnitude(), 9)));
             Assert.All(vectors, v => Assert.Equal(0, v.Origin.z, 9));
         }
