@@ -146,9 +146,6 @@ namespace GARSALIA.Data.Framework
         Cloud,
         CloudOutput,
         ColorMap,
-        ComparisonBucketPointFeatureHighChild,
-        ComparisonBucketPointFeatureLowChild,
-        ComparisonBucketVectorGroupChild,
         ComparisonColorizer,
         ComparisonResolution,
         Composite_Group,
@@ -163,7 +160,6 @@ namespace GARSALIA.Data.Framework
         ControlContext,
         ControlNode,
         ControlScriptEnviroment_EditOrFree,
-        CoordinateSystem,
         Criteria,
         CrossSectionAnalysisVectorGroupSettings,
         CustomFeatureReportingFrame,
@@ -244,7 +240,6 @@ namespace GARSALIA.Data.Framework
         MainPlayList,
         MasterColorizer,
         MaxUncertaintyCallout,
-        MeasuredActual,
         MeasuredFeatureBucket,
         Measurement,
         MeasurementPoint,
@@ -525,6 +520,11 @@ namespace GARSALIA.Data.Framework
         CloudToCloudAlignmentToy_FixedCloud = Fixed,
         InputMovingBundle = Moving,
         CloudToCloudAlignmentToy_MovingCloud = Moving,
+        CoordinateSystem = Reference,
+        MeasuredActual = Measurement,
+        ComparisonBucketPointFeatureHighChild = HighPoint,
+        ComparisonBucketPointFeatureLowChild = LowPoint,
+        ComparisonBucketVectorGroupChild = VectorOutput,
     }
 
     /// <summary>
