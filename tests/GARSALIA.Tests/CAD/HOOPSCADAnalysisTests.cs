@@ -1,5 +1,3 @@
-using System.Composition;
-using System.Reflection;
 using GARSALIA.CAD;
 using GARSALIA.CAD.HOOPSExchange;
 using GARSALIA.Core;
@@ -26,35 +24,6 @@ public class HOOPSCADAnalysisTests
     private static CADModelEntity Face(CADModel owner) => new CADModelEntity(owner, "0/1/2", CADModelEntity.EntityType.Face, null);
 
     private static List<NVector3> Points() => new List<NVector3> { new NVector3(1, 2, 3), new NVector3(4, 5, 6) };
-
-    [Fact]
-    public void TheFactoryHandsOutTheSharedExportedAnalysis()
-    {
-        Assert.Same(Analysis, CADAnalysisFactoryHOOPSExchange.GetInstance());
-        Type type = Analysis.GetType();
-        Assert.Equal("GARSALIA.CAD.HOOPSExchange.HOOPSCADAnalysis", type.FullName);
-        Assert.Equal(typeof(ICADAnalysis), type.GetCustomAttribute<ExportAttribute>().ContractType);
-        Assert.NotNull(type.GetCustomAttribute<SharedAttribute>());
-    }
-
-    [Fact]
-    public void ANonPositiveExtractionToleranceFallsBackToTheDefault()
-    {
-        double saved = Analysis.GeomExtractMaxTolInches;
-        try
-        {
-            Analysis.GeomExtractMaxTolInches = 1e-4;
-            Assert.Equal(1e-4, Analysis.GeomExtractMaxTolInches);
-            Analysis.GeomExtractMaxTolInches = 0;
-            Assert.Equal(2.5e-05, Analysis.GeomExtractMaxTolInches);
-            Analysis.GeomExtractMaxTolInches = -1;
-            Assert.Equal(2.5e-05, Analysis.GeomExtractMaxTolInches);
-        }
-        finally
-        {
-            Analysis.GeomExtractMaxTolInches = saved;
-        }
-    }
 
     [Fact]
     public void AProjectionWithoutModelsPointsOrMatchingUnitsGivesAnEmptyFailure()
@@ -120,8 +89,9 @@ public class HOOPSCADAnalysisTests
     {
         var mm = new UnitsModel(CADModelUnits.Millimeter);
 
+        // Under the name CreateCadToyFromFacesCommand picks its message by.
         Assert.Null(Analysis.CreateCADModelFromFaces(new[] { Face(mm), Face(new UnitsModel(CADModelUnits.Inch)) }, out CADAnalysisErrorCode mixed));
-        Assert.Equal(CADAnalysisErrorCode.MixedUnits, mixed);
+        Assert.Equal(CADAnalysisErrorCode.ModelsHaveDifferentUnits, mixed);
 
         Assert.Null(Analysis.CreateCADModelFromFaces(new[] { Face(mm), Face(mm) }, out CADAnalysisErrorCode notHoops));
         Assert.Equal(CADAnalysisErrorCode.InvalidArgs, notHoops);

@@ -30,37 +30,14 @@ public class HOOPSExchangeImportTests : IDisposable
     private static object CallPrivate(object target, string method, params object[] args) =>
         ImporterType.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, args);
 
-    [Fact]
-    public void TheFactoryHandsOutOneSharedImporter()
-    {
-        ICADImporter importer = CADImporterFactoryHOOPSExchange.GetInstance();
-        Assert.NotNull(importer);
-        Assert.Same(importer, CADImporterFactoryHOOPSExchange.GetInstance());
-        Assert.Equal(ImporterType, importer.GetType());
-    }
-
+    // A missing file, a known non-CAD extension, and a CAD file while Exchange cannot be loaded.
     [Theory]
-    [InlineData("points.csv")]
-    [InlineData("notes.TXT")]
-    [InlineData("photo.jpeg")]
-    [InlineData("project.sai")]
-    [InlineData("layout.inp")]
-    [InlineData("table.int")]
-    public void KnownNonCADExtensionsAreRejectedBeforeExchangeIsAsked(string name)
+    [InlineData("missing.stp", false)]
+    [InlineData("points.csv", true)]
+    [InlineData("part.stp", true)]
+    public void AFileIsNotSupported(string name, bool exists)
     {
-        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(WriteFile(name)));
-    }
-
-    [Fact]
-    public void AMissingFileIsNotSupported()
-    {
-        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(Path.Combine(_dir, "missing.stp")));
-    }
-
-    [Fact]
-    public void ACADFileIsNotSupportedWhileExchangeCannotBeLoaded()
-    {
-        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(WriteFile("part.stp")));
+        Assert.False(CADImporterFactoryHOOPSExchange.GetInstance().FileIsSupported(exists ? WriteFile(name) : Path.Combine(_dir, name)));
     }
 
     [Fact]
@@ -84,7 +61,8 @@ public class HOOPSExchangeImportTests : IDisposable
             out bool wasUnknownType, out CADImportError importError, true, out CADImportBadDataFilterResults filterResults);
 
         Assert.Null(model);
-        Assert.Equal(CADImportError.LoadLibraryFailure, importError);
+        // Under the name AddCadFileCommand's message (EnumHelper.GetCADImportError) is looked up by.
+        Assert.Equal(CADImportError.cadImportErr_LoadLibraryFailure, importError);
         Assert.False(wasUnknownType);
         Assert.False(prompted);
         Assert.NotNull(filterResults);

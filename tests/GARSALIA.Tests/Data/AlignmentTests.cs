@@ -23,7 +23,7 @@ namespace GARSALIA.Tests.Data
         {
             // As AddAlignmentCommand does: the behavior makes its input containers when the alignment is added.
             var bld = new MetrologyBuilding();
-            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var inst = FitTestData.AddInstrument(bld);
             var behavior = (AlignmentBehavior)Activator.CreateInstance(behaviorType);
             var align = (Alignment)bld.AddAlignment(behavior.DescriptiveName + "1", inst, behavior).GetToy();
 
@@ -40,17 +40,15 @@ namespace GARSALIA.Tests.Data
             var cloudToCloud = (CloudToCloudAlignmentToy)bld.AddToy("Cloud to cloud", new CloudToCloudAlignmentToy(new AlignmentCloudToCloud())).GetToy();
             var network = (AlignmentNetwork)bld.AddNetworkAlignment("Network", null).GetToy();
 
-            Assert.NotNull(cloudToCloud.GetFixedBucket());
-            Assert.NotNull(cloudToCloud.GetMovingBucket());
-            Assert.NotNull(network.GetPointGroupsBucket());
-            Assert.NotNull(network.GetNominalPointsBucket());
+            Assert.Equal(new[] { Strings.Fixed, Strings.Moving }, new[] { cloudToCloud.GetFixedBucket().Name, cloudToCloud.GetMovingBucket().Name });
+            Assert.Equal(new[] { Strings.Point_Groups, Strings.Nominal_Points }, new[] { network.GetPointGroupsBucket().Name, network.GetNominalPointsBucket().Name });
         }
 
         [Fact]
         public void DriftCheckRealignmentInputsReachTheBestFitBuckets()
         {
             var bld = new MetrologyBuilding();
-            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var inst = FitTestData.AddInstrument(bld);
             var align = (Alignment)bld.AddAlignment("Realign", inst, new AlignmentBestFit()).GetToy();
 
             // DriftCheckJumpAndAlignCommand.ConfigureAlignment and AddDriftCheckReferenceInputsStep fill these.

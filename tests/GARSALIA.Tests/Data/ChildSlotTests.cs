@@ -1,12 +1,9 @@
-using GARSALIA.CAD;
-using GARSALIA.CAD.HOOPSExchange;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Play_Toys;
-using GARSALIA.Importers.Ply;
-using GARSALIA.Meshing.Reshaper;
+using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
 {
@@ -40,7 +37,7 @@ namespace GARSALIA.Tests.Data
             // AddWatchWindowToyCommand and AddCriteriaWindowToyCommand; their shared view model reads the
             // instrument back as PrescribedChild.ChildInstrument (WindowWithInstrumentBaseViewModel).
             var bld = new MetrologyBuilding();
-            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var inst = FitTestData.AddInstrument(bld);
             var point = (PointToy)bld.AddToy("P1", new PointToy { Point = new NVector3(1, 2, 3) }).GetToy();
 
             var watch = new WatchWindowToy();
@@ -123,101 +120,6 @@ namespace GARSALIA.Tests.Data
                     Assert.Equal("Plane1 " + Strings.Fit_Error_Vectors, plane.GetVectorGroupOrAdd(PrescribedChild.ErrorVectorGroup).Name);
                     break;
             }
-        }
-
-        /// <summary>A model in given units that HOOPS does not back.</summary>
-        private sealed class UnitsModel : CADModel
-        {
-            public UnitsModel(CADModelUnits units) : base("part.stp", units, null) { }
-
-            public override CADModel MakeDeepCopy() => new UnitsModel(Units);
-        }
-
-        [Fact]
-        public void CadErrorsAreGivenUnderTheNamesTheirMessagesAreLookedUpBy()
-        {
-            // AddCadFileCommand shows EnumHelper.GetCADImportError(importError), which switches on cadImportErr_*;
-            // CreateCadToyFromFacesCommand picks its message by ModelsHaveDifferentUnits/CannotLoadExtractedModel.
-            var path = Path.Combine(Path.GetTempPath(), $"bracket-{Guid.NewGuid():N}.step");
-            File.WriteAllText(path, "ISO-10303-21;");
-            try
-            {
-                var listener = new CADImportListenerTestDouble();
-                listener.CompletedEvent.Set();
-                CADImporterFactoryHOOPSExchange.GetInstance().ImportCADFile(path, true, 0.01, new UnitsProfile(), false, listener,
-                    () => new UnitlessPromptResult { Units = CADModelUnits.Millimeter },
-                    out _, out CADImportError importError, true, out _);
-                Assert.Equal(CADImportError.cadImportErr_LoadLibraryFailure, importError);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-
-            var faces = new[] { CADModelUnits.Millimeter, CADModelUnits.Inch }
-                .Select(u => new CADModelEntity(new UnitsModel(u), "0/1/2", CADModelEntity.EntityType.Face, null));
-            Assert.Null(CADAnalysisFactoryHOOPSExchange.GetInstance().CreateCADModelFromFaces(faces, out CADAnalysisErrorCode error));
-            Assert.Equal(CADAnalysisErrorCode.ModelsHaveDifferentUnits, error);
-        }
-    }
-
-    [CollectionDefinition(nameof(StlExportTests), DisableParallelization = true)]
-    public class StlExportCollection
-    {
-    }
-
-    /// <summary>
-    /// Export to STL (ExportMeshCommand) of a mesh imported from PLY (ImportPLYCommand), with the meshing provider the
-    /// Bootstrapper installs; the provider hub is shared, so these run alone.
-    /// </summary>
-    [Collection(nameof(StlExportTests))]
-    public class StlExportTests : IDisposable
-    {
-        private readonly string _ply = Path.Combine(Path.GetTempPath(), $"ply-{Guid.NewGuid():N}.ply");
-        private readonly string _stl = Path.Combine(Path.GetTempPath(), $"stl-{Guid.NewGuid():N}.stl");
-
-        public void Dispose()
-        {
-            File.Delete(_ply);
-            File.Delete(_stl);
-        }
-
-        [Fact]
-        public void AMeshFromPlyKeepsItsCoordinatesInTheChosenUnits()
-        {
-            File.WriteAllText(_ply, string.Join("\n", "ply", "format ascii 1.0", "element vertex 3",
-                "property float x", "property float y", "property float z",
-                "element face 1", "property list uchar int vertex_indices", "end_header",
-                "0 0 0", "25.4 0 0", "0 50.8 0", "3 0 1 2", ""));
-            var bld = new MetrologyBuilding();
-            Assert.Equal(UnitOfLength.UnitType.Inches, bld.Converter.BuildingUnits.LengthUnits);
-
-            // ImportPLYCommand: the file in millimetres is converted into the building's units, then made a mesh
-            // (NMeshBuilder) and added.
-            Assert.True(PlyReader.TryParse(_ply, out var ply));
-            ply = ply.ConvertToUnits(UnitOfLength.UnitType.Millimeters, bld.Converter.BuildingUnits.LengthUnits);
-            var faces = ply.Faces.SelectMany(f => f.GetVertexCountAndIndices()).ToList();
-            var mesh = NMesh.NewMeshFromData(ply.Vertices.Select(v => v.Vector).ToList(), new List<System.Drawing.Color>(), new List<NVector3>(), faces);
-            var meshToy = (MeshToy)bld.AddToy("part", new MeshToy(mesh)).GetToy();
-
-            var before = ProviderStubHub.MeshingOperations;
-            ProviderStubHub.MeshingOperations = MeshingOperationsFactoryReshaper.Instance;
-            try
-            {
-                Assert.True(bld.ExportMesh(meshToy, UnitOfLength.UnitType.Millimeters, bld.Converter.WorkingFrame, _stl));
-            }
-            finally
-            {
-                ProviderStubHub.MeshingOperations = before;
-            }
-
-            var bytes = File.ReadAllBytes(_stl);
-            Assert.Equal(1u, BitConverter.ToUInt32(bytes, 80));
-            var corners = Enumerable.Range(0, 3)
-                .Select(v => new NVector3(BitConverter.ToSingle(bytes, 96 + v * 12), BitConverter.ToSingle(bytes, 100 + v * 12), BitConverter.ToSingle(bytes, 104 + v * 12)))
-                .ToList();
-            Assert.Contains(corners, c => c.Distance(new NVector3(25.4, 0, 0)) < 1e-4);
-            Assert.Contains(corners, c => c.Distance(new NVector3(0, 50.8, 0)) < 1e-4);
         }
     }
 }

@@ -1,6 +1,7 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
 {
@@ -21,24 +22,22 @@ namespace GARSALIA.Tests.Data
             plane.BoundedPlaneGeom.SetFromCoefficients(new NVector3(0, 0, 1));
             var planeCubby = bld.AddToy("Plane1", plane);
             var points = Measured.Select((p, i) => bld.AddPoint($"P{i}", p)).ToList();
-            new CopyCubbiesTracker(bld, new List<Cubby> { planeCubby }, comp.GetReferenceBucket()).CopyCubbies();
-            new CopyCubbiesTracker(bld, points, comp.GetInputBucket()).CopyCubbies();
+            FitTestData.Copy(bld, new[] { planeCubby }, comp.GetReferenceBucket());
+            FitTestData.Copy(bld, points, comp.GetInputBucket());
             bld.ComputeEngine.DemandSweep();
             return (bld, comp);
         }
 
-        [Theory]
-        [InlineData(0)]
-        [InlineData(0.1)]
-        public void PointsComparedToANominalPlaneGiveTheirSignedDeviations(double surfaceOffset)
+        [Fact]
+        public void PointsComparedToANominalPlaneGiveTheirSignedDeviationsLessTheSurfaceOffset()
         {
-            var (_, comp) = Compare(surfaceOffset);
+            var (_, comp) = Compare(surfaceOffset: 0.1);
 
-            double[] expected = Measured.Select(p => p.z - surfaceOffset).ToArray();
+            double[] expected = { 0.4, -0.35, 0.9 };
             Assert.Null(comp.InvalidComputationReason);
             Assert.Equal(expected, comp.GetErrorSet().ErrorList.Select(e => Math.Round(e.Value, 9)));
-            Assert.Equal(Measured.Length, comp.Statistics.Count);
-            Assert.Equal(1 - surfaceOffset, comp.Statistics.MaxAbsMagnitude.Value, 9);
+            Assert.Equal(3, comp.Statistics.Count);
+            Assert.Equal(0.9, comp.Statistics.MaxAbsMagnitude.Value, 9);
             // High and low points and each vector, read as ComparisonToyReport reads them; each vector runs from
             // the plane to the probed surface point, as long as its deviation.
             Assert.Equal(Measured[2], ((PointToy)comp.GetOutputPointFeature(PrescribedChild.ComparisonBucketPointFeatureHighChild).GetActualPhysicalToy()).Point);

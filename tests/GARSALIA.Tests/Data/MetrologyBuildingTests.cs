@@ -15,11 +15,9 @@ namespace GARSALIA.Tests.Data
     /// </summary>
     public class MetrologyBuildingTests
     {
-        static List<Cubby> Import(MetrologyBuilding bld, params string[] lines) => Import(bld, null, lines);
+        static List<Cubby> Import(MetrologyBuilding bld, params string[] lines) => Import(bld, new ImportTargetOptions(), lines);
 
-        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, params string[] lines) => Import(bld, parent, new ImportTargetOptions(), lines);
-
-        static List<Cubby> Import(MetrologyBuilding bld, Cubby parent, ImportTargetOptions options, params string[] lines)
+        static List<Cubby> Import(MetrologyBuilding bld, ImportTargetOptions options, params string[] lines)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             File.WriteAllLines(path, lines);
@@ -28,7 +26,7 @@ namespace GARSALIA.Tests.Data
                 var details = new FileParseDetails { DelimeterType = DelimeterType.Comma };
                 details.FieldsToImport.AddRange(new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z });
                 details.FileUnits = bld.Converter.BuildingUnits;
-                return bld.ImportFile(path, details, options, new NTransform(), parent);
+                return bld.ImportFile(path, details, options, new NTransform(), null);
             }
             finally
             {
@@ -51,7 +49,7 @@ namespace GARSALIA.Tests.Data
         {
             var bld = new MetrologyBuilding();
             var options = new ImportTargetOptions { ImportAsMeasurements = true };
-            var target = Assert.Single(Import(bld, null, options, "T1,1,2,3").Select(c => c.GetToy()).OfType<TargetToy>());
+            var target = Assert.Single(Import(bld, options, "T1,1,2,3").Select(c => c.GetToy()).OfType<TargetToy>());
             Assert.NotNull(options.MeasurementInstrument);
             Assert.Single(target.GetObservations());
             Assert.Equal(new NVector3(1, 2, 3), target.Point);
@@ -110,10 +108,6 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(10, dim.GetActual().Length, 9);
         }
 
-        static List<PointToy> Points(MetrologyBuilding bld, string group, IEnumerable<NVector3> points) =>
-            Import(bld, bld.AddPointGroup(group), points.Select((p, i) => FormattableString.Invariant($"P{i},{p.x},{p.y},{p.z}")).ToArray())
-                .Select(c => c.GetToy()).OfType<PointToy>().ToList();
-
         static IEnumerable<NVector3> Corners(NVector3 shift) =>
             Enumerable.Range(0, 8).Select(i => new NVector3(i % 2 * 100, i / 2 % 2 * 80, i / 4 * 60) + shift);
 
@@ -122,17 +116,17 @@ namespace GARSALIA.Tests.Data
         {
             FitTestData.InstallBootstrapperProviders();
             var bld = new MetrologyBuilding();
-            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var inst = FitTestData.AddInstrument(bld);
             var instBefore = inst.InstTrans.MakeCopy();
             var frameBefore = new NTransform(bld.Converter.WorkingFrame);
-            var nominals = Points(bld, "Nominal", Corners(new NVector3()));
-            var actuals = Points(bld, "Measured", Corners(new NVector3(5, -3, 12)));
+            var nominals = FitTestData.AddPoints(bld, "Nominal", Corners(new NVector3()));
+            var actuals = FitTestData.AddPoints(bld, "Measured", Corners(new NVector3(5, -3, 12)));
 
             // As AddAlignmentCommand does: add it, make it the instrument's active one, fill its buckets.
             var align = (Alignment)bld.AddAlignment(new AlignmentBestFit().DescriptiveName + "1", inst, new AlignmentBestFit()).GetToy();
             bld.SetAlignmentActive(align);
-            nominals.ForEach(p => align.GetNominalInputBucket(true).AddChild(new Cubby(p)));
-            actuals.ForEach(p => align.GetActualInputBucket(true).AddChild(new Cubby(p)));
+            FitTestData.Copy(bld, nominals, align.GetNominalInputBucket(true));
+            FitTestData.Copy(bld, actuals, align.GetActualInputBucket(true));
             bld.ComputeEngine.DemandSweep();
 
             // Every point match-up is tried with a RunFit, whose solver refuses the licence key: no match, no move.
@@ -144,21 +138,13 @@ namespace GARSALIA.Tests.Data
         }
 
         [Fact]
-        public void PlaneFitFromMeasuredPointsStopsAtTheLicenceCheck()
+        public void PlaneFitFromPointsStopsAtTheLicenceCheck()
         {
             FitTestData.InstallBootstrapperProviders();
-            var bld = new MetrologyBuilding();
-            var frame = FitTestData.TiltedFrame();
-            var points = Points(bld, "Measured", FitTestData.OnPlane(frame, 20).Select(f => f.pt));
+            var plane = FitTestData.AddConstruction(new MetrologyBuilding(), new PlaneBehavior(), FitTestData.OnPlane(FitTestData.TiltedFrame(), 20).Select(f => f.pt));
 
-            // As CreateConstructionCommand does with selected inputs: add the construction, put the points in it.
-            var plane = (Construction)bld.AddConstruction(bld.DataNode, new PlaneBehavior().DescriptiveName + "1", new PlaneBehavior()).GetToy();
-            points.ForEach(p => plane.GetInputBucket().AddChild(new Cubby(p)));
-            bld.ComputeEngine.DemandSweep();
-
-            var actual = (PlaneToy)plane.GetActual();
             Assert.Equal(Strings.GeometryFitFailed, plane.InvalidComputationReason);
-            Assert.False(actual.Valid);
+            Assert.False(((PlaneToy)plane.GetActual()).Valid);
         }
 
         [Fact]

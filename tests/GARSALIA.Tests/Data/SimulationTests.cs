@@ -16,8 +16,7 @@ namespace GARSALIA.Tests.Data
         /// <summary>A construction given the nominal toy (as SetNominalCommand does), then its nominal as the command finds it.</summary>
         static PhysicalToy Nominal(ConstructionBehavior behavior, PhysicalToy nominal)
         {
-            var bld = new MetrologyBuilding();
-            var con = (Construction)bld.AddConstruction(bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
+            var con = FitTestData.AddConstruction(new MetrologyBuilding(), behavior);
             con.SetNominal(nominal);
             return con.GetNominalOrComputedNominal();
         }

@@ -5,7 +5,7 @@ using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.GDT;
 using GARSALIA.Geometry;
-using GARSALIA.Tests.Fitting;
+using static GARSALIA.Tests.Fitting.FitTestData;
 
 namespace GARSALIA.Tests.Data
 {
@@ -16,36 +16,17 @@ namespace GARSALIA.Tests.Data
     public class SlotJoinTests
     {
         private readonly MetrologyBuilding _bld = new MetrologyBuilding();
-        private readonly NTransform _frame = FitTestData.TiltedFrame();
+        private readonly NTransform _frame = TiltedFrame();
 
-        public SlotJoinTests() => FitTestData.InstallBootstrapperProviders();
-
-        List<Cubby> AddPoints(string group, IEnumerable<NVector3> points)
-        {
-            var parent = _bld.AddPointGroup(group);
-            return points.Select((p, i) => _bld.AddPoint(parent, $"P{i}", p)).ToList();
-        }
-
-        // As CopyCommand does with the selected toys: their holders copied into the bucket.
-        void Copy(IEnumerable<Cubby> cubbies, Thing bucket) => new CopyCubbiesTracker(_bld, cubbies.ToList(), bucket).CopyCubbies();
-
-        // As CreateConstructionCommand does with selected inputs: the construction added, the points copied in.
-        Construction AddConstruction(ConstructionBehavior behavior, IEnumerable<NVector3> points = null)
-        {
-            var construction = (Construction)_bld.AddConstruction(_bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
-            if (points != null)
-                Copy(AddPoints(behavior.DescriptiveName, points), construction.GetInputBucket());
-            _bld.ComputeEngine.DemandSweep();
-            return construction;
-        }
+        public SlotJoinTests() => InstallBootstrapperProviders();
 
         [Fact]
         public void GdtCheckAndDatumOnAFittedCylinderStandInTheTree()
         {
-            var datum = (GeometryConstruction)AddConstruction(new CylinderBehavior(), FitTestData.AroundAxis(_frame, 5, 36, [0, 4, 8, 12]).Select(f => f.pt));
+            var datum = (GeometryConstruction)AddConstruction(_bld, new CylinderBehavior(), AroundAxis(_frame, 5, 36, [0, 4, 8, 12]).Select(f => f.pt));
             datum.DatumLabel = "A";
-            var cylinder = (GeometryConstruction)AddConstruction(new CylinderBehavior(),
-                FitTestData.AroundAxis(_frame * new NTransform(new NVector3(30, 0, 0)), 3, 36, [0, 5, 10], 7).Select(f => f.pt));
+            var cylinder = (GeometryConstruction)AddConstruction(_bld, new CylinderBehavior(),
+                AroundAxis(_frame * new NTransform(new NVector3(30, 0, 0)), 3, 36, [0, 5, 10], 7).Select(f => f.pt));
             Assert.True(cylinder.GetActualPhysicalToy().Valid);
 
             // As AddGDTCheckCommand does: the feature's checks bucket, made when missing, takes the new check.
@@ -54,7 +35,7 @@ namespace GARSALIA.Tests.Data
             _bld.AddToy(bucket, check.DescriptiveName, check);
             // As AddSingleGDTDatumCommand does for the primary datum the script names: the datum copied into the bucket.
             var datumBucket = check.GetPrescribedChildOrAdd(PrescribedChild.PrimaryDatumVar);
-            Copy(new[] { datum.GetFirstHolderOfMe() }, datumBucket.GetToy());
+            Copy(_bld, new[] { datum.GetFirstHolderOfMe() }, datumBucket.GetToy());
             _bld.ComputeEngine.DemandSweep();
 
             Assert.Contains(check, cylinder.GetGDTBucket().GetDirectChildToys());
@@ -71,7 +52,7 @@ namespace GARSALIA.Tests.Data
         [Fact]
         public void LineIsCreatedAndItsFitStopsAtTheLicenceCheck()
         {
-            var line = AddConstruction(new LineBehavior(), Enumerable.Range(0, 10).Select(i => _frame * new NVector3(i * 5.0, 0.001 * (i % 2), 0)));
+            var line = AddConstruction(_bld, new LineBehavior(), Enumerable.Range(0, 10).Select(i => _frame * new NVector3(i * 5.0, 0.001 * (i % 2), 0)));
 
             Assert.Equal(Strings.GeometryFitFailed, line.InvalidComputationReason);
             Assert.NotNull(((GeometryConstruction)line).GetGDTBucket());
@@ -80,16 +61,16 @@ namespace GARSALIA.Tests.Data
         [Fact]
         public void PatternPerimeterCaliperAndCircularPatternDimensionAreCreated()
         {
-            var points = AddPoints("Holes", Enumerable.Range(0, 4).Select(i => _frame * new NVector3(20 * Math.Cos(i * Math.PI / 2), 20 * Math.Sin(i * Math.PI / 2), 0)));
+            var points = AddPoints(_bld, "Holes", Enumerable.Range(0, 4).Select(i => _frame * new NVector3(20 * Math.Cos(i * Math.PI / 2), 20 * Math.Sin(i * Math.PI / 2), 0)));
 
             var pattern = _bld.AddPatternToy(_bld.DataNode, "Pattern1").Item2;
-            Copy(points, pattern.GetFeaturesBucket());
+            Copy(_bld, points, pattern.GetFeaturesBucket());
             var perimeter = (PerimeterFeature)_bld.AddPerimeterFeature(_bld.DataNode, "Perimeter1").GetToy();
-            Copy(points, perimeter.GetInputsBucket());
+            Copy(_bld, points, perimeter.GetInputsBucket());
             var caliper = (CaliperFeatureToy)_bld.AddCaliperToy(_bld.DataNode, "Caliper1").GetToy();
             var pads = new[] { caliper.GetFirstPadCriticalPoint(), caliper.GetSecondPadCriticalPoint() };
             var dimension = (CircularPatternDimensionToy)_bld.AddCircularPatternDimension(_bld.DataNode, "Pattern Dimension1").GetToy();
-            Copy(points, dimension.GetFeaturesBucket());
+            Copy(_bld, points, dimension.GetFeaturesBucket());
             _bld.ComputeEngine.DemandSweep();
 
             Assert.Equal(Strings.Features, pattern.GetFeaturesBucket().Name);
@@ -104,8 +85,8 @@ namespace GARSALIA.Tests.Data
         [Fact]
         public void MeasurementOfAPointFeatureGoesIntoANewTarget()
         {
-            var inst = (Instrument)_bld.AddInstrument(_bld.DataNode, "Tracker", new Instrument()).GetToy();
-            var point = AddConstruction(new PointBehavior());
+            var inst = AddInstrument(_bld);
+            var point = AddConstruction(_bld, new PointBehavior());
 
             var cubby = _bld.AddMeasurement(point.GetInputBucket(), "P1", new ObservationXyz { Measurement = new NVector3(1, 2, 3) }, inst);
             _bld.ComputeEngine.DemandSweep();
@@ -142,14 +123,14 @@ namespace GARSALIA.Tests.Data
         [Fact]
         public void PointProjectorProjectsItsPointsToThePlaneTarget()
         {
-            var projector = AddConstruction(new PointProjectorBehavior());
+            var projector = AddConstruction(_bld, new PointProjectorBehavior());
             var plane = new PlaneToy { BoundedPlaneGeom = new BoundedPlane(new Plane(_frame)), Valid = true };
             var planeCubby = _bld.AddToy(_bld.DataNode, "Plane1", plane);
-            var points = AddPoints("Points", new[] { _frame * new NVector3(1, 2, 3), _frame * new NVector3(-4, 5, -6) });
+            var points = AddPoints(_bld, "Points", new[] { _frame * new NVector3(1, 2, 3), _frame * new NVector3(-4, 5, -6) });
 
             // As the point and target steps do: selections copied into the projector's buckets.
-            Copy(points, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.points_to_project));
-            Copy(new[] { planeCubby }, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.targets_to_project_to));
+            Copy(_bld, points, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.points_to_project));
+            Copy(_bld, new[] { planeCubby }, projector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.targets_to_project_to));
             _bld.ComputeEngine.DemandSweep();
 
             Assert.Null(projector.InvalidComputationReason);
@@ -162,14 +143,14 @@ namespace GARSALIA.Tests.Data
         [Fact]
         public void FrameFromThreePoints()
         {
-            var frame = (Construction)_bld.AddConstruction(_bld.DataNode, "Frame1", new FrameWizardBehavior()).GetToy();
-            var points = AddPoints("Points", new[] { _frame * new NVector3(), _frame * new NVector3(0, 0, 10), _frame * new NVector3(10, 0, 0) });
+            var frame = AddConstruction(_bld, new FrameWizardBehavior());
+            var points = AddPoints(_bld, "Points", new[] { _frame * new NVector3(), _frame * new NVector3(0, 0, 10), _frame * new NVector3(10, 0, 0) });
 
             // As the wizard's steps do: the primary, secondary and origin selections copied into the buckets the UI reads.
             var inputs = frame.GetInputBucket();
-            Copy(new[] { points[1] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOrientationSourceBucket));
-            Copy(new[] { points[2] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameRotationSourceBucket));
-            Copy(new[] { points[0] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOriginSourceBucket));
+            Copy(_bld, new[] { points[1] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOrientationSourceBucket));
+            Copy(_bld, new[] { points[2] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameRotationSourceBucket));
+            Copy(_bld, new[] { points[0] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOriginSourceBucket));
             _bld.ComputeEngine.DemandSweep();
 
             Assert.Null(frame.InvalidComputationReason);

@@ -1,5 +1,4 @@
 using GARSALIA.Core;
-using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.GDT;
 
@@ -14,18 +13,8 @@ namespace GARSALIA.Tests.Fitting
     {
         public ConstructionMethodTests() => FitTestData.InstallBootstrapperProviders();
 
-        static Construction Build(ConstructionBehavior behavior, IEnumerable<NVector3> points)
-        {
-            var bld = new MetrologyBuilding();
-            var con = (Construction)bld.AddConstruction(bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
-            foreach (var p in points)
-            {
-                var point = (PointToy)bld.AddPoint(bld.DataNode, "P", p).GetToy();
-                con.GetInputBucket().AddChild(new Cubby(point));
-            }
-            bld.ComputeEngine.DemandSweep();
-            return con;
-        }
+        static Construction Build(ConstructionBehavior behavior, IEnumerable<NVector3> points) =>
+            FitTestData.AddConstruction(new MetrologyBuilding(), behavior, points);
 
         static IEnumerable<NVector3> OnTorus(NTransform frame, double major, double minor)
         {
@@ -51,6 +40,26 @@ namespace GARSALIA.Tests.Fitting
             Assert.Equal(20, torus.MajorRadius, 0.01);
             Assert.Equal(5, torus.MinorRadius, 0.01);
             Assert.True(torus.GetOrigin().Distance(frame.GetTranslation()) < 0.01);
+        }
+
+        [Fact]
+        public void ConeFromPointsAloneIsFittedThroughPrizMetrik()
+        {
+            // No nominal cone on the default settings: the provider seeds the fit from the points.
+            var frame = FitTestData.TiltedFrame();
+            var rnd = new Random(4);
+            double tan20 = Math.Tan(20 * Math.PI / 180);
+            var con = Build(new ConeBehavior(), Enumerable.Range(0, 60).Select(i =>
+            {
+                double a = i * 2 * Math.PI / 12, z = 5 + i / 12 * 2.5;
+                return FitTestData.Jitter(frame * new NVector3(z * tan20 * Math.Cos(a), z * tan20 * Math.Sin(a), z), rnd);
+            }));
+
+            var cone = ((ConeToy)con.GetActual()).ConeGeom;
+            Assert.Null(con.InvalidComputationReason);
+            Assert.Equal(40, cone.IncludedAngle, 0.05);
+            Assert.Equal(1, cone.GetAxis().Dot(frame.GetZAxis()), 1e-4);
+            Assert.True(cone.GetOrigin().Distance(frame.GetTranslation()) < 0.01);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Fitting.Geometry.PrizMetrik;
 using GARSALIA.Geometry.ExtensionFunctions;
@@ -8,7 +10,8 @@ using GARSALIA.Optimization.ExtremeOptimizationMathProvider;
 namespace GARSALIA.Tests.Fitting
 {
     /// <summary>
-    /// Points on known shapes with a little noise (mm), and the providers set as the Bootstrapper sets them.
+    /// Points on known shapes with a little noise (mm), the providers set as the Bootstrapper sets them, and toys
+    /// added to a building as the commands add them.
     /// </summary>
     internal static class FitTestData
     {
@@ -54,6 +57,32 @@ namespace GARSALIA.Tests.Fitting
                 double s = Math.Sqrt(1 - z * z);
                 return new FitPoint(Jitter(center + new NVector3(s * Math.Cos(a), s * Math.Sin(a), z) * r, rnd));
             }).ToList();
+        }
+
+        public static Instrument AddInstrument(MetrologyBuilding bld) =>
+            (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+
+        public static List<Cubby> AddPoints(MetrologyBuilding bld, string group, IEnumerable<NVector3> points)
+        {
+            var parent = bld.AddPointGroup(group);
+            return points.Select((p, i) => bld.AddPoint(parent, $"P{i}", p)).ToList();
+        }
+
+        /// <summary>As CopyCommand does with the selected toys: their holders copied into the bucket.</summary>
+        public static void Copy(MetrologyBuilding bld, IEnumerable<Cubby> cubbies, Thing bucket) =>
+            new CopyCubbiesTracker(bld, cubbies.ToList(), bucket).CopyCubbies();
+
+        /// <summary>
+        /// As CreateConstructionCommand does with selected points: the construction added, the points copied into
+        /// its input, a sweep.
+        /// </summary>
+        public static Construction AddConstruction(MetrologyBuilding bld, ConstructionBehavior behavior, IEnumerable<NVector3> points = null)
+        {
+            var construction = (Construction)bld.AddConstruction(bld.DataNode, behavior.DescriptiveName + "1", behavior).GetToy();
+            if (points != null)
+                Copy(bld, AddPoints(bld, behavior.DescriptiveName, points), construction.GetInputBucket());
+            bld.ComputeEngine.DemandSweep();
+            return construction;
         }
 
         /// <summary>A tilted frame away from the origin.</summary>

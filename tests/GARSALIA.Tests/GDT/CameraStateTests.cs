@@ -19,7 +19,8 @@ public class CameraStateTests
         Assert.Equal(10.0, pose.GetTranslation().z, 9);
         Assert.Equal(-1.0, pose.GetXAxis().z, 9);
         Assert.Equal(1.0, pose.GetYAxis().y, 9);
-        Assert.Equal(10.0 - 4 * CameraState.DesiredDistToFieldWidthRatio, camera.Target.z, 9);
+        // The target lies 2.5 field widths ahead.
+        Assert.Equal(0.0, camera.Target.z, 9);
     }
 
     [Fact]

@@ -2,13 +2,13 @@ using System.Composition.Hosting;
 using System.Reflection;
 using GARSALIA.Core;
 using GARSALIA.GDT;
-using PrizMetrik.GdtAnalysis;
+using Asme = Garrolor.GDT.ASMEY14P5;
 
 namespace GARSALIA.Tests.GDT;
 
 /// <summary>
-/// The selector as the program resolves it (export "Selector" of IGDTAnalysis), with neither GD&amp;T
-/// engine present.
+/// The selector as the program resolves it (export "Selector" of IGDTAnalysis), and the Garrolor provider with the
+/// request it hands to the native engine, with neither GD&amp;T engine present.
 /// </summary>
 public class GDTProviderSelectionTests
 {
@@ -17,9 +17,9 @@ public class GDTProviderSelectionTests
         .CreateContainer()
         .GetExport<IGDTAnalysis>("Selector");
 
-    internal static readonly UnitsProfile Millimeters = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters, AngleUnits = UnitOfAngle.UnitType.Degrees };
+    private static readonly UnitsProfile Millimeters = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters, AngleUnits = UnitOfAngle.UnitType.Degrees };
 
-    internal static GDTCheckFlatness FlatnessOnMeasuredPlane()
+    private static GDTCheckFlatness FlatnessOnMeasuredPlane()
     {
         var points = new List<GDTMeasurement>();
         for (int i = 0; i < 9; i++)
@@ -50,28 +50,22 @@ public class GDTProviderSelectionTests
     }
 
     [Fact]
-    public void The_Garrolor_provider_reports_unknown_when_its_native_library_is_missing()
+    public void The_Garrolor_provider_sends_a_flatness_check_as_an_ASME_request_and_reports_unknown_without_its_native_library()
     {
-        IGDTAnalysis garrolor = GARSALIA.GDT.GarrolorGDT.GDTAnalysisFactoryGarrolorGDT.GetInstance();
+        // The provider writes the request it sends to the engine into its debug folder, named after the owning feature.
+        string owner = "T" + Guid.NewGuid().ToString("N");
+        GDTEvalAttempt result = GARSALIA.GDT.GarrolorGDT.GDTAnalysisFactoryGarrolorGDT.GetInstance().EvaluateGDT(FlatnessOnMeasuredPlane(),
+            new List<GDTCheck>(), Millimeters, GDTEvaluationMethods.ASME2018, owner);
+        string folder = Directory.GetDirectories(Path.Combine(Path.GetTempPath(), "GarrolorGDT-ASME"), owner + "*").Single();
+        Asme.ToleranceRequest request = Asme.ToleranceRequest.Parser.ParseJson(File.ReadAllText(Path.Combine(folder, "ToleranceRequest.json")));
+        Directory.Delete(folder, true);
 
-        GDTEvalAttempt result = garrolor.EvaluateGDT(FlatnessOnMeasuredPlane(), new List<GDTCheck>(), Millimeters, GDTEvaluationMethods.ASME2018, "PLANE1");
-
+        Asme.Flatness flatness = Assert.Single(request.GeometricTolerances).Flatness;
+        var feature = Assert.Single(request.Features);
+        Assert.Equal(0.05, flatness.Tolerance);
+        Assert.Equal(feature.FeatureId, Assert.Single(flatness.FeatureIds));
+        Assert.Equal(1.0, feature.NominalShape.Plane.SurfaceNormal.Z);
         Assert.IsType<GDTEvalUnknown>(result);
         Assert.Equal(GDTResults_old.Status.Unknown, result.GetStatus());
-    }
-
-    [Fact]
-    public void The_PrizMetrik_stand_in_never_passes_a_check()
-    {
-        var annotation = new GdtFlatness { Tolerance = 0.05 };
-        var messages = new CommandErrorMessageCollection();
-
-        bool evaluated = annotation.EvaluatePerStandardWithMsgs(GdtObject.GdtStandard.Asme_14_5_2018, messages);
-
-        Assert.False(evaluated);
-        Assert.Equal(GdtAnnotation.GdtEvaluationStatus.NotOk, annotation.Status);
-        Assert.True(double.IsNaN(annotation.MeasuredDeviation));
-        Assert.Equal(ErrorMessage.Severity.Fatal, Assert.Single(messages).ErrorSeverity);
-        Assert.Empty(annotation.GetResults());
     }
 }

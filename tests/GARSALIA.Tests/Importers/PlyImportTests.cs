@@ -1,19 +1,33 @@
 using System.Text;
+using GARSALIA.Core;
+using GARSALIA.Data.Metrology;
 using GARSALIA.Importers.Ply;
+using GARSALIA.Meshing.Reshaper;
 
 namespace GARSALIA.Tests.Importers;
 
+[CollectionDefinition(nameof(PlyImportTests), DisableParallelization = true)]
+public class PlyImportCollection
+{
+}
+
 /// <summary>
-/// The PLY import job as ImportPLYCommand runs it: PlyReader.TryParse on a file, then the vertices and faces.
+/// The PLY import job as ImportPLYCommand runs it: PlyReader.TryParse on a file, then the vertices and faces; and
+/// the mesh made of it exported to STL. The export sets the shared provider hub, so these run alone.
 /// </summary>
+[Collection(nameof(PlyImportTests))]
 public class PlyImportTests : IDisposable
 {
     private readonly string _path = Path.Combine(Path.GetTempPath(), $"ply-{Guid.NewGuid():N}.ply");
+    private readonly string _stl = Path.Combine(Path.GetTempPath(), $"stl-{Guid.NewGuid():N}.stl");
 
-    public void Dispose() => File.Delete(_path);
+    public void Dispose()
+    {
+        File.Delete(_path);
+        File.Delete(_stl);
+    }
 
-    [Fact]
-    public void AsciiFileGivesPointsNormalsAndFaces()
+    private ParsedPlyFile WriteAndReadAscii()
     {
         File.WriteAllText(_path, string.Join("\n",
             "ply", "format ascii 1.0", "comment made by a test",
@@ -22,8 +36,14 @@ public class PlyImportTests : IDisposable
             "property float normal_x", "property float normal_y", "property float normal_z",
             "element face 1", "property list uchar int vertex_indices", "end_header",
             "0 0 0 0 0 1", "1.5 0 0 0 0 1", "0 2.25 -3 0 0 1", "3 0 1 2", ""));
-
         Assert.True(PlyReader.TryParse(_path, out var ply));
+        return ply;
+    }
+
+    [Fact]
+    public void AsciiFileGivesPointsNormalsAndFaces()
+    {
+        var ply = WriteAndReadAscii();
 
         Assert.Equal(3, ply.Vertices.Count);
         Assert.Equal(1.5, ply.Vertices[1].Vector.x);
@@ -33,8 +53,10 @@ public class PlyImportTests : IDisposable
         Assert.Equal(new List<int> { 0, 1, 2 }, Assert.Single(ply.Faces).VertexIndices);
     }
 
-    [Fact]
-    public void BinaryLittleEndianFileGivesPointsColoursAndFaces()
+    [Theory]
+    [InlineData("float32")]
+    [InlineData("float")]
+    public void BinaryLittleEndianFileGivesPointsColoursAndFaces(string floatType)
     {
         using (var stream = File.Create(_path))
         using (var writer = new BinaryWriter(stream))
@@ -42,7 +64,7 @@ public class PlyImportTests : IDisposable
             writer.Write(Encoding.ASCII.GetBytes(string.Join("\n",
                 "ply", "format binary_little_endian 1.0",
                 "element vertex 4",
-                "property float32 x", "property float32 y", "property double z",
+                $"property {floatType} x", $"property {floatType} y", "property double z",
                 "property int red", "property int green", "property int blue",
                 "element face 2", "property list uchar int vertex_indices", "end_header", "")));
             float[,] points = { { 0, 0 }, { 1, 0 }, { 1, 1 }, { 0, 1 } };
@@ -94,5 +116,36 @@ public class PlyImportTests : IDisposable
             "element face 1\nproperty list uchar int vertex_indices\nend_header\n0 0 0\n1 0 0\n0 1 0\n3 0 1 3\n");
 
         Assert.False(PlyReader.TryParse(_path, out _));
+    }
+
+    [Fact]
+    public void AMeshFromPlyExportedToStlKeepsItsCoordinatesInTheChosenUnits()
+    {
+        // ImportPLYCommand: the file in millimetres converted into the building's units (inches), made a mesh and added.
+        var bld = new MetrologyBuilding();
+        var ply = WriteAndReadAscii().ConvertToUnits(UnitOfLength.UnitType.Millimeters, bld.Converter.BuildingUnits.LengthUnits);
+        var faces = ply.Faces.SelectMany(f => f.GetVertexCountAndIndices()).ToList();
+        var mesh = NMesh.NewMeshFromData(ply.Vertices.Select(v => v.Vector).ToList(), new List<System.Drawing.Color>(), new List<NVector3>(), faces);
+        var meshToy = (MeshToy)bld.AddToy("part", new MeshToy(mesh)).GetToy();
+
+        // ExportMeshCommand, with the meshing provider the Bootstrapper installs.
+        var before = ProviderStubHub.MeshingOperations;
+        ProviderStubHub.MeshingOperations = MeshingOperationsFactoryReshaper.Instance;
+        try
+        {
+            Assert.True(bld.ExportMesh(meshToy, UnitOfLength.UnitType.Millimeters, bld.Converter.WorkingFrame, _stl));
+        }
+        finally
+        {
+            ProviderStubHub.MeshingOperations = before;
+        }
+
+        var bytes = File.ReadAllBytes(_stl);
+        Assert.Equal(1u, BitConverter.ToUInt32(bytes, 80));
+        var corners = Enumerable.Range(0, 3)
+            .Select(v => new NVector3(BitConverter.ToSingle(bytes, 96 + v * 12), BitConverter.ToSingle(bytes, 100 + v * 12), BitConverter.ToSingle(bytes, 104 + v * 12)))
+            .ToList();
+        Assert.Contains(corners, c => c.Distance(new NVector3(1.5, 0, 0)) < 1e-4);
+        Assert.Contains(corners, c => c.Distance(new NVector3(0, 2.25, -3)) < 1e-4);
     }
 }

@@ -2,6 +2,7 @@ using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Importers
 {
@@ -11,22 +12,24 @@ namespace GARSALIA.Tests.Importers
     /// </summary>
     public class PslImportTests
     {
-        /// <summary>A PSL file of one pass: 512-byte header, 64-byte pass and line headers, points as three floats.</summary>
-        static string WritePsl(params NVector3[][] lines)
+        /// <summary>
+        /// A PSL file of one scan line a pass: 512-byte header, 64-byte pass and line headers, points as three floats.
+        /// </summary>
+        static string WritePsl(params NVector3[][] passes)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".psl");
             using var w = new BinaryWriter(File.Create(path));
             w.Write("PSLF"u8.ToArray());
             w.Write(1);
             w.Write(new byte[128]);
-            w.Write(1);
+            w.Write(passes.Length);
             w.Write(0);
             w.Write(new byte[92 * 4]);
-            w.Write(lines.Length);
-            w.Write(0);
-            w.Write(new byte[14 * 4]);
-            foreach (var line in lines)
+            foreach (var line in passes)
             {
+                w.Write(1);
+                w.Write(0);
+                w.Write(new byte[14 * 4]);
                 w.Write(line.Length);
                 w.Write(0f);
                 w.Write(0f);
@@ -45,8 +48,9 @@ namespace GARSALIA.Tests.Importers
         [Fact]
         public void PslFileLandsInACloudInTheBuildingsUnits()
         {
-            NVector3[] inMetres = { new(1, 0, 0), new(1.1, 0, 0), new(1.2, 0, 0.1) };
-            string path = WritePsl(inMetres, inMetres.Select(p => p + new NVector3(0, 0.5, 0)).ToArray());
+            NVector3[] inMetres = { new(1, 0, 0), new(1.1, 0, 0), new(1.2, 0, 0.1), new(1, 0.5, 0), new(1.1, 0.5, 0), new(1.2, 0.5, 0.1) };
+            // Each point a pass of its own, whose chunk must not be lost when the pass finishes receiving.
+            string path = WritePsl(inMetres.Select(p => new[] { p }).ToArray());
             try
             {
                 var bld = new MetrologyBuilding();
@@ -54,7 +58,7 @@ namespace GARSALIA.Tests.Importers
                 Assert.True(importer.ImportPSLFile(path));
 
                 // As ImportPSLFileCommand does with its default file units (metres).
-                var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Import_Instrument", new Instrument()).GetToy();
+                var inst = FitTestData.AddInstrument(bld);
                 inst.InstTrans.SetIdentity();
                 double factor = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meter, bld.Converter.BuildingUnits.LengthUnits);
                 var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), Path.GetFileName(path), 0, false, true).GetToy();
@@ -70,12 +74,12 @@ namespace GARSALIA.Tests.Importers
                 }
                 bld.ComputeEngine.DemandSweep();
 
-                var expected = inMetres.Concat(inMetres.Select(p => p + new NVector3(0, 0.5, 0)))
-                    .Select(p => p.Convert(UnitOfLength.UnitType.Meter, bld.Converter.BuildingUnits.LengthUnits)).ToList();
+                // The building is in inches: a metre is 1000 / 25.4 of them.
+                Assert.Equal(UnitOfLength.UnitType.Inches, bld.Converter.BuildingUnits.LengthUnits);
                 var points = cloud.GetPointsInWorldFrameStartingFromIndex(0);
                 Assert.True(cloud.Valid);
-                Assert.Equal(expected.Count, points.Count);
-                Assert.All(expected, e => Assert.Contains(points, p => p.Distance(e) < 1e-4));
+                Assert.Equal(6, points.Count);
+                Assert.All(inMetres, m => Assert.Contains(points, p => p.Distance(m * (1000 / 25.4)) < 1e-4));
             }
             finally
             {

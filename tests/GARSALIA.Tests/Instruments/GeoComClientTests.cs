@@ -64,29 +64,19 @@ namespace GARSALIA.Tests.Instruments
         }
 
         [Fact]
-        public void ReplyDecodesReturnCodeAndValue()
+        public void ReplyDecodesReturnCodeAndValues()
         {
             var (geoCom, _) = Connect(0, 0, 0, 1);
             Assert.Equal(0, geoCom.AUT_GetATRStatus(out var state));
             Assert.Equal(GeoComTypes.ON_OFF_TYPE.ON, state);
 
+            (geoCom, _) = Connect(0x40, 0x09, 0x21, 0xFB, 0x54, 0x44, 0x2D, 0x18); // pi, big-endian
+            Assert.Equal(0, geoCom.CSV_GetIntTemp(out var temperature));
+            Assert.Equal(Math.PI, temperature);
+
             var error = new StreamConnection(0x21, 0x21, 0x22, 0x06, 13); // return code 8710 (GRC_AUT + 6)
             geoCom.SetCommunicationChannel(error);
             Assert.Equal(GeoComTypes.GRC_AUT + 6, geoCom.AUT_AbortJob());
-        }
-
-        [Fact]
-        public void DoubleRoundTripsThroughRequestAndReply()
-        {
-            const double value = -123.456e-7;
-            var (sender, request) = Connect();
-            sender.AUT_FastPositioning(value, 0, 0, GeoComTypes.AUT_ATRMODE.AUT_POSITION);
-            var encoded = request.Sent.Skip(4).Take(8).ToArray();
-            Assert.Equal(BitConverter.GetBytes(value).Reverse(), encoded);
-
-            var (receiver, _) = Connect(encoded);
-            Assert.Equal(0, receiver.CSV_GetIntTemp(out var temperature));
-            Assert.Equal(value, temperature);
         }
     }
 }

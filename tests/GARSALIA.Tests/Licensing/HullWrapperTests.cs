@@ -15,16 +15,11 @@ namespace GARSALIA.Tests.Licensing
         private readonly HullWrapper.HullUserLicenseData _data = new HullWrapper.HullUserLicenseData(BuildDate);
 
         [Fact]
-        public void IsNotLicensed()
+        public void IsNotLicensedAndGrantsNoEntitlement()
         {
             // AppLicenseManager catches this ("Unable to bind the HULL service") and falls back to Nalpeiron.
             Assert.Throws<DllNotFoundException>(() => _service.InitializeService(BuildDate, true));
             Assert.False(_service.IsValidLicense(_data));
-        }
-
-        [Fact]
-        public void GrantsNoEntitlement()
-        {
             Assert.False(_service.ProbeOnlyLicense);
             Assert.False(_service.AnalysisOnlyLicense);
         }

@@ -13,16 +13,11 @@ namespace GARSALIA.Tests.Licensing
         private readonly NalpeironLicenseWrapper _service = new NalpeironLicenseWrapper(new TranslateTestDouble());
 
         [Fact]
-        public void IsNotLicensed()
+        public void IsNotLicensedAndGrantsNoEntitlement()
         {
             // AppLicenseManager.InitializeLicenseService turns this into "not licensed" (viewer mode).
             Assert.Throws<GarsaliaLicenseException>(() => _service.InitializeService(BuildDate, true));
             Assert.False(_service.InitializeAnalytics());
-        }
-
-        [Fact]
-        public void GrantsNoEntitlement()
-        {
             Assert.False(_service.ProbeOnlyLicense);
             Assert.False(_service.AnalysisOnlyLicense);
             Assert.False(_service.DemoLicense);

@@ -16,13 +16,6 @@ public class CloudOperationsReshaperTests
     private static CADEdgePoint EdgePoint() => new() { EdgePoint = new PointAndNormal(new NVector3(1, 2, 3), new NVector3(0, 0, 1)) };
 
     [Fact]
-    public void TheFactoryHandsOutOneSharedInstance()
-    {
-        Assert.NotNull(Operations);
-        Assert.Same(Operations, CloudOperationsFactoryReshaper.GetInstance());
-    }
-
-    [Fact]
     public void NoiseReductionReportsNullWhenTheKernelFails()
     {
         var pts = Enumerable.Range(0, 100).Select(i => new NVector3(i, i % 7, 0)).ToList();

@@ -23,13 +23,6 @@ public class FeatureExtractionReshaperTests
     }
 
     [Fact]
-    public void TheFactoryHandsOutOneSharedProvider()
-    {
-        Assert.NotNull(Provider);
-        Assert.Same(Provider, FeatureExtractionProviderFactoryReshaper.GetInstance());
-    }
-
-    [Fact]
     public void APlaneNeedsThreePointsAndThenTheKernel()
     {
         var seed = new NVector3(5, 5, 0);

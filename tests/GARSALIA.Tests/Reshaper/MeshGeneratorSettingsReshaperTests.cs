@@ -11,7 +11,7 @@ public class MeshGeneratorSettingsReshaperTests
     [Fact]
     public void LengthsAreScaledAndOnlyTheEnabledStepsAreWritten()
     {
-        var settings = new MeshGeneratorSettings { AverageEdgeLength = 2, SmallestHoleDiameter = 5, Smoothing = 0, Reduce = true, MaximalHoleElongationRatio = 0.5 };
+        var settings = new MeshGeneratorSettings { AverageEdgeLength = 2, SmallestHoleDiameter = 5, Smoothing = 0, Reduce = true, ReduceMaxEdgeLength = 3, MaximalHoleElongationRatio = 0.5 };
 
         var json = Newtonsoft.Json.Linq.JObject.Parse(MeshGeneratorJsonClasses.GenerateJson(settings, 25.4));
 
@@ -19,7 +19,7 @@ public class MeshGeneratorSettingsReshaperTests
         Assert.Equal(127, (double)json["MainParameters"]["SmallestHoleDiameter"], 9);
         Assert.Null(json["PostProcessMesh"]["Smoothing"]);
         Assert.Null(json["PostProcessMesh"]["Refine"]);
-        Assert.Equal(settings.ReduceMaxEdgeLength, (double)json["PostProcessMesh"]["Reduce"]["MaxEdgeLength"]);
+        Assert.Equal(3, (double)json["PostProcessMesh"]["Reduce"]["MaxEdgeLength"]);
         Assert.Null(json["InitialMeshing"]["MaximalHoleElongationRatio"]);
     }
 

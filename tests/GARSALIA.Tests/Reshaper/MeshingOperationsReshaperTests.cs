@@ -19,14 +19,6 @@ public class MeshingOperationsReshaperTests
     }
 
     [Fact]
-    public void TheFactoryPublishesTheOperationsEvenWhenTheLicenceIsRefused()
-    {
-        Assert.NotNull(Meshing);
-        Assert.IsType<MeshGeneratorSettings>(Meshing.CreateMeshGeneratorSettings());
-        Assert.IsType<PreviewMeshGeneratorSettings>(Meshing.CreatePreviewMeshGeneratorSettings());
-    }
-
-    [Fact]
     public void TooFewPointsAreRejectedBeforeMeshing()
     {
         string reason = null;
