@@ -503,14 +503,14 @@ namespace GARSALIA.Reshaper.Common
             // Only round and square slots are mapped; any other type returns null.
             switch (garsaliaSlot.SlotType)
             {
-                case NSlot.TypeOfSlot.RoundSlot:
+                case NSlot.TypeOfSlot.Round:
                     {
                         RSBaseData.Feature.MFRoundSlot rs = new RSBaseData.Feature.MFRoundSlot();
                         rs.Init(newOrigin, newAxis, newXDir, garsaliaSlot.Length, garsaliaSlot.Width);
                         feature = rs;
                         break;
                     }
-                case NSlot.TypeOfSlot.SquareSlot:
+                case NSlot.TypeOfSlot.Square:
                     {
                         RSBaseData.Feature.MFSquareSlot rs = new RSBaseData.Feature.MFSquareSlot();
                         rs.Init(newOrigin, newAxis, newXDir, garsaliaSlot.Length, garsaliaSlot.Width);
@@ -547,13 +547,13 @@ namespace GARSALIA.Reshaper.Common
             {
                 w = rs.GetWidth();
                 l = rs.GetLength();
-                t = NSlot.TypeOfSlot.RoundSlot;
+                t = NSlot.TypeOfSlot.Round;
             }
             else if (rsSlot is RSBaseData.Feature.IMFSquareSlot ss)
             {
                 w = ss.GetWidth();
                 l = ss.GetLength();
-                t = NSlot.TypeOfSlot.SquareSlot;
+                t = NSlot.TypeOfSlot.Square;
             }
             else
             {

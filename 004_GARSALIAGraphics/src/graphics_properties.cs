@@ -11,8 +11,7 @@ public enum DisplayMode
     ShadedWithEdges,
     Flat,
     Shaded,
-    eDisplayModeIsometric,
-    WireFrame = Wireframe
+    eDisplayModeIsometric
 }
 
 public enum PresetView

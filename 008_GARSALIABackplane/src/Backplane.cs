@@ -594,7 +594,7 @@ namespace GARSALIA.Backplane
                             ImportType = Import.ImportType.CloudPoints,
                             FileUnits = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters },
                             DelimeterType = Import.DelimeterType.Space,
-                            FieldsToImport = new List<Import.ImportField> { Import.ImportField.PosX, Import.ImportField.PosY, Import.ImportField.PosZ, Import.ImportField.NormalI, Import.ImportField.NormalJ, Import.ImportField.NormalK }
+                            FieldsToImport = new List<Import.ImportField> { Import.ImportField.X, Import.ImportField.Y, Import.ImportField.Z, Import.ImportField.I, Import.ImportField.J, Import.ImportField.K }
                         },
                         new Import.ImportTargetOptions
                         {
@@ -765,7 +765,7 @@ namespace GARSALIA.Backplane
                             ImportType = Import.ImportType.CloudPoints,
                             FileUnits = new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Millimeters },
                             DelimeterType = Import.DelimeterType.Comma,
-                            FieldsToImport = new List<Import.ImportField> { Import.ImportField.PosX, Import.ImportField.PosY, Import.ImportField.PosZ }
+                            FieldsToImport = new List<Import.ImportField> { Import.ImportField.X, Import.ImportField.Y, Import.ImportField.Z }
                         },
                         new Import.ImportTargetOptions
                         {

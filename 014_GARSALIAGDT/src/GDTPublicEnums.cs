@@ -22,10 +22,6 @@ public enum GDTEvaluationMethods
     ISO2004,
     ISO2012,
     ISO2017,
-    ASME_Y14_5M_1994 = ASME1994,
-    ASME_Y14_5_2009 = ASME2009,
-    ASME_Y14_5_2018 = ASME2018,
-    ASME = ASME2018,
     Default = ISO2017 + 1,
     ASME_Y14_5,
     ASME_Y14_5_Magnified,
@@ -43,8 +39,7 @@ public enum GDTEvaluationMethods
     CircumscribedReference = 22,
     ClassicalLeastSquares = 23,
     InscribedReference = 24,
-    TangentPlaneReference = 25,
-    ASMEY145 = ASME_Y14_5
+    TangentPlaneReference = 25
 }
 
 /// <summary>

@@ -366,7 +366,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                         if (enableSewing)
                         {
                             // convert sewing to mm
-                            const GARSALIA.Core.UnitOfLength.UnitType toUnits = UnitOfLength.UnitType.MilliMeter;
+                            const GARSALIA.Core.UnitOfLength.UnitType toUnits = UnitOfLength.UnitType.Millimeters;
                             // The sewing call expects millimetres. For example, a tolerance of
                             // 0.01 inch becomes 0.254 mm.
                             double sewingToleranceMM = sewingTolerance.Convert(sewingToleranceUnits.LengthUnits, toUnits);
@@ -631,7 +631,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             double sewTolInMM = 0;
             if (enableSewing)
             {
-                const GARSALIA.Core.UnitOfLength.UnitType aimUnits = UnitOfLength.UnitType.MilliMeter;
+                const GARSALIA.Core.UnitOfLength.UnitType aimUnits = UnitOfLength.UnitType.Millimeters;
                 sewTolInMM = sewingTolerance.Convert(sewingToleranceUnits.LengthUnits, aimUnits);
                 logger.Info($"will sew imported model, sewingTolerance={sewingTolerance} {sewingToleranceUnits.LengthUnits}, sewingToleranceMM={sewTolInMM}");
             }

@@ -101,7 +101,7 @@ public class DisplayFormatter : IDisplayFormatter, INotifyPropertyChanged, IBlur
 
 				LengthUnits = UnitOfLength.UnitType.Inches,
 				AngleUnits = UnitOfAngle.UnitType.Degrees,
-				PressureUnits = UnitOfPressure.UnitType.PoundPerSquareInch,
+				PressureUnits = UnitOfPressure.UnitType.Psi,
 				TemperatureUnits = UnitOfTemperature.UnitType.Fahrenheit,
 				TimeUnits = UnitOfTime.UnitType.Seconds
 			};

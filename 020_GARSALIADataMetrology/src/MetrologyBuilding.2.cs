@@ -803,7 +803,7 @@ namespace GARSALIA.Data.Metrology
                     // are recomputed.
                     if (((CircleBehavior)circle.Behavior).LastConstructionMethod == ConstructionMethod.FitToPoints)
                     {
-                        if (((CircleBehavior)circle.Behavior).CircleBehaviorSettings.DesiredFitAlgorithm != CircleFit.FitType.LeastSquare)
+                        if (((CircleBehavior)circle.Behavior).CircleBehaviorSettings.DesiredFitAlgorithm != CircleFit.FitType.LeastSquares)
                         {
                             if (FeatureHasInputPointsWithSingleNonZeroPlanarOffsetValue(circle))
                             {
@@ -824,7 +824,7 @@ namespace GARSALIA.Data.Metrology
                     {
                         if (beh.LastConstructionMethod == ConstructionMethod.FitToPoints)
                         {
-                            if (beh.CircleBehaviorSettings.DesiredFitAlgorithm != CircleFit.FitType.LeastSquare)
+                            if (beh.CircleBehaviorSettings.DesiredFitAlgorithm != CircleFit.FitType.LeastSquares)
                             {
                                 if (beh.CircleBehaviorSettings.Planar.PlanarOffsetMode == GeometryPlanarSettings.Mode.ReverseOffset)
                                 {

@@ -48,7 +48,7 @@ namespace GARSALIA.Data.Metrology
             if (schema < 2)
             {
                 if (temperature.HasValue && temperature.Value < 40.0)
-                    temperature = UnitOfTemperature.Convert( temperature.Value, UnitOfTemperature.UnitType.DegreesCelsius,
+                    temperature = UnitOfTemperature.Convert( temperature.Value, UnitOfTemperature.UnitType.Celsius,
                         UnitOfTemperature.UnitType
                         .Kelvin );
                 if (pressure.HasValue && pressure.Value > 100.0)

@@ -64,7 +64,7 @@ namespace GARSALIA.Data.Metrology
             // The converted tolerance is marked as user defined, so the legacy bounds are kept
             // rather than replaced by defaults.
             if (tol is IToleranceSettings into)
-                into.ToleranceDefinedBy = ToleranceDefinedBy.UserDefined;
+                into.ToleranceDefinedBy = ToleranceDefinedBy.User;
             if (tol is ToleranceDeviationSettings settings)
                 settings.SetUserDefined(tolerance);
             if (tol is FormAndPositionToleranceSettings formSettings)

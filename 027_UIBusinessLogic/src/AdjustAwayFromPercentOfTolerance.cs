@@ -128,7 +128,7 @@ namespace UI.BusinessLogic
             helper = null;
 
             if ( newColorizationStyle == ColorizationStyle.PercentStops ||
-                newColorizationStyle == ColorizationStyle.AtVariousPercentages)
+                newColorizationStyle == ColorizationStyle.PercentStops)
             {
                 return false;
             }

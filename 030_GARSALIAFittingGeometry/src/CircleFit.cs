@@ -14,10 +14,7 @@ namespace GARSALIA.Fitting.Geometry
             LeastSquares,
             MinCircumscribe,
             MaxInscribe,
-            LeastSquareEquationSolving,
-            LeastSquare = LeastSquares,
-            Minimum = MinCircumscribe,
-            Maximum = MaxInscribe
+            LeastSquareEquationSolving
         }
 
         private NVector3 localOrigin;

@@ -20,15 +20,5 @@ public enum CADModelUnits
 	Mils,
 	Mixed,
 	Unspecified,
-	USSurveyFoot,
-	Millimeters = Millimeter,
-	Centimeters = Centimeter,
-	Meters = Meter,
-	Kilometers = Kilometer,
-	Points = Point,
-	Picas = Pica,
-	Inches = Inch,
-	Yards = Yard,
-	Feet = Foot,
-	Miles = Mile
+	USSurveyFoot
 }

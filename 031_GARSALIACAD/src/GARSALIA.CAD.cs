@@ -234,7 +234,7 @@ namespace GARSALIA.CAD
         /// computed once, when the type is first initialized, so later changes to the default
         /// profile are not reflected.
         /// </summary>
-        private static readonly double MaxOffAxisDistToAddNewPointInches = UnitOfLength.Convert(1.0, UnitOfLength.UnitType.Millimeter, UnitsProfile.Default.LengthUnits);
+        private static readonly double MaxOffAxisDistToAddNewPointInches = UnitOfLength.Convert(1.0, UnitOfLength.UnitType.Millimeters, UnitsProfile.Default.LengthUnits);
 
         protected string _fileName;
         protected CADModelUnits _units;
@@ -370,37 +370,37 @@ namespace GARSALIA.CAD
             switch (Units)
             {
                 case CADModelUnits.Unknown:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Millimeter;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Millimeters;
                     break;
                 case CADModelUnits.Millimeter:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Millimeter;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Millimeters;
                     break;
                 case CADModelUnits.Centimeter:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Centimeter;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Centimeters;
                     break;
                 case CADModelUnits.Meter:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Meter;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Meters;
                     break;
                 case CADModelUnits.Kilometer:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Kilometer;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Kilometers;
                     break;
                 case CADModelUnits.Point:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Point;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Points;
                     break;
                 case CADModelUnits.Pica:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Pica;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Picas;
                     break;
                 case CADModelUnits.Inch:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Inch;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Inches;
                     break;
                 case CADModelUnits.Foot:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Foot;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Feet;
                     break;
                 case CADModelUnits.Yard:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Yard;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Yards;
                     break;
                 case CADModelUnits.Mile:
-                    cadUnits.LengthUnits = UnitOfLength.UnitType.Mile;
+                    cadUnits.LengthUnits = UnitOfLength.UnitType.Miles;
                     break;
             }
 

@@ -222,13 +222,13 @@ namespace UI.Navigation.ViewModels
 		[Refreshable]
 		public SelectableValue<DecimalMark> DecimalMarkValue
 		{
-			get { return _decimalMarkValue ?? (_decimalMarkValue = new SelectableValue<DecimalMark>(false, () => new List<DecimalMark>() { DecimalMark.Period, DecimalMark.Comma, DecimalMark.Space }, () => CurrentFileParseDetails.DecimalMark, () => Strings.Decimal) { OnUserChanged = () => { CurrentFileParseDetails.DecimalMark = _decimalMarkValue.BuildingValue; Facade.RequestRefresh(this); return null; }, NamerFunc = (type) => type.GetLocalizationKey().Translate() }); }
+			get { return _decimalMarkValue ?? (_decimalMarkValue = new SelectableValue<DecimalMark>(false, () => new List<DecimalMark>() { DecimalMark.Point, DecimalMark.Comma, DecimalMark.Space }, () => CurrentFileParseDetails.DecimalMark, () => Strings.Decimal) { OnUserChanged = () => { CurrentFileParseDetails.DecimalMark = _decimalMarkValue.BuildingValue; Facade.RequestRefresh(this); return null; }, NamerFunc = (type) => type.GetLocalizationKey().Translate() }); }
 		}
 
 		[Refreshable]
 		public SelectableValue<ThousandsSeparator> ThousandsValue
 		{
-			get { return _thousandsValue ?? (_thousandsValue = new SelectableValue<ThousandsSeparator>(false, () => new List<ThousandsSeparator>() { ThousandsSeparator.None, ThousandsSeparator.Period, ThousandsSeparator.Space, ThousandsSeparator.Comma, ThousandsSeparator.Apostrophe }, () => CurrentFileParseDetails.ThousandsSeparator, () => PropertyStrings.Thousands) { OnUserChanged = () => { CurrentFileParseDetails.ThousandsSeparator = _thousandsValue.BuildingValue; Facade.RequestRefresh(this); return null; }, NamerFunc = (type) => type.GetLocalizationKey().Translate() }); }
+			get { return _thousandsValue ?? (_thousandsValue = new SelectableValue<ThousandsSeparator>(false, () => new List<ThousandsSeparator>() { ThousandsSeparator.None, ThousandsSeparator.Point, ThousandsSeparator.Space, ThousandsSeparator.Comma, ThousandsSeparator.Single_Quote }, () => CurrentFileParseDetails.ThousandsSeparator, () => PropertyStrings.Thousands) { OnUserChanged = () => { CurrentFileParseDetails.ThousandsSeparator = _thousandsValue.BuildingValue; Facade.RequestRefresh(this); return null; }, NamerFunc = (type) => type.GetLocalizationKey().Translate() }); }
 		}
 
 		/// <summary>

@@ -55,12 +55,12 @@ namespace UI.Navigation.ViewModels
                         // from.
                         foreach (var fieldValue in fields.OfType<ImportFieldValue>().ToList())
                         {
-                            // ImportField.None acts as a placeholder column that can be used any
+                            // ImportField.Ignored acts as a placeholder column that can be used any
                             // number of times, so it gets a fresh wrapper and never leaves
                             // AvailableFields.
-                            if (fieldValue.Value == ImportField.None)
+                            if (fieldValue.Value == ImportField.Ignored)
                             {
-                                this.UsedFields.Add(new ImportFieldValue(ImportField.None));
+                                this.UsedFields.Add(new ImportFieldValue(ImportField.Ignored));
                             }
                             else
                             {
@@ -87,7 +87,7 @@ namespace UI.Navigation.ViewModels
                             this.UsedFields.Remove(fieldValue);
                             // A removed None placeholder is dropped rather than returned, since
                             // AvailableFields still holds its own None entry.
-                            if (fieldValue.Value != ImportField.None)
+                            if (fieldValue.Value != ImportField.Ignored)
                             {
                                 this.AvailableFields.Add(fieldValue);
                             }
@@ -108,7 +108,7 @@ namespace UI.Navigation.ViewModels
                     if (fieldVar != null)
                     {
                         this.UsedFields.Remove(fieldVar);
-                        if (fieldVar.Value != ImportField.None)
+                        if (fieldVar.Value != ImportField.Ignored)
                         {
                             this.AvailableFields.Add(fieldVar);
                         }
@@ -163,7 +163,7 @@ namespace UI.Navigation.ViewModels
     }
 
     /// <summary>
-    /// Wraps an ImportField so the same field value can appear as separate list entries, as None
+    /// Wraps an ImportField so the same field value can appear as separate list entries, as Ignored
     /// does, and supplies a translated display text.
     /// </summary>
     public class ImportFieldValue

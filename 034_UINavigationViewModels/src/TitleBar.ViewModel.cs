@@ -472,11 +472,11 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     {
         if ( Facade?.PlayListViewModel != null )
         {
-            WorkspaceMgr.ClosePanel(PaneType.Playlist);
+            WorkspaceMgr.ClosePanel(PaneType.Actions);
         }
         else
         {
-            WorkspaceMgr.OpenPanel(PaneType.Playlist);
+            WorkspaceMgr.OpenPanel(PaneType.Actions);
         }
     });
     #endregion

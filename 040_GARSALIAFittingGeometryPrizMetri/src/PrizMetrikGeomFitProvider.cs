@@ -116,7 +116,7 @@ internal class PrizMetrikGeomFitProvider : IGeomFitProvider
         bool inward = inwardPositiveNormalsOverride ?? nominalSlot?.InwardPositiveNormals ?? true;
         var slot = new PM.GeoClosedSlot
         {
-            SlotType = slotType == Slot.TypeOfSlot.Rectangular ? PM.GeoClosedSlot.GdtClosedSlotType.RECTANGULAR : PM.GeoClosedSlot.GdtClosedSlotType.OBROUND
+            SlotType = slotType == Slot.TypeOfSlot.Square ? PM.GeoClosedSlot.GdtClosedSlotType.RECTANGULAR : PM.GeoClosedSlot.GdtClosedSlotType.OBROUND
         };
         if (!SeedPlanar(slot, nominalSlot?.Frame, pts, unitsProfile, out _))
             return false;

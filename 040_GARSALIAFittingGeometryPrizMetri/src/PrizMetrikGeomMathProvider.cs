@@ -166,7 +166,7 @@ internal class PrizMetrikGeomMathProvider : IGeometryMathProvider
         PM.Geometry.GeoClosedSlot.GdtClosedSlotType slotType;
 
         // Any slot type other than Rectangular is sent to the library as OBROUND.
-        if (slot.SlotType == Slot.TypeOfSlot.Rectangular)
+        if (slot.SlotType == Slot.TypeOfSlot.Square)
         {
             slotType = PM.Geometry.GeoClosedSlot.GdtClosedSlotType.RECTANGULAR;
         }

@@ -40,7 +40,7 @@ namespace GARSALIA.Fitting
         /// <summary>
         /// Default 0.038 mm, held in meters.
         /// </summary>
-        public double VolumetricUncertainty = 0.038.Convert(UnitOfLength.UnitType.millimeters, UnitOfLength.UnitType.meters);
+        public double VolumetricUncertainty = 0.038.Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
 
         public NetworkAlignmentUncertaintyProfileVolumetric()
         {
@@ -105,7 +105,7 @@ namespace GARSALIA.Fitting
             {
                 // The value in the text is read in micrometers, unlike the millimeter default
                 // above.
-                return new NetworkAlignmentUncertaintyProfileVolumetric() { VolumetricUncertainty = val.Convert(UnitOfLength.UnitType.micrometers, UnitOfLength.UnitType.meters) };
+                return new NetworkAlignmentUncertaintyProfileVolumetric() { VolumetricUncertainty = val.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters) };
             }
 
             return null;
@@ -120,9 +120,9 @@ namespace GARSALIA.Fitting
         /// <summary>
         /// Static terms are in meters; ppm terms are dimensionless parts per million.
         /// </summary>
-        public double ZUncertaintyStatic = 10.0.Convert(UnitOfLength.UnitType.micrometers, UnitOfLength.UnitType.meters);
+        public double ZUncertaintyStatic = 10.0.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters);
         public double ZUncertaintyPpm;
-        public double XYUncertaintyStatic = 15.0.Convert(UnitOfLength.UnitType.micrometers, UnitOfLength.UnitType.meters);
+        public double XYUncertaintyStatic = 15.0.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters);
         public double XYUncertaintyPpmBasedOnZDist = 6.0;
 
         public NetworkAlignmentUncertaintyProfileSpherical()
@@ -198,7 +198,7 @@ namespace GARSALIA.Fitting
             }
 
             // Field order is Z static (µm), Z ppm, XY static (µm), XY ppm.
-            return new NetworkAlignmentUncertaintyProfileSpherical() { ZUncertaintyStatic = val1.Convert(UnitOfLength.UnitType.micrometers, UnitOfLength.UnitType.meters), ZUncertaintyPpm = val2, XYUncertaintyStatic = val3.Convert(UnitOfLength.UnitType.micrometers, UnitOfLength.UnitType.meters), XYUncertaintyPpmBasedOnZDist = val4 };
+            return new NetworkAlignmentUncertaintyProfileSpherical() { ZUncertaintyStatic = val1.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters), ZUncertaintyPpm = val2, XYUncertaintyStatic = val3.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters), XYUncertaintyPpmBasedOnZDist = val4 };
         }
     }
 }

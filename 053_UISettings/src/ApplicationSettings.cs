@@ -545,9 +545,8 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
             DefaultTolerances = (DefaultTolerances) s.ReadObject();
         }
 
-        // Saves before schema 8 fall back to orthographic projection, which is the same value as
-        // the default.
-        _projectionMode = bHitSchema8 ? s.Read<ProjectionMode>() : ProjectionMode.Orthographic;
+        // Saves before schema 8 fall back to Auto, the default projection mode.
+        _projectionMode = bHitSchema8 ? s.Read<ProjectionMode>() : ProjectionMode.Auto;
 
         _advancedPromptingTarget = bHitSchema9 ? s.Read<AdvancedPromptingTarget>() : default;
 
@@ -591,7 +590,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
         ColorTheme = ColorTheme.Light;
         FilterSelectionBasedOnViewDirection = true;
         SelectionAngleFilterThreshold = 90.0;
-        AngleUnits = UnitOfAngle.UnitType.Degree;
+        AngleUnits = UnitOfAngle.UnitType.Degrees;
         TimeUnits = UnitOfTime.UnitType.Millisecond;
 
         AutomaticBackupsEnabled = false;
@@ -691,11 +690,11 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
 
         // PDF, which the paginated report generator writes.
         ReportFormat = ReportFormats.PDF;
-        ProjectionMode = ProjectionMode.Orthographic;
+        ProjectionMode = ProjectionMode.Auto;
 
         // LengthUnits must be set before ApplyUnitBasedDefaults, which chooses the inch or mm base
         // value from it.
-        LengthUnits = RegionInfo.CurrentRegion.IsMetric ? UnitOfLength.UnitType.Millimeter : UnitOfLength.UnitType.Inch;
+        LengthUnits = RegionInfo.CurrentRegion.IsMetric ? UnitOfLength.UnitType.Millimeters : UnitOfLength.UnitType.Inches;
         TemperatureUnits = RegionInfo.CurrentRegion.IsMetric
             ? UnitOfTemperature.UnitType.Celsius
             : UnitOfTemperature.UnitType.Fahrenheit;
@@ -726,10 +725,10 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
         double returnTol = defaultLengthTolerances.InchDefault;
         switch (LengthUnits)
         {
-            case UnitOfLength.UnitType.Meter:
-            case UnitOfLength.UnitType.Centimeter:
-            case UnitOfLength.UnitType.Millimeter:
-                returnTol = UnitOfLength.Convert(defaultLengthTolerances.MmDefault, UnitOfLength.UnitType.Millimeter, UnitOfLength.UnitType.Inch);
+            case UnitOfLength.UnitType.Meters:
+            case UnitOfLength.UnitType.Centimeters:
+            case UnitOfLength.UnitType.Millimeters:
+                returnTol = UnitOfLength.Convert(defaultLengthTolerances.MmDefault, UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Inches);
                 break;
         }
 

@@ -47,7 +47,7 @@ namespace UI.Settings
 
 		public void LoadDefaults()
 		{
-			PreferredImportCADModelUnits = CADModelUnits.Millimeters;
+			PreferredImportCADModelUnits = CADModelUnits.Millimeter;
 		}
 
 	    /// <summary>
@@ -60,25 +60,25 @@ namespace UI.Settings
 	        {
 	            case CADModelUnits.Unspecified:
 	                return "";
-                case CADModelUnits.Millimeters:
+                case CADModelUnits.Millimeter:
                     return PropertyStrings.Millimeters;
-                case CADModelUnits.Centimeters:
+                case CADModelUnits.Centimeter:
                     return PropertyStrings.Centimeters;
-                case CADModelUnits.Meters:
+                case CADModelUnits.Meter:
                     return PropertyStrings.Meters;
-                case CADModelUnits.Kilometers:
+                case CADModelUnits.Kilometer:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Kilometers;
-                case CADModelUnits.Points:
+                case CADModelUnits.Point:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Points;
-                case CADModelUnits.Picas:
+                case CADModelUnits.Pica:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Picas;
-                case CADModelUnits.Inches:
+                case CADModelUnits.Inch:
                     return PropertyStrings.Inches;
-                case CADModelUnits.Feet:
+                case CADModelUnits.Foot:
                     return Strings.Feet;
-                case CADModelUnits.Yards:
+                case CADModelUnits.Yard:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Yards;
-                case CADModelUnits.Miles:
+                case CADModelUnits.Mile:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Miles;
                 default:
 	                throw new ArgumentOutOfRangeException();

@@ -44,7 +44,7 @@ namespace UI.Settings
             CommentCharacters = @"#/\$'<>?*[]&";
             DelimeterType = DelimeterType.Tab;
             FileUnits = new UnitsProfile();
-            DecimalMark = DecimalMark.Period;
+            DecimalMark = DecimalMark.Point;
             ThousandsSeparator = ThousandsSeparator.Comma;
             ImportAsMeasurements = false;
             ReverseDirections = false;

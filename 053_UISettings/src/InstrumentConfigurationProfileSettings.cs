@@ -76,7 +76,7 @@ namespace UI.Settings
         private void ConvertLegacyTypes()
         {
             var forLegacyUnsetParameters = new UnitsProfile(
-                UnitOfLength.UnitType.Millimeter, UnitOfAngle.UnitType.Degree, UnitOfPressure.UnitType.Psi,
+                UnitOfLength.UnitType.Millimeters, UnitOfAngle.UnitType.Degrees, UnitOfPressure.UnitType.Psi,
                 UnitOfTemperature.UnitType.Celsius, UnitOfTime.UnitType.Second);
 
             foreach (var key in _presets.Keys)
@@ -154,7 +154,7 @@ namespace UI.Settings
                     var time = timeParam as IActionParamDoubleWithRange;
                     if (timeParam is ISupportLegacyActionParam legacyParam)
                     {
-                        var unitsProfile = new UnitsProfile(UnitOfLength.UnitType.Millimeter, UnitOfAngle.UnitType.Degree, UnitOfPressure.UnitType.Psi, UnitOfTemperature.UnitType.Celsius, UnitOfTime.UnitType.Second);
+                        var unitsProfile = new UnitsProfile(UnitOfLength.UnitType.Millimeters, UnitOfAngle.UnitType.Degrees, UnitOfPressure.UnitType.Psi, UnitOfTemperature.UnitType.Celsius, UnitOfTime.UnitType.Second);
                         time = (IActionParamDoubleWithRange)legacyParam.ConvertToNewType(unitsProfile);
                     }
                     time.value = shutterVal;

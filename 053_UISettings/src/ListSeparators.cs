@@ -12,6 +12,5 @@ public enum ListSeparators
     [LocalizedDescription("Semi-Colon")]
     SemiColon,
     [LocalizedDescription("Comma")]
-    Comma,
-    Semicolon = SemiColon
+    Comma
 }

@@ -34,12 +34,12 @@ namespace GARSALIA.Meshing.Reshaper
             IMGPolyhedron mesh = null;
             // The settings file is written with the millimetre-to-metre factor so its lengths
             // match the converted cloud.
-            var configPath = settings.WriteSettingsFile(UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeter, UnitOfLength.UnitType.Meter));
+            var configPath = settings.WriteSettingsFile(UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters));
 
             try
             {
                 // Points are converted to metres with the same factor used for the settings file.
-                cloud = Operations.ConvertCloudToReshaper(pointsIn, directions, UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeter, UnitOfLength.UnitType.Meter));
+                cloud = Operations.ConvertCloudToReshaper(pointsIn, directions, UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters));
 
                 // Clouds with fewer than 20 points are rejected before meshing is attempted.
                 if ((uint)cloud.GetPointCount() < 20u)
@@ -85,7 +85,7 @@ namespace GARSALIA.Meshing.Reshaper
                 }
 
                 // Converts the result back from metres to millimetres for the caller.
-                var newMesh = Operations.ConvertPolyToNMesh(mesh, false, cancelToken, UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meter, UnitOfLength.UnitType.Millimeter));
+                var newMesh = Operations.ConvertPolyToNMesh(mesh, false, cancelToken, UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meters, UnitOfLength.UnitType.Millimeters));
 
                 if (newMesh is null)
                     reasonForFailure = Strings.Mesh_algorithm_failed;

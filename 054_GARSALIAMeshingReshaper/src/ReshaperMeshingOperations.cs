@@ -160,7 +160,7 @@ namespace GARSALIA.Meshing.Reshaper
 
             // The suggested grid step dx is in metres, and the edge length is three steps in
             // millimetres. For example, dx 0.0005 m gives 1.5 mm.
-            settings.AverageEdgeLength = (dx * 3.0) * UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meter, UnitOfLength.UnitType.Millimeter);
+            settings.AverageEdgeLength = (dx * 3.0) * UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meters, UnitOfLength.UnitType.Millimeters);
             // Keeps the smallest hole diameter above the edge length. An edge of 1.5 mm pushes it
             // to 1.65 mm.
             if (settings.AverageEdgeLength >= settings.SmallestHoleDiameter)

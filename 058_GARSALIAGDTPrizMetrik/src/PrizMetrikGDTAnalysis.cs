@@ -542,7 +542,7 @@ namespace  GARSALIA.GDT.PrizMetrik
                     case GDTEvaluationMethods.ISO:
                         prizEvalMethod = GdtStandard.Custom;
                         break;
-                    case GDTEvaluationMethods.ASME:
+                    case GDTEvaluationMethods.ASME2018:
                         prizEvalMethod = GdtStandard.Asme_14_5_2018;
                         break;
                     case GDTEvaluationMethods.ASME_M816:

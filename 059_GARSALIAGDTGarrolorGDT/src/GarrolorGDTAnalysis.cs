@@ -250,7 +250,7 @@ namespace GARSALIA.GDT.GarrolorGDT
             // The ISO sub-standards all share one ISO GPS evaluation, while Default goes to ASME.
             switch (evalMethod)
             {
-                case GDTEvaluationMethods.ASME_Y14_5M_1994: case GDTEvaluationMethods.ASME_Y14_5_2009: case GDTEvaluationMethods.ASME_Y14_5_2018:
+                case GDTEvaluationMethods.ASME1994: case GDTEvaluationMethods.ASME2009: case GDTEvaluationMethods.ASME2018:
                 case GDTEvaluationMethods.ASME_Y14_5:
                 case GDTEvaluationMethods.ASME_Y14_5_Magnified:
                 case GDTEvaluationMethods.Default: //for GarrolorGDT this is the same as ASME
@@ -358,12 +358,12 @@ namespace GARSALIA.GDT.GarrolorGDT
             var statistics = hexRes.Item2;
             logMgr.ToleranceResult = toleranceResult;
 
-            if (toleranceResult.ErrorCode != ErrorCode.None)
+            if (toleranceResult.ErrorCode != ErrorCode.NoError)
             {
                 string errorMessage = null;
-                // Unknown has no useful text, so the user is pointed to the log instead of a
+                // InternalErrorSeeErrorString has no useful text, so the user is pointed to the log instead of a
                 // mapped string.
-                if(toleranceResult.ErrorCode == ErrorCode.Unknown)
+                if(toleranceResult.ErrorCode == ErrorCode.InternalErrorSeeErrorString)
                 {
                     errorMessage = Strings.internal_error_see_log;
                 }
@@ -995,10 +995,10 @@ namespace GARSALIA.GDT.GarrolorGDT
             var statistics = hexRes.Item2;
             logMgr.ToleranceResult = toleranceResult;
 
-            if (toleranceResult.ErrorCode != ErrorCode2.None)
+            if (toleranceResult.ErrorCode != ErrorCode2.NoError)
             {
                 string errorMessage = "";
-                if(toleranceResult.ErrorCode == ErrorCode2.Unknown)
+                if(toleranceResult.ErrorCode == ErrorCode2.InternalErrorSeeErrorString)
                 {
                     errorMessage = Strings.internal_error_see_log;
                 }
@@ -1381,7 +1381,7 @@ namespace GARSALIA.GDT.GarrolorGDT
         /// </summary>
         private static readonly UnitsProfile _unitsProfileForGarrolorGDT = new UnitsProfile
         {
-            LengthUnits = GARSALIA.Core.UnitOfLength.UnitType.MM,
+            LengthUnits = GARSALIA.Core.UnitOfLength.UnitType.Millimeters,
             AngleUnits = GARSALIA.Core.UnitOfAngle.UnitType.Degrees
         };
 

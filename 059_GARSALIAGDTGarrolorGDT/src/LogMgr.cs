@@ -98,9 +98,9 @@ namespace GARSALIA.GDT.GarrolorGDT
         void GetLogFileNaming(out string baseName, out string uniqueName)
         {
             baseName = _baseName;
-            if (EvalMethod == GDTEvaluationMethods.ASME_Y14_5M_1994 ||
-                EvalMethod == GDTEvaluationMethods.ASME_Y14_5_2009 ||
-                EvalMethod == GDTEvaluationMethods.ASME_Y14_5_2018)
+            if (EvalMethod == GDTEvaluationMethods.ASME1994 ||
+                EvalMethod == GDTEvaluationMethods.ASME2009 ||
+                EvalMethod == GDTEvaluationMethods.ASME2018)
             {
                 baseName += "-ASME";
             }

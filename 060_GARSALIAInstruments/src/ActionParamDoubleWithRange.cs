@@ -32,16 +32,16 @@ public class ActionParamDoubleWithRange : InstrumentActionParameter, ISupportLeg
     /// </summary>
     public UnitsProfile GetUnitsProfile()
     {
-        var instrumentUnits = new UnitsProfile(UnitOfLength.UnitType.millimeter, UnitOfAngle.UnitType.radian,
-            UnitOfPressure.UnitType.atm, UnitOfTemperature.UnitType.celsius, UnitOfTime.UnitType.millisecond);
+        var instrumentUnits = new UnitsProfile(UnitOfLength.UnitType.Millimeters, UnitOfAngle.UnitType.Radians,
+            UnitOfPressure.UnitType.Atmosphere, UnitOfTemperature.UnitType.Celsius, UnitOfTime.UnitType.millisecond);
 
         switch (unitType)
         {
             case InstrumentActionParameter.UnitType.length:
-                instrumentUnits.LengthUnits = UnitOfLength.UnitType.millimeter;
+                instrumentUnits.LengthUnits = UnitOfLength.UnitType.Millimeters;
                 break;
             case InstrumentActionParameter.UnitType.length_meter:
-                instrumentUnits.LengthUnits = UnitOfLength.UnitType.meter;
+                instrumentUnits.LengthUnits = UnitOfLength.UnitType.Meters;
                 break;
             case InstrumentActionParameter.UnitType.time_sec:
                 // Both time tags leave the time units at milliseconds.
@@ -51,13 +51,13 @@ public class ActionParamDoubleWithRange : InstrumentActionParameter, ISupportLeg
                 instrumentUnits.TimeUnits = UnitOfTime.UnitType.millisecond;
                 break;
             case InstrumentActionParameter.UnitType.angle:
-                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.radian;
+                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.Radians;
                 break;
             case InstrumentActionParameter.UnitType.angle_milliRad:
-                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.milliradian;
+                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.Milliradians;
                 break;
             case InstrumentActionParameter.UnitType.angle_arcsecond:
-                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.arcSecond;
+                instrumentUnits.AngleUnits = UnitOfAngle.UnitType.Arcseconds;
                 break;
             case InstrumentActionParameter.UnitType.unitless:
             case InstrumentActionParameter.UnitType.frequency:
@@ -162,7 +162,7 @@ public class ActionParamDoubleWithRange : InstrumentActionParameter, ISupportLeg
                     returnValue = new LengthActionParamRangedDouble(legacy.name, instrumentUnits.LengthUnits, actionParamRangedDouble);
                     break;
                 case InstrumentActionParameter.UnitType.length_meter:
-                    returnValue = new LengthActionParamRangedDouble(legacy.name, UnitOfLength.UnitType.meter, actionParamRangedDouble);
+                    returnValue = new LengthActionParamRangedDouble(legacy.name, UnitOfLength.UnitType.Meters, actionParamRangedDouble);
                     break;
                 case InstrumentActionParameter.UnitType.time_sec:
                     returnValue = new TimeActionParamRangedDouble(legacy.name,UnitOfTime.UnitType.second, actionParamRangedDouble);
@@ -174,10 +174,10 @@ public class ActionParamDoubleWithRange : InstrumentActionParameter, ISupportLeg
                     returnValue = new AngleActionParamRangedDouble(legacy.name, instrumentUnits.AngleUnits, actionParamRangedDouble);
                     break;
                 case InstrumentActionParameter.UnitType.angle_milliRad:
-                    returnValue = new AngleActionParamRangedDouble(legacy.name, UnitOfAngle.UnitType.milliradian, actionParamRangedDouble);
+                    returnValue = new AngleActionParamRangedDouble(legacy.name, UnitOfAngle.UnitType.Milliradians, actionParamRangedDouble);
                     break;
                 case InstrumentActionParameter.UnitType.angle_arcsecond:
-                    returnValue = new AngleActionParamRangedDouble(legacy.name, UnitOfAngle.UnitType.arcSecond, actionParamRangedDouble);
+                    returnValue = new AngleActionParamRangedDouble(legacy.name, UnitOfAngle.UnitType.Arcseconds, actionParamRangedDouble);
                     break;
                 case InstrumentActionParameter.UnitType.percent:
                     returnValue = new PercentParamRangedDouble(actionParamRangedDouble);

@@ -9,7 +9,7 @@ public static partial class AddPointsToScanActionHelper
     {
         // Inverse of the instrument-to-meter factor. If the instrument length unit were
         // millimetres, the factor would be 0.001 and the ratio 1000.
-        double conversionRatio = 1 / UnitOfLength.GetConversionFactor(instrumentUnits.LengthUnits, UnitOfLength.UnitType.meter);
+        double conversionRatio = 1 / UnitOfLength.GetConversionFactor(instrumentUnits.LengthUnits, UnitOfLength.UnitType.Meters);
 
         var scanInstruction = CreateScanInstruction(action);
         // Action types without a scan instruction add nothing and return false.
@@ -33,7 +33,7 @@ public static partial class AddPointsToScanActionHelper
 
     public static bool AddPerimetersByType(InstrumentAction action, List<Perimeter> perimeters, NTransform worldToInstrument, UnitsProfile instrumentUnits)
     {
-        double conversionRatio = 1 / UnitOfLength.GetConversionFactor(instrumentUnits.LengthUnits, UnitOfLength.UnitType.meter);
+        double conversionRatio = 1 / UnitOfLength.GetConversionFactor(instrumentUnits.LengthUnits, UnitOfLength.UnitType.Meters);
         bool anyAdded = false;
         // Closed outlines become area regions and open outlines become poly-lines, so a mixed
         // selection can produce both.

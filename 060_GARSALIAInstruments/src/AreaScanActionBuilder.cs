@@ -12,7 +12,7 @@ public class AreaScanActionBuilder
 	public static readonly UnitsProfile DefaultInstUnits = new UnitsProfile
 	(
 		UnitOfLength.UnitType.Millimeters,
-		UnitOfAngle.UnitType.DegDec,
+		UnitOfAngle.UnitType.Degrees,
 		UnitOfPressure.UnitType.Pascal,
 		UnitOfTemperature.UnitType.Celsius,
 		UnitOfTime.UnitType.Seconds

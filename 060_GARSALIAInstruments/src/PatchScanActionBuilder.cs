@@ -8,7 +8,7 @@ public class PatchScanActionBuilder
 {
 	public static readonly UnitsProfile DefaultInstUnits = new(
 		UnitOfLength.UnitType.Millimeters,
-		UnitOfAngle.UnitType.DegDec,
+		UnitOfAngle.UnitType.Degrees,
 		UnitOfPressure.UnitType.Pascal,
 		UnitOfTemperature.UnitType.Celsius,
 		UnitOfTime.UnitType.Seconds

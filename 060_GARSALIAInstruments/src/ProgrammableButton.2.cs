@@ -12,11 +12,7 @@ public enum ProgrammableButtonFunctions
     PlayToyFunction = 7,
     GuiHomeButtonFunction = 8,
     MakeObject = 9,
-    CONTACT = 10,
-    NONE = Nothing,
-    MEASURE_STOP = MeasureStop,
-    ITERATE_MEAS_PROFILE = IterateMeasProfile,
-    SEND_UPDATE = SendUpdate
+    CONTACT = 10
 }
 
 public enum UserSelectableProgrammableButtons
@@ -38,15 +34,5 @@ public enum UserSelectableProgrammableButtons
     /// </summary>
     RunPlayAction = 1100,
     Remeasure = 1101,
-    ALL = 1102,
-    ITERATE_SELECTABLE_TARGET_AND_TOOLING = 1106,
-    NEXT_ACTION = 1107,
-    PREVIOUS_ACTION = 1108,
-    SELECTED = 1110,
-    TOGGLE_CLOUD_CLIPPING_PLANE = 1111,
-    UseSelectedPointOrCircle = 1112,
-    DELETE_LAST_MEASUREMENT = DeleteLastMeasurement,
-    DELETE_LAST_FEATURE = DeleteLastFeature,
-    ITERATE_SELECTABLE_TARGET = IterateSelectableTarget,
-    REMEASURE = Remeasure
+    UseSelectedPointOrCircle = 1112
 }

@@ -27,9 +27,9 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         /// Units are fixed at degrees, millimetres, Celsius and millibar for the lifetime of the
         /// instance.
         /// </summary>
-        public TrackerSimulatorPlugin() : base(new UnitsProfile { AngleUnits = UnitOfAngle.UnitType.Deg,
-            LengthUnits = UnitOfLength.UnitType.mm, TemperatureUnits = UnitOfTemperature.UnitType.C,
-            PressureUnits = UnitOfPressure.UnitType.mbar })
+        public TrackerSimulatorPlugin() : base(new UnitsProfile { AngleUnits = UnitOfAngle.UnitType.Degrees,
+            LengthUnits = UnitOfLength.UnitType.Millimeters, TemperatureUnits = UnitOfTemperature.UnitType.Celsius,
+            PressureUnits = UnitOfPressure.UnitType.Millibar })
         {
             _offsetTransform = new NTransform();
 

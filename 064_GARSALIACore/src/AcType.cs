@@ -71,8 +71,6 @@ namespace GARSALIA.Core
         SurfaceScanSpec,
         TARGET_SEARCH,
         TemporalScan,
-        WriteToInstrumentUi,
-        /// <summary>The same as Null: what a profile lookup returns when there is no match.</summary>
-        NotYetSet = Null
+        WriteToInstrumentUi
     }
 }

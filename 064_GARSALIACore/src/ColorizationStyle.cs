@@ -1,7 +1,7 @@
 namespace GARSALIA.Core
 {
     /// <summary>
-    /// Which stops a dynamic colour map places between its low and high limit. The older names are aliases.
+    /// Which stops a dynamic colour map places between its low and high limit.
     /// </summary>
     public enum ColorizationStyle
     {
@@ -10,10 +10,6 @@ namespace GARSALIA.Core
 
         /// <summary>Stops evenly spaced between the limits.</summary>
         PercentStops = 1,
-        EvenlySpaced = PercentStops,
-        Percent = PercentStops,
-        Percents = PercentStops,
-        AtVariousPercentages = PercentStops,
 
         /// <summary>Stops at the tolerance limits.</summary>
         Toleranced = 2,

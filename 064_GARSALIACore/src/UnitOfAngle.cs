@@ -6,30 +6,16 @@ namespace GARSALIA.Core
     public static class UnitOfAngle
     {
         /// <summary>
-        /// Angle units; other spellings of a unit share its value.
+        /// Angle units.
         /// </summary>
         public enum UnitType
         {
             Degrees = 0,
-            Degree = Degrees,
-            Deg = Degrees,
-            DegDec = Degrees,
-
             Radians = 1,
-            radian = Radians,
-
             Milliradians = 2,
-            milliradian = Milliradians,
-
             Arcseconds = 3,
-            arcSecond = Arcseconds,
-            Seconds = Arcseconds,
-
             Arcminutes = 4,
-            Minutes = Arcminutes,
-
             Gons = 5,
-            Gon = Gons,
         }
 
         /// <summary>

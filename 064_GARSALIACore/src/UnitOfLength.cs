@@ -6,83 +6,29 @@ namespace GARSALIA.Core
     public static class UnitOfLength
     {
         /// <summary>
-        /// Length units; other spellings of a unit share its value. FractionalInch and FeetInches
-        /// are display forms that convert like inches and feet.
+        /// Length units. FractionalInch and FeetInches are display forms that convert like inches
+        /// and feet.
         /// </summary>
         public enum UnitType
         {
             Undefined = 0,
-            UNKNOWN = Undefined,
-
             Millimeters = 1,
-            Millimeter = Millimeters,
-            millimeter = Millimeters,
-            millimeters = Millimeters,
-            MilliMeter = Millimeters,
-            Milimeter = Millimeters,
-            mm = Millimeters,
-            MM = Millimeters,
-            mm_millimeter = Millimeters,
-
             Inches = 2,
-            Inch = Inches,
-            inches = Inches,
-            inch = Inches,
-            in_inch = Inches,
-            ENGINEERING_INCH = Inches,
-            Imperial = Inches,
-
             Meters = 3,
-            Meter = Meters,
-            meters = Meters,
-            meter = Meters,
-            METER = Meters,
-
             Centimeters = 4,
-            Centimeter = Centimeters,
-            CM = Centimeters,
-            CENTIMETER = Centimeters,
-
-            /// <summary>Micrometres; PartsPerMillion is a millionth of a metre.</summary>
+            /// <summary>Micrometres.</summary>
             Microns = 5,
-            Micron = Microns,
-            micrometers = Microns,
-            MICRON = Microns,
-            Metric = Microns,
-            PartsPerMillion = Microns,
-
             Feet = 6,
-            Foot = Feet,
-            ENGINEERING_FOOT = Feet,
-            Decimal = Feet,
-
             Yards = 7,
-            Yard = Yards,
-            YARD = Yards,
-
             Miles = 8,
-            Mile = Miles,
-            MILE = Miles,
-
             Kilometers = 9,
-            Kilometer = Kilometers,
-
             Points = 10,
-            Point = Points,
-
             Picas = 11,
-            Pica = Picas,
-
             Mils = 12,
             Microinch = 13,
             USSurveyFoot = 14,
-
             Decimeters = 15,
-            DECIMETER = Decimeters,
-
             Nanometers = 16,
-            NANOMETER = Nanometers,
-
             FractionalInch = 17,
             FeetInches = 18,
         }

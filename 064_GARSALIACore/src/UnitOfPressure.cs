@@ -6,24 +6,19 @@ namespace GARSALIA.Core
     public static class UnitOfPressure
     {
         /// <summary>
-        /// Pressure units; other spellings of a unit share its value. Micron is a micrometre of
-        /// mercury.
+        /// Pressure units. Micron is a micrometre of mercury.
         /// </summary>
         public enum UnitType
         {
             Pascal = 0,
             KiloPascal = 1,
             Millibar = 2,
-            mbar = Millibar,
             hPa = 3,
             Bar = 4,
             Psi = 5,
-            PoundPerSquareInch = Psi,
             Atmosphere = 6,
-            atm = Atmosphere,
             MmHg = 7,
             InchesOfMercury = 8,
-            InHg = InchesOfMercury,
             InH2o = 9,
             Micron = 10,
         }

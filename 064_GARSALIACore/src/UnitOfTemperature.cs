@@ -6,15 +6,11 @@ namespace GARSALIA.Core
     public static class UnitOfTemperature
     {
         /// <summary>
-        /// Temperature units; other spellings of a unit share its value.
+        /// Temperature units.
         /// </summary>
         public enum UnitType
         {
             Celsius = 0,
-            celsius = Celsius,
-            DegreesCelsius = Celsius,
-            C = Celsius,
-
             Fahrenheit = 1,
             Kelvin = 2,
         }

@@ -16,11 +16,7 @@ namespace GARSALIA.Geometry
             Square,
             Gap,
             Step,
-            Invalid,
-            RoundSlot = Round,
-            SquareSlot = Square,
-            Rectangle = Square,
-            Rectangular = Square
+            Invalid
         }
 
         public Slot()

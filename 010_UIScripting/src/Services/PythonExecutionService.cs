@@ -956,7 +956,7 @@ namespace UI.Scripting.Services
       _logScriptCommandsToken?.Dispose();
       _setFocusToMain?.Dispose();
       _scriptLengthUnits = UnitOfLength.UnitType.FeetInches;
-      _scriptAngleUnits = UnitOfAngle.UnitType.Degree;
+      _scriptAngleUnits = UnitOfAngle.UnitType.Degrees;
       _scriptTemperatureUnits = UnitOfTemperature.UnitType.Fahrenheit;
       _cancellationTokenSource.Dispose();
       _executingAllDone.Set();

@@ -69,7 +69,7 @@ public class ScriptRecorderViewModel : PaneViewModelBase
         // The matching recorder pane is looked up before teardown so that listeners hear that its
         // visibility changed. The lookup yields null when no recorder pane exists, and null is
         // what gets published in that case.
-        var view = Injector.GetInstance<IWorkspaceManager>().Panes.FirstOrDefault(p => p.PaneType == PaneType.Recorder);
+        var view = Injector.GetInstance<IWorkspaceManager>().Panes.FirstOrDefault(p => p.PaneType == PaneType.ScriptRecorder);
         Aggregator.GetEvent<PaneVisibilityChangedEvent>().Publish(view);
         _didGenerateFacadeEventToken?.Dispose();
         base.OnDispose();

@@ -30,14 +30,14 @@ namespace BrasaVel.Actions
             {
                 // Opens before loading so the panel view model exists, then loads the current
                 // selection and blocks until loading is done.
-                workspaceManager.OpenPanel(PaneType.Property);
+                workspaceManager.OpenPanel(PaneType.Properties);
                 CurrentFacade.PropertyPanelViewModel.LoadItems(CurrentFacade.SelectionManager.SelectedToyViewModels);
                 CurrentFacade.PropertyPanelViewModel.WaitForPanelToLoad();
             }
             else
             {
                 // Hiding leaves the panel's loaded items untouched.
-                workspaceManager.ClosePanel(PaneType.Property);
+                workspaceManager.ClosePanel(PaneType.Properties);
             }
         }
     }

@@ -51,7 +51,7 @@ namespace BrasaVel.Data
 			// Closes the cut pane through the workspace manager, not this cut's view, so this does
 			// not depend on which cut the pane shows.
 			var contextPaneVm = IoC.Current.Container.GetInstance<IWorkspaceManager>();
-			contextPaneVm.ClosePanel(PaneType.CrossSectionCut);
+			contextPaneVm.ClosePanel(PaneType.CrossSection);
 		}
 	}
 }

@@ -1541,7 +1541,7 @@ namespace UI.WpfCore.ViewModels
 
         public ICommand OpenSAIFilesInDirectory => new DelegateCommand(async () =>
         {
-            ShowFindExceptionsViewModel(TestingLoop.LoadFiles, new List<LoopOperations> { LoopOperations.FitGraphics}, true);
+            ShowFindExceptionsViewModel(TestingLoop.LoadSAIFiles, new List<LoopOperations> { LoopOperations.FitGraphics}, true);
         });
 
         public ICommand ImportSAIFilesInDirectory => new DelegateCommand(async () =>
@@ -1551,7 +1551,7 @@ namespace UI.WpfCore.ViewModels
 
         public ICommand FindExceptions => new DelegateCommand(async () =>
         {
-            ShowFindExceptionsViewModel(TestingLoop.LoadFiles, new List<LoopOperations>{LoopOperations.FitGraphics, LoopOperations.DeleteAllAndUndo, LoopOperations.ScrollThroughTree}, false);
+            ShowFindExceptionsViewModel(TestingLoop.LoadSAIFiles, new List<LoopOperations>{LoopOperations.FitGraphics, LoopOperations.DeleteAllAndUndo, LoopOperations.ScrollThroughTree}, false);
         });
 
         private void ShowFindExceptionsViewModel(TestingLoop testingLoop, List<LoopOperations> loopOperations, bool run)
@@ -1830,7 +1830,7 @@ namespace UI.WpfCore.ViewModels
             #endregion Create Level VM
 
             // Add the level panel
-            IoC.Current.Container.GetInstance<IWorkspaceManager>().AddPane(PaneType.InstrumentLevel, lvm);
+            IoC.Current.Container.GetInstance<IWorkspaceManager>().AddPane(PaneType.Level, lvm);
 
             // Start a task to update level
             var updateLevel = Task.Run(() =>

@@ -53,10 +53,10 @@ public static class LoopOperationFactory
                 return await FitInGraphics(facade, msDelay);
            
             case LoopOperations.LoadAllInPropPanel:
-                return await LoadEachToyVmInPanel(facade, PaneType.RightPanel, msDelay);
+                return await LoadEachToyVmInPanel(facade, PaneType.Properties, msDelay);
 
             case LoopOperations.LoadAllInCriteriaPanel:
-                return await LoadEachToyVmInPanel(facade, PaneType.LeftPanel, msDelay);
+                return await LoadEachToyVmInPanel(facade, PaneType.Criteria, msDelay);
 
             case LoopOperations.NewFile:
                 return await NewFile();
@@ -194,7 +194,7 @@ public static class LoopOperationFactory
         // it is non-null.
         workspaceManager.OpenPanel(paneType);
 
-        if (paneType == PaneType.RightPanel)
+        if (paneType == PaneType.Properties)
         {
 
             while (facade.PropertyPanelViewModel == null)
@@ -212,7 +212,7 @@ public static class LoopOperationFactory
 
         }
 
-        if(paneType == PaneType.LeftPanel)
+        if(paneType == PaneType.Criteria)
         {
             while (facade.CriteriaPanelViewModel == null)
             {

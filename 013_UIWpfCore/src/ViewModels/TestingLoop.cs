@@ -7,6 +7,5 @@ namespace UI.WpfCore.ViewModels
     {
         LoadSAIFiles,
         ImportSAIFiles,
-        LoadFiles = LoadSAIFiles,
     }
 }

@@ -121,7 +121,7 @@ public abstract partial class CalloutViewBase : UserControl
 
         // Without auto arrange, re-raising the relative values re-runs the position converters
         // with the new size.
-        if (ApplicationSettings.Instance.CalloutAutoArrangeMode == CalloutAutoArrangeMode.None)
+        if (ApplicationSettings.Instance.CalloutAutoArrangeMode == CalloutAutoArrangeMode.Off)
         {
             dataC.RaisePropertyChanged("ViewRelativeTop");
             dataC.RaisePropertyChanged("ViewRelativeLeft");

@@ -22,7 +22,7 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
     private static readonly Dictionary<PaneType, string> SerializationTagLookup = new()
     {
         {PaneType.Tools, "ToolsPane"},
-        {PaneType.Instruments, "InstrumentsPane"},
+        {PaneType.Instrument, "InstrumentsPane"},
         {PaneType.Tree, "TreePane"},
         {PaneType.Actions, "ActionsPane"},
         {PaneType.Properties, "PropertiesPane"},
@@ -72,19 +72,19 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
                 };
                 break;
 
-            case PaneType.PointCloudDeltas:
+            case PaneType.CloudToCloud:
                 var compareVM = (CloudToCloudViewModel)paneModel.ViewModel;
                 radPane.DataContext = compareVM;
                 radPane.Content = compareVM.View;
                 break;
 
-            case PaneType.CloudGuidepointDeltas:
+            case PaneType.CloudToCAD:
                 var guidepointVM = (CloudToCADGuidepointViewModel)paneModel.ViewModel;
                 radPane.DataContext = guidepointVM;
                 radPane.Content = guidepointVM.View;
                 break;
 
-            case PaneType.Watch:
+            case PaneType.WatchWindow:
                 var watchVm = (WatchWindowViewModel)paneModel.ViewModel;
                 radPane.DataContext = watchVm;
                 radPane.Content = watchVm.View;
@@ -96,7 +96,7 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
                 radPane.Content = criteriaVm.View;
                 break;
 
-            case PaneType.Levels:
+            case PaneType.Level:
                 var levelsVm = (LevelViewModel)paneModel.ViewModel;
                 radPane.DataContext = levelsVm;
                 radPane.Content = levelsVm.View;
@@ -118,22 +118,22 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
                 ((RadPaneGroup)radDocking.SplitItems.First(i => i.Control.Name == SerializationTagLookup[PaneType.Graphics])).Items.Add(pane);
                 break;
 
-            case PaneType.Watch:
+            case PaneType.WatchWindow:
                 // Opens as a 700x500 floating window.
                 AddFloatingPane(radDocking, pane, desiredWidth: 700, desiredHeight: 500);
                 break;
             case PaneType.CriteriaWindow:
                 AddFloatingPane(radDocking, pane, desiredWidth: 700, desiredHeight: 500);
                 break;
-            case PaneType.Levels:
+            case PaneType.Level:
                 AddFloatingPane(radDocking, pane, desiredWidth: 700, desiredHeight: 500);
                 break;
 
-            case PaneType.PointCloudDeltas:
+            case PaneType.CloudToCloud:
                 ((RadPaneGroup)radDocking.SplitItems.First(i => i.Control.Name == SerializationTagLookup[PaneType.Graphics])).Items.Add(pane);
                 break;
 
-            case PaneType.CloudGuidepointDeltas:
+            case PaneType.CloudToCAD:
                 ((RadPaneGroup)radDocking.SplitItems.First(i => i.Control.Name == SerializationTagLookup[PaneType.Graphics])).Items.Add(pane);
                 break;
 

@@ -52,14 +52,14 @@ namespace UI.WpfCore.WindowSupport
         public WorkspaceManager()
         {
             Panes.Add(new PaneInfo(PaneType.Tools, null, null));
-            Panes.Add(new PaneInfo(PaneType.InstrumentList, null, null));
+            Panes.Add(new PaneInfo(PaneType.Instrument, null, null));
             Panes.Add(new PaneInfo(PaneType.Tree, null, null));
-            Panes.Add(new PaneInfo(PaneType.PlayList, null, null));
+            Panes.Add(new PaneInfo(PaneType.Actions, null, null));
             Panes.Add(new PaneInfo(PaneType.Graphics, null, null));
-            Panes.Add(new PaneInfo(PaneType.CriteriaPanel, null, null));
-            Panes.Add(new PaneInfo(PaneType.PropertyMap, null, null));
-            Panes.Add(new PaneInfo(PaneType.RunScriptWindow, null, null));
-            Panes.Add(new PaneInfo(PaneType.ScriptRecorderWindow, null, null));
+            Panes.Add(new PaneInfo(PaneType.Criteria, null, null));
+            Panes.Add(new PaneInfo(PaneType.Properties, null, null));
+            Panes.Add(new PaneInfo(PaneType.ScriptRunning, null, null));
+            Panes.Add(new PaneInfo(PaneType.ScriptRecorder, null, null));
         }
 
         public string WorkspacesDirectory
@@ -214,14 +214,14 @@ namespace UI.WpfCore.WindowSupport
                 // Any type ordered after InstrumentList may dock on any edge, while Tools and
                 // InstrumentList may only dock left or right, so this relies on the order of
                 // PaneType values.
-                return draggedType > PaneType.InstrumentList || position == DockPosition.Left || position == DockPosition.Right;
+                return draggedType > PaneType.Instrument || position == DockPosition.Left || position == DockPosition.Right;
             }
             var targetType = ((PaneInfo)targetPane.Tag).PaneType;
             // Tools and InstrumentList can only stack with each other, one above the other; no
             // other pane may join their group, and they are never tabbed into one group together.
-            if (targetType == PaneType.Tools || targetType == PaneType.InstrumentList)
+            if (targetType == PaneType.Tools || targetType == PaneType.Instrument)
             {
-                if (draggedType != PaneType.Tools && draggedType != PaneType.InstrumentList)
+                if (draggedType != PaneType.Tools && draggedType != PaneType.Instrument)
                     return false;
                 return position == DockPosition.Top || position == DockPosition.Bottom;
             }
@@ -230,7 +230,7 @@ namespace UI.WpfCore.WindowSupport
                 return false;
             // Any pane other than Tools and InstrumentList may dock anywhere else. Those two may
             // only sit to the side of other panes, never tabbed with them or above or below them.
-            return draggedType != PaneType.Tools && draggedType != PaneType.InstrumentList
+            return draggedType != PaneType.Tools && draggedType != PaneType.Instrument
                    || (position != DockPosition.Center && position != DockPosition.Top && position != DockPosition.Bottom);
         }
 
@@ -350,25 +350,25 @@ namespace UI.WpfCore.WindowSupport
                 case PaneType.Tools:
                     tMake = typeof(ToolsViewModel);
                     break;
-                case PaneType.InstrumentList:
+                case PaneType.Instrument:
                     tMake = typeof(InstrumentTrayViewModel);
                     break;
                 case PaneType.Tree:
                     tMake = typeof(TreeViewModel);
                     break;
-                case PaneType.PlayList:
+                case PaneType.Actions:
                     tMake = typeof(PlayListViewModel);
                     break;
                 case PaneType.Graphics:
                     tMake = typeof(MainGraphicsViewModel);
                     break;
-                case PaneType.CriteriaPanel:
+                case PaneType.Criteria:
                     tMake = typeof(CriteriaPanelViewModel);
                     break;
-                case PaneType.PropertyMap:
+                case PaneType.Properties:
                     tMake = typeof(PropertyMapViewModel);
                     break;
-                case PaneType.CrossSectionPanel:
+                case PaneType.CrossSection:
                     tMake = typeof(CrossSectionViewModel);
                     break;
                 case PaneType.WatchWindow:
@@ -377,13 +377,13 @@ namespace UI.WpfCore.WindowSupport
                 case PaneType.CriteriaWindow:
                     tMake = typeof(CriteriaWindowViewModel);
                     break;
-                case PaneType.LevelWindow:
+                case PaneType.Level:
                     tMake = typeof(LevelViewModel);
                     break;
-                case PaneType.RunScriptWindow:
+                case PaneType.ScriptRunning:
                     tMake = typeof(ScriptRunningViewModel);
                     break;
-                case PaneType.ScriptRecorderWindow:
+                case PaneType.ScriptRecorder:
                     tMake = typeof(ScriptRecorderViewModel);
                     break;
                 default:
@@ -437,7 +437,7 @@ namespace UI.WpfCore.WindowSupport
                 pane.Content = null;
             }
 
-            if (pi.PaneType == PaneType.RunScriptWindow || pi.PaneType == PaneType.ScriptRecorderWindow)
+            if (pi.PaneType == PaneType.ScriptRunning || pi.PaneType == PaneType.ScriptRecorder)
             {
                 Injector.GetInstance<IManageProjectFiles>().UpdateOpenWindowStates();
             }
@@ -457,8 +457,8 @@ namespace UI.WpfCore.WindowSupport
 
         private void ApplyVisibilityToDefaultLayoutToolWindows()
         {
-            SetPaneIsHidden(PaneType.ScriptRecorderWindow, isHidden: true);
-            SetPaneIsHidden(PaneType.RunScriptWindow, isHidden: true);
+            SetPaneIsHidden(PaneType.ScriptRecorder, isHidden: true);
+            SetPaneIsHidden(PaneType.ScriptRunning, isHidden: true);
         }
 
         private void InitializeLayout()
@@ -476,15 +476,15 @@ namespace UI.WpfCore.WindowSupport
             // to the factory arrangement.
             LoadLayout(File.Exists(CurrentLayoutFileName) ? CurrentLayoutFileName : null, firstTimeStartup: true);
             // PropertyMap and CriteriaPanel always start hidden, whatever the saved layout said.
-            SetPaneIsHidden(PaneType.PropertyMap, isHidden: true);
-            SetPaneIsHidden(PaneType.CriteriaPanel, isHidden: true);
+            SetPaneIsHidden(PaneType.Properties, isHidden: true);
+            SetPaneIsHidden(PaneType.Criteria, isHidden: true);
             // Visibility is published for both script panes even if it did not change, so
             // listeners match the loaded layout.
-            Aggregator.GetEvent<UI.BusinessLogic.PaneVisibilityChangedEvent>().Publish(this.Panes.FirstOrDefault(p => p.PaneType == PaneType.ScriptRecorderWindow));
-            Aggregator.GetEvent<UI.BusinessLogic.PaneVisibilityChangedEvent>().Publish(this.Panes.FirstOrDefault(p => p.PaneType == PaneType.RunScriptWindow));
+            Aggregator.GetEvent<UI.BusinessLogic.PaneVisibilityChangedEvent>().Publish(this.Panes.FirstOrDefault(p => p.PaneType == PaneType.ScriptRecorder));
+            Aggregator.GetEvent<UI.BusinessLogic.PaneVisibilityChangedEvent>().Publish(this.Panes.FirstOrDefault(p => p.PaneType == PaneType.ScriptRunning));
             // A recorder left open in the saved layout resumes command logging, so the visible
             // recorder and the logging flag agree.
-            if (IsPaneVisible(PaneType.ScriptRecorderWindow))
+            if (IsPaneVisible(PaneType.ScriptRecorder))
             {
                 UI.BusinessLogic.CommandQueueItem.LogCommands = true;
             }
@@ -634,19 +634,19 @@ namespace UI.WpfCore.WindowSupport
                 case PaneType.Tree:
                     _facade.TreeViewModel = (ITreeViewModel)vm;
                     break;
-                case PaneType.CriteriaPanel:
+                case PaneType.Criteria:
                     _facade.CriteriaPanelViewModel = (ICriteriaPanelViewModel)vm;
                     break;
-                case PaneType.PropertyMap:
+                case PaneType.Properties:
                     _facade.PropertyPanelViewModel = (IPropertyMap)vm;
                     break;
-                case PaneType.PlayList:
+                case PaneType.Actions:
                     _facade.PlayListViewModel = (IPlayListViewModel)vm;
                     break;
                 case PaneType.Graphics:
                     _facade.MainGraphicsViewModel = (IMainGraphicsViewModel)vm;
                     break;
-                case PaneType.InstrumentList:
+                case PaneType.Instrument:
                     break;
                 default:
                     break;
@@ -753,35 +753,35 @@ namespace UI.WpfCore.WindowSupport
 
         public void ToggleScriptRecorder(bool keepOpen)
         {
-            if (IsPaneVisible(PaneType.ScriptRecorderWindow))
+            if (IsPaneVisible(PaneType.ScriptRecorder))
             {
                 if (!keepOpen)
                 {
                     // Logging stops before the recorder is hidden, and in the other branch starts
                     // before it is shown, so no command runs while the pane and the flag disagree.
                     UI.BusinessLogic.CommandQueueItem.LogCommands = false;
-                    ClosePanel(PaneType.ScriptRecorderWindow);
+                    ClosePanel(PaneType.ScriptRecorder);
                 }
             }
             else
             {
                 UI.BusinessLogic.CommandQueueItem.LogCommands = true;
-                OpenPanel(PaneType.ScriptRecorderWindow);
+                OpenPanel(PaneType.ScriptRecorder);
             }
         }
 
         public void ToggleScriptOutput(bool keepOpen)
         {
-            if (IsPaneVisible(PaneType.RunScriptWindow))
+            if (IsPaneVisible(PaneType.ScriptRunning))
             {
                 if (!keepOpen)
                 {
-                    ClosePanel(PaneType.RunScriptWindow);
+                    ClosePanel(PaneType.ScriptRunning);
                 }
             }
             else
             {
-                OpenPanel(PaneType.RunScriptWindow);
+                OpenPanel(PaneType.ScriptRunning);
             }
         }
 

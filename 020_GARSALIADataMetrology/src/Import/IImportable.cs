@@ -51,40 +51,7 @@ public enum ImportField
     NominalZ,
     NorthDirection,
     PlusTolSize,
-    UpperBonusDiameterOnFoS,
-    PosX = X,
-    PosY = Y,
-    PosZ = Z,
-    NormalI = I,
-    NormalJ = J,
-    NormalK = K,
-    // The import defaults' (053 ImportDefaults) and the import UI's names for the columns the importer reads.
-    MeasuredX = X,
-    MeasuredY = Y,
-    MeasuredZ = Z,
-    MeasuredI = I,
-    MeasuredJ = J,
-    MeasuredK = K,
-    NominalI = I,
-    NominalJ = J,
-    NominalK = K,
-    DesignRadius = Radius,
-    DesignDiameter = Diameter,
-    DesignMajorRadius = MajorRadius,
-    DesignMinorRadius = MinorRadius,
-    DesignMajorDiameter = MajorDiameter,
-    DesignMinorDiameter = MinorDiameter,
-    DesignLength = Length,
-    DesignFocalLength = FocalLength,
-    DesignWidth = Width,
-    DesignAngle = ApexAngle,
-    FeatureName = Name,
-    PointName = Name,
-    Group = Folder,
-    GroupName = Folder,
-    BoundaryPoint = IsBoundaryPoint,
-    None = Ignored,
-    Blank = Ignored
+    UpperBonusDiameterOnFoS
 }
 
 /// <summary>
@@ -95,9 +62,7 @@ public enum DecimalMark
     Point,
     Comma,
     Single_Quote,
-    Space,
-    Period = Point,
-    Apostrophe = Single_Quote
+    Space
 }
 
 public enum DelimeterType
@@ -138,8 +103,5 @@ public enum ThousandsSeparator
     Comma,
     Space,
     Single_Quote,
-    Point,
-    Apostrophe = Single_Quote,
-    NoThousandsSeparator = None,
-    Period = Point
+    Point
 }

@@ -14,9 +14,7 @@ public enum MeasurementTriggerOutputMode
     /// </summary>
     AllTogether,
     SortedByTrigger,
-    Flat = AllTogether,
     Combine = 2,
     InCloud = 3,
-    NeverOutputATrigger = 4,
-    SortByTrigger = 5
+    NeverOutputATrigger = 4
 }

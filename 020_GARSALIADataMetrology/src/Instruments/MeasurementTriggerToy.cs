@@ -210,10 +210,10 @@ namespace GARSALIA.Data.Metrology.Instruments
 						_lookup.Add( triggerToy, projRes );
 					}
 
-					// In Flat mode every trigger shares the output node's own cubby; otherwise a
+					// In AllTogether mode every trigger shares the output node's own cubby; otherwise a
 					// trigger pairs with the output cubby that has the same ChildTag, or with null
 					// if none has it.
-					if( OutputMode == MeasurementTriggerOutputMode.Flat )
+					if( OutputMode == MeasurementTriggerOutputMode.AllTogether )
 					{
 						projRes.OutputCubby = GetOutputNode().GetFirstHolderOfMe();
 					}
@@ -297,14 +297,14 @@ namespace GARSALIA.Data.Metrology.Instruments
 		}
 
 		/// <summary>
-		/// Renames each per-trigger output folder after its renamed trigger; in Flat mode there is
+		/// Renames each per-trigger output folder after its renamed trigger; in AllTogether mode there is
 		/// one shared folder, so there is nothing to do.
 		/// </summary>
 		public void UpdateOutputFolderForRenamedTriggerIfApplicable( List<Toy> renamedToys )
 		{
 			// we don't need to worry about anything except if it has a filter that forces them into
 			// different folders
-			if( OutputMode == MeasurementTriggerOutputMode.Flat )
+			if( OutputMode == MeasurementTriggerOutputMode.AllTogether )
 				return;
 
 			// are any of proj targets in this building to renamed list
@@ -410,7 +410,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 
 		protected override void AppendMeasuredToys( HashSet<MetrologyBuildingToy> measuredToys, RecursionSafetyFast recursionSafety )
 		{
-			if( OutputMode == MeasurementTriggerOutputMode.Flat )
+			if( OutputMode == MeasurementTriggerOutputMode.AllTogether )
 			{
 				measuredToys.UnionWith( GetOutputNode().GetDirectChildToys().OfType<TargetToy>() );
 			}

@@ -43,7 +43,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 		/// Defaults are given in millimetres, 20 spacing and width 1, then converted, so inches
 		/// give about 0.787 and 0.0394.
 		/// </summary>
-		public static IScanPerimeterSettings CreateDefault( ScanType? scanType, UnitOfLength.UnitType toUnits = UnitOfLength.UnitType.Inch )
+		public static IScanPerimeterSettings CreateDefault( ScanType? scanType, UnitOfLength.UnitType toUnits = UnitOfLength.UnitType.Inches )
 		{
 			 return new ScanPerimeterSettings()
 			{
@@ -51,7 +51,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 				SignalFilter = SignalFilter.Medium,
 				GrowShrinkWidth = 1,
 				ScanType = scanType.GetValueOrDefault(),
-				LengthUnitType = UnitOfLength.UnitType.Millimeter
+				LengthUnitType = UnitOfLength.UnitType.Millimeters
 			} .ConvertToUnits( toUnits );
 		}
 

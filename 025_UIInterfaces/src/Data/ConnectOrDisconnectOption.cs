@@ -6,6 +6,5 @@ public enum ConnectOrDisconnectOption
 	/// Chooses whether to connect or disconnect.
 	/// </summary>
 	Connect,
-	Disconnect,
-	CONNECT = Connect
+	Disconnect
 }

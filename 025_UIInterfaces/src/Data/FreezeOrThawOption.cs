@@ -6,6 +6,5 @@ public enum FreezeOrThawOption
 	/// Chooses whether to freeze or thaw.
 	/// </summary>
 	Freeze,
-	Thaw,
-	FREEZE = Freeze
+	Thaw
 }

@@ -14,10 +14,5 @@ public enum ScaleMethod
 {
     Manual,
     From_CTE,
-    From_Scale_Bar,
-    CoefficientOfThermalExpansion,
-    ScaleBar,
-    Simple,
-    FromCTE = From_CTE,
-    FromScaleBar = From_Scale_Bar
+    From_Scale_Bar
 }

@@ -31,19 +31,6 @@ namespace UI.Interfaces.Graphics
         Tess,
         ToPlane,
         WholeElement,
-        Dimension,
-        EdgePoint = EdgePoints,
-        // The extraction dialog's and label names (EnumHelper, ExtractFeaturesFromCadViewModel) for the values above.
-        Auto = PrimitiveGeometry,
-        CadSurfacePoints = SurfacePoints,
-        CadEdgePoints = EdgePoints,
-        CadGeneralSurface = GeneralSurface,
-        Curve = EdgeCurve,
-        Vertices = SurfacePoints,
-        Edges = EdgePoints,
-        Truncated = NominalGeometryFromPoints,
-        // A point picked on CAD: the picked point and its normal.
-        Point = HitPoint,
-        Marker = HitPoint
+        Dimension
     }
 }

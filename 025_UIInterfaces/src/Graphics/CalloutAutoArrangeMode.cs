@@ -9,5 +9,4 @@ public enum CalloutAutoArrangeMode
     AlongEdges,
     NearAnchor,
     ToFeaturesOnScreen,
-    None = Off,
 }

@@ -24,8 +24,7 @@ public enum ProjectionMode
     Plane,
     Project,
     Projecting,
-    ProjectionPlane,
-    Orthographic = Auto
+    ProjectionPlane
 }
 
 public enum ProjectionPlaneProbeAction

@@ -541,14 +541,14 @@ namespace UI.BusinessLogic.Commands
                 var unitsMap = new List<(UnitOfLength.UnitType unitType, CADModelUnits canToModelUnit)>()
                     {
                         (UnitOfLength.UnitType.Mils, CADModelUnits.Mils),
-                        (UnitOfLength.UnitType.Inches, CADModelUnits.Inches),
-                        (UnitOfLength.UnitType.Feet, CADModelUnits.Feet),
-                        (UnitOfLength.UnitType.Yards, CADModelUnits.Yards),
-                        (UnitOfLength.UnitType.Metric, CADModelUnits.Microns),
-                        (UnitOfLength.UnitType.MM, CADModelUnits.Millimeters),
-                        (UnitOfLength.UnitType.CM, CADModelUnits.Centimeters),
-                        (UnitOfLength.UnitType.Meters, CADModelUnits.Meters),
-                        (UnitOfLength.UnitType.Kilometers, CADModelUnits.Kilometers),
+                        (UnitOfLength.UnitType.Inches, CADModelUnits.Inch),
+                        (UnitOfLength.UnitType.Feet, CADModelUnits.Foot),
+                        (UnitOfLength.UnitType.Yards, CADModelUnits.Yard),
+                        (UnitOfLength.UnitType.Microns, CADModelUnits.Microns),
+                        (UnitOfLength.UnitType.Millimeters, CADModelUnits.Millimeter),
+                        (UnitOfLength.UnitType.Centimeters, CADModelUnits.Centimeter),
+                        (UnitOfLength.UnitType.Meters, CADModelUnits.Meter),
+                        (UnitOfLength.UnitType.Kilometers, CADModelUnits.Kilometer),
                         (UnitOfLength.UnitType.USSurveyFoot, CADModelUnits.USSurveyFoot)
                     };
                 // A units value missing from the map yields the default tuple, so its default

@@ -81,7 +81,7 @@ namespace UI.BusinessLogic.Commands
 				// The details panel is opened first so the property panel exists by the time the
 				// toy is wrapped.
 				if (Facade.PropertyPanelViewModel == null)
-					Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Details);
+					Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Properties);
 				
 				// Properties load once the new toy has a view model, which may come after Run
 				// completes.

@@ -104,7 +104,7 @@ namespace UI.BusinessLogic.Commands
 				{
 					// Imported names can collide with existing toys, so each is made unique when
 					// names come from the file.
-					if (ParseDetails.FieldsToImport.Contains(ImportField.PointName))
+					if (ParseDetails.FieldsToImport.Contains(ImportField.Name))
 					{
 						foreach (var c in thingsImported)
 						{

@@ -40,7 +40,7 @@ namespace UI.BusinessLogic.Commands
 		public override string Description { get; set; } = CommandStrings.Import_PSL_File;
 
 
-		public UnitOfLength.UnitType FileUnits { get; set; } = UnitOfLength.UnitType.Meter;
+		public UnitOfLength.UnitType FileUnits { get; set; } = UnitOfLength.UnitType.Meters;
 
 		public ImportPSLFileCommand(IFacade facade, Cubby context) : base(facade, context)
 		{

@@ -54,22 +54,22 @@ namespace UI.BusinessLogic.DisplayProperties
 				int precision;
 				switch (DisplayFormatter.LengthUnits)
 				{
-					case UnitOfLength.UnitType.Micron:
+					case UnitOfLength.UnitType.Microns:
 						precision = 7;
 						break;
 					case UnitOfLength.UnitType.Mils:
 						precision = 5;
 						break;
-					case UnitOfLength.UnitType.Imperial:
+					case UnitOfLength.UnitType.Inches:
 						precision = 4;
 						break;
-					case UnitOfLength.UnitType.Decimal:
+					case UnitOfLength.UnitType.Feet:
 						precision = 3;
 						break;
 					case UnitOfLength.UnitType.Microinch:
 						precision = 1;
 						break;
-					case UnitOfLength.UnitType.MM:
+					case UnitOfLength.UnitType.Millimeters:
 					default:
 						precision = 4;
 						break;

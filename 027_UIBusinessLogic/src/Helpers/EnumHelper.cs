@@ -893,22 +893,22 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (cadUnitType)
             {
-                case CADModelUnits.Inches:
+                case CADModelUnits.Inch:
                     return PropertyStrings.Inches;
 
-                case CADModelUnits.Meters:
+                case CADModelUnits.Meter:
                     return PropertyStrings.Meters;
 
-                case CADModelUnits.Centimeters:
+                case CADModelUnits.Centimeter:
                     return PropertyStrings.Centimeters;
 
-                case CADModelUnits.Millimeters:
+                case CADModelUnits.Millimeter:
                     return PropertyStrings.Millimeters;
 
-                case CADModelUnits.Feet:
+                case CADModelUnits.Foot:
                     return Strings.Feet;
 
-                case CADModelUnits.Kilometers:
+                case CADModelUnits.Kilometer:
                     return PropertyStrings.CADSettingsViewModel_GetStringForCADModelUnit_Kilometers;
 
                 case CADModelUnits.Point:
@@ -988,7 +988,7 @@ namespace UI.BusinessLogic.Helpers
                 case UnitOfPressure.UnitType.InH2o:
                     return abbreviated ? Strings.InchesOfWater_Abbreviated : PropertyStrings.InchesOfWater;
 
-                case UnitOfPressure.UnitType.InHg:
+                case UnitOfPressure.UnitType.InchesOfMercury:
                     return abbreviated ? PropertyStrings.InchesOfMercury_Abbreviated : PropertyStrings.InchesOfMercury;
 
                 case UnitOfPressure.UnitType.Psi:
@@ -1031,10 +1031,10 @@ namespace UI.BusinessLogic.Helpers
                 case CircleFit.FitType.LeastSquares:
                     return PropertyStrings.Least_Squares_FitType;
 
-                case CircleFit.FitType.Minimum:
+                case CircleFit.FitType.MinCircumscribe:
                     return PropertyStrings.Minimum_Circumscribed;
 
-                case CircleFit.FitType.Maximum:
+                case CircleFit.FitType.MaxInscribe:
                     return Strings.Maximum_Inscribed;
 
                 default:
@@ -1235,15 +1235,15 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (decimalMark)
             {
-                // Period is labelled with the same Point string that the thousands separator uses
+                // Point is labelled with the same Point string that the thousands separator uses
                 // below.
-                case DecimalMark.Period:
+                case DecimalMark.Point:
                     return Strings.Point;
 
                 case DecimalMark.Comma:
                     return PropertyStrings.Comma;
 
-                case DecimalMark.Apostrophe:
+                case DecimalMark.Single_Quote:
                     return PropertyStrings.Single_Quote;
 
                 default:
@@ -1256,7 +1256,7 @@ namespace UI.BusinessLogic.Helpers
             switch (separator)
             {
                 // The "no separator" choice shows the shared None label.
-                case ThousandsSeparator.NoThousandsSeparator:
+                case ThousandsSeparator.None:
                     return Strings.None;
 
                 case ThousandsSeparator.Comma:
@@ -1265,10 +1265,10 @@ namespace UI.BusinessLogic.Helpers
                 case ThousandsSeparator.Space:
                     return PropertyStrings.Space_separator;
 
-                case ThousandsSeparator.Apostrophe:
+                case ThousandsSeparator.Single_Quote:
                     return PropertyStrings.Single_Quote;
 
-                case ThousandsSeparator.Period:
+                case ThousandsSeparator.Point:
                     return Strings.Point;
 
                 default:
@@ -1280,7 +1280,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (importField)
             {
-                case ImportField.FeatureName:
+                case ImportField.Name:
                     return Strings.Name;
 
                 // Axis and direction fields use fixed single letters, which stay the same in every
@@ -1312,7 +1312,7 @@ namespace UI.BusinessLogic.Helpers
                 case ImportField.K:
                     return "k";
 
-                case ImportField.GroupName:
+                case ImportField.Folder:
                     return Strings.Group_Name;
 
                 case ImportField.Ignored:
@@ -1369,7 +1369,7 @@ namespace UI.BusinessLogic.Helpers
                 case ImportField.Error:
                     return PropertyStrings.Error;
 
-                case ImportField.BoundaryPoint:
+                case ImportField.IsBoundaryPoint:
                     return Strings.IsBoundaryPoint;
                 case ImportField.Timestamp:
                     return Strings.Timestamp;
@@ -2026,7 +2026,7 @@ namespace UI.BusinessLogic.Helpers
             {
                 case ListSeparators.Default:
                     return Strings.Default;
-                case ListSeparators.Semicolon:
+                case ListSeparators.SemiColon:
                     return Strings.SeparatorSemiColon;
                 case ListSeparators.Comma:
                     return Strings.SeparatorComma;
@@ -2086,9 +2086,9 @@ namespace UI.BusinessLogic.Helpers
             {
                 case ScaleMethod.Manual:
                     return Strings.Manual;
-                case ScaleMethod.FromCTE:
+                case ScaleMethod.From_CTE:
                     return PropertyStrings.From_CTE;
-                case ScaleMethod.FromScaleBar:
+                case ScaleMethod.From_Scale_Bar:
                     return PropertyStrings.From_Scale_Bar;
 
                 default:
@@ -2305,7 +2305,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (programmableButtonFunctions)
             {
-                case ProgrammableButtonFunctions.NONE:
+                case ProgrammableButtonFunctions.Nothing:
                     return PropertyStrings.Nothing;
 
                 // CONTACT breaks out of the switch instead of returning, so it reaches the final
@@ -2313,13 +2313,13 @@ namespace UI.BusinessLogic.Helpers
                 case ProgrammableButtonFunctions.CONTACT:
                     break;
 
-                case ProgrammableButtonFunctions.MEASURE_STOP:
+                case ProgrammableButtonFunctions.MeasureStop:
                     return Strings.MeasureStop;
 
-                case ProgrammableButtonFunctions.ITERATE_MEAS_PROFILE:
+                case ProgrammableButtonFunctions.IterateMeasProfile:
                     return PropertyStrings.IterateMeasProfile;
 
-                case ProgrammableButtonFunctions.SEND_UPDATE:
+                case ProgrammableButtonFunctions.SendUpdate:
                     return PropertyStrings.SendUpdate;
             }
 
@@ -2330,36 +2330,36 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (userSelectableProgrammableButtons)
             {
-                case UserSelectableProgrammableButtons.NEXT_ACTION:
+                case UserSelectableProgrammableButtons.NextConfirm:
                     return PropertyStrings.Next_Action;
 
-                case UserSelectableProgrammableButtons.DELETE_LAST_MEASUREMENT:
+                case UserSelectableProgrammableButtons.DeleteLastMeasurement:
                     return PropertyStrings.DeleteLastMeasurement;
 
-                case UserSelectableProgrammableButtons.DELETE_LAST_FEATURE:
+                case UserSelectableProgrammableButtons.DeleteLastFeature:
                     return PropertyStrings.DeleteLastFeature;
 
-                case UserSelectableProgrammableButtons.PREVIOUS_ACTION:
+                case UserSelectableProgrammableButtons.PreviousFeature:
                     return PropertyStrings.Previous_Action;
 
-                case UserSelectableProgrammableButtons.TOGGLE_CLOUD_CLIPPING_PLANE:
+                case UserSelectableProgrammableButtons.ToggleCloudAndClippingPlane:
                     return Strings.Toggle_Cloud_Clipping_Plane;
 
                 // The format string takes one argument, the fit label; for example a "View: {0}"
                 // pattern with "Fit All" gives "View: Fit All".
-                case UserSelectableProgrammableButtons.ALL:
+                case UserSelectableProgrammableButtons.FitAll:
                     return string.Format(PropertyStrings.View____0_, Strings.Fit_All);
 
-                case UserSelectableProgrammableButtons.SELECTED:
+                case UserSelectableProgrammableButtons.FitSelected:
                     return string.Format(PropertyStrings.View____0_, Strings.Fit_Selected);
 
-                case UserSelectableProgrammableButtons.ITERATE_SELECTABLE_TARGET:
+                case UserSelectableProgrammableButtons.IterateSelectableTarget:
                     return PropertyStrings.IterateSelectableTarget;
 
-                case UserSelectableProgrammableButtons.ITERATE_SELECTABLE_TARGET_AND_TOOLING:
+                case UserSelectableProgrammableButtons.IterateSelTargTooling:
                     return PropertyStrings.IterateSelTargTooling;
 
-                case UserSelectableProgrammableButtons.REMEASURE:
+                case UserSelectableProgrammableButtons.Remeasure:
                     return CommandStrings.Remeasure;
 
                 default:
@@ -2372,22 +2372,22 @@ namespace UI.BusinessLogic.Helpers
             switch (cadExtractionMode)
             {
                 // Auto extraction is shown with the feature extraction label.
-                case CadExtractionMode.Auto:
+                case CadExtractionMode.PrimitiveGeometry:
                     return PropertyStrings.ExtractionMode_Feature;
 
-                case CadExtractionMode.CadSurfacePoints:
+                case CadExtractionMode.SurfacePoints:
                     return PropertyStrings.ExtractionMode_CadSurfacePoints;
 
-                case CadExtractionMode.CadEdgePoints:
+                case CadExtractionMode.EdgePoints:
                     return PropertyStrings.ExtractionMode_CadEdgePoints;
 
                 case CadExtractionMode.NominalGeometryFromPoints:
                     return PropertyStrings.ExtractionMode_NominalGeometryFromPoints;
 
-                case CadExtractionMode.CadGeneralSurface:
+                case CadExtractionMode.GeneralSurface:
                     return PropertyStrings.ExtractionMode_CadGeneralSurface;
 
-                case CadExtractionMode.Curve:
+                case CadExtractionMode.EdgeCurve:
                     return Strings.Curve;
 
                 default:
@@ -2486,7 +2486,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (style)
             {
-                case ColorizationStyle.EvenlySpaced:
+                case ColorizationStyle.PercentStops:
                     return PropertyStrings.Evenly_Spaced;
                 case ColorizationStyle.Toleranced:
                     return PropertyStrings.ColorizationStyle_Toleranced;
@@ -2554,7 +2554,7 @@ namespace UI.BusinessLogic.Helpers
                 case MeasurementTriggerOutputMode.Combine:
                     return PropertyStrings.Combine;
 
-                case MeasurementTriggerOutputMode.SortByTrigger:
+                case MeasurementTriggerOutputMode.SortedByTrigger:
                     return PropertyStrings.SortedByTrigger;
             }
 
@@ -2795,7 +2795,7 @@ namespace UI.BusinessLogic.Helpers
                 case ToleranceDefinedBy.User:
                     return Strings.Override;
 
-                case ToleranceDefinedBy.ISO_2768:
+                case ToleranceDefinedBy.Norm:
                     return Strings.ISO_2768;
             }
 
@@ -2864,11 +2864,11 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (simulationType)
             {
-                case SimulationType.Probe:
+                case SimulationType.Probing:
                     return Strings.Probing;
-                case SimulationType.Scan:
+                case SimulationType.Scanning:
                     return Strings.Scanning;
-                case SimulationType.None:
+                case SimulationType.Perfect:
                     return Strings.None;
                 default:
                     return string.Empty;

@@ -522,7 +522,7 @@ namespace UI.BusinessLogic.Managers
             var frameVm = IoC.Current.Container.GetInstance<ICrossSectionViewModel>();
             frameVm.SetToy(cutToy);
             _activeCutView = frameVm;
-            IoC.Current.Container.GetInstance<IWorkspaceManager>().AddPane(PaneType.CrossSectionCut, frameVm);
+            IoC.Current.Container.GetInstance<IWorkspaceManager>().AddPane(PaneType.CrossSection, frameVm);
         }
 
         public static void UpdateViewsMatchingCutToy(CrossSectionCutToy cutToy)

@@ -161,7 +161,7 @@ public class AddRPSAlignmentInputsStep : SelectionStep
             return candidate;
         }
         
-        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.Marker, LocationMarkerType.Point);
+        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.HitPoint, LocationMarkerType.Point);
     }
     
 
@@ -219,7 +219,7 @@ public class AddRPSAlignmentInputsStep : SelectionStep
                                                                                  TargetedGraphicsPaneViewModel
                                                                                     .GraphicsPane,
                                                                                  Facade.Building.DataNode,
-                                                                                 CadExtractionMode.Marker,
+                                                                                 CadExtractionMode.HitPoint,
                                                                                  null,
                                                                                  _bucket.Invoke()
                                                                                         .GetFirstHolderOfMe());

@@ -35,7 +35,7 @@ namespace UI.BusinessLogic.Prompting
         /// The prompt text is chosen from the mode, so edge mode asks for edge points and every
         /// other mode asks for surface points.
         /// </summary>
-        public ExtractCadPointsStep(IFacade facade, CadExtractionMode mode, bool repeat = false, Action<IEnumerable<PhysicalToy>> customAction = null, ExtractCadPointsViewModel extractPointsViewModel = null) : base(facade, () => mode == CadExtractionMode.EdgePoint ? PromptingStrings.Select_Edge_Points_to_Extract : PromptingStrings.Select_Surface_Points_to_Extract)
+        public ExtractCadPointsStep(IFacade facade, CadExtractionMode mode, bool repeat = false, Action<IEnumerable<PhysicalToy>> customAction = null, ExtractCadPointsViewModel extractPointsViewModel = null) : base(facade, () => mode == CadExtractionMode.EdgePoints ? PromptingStrings.Select_Edge_Points_to_Extract : PromptingStrings.Select_Surface_Points_to_Extract)
         {
             ExtractionMode = mode;
             _repeat = repeat;
@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.Prompting
                 msf.PointSelection = false;
                 // In edge mode, hovering a face snaps to its closest edge point, matching what a
                 // click will extract.
-                msf.OnFaceSelectionExtractClosestEdgePoint = ExtractionMode == CadExtractionMode.EdgePoint;
+                msf.OnFaceSelectionExtractClosestEdgePoint = ExtractionMode == CadExtractionMode.EdgePoints;
                 return msf;
             }
         }
@@ -87,7 +87,7 @@ namespace UI.BusinessLogic.Prompting
                 // sits on the true surface, not on its display mesh.
                 msf.SelectedPointAndNormalOnCADModelUseExactGeometry = true;
                 msf.PointSelection = false;
-                msf.OnFaceSelectionExtractClosestEdgePoint = ExtractionMode == CadExtractionMode.EdgePoint;
+                msf.OnFaceSelectionExtractClosestEdgePoint = ExtractionMode == CadExtractionMode.EdgePoints;
                 return msf;
             }
         }
@@ -157,7 +157,7 @@ namespace UI.BusinessLogic.Prompting
                 foreach (var pair in _extractPointsViewModel.PointVms.Values)
                 {
                     CommandWithToyResult<Construction> cmd = null;
-                    if (ExtractionMode == CadExtractionMode.EdgePoint)
+                    if (ExtractionMode == CadExtractionMode.EdgePoints)
                     {
                         cmd = new CreateEdgePointConstructionCommand(Facade, pair.Cadselection, building);
                     }

@@ -30,7 +30,7 @@ public class ShowToyPropertiesStep : PromptStepBase
 		// current toys.
 		var resolvedToys = toys();
 		if (Facade.PropertyPanelViewModel == null)
-			ViewModels.Base.GarsaliaLightVmBase.Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.PropertyPanel);
+			ViewModels.Base.GarsaliaLightVmBase.Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Properties);
 
 		// Toys that never get a view model are dropped rather than passed to the panel.
 		var viewModels = resolvedToys.Select(toy => Facade.ViewModelManager.WaitForToyToBeWrapped(toy)).Where(vm => vm != null).ToList();

@@ -77,8 +77,8 @@ namespace UI.BusinessLogic.ViewModels
             SelectionStep selectionStep = null;
             switch (_extractionMode)
             {
-                case CadExtractionMode.Vertices:
-                case CadExtractionMode.Edges:
+                case CadExtractionMode.SurfacePoints:
+                case CadExtractionMode.EdgePoints:
                     selectionStep = new ExtractCadPointsStep(Facade, _extractionMode, _repeat, _customAction);
                     break;
                 case CadExtractionMode.Cylinder:
@@ -90,7 +90,7 @@ namespace UI.BusinessLogic.ViewModels
                 case CadExtractionMode.Plane:
                     selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Plane, _repeat, _customAction);
                     break;
-                case CadExtractionMode.Truncated:
+                case CadExtractionMode.NominalGeometryFromPoints:
                     selectionStep = new ExtractCadNominalGeometryFromPointsStep(Facade, _repeat, _customAction);
                     break;
                 // An unlisted mode yields a null step.

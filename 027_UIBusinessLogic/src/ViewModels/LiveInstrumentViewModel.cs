@@ -1825,7 +1825,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                         _levelInitializationInfo.xLabel, _levelInitializationInfo.yLabel,
                         InstToyVM, _levelInitializationInfo.reportedIn, _levelInitializationInfo.onlyX);
                     IoC.Current.Container.GetInstance<IWorkspaceManager>()
-                        .AddPane(PaneType.Dialog, _levelViewModel, InstrumentToy);
+                        .AddPane(PaneType.Level, _levelViewModel, InstrumentToy);
                     _levelReadoutStarted?.Set();
                     break;
                 // Level readings that arrive before the level pane exists are dropped.

@@ -193,14 +193,14 @@ public class UnitsOptionsViewModel : ViewModelBase
     /// </summary>
     public static List<UnitOfLength> GetOrderedLengthUnits =>
     [
-        UnitOfLength.Feet, UnitOfLength.Inch, UnitOfLength.FractionalInch, UnitOfLength.Meter, UnitOfLength.Millimeter, UnitOfLength.PartsPerMillion
+        UnitOfLength.Feet, UnitOfLength.Inches, UnitOfLength.FractionalInch, UnitOfLength.Meters, UnitOfLength.Millimeters, UnitOfLength.Microns
     ];
 
     /// <summary>
     /// Get Angles in display order
     /// </summary>
     public static List<UnitOfAngle> GetOrderedAngleUnits =>
-        [UnitOfAngle.Degrees, UnitOfAngle.Minutes, UnitOfAngle.Seconds, UnitOfAngle.Radians, UnitOfAngle.Gon];
+        [UnitOfAngle.Degrees, UnitOfAngle.Arcminutes, UnitOfAngle.Arcseconds, UnitOfAngle.Radians, UnitOfAngle.Gons];
 
     /// <summary>
     /// Get temperatures in display order

@@ -211,47 +211,47 @@ namespace JalriLor
 
             switch(lengthUnits)
             {
-                case GARSALIA.Core.UnitOfLength.UnitType.METER:
+                case GARSALIA.Core.UnitOfLength.UnitType.Meters:
                     exchangeUnits = A3DEUnits.kA3DUnitsMeter;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.CENTIMETER:
+                case GARSALIA.Core.UnitOfLength.UnitType.Centimeters:
                     exchangeUnits = A3DEUnits.kA3DUnitsCentimeter;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.ENGINEERING_FOOT:
+                case GARSALIA.Core.UnitOfLength.UnitType.Feet:
                     exchangeUnits = A3DEUnits.kA3DUnitsFoot;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.ENGINEERING_INCH:
+                case GARSALIA.Core.UnitOfLength.UnitType.Inches:
                     exchangeUnits = A3DEUnits.kA3DUnitsInch;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.MM:
+                case GARSALIA.Core.UnitOfLength.UnitType.Millimeters:
                     exchangeUnits = A3DEUnits.kA3DUnitsMillimeter;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.DECIMETER:
+                case GARSALIA.Core.UnitOfLength.UnitType.Decimeters:
                     exchangeUnits = A3DEUnits.kA3DUnitsDeci;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.YARD:
+                case GARSALIA.Core.UnitOfLength.UnitType.Yards:
                     exchangeUnits = A3DEUnits.kA3DUnitsYard;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.MICRON:
+                case GARSALIA.Core.UnitOfLength.UnitType.Microns:
                     exchangeUnits = A3DEUnits.kA3DUnitsMicrometer;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.NANOMETER:
+                case GARSALIA.Core.UnitOfLength.UnitType.Nanometers:
                     exchangeUnits = A3DEUnits.kA3DUnitsNanometer;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.MILE:
+                case GARSALIA.Core.UnitOfLength.UnitType.Miles:
                     exchangeUnits = A3DEUnits.kA3DUnitsMile;
                     break;
 
-                case GARSALIA.Core.UnitOfLength.UnitType.UNKNOWN:
+                case GARSALIA.Core.UnitOfLength.UnitType.Undefined:
                 default:
                     exchangeUnits = A3DEUnits.kA3DUnitsUnknown;
                     break;

@@ -83,7 +83,7 @@ namespace UI.Graphics3D.ViewModels
             // the actual pane, and each actual pick hands it back.
             ReferencePaneActive = true;
 
-            Injector.GetInstance<IWorkspaceManager>().AddPane(PaneType.CloudCadGuidepoints, this);
+            Injector.GetInstance<IWorkspaceManager>().AddPane(PaneType.CloudToCAD, this);
         }
 
         public void AddSelectedActualPoint(ISupportMarkers selection)

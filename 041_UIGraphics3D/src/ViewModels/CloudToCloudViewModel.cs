@@ -60,7 +60,7 @@ namespace UI.Graphics3D.ViewModels
             FirstPaneActive = true;
             // The pane is added to the workspace before waiting, because adding it is what creates
             // the graphics panes that start the tasks.
-            Injector.GetInstance<IWorkspaceManager>().AddPane(PaneType.CloudCadAlignment, this);
+            Injector.GetInstance<IWorkspaceManager>().AddPane(PaneType.CloudToCloud, this);
             Task.WaitAll(tasks);
         }
 

@@ -83,7 +83,7 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
         // The graphics pane is created once and reused for later cuts. There is only a camera to
         // save after it exists.
         if (GraphicsPaneViewModel == null) 
-        { GraphicsPaneViewModel = new ReusableGraphicsPaneViewModel(Facade, GraphicViewRole.CrossSection, new GraphicSettings(DisplayMode.WireFrame, Projection.Perspective)); }
+        { GraphicsPaneViewModel = new ReusableGraphicsPaneViewModel(Facade, GraphicViewRole.CrossSection, new GraphicSettings(DisplayMode.Wireframe, Projection.Perspective)); }
         else
         {
             // Don't need event since we are assigning a new viewModel.

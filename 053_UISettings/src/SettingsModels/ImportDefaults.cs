@@ -9,27 +9,27 @@ namespace UI.Settings.SettingsModels;
 public class ImportDefaults
 {
     const ImportField NAME = ImportField.Name;
-    const ImportField MEASURED_X = ImportField.MeasuredX;
-    const ImportField MEASURED_Y = ImportField.MeasuredY;
-    const ImportField MEASURED_Z = ImportField.MeasuredZ;
-    const ImportField NOMINAL_I = ImportField.NominalI;
-    const ImportField NOMINAL_J = ImportField.NominalJ;
-    const ImportField NOMINAL_K = ImportField.NominalK;
-    const ImportField MEASURED_I = ImportField.MeasuredI;
-    const ImportField MEASURED_J = ImportField.MeasuredJ;
-    const ImportField MEASURED_K = ImportField.MeasuredK;
-    const ImportField GROUP = ImportField.Group;
+    const ImportField MEASURED_X = ImportField.X;
+    const ImportField MEASURED_Y = ImportField.Y;
+    const ImportField MEASURED_Z = ImportField.Z;
+    const ImportField NOMINAL_I = ImportField.I;
+    const ImportField NOMINAL_J = ImportField.J;
+    const ImportField NOMINAL_K = ImportField.K;
+    const ImportField MEASURED_I = ImportField.I;
+    const ImportField MEASURED_J = ImportField.J;
+    const ImportField MEASURED_K = ImportField.K;
+    const ImportField GROUP = ImportField.Folder;
     const ImportField NOMINAL_X = ImportField.NominalX;
     const ImportField NOMINAL_Y = ImportField.NominalY;
     const ImportField NOMINAL_Z = ImportField.NominalZ;
-    const ImportField DESIGN_RADIUS = ImportField.DesignRadius;
-    const ImportField DESIGN_DIAMETER = ImportField.DesignDiameter;
-    const ImportField DESIGN_MAJOR_DIAMETER = ImportField.DesignMajorDiameter;
-    const ImportField DESIGN_MINOR_DIAMETER = ImportField.DesignMinorDiameter;
-    const ImportField DESIGN_LENGTH = ImportField.DesignLength;
-    const ImportField DESIGN_FOCAL_LENGTH = ImportField.DesignFocalLength;
-    const ImportField DESIGN_WIDTH = ImportField.DesignWidth;
-    const ImportField DESIGN_ANGLE = ImportField.DesignAngle;
+    const ImportField DESIGN_RADIUS = ImportField.Radius;
+    const ImportField DESIGN_DIAMETER = ImportField.Diameter;
+    const ImportField DESIGN_MAJOR_DIAMETER = ImportField.MajorDiameter;
+    const ImportField DESIGN_MINOR_DIAMETER = ImportField.MinorDiameter;
+    const ImportField DESIGN_LENGTH = ImportField.Length;
+    const ImportField DESIGN_FOCAL_LENGTH = ImportField.FocalLength;
+    const ImportField DESIGN_WIDTH = ImportField.Width;
+    const ImportField DESIGN_ANGLE = ImportField.ApexAngle;
     const ImportField DESIGN_HEIGHT = ImportField.DesignHeight;
     const ImportField FORM_OF_SURFACE_TOL_TYPE = ImportField.FormOfSurfaceTolType;
     const ImportField UPPER_B_TOL_DIAMETER_ON_SLOT = ImportField.UpperBonusDiameterOnFoS;
@@ -305,7 +305,7 @@ public class ImportDefaults
         {
             MEASURED_X, MEASURED_Y, MEASURED_Z,
             MEASURED_I, MEASURED_J, MEASURED_K,
-            ImportField.DesignMajorRadius, ImportField.DesignMinorRadius
+            ImportField.MajorRadius, ImportField.MinorRadius
         },
     };
     private List<ImportField> DefaultEllipsesFields
@@ -314,10 +314,10 @@ public class ImportDefaults
         {
             var fields = new List<ImportField>(DefaultFields);
             fields.AddRange(DefaultGeomFields);
-            fields.Add(ImportField.DesignMajorDiameter);
-            fields.Add(ImportField.DesignMinorDiameter);
-            fields.Add(ImportField.DesignMajorRadius);
-            fields.Add(ImportField.DesignMinorRadius);
+            fields.Add(ImportField.MajorDiameter);
+            fields.Add(ImportField.MinorDiameter);
+            fields.Add(ImportField.MajorRadius);
+            fields.Add(ImportField.MinorRadius);
             return fields;
         }
     }

@@ -141,7 +141,7 @@ namespace UI.Settings.SettingsModels
                 nameB += value.ToString("0.####", CultureInfo.CurrentCulture);
                 if (to == UnitType.Inches)
                     nameB += "\"";
-                else if (to == UnitType.Metric)
+                else if (to == UnitType.Millimeters)
                     nameB += "mm";
 
                 if (name?.Length > 0)

@@ -56,7 +56,7 @@ namespace GARSALIA.Tests.Importers
                 // As ImportPSLFileCommand does with its default file units (metres).
                 var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Import_Instrument", new Instrument()).GetToy();
                 inst.InstTrans.SetIdentity();
-                double factor = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meter, bld.Converter.BuildingUnits.LengthUnits);
+                double factor = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meters, bld.Converter.BuildingUnits.LengthUnits);
                 var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), Path.GetFileName(path), 0, false, true).GetToy();
                 foreach (var scanLine in importer.Scans)
                 {
@@ -71,7 +71,7 @@ namespace GARSALIA.Tests.Importers
                 bld.ComputeEngine.DemandSweep();
 
                 var expected = inMetres.Concat(inMetres.Select(p => p + new NVector3(0, 0.5, 0)))
-                    .Select(p => p.Convert(UnitOfLength.UnitType.Meter, bld.Converter.BuildingUnits.LengthUnits)).ToList();
+                    .Select(p => p.Convert(UnitOfLength.UnitType.Meters, bld.Converter.BuildingUnits.LengthUnits)).ToList();
                 var points = cloud.GetPointsInWorldFrameStartingFromIndex(0);
                 Assert.True(cloud.Valid);
                 Assert.Equal(expected.Count, points.Count);

@@ -55,7 +55,7 @@ public class MeshingOperationsReshaperTests
             // An inch square (as a building in inches holds it) written in millimetres.
             var frame = new NTransform();
             frame.SetTranslation(1, 0, 0);
-            Assert.True(Meshing.ConvertMeshToSTL(Square(1), UnitOfLength.UnitType.Inch, UnitOfLength.UnitType.Millimeter, frame, path));
+            Assert.True(Meshing.ConvertMeshToSTL(Square(1), UnitOfLength.UnitType.Inches, UnitOfLength.UnitType.Millimeters, frame, path));
 
             var bytes = File.ReadAllBytes(path);
             Assert.Equal(84 + 2 * 50, bytes.Length);

@@ -44,14 +44,11 @@ namespace Garrolor.GDT.ASMEY14P5 {
     /// defaulted code therefore reads as NoError.
     /// </summary>
     [pbr::OriginalName("NoError")] NoError = 0,
-    [pbr::OriginalName("ErrorNone", PreferredAlias = false)] ErrorNone = NoError,
-    [pbr::OriginalName("None", PreferredAlias = false)] None = NoError,
     /// <summary>
     /// Catch-all code whose detail lives in a separate error string; callers that only compare
     /// codes cannot tell these failures apart.
     /// </summary>
     [pbr::OriginalName("InternalError_SeeErrorString")] InternalErrorSeeErrorString = 1,
-    [pbr::OriginalName("Unknown", PreferredAlias = false)] Unknown = InternalErrorSeeErrorString,
     [pbr::OriginalName("NullDataProvider")] NullDataProvider = 2,
     [pbr::OriginalName("FeatureWithoutNominalShape")] FeatureWithoutNominalShape = 3,
     [pbr::OriginalName("WorkplaneNotAllowed")] WorkplaneNotAllowed = 4,

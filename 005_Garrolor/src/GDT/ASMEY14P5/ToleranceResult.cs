@@ -146,7 +146,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
     /// <summary>
     /// ErrorNone is the default; a result with no error set leaves field 5 off the wire.
     /// </summary>
-    private global::Garrolor.GDT.ASMEY14P5.ErrorCode errorCode_ = global::Garrolor.GDT.ASMEY14P5.ErrorCode.ErrorNone;
+    private global::Garrolor.GDT.ASMEY14P5.ErrorCode errorCode_ = global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
@@ -309,7 +309,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       if (FeaturesAreInTolerance != false) hash ^= FeaturesAreInTolerance.GetHashCode();
       hash ^= sizeToleranceFeatureResults_.GetHashCode();
       hash ^= geometricToleranceResults_.GetHashCode();
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.ErrorNone) hash ^= ErrorCode.GetHashCode();
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) hash ^= ErrorCode.GetHashCode();
       if (ErrorString.Length != 0) hash ^= ErrorString.GetHashCode();
       if (ErrorFeature != 0UL) hash ^= ErrorFeature.GetHashCode();
       hash ^= errorGeometricToleranceIds_.GetHashCode();
@@ -358,7 +358,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       // same on the wire.
       sizeToleranceFeatureResults_.WriteTo(ref output, _repeated_sizeToleranceFeatureResults_codec);
       geometricToleranceResults_.WriteTo(ref output, _repeated_geometricToleranceResults_codec);
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.ErrorNone) {
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         output.WriteRawTag(40);
         output.WriteEnum((int) ErrorCode);
       }
@@ -412,7 +412,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       }
       size += sizeToleranceFeatureResults_.CalculateSize(_repeated_sizeToleranceFeatureResults_codec);
       size += geometricToleranceResults_.CalculateSize(_repeated_geometricToleranceResults_codec);
-      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.ErrorNone) {
+      if (ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ErrorCode);
       }
       if (ErrorString.Length != 0) {
@@ -465,7 +465,7 @@ namespace Garrolor.GDT.ASMEY14P5 {
       // duplicates every result, id and log entry.
       sizeToleranceFeatureResults_.Add(other.sizeToleranceFeatureResults_);
       geometricToleranceResults_.Add(other.geometricToleranceResults_);
-      if (other.ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.ErrorNone) {
+      if (other.ErrorCode != global::Garrolor.GDT.ASMEY14P5.ErrorCode.NoError) {
         ErrorCode = other.ErrorCode;
       }
       if (other.ErrorString.Length != 0) {

@@ -15,13 +15,11 @@ namespace Garrolor.GDT.ISOGPS {
     /// Any check for success must treat an unset field and an explicit NoError the same way.
     /// </summary>
     [pbr::OriginalName("NoError")] NoError = 0,
-    [pbr::OriginalName("None", PreferredAlias = false)] None = NoError,
     /// <summary>
     /// The only code that points to a separate error string for its detail; every other code is
     /// meant to be self-describing.
     /// </summary>
     [pbr::OriginalName("InternalError_SeeErrorString")] InternalErrorSeeErrorString = 1,
-    [pbr::OriginalName("Unknown", PreferredAlias = false)] Unknown = InternalErrorSeeErrorString,
     [pbr::OriginalName("NullDataProvider")] NullDataProvider = 2,
     [pbr::OriginalName("FeatureWithoutNominalShape")] FeatureWithoutNominalShape = 3,
     [pbr::OriginalName("WorkplaneNotAllowed")] WorkplaneNotAllowed = 4,

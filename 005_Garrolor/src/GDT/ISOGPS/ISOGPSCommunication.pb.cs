@@ -50,7 +50,7 @@ namespace Garrolor.GDT.ISOGPS {
 
     /// <summary>Field number for the "ErrorCode" field.</summary>
     public const int ErrorCodeFieldNumber = 1;
-    private global::Garrolor.GDT.ISOGPS.ErrorCode errorCode_ = global::Garrolor.GDT.ISOGPS.ErrorCode.None;
+    private global::Garrolor.GDT.ISOGPS.ErrorCode errorCode_ = global::Garrolor.GDT.ISOGPS.ErrorCode.NoError;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute, global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::Garrolor.GDT.ISOGPS.ErrorCode ErrorCode {
       get { return errorCode_; }
@@ -144,7 +144,7 @@ namespace Garrolor.GDT.ISOGPS {
       int hash = 1;
       // Default-valued fields are skipped so the hash agrees with messages where the field was
       // never set; equal messages give equal hashes.
-      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.None) hash ^= ErrorCode.GetHashCode();
+      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.NoError) hash ^= ErrorCode.GetHashCode();
       if (ErrorString.Length != 0) hash ^= ErrorString.GetHashCode();
       if (ErrorFeature != 0UL) hash ^= ErrorFeature.GetHashCode();
       if (ErrorGeometricToleranceId != 0UL) hash ^= ErrorGeometricToleranceId.GetHashCode();
@@ -169,7 +169,7 @@ namespace Garrolor.GDT.ISOGPS {
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
       // Fields equal to their default (None, empty string, zero) are never written, so a zero id
       // cannot be told apart from an unset one after a round trip.
-      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.None) {
+      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.NoError) {
         // Tag 8 is field 1 with wire type 0 (varint): (1 << 3) | 0 = 8. The enum is written as its
         // int value, so values unknown to this build still round-trip.
         output.WriteRawTag(8);
@@ -212,7 +212,7 @@ namespace Garrolor.GDT.ISOGPS {
       int size = 0;
       // Each branch here mirrors a branch of InternalWriteTo; the tag for fields 1 to 15 always
       // fits in a single byte, hence the leading 1.
-      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.None) {
+      if (ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.NoError) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) ErrorCode);
       }
       if (ErrorString.Length != 0) {
@@ -245,7 +245,7 @@ namespace Garrolor.GDT.ISOGPS {
       }
       // Merging only copies non-default values, so merging cannot reset a field back to None,
       // empty or zero.
-      if (other.ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.None) {
+      if (other.ErrorCode != global::Garrolor.GDT.ISOGPS.ErrorCode.NoError) {
         ErrorCode = other.ErrorCode;
       }
       if (other.ErrorString.Length != 0) {

@@ -69,16 +69,16 @@ public class IN_CreateColorizerCustomStop : ScriptingCommandWithFacade<LimitStop
 		var lowLimit = wpZeroVm.GetAllColorizerSettingsViewModels().First().WorkingColorizer.Settings.DynamicColorizerSettings.StopValueSettings.LowLimitSettings;
 		// The default 0.001 is read as "not set", so a high limit equal to the default within
 		// tolerance is never applied. A limit already marked Custom is left as it is.
-		if (!HighLimit.IsEqualWithinTolerance(0.001) && highLimit.Behavior != StopLimitValueBehavior.Custom)
+		if (!HighLimit.IsEqualWithinTolerance(0.001) && highLimit.Behavior != StopLimitValueBehavior.UserSpecified)
 		{
 			highLimit.UserSpecifiedValue = HighLimit;
-			highLimit.Behavior = StopLimitValueBehavior.Custom; 
+			highLimit.Behavior = StopLimitValueBehavior.UserSpecified; 
 		}
 		// Same rule for the low limit, with -0.001 as the "not set" value.
-		if (!LowLimit.IsEqualWithinTolerance(-0.001) && lowLimit.Behavior != StopLimitValueBehavior.Custom)
+		if (!LowLimit.IsEqualWithinTolerance(-0.001) && lowLimit.Behavior != StopLimitValueBehavior.UserSpecified)
 		{
 			lowLimit.UserSpecifiedValue = LowLimit;
-			lowLimit.Behavior = StopLimitValueBehavior.Custom;
+			lowLimit.Behavior = StopLimitValueBehavior.UserSpecified;
 		}
 		return null;
 	}

@@ -112,7 +112,7 @@ namespace BrasaVel.Actions.PlayActions
                 {
                     if (!setToolingVm.ToolingDefinitionBindable.UsingInches.BuildingValue)
                     {
-                        setToolingUnitCommand = new SetToolingOffsetsUnitsCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, UnitType.in_inch, () =>
+                        setToolingUnitCommand = new SetToolingOffsetsUnitsCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, UnitType.Inches, () =>
                         {
                             _command.Facade.RequestRefresh(setToolingVm);
                         });
@@ -122,7 +122,7 @@ namespace BrasaVel.Actions.PlayActions
                 {
                     if (!setToolingVm.ToolingDefinitionBindable.UsingMillimeters.BuildingValue)
                     {
-                        setToolingUnitCommand = new SetToolingOffsetsUnitsCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, UnitType.mm_millimeter, () =>
+                        setToolingUnitCommand = new SetToolingOffsetsUnitsCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, UnitType.Millimeters, () =>
                         {
                             _command.Facade.RequestRefresh(setToolingVm);
                         });
@@ -156,8 +156,8 @@ namespace BrasaVel.Actions.PlayActions
                         // The radius is converted to inches before the command is built, e.g. a 3
                         // mm option becomes about 0.118 in; an option already in inches is passed
                         // unchanged.
-                        if (setToolingVm.ToolingDefinitionBindable.RadiusOptions.CurrentSelection.Unit != UnitType.in_inch)
-                            temp = UnitOfLength.Convert(temp, setToolingVm.ToolingDefinitionBindable.RadiusOptions.CurrentSelection.Unit, UnitType.in_inch);
+                        if (setToolingVm.ToolingDefinitionBindable.RadiusOptions.CurrentSelection.Unit != UnitType.Inches)
+                            temp = UnitOfLength.Convert(temp, setToolingVm.ToolingDefinitionBindable.RadiusOptions.CurrentSelection.Unit, UnitType.Inches);
 
                         var command = new SetToolingProbeRadiusCommand(_command.Facade, serial, setToolingVm.ToolingDefinition, temp,
                         () => { _command.Facade.RequestRefresh(setToolingVm); });

@@ -52,12 +52,12 @@ namespace UI.WpfCore.PropertiesDialogTemplates.ToleranceTemplates
             // the same provider.
             var ToleranceDefinedBy = ToleranceSettingsViewModel.LocalizedProvider.GetEnum(language);
 
-            // Any enum value other than Custom or Nominally throws, so a new kind needs a case
+            // Any enum value other than User or Norm throws, so a new kind needs a case
             // here.
             return ToleranceDefinedBy switch
             {
-                ToleranceDefinedBy.Custom => this.Custom,
-                ToleranceDefinedBy.Nominally => this.NominallyDefined,
+                ToleranceDefinedBy.User => this.Custom,
+                ToleranceDefinedBy.Norm => this.NominallyDefined,
                 _ => throw new NotImplementedException()
             };
         }

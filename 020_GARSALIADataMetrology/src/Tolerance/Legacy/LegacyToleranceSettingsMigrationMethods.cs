@@ -59,6 +59,6 @@ public static class LegacyToleranceSettingsMigrationMethods
         // Every group, the angular one included, is switched to DeviationsTable so that migrated
         // files use the table lookup rather than a custom value.
         foreach (var settings in allToleranceSettings)
-            settings.ToleranceDefinedBy = ToleranceDefinedBy.DeviationsTable;
+            settings.ToleranceDefinedBy = ToleranceDefinedBy.Norm;
     }
 }

@@ -104,7 +104,7 @@ public class LevelViewModel : PaneViewModelBase
 
     public string? ReportedInLabel => _reportedIn switch
     {
-        UnitOfAngle.UnitType.Degree => "°",
+        UnitOfAngle.UnitType.Degrees => "°",
         _ => null
     };
 

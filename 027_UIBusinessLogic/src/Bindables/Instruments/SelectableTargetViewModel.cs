@@ -56,11 +56,11 @@ namespace UI.BusinessLogic.Bindables.Instruments
             // does not change it.
             if (SelectableTarget.name.ToUpper().Contains("MM"))
             {
-                DisplayAs = UnitOfLength.UnitType.Millimeter;
+                DisplayAs = UnitOfLength.UnitType.Millimeters;
             }
             else
             {
-                DisplayAs = UnitOfLength.UnitType.Inch;
+                DisplayAs = UnitOfLength.UnitType.Inches;
             }
         }
 

@@ -135,8 +135,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
             // ForProbeRadius is kept in inches, so the target radius is converted before
             // comparing; 3 mm becomes about 0.11811 in.
             double instrumentRadius = liveInstrumentVm.CurrentTip.SelectableTarget.radialOffset;
-            if (liveInstrumentVm.InstUnits.LengthUnits != UnitOfLength.UnitType.inches)
-                instrumentRadius = UnitOfLength.Convert(instrumentRadius, liveInstrumentVm.InstUnits.LengthUnits, UnitOfLength.UnitType.inches);
+            if (liveInstrumentVm.InstUnits.LengthUnits != UnitOfLength.UnitType.Inches)
+                instrumentRadius = UnitOfLength.Convert(instrumentRadius, liveInstrumentVm.InstUnits.LengthUnits, UnitOfLength.UnitType.Inches);
             return CheckRadiusMatch(instrumentRadius, toolingDefinition.ForProbeRadius);
         }
 
@@ -328,8 +328,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
             {
                 _usingInches ??= new BoolValue(() => XamlStrings.Imperial__in_, DisplayPropertyTooltip.None)
                 {
-                    DataSource = () => ToolingDefinition.DisplayAs == UnitOfLength.UnitType.inches ? true : false,
-                    OnUserChanged = () => _usingInches.BuildingValue ? new SetToolingOffsetsUnitsCommand(_facade, GetActiveInstrument, ToolingDefinition, UnitOfLength.UnitType.inches, () => _facade.RequestRefresh(this)) : null
+                    DataSource = () => ToolingDefinition.DisplayAs == UnitOfLength.UnitType.Inches ? true : false,
+                    OnUserChanged = () => _usingInches.BuildingValue ? new SetToolingOffsetsUnitsCommand(_facade, GetActiveInstrument, ToolingDefinition, UnitOfLength.UnitType.Inches, () => _facade.RequestRefresh(this)) : null
                 };
                 return _usingInches;
             }
@@ -342,8 +342,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
             {
                 _usingMillimeters ??= new BoolValue(() => XamlStrings.Metric__mm_, DisplayPropertyTooltip.None)
                 {
-                    DataSource = () => ToolingDefinition.DisplayAs == UnitOfLength.UnitType.mm ? true : false,
-                    OnUserChanged = () => _usingMillimeters.BuildingValue ? new SetToolingOffsetsUnitsCommand(_facade, GetActiveInstrument, ToolingDefinition, UnitOfLength.UnitType.mm, () => _facade.RequestRefresh(this)) : null,
+                    DataSource = () => ToolingDefinition.DisplayAs == UnitOfLength.UnitType.Millimeters ? true : false,
+                    OnUserChanged = () => _usingMillimeters.BuildingValue ? new SetToolingOffsetsUnitsCommand(_facade, GetActiveInstrument, ToolingDefinition, UnitOfLength.UnitType.Millimeters, () => _facade.RequestRefresh(this)) : null,
                     VisibilityCheck = () => !UsingNone
                 };
                 return _usingMillimeters;
@@ -360,7 +360,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
             get
             {
                 // Null when the stored radius matches none of the static options within tolerance.
-                var selection = RadiusWithUnits.StaticRadiusOptions.FirstOrDefault(rad => UnitOfLength.Convert(rad.Radius, rad.Unit, UnitOfLength.UnitType.inches).IsEqualWithinTolerance(ToolingDefinition.ForProbeRadius));
+                var selection = RadiusWithUnits.StaticRadiusOptions.FirstOrDefault(rad => UnitOfLength.Convert(rad.Radius, rad.Unit, UnitOfLength.UnitType.Inches).IsEqualWithinTolerance(ToolingDefinition.ForProbeRadius));
                 return selection;
             }
         }
@@ -378,8 +378,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
                         // Options may be in millimetres; the command always receives inches,
                         // matching ForProbeRadius.
                         double value = _radiusOptions.CurrentSelection.Radius;
-                        if (_radiusOptions.CurrentSelection.Unit != UnitOfLength.UnitType.inches)
-                            value = UnitOfLength.Convert(value, _radiusOptions.CurrentSelection.Unit, UnitOfLength.UnitType.inches);
+                        if (_radiusOptions.CurrentSelection.Unit != UnitOfLength.UnitType.Inches)
+                            value = UnitOfLength.Convert(value, _radiusOptions.CurrentSelection.Unit, UnitOfLength.UnitType.Inches);
                         return new SetToolingProbeRadiusCommand(_facade, GetActiveInstrument, ToolingDefinition, value, () => _facade.RequestRefresh(this));
                     };
                     _radiusOptions.VisibilityCheck = () => !UsingNone;

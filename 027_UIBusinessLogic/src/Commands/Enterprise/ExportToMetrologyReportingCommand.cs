@@ -567,7 +567,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                     return MeasurementFeatureType.Plane;
                 case Slot slot:
                     // A rectangular slot is reported as its own Rectangle feature type.
-                    if (slot.SlotType == Slot.TypeOfSlot.Rectangle)
+                    if (slot.SlotType == Slot.TypeOfSlot.Square)
                     {
                         return MeasurementFeatureType.Rectangle;
                     }

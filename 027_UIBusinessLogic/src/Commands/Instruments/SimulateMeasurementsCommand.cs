@@ -58,7 +58,7 @@ namespace UI.BusinessLogic.Commands.Instruments
             get {
                 // Only CAD simulation needs cloud operations, so other simulation types run even
                 // under a license that blocks them.
-                if (SimulationType == SimulationType.Cad && ProviderStubHub.Entitlement.IsBlockingCloudOperations)
+                if (SimulationType == SimulationType.Perfect && ProviderStubHub.Entitlement.IsBlockingCloudOperations)
                 {
                     return new CommandFailureException(BuildingStrings.License_does_not_include_cloud_operations);
                 }

@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.Commands.Spreadsheet
                 if (Facade.PropertyPanelViewModel == null)
                 {
                     //we are loading a table from a project file, we don't have a property panel,
-                    UserAction.Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.PropertyPanel);
+                    UserAction.Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Properties);
                 }
                 Facade.PropertyPanelViewModel.LoadItems(new List<IToyViewModel>{viewModel});
             }

@@ -147,13 +147,13 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
             // Unless the UserSpecified style is selected
             // Then UserSpecified goes first in the list as the current selection
             var opts = Enum.GetValues(typeof(ColorizerStyleType)).Cast<ColorizerStyleType>().
-                Where(v => v != ColorizerStyleType.Unspecified && v != ColorizerStyleType.UserSpecified).ToList();
+                Where(v => v != ColorizerStyleType.None && v != ColorizerStyleType.Custom).ToList();
 
             // UserSpecified is only listed when it is already the current style. This keeps the
             // selector able to show it while giving no way to pick it.
-            if (SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings.GetColorizerStyleType() == ColorizerStyleType.UserSpecified)
+            if (SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings.GetColorizerStyleType() == ColorizerStyleType.Custom)
             {
-                opts.Insert(0, ColorizerStyleType.UserSpecified);
+                opts.Insert(0, ColorizerStyleType.Custom);
             }
 
             return opts;
@@ -191,34 +191,34 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                                     SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings = newSettings;
 
                                     // A one-colour style has no tolerance range to offset from, so
-                                    // CustomRangeOffset becomes Custom. Every other style goes the
-                                    // other way, so a limit left at Custom is moved to
-                                    // CustomRangeOffset.
+                                    // PercentOfTolerance becomes UserSpecified. Every other style goes
+                                    // the other way, so a limit left at UserSpecified is moved to
+                                    // PercentOfTolerance.
                                     if (newSettings.ColorizationStyle == ColorizationStyle.OneColor)
                                     {
-                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset)
+                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance)
                                         {
-                                            _highLimitSettings.Behavior = StopLimitValueBehavior.Custom;
+                                            _highLimitSettings.Behavior = StopLimitValueBehavior.UserSpecified;
                                             toggledHigh = true;
                                         }
 
-                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset)
+                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance)
                                         {
-                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.Custom;
+                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.UserSpecified;
                                             toggledLow = true;
                                         }
                                     }
                                     else
                                     {
-                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.Custom)
+                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified)
                                         {
-                                            _highLimitSettings.Behavior = StopLimitValueBehavior.CustomRangeOffset;
+                                            _highLimitSettings.Behavior = StopLimitValueBehavior.PercentOfTolerance;
                                             toggledHigh = true;
                                         }
 
-                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.Custom)
+                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified)
                                         {
-                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.CustomRangeOffset;
+                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.PercentOfTolerance;
                                             toggledLow = true;
                                         }
                                     }
@@ -236,18 +236,18 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
 
                                     // The value to restore comes from the old style, not from what
                                     // the behaviour was before. That gives the same result,
-                                    // because OnDo only toggles between Custom and
-                                    // CustomRangeOffset.
+                                    // because OnDo only toggles between UserSpecified and
+                                    // PercentOfTolerance.
                                     if (toggledHigh)
                                     {
                                         _highLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
+                                            StopLimitValueBehavior.UserSpecified : StopLimitValueBehavior.PercentOfTolerance;
                                     }
 
                                     if (toggledLow)
                                     {
                                         _lowLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
+                                            StopLimitValueBehavior.UserSpecified : StopLimitValueBehavior.PercentOfTolerance;
                                     }
 
                                     SaveChangesToSelectedProfile();
@@ -292,17 +292,17 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         private IEnumerable<StopLimitValueBehavior> LimitValueOptions()
         {
             var opts = Enum.GetValues(typeof(StopLimitValueBehavior)).Cast<StopLimitValueBehavior>().
-                Where(v => v != StopLimitValueBehavior.CustomRangeOffset).ToList();
+                Where(v => v != StopLimitValueBehavior.PercentOfTolerance).ToList();
 
-            // CustomRangeOffset is offered only for these tolerance-based or user-specified
+            // PercentOfTolerance is offered only for these tolerance-based or user-specified
             // styles. It goes at index 2, which assumes the filtered enum list has at least two
             // entries before it.
-            if (ColorizerStyle.CurrentSelection == ColorizerStyleType.DiscreteSpecified ||
-                ColorizerStyle.CurrentSelection == ColorizerStyleType.ToleranceBasedDiscrete ||
-                ColorizerStyle.CurrentSelection == ColorizerStyleType.ToleranceBased ||
-                ColorizerStyle.CurrentSelection == ColorizerStyleType.UserSpecified)
+            if (ColorizerStyle.CurrentSelection == ColorizerStyleType.DiscreteEightColor ||
+                ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedGoNoGo ||
+                ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedContinuous ||
+                ColorizerStyle.CurrentSelection == ColorizerStyleType.Custom)
             {
-                opts.Insert(2, StopLimitValueBehavior.CustomRangeOffset);
+                opts.Insert(2, StopLimitValueBehavior.PercentOfTolerance);
             }
 
             return opts;
@@ -312,10 +312,10 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         {
             switch (opt)
             {
-                case StopLimitValueBehavior.Max: return PropertyStrings.Max_Error;
-                case StopLimitValueBehavior.PlusSigma3: return PropertyStrings.Plus3SigmaVal;
-                case StopLimitValueBehavior.CustomRangeOffset: return PropertyStrings.__Tol_Range_Above_Tol;
-                case StopLimitValueBehavior.Custom: return UI.Localization.Strings.Custom;
+                case StopLimitValueBehavior.MaxError: return PropertyStrings.Max_Error;
+                case StopLimitValueBehavior.Plus3Sigma: return PropertyStrings.Plus3SigmaVal;
+                case StopLimitValueBehavior.PercentOfTolerance: return PropertyStrings.__Tol_Range_Above_Tol;
+                case StopLimitValueBehavior.UserSpecified: return UI.Localization.Strings.Custom;
                 default: return string.Empty;
             }
         }
@@ -331,7 +331,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.High_Limit)
                     {
                         DataSource = () => _highLimitSettings.UserSpecifiedValue,
-                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.Custom,
+                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(HighLimitStopValueSettings.UserSpecifiedValue), val, _highLimitSettings)
                     });
 
@@ -349,7 +349,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.Percent_Of_Tolerance_Range)
                     {
                         DataSource = () => _highLimitSettings.PercentOfTolerance,
-                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset,
+                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance,
                         MinValue = 0.0,
                         MaxValue = 1000,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(HighLimitStopValueSettings.PercentOfTolerance), val, _highLimitSettings)
@@ -369,7 +369,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => PropertyStrings.High_Tol + " -")
                     {
                         DataSource = () => SelectedColorizerSettings.DynamicColorizerSettings.StopValueSettings.WarningSettings.UpperOffset,
-                        VisibilityCheck = () => ColorizerStyle.CurrentSelection == ColorizerStyleType.ToleranceBased,
+                        VisibilityCheck = () => ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedContinuous,
                         MinValue = 0.0,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue("UpperOffset", val, SelectedColorizerSettings.DynamicColorizerSettings.StopValueSettings.WarningSettings)
                     });
@@ -400,10 +400,10 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         {
             switch (opt)
             {
-                case StopLimitValueBehavior.Min: return PropertyStrings.DataMinVal;
-                case StopLimitValueBehavior.MinusSigma3: return PropertyStrings.Minus3SigmaVal;
-                case StopLimitValueBehavior.CustomRangeOffset: return PropertyStrings.__Tol_Range_Below_Tol;
-                case StopLimitValueBehavior.Custom: return UI.Localization.Strings.Custom;
+                case StopLimitValueBehavior.MaxError: return PropertyStrings.DataMinVal;
+                case StopLimitValueBehavior.Plus3Sigma: return PropertyStrings.Minus3SigmaVal;
+                case StopLimitValueBehavior.PercentOfTolerance: return PropertyStrings.__Tol_Range_Below_Tol;
+                case StopLimitValueBehavior.UserSpecified: return UI.Localization.Strings.Custom;
                 default: return string.Empty;
             }
         }
@@ -419,7 +419,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => PropertyStrings.Low_Limit)
                     {
                         DataSource = () => _lowLimitSettings.UserSpecifiedValue,
-                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.Custom,
+                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(LowLimitStopValueSettings.UserSpecifiedValue), val, _lowLimitSettings)
                     });
 
@@ -437,7 +437,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.Percent_Of_Tolerance_Range)
                     {
                         DataSource = () => _lowLimitSettings.PercentOfTolerance,
-                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset,
+                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance,
                         MinValue = 0.0,
                         MaxValue = 1000,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(LowLimitStopValueSettings.PercentOfTolerance), val, _lowLimitSettings)
@@ -457,7 +457,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => PropertyStrings.Low_Tol + " +")
                     {
                         DataSource = () => SelectedColorizerSettings.DynamicColorizerSettings.StopValueSettings.WarningSettings.LowerOffset,
-                        VisibilityCheck = () => ColorizerStyle.CurrentSelection == ColorizerStyleType.ToleranceBased,
+                        VisibilityCheck = () => ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedContinuous,
                         MinValue = 0.0,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue("LowerOffset", val, SelectedColorizerSettings.DynamicColorizerSettings.StopValueSettings.WarningSettings)
                     });

@@ -67,7 +67,7 @@ public class ModifyDynamicColorizationViewModel : RefreshableVmBase
                 vm.Show().FireAndForget();
                 return null;
             },
-            VisibilityCheck = ()=>c.Settings.StopColorSettings.ColorizationStyle ==  ColorizationStyle.Percents
+            VisibilityCheck = ()=>c.Settings.StopColorSettings.ColorizationStyle ==  ColorizationStyle.PercentStops
         };
     }
 

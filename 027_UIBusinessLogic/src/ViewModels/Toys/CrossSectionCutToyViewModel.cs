@@ -117,7 +117,7 @@ public class CrossSectionCutToyViewModel : ToyViewModel<CrossSectionCutToy>, IAp
     /// </summary>
     public static GraphicSettings DefaultCrossSectionGraphicSettings()
     {
-        return new GraphicSettings(DisplayMode.WireFrame, Projection.Orthographic)
+        return new GraphicSettings(DisplayMode.Wireframe, Projection.Orthographic)
         {
             EnableOrbitOperator = false,
             ShowProbes = false,

@@ -409,12 +409,12 @@ namespace UI.BusinessLogic.ViewModels.Toys
         {
             get
             {
-                // Only editable directly when the scale method is Simple; other methods expose
+                // Only editable directly when the scale method is Manual; other methods expose
                 // their own buttons below.
                 return _instrumentScale ?? (_instrumentScale = new ScaleValue(() => Facade, () => PropertyStrings.Scale, DisplayPropertyTooltip.None, readOnly: false)
                 {
                     DataSource = () => Toy.GetOverallInstrumentScale(),
-                    EnabledCheck = () => _scaleMethod == ScaleMethod.Simple && !LockedByUser,
+                    EnabledCheck = () => _scaleMethod == ScaleMethod.Manual && !LockedByUser,
                     OnUserChanged = () => new SetInstrumentScaleCommand(Facade, Toy.YieldList(), _instrumentScale.BuildingValue)
                 });
             }
@@ -428,7 +428,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 return _editCTE ?? (_editCTE = new ButtonValue(() => Strings.Set, () => Strings.Set, horizontalAlignment: HorizontalAlignment.Stretch)
                 {
                     EnabledCheck = () => !LockedByUser,
-                    VisibilityCheck = () => _scaleMethod == ScaleMethod.CoefficientOfThermalExpansion,
+                    VisibilityCheck = () => _scaleMethod == ScaleMethod.From_CTE,
                     OnUserClicked = () => { ScaleCTEViewModel vm = new ScaleCTEViewModel(Facade, this); vm.ShowAndForget(); return null; }
                 });
             }
@@ -451,7 +451,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         Facade.PromptingManager.BeginPrompt(new PromptWorkflow(Facade, steps, () => PromptingStrings.Select_Scale_Bar));
                         return null;
                     },
-                    VisibilityCheck = () => _scaleMethod == ScaleMethod.ScaleBar,
+                    VisibilityCheck = () => _scaleMethod == ScaleMethod.From_Scale_Bar,
                     EnabledCheck = () => !LockedByUser
                 });
             }

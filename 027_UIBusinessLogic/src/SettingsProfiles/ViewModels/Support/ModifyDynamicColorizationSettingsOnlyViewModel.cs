@@ -71,7 +71,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
 
                     return null;
                 },
-                VisibilityCheck = () => settings.StopColorSettings.ColorizationStyle == ColorizationStyle.Percent
+                VisibilityCheck = () => settings.StopColorSettings.ColorizationStyle == ColorizationStyle.PercentStops
             };
         }
     }

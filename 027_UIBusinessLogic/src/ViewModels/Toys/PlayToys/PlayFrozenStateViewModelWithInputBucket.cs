@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             List<IComputable> computables = DataToy.GetDirectChildToys().OfType<IComputable>().ToList();
             // FREEZE maps to true and every other option to false, so any further enum member
             // would act as a thaw.
-            return new FreezeOrThawCommand(Facade, computables, _freezeOrThaw == FreezeOrThawOption.FREEZE, true);
+            return new FreezeOrThawCommand(Facade, computables, _freezeOrThaw == FreezeOrThawOption.Freeze, true);
         }
         #endregion
         
@@ -119,7 +119,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// </summary>
         public SetViewModelPropertyCommand GetSetFrozenCommand(FreezeOrThawOption newValue) =>
             new SetViewModelPropertyCommand(Facade, this.GetPropOrField(nameof(_freezeOrThaw)), Toy, toyVm => toyVm,
-                newValue, () => newValue == FreezeOrThawOption.FREEZE ? Strings.Freeze : Strings.Thaw);
+                newValue, () => newValue == FreezeOrThawOption.Freeze ? Strings.Freeze : Strings.Thaw);
         #endregion
     }
 }

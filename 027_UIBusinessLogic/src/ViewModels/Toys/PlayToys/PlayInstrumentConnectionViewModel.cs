@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                 throw new ArgumentNullException();
             // CONNECT connects; every other option falls through to a disconnect of the same
             // single instrument.
-            if(_connectOrDisconnect == ConnectOrDisconnectOption.CONNECT)
+            if(_connectOrDisconnect == ConnectOrDisconnectOption.Connect)
                 return new ConnectInstrumentCommand(Facade, Toy.GetData().YieldList());
             return new DisconnectInstrumentCommand(Facade, Toy.GetData().YieldList(), false, false);
         }
@@ -61,7 +61,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         /// <summary>
         /// New steps default to CONNECT; a deserialized step takes whatever value was stored.
         /// </summary>
-        private ConnectOrDisconnectOption _connectOrDisconnect = ConnectOrDisconnectOption.CONNECT;
+        private ConnectOrDisconnectOption _connectOrDisconnect = ConnectOrDisconnectOption.Connect;
         private static IEnumerable<ConnectOrDisconnectOption> ConnectOrDisconnectOptions => Enum.GetValues(typeof(ConnectOrDisconnectOption)).Cast<ConnectOrDisconnectOption>();
 
         [Property(Group.None, true, 30, PreferedTemplates.SelectableValueLabelLeft, CompositeGroup.None, false, false)]

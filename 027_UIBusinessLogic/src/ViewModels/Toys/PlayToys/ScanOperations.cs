@@ -28,7 +28,7 @@ public class ScanAreasAndLinesOperation : IInstrumentOperation, IInstrumentOpera
     /// <summary>
     /// Reciprocal of the mm-to-inch factor, applied to every mapped point in TransformAndScale.
     /// </summary>
-    private static readonly double MillimetersToInch = 1.0 / UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.mm, UnitOfLength.UnitType.inch);
+    private static readonly double MillimetersToInch = 1.0 / UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Inches);
 
     private readonly ScanInstructionSetToy _instruction;
 
@@ -135,7 +135,7 @@ public class ScanAreasAndLinesOperation : IInstrumentOperation, IInstrumentOpera
 
         var scanInst = liveInst.CurrentProbingProfiles.GetActionByType(AcType.CommandSet).MakeCopy();
         // An unset command-set action means the instrument has no profile to scan with.
-        if (scanInst.actionType == AcType.NotYetSet)
+        if (scanInst.actionType == AcType.Null)
             return null;
 
         foreach (var param in scanParameters)

@@ -19,11 +19,11 @@ namespace UI.Navigation.Wpf.Behaviors
             RemoveItems(state.SourceItemsSource, state.DraggedItems);
             // Blank entries are counted before they leave the source, and each one is put back at
             // the end, so the source list keeps its blank placeholders.
-            var count = state.DraggedItems.OfType<ImportFieldValue>().Count(f => f.Value == GARSALIA.Data.Metrology.Import.ImportField.Blank);
+            var count = state.DraggedItems.OfType<ImportFieldValue>().Count(f => f.Value == GARSALIA.Data.Metrology.Import.ImportField.Ignored);
              
             for (var i = 0; i < count; i++)
             {
-                state.SourceItemsSource.Add(new ImportFieldValue(GARSALIA.Data.Metrology.Import.ImportField.Blank));
+                state.SourceItemsSource.Add(new ImportFieldValue(GARSALIA.Data.Metrology.Import.ImportField.Ignored));
             }
         }
 
@@ -53,7 +53,7 @@ namespace UI.Navigation.Wpf.Behaviors
             }
             
             // only used fields can be set to blank
-            itemsToInsert = itemsToInsert.OfType<ImportFieldValue>().Where(f => f.Value != GARSALIA.Data.Metrology.Import.ImportField.Blank);
+            itemsToInsert = itemsToInsert.OfType<ImportFieldValue>().Where(f => f.Value != GARSALIA.Data.Metrology.Import.ImportField.Ignored);
 
             InsertItems(state.DestinationItemsSource, insertIndex, itemsToInsert);
         }

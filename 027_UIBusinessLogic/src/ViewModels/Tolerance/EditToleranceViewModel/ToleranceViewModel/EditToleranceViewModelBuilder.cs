@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.ViewModels.Tolerance.EditToleranceViewModel.Tolerance
 
             // Despite the name, this requires every ISO toleranced entry to be custom, not just
             // one of them.
-            bool AnyIsoToleranceAreCustom() => isoToleranced.All(i => i.ToleranceDefinedBy == ToleranceDefinedBy.Custom);
+            bool AnyIsoToleranceAreCustom() => isoToleranced.All(i => i.ToleranceDefinedBy == ToleranceDefinedBy.User);
 
             if (NoneAreIsoToleranced() || AllAreIsoToleranced() )
             {
