@@ -60,7 +60,7 @@ namespace GARSALIA.Tests.Importers
                 // As ImportPSLFileCommand does with its default file units (metres).
                 var inst = FitTestData.AddInstrument(bld);
                 inst.InstTrans.SetIdentity();
-                double factor = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meter, bld.Converter.BuildingUnits.LengthUnits);
+                double factor = UnitOfLength.GetConversionFactor(UnitOfLength.UnitType.Meters, bld.Converter.BuildingUnits.LengthUnits);
                 var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), Path.GetFileName(path), 0, false, true).GetToy();
                 foreach (var scanLine in importer.Scans)
                 {
