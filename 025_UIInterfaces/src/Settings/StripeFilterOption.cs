@@ -9,8 +9,9 @@ public enum StripeFilterOption
     Normal,
     Detailed,
     HighDensity,
-    Accurate,
-    Fast,
-    FastAndSmooth,
-    Slow
+    /// <summary>The names the presets' readers give the fast-smoothed and the slow, detailed stripe filters.</summary>
+    Fast = FastAndSmoothed,
+    FastAndSmooth = FastAndSmoothed,
+    Accurate = Detailed,
+    Slow = Detailed
 }
