@@ -156,9 +156,6 @@ namespace GARSALIA.Data.Framework
         ConstructionProjectionPlaneCube,
         ConstructionWideApertureName,
         ConstructionYawApertureName,
-        ContextNode,
-        ControlContext,
-        ControlNode,
         ControlScriptEnviroment_EditOrFree,
         Criteria,
         CrossSectionAnalysisVectorGroupSettings,
@@ -237,7 +234,6 @@ namespace GARSALIA.Data.Framework
         LinkInputChild,
         Main,
         MainModelTag,
-        MainPlayList,
         MasterColorizer,
         MaxUncertaintyCallout,
         MeasuredFeatureBucket,
@@ -270,7 +266,6 @@ namespace GARSALIA.Data.Framework
         Passes,
         PlacementControl,
         Plane,
-        PlayList,
         PlaylistInputNodes,
         Point_Groups,
         PolarCenter,
@@ -525,6 +520,13 @@ namespace GARSALIA.Data.Framework
         ComparisonBucketPointFeatureHighChild = HighPoint,
         ComparisonBucketPointFeatureLowChild = LowPoint,
         ComparisonBucketVectorGroupChild = VectorOutput,
+        // The building's context branch (its root holds it; the facade and view-model merge read it) and the
+        // context's measurement order (the active play list).
+        ContextNode = Context,
+        ControlContext = Context,
+        ControlNode = Context,
+        MainPlayList = ActivePlayList,
+        PlayList = ActivePlayList,
     }
 
     /// <summary>

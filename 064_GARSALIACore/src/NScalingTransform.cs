@@ -121,8 +121,9 @@ namespace GARSALIA.Core
         /// <summary>The delta D with D * a = b.</summary>
         public static NScalingTransform GetDeltaFromAToB(NScalingTransform a, NScalingTransform b) => b * !a;
 
-        /// <summary>This motion seen from another frame: altFrame * this * altFrame^-1.</summary>
-        public NScalingTransform GetMotionInAltFrameST(NScalingTransform altFrame) => altFrame * this * !altFrame;
+        /// <summary>This motion, given in the coordinates altFrame maps into (as a best fit in a reference frame
+        /// gets it with the frame's inverse), seen in the coordinates altFrame maps from: altFrame^-1 * this * altFrame.</summary>
+        public NScalingTransform GetMotionInAltFrameST(NScalingTransform altFrame) => !altFrame * this * altFrame;
 
         #endregion
 

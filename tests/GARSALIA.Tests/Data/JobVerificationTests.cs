@@ -1,0 +1,77 @@
+using GARSALIA.Core;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Tests.Fitting;
+
+namespace GARSALIA.Tests.Data
+{
+    /// <summary>
+    /// Jobs checked again on the merged tree: a frame-to-frame alignment, the building's context and measurement
+    /// order where the facade looks them up, and a best fit made in a reference frame.
+    /// </summary>
+    public class JobVerificationTests
+    {
+        public JobVerificationTests() => FitTestData.InstallBootstrapperProviders();
+
+        [Fact]
+        public void FrameAlignmentMovesTheInstrumentOntoTheNominalFrame()
+        {
+            var bld = new MetrologyBuilding();
+            var nominal = FitTestData.TiltedFrame();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var group = bld.AddPointGroup("Measured");
+            var targets = new[] { new NVector3(), new NVector3(0, 0, 10), new NVector3(10, 0, 0) }
+                .Select((p, i) => bld.AddMeasurement(group, $"T{i}", new ObservationXyz { Measurement = p }, inst)).ToList();
+
+            // As AddFrameAlignUserAction does: AddAlignmentCommand adds the alignment with a frame wizard in its
+            // actual bucket, the axis steps copy the picks into the wizard's buckets, the alignment is made active;
+            // the Align To step puts the nominal frame into the nominal bucket.
+            var align = (Alignment)bld.AddAlignment(new AlignmentFrameToFrame().DescriptiveName + "1", inst, new AlignmentFrameToFrame()).GetToy();
+            var wizard = (Construction)bld.AddConstruction(align.GetActualInputBucket(), Strings.Frame, new FrameWizardBehavior()).GetToy();
+            var inputs = wizard.GetInputBucket();
+            Copy(bld, targets[1], inputs.GetPrescribedChildsToy(PrescribedChild.frameOrientationSourceBucket));
+            Copy(bld, targets[2], inputs.GetPrescribedChildsToy(PrescribedChild.frameRotationSourceBucket));
+            Copy(bld, targets[0], inputs.GetPrescribedChildsToy(PrescribedChild.frameOriginSourceBucket));
+            bld.SetAlignmentActive(align);
+            Copy(bld, bld.AddFrame("Nominal", nominal), align.GetNominalInputBucket(true));
+            bld.ComputeEngine.DemandSweep();
+
+            Assert.Null(align.InvalidComputationReason);
+            Assert.Equal(AlignmentState.Valid, align.State);
+            Assert.True(new NTransform(inst.InstTrans).IsEqualWithinTolerance(nominal));
+            Assert.True(((FrameToy)wizard.GetActual()).Transform.IsEqualWithinTolerance(nominal));
+        }
+
+        [Fact]
+        public void ContextAndMeasurementOrderAreWhereTheFacadeLooksThemUp()
+        {
+            // Facade.ContextCubbyViewModel, DataNode and ActivePlayList read the root's Context, then the
+            // context's DataNode and ActivePlayList slots (ViewModelManager's merge reads ContextNode).
+            var bld = new MetrologyBuilding();
+            var context = bld.Root.GetToy().GetPrescribedChild(PrescribedChild.Context);
+
+            Assert.Same(bld.Context, context.GetToy());
+            Assert.Same(context, bld.Root.GetToy().GetPrescribedChild(PrescribedChild.ContextNode));
+            Assert.Same(bld.DataNode, bld.Context.GetPrescribedChildsToy(PrescribedChild.DataNode));
+            Assert.Same(bld.ActivePlayList, bld.Context.GetPrescribedChildsToy(PrescribedChild.ActivePlayList));
+        }
+
+        [Fact]
+        public void BestFitInAReferenceFrameMovesTheWorldActualsOntoTheNominals()
+        {
+            // AlignmentBestFit with a frame of reference: the points are mapped out of the frame, the motion is
+            // fitted there, and GetMotionInAltFrameST(!frame) gives the motion the instruments take in world.
+            var frame = FitTestData.TiltedFrame();
+            var fitted = new NScalingTransform(new NTransform(new NVector3(1, -2, 3), new NVector3(0, 0.2, 1).Normalize(), new NVector3(1, 0, 0)));
+            var actuals = new List<NVector3> { new(0, 0, 0), new(50, 0, 0), new(0, 40, 0), new(0, 0, 30) };
+            var nominals = actuals.MapPointsFromWorld(frame).Select(p => fitted * p).ToList().MapPointsToWorld(frame);
+
+            var motion = fitted.GetMotionInAltFrameST(!frame);
+
+            Assert.All(actuals.Zip(nominals), pair => Assert.True((motion * pair.First).Distance(pair.Second) < 1e-9));
+        }
+
+        static void Copy(MetrologyBuilding bld, Cubby cubby, Thing bucket) =>
+            new CopyCubbiesTracker(bld, new List<Cubby> { cubby }, bucket).CopyCubbies();
+    }
+}
