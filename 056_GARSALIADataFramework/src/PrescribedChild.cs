@@ -225,7 +225,6 @@ namespace GARSALIA.Data.Framework
         InputNominalData,
         InputReferenceFrame,
         Inside,
-        InstrumentObservation,
         InstrumentsOld,
         InvalidCalloutExpressionNotes,
         ItemToReport,
@@ -527,6 +526,8 @@ namespace GARSALIA.Data.Framework
         ControlNode = Context,
         MainPlayList = ActivePlayList,
         PlayList = ActivePlayList,
+        // An observation's instrument, as the building's deletion rules look for it.
+        InstrumentObservation = Instrument,
     }
 
     /// <summary>

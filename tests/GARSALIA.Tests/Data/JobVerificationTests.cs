@@ -7,7 +7,8 @@ namespace GARSALIA.Tests.Data
 {
     /// <summary>
     /// Jobs checked again on the merged tree: a frame-to-frame alignment, the building's context and measurement
-    /// order where the facade looks them up, and a best fit made in a reference frame.
+    /// order where the facade looks them up, an instrument deleted with its measurements, and a best fit made in a
+    /// reference frame.
     /// </summary>
     public class JobVerificationTests
     {
@@ -54,6 +55,31 @@ namespace GARSALIA.Tests.Data
             Assert.Same(context, bld.Root.GetToy().GetPrescribedChild(PrescribedChild.ContextNode));
             Assert.Same(bld.DataNode, bld.Context.GetPrescribedChildsToy(PrescribedChild.DataNode));
             Assert.Same(bld.ActivePlayList, bld.Context.GetPrescribedChildsToy(PrescribedChild.ActivePlayList));
+        }
+
+        [Fact]
+        public void DeletingAnInstrumentLeavesItsMeasuredTargetsAsPoints()
+        {
+            var bld = new MetrologyBuilding();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Tracker", new Instrument()).GetToy();
+            var group = bld.AddPointGroup("Measured");
+            var target = (TargetToy)bld.AddMeasurement(group, "T1", new ObservationXyz { Measurement = new NVector3(1, 2, 3) }, inst).GetToy();
+            bld.ComputeEngine.DemandSweep();
+            var measured = target.Point;
+
+            // As DeleteCommand does with the default mode, keeping measured data (MeasurementDeletionMode.Nothing).
+            var settings = new DeletionTrackerMetrologyBuildingSettings
+            {
+                deleteAllHoldersIfFirstCubbyRemoved = true,
+                deleteAllHoldersOfIComputableOutput = true,
+                measDeletionMode = DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.Nothing,
+            };
+            bld.PerformDeletion(bld.PrepareToDelete(settings, new List<Thing> { inst.GetFirstHolderOfMe() }));
+            bld.ComputeEngine.DemandSweep();
+
+            var point = Assert.IsType<PointToy>(Assert.Single(group.GetToy().GetDirectChildToys()));
+            Assert.Equal("T1", point.Name);
+            Assert.True(point.Point.Distance(measured) < 1e-9);
         }
 
         [Fact]
