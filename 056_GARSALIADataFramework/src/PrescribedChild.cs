@@ -156,9 +156,6 @@ namespace GARSALIA.Data.Framework
         ConstructionProjectionPlaneCube,
         ConstructionWideApertureName,
         ConstructionYawApertureName,
-        ContextNode,
-        ControlContext,
-        ControlNode,
         ControlScriptEnviroment_EditOrFree,
         Criteria,
         CrossSectionAnalysisVectorGroupSettings,
@@ -228,7 +225,6 @@ namespace GARSALIA.Data.Framework
         InputNominalData,
         InputReferenceFrame,
         Inside,
-        InstrumentObservation,
         InstrumentsOld,
         InvalidCalloutExpressionNotes,
         ItemToReport,
@@ -237,7 +233,6 @@ namespace GARSALIA.Data.Framework
         LinkInputChild,
         Main,
         MainModelTag,
-        MainPlayList,
         MasterColorizer,
         MaxUncertaintyCallout,
         MeasuredFeatureBucket,
@@ -270,7 +265,6 @@ namespace GARSALIA.Data.Framework
         Passes,
         PlacementControl,
         Plane,
-        PlayList,
         PlaylistInputNodes,
         Point_Groups,
         PolarCenter,
@@ -525,6 +519,15 @@ namespace GARSALIA.Data.Framework
         ComparisonBucketPointFeatureHighChild = HighPoint,
         ComparisonBucketPointFeatureLowChild = LowPoint,
         ComparisonBucketVectorGroupChild = VectorOutput,
+        // The building's context branch (its root holds it; the facade and view-model merge read it) and the
+        // context's measurement order (the active play list).
+        ContextNode = Context,
+        ControlContext = Context,
+        ControlNode = Context,
+        MainPlayList = ActivePlayList,
+        PlayList = ActivePlayList,
+        // An observation's instrument, as the building's deletion rules look for it.
+        InstrumentObservation = Instrument,
     }
 
     /// <summary>
