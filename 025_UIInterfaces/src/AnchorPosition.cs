@@ -15,6 +15,8 @@ namespace UI.Interfaces
         BottomCenter,
         BottomRight,
         Undefined,
-        MiddleCenter
+        MiddleCenter,
+        // The name the drawing panel gives no common position.
+        Up = Undefined
     }
 }

@@ -18,6 +18,7 @@ namespace UI.Interfaces
         Initialized = AfterApplicationReady,
         CloseApplication = RequestApplicationClose,
         ApplicationIsClosing = RequestApplicationClose,
+        ApplicationClosing = RequestApplicationClose,
         FacadeCreatedNoFile = DidGenerateFacade,
         FacadeClosed = FacadeWillDie,
         FacadeIsDying = FacadeWillDie,

@@ -562,7 +562,7 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     /// </summary>
     async void ExecuteOnAppClose()
     {
-        await Notifier.FireAppEvent(AppProjectEvent.RequestApplicationClose, Facade);
+        await Notifier.FireAppEvent(AppProjectEvent.ApplicationClosing, Facade);
     }
 
     public ICommand OnAppClose => new DelegateCommand(ExecuteOnAppClose);

@@ -40,6 +40,10 @@ namespace GARSALIA.Core
         public static List<NVector3f> MapDirectionsFromFrameToFrame(this List<NVector3f> directions, NTransform from, NTransform to, bool parallel = true) =>
             MapDirectionsToWorld(directions, to.Inverse() * from, parallel);
 
+        /// <summary>The directions pointing the other way; a new list.</summary>
+        public static List<NVector3f> ReverseDirections(this List<NVector3f> directions) =>
+            directions.Select(d => d.Reverse()).ToList();
+
         /// <summary>Points moved by the transform: in place (the same list returned) or into a new list.</summary>
         public static List<NVector3> TransformPoints(this List<NVector3> points, NTransform transform, bool transformInPlace = true)
         {

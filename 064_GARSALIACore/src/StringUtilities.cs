@@ -1,3 +1,5 @@
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
 
 namespace GARSALIA.Core
@@ -18,5 +20,9 @@ namespace GARSALIA.Core
             int i = text.IndexOf(oldValue, System.StringComparison.Ordinal);
             return i < 0 ? text : text.Substring(0, i) + newValue + text.Substring(i + oldValue.Length);
         }
+
+        /// <summary>A Guid derived from the text (its MD5 hash): the same text always gives the same Guid.</summary>
+        public static Guid GenerateUniqueGuidFromString(this string text) =>
+            new Guid(MD5.HashData(Encoding.UTF8.GetBytes(text)));
     }
 }

@@ -88,7 +88,6 @@ public static class A3DSDK
 {
     /// <summary>Loads the Exchange libraries from a directory; false here, as they are not present.</summary>
     public static bool A3DSDKLoadLibrary(string directory) => false;
-    public static void A3DSDKUnloadLibrary() { }
     public static A3DStatus A3DLicPutUnifiedLicense(string license) => A3DStatus.A3D_INITIALIZE_NOT_CALLED;
     public static A3DStatus A3DDllGetVersion(out int major, out int minor)
     {
@@ -96,7 +95,6 @@ public static class A3DSDK
         return A3DStatus.A3D_INITIALIZE_NOT_CALLED;
     }
     public static A3DStatus A3DDllInitialize(int major, int minor) => A3DStatus.A3D_INITIALIZE_NOT_CALLED;
-    public static A3DStatus A3DDllTerminate() => A3DStatus.A3D_INITIALIZE_NOT_CALLED;
 }
 
 /// <summary>

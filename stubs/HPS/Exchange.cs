@@ -111,12 +111,10 @@ namespace HPS
             private readonly Dictionary<string, object[]> _options = new Dictionary<string, object[]>();
             private ImportOptionsKit Set(string option, params object[] values) { _options[option] = values; return this; }
             private ImportOptionsKit Unset(string option) { _options.Remove(option); return this; }
-            /// <summary>The values last set for an option (the name without Set/Unset), or null when unset.</summary>
-            public object[] GetOption(string option) => _options.TryGetValue(option, out object[] v) ? v : null;
             public static ImportOptionsKit GetDefault() => new ImportOptionsKit();
             public bool ShowConfiguration(out string[] out_configuration)
             {
-                out_configuration = GetOption("Configuration")?[0] as string[];
+                out_configuration = _options.TryGetValue("Configuration", out object[] v) ? v[0] as string[] : null;
                 return out_configuration != null;
             }
             public ImportOptionsKit SetActiveFilter(bool v0) => Set("ActiveFilter", v0);

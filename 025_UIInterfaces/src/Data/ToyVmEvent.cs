@@ -23,5 +23,8 @@ public enum ToyVmEvent
     LockStateChanged = Locked,
     Destroyed = Deleted,
     ObjectDeletedEvent = Deleted,
-    DisplayPropertiesChanged = PropertiesChanged
+    DisplayPropertiesChanged = PropertiesChanged,
+    PropertyChanged = PropertiesChanged,
+    LockChanged = Locked,
+    DrawingUpdated = Refresh
 }

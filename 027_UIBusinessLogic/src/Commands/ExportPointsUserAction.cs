@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using GARSALIA.Core;
@@ -217,7 +219,7 @@ namespace UI.BusinessLogic.Commands
             {
                 // Reversal happens only when directions are kept, since a cleared column has
                 // nothing to reverse.
-                Data.CldDirs = Data.CldDirs.Select(d => d.Reverse()).ToList();
+                Data.CldDirs = Data.CldDirs.ReverseDirections();
             }
 
             ExportIntensities = exportIntensities;
@@ -244,17 +246,22 @@ namespace UI.BusinessLogic.Commands
         /// </summary>
         public override void Do(CancellationToken cancelToken = default)
         {
-            var sep = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+            var sep = CultureInfo.CurrentCulture.TextInfo.ListSeparator;
             var header = new List<string> { "Name", "X", "Y", "Z" };
-            if (ExportDirections) header.AddRange(new[] { "I", "J", "K" });
-            if (ExportIntensities) header.Add("Intensity");
-            if (ExportQualities) header.Add("Quality");
-            if (ExportErrors) header.Add("Error");
-            if (ExportBoundaries) header.Add("Boundary");
+            if (ExportDirections)
+                header.AddRange(new[] { "I", "J", "K" });
+            if (ExportIntensities)
+                header.Add("Intensity");
+            if (ExportQualities)
+                header.Add("Quality");
+            if (ExportErrors)
+                header.Add("Error");
+            if (ExportBoundaries)
+                header.Add("Boundary");
 
             var total = Data.GetPointCount() + (Data.PtDict != null ? Data.CldPts?.Count ?? 0 : 0);
             var written = 0;
-            using var writer = new System.IO.StreamWriter(FilePath);
+            using var writer = new StreamWriter(FilePath);
             writer.WriteLine(string.Join(sep, header));
             foreach (var pt in Data.PtDict?.Keys ?? Enumerable.Empty<PointToy>())
             {
@@ -273,10 +280,14 @@ namespace UI.BusinessLogic.Commands
                 var row = new List<string> { "", p.x.ToString(), p.y.ToString(), p.z.ToString() };
                 if (ExportDirections)
                     row.AddRange(new[] { Data.CldDirs[i].x.ToString(), Data.CldDirs[i].y.ToString(), Data.CldDirs[i].z.ToString() });
-                if (ExportIntensities) row.Add(Data.Intensities[i].ToString());
-                if (ExportQualities) row.Add(Data.Qualities[i].ToString());
-                if (ExportErrors) row.Add(Data.Errors[i].ToString());
-                if (ExportBoundaries) row.Add(Data.BoundaryPointFlags[i] ? "1" : "0");
+                if (ExportIntensities)
+                    row.Add(Data.Intensities[i].ToString());
+                if (ExportQualities)
+                    row.Add(Data.Qualities[i].ToString());
+                if (ExportErrors)
+                    row.Add(Data.Errors[i].ToString());
+                if (ExportBoundaries)
+                    row.Add(Data.BoundaryPointFlags[i] ? "1" : "0");
                 writer.WriteLine(string.Join(sep, row));
                 _progressUpdater.UpdateProgress((ulong)++written, (ulong)total);
             }

@@ -126,7 +126,7 @@ namespace UI.BusinessLogic.ViewModels
          }
          else if (ReverseDirections)
          {
-            Data.CldDirs = Data.CldDirs.Select(d => d.Reverse()).ToList();
+            Data.CldDirs = Data.CldDirs.ReverseDirections();
          }
 
          if (!ExportIntensities)

@@ -44,8 +44,8 @@ namespace UI.Reporting.Wpf.Reports
             // A direct cast, so any other options type throws. Null options skip the details
             // table.
             var options = (ReportItemOptionsDetailsAndReportingFrameToyViewModel)ReportItemOptions;
-            if (options?.GetReportOption((int)ReportItemOptionsToyViewModel.Options.ShowDetails) == true)
-                AddVectorGroupTable(toy, options.GetReportOption((int)ReportItemOptionsToyViewModel.Options.ShowOutOfToleranceOnly));
+            if (options?.GetReportOption(ToyReportOption.Details) == true)
+                AddVectorGroupTable(toy, options.GetReportOption(ToyReportOption.NestedObjects));
         }
 
     }

@@ -34,24 +34,24 @@ public class DrawingItemPositionAndSizeViewModel : RefreshableVmBase
         // A null selection list throws here even though the line above tolerates it.
         foreach (var drawingItemVm in _selectedItems)
         {
-            _toks.Add(drawingItemVm?.EventManager.Register(ToyVmEvent.PropertiesChanged, () => { _facade.RequestRefresh(this); }));
+            _toks.Add(drawingItemVm?.EventManager.Register(ToyVmEvent.PropertyChanged, () => { _facade.RequestRefresh(this); }));
         }
     }
 
     /// <summary>
-    /// Returns the common anchor, or Undefined when the selection is empty or the anchors differ.
+    /// Returns the common anchor, or Up when the selection is empty or the anchors differ.
     /// </summary>
     public AnchorPosition AnchorPos
     {
         get
         {
-            AnchorPosition returnValue = AnchorPosition.Undefined;
+            AnchorPosition returnValue = AnchorPosition.Up;
             if (_selectedItems.Count > 0)
             {
                 returnValue = _selectedItems[0].AnchorPos;
                 if (_selectedItems.Any(s => s.AnchorPos != returnValue))
                 {
-                    returnValue = AnchorPosition.Undefined;
+                    returnValue = AnchorPosition.Up;
                 }
             }
 

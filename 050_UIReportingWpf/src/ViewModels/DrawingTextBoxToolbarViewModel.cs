@@ -104,7 +104,7 @@ namespace UI.Reporting.Wpf.ViewModels
             _selectedLockChangedTokens.ForEach(t => t.Dispose());
             _selectedLockChangedTokens.Clear();
             _selectedLockChangedTokens.AddRange(
-                SelectedTextBoxes.Keys.Select(vm => vm.GetViewModel(Facade).EventManager.Register(ToyVmEvent.LockStateChanged, UpdateToolbarAvailability))
+                SelectedTextBoxes.Keys.Select(vm => vm.GetViewModel(Facade).EventManager.Register(ToyVmEvent.LockChanged, UpdateToolbarAvailability))
                 );
             // Called even when the new selection is empty, so the bindings re-read ToolBarEnabled
             // and every command getter and the toolbar reflects the new selection straight away.

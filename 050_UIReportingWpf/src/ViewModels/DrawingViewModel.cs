@@ -111,7 +111,7 @@ namespace UI.Reporting.Wpf.ViewModels
                 {
                     // Read-only drawings are built once; only editable ones rebuild when the
                     // drawing changes.
-                    _toks.Add(ViewModel.EventManager.Register(ToyVmEvent.DataRefreshed, () => BuildItemList(false)));
+                    _toks.Add(ViewModel.EventManager.Register(ToyVmEvent.DrawingUpdated, () => BuildItemList(false)));
                 }
 
                 // ReadOnly is set before BuildItemList so the items are built with the final mode.

@@ -772,7 +772,7 @@ namespace UI.Reporting.Wpf.ViewModels
             {
                 PropertyPanel?.LoadItems(SelectionManager.SelectedItems.Cast<IToyViewModel>().ToList());
                 _lockChangedTokens.AddRange(SelectionManager.SelectedItems.Select(vm => 
-                    (vm.EventManager.Register(ToyVmEvent.LockStateChanged, LockChangedConcerns))));
+                    (vm.EventManager.Register(ToyVmEvent.LockChanged, LockChangedConcerns))));
             }
             // Null when nothing is selected, so the position and size view shows nothing for an
             // empty selection.

@@ -7,12 +7,6 @@ namespace PrizMetrik.Geometry
         public double Diameter { get; set; }
         public double R => Diameter / 2;
 
-        public void XYZIJKD(double x, double y, double z, double i, double j, double k, double diameter)
-        {
-            SetFrame(new Vec(x, y, z), new Vec(i, j, k), Xa);
-            Diameter = diameter;
-        }
-
         public override void Offset(double distance) => Diameter += 2 * distance;
 
         internal override bool[] FrameFreedoms => [true, true, false, true, true, false];

@@ -333,7 +333,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                     EnterpriseDimension newDim = new EnterpriseDimension();
                     // The id is derived from serial number and criterion name, so repeated uploads
                     // of the same criterion produce the same Guid.
-                    newDim.DimensionId = new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes($"{toy.SerialNumber} {critDetail.Name.BindableText}")));
+                    newDim.DimensionId = $"{toy.SerialNumber} {critDetail.Name.BindableText}".GenerateUniqueGuidFromString();
                     newDim.FeatureIds.AddRange(linked);
                     newDim.DimensionName = toy.Name + "." + critDetail.Name.BindableText;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Dimensions;
+using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Geometry;
 using GARSALIA.Graphics;
 using UI.BusinessLogic.Helpers;
@@ -76,7 +77,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 			var along = (b - a).Normalize();
 			// The wings open towards the offset side; with no offset any square direction is used.
 			var side = a - lengthDim.PtA;
-			side = side.Length() > 1e-12 ? side.Normalize() : along.Cross(GARSALIA.Data.Metrology.MetrologyBuilding_Toys.LinearDimensionFeatureToy.DetermineArbitraryClockVector(along)).Normalize();
+			side = side.Length() > 1e-12 ? side.Normalize() : along.Cross(LinearDimensionFeatureToy.DetermineArbitraryClockVector(along)).Normalize();
 			void AddArrow(int index, NVector3 tip, NVector3 dir)
 			{
 				var arrow = (IGraphicsPolyLine)gfxList[index];

@@ -150,12 +150,18 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
             _pendingReferenceToy = referenceToy;
             var caliperToy = _caliperHolder.Toy.GetCaliperToy();
             if (!_firstPad)
+            {
                 ProjectPointToRayTargetIntersection(pointToy, caliperToy.Nominal);
+            }
             var pending = new PointGeometry(pointToy.Point, pointToy.Normal);
             if (_firstPad)
+            {
                 caliperToy.PendingStartPoint = pending;
+            }
             else
+            {
                 caliperToy.PendingEndPoint = pending;
+            }
             Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), 999, false);
         }
 
@@ -166,7 +172,9 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
         private List<NVector3> GetCadIntersectionPoints(Line line, CADToy cadToy)
         {
             if (_cadIntersectionCache.TryGetValue(cadToy, out var cached))
+            {
                 return cached;
+            }
 
             var result = new List<NVector3>();
             var box = cadToy.GetOrComputeModelBoundingBox();
@@ -193,14 +201,23 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
                         for (int k = 0; k < 30; k++)
                         {
                             double mid = (lo + hi) / 2, midSide = Side(mid);
-                            if (double.IsNaN(midSide) || Math.Sign(midSide) == Math.Sign(loSide)) { lo = mid; loSide = midSide; }
-                            else hi = mid;
+                            if (double.IsNaN(midSide) || Math.Sign(midSide) == Math.Sign(loSide))
+                            {
+                                lo = mid;
+                                loSide = midSide;
+                            }
+                            else
+                            {
+                                hi = mid;
+                            }
                         }
                         var hit = origin + axis * ((lo + hi) / 2);
                         // A side change away from the surface (an edge of a face) is not a crossing.
                         var onSurface = cadToy.ProjectPoint(hit, NVector3f.Invalid);
                         if (onSurface != null && onSurface.point.Distance(hit) < 1e-3 * reach)
+                        {
                             result.Add(hit);
+                        }
                     }
                     prevT = t;
                     prev = cur;
