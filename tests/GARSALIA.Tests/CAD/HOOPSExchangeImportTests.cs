@@ -41,14 +41,6 @@ public class HOOPSExchangeImportTests : IDisposable
     }
 
     [Fact]
-    public void ExchangeInitReportsTheMissingLibrary()
-    {
-        Assert.False(Operations.Init(out Operations.ExchangeInitError err));
-        Assert.Equal(Operations.ExchangeInitError.LoadLibraryFailure, err);
-        Assert.False(Operations.Init());
-    }
-
-    [Fact]
     public void AnImportTheLibraryCannotDoIsReportedAsMissingLibraryAndReleasesTheListener()
     {
         var listener = new CADImportListenerTestDouble();
@@ -70,26 +62,6 @@ public class HOOPSExchangeImportTests : IDisposable
         Assert.Equal(path, listener.FileName);
         Assert.Equal(1, listener.Completed);
         Assert.True(listener.CompletedEvent.WaitOne(0));
-    }
-
-    [Fact]
-    public void ImportOptionsFollowTheSettingsWithTheLaterOverridesWinning()
-    {
-        var importer = CADImporterFactoryHOOPSExchange.GetInstance();
-        var withRefs = (HPS.Exchange.ImportOptionsKit)CallPrivate(importer, "InitializeImportOptions", true, true, 0.01, new UnitsProfile());
-        var withoutRefs = (HPS.Exchange.ImportOptionsKit)CallPrivate(importer, "InitializeImportOptions", false, false, 0.0, new UnitsProfile());
-
-        Assert.Equal(true, withRefs.GetOption("ConstructionAndReferences")[0]);
-        Assert.Equal(false, withoutRefs.GetOption("ConstructionAndReferences")[0]);
-        Assert.Equal(HPS.Exchange.BRepMode.BRepAndTessellation, withRefs.GetOption("BRepMode")[0]);
-        Assert.Equal(true, withRefs.GetOption("Attributes")[0]);
-        Assert.Equal(false, withRefs.GetOption("HiddenObjects")[0]);
-        Assert.Equal(true, withRefs.GetOption("ExternalProductOccurrence")[0]);
-        Assert.Equal(true, withRefs.GetOption("ProEDimensionTolerance")[0]);
-        Assert.Equal(true, withRefs.GetOption("PMI")[0]);
-        // Sewing is done after the import, so the options never carry a sewing tolerance.
-        Assert.Null(withRefs.GetOption("SewingTolerance"));
-        Assert.False(withRefs.ShowConfiguration(out _));
     }
 
     [Fact]

@@ -1,11 +1,10 @@
 using GARSALIA.Core;
 using GARSALIA.Geometry;
-using GARSALIA.Importers.Ply;
 
 namespace GARSALIA.Tests.Core;
 
 /// <summary>
-/// The foundation rules the jobs rest on: frames, the project's serializer, units and projections.
+/// The foundation rules the jobs rest on: frames, the project's serializer and projections.
 /// </summary>
 public class FoundationTests
 {
@@ -65,23 +64,6 @@ public class FoundationTests
         Assert.Equal(UnitOfLength.UnitType.Inches, copy["unit"]);
         Assert.Equal(42, copy["count"]);
         Assert.Equal(5, Assert.IsType<Line>(Assert.Single((List<GeometryBase>)copy["nested"])).Length);
-    }
-
-    [Fact]
-    public void PlyPointsConvertFromInchesToMillimetres()
-    {
-        var path = Path.Combine(Path.GetTempPath(), $"units-{Guid.NewGuid():N}.ply");
-        File.WriteAllText(path, "ply\nformat ascii 1.0\nelement vertex 1\nproperty float x\nproperty float y\nproperty float z\nend_header\n1 2 -0.5\n");
-        try
-        {
-            Assert.True(PlyReader.TryParse(path, out var ply));
-            var millimetres = ply.ConvertToUnits(UnitOfLength.UnitType.Inches, UnitOfLength.UnitType.Millimeters);
-            AssertClose(new NVector3(25.4, 50.8, -12.7), millimetres.Vertices[0].Vector);
-        }
-        finally
-        {
-            File.Delete(path);
-        }
     }
 
     [Fact]

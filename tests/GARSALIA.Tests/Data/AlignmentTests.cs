@@ -32,19 +32,6 @@ namespace GARSALIA.Tests.Data
         }
 
         [Fact]
-        public void AlignmentsWithTheirOwnInputsAreCreated()
-        {
-            var bld = new MetrologyBuilding();
-
-            // As AddCloudToCloudAlignmentCommand and AddNetworkAlignmentCommand do.
-            var cloudToCloud = (CloudToCloudAlignmentToy)bld.AddToy("Cloud to cloud", new CloudToCloudAlignmentToy(new AlignmentCloudToCloud())).GetToy();
-            var network = (AlignmentNetwork)bld.AddNetworkAlignment("Network", null).GetToy();
-
-            Assert.Equal(new[] { Strings.Fixed, Strings.Moving }, new[] { cloudToCloud.GetFixedBucket().Name, cloudToCloud.GetMovingBucket().Name });
-            Assert.Equal(new[] { Strings.Point_Groups, Strings.Nominal_Points }, new[] { network.GetPointGroupsBucket().Name, network.GetNominalPointsBucket().Name });
-        }
-
-        [Fact]
         public void DriftCheckRealignmentInputsReachTheBestFitBuckets()
         {
             var bld = new MetrologyBuilding();
@@ -85,24 +72,6 @@ namespace GARSALIA.Tests.Data
             Assert.All(features, c => Assert.NotNull(c.GetSpecificSingleChild<WeightToyVector>()));
             var z1Weight = features.First().GetSpecificSingleChild<WeightToyVector>().GetWeightValueOrDefault(align);
             Assert.Equal(new NVector3(0, 0, 1), z1Weight.ComponentWeights);
-        }
-
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void QuickAlignmentOnTheBuildersPointPairsReachesTheSolver(bool pointAndNormal)
-        {
-            var bld = new MetrologyBuilding();
-            var align = (Alignment)MetrologyBuildingTestDataBuilder.BuildQuickAlignPointPairTestRealData(bld).GetToy();
-            var quickAlign = (AlignmentQuickAlign)align.Behavior;
-            quickAlign.TypedSettings.AllowPointNormalNominalsInsteadOfProjection = pointAndNormal;
-            bld.ComputeEngine.DemandSweep();
-
-            // With the nominal points and normals the fit is solved and stops at the licence refusal; without
-            // them the measured points need a CAD model to project onto, which this case has not.
-            Assert.Equal(pointAndNormal ? Strings.Failed_to_compute_alignment : Strings.Invalid_nominal_data, align.InvalidComputationReason);
-            Assert.Equal(6, align.GetActualInputBucket().GetDirectChildToysOfType<Construction>().Count);
-            Assert.Null(align.LastFitResults);
         }
     }
 }

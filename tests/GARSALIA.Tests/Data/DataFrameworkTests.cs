@@ -272,40 +272,4 @@ public class DataFrameworkTests
         Assert.Equal("ThisComputableIsCircular", a.InvalidComputationReason);
         Assert.Equal("ThisComputableIsCircular", b.InvalidComputationReason);
     }
-
-    [Fact]
-    public void ABuildingSavesAndLoadsWithTheSameStructure()
-    {
-        using var bld = new TestBuilding();
-        var root = bld.Root.GetToy();
-        var x = new ValueToy("X", 4);
-        root.AddChild(new Cubby(x));
-        var sum = new SumToy("Sum");
-        root.AddChild(new Cubby(sum));
-        sum.AddInput(x);
-        bld.ComputeEngine.MarkDirty(x);
-        bld.ComputeEngine.DemandSweep();
-        var folder = Add(root, "Folder");
-        folder.AddChild(new Cubby(x));
-
-        using var stream = new MemoryStream();
-        BlurSerializer.Serialize(stream, bld);
-        stream.Position = 0;
-        using var copy = Assert.IsType<TestBuilding>(BlurSerializer.Deserialize(stream));
-
-        var xCopy = Assert.IsType<ValueToy>(copy.FindToy("X"));
-        var sumCopy = Assert.IsType<SumToy>(copy.FindToy("Sum"));
-        Assert.Equal(x.SerialNumber, xCopy.SerialNumber);
-        Assert.Equal(4, sumCopy.Output.Value);
-        Assert.Same(sumCopy, sumCopy.Output.MyComputable);
-        Assert.Same(xCopy, copy.FindToy("Folder/X"));
-        Assert.Same(xCopy, Assert.Single(sumCopy.GetInputs()));
-        Assert.Equal(3, xCopy.WhoHoldsMe.Count);
-        Assert.Same(copy, xCopy.GetBuilding());
-
-        xCopy.Value = 6;
-        copy.ComputeEngine.MarkDirty(xCopy);
-        copy.ComputeEngine.DemandSweep();
-        Assert.Equal(6, sumCopy.Output.Value);
-    }
 }

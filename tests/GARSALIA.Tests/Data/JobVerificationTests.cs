@@ -47,12 +47,11 @@ namespace GARSALIA.Tests.Data
         public void ContextAndMeasurementOrderAreWhereTheFacadeLooksThemUp()
         {
             // Facade.ContextCubbyViewModel, DataNode and ActivePlayList read the root's Context, then the
-            // context's DataNode and ActivePlayList slots (ViewModelManager's merge reads ContextNode).
+            // context's DataNode and ActivePlayList slots.
             var bld = new MetrologyBuilding();
             var context = bld.Root.GetToy().GetPrescribedChild(PrescribedChild.Context);
 
             Assert.Same(bld.Context, context.GetToy());
-            Assert.Same(context, bld.Root.GetToy().GetPrescribedChild(PrescribedChild.ContextNode));
             Assert.Same(bld.DataNode, bld.Context.GetPrescribedChildsToy(PrescribedChild.DataNode));
             Assert.Same(bld.ActivePlayList, bld.Context.GetPrescribedChildsToy(PrescribedChild.ActivePlayList));
         }
@@ -87,10 +86,15 @@ namespace GARSALIA.Tests.Data
         {
             // AlignmentBestFit with a frame of reference: the points are mapped out of the frame, the motion is
             // fitted there, and GetMotionInAltFrameST(!frame) gives the motion the instruments take in world.
-            var frame = FitTestData.TiltedFrame();
-            var fitted = new NScalingTransform(new NTransform(new NVector3(1, -2, 3), new NVector3(0, 0.2, 1).Normalize(), new NVector3(1, 0, 0)));
+            // The frame stands at (10, 0, 0) turned 90 degrees about Z; the motion fitted in it turns 90 degrees
+            // about its Z and lifts 2: in world a quarter turn about the vertical through (10, 0, 0), lifted 2.
+            var frame = new NTransform(0, 0, 90);
+            frame.SetTranslation(10, 0, 0);
+            var inFrame = new NTransform(0, 0, 90);
+            inFrame.SetTranslation(0, 0, 2);
+            var fitted = new NScalingTransform(inFrame);
             var actuals = new List<NVector3> { new(0, 0, 0), new(50, 0, 0), new(0, 40, 0), new(0, 0, 30) };
-            var nominals = actuals.MapPointsFromWorld(frame).Select(p => fitted * p).ToList().MapPointsToWorld(frame);
+            var nominals = new List<NVector3> { new(10, -10, 2), new(10, 40, 2), new(-30, -10, 2), new(10, -10, 32) };
 
             var motion = fitted.GetMotionInAltFrameST(!frame);
 

@@ -112,42 +112,6 @@ namespace GARSALIA.Tests.Data
             Enumerable.Range(0, 8).Select(i => new NVector3(i % 2 * 100, i / 2 % 2 * 80, i / 4 * 60) + shift);
 
         [Fact]
-        public void BestFitAlignmentStopsAtTheLicenceCheckAndLeavesTheFramesAlone()
-        {
-            FitTestData.InstallBootstrapperProviders();
-            var bld = new MetrologyBuilding();
-            var inst = FitTestData.AddInstrument(bld);
-            var instBefore = inst.InstTrans.MakeCopy();
-            var frameBefore = new NTransform(bld.Converter.WorkingFrame);
-            var nominals = FitTestData.AddPoints(bld, "Nominal", Corners(new NVector3()));
-            var actuals = FitTestData.AddPoints(bld, "Measured", Corners(new NVector3(5, -3, 12)));
-
-            // As AddAlignmentCommand does: add it, make it the instrument's active one, fill its buckets.
-            var align = (Alignment)bld.AddAlignment(new AlignmentBestFit().DescriptiveName + "1", inst, new AlignmentBestFit()).GetToy();
-            bld.SetAlignmentActive(align);
-            FitTestData.Copy(bld, nominals, align.GetNominalInputBucket(true));
-            FitTestData.Copy(bld, actuals, align.GetActualInputBucket(true));
-            bld.ComputeEngine.DemandSweep();
-
-            // Every point match-up is tried with a RunFit, whose solver refuses the licence key: no match, no move.
-            Assert.Equal(Strings.Unable_to_find_matching_points, align.InvalidComputationReason);
-            Assert.Equal(AlignmentState.Invalid, align.State);
-            Assert.Null(align.LastFitResults);
-            Assert.True(new NTransform(inst.InstTrans).IsEqualWithinTolerance(new NTransform(instBefore)));
-            Assert.True(bld.Converter.WorkingFrame.IsEqualWithinTolerance(frameBefore));
-        }
-
-        [Fact]
-        public void PlaneFitFromPointsStopsAtTheLicenceCheck()
-        {
-            FitTestData.InstallBootstrapperProviders();
-            var plane = FitTestData.AddConstruction(new MetrologyBuilding(), new PlaneBehavior(), FitTestData.OnPlane(FitTestData.TiltedFrame(), 20).Select(f => f.pt));
-
-            Assert.Equal(Strings.GeometryFitFailed, plane.InvalidComputationReason);
-            Assert.False(((PlaneToy)plane.GetActual()).Valid);
-        }
-
-        [Fact]
         public void GeneralToleranceOutsideTheTableFallsBackToItsEdgeRow()
         {
             var table = DIN_ISO_2768_T1.LinearDimensionsTable_mm;

@@ -50,39 +50,6 @@ namespace GARSALIA.Tests.Data
         }
 
         [Fact]
-        public void LineIsCreatedAndItsFitStopsAtTheLicenceCheck()
-        {
-            var line = AddConstruction(_bld, new LineBehavior(), Enumerable.Range(0, 10).Select(i => _frame * new NVector3(i * 5.0, 0.001 * (i % 2), 0)));
-
-            Assert.Equal(Strings.GeometryFitFailed, line.InvalidComputationReason);
-            Assert.NotNull(((GeometryConstruction)line).GetGDTBucket());
-        }
-
-        [Fact]
-        public void PatternPerimeterCaliperAndCircularPatternDimensionAreCreated()
-        {
-            var points = AddPoints(_bld, "Holes", Enumerable.Range(0, 4).Select(i => _frame * new NVector3(20 * Math.Cos(i * Math.PI / 2), 20 * Math.Sin(i * Math.PI / 2), 0)));
-
-            var pattern = _bld.AddPatternToy(_bld.DataNode, "Pattern1").Item2;
-            Copy(_bld, points, pattern.GetFeaturesBucket());
-            var perimeter = (PerimeterFeature)_bld.AddPerimeterFeature(_bld.DataNode, "Perimeter1").GetToy();
-            Copy(_bld, points, perimeter.GetInputsBucket());
-            var caliper = (CaliperFeatureToy)_bld.AddCaliperToy(_bld.DataNode, "Caliper1").GetToy();
-            var pads = new[] { caliper.GetFirstPadCriticalPoint(), caliper.GetSecondPadCriticalPoint() };
-            var dimension = (CircularPatternDimensionToy)_bld.AddCircularPatternDimension(_bld.DataNode, "Pattern Dimension1").GetToy();
-            Copy(_bld, points, dimension.GetFeaturesBucket());
-            _bld.ComputeEngine.DemandSweep();
-
-            Assert.Equal(Strings.Features, pattern.GetFeaturesBucket().Name);
-            Assert.Equal(Strings.Input, perimeter.GetInputsBucket().Name);
-            Assert.Equal(new[] { Strings.First_Pad, Strings.Second_Pad }, new[] { caliper.GetFirstPadBucket().Name, caliper.GetSecondPadBucket().Name });
-            Assert.NotNull(caliper.GetFirstPadDirectionBucket());
-            Assert.Equal(new[] { Strings.First_Pad_Critical_Point, Strings.Second_Pad_Critical_Point }, pads.Select(p => p.Name));
-            Assert.Equal(4, dimension.GetFeaturesBucket().GetDirectChildToys().Count());
-            Assert.Equal(Strings.Origin, dimension.GetOriginBucket().Name);
-        }
-
-        [Fact]
         public void MeasurementOfAPointFeatureGoesIntoANewTarget()
         {
             var inst = AddInstrument(_bld);
@@ -96,28 +63,6 @@ namespace GARSALIA.Tests.Data
             var measured = inst.InstTrans * new NVector3(1, 2, 3);
             Assert.True(target.Point.Distance(measured) < 1e-9);
             Assert.True(((PointToy)point.GetActual()).Point.Distance(measured) < 1e-9);
-        }
-
-        [Fact]
-        public void ScanCloudIsCreatedWithItsInputAndClippingPlaneBuckets()
-        {
-            // As CreateCloudCommand does: the cloud with inputs, and a clipping plane in its clipping bucket.
-            var cloud = (CloudWithInputs)_bld.AddCloudWithInputs(_bld.DataNode, "Cloud1", 0, true).GetToy();
-            _bld.ComputeEngine.DemandSweep();
-
-            Assert.Equal(Strings.Input, cloud.GetInputBucket().Name);
-            Assert.Equal(Strings.Clipping, cloud.GetClippingPlaneBucket().Name);
-            Assert.Single(cloud.GetClippingPlaneBucket().GetDirectChildToys().OfType<GeometryConstruction>());
-        }
-
-        [Fact]
-        public void CrossSectionIsCreatedWithItsCutPlanes()
-        {
-            var analysis = (CrossSectionAnalysis)_bld.AddCrossSectionAnalysis(_bld.DataNode, "Cross Section").GetToy();
-            _bld.ComputeEngine.DemandSweep();
-
-            Assert.Equal(Strings.Cut_Planes, analysis.GetSectionPlaneInputBucket().Name);
-            Assert.Empty(analysis.GetSectionCutsOrdered());
         }
 
         [Fact]

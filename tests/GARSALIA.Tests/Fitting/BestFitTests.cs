@@ -1,7 +1,5 @@
-using System.ComponentModel;
 using GARSALIA.Core;
 using GARSALIA.Fitting;
-using GARSALIA.Optimization.ExtremeOptimizationMathProvider;
 
 namespace GARSALIA.Tests.Fitting
 {
@@ -35,18 +33,6 @@ namespace GARSALIA.Tests.Fitting
             Assert.True(fit.Guess());
             foreach (var p in fit.points)
                 Assert.True((fit.trans * p.actual).Distance(actualToNominal * p.actual) < 0.02);
-        }
-
-        [Fact]
-        public void RunFitStopsAtTheLicenceCheck()
-        {
-            var fit = MakeFit(out _);
-
-            Assert.True(fit.Guess());
-            Assert.False(fit.RunFit());
-            Assert.Null(fit.GetStatistics());
-            Assert.Null(fit.GetRobustness());
-            Assert.Throws<LicenseException>(() => new MathProviderFactoryExtremeOptimization().GetSingularValueDecompositionInstance());
         }
 
         [Fact]

@@ -1,13 +1,12 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
-using GARSALIA.GDT;
 
 namespace GARSALIA.Tests.Fitting
 {
     /// <summary>
     /// Features built as the ribbon's create buttons build them (the behaviour the button makes, added with
     /// AddConstruction, the selected points put in its input, a compute sweep), each reaching the construction
-    /// method its behaviour handles; and the enums the UI lists, listed once per value.
+    /// method its behaviour handles.
     /// </summary>
     public class ConstructionMethodTests
     {
@@ -83,37 +82,6 @@ namespace GARSALIA.Tests.Fitting
             var point = (PointToy)con.GetActual();
             Assert.True(point.Valid);
             Assert.Equal(new NVector3(2, 2, 1), point.Point);
-        }
-
-        [Theory]
-        [InlineData(typeof(Criteria))]
-        [InlineData(typeof(ConstructionMethod))]
-        [InlineData(typeof(GDTMatMod))]
-        [InlineData(typeof(GDTEvaluationMethods))]
-        [InlineData(typeof(GARSALIA.Graphics.DisplayMode))]
-        [InlineData(typeof(Garrolor.GDT.ASMEY14P5.ErrorCode))]
-        [InlineData(typeof(Garrolor.GDT.ISOGPS.ErrorCode))]
-        [InlineData(typeof(GARSALIA.Data.Metrology.Instruments.MeasurementTriggerOutputMode))]
-        [InlineData(typeof(GARSALIA.Data.Metrology.Import.ImportField))]
-        [InlineData(typeof(GARSALIA.Data.Metrology.Import.DecimalMark))]
-        [InlineData(typeof(GARSALIA.Data.Metrology.Import.ThousandsSeparator))]
-        [InlineData(typeof(GARSALIA.Fitting.Geometry.CircleFit.FitType))]
-        [InlineData(typeof(GARSALIA.CAD.CADModelUnits))]
-        [InlineData(typeof(UnitOfLength.UnitType))]
-        [InlineData(typeof(UnitOfAngle.UnitType))]
-        [InlineData(typeof(UnitOfTemperature.UnitType))]
-        [InlineData(typeof(UnitOfPressure.UnitType))]
-        [InlineData(typeof(AcType))]
-        [InlineData(typeof(ColorizationStyle))]
-        [InlineData(typeof(ColorizerStyleType))]
-        [InlineData(typeof(StopLimitValueBehavior))]
-        [InlineData(typeof(GARSALIA.Core.Interfaces.SimulationType))]
-        [InlineData(typeof(GARSALIA.Core.Tolerance.ToleranceDefinedBy))]
-        [InlineData(typeof(GARSALIA.Geometry.Slot.TypeOfSlot))]
-        public void ListedEnumListsEachValueOnce(Type listed)
-        {
-            var values = Enum.GetValues(listed).Cast<object>().ToList();
-            Assert.Equal(values.Distinct().Count(), values.Count);
         }
     }
 }

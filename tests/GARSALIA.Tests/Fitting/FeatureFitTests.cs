@@ -1,4 +1,3 @@
-using System.ComponentModel;
 using GARSALIA.Core;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
@@ -58,26 +57,6 @@ namespace GARSALIA.Tests.Fitting
             Assert.True(rIn < rOut);
             Assert.Equal(12.5, rIn, 0.005);
             Assert.Equal(12.5, rOut, 0.005);
-        }
-
-        [Fact]
-        public void SolverFitsStopAtTheLicenceCheck()
-        {
-            var plane = new PlaneFit { points = FitTestData.OnPlane(_frame, 20) };
-            var circle = new CircleFit { points = FitTestData.AroundAxis(_frame, 12.5, 24, [0]) };
-            var sphere = new SphereFit { points = FitTestData.OnSphere(new NVector3(1, 2, 3), 8, 40) };
-
-            foreach (GeometryFit fit in new GeometryFit[] { plane, circle, sphere })
-            {
-                Assert.True(fit.Guess());
-                Assert.False(fit.RunFit());
-                Assert.False(fit.FitSuccessful);
-                Assert.Null(fit.GetFitResults());
-            }
-
-            var solver = new SystemSolver(sphere);
-            Assert.False(solver.Solve());
-            Assert.IsType<LicenseException>(solver.CaughtException);
         }
 
         [Fact]

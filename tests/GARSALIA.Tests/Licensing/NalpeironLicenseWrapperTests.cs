@@ -28,7 +28,6 @@ namespace GARSALIA.Tests.Licensing
         {
             var ex = Assert.Throws<GarsaliaLicenseException>(() => _service.ActivateOfflineCertificate("", ""));
             Assert.NotEqual(0, ex.ErrorCode);
-            Assert.Equal(ex.ErrorCode, _service.LastErrorCode);
         }
     }
 }

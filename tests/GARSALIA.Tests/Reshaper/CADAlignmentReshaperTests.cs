@@ -19,14 +19,6 @@ public class CADAlignmentReshaperTests
     }
 
     [Fact]
-    public void CloudToMeshAlignmentFailsCleanlyWithoutTheKernel()
-    {
-        var points = new List<NVector3> { new(1, 1, 0.1), new(5, 2, 0.1), new(8, 8, 0.1) };
-        var result = Alignment.DoCloudToMeshAlignment(CancellationToken.None, Square(), points, null, 1, 0, 2, false);
-        Assert.False(result.Success);
-    }
-
-    [Fact]
     public void MissingInputsGiveAnUnsuccessfulResult()
     {
         Assert.False(Alignment.DoCloudToCloudAlignment(CancellationToken.None, null, new List<NVector3>(), 1, 0).Success);

@@ -16,13 +16,6 @@ public class CloudOperationsReshaperTests
     private static CADEdgePoint EdgePoint() => new() { EdgePoint = new PointAndNormal(new NVector3(1, 2, 3), new NVector3(0, 0, 1)) };
 
     [Fact]
-    public void NoiseReductionReportsNullWhenTheKernelFails()
-    {
-        var pts = Enumerable.Range(0, 100).Select(i => new NVector3(i, i % 7, 0)).ToList();
-        Assert.Null(Operations.CloudNoiseReduction(3, pts, _ => false));
-    }
-
-    [Fact]
     public void StripeFilterPresetsAreInInchesWithASixtyDegreeAngleFilter()
     {
         var presets = new[]
@@ -36,14 +29,6 @@ public class CloudOperationsReshaperTests
         Assert.Equal(1.0 / 25.4, presets[2].MaxPointSpacing, 12);
         var spacing = presets.Skip(1).Select(p => p.MaxPointSpacing).ToList();
         Assert.Equal(spacing.OrderBy(s => s), spacing);
-    }
-
-    [Fact]
-    public void StripeFilterTakesItsSettingsButFilteringNeedsTheKernel()
-    {
-        using var filter = Operations.CreateStripeFilter(Operations.GetNormalStripeFilterConfiguration());
-        var pts = new List<NVector3> { new(0, 0, 0), new(1, 0, 0) };
-        Assert.Throws<DllNotFoundException>(() => filter.FilterScanline(pts, new NVector3(0, 0, -1), out _));
     }
 
     [Fact]

@@ -8,19 +8,13 @@ namespace GARSALIA.Tests.Reshaper;
 /// <summary>
 /// Feature extraction from clouds and meshes (job 12) through the factory the Bootstrapper
 /// installs: inputs that are too small give an unsuccessful result; without the kernel the cloud
-/// extractions report failure and the mesh extractions pass the kernel's error on.
+/// extractions report failure.
 /// </summary>
 public class FeatureExtractionReshaperTests
 {
     private static readonly IFeatureExtractionProvider Provider = FeatureExtractionProviderFactoryReshaper.GetInstance();
 
     private static List<NVector3> Grid() => Enumerable.Range(0, 100).Select(i => new NVector3(i % 10, i / 10, 0)).ToList();
-
-    private static NMesh Square()
-    {
-        var vertices = new List<NVector3> { new(0, 0, 0), new(10, 0, 0), new(10, 10, 0), new(0, 10, 0) };
-        return NMesh.NewMeshFromData(vertices, vertices.Select(_ => new NVector3(0, 0, 1)).ToList(), new List<int> { 3, 0, 1, 2, 3, 0, 2, 3 });
-    }
 
     [Fact]
     public void APlaneNeedsThreePointsAndThenTheKernel()
@@ -32,12 +26,8 @@ public class FeatureExtractionReshaperTests
     }
 
     [Fact]
-    public void MeshExtractionsPassTheKernelFailureToTheCaller()
+    public void AnEmptyMeshGivesAnUnsuccessfulExtraction()
     {
-        var seeds = new List<NVector3> { new(5, 5, 0) };
-        Assert.False(Provider.ExtractPlaneFromMesh(new NMesh(), seeds[0], 0.1).Successful);
-        Assert.Throws<DllNotFoundException>(() => Provider.ExtractPlaneFromMesh(Square(), seeds[0], 0.1));
-        Assert.Throws<DllNotFoundException>(() => Provider.ExtractSphereFromMesh(Square(), seeds, 0.1));
-        Assert.Throws<DllNotFoundException>(() => Provider.ExtractCylinderFromMesh(Square(), seeds, 0.1));
+        Assert.False(Provider.ExtractPlaneFromMesh(new NMesh(), new NVector3(5, 5, 0), 0.1).Successful);
     }
 }

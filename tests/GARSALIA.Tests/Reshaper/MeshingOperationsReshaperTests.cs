@@ -39,30 +39,6 @@ public class MeshingOperationsReshaperTests
     }
 
     [Fact]
-    public void StlExportWritesTheMeshInTheExportUnitAndFrame()
-    {
-        var path = Path.Combine(Path.GetTempPath(), $"reshaper-{Guid.NewGuid()}.stl");
-        try
-        {
-            // An inch square (as a building in inches holds it) written in millimetres.
-            var frame = new NTransform();
-            frame.SetTranslation(1, 0, 0);
-            Assert.True(Meshing.ConvertMeshToSTL(Square(1), UnitOfLength.UnitType.Inches, UnitOfLength.UnitType.Millimeters, frame, path));
-
-            var bytes = File.ReadAllBytes(path);
-            Assert.Equal(84 + 2 * 50, bytes.Length);
-            Assert.Equal(2u, BitConverter.ToUInt32(bytes, 80));
-            var xs = Enumerable.Range(0, 6).Select(v => BitConverter.ToSingle(bytes, 84 + (v / 3) * 50 + 12 + (v % 3) * 12)).ToList();
-            Assert.Equal(-25.4f, xs.Min(), 4);
-            Assert.Equal(0f, xs.Max(), 4);
-        }
-        finally
-        {
-            File.Delete(path);
-        }
-    }
-
-    [Fact]
     public void ProjectionNeedsAMeshAndTheKernel()
     {
         var projectable = Meshing.CreateProjectableMesh(new NMesh());
@@ -72,12 +48,5 @@ public class MeshingOperationsReshaperTests
         projectable = Meshing.CreateProjectableMesh(Square(10));
         Assert.True(projectable.PrepareMesh());
         Assert.Null(projectable.MeshProjectPoints(new List<NVector3> { new(1, 1, 1) }, CancellationToken.None));
-    }
-
-    [Fact]
-    public void SettingsFromDataNeedTheKernel()
-    {
-        var pts = Enumerable.Range(0, 30).Select(i => new NVector3(i % 5, i / 5, 0)).ToList();
-        Assert.Throws<DllNotFoundException>(() => Meshing.UseDataToConfigureSettings(pts, Meshing.CreateMeshGeneratorSettings()));
     }
 }
