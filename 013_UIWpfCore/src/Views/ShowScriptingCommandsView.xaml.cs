@@ -14,12 +14,11 @@ using System.Composition;
 namespace UI.WpfCore.Views
 {
     [Export]
-    [Shared]
     public partial class ShowScriptingCommandsView : GarsaliaWindow
     {
        
         /// <summary>
-        /// Shared, so repeated requests reuse the same commands window instead of opening another.
+        /// A window is made for each request: a closed window cannot be shown again.
         /// </summary>
         public ShowScriptingCommandsView():base(null)
         {

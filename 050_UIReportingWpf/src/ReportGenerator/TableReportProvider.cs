@@ -441,6 +441,8 @@ public abstract class TableReportProvider
         Name,
 
         None,
+
+        EmptySPCChart = SPCComposite,
     }
 
     /// <summary>

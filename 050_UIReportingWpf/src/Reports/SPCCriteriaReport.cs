@@ -25,20 +25,56 @@ namespace UI.Reporting.Wpf.Reports
             {
                 return;
             }
-            // The headings match the cells AddCriteriaToTable writes, with the characteristic ID
-            // column when the ID setting is on.
+            // The composite columns hold no characteristic ID column: with the ID setting on, the
+            // ID follows the criterion's name.
             bool includeCharacteristicIds = criteria.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
-            var columnFormat = includeCharacteristicIds
-                ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-                : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
 
             // Title
-            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), columnFormat, ToyVmToReport.IconResource, null, null);
+            ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.EmptySPCChart, ToyVmToReport.IconResource, null, null);
 
-            AddCriteriaToTable(criteria, includeCharacteristicIds);
+            AddCompositeCriteriaToTable(includeCharacteristicIds);
 
             FinalizeAndAddTable();
         }
+
+        /// <summary>
+        /// One row per criterion of the first sample: its limits and its statistics over every
+        /// sample of the reported control item. No samples give no rows.
+        /// </summary>
+        private void AddCompositeCriteriaToTable(bool includeCharacteristicIds)
+        {
+            var spcManager = Facade.SPCManager;
+            var sampleDetails = spcManager.BuildSampleDetailsFromControl(ToyVmToReport.GetToy(), FrameOfReference);
+            if (sampleDetails.Count == 0)
+            {
+                return;
+            }
+
+            var firstSampleDetails = sampleDetails.First().Value;
+            var composite = spcManager.CalculateCompositeCriteriaDetails(sampleDetails);
+            for (int i = 0; i < composite.Count; i++)
+            {
+                var detail = firstSampleDetails[i];
+                var stats = composite[i].statisticsDouble;
+                var display = ((ICriteriaDisplaySingleFactory)detail.CriteriaDisplayFactory).DoubleDisplayFactory;
+                string name = includeCharacteristicIds
+                    ? $"{detail.Name.BindableText} ({detail.CharacteristicId.BindableText})"
+                    : detail.Name.BindableText;
+                ReportGenerator.TableReportProvider.AddRow(name,
+                    Display(display, stats.Lsl), Display(display, stats.Usl),
+                    Display(display, stats.Max), Display(display, stats.Min),
+                    Display(display, stats.Avg), Display(display, stats.Median),
+                    Display(display, stats.StdDev),
+                    Ratio(stats.Cp), Ratio(stats.Cpk));
+                ReportGenerator.TableReportProvider.SetCellAlignment();
+            }
+        }
+
+        private static string Display(IConvertDoubleToDisplayString display, double value) =>
+            double.IsNaN(value) ? "---" : display.ConvertValueToDisplay(value);
+
+        private static string Ratio(double value) =>
+            double.IsNaN(value) || double.IsInfinity(value) ? "---" : value.ToString("F2");
     }
 
 
