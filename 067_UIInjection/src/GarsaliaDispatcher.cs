@@ -22,9 +22,25 @@ namespace UI.Injection
             Dispatcher.Invoke(action);
         }
 
+        /// <summary>
+        /// On the UI thread the action runs at once, so what it shows exists when the call returns;
+        /// from another thread it is queued.
+        /// </summary>
         public Task BeginInvoke(Action action)
         {
-            return Dispatcher.InvokeAsync(action).Task;
+            if (!Dispatcher.CheckAccess())
+            {
+                return Dispatcher.InvokeAsync(action).Task;
+            }
+            try
+            {
+                action();
+                return Task.CompletedTask;
+            }
+            catch (Exception ex)
+            {
+                return Task.FromException(ex);
+            }
         }
 
         public void Wait()

@@ -11,7 +11,7 @@ namespace UI.Injection
         void Invoke(Action action);
 
         /// <summary>
-        /// Queues the action on the UI thread; the task completes when it has run.
+        /// Runs the action at once on the UI thread, else queues it there; the task completes when it has run.
         /// </summary>
         Task BeginInvoke(Action action);
 

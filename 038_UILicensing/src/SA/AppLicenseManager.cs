@@ -326,8 +326,19 @@ public class AppLicenseManager : GarsaliaLightVmBase, ILicensingManager
 			catch
 			{
 				string certificate;
-				//Certificate generation will fail if the serial number isn't valid
-				certificate = NalpeironLicenseWrapper.GenerateOfflineLicenseDeActivationCertificate(_userLicenseData.SerialNumber!);
+				try
+				{
+					//Certificate generation will fail if the serial number isn't valid
+					certificate = NalpeironLicenseWrapper.GenerateOfflineLicenseDeActivationCertificate(_userLicenseData.SerialNumber!);
+				}
+				catch (Exception ex)
+				{
+					// The service refused both the return and the offline certificate: the licence
+					// stays as it is and the user is told why.
+					logger.Error("Unable to deactivate license", ex);
+					Injector.GetInstance<IGarsaliaMessageBoxService>().ShowError(Strings.License_Deactivation, Strings.License_Error, GetMessageFromLicenseException(ex));
+					return false;
+				}
 				// The license is marked inactive locally before the user completes manual
 				// deactivation online.
 				Inspire.IsLicensed = false;

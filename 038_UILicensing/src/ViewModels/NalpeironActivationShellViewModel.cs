@@ -19,6 +19,7 @@ namespace UI.Licensing.ViewModels
         public NalpeironActivationShellViewModel(INalpeironUserInfoView userInfoView,
                                                  INalpeironManualActivationView manualActivationView,
                                                  INalpeironActivationSuccessfulView activationSuccessfulView)
+            : base(new WindowParameters(modal: true))
         {
             _activationSuccessfulView = activationSuccessfulView;
             _manualActivationView = manualActivationView;

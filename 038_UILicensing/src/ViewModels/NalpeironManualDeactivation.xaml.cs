@@ -10,6 +10,7 @@ namespace UI.Licensing.ViewModels
     {
 
         public NalpeironManualDeactivationViewModel(string code)
+            : base(new WindowParameters(modal: true))
         {
             // The code is shown as given, for the user to enter at the deactivation page.
             DeactivationCode = code;

@@ -91,6 +91,11 @@ namespace UI.Licensing.ViewModels
                                                                                // handlers see Activated still false.
                                                                                Activated = true;
                                                                            }
+                                                                           else
+                                                                           {
+                                                                               // The service refused without an exception.
+                                                                               AlertTitle = PropertyStrings.Cannot_Activate_License;
+                                                                           }
                                                                        }
                                                                        catch (GarsaliaLicenseException nlx)
                                                                        {
