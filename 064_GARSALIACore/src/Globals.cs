@@ -19,12 +19,15 @@ namespace GARSALIA.Core
                                                     || n.StartsWith("nunit", StringComparison.OrdinalIgnoreCase)
                                                     || n.StartsWith("Microsoft.VisualStudio.TestPlatform", StringComparison.OrdinalIgnoreCase)));
 
-        /// <summary>Folder for application settings files; created on first use.</summary>
+        /// <summary>
+        /// Folder for application settings files (%APPDATA%\ZenmeRen\Inspire\Settings, the folder the options
+        /// dialog's "Delete all settings" clears); created on first use.
+        /// </summary>
         public static string SettingsFilePath
         {
             get
             {
-                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), _appFolderName);
+                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ZenmeRen", "Inspire", "Settings");
                 Directory.CreateDirectory(path);
                 return path;
             }

@@ -833,7 +833,7 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
         {
             _selectedOption = value;
 
-            if (value == Options.Graphics)
+            if (value == Options.GraphicsOptions)
             {
                 Facade.RequestRefresh(SelectionAngleFilterThresholdDisplay);
             }

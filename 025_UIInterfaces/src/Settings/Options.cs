@@ -15,15 +15,4 @@ public enum Options
     DefaultColorOptions,
     GDTOptions,
     ReportingOptions,
-    CAD,
-    Colors,
-    FittingAndTolerances,
-    GDT,
-    Graphics,
-    Interface,
-    Measurement,
-    Reporting,
-    Selection,
-    Tolerances,
-    Units
 }

@@ -71,7 +71,7 @@ public abstract class FitDetailsBindable<TToy, TErrorItem>(IFacade facade, TToy 
 			    // MaxRowsPerTable is set.
 			    var viewModel = Injector.GetInstance<IApplicationOptionsViewModel>();
 			    viewModel.SetFacade(Facade);
-			    viewModel.SelectedOption = Options.FittingAndTolerances;
+			    viewModel.SelectedOption = Options.ToleranceOptions;
 			    viewModel.ShowAndForget();
 
 			    return null;

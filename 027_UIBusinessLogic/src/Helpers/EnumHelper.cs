@@ -1932,25 +1932,25 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (optionType)
             {
-                case Options.Interface:
+                case Options.InterfaceOptions:
                     return PropertyStrings.Interface;
-                case Options.Selection:
+                case Options.SelectionOptions:
                     return Strings.Selection;
-                case Options.Graphics:
+                case Options.GraphicsOptions:
                     return Strings.Graphics;
-                case Options.CAD:
+                case Options.CADOptions:
                     return Strings.CAD;
-                case Options.Units:
+                case Options.UnitsOptions:
                     return PropertyStrings.Units;
-                case Options.Measurement:
+                case Options.MeasurementOptions:
                     return Strings.Measurement;
-                case Options.Tolerances:
+                case Options.ToleranceOptions:
                     return Strings.Tolerances;
-                case Options.Colors:
+                case Options.DefaultColorOptions:
                     return PropertyStrings.Colors;
-                case Options.GDT:
+                case Options.GDTOptions:
                     return PropertyStrings.Gdt;
-                case Options.Reporting:
+                case Options.ReportingOptions:
                     return Strings.Reporting;
 
                 default:

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reflection;
@@ -21,6 +22,8 @@ namespace UI.Settings.Base
         static readonly object _locker = new object();
         bool _diskIsNewer;
         static bool _staticInstanceIsSet = false;
+        // Write time of the settings file when the instance was loaded or last saved.
+        static DateTime _loadedFileTime = DateTime.MinValue;
 
         // ReSharper disable once StaticMemberInGenericType
         public static TSettingsClass Instance 
@@ -59,9 +62,30 @@ namespace UI.Settings.Base
         // ReSharper disable once MemberCanBeProtected.Global
         public virtual ulong FileSchema { get; protected set; }
         public bool DiskIsNewer { 
-            get => _diskIsNewer; 
+            get
+            {
+                // The file on disk is newer when it was written after this instance was loaded or
+                // last saved (for example by another running copy of the program).
+                if (!_diskIsNewer && File.Exists(FilePath) && File.GetLastWriteTimeUtc(FilePath) > _loadedFileTime)
+                    _diskIsNewer = true;
+                return _diskIsNewer;
+            }
             set => _diskIsNewer = value;
         }
+
+        /// <summary>
+        /// Drops the cached instance, so the next read of Instance loads the settings file again
+        /// (or the defaults when the file has been deleted).
+        /// </summary>
+        public static void Reload()
+        {
+            lock (_locker)
+            {
+                _instance = null;
+            }
+        }
+
+        static DateTime FileTime() => File.Exists(FilePath) ? File.GetLastWriteTimeUtc(FilePath) : DateTime.MinValue;
 
         protected static TSettingsClass GetInstance(TSettingsClass instance)
         {
@@ -111,6 +135,10 @@ namespace UI.Settings.Base
                 // The subscription above is never disposed, so it lasts as long as the instance
                 // does.
                 instance = tempInstance;
+                // What was just loaded is as new as the file, whatever flag the file carried.
+                _loadedFileTime = FileTime();
+                if (instance != null)
+                    instance.DiskIsNewer = false;
             }
 
             return instance;
@@ -127,6 +155,7 @@ namespace UI.Settings.Base
                         JsonSettingsManager.SaveSettings(Instance, out var _);
                     else
                         SettingsManager.SaveSettings(Instance, out var _);
+                    _loadedFileTime = FileTime();
                     Instance.DiskIsNewer = false;
                     IsNew = false;
                 }

@@ -69,16 +69,16 @@ public class OptionsTemplateSelector : DataTemplateSelector
 		// case throws, so a new area needs a case and a template property.
 		return (UI.Interfaces.Settings.Options)item switch
 		{
-			UI.Interfaces.Settings.Options.Interface                => InterfaceOptions,
-			UI.Interfaces.Settings.Options.Selection                => SelectionOptions,
-			UI.Interfaces.Settings.Options.Graphics                 => DisplayOptions,
-			UI.Interfaces.Settings.Options.CAD                      => CADOptions,
-			UI.Interfaces.Settings.Options.Units                    => UnitsOptions,
-			UI.Interfaces.Settings.Options.Measurement              => MeasurementOptions,
-			UI.Interfaces.Settings.Options.Tolerances               => ToleranceOptions,
-			UI.Interfaces.Settings.Options.Colors                   => DefaultColorOptions,
-			UI.Interfaces.Settings.Options.GDT                      => GDTOptions,
-			UI.Interfaces.Settings.Options.Reporting                => ReportingOptions,
+			UI.Interfaces.Settings.Options.InterfaceOptions          => InterfaceOptions,
+			UI.Interfaces.Settings.Options.SelectionOptions          => SelectionOptions,
+			UI.Interfaces.Settings.Options.GraphicsOptions           => DisplayOptions,
+			UI.Interfaces.Settings.Options.CADOptions                => CADOptions,
+			UI.Interfaces.Settings.Options.UnitsOptions              => UnitsOptions,
+			UI.Interfaces.Settings.Options.MeasurementOptions        => MeasurementOptions,
+			UI.Interfaces.Settings.Options.ToleranceOptions          => ToleranceOptions,
+			UI.Interfaces.Settings.Options.DefaultColorOptions       => DefaultColorOptions,
+			UI.Interfaces.Settings.Options.GDTOptions                => GDTOptions,
+			UI.Interfaces.Settings.Options.ReportingOptions          => ReportingOptions,
 			_ => throw new System.NotImplementedException()
 		};
 	}
