@@ -442,6 +442,10 @@ namespace SA
             // Code resolving IDispatcher, like the startup error dialog, depends on this
             // singleton.
             Container.Register<UI.Injection.IDispatcher, GarsaliaDispatcher>(Reuse.Singleton);           
+            // No facade is active until FacadeManager.Startup registers one; the shell's view models
+            // are built before that and resolve these as null (FacadeManager replaces them).
+            container.RegisterDelegate<IFacade>(_ => null, Reuse.Singleton, Setup.With(weaklyReferenced: true));
+            container.RegisterDelegate<DisplayConverter>(_ => null, Reuse.Singleton, Setup.With(weaklyReferenced: true));
         }
 
         protected override Prism.Navigation.Regions.RegionAdapterMappings ConfigureRegionAdapterMappings()

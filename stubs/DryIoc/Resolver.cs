@@ -1,4 +1,5 @@
 // Stand-in for DryIoc.Resolver of DryIoc: the Resolve extension methods.
+using System.Composition;
 using System.Reflection;
 
 namespace DryIoc
@@ -22,18 +23,24 @@ namespace DryIoc
             (TService)resolver.Resolve(typeof(TService), null, ifUnresolved, null, null);
 
         /// <summary>
-        /// Sets the public writable properties and fields (all, or those named) whose types resolve.
+        /// Sets the members named, or else (as the attributed-model rules do) the properties and fields marked
+        /// [Import], resolved by their type and the import's contract name; members that do not resolve are left.
         /// </summary>
         public static object InjectPropertiesAndFields(this IResolverContext resolver, object instance, params string[] propertyAndFieldNames)
         {
-            var flags = BindingFlags.Public | BindingFlags.Instance;
+            var flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             var type = instance.GetType();
             var members = type.GetProperties(flags).Where(p => p.CanWrite && p.GetIndexParameters().Length == 0)
-                .Select(p => (p.Name, p.PropertyType, Set: (Action<object>)(v => p.SetValue(instance, v))))
-                .Concat(type.GetFields(flags).Where(f => !f.IsInitOnly).Select(f => (f.Name, f.FieldType, Set: (Action<object>)(v => f.SetValue(instance, v)))));
-            foreach (var member in members.Where(m => propertyAndFieldNames.Length == 0 || propertyAndFieldNames.Contains(m.Name)))
+                .Select(p => (Member: (MemberInfo)p, p.PropertyType, Set: (Action<object>)(v => p.SetValue(instance, v))))
+                .Concat(type.GetFields(flags).Where(f => !f.IsInitOnly).Select(f => (Member: (MemberInfo)f, f.FieldType, Set: (Action<object>)(v => f.SetValue(instance, v)))));
+            foreach (var member in members)
             {
-                var value = resolver.Resolve(member.Item2, null, IfUnresolved.ReturnDefault, null, null);
+                var import = member.Member.GetCustomAttribute<ImportAttribute>();
+                if (propertyAndFieldNames.Length > 0 ? !propertyAndFieldNames.Contains(member.Member.Name) : import == null)
+                {
+                    continue;
+                }
+                var value = resolver.Resolve(member.Item2, import?.ContractName, IfUnresolved.ReturnDefault, null, null);
                 if (value != null)
                 {
                     member.Set(value);

@@ -201,6 +201,12 @@ namespace Telerik.Windows.Controls
         public static Size GetFloatingSize(DependencyObject d) => (Size)d.GetValue(FloatingSizeProperty);
         public static void SetFloatingSize(DependencyObject d, Size value) => d.SetValue(FloatingSizeProperty, value);
 
+        /// <summary>The split containers are laid out at the side their InitialPosition names; the last one fills the rest.</summary>
+        public RadDocking()
+        {
+            ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(DockPanel)));
+        }
+
         public event EventHandler<ElementCreatedEventArgs> ToolWindowCreated;
         public event EventHandler<PreviewShowCompassEventArgs> PreviewShowCompass;
         public event EventHandler<ActivePangeChangedEventArgs> ActivePaneChanged;
@@ -278,8 +284,34 @@ namespace Telerik.Windows.Controls
         {
             var pane = DockingPanesFactory.GetPaneFromItem(this, item);
             _sourcePanes[item] = pane;
+            // A pane made for a source item holds its own data context (none until its content is made),
+            // not the docking's.
+            if (pane.ReadLocalValue(DataContextProperty) == DependencyProperty.UnsetValue)
+                pane.DataContext = null;
             if (pane.Parent == null && ItemsControl.ItemsControlFromItemContainer(pane) == null)
                 DockingPanesFactory.AddPane(this, pane);
+        }
+
+        /// <summary>A split container added as floating is moved into a tool window at its floating location and size.</summary>
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            foreach (var container in (e.NewItems ?? Array.Empty<object>()).OfType<RadSplitContainer>()
+                         .Where(c => c.InitialPosition == DockState.FloatingDockable || c.InitialPosition == DockState.FloatingOnly))
+                Dispatcher.BeginInvoke(() => Float(container));
+        }
+
+        private void Float(RadSplitContainer container)
+        {
+            Items.Remove(container);
+            var window = new ToolWindow { Docking = this, Content = container };
+            var size = GetFloatingSize(container);
+            var location = GetFloatingLocation(container);
+            var host = new Window { Content = window, Width = size.Width, Height = size.Height, Left = location.X, Top = location.Y,
+                WindowStartupLocation = WindowStartupLocation.Manual, Owner = Window.GetWindow(this), ShowInTaskbar = false,
+                Title = container.EnumeratePanes().FirstOrDefault()?.Title?.ToString() };
+            OnToolWindowCreated(window);
+            host.Show();
         }
 
         internal void RaisePaneState(RadPane pane, bool shown)
@@ -347,12 +379,21 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty OrientationProperty = DependencyProperty.Register(nameof(Orientation), typeof(Orientation), typeof(RadSplitContainer),
             new PropertyMetadata(Orientation.Horizontal, (d, e) => ((RadSplitContainer)d).ItemsPanel = PanelFor((Orientation)e.NewValue)));
         public static readonly DependencyProperty InitialPositionProperty = DependencyProperty.Register(nameof(InitialPosition), typeof(DockState), typeof(RadSplitContainer),
-            new PropertyMetadata(DockState.DockedLeft));
+            new PropertyMetadata(DockState.DockedLeft, (d, e) => DockPanel.SetDock((UIElement)d, DockFor((DockState)e.NewValue))));
 
         public RadSplitContainer()
         {
             ItemsPanel = PanelFor(Orientation);
+            DockPanel.SetDock(this, DockFor(InitialPosition));
         }
+
+        private static Dock DockFor(DockState state) => state switch
+        {
+            DockState.DockedBottom => Dock.Bottom,
+            DockState.DockedRight => Dock.Right,
+            DockState.DockedTop => Dock.Top,
+            _ => Dock.Left
+        };
 
         public Orientation Orientation { get => (Orientation)GetValue(OrientationProperty); set => SetValue(OrientationProperty, value); }
         public DockState InitialPosition { get => (DockState)GetValue(InitialPositionProperty); set => SetValue(InitialPositionProperty, value); }
@@ -382,6 +423,21 @@ namespace Telerik.Windows.Controls
             Items.Add(pane);
         }
 
+        /// <summary>The group shows while one of its panes is not hidden, with a shown pane selected.</summary>
+        internal void UpdateShownPanes()
+        {
+            var shown = Items.OfType<RadPane>().Where(p => !p.IsHidden).ToList();
+            Visibility = shown.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
+            if (shown.Count > 0 && !shown.Contains(SelectedPane))
+                SelectedItem = shown[0];
+        }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            UpdateShownPanes();
+        }
+
         protected override bool IsItemItsOwnContainerOverride(object item) => item is RadPane;
         protected override DependencyObject GetContainerForItemOverride() => new RadPane();
     }
@@ -392,7 +448,8 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register(nameof(Title), typeof(object), typeof(RadPane));
         public static readonly DependencyProperty IsHiddenProperty = DependencyProperty.Register(nameof(IsHidden), typeof(bool), typeof(RadPane),
             new PropertyMetadata(false, (d, e) => ((RadPane)d).OnIsHiddenChanged((bool)e.NewValue)));
-        public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register(nameof(IsActive), typeof(bool), typeof(RadPane));
+        public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register(nameof(IsActive), typeof(bool), typeof(RadPane),
+            new PropertyMetadata(false, (d, e) => ((RadPane)d).OnIsActiveChanged((bool)e.NewValue)));
         public static readonly DependencyProperty IsPinnedProperty = DependencyProperty.Register(nameof(IsPinned), typeof(bool), typeof(RadPane), new PropertyMetadata(true));
 
         public object Title { get => GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
@@ -415,9 +472,19 @@ namespace Telerik.Windows.Controls
         {
         }
 
+        /// <summary>An activated pane is selected in its group and becomes the docking's active pane.</summary>
+        private void OnIsActiveChanged(bool active)
+        {
+            if (!active) return;
+            IsSelected = true;
+            var docking = Docking;
+            if (docking != null) docking.ActivePane = this;
+        }
+
         private void OnIsHiddenChanged(bool hidden)
         {
             Visibility = hidden ? Visibility.Collapsed : Visibility.Visible;
+            PaneGroup?.UpdateShownPanes();
             var docking = Docking;
             OnStateChange(new RadRoutedEventArgs(RadDocking.PaneStateChangeEvent, this));
             docking?.RaisePaneState(this, !hidden);
@@ -432,6 +499,8 @@ namespace Telerik.Windows.Controls
         /// <summary>Moves the pane into a new tool window over its docking control.</summary>
         public void MakeFloatingDockable()
         {
+            // A pane not yet placed floats when it is: a floating split container added to the docking floats.
+            if (Parent == null && ItemsControl.ItemsControlFromItemContainer(this) == null) return;
             var docking = Docking;
             RemoveFromParent();
             var window = new ToolWindow { Docking = docking, Content = new RadSplitContainer { InitialPosition = DockState.FloatingDockable, Items = { new RadPaneGroup { Items = { this } } } } };
