@@ -65,6 +65,8 @@ namespace UI.WpfCore.Injection
             // The base initialization runs first, so the settings and container are set up before
             // assemblies are scanned.
             base.Initialize();
+            // The core's settings are what the Bootstrapper resolves to set after the shell is made.
+            DryCannoli.DryContainer.RegisterInstance(_settings);
 
             if (string.IsNullOrEmpty(_settings.DefaultPath) == false)
             {
