@@ -19,9 +19,6 @@ public class ImportDefaults
     const ImportField MEASURED_J = ImportField.J;
     const ImportField MEASURED_K = ImportField.K;
     const ImportField GROUP = ImportField.Folder;
-    const ImportField NOMINAL_X = ImportField.NominalX;
-    const ImportField NOMINAL_Y = ImportField.NominalY;
-    const ImportField NOMINAL_Z = ImportField.NominalZ;
     const ImportField DESIGN_RADIUS = ImportField.Radius;
     const ImportField DESIGN_DIAMETER = ImportField.Diameter;
     const ImportField DESIGN_MAJOR_DIAMETER = ImportField.MajorDiameter;
@@ -30,30 +27,25 @@ public class ImportDefaults
     const ImportField DESIGN_FOCAL_LENGTH = ImportField.FocalLength;
     const ImportField DESIGN_WIDTH = ImportField.Width;
     const ImportField DESIGN_ANGLE = ImportField.ApexAngle;
-    const ImportField DESIGN_HEIGHT = ImportField.DesignHeight;
-    const ImportField FORM_OF_SURFACE_TOL_TYPE = ImportField.FormOfSurfaceTolType;
-    const ImportField UPPER_B_TOL_DIAMETER_ON_SLOT = ImportField.UpperBonusDiameterOnFoS;
-    const ImportField MINUS_TOL_SIZE = ImportField.MinusTolSize;
-    const ImportField PLUS_TOL_SIZE = ImportField.PlusTolSize;
-    const ImportField LOWER_B_TOL_DIAMETER_ON_SLOT = ImportField.LowerBonusDiameterOnFoS;
+    const ImportField SLOT_TYPE = ImportField.SlotType;
+    const ImportField ROTATION_X = ImportField.RotationX;
+    const ImportField ROTATION_Y = ImportField.RotationY;
+    const ImportField ROTATION_Z = ImportField.RotationZ;
 
     /// <summary>
-    /// Columns shared by most geometry types: measured position, direction, size tolerances, bonus
-    /// tolerances and form tolerance type.
+    /// Columns shared by most geometry types: measured position and direction, which every reader
+    /// reads.
     /// </summary>
     private List<ImportField> DefaultFields => new()
-    { MEASURED_X, MEASURED_Y, MEASURED_Z, MEASURED_I, MEASURED_J, MEASURED_K,
-        PLUS_TOL_SIZE, MINUS_TOL_SIZE,
-        UPPER_B_TOL_DIAMETER_ON_SLOT, LOWER_B_TOL_DIAMETER_ON_SLOT,
-        FORM_OF_SURFACE_TOL_TYPE
+    { MEASURED_X, MEASURED_Y, MEASURED_Z, MEASURED_I, MEASURED_J, MEASURED_K
     };
 
     /// <summary>
-    /// Identity and nominal position columns added on top of the shared columns for most types.
+    /// Identity columns added on top of the shared columns for most types.
     /// </summary>
     private List<ImportField> DefaultGeomFields => new()
     {
-        NAME, GROUP, NOMINAL_X,NOMINAL_Y,NOMINAL_Z
+        NAME, GROUP
     };
 
     /// <summary>
@@ -96,12 +88,12 @@ public class ImportDefaults
     private List<List<ImportField>> DefaultCloudPointFormats => CommonPointFormats;
 
     /// <summary>
-    /// Cloud points get only the shared columns, without name, group or nominal position.
+    /// Cloud points get only the shared columns, without name or group.
     /// </summary>
     public List<ImportField> DefaultCloudPointFields => DefaultFields;
 
     /// <summary>
-    /// Shared columns, then geometry columns, then Comment; only points add Comment.
+    /// Shared columns, then geometry columns.
     /// </summary>
     public List<ImportField> DefaultPointFields
     {
@@ -109,7 +101,6 @@ public class ImportDefaults
         {
             var fields = new List<ImportField>(DefaultFields);
             fields.AddRange(DefaultGeomFields);
-            fields.Add(ImportField.Comment);
             return fields;
         }
     }
@@ -147,7 +138,7 @@ public class ImportDefaults
     }
 
     /// <summary>
-    /// Slot layouts have no direction columns; the second adds height.
+    /// Slot layouts have no direction columns; the second adds the slot type.
     /// </summary>
     private List<List<ImportField>> DefaultSlotFormats => new()
     {
@@ -159,7 +150,7 @@ public class ImportDefaults
         new()
         {
             MEASURED_X, MEASURED_Y, MEASURED_Z,
-             DESIGN_LENGTH, DESIGN_WIDTH, DESIGN_HEIGHT
+             DESIGN_LENGTH, DESIGN_WIDTH, SLOT_TYPE
         },
     };
 
@@ -171,7 +162,7 @@ public class ImportDefaults
             fields.AddRange(DefaultGeomFields);
             fields.Add(DESIGN_LENGTH);
             fields.Add(DESIGN_WIDTH);
-            fields.Add(DESIGN_HEIGHT);
+            fields.Add(SLOT_TYPE);
             return fields;
         }
     }
@@ -358,13 +349,13 @@ public class ImportDefaults
         new()
         {
             MEASURED_X,MEASURED_Y, MEASURED_Z,
-            NOMINAL_X,NOMINAL_Y, NOMINAL_Z,
+            ROTATION_X, ROTATION_Y, ROTATION_Z,
         }
     };
 
     /// <summary>
-    /// Measured position plus name, group and nominal position; no shared tolerance or direction
-    /// columns.
+    /// Measured position plus name, group and the rotation angles the frame reader reads; no
+    /// direction columns.
     /// </summary>
     private List<ImportField> DefaultFrameFields
     {
@@ -372,6 +363,7 @@ public class ImportDefaults
         {
             var fields = new List<ImportField>() { MEASURED_X, MEASURED_Y, MEASURED_Z };
             fields.AddRange(DefaultGeomFields);
+            fields.AddRange(new[] { ROTATION_X, ROTATION_Y, ROTATION_Z });
             return fields;
         }
     }
