@@ -52,8 +52,9 @@ namespace GARSALIA.Tests.Data
             File.WriteAllLines(path, new[] { "1,2,3,0,0,90" });
             var details = new FileParseDetails { DelimeterType = DelimeterType.Comma, ImportType = ImportType.Frames, FileUnits = bld.Converter.BuildingUnits };
             details.FieldsToImport.AddRange(new[] { ImportField.X, ImportField.Y, ImportField.Z, ImportField.RotationX, ImportField.RotationY, ImportField.RotationZ });
-            var frame = Assert.Single(bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform(), null).Select(c => c.GetToy()).OfType<FrameToy>());
+            var cubbies = bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform(), null);
             File.Delete(path);
+            var frame = Assert.Single(cubbies.Select(c => c.GetToy()).OfType<FrameToy>());
             Assert.Equal(new NVector3(1, 2, 3), frame.Transform.GetTranslation());
             Assert.True((frame.Transform.GetXAxis() - new NVector3(0, 1, 0)).Length() < 1e-9);
         }
