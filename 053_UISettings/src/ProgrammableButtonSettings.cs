@@ -87,14 +87,14 @@ namespace UI.Settings
         public static List<ProgrammableButton> CloneProgrammableButtonForEachAvailableFunction(IEnumerable<PlayToy> getPlayToys, ProgrammableButton button)
         {
             // Builds one copy of the button per built-in and user-selectable function;
-            // UseSelectedPointOrCircle is left out because it needs a play toy to be meaningful.
+            // RunPlayAction is left out because it needs a play toy to be meaningful.
             var functionsToCopy = new List<int>();
             functionsToCopy.AddRange(Enum.GetValues(typeof(ProgrammableButtonFunctions)).OfType<ProgrammableButtonFunctions>().Select(e => (int)e));
-            functionsToCopy.AddRange(Enum.GetValues(typeof(UserSelectableProgrammableButtons)).OfType<UserSelectableProgrammableButtons>().Where(en => en != UserSelectableProgrammableButtons.UseSelectedPointOrCircle).Select(e => (int)e));
+            functionsToCopy.AddRange(Enum.GetValues(typeof(UserSelectableProgrammableButtons)).OfType<UserSelectableProgrammableButtons>().Where(en => en != UserSelectableProgrammableButtons.RunPlayAction).Select(e => (int)e));
 
             var result = new List<ProgrammableButton>();
             // The original button is kept first only when it already points at a play toy.
-            if (button.Function == (int)UserSelectableProgrammableButtons.UseSelectedPointOrCircle)
+            if (button.Function == (int)UserSelectableProgrammableButtons.RunPlayAction)
                 result.Add(button.MakeCopy());
             result.AddRange(functionsToCopy.Select(buttonVal =>
             {
@@ -110,13 +110,13 @@ namespace UI.Settings
             // without a play toy.
             var currentlyUsedPlayToys = result.Select(progButton => GetPlayToyFromProgrammableButton(playToys, progButton)?.GetToy().SerialNumber).ToList();
 
-            // Each remaining play toy then gets its own UseSelectedPointOrCircle button, so no
+            // Each remaining play toy then gets its own RunPlayAction button, so no
             // play toy appears twice in the result.
             var playToysNotUsed = playToys.Where(playToy => !currentlyUsedPlayToys.Contains(playToy.SerialNumber));
             var buttonsWithPlayToys = playToysNotUsed.Select(playToy =>
             {
                 var b = button.MakeCopy();
-                b.Function = (int)UserSelectableProgrammableButtons.UseSelectedPointOrCircle;
+                b.Function = (int)UserSelectableProgrammableButtons.RunPlayAction;
                 b.PlayToyGuid = playToy.SerialNumber;
                 return b;
             });
@@ -126,14 +126,14 @@ namespace UI.Settings
         }
 
         /// <summary>
-        /// If the function is UseSelectedPointOrCircle will return the playtoy with the selected serialnumber, otherwise will return null
+        /// If the function is RunPlayAction will return the playtoy with the selected serialnumber, otherwise will return null
         /// </summary>
         /// <param name="getPlayToys"></param>
         /// <param name="programmableButton"></param>
         /// <returns></returns>
         public static PlayToy GetPlayToyFromProgrammableButton(IEnumerable<PlayToy> getPlayToys, ProgrammableButton programmableButton)
         {
-            return programmableButton.Function == (int)UserSelectableProgrammableButtons.UseSelectedPointOrCircle ? getPlayToys.FirstOrDefault(pt => pt.SerialNumber == programmableButton.PlayToyGuid) : null;
+            return programmableButton.Function == (int)UserSelectableProgrammableButtons.RunPlayAction ? getPlayToys.FirstOrDefault(pt => pt.SerialNumber == programmableButton.PlayToyGuid) : null;
         }
 
         public static IPlayToyViewModel GetPlayToyVmFromProgrammableButton(IFacade facade, ProgrammableButton programmableButton)

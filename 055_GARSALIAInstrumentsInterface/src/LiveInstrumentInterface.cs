@@ -1298,7 +1298,7 @@ namespace GARSALIA.Instruments.Interface
 
         public void UpdateApplyUiWithOkButton(InstrumentAction action, bool closedWithOK)
         {
-            if (action.actionType != AcType.PopUiWithOkButton) throw new InvalidOperationException();
+            if (action.actionType != AcType.PopUIwithOkButton) throw new InvalidOperationException();
             _plugin.ApplyUIwithOkButton(action, closedWithOK);
         }
 
@@ -1336,7 +1336,7 @@ namespace GARSALIA.Instruments.Interface
                 return;
             }
 
-            if (ac.actionType == AcType.PopUiWithOkButton)
+            if (ac.actionType == AcType.PopUIwithOkButton)
             {
                 _plugin.ApplyUIwithOkButton(ac, true);
                 return;

@@ -33,6 +33,5 @@ public enum UserSelectableProgrammableButtons
     /// The actions from 1100 form a separate numbered block.
     /// </summary>
     RunPlayAction = 1100,
-    Remeasure = 1101,
-    UseSelectedPointOrCircle = 1112
+    Remeasure = 1101
 }

@@ -68,7 +68,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             // SetDriveParameters are preserved.
             if (driveToPoint != null) return;
 
-            driveToPoint = new InstrumentAction(AcType.DRIVE);
+            driveToPoint = new InstrumentAction(AcType.Drive);
             driveToPoint.name = "Fake Driving";
 
             // Add some parameters here
@@ -84,7 +84,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         {
             CreateDriveParameters();
 
-            driveToPointParams = new InstrumentAction(AcType.DRIVE);
+            driveToPointParams = new InstrumentAction(AcType.Drive);
             driveToPointParams.name = driveToPoint.name;
             foreach (IActionParameter param in driveToPoint.parameters)
             {
@@ -206,7 +206,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         {
             if (targetSearch != null) return;
 
-            targetSearch = new InstrumentAction(AcType.TARGET_SEARCH);
+            targetSearch = new InstrumentAction(AcType.Search);
             // Holds no parameters, so copies and lookups iterate an empty list.
             targetSearch.name = "No Parameters Needed";
         }
@@ -215,7 +215,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         {
             CreateTargetSearchParameters();
 
-            targetSearchParams = new InstrumentAction(AcType.TARGET_SEARCH);
+            targetSearchParams = new InstrumentAction(AcType.Search);
             targetSearchParams.name = targetSearch.name;
             foreach (IActionParameter param in targetSearch.parameters)
             {

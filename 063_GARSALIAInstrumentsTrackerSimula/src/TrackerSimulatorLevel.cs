@@ -44,7 +44,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             // Built once so parameters set later survive repeated Can/Get calls.
             if (measureLevel != null) return;
 
-            measureLevel = new InstrumentAction(AcType.LEVEL_MEASURE);
+            measureLevel = new InstrumentAction(AcType.Level);
             measureLevel.name = "No Parameters Required";
 
         }
@@ -52,7 +52,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         {
             CreateLevelMeasureParameters();
 
-            levelMeasureParams = new InstrumentAction(AcType.LEVEL_MEASURE);
+            levelMeasureParams = new InstrumentAction(AcType.Level);
             levelMeasureParams.name = measureLevel.name;
             foreach (IActionParameter param in measureLevel.parameters)
             {
@@ -143,7 +143,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         public override bool CanMonitorLevel(out InstrumentAction levelMonitorParams)
         {
             CreateLevelMeasureParameters();
-            levelMonitorParams = new InstrumentAction(AcType.LEVEL_MEASURE);
+            levelMonitorParams = new InstrumentAction(AcType.Level);
             levelMonitorParams.name = measureLevel.name;
             foreach (IActionParameter param in monitorLevel.parameters)
             {

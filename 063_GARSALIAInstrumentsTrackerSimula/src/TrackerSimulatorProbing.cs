@@ -173,7 +173,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			singlePoint.parameters.Add(timeParam);
 			acProfiles.acs.Add(singlePoint);
 
-			var spatialScan = new InstrumentAction(AcType.SpatialMeasurement) { name = "Spatial Scan" };
+			var spatialScan = new InstrumentAction(AcType.SpatialScan) { name = "Spatial Scan" };
 			var lengthParam = new LengthActionParamRangedDouble("Separation", _parent.UnitsProfile.LengthUnits, 2, 0.100, 25);
 			var ptsPerSec	= new ActionParamInt("Points Per Second", 20);
 			var ptsPerPkt	= new ActionParamInt("Points Per Packet", 10);

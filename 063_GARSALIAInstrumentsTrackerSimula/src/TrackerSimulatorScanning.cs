@@ -186,7 +186,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         {
             if (GARSALIALineScanFilter == null)
             {
-                GARSALIALineScanFilter = new InstrumentAction(NM.AcType.LineStrip) { name = "Simulation Scanning Parameters" };
+                GARSALIALineScanFilter = new InstrumentAction(NM.AcType.Scan) { name = "Simulation Scanning Parameters" };
                 // POSSIBLE PARAMETERS:
                 var param = new PercentParamRangedDouble("Line Width", 40, 40, 100);
                 param.SetID(16);

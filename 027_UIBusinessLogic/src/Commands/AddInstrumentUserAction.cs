@@ -4,6 +4,7 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Instruments;
 using GARSALIA.Instruments.PluginSupport;
 using GARSALIA.Logging;
+using Prism.Events;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -56,6 +57,8 @@ namespace UI.BusinessLogic.Commands
             var instVm = (InstrumentToyViewModel)facade.ViewModelManager.ViewModelForToy(instrumentToy);
 
             instVm.SetConnectionParametersOnWrapped(connectionAttributes);
+            // The instrument ribbon's recent-instruments list listens for this.
+            IoC.Current.Container.GetInstance<IEventAggregator>().GetEvent<InstrumentAddedEvent>().Publish(instrumentToy);
             if (connectAfterAdd)
             {
                 var newCub = cmd.NewCubbiesCreated.First();

@@ -2399,22 +2399,22 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (acType)
             {
-                case AcType.AcSinglePoint:
+                case AcType.SinglePoint:
                     return PropertyStrings.Single_Point;
 
-                case AcType.AcStablePoint:
+                case AcType.StablePoint:
                     return PropertyStrings.Stable_Point;
 
-                case AcType.AcSpatialScan:
+                case AcType.SpatialScan:
                     return PropertyStrings.Spatial_Scan;
 
-                case AcType.AcTemporalScan:
+                case AcType.TemporalScan:
                     return PropertyStrings.Temporal_Scan;
 
-                case AcType.AcTargetSearch:
+                case AcType.Search:
                     return PropertyStrings.Target_Search;
 
-                case AcType.AcLevel:
+                case AcType.Level:
                     return PropertyStrings.Level;
 
                 case AcType.AcAutoScan:
@@ -2435,7 +2435,7 @@ namespace UI.BusinessLogic.Helpers
                 case AcType.AcPatchScan:
                     return PropertyStrings.Patch_Scan;
 
-                case AcType.AcDriveToPoint:
+                case AcType.Drive:
                     return PropertyStrings.Drive_to_Point;
 
                 case AcType.AcSearchWindow:
@@ -2444,10 +2444,10 @@ namespace UI.BusinessLogic.Helpers
                 case AcType.AcScanWindow:
                     return PropertyStrings.Scan_Window;
 
-                case AcType.AcLineScanFilter:
+                case AcType.Scan:
                     return PropertyStrings.Line_Scan_Filter;
 
-                case AcType.AcLevelMonitor:
+                case AcType.LEVEL_MONITOR:
                     return PropertyStrings.Level_Monitor;
             }
 

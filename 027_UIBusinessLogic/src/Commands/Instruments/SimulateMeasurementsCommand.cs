@@ -2,8 +2,10 @@ using System;
 using GARSALIA.Core;
 using GARSALIA.Core.Interfaces;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Instruments;
 using System.Collections.Generic;
+using System.Threading;
 using UI.BusinessLogic.Base;
 using UI.Injection;
 using UI.BusinessLogic.ViewModels.Dialogs;
@@ -70,11 +72,15 @@ namespace UI.BusinessLogic.Commands.Instruments
         /// <summary>
         /// Simulates points on the toy's geometry (or the chosen CAD faces) and adds them as
         /// simulated measurements by the instrument: a scan pass of a new cloud when scanning,
-        /// otherwise one measured point each in the toy's measurement target.
+        /// otherwise one measured point each in the toy's measurement target. The points and
+        /// directions are stored in the instrument's frame, as a real reading is.
         /// </summary>
-        public override void Do(System.Threading.CancellationToken cancelToken = default)
+        public override void Do(CancellationToken cancelToken = default)
         {
-            if (CanExecuteException != null) throw CanExecuteException;
+            if (CanExecuteException != null)
+            {
+                throw CanExecuteException;
+            }
 
             var (points, directions) = SimulationToy switch
             {
@@ -84,19 +90,28 @@ namespace UI.BusinessLogic.Commands.Instruments
                 _ => (null, null)
             };
             if (points == null || points.Count == 0)
+            {
                 throw new CommandFailureException(CommandStrings.Command_Failure);
+            }
+
+            // Readings are in the instrument's frame; the targets and scan passes map them back
+            // to world through the instrument's transform.
+            var worldToInstrument = Instrument.Transform.Inverse();
+            points = points.MapPointsToWorld(worldToInstrument);
+            directions = directions?.MapDirectionsToWorld(worldToInstrument);
 
             if (SimulationType == SimulationType.Scanning)
             {
                 var cloudCubby = Building.AddCloudWithInputs(Building.DataNode, SimulationToy.Name + " " + GARSALIA.Data.Metrology.Strings.Cloud, 0.0);
                 AddToUndo(cloudCubby, cancelToken);
-                var pass = (GARSALIA.Data.Metrology.Cloud_Stuff.ScanPassToy)Building.AddScanPass((CloudWithInputs)cloudCubby.GetToy(), GARSALIA.Data.Metrology.Strings.Pass_Noun + "1", Instrument, PlanarOffset, RadialOffset).GetToy();
+                var pass = (ScanPassToy)Building.AddScanPass((CloudWithInputs)cloudCubby.GetToy(), GARSALIA.Data.Metrology.Strings.Pass_Noun + "1", Instrument, PlanarOffset, RadialOffset).GetToy();
                 pass.Simulated = true;
                 pass.AddChunk(new ScanChunk(points, directions?.Select(d => d.ToNVector3f()).ToList()));
             }
             else
             {
                 // Points go where a real measurement of the toy would, else to the data node.
+                // Thing is named in full: UI.BusinessLogic.Commands.Thing is a namespace.
                 GARSALIA.Data.Framework.Thing parent = (SimulationToy as IMeasurementTarget)?.GetMeasurementTarget() ?? (GARSALIA.Data.Framework.Thing)Building.DataNode;
                 for (var i = 0; i < points.Count; i++)
                 {
@@ -104,7 +119,9 @@ namespace UI.BusinessLogic.Commands.Instruments
                     var obs = new ObservationXyz { Measurement = points[i], ProbingDirection = directions?[i] ?? NVector3.Invalid };
                     var cubby = Building.AddMeasurement(parent, Strings.Point + (i + 1), obs, Instrument);
                     if (cubby?.Data is MetrologyBuildingToy measured)
+                    {
                         measured.Simulated = true;
+                    }
                     AddToUndo(cubby, cancelToken);
                 }
             }
