@@ -23,14 +23,14 @@ namespace UI.Interfaces.Dialogs
         OverwriteNewerSettings,
         DoNothing,
         None,
-        CancelOrClose,
         Ignore,
-        OkayOrYes,
         Open,
         Overwrite,
         Skip,
         OK = Ok,
         NO = No,
+        CancelOrClose = Cancel,
+        OkayOrYes = Ok,
         Delete_Some = 24
     }
 }
