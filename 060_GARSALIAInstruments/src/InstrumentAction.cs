@@ -14,11 +14,11 @@ public class InstrumentAction : IBlurSerializable
 {
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("InstrumentAction");
 
-    /// <summary>Action types a play can choose as its acquisition mode.</summary>
+    /// <summary>Action types a play can choose as its acquisition mode: the kinds of measurement profile an
+    /// instrument acquires points with (single, stable, spatial or temporal points, and the filtered line scan).</summary>
     public static readonly IReadOnlyList<AcType> AcquisitionModes = new[]
     {
-        AcType.notSet, AcType.Custom, AcType.ExternalTrigger, AcType.Result, AcType.CurrentPosition,
-        AcType.PopUIwithOkButton, AcType.WriteToInstrumentUi, AcType.LevelBubbleSetup, AcType.LevelData
+        AcType.SinglePoint, AcType.StablePoint, AcType.SpatialScan, AcType.TemporalScan, AcType.Scan
     };
 
     /// <summary>Same name and action type.</summary>
