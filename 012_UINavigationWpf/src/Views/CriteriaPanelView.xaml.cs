@@ -3,6 +3,7 @@ using System.Composition;
 using System.Reactive.Linq;
 using Telerik.Windows.Controls;
 using UI.BusinessLogic.ViewModels.Criteria;
+using UI.Interfaces;
 using UI.Interfaces.UI;
 using UI.WpfCore.Views;
 using GARSALIA.Core;
@@ -57,5 +58,17 @@ public partial class CriteriaPanelView : DockableViewBase, IView, IDisposable
 							 RoutedEvent = System.Windows.Input.Mouse.MouseWheelEvent
 						 };
 		ScrollViewer.RaiseEvent(mouseWheel);
+	}
+
+	/// <summary>
+	/// Hands the list's selection to the view model's selection manager, which the edit and delete
+	/// buttons act on.
+	/// </summary>
+	private void CriteriaList_OnSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+	{
+		if (DataContext is CriteriaPanelViewModel critVM)
+		{
+			critVM.CriteriaSelectionManager.SelectionChanged(e.AddedItems.OfType<ICriteriaDetail>().ToList(), e.RemovedItems.OfType<ICriteriaDetail>().ToList(), false);
+		}
 	}
 }
