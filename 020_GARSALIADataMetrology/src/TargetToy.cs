@@ -191,6 +191,17 @@ namespace GARSALIA.Data.Metrology
 			return pt;
 		}
 
+		/// <summary>
+		/// The Nominal slot holds the target's nominal point: a plain point copied from the target, the one
+		/// converting the target into a point feature deletes.
+		/// </summary>
+		public override Cubby MakePrescribedChild (PrescribedChild pc) {
+			if (pc == PrescribedChild.Nominal) {
+				return AddPrescribedChild (DowngradeTargetToyToNewPointToy (), pc, false);
+			}
+			return base.MakePrescribedChild (pc);
+		}
+
 		#endregion
 		#region RPS
 

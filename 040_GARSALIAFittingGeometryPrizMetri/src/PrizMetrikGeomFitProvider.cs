@@ -205,7 +205,8 @@ internal class PrizMetrikGeomFitProvider : IGeomFitProvider
             return false;
         bool inward = inwardPositiveNormalsOverride ?? nominalTorus?.InwardPositiveNormals ?? false;
         var torus = new PM.GeoTorus();
-        if (nominalTorus != null)
+        // A blank torus (no radii yet, as a fit's own torus before its first result) seeds nothing.
+        if (nominalTorus != null && nominalTorus.ValidateGeometry())
         {
             SetSeed(torus, nominalTorus.Frame, pts, unitsProfile);
             torus.MajorRadius = ToPriz(nominalTorus.MajorRadius, unitsProfile);

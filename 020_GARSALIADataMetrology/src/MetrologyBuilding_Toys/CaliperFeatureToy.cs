@@ -621,11 +621,9 @@ public partial class CaliperFeatureToy : MetrologyBuildingToy, IComputable, IToy
                 DesiredConstructionMethod = ConstructionMethod.SinglePoint
             }
         };
+        // The construction keeps its Actual child: Compute fills both the nominal and the actual
+        // critical point.
         inputConstruction.MakeRequiredChildren();
-        Cubby actualCubby = inputConstruction.GetPrescribedChild(PrescribedChild.Actual);
-        // The Actual child is removed, leaving the construction with only the nominal point that
-        // this toy computes.
-        inputConstruction.RemoveChild(actualCubby);
         // The point starts invalid until Compute fills it in.
         PointToy point = new PointToy {MyComputable = this, Valid = false};
         inputConstruction.SetNominal(point);

@@ -32,6 +32,18 @@ namespace GARSALIA.Tests.Fitting
         }
 
         [Fact]
+        public void TorusFitSeedsFromThePoints()
+        {
+            var torus = new Torus { Frame = _frame, MajorRadius = 15, MinorRadius = 3 };
+            var fit = new TorusFit { points = torus.SimulateMeasurements(1.5).Item1.Select(p => new FitPoint(p)).ToList() };
+
+            Assert.True(fit.GuessAndRunFit());
+            var fitted = (Torus)fit.GetGeometryFromParams();
+            Assert.Equal(15, fitted.MajorRadius, 1e-3);
+            Assert.Equal(3, fitted.MinorRadius, 1e-3);
+        }
+
+        [Fact]
         public void ProviderFitsPlaneAndCircle()
         {
             IGeomFitProvider provider = GeomFitProviderInstance.geomFitProvider;
