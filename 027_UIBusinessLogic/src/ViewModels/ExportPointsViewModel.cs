@@ -13,7 +13,8 @@ namespace UI.BusinessLogic.ViewModels
    public class ExportPointsViewModel : ViewBoss
    {
       public ExportPointsViewModel(IFacade facade, ExportedPointsInfo data)
-          : base(new WindowParameters(), facade: facade)
+          : base(new WindowParameters(key: null, forOneInstance: true, parent: null, maximizeOnX: true, maximizeOnY: true),
+                forOneInstance: true, useInjectionForResolution: true, keepAlive: true, canClose: true, facade: facade)
       {
          Data = data;
 

@@ -35,9 +35,14 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
 
     protected ViewBoss(WindowParameters winParams = null, string regionName = null, bool reactToUnitChangeEvent = true, bool reactToWorkingFrameChangeEvent = true, bool reactToApplicationOptionsChangeEvent = true, bool manageFacade = true, IFacade facade = null,
         bool allowProfileEdit = false, bool enablePlaceholderTitle = false, bool useAssociatedViewModelTitle = false, bool showErrors = false,
-        bool makeChildOfInspectWindow = false, bool isNotifyOnly = false) :
+        bool makeChildOfInspectWindow = false, bool isNotifyOnly = false, bool forOneInstance = false, bool useInjectionForResolution = false,
+        bool keepAlive = false, bool canClose = false) :
         base(reactToUnitChangeEvent, reactToWorkingFrameChangeEvent, reactToApplicationOptionsChangeEvent, manageFacade, facade)
     {
+        ForOneInstance = forOneInstance;
+        UseInjectionForResolution = useInjectionForResolution;
+        KeepAlive = keepAlive;
+        CanClose = canClose;
         AllowProfileEdit = allowProfileEdit;
         EnablePlaceholderTitle = enablePlaceholderTitle;
         UseAssociatedViewModelTitle = useAssociatedViewModelTitle;
@@ -59,6 +64,10 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
     public bool ShowErrors { get; }
     public bool MakeChildOfInspectWindow { get; }
     public bool IsNotifyOnly { get; }
+    public bool ForOneInstance { get; }
+    public bool UseInjectionForResolution { get; }
+    public bool KeepAlive { get; }
+    public bool CanClose { get; }
 
     public override void OnCultureChanged()
     {

@@ -10,8 +10,13 @@ public class WindowParameters
     public WindowParameters(System.Action onClose = null,
         bool modal = false, IGarsaliaWindow parent = null, bool useDefaultParent = true,
         bool forceCloseOnNewFacade = true, bool showClose = false, bool dimBehindWindow = false,
-        bool clearErrorsActionOnClose = true, bool isRapidCloseWindow = false)
+        bool clearErrorsActionOnClose = true, bool isRapidCloseWindow = false, string key = null,
+        bool forOneInstance = false, bool maximizeOnX = false, bool maximizeOnY = false)
     {
+        Key = key;
+        ForOneInstance = forOneInstance;
+        MaximizeOnX = maximizeOnX;
+        MaximizeOnY = maximizeOnY;
         ShowClose = showClose;
         DimBehindWindow = dimBehindWindow;
         ClearErrorsActionOnClose = clearErrorsActionOnClose;
@@ -32,6 +37,10 @@ public class WindowParameters
     public bool DimBehindWindow { get; }
     public bool ClearErrorsActionOnClose { get; }
     public bool IsRapidCloseWindow { get; }
+    public string Key { get; }
+    public bool ForOneInstance { get; }
+    public bool MaximizeOnX { get; }
+    public bool MaximizeOnY { get; }
     public bool IsResizable { get; set; }
     public bool CanMaximize { get; set; }
     public bool AllowOutOfBoundsMoves { get; set; }

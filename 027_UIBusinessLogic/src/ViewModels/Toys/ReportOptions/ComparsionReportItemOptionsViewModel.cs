@@ -1,6 +1,7 @@
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Mapping;
 using GARSALIA.Core;
@@ -56,10 +57,10 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
         /// </summary>
         private void CommonInit()
         {
-            AddReportOptionIfNotExisting((int)Options.ShowGraph, true);
-            AddDisplayPropKeyToDictionary((int)Options.ShowGraph);
-            AddReportOptionIfNotExisting((int)Options.ShowSummary);
-            AddDisplayPropKeyToDictionary((int)Options.ShowSummary);
+            AddReportOptionIfNotExisting(ReportOptionKeys.ShowGraph, true);
+            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowGraph);
+            AddReportOptionIfNotExisting(ReportOptionKeys.ShowSummary);
+            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowSummary);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Extensions;
 using UI.BusinessLogic.Mapping;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
@@ -39,10 +40,10 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
         /// </summary>
         private void CommonInit()
         {
-            AddReportOptionIfNotExisting((int)Options.ShowGraph);
-            AddDisplayPropKeyToDictionary((int)Options.ShowGraph);
-            AddReportOptionIfNotExisting((int)Options.ShowSummary);
-            AddDisplayPropKeyToDictionary((int)Options.ShowSummary);
+            AddReportOptionIfNotExisting(ReportOptionKeys.ShowGraph);
+            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowGraph);
+            AddReportOptionIfNotExisting(ReportOptionKeys.ShowSummary);
+            AddDisplayPropKeyToDictionary(ReportOptionKeys.ShowSummary);
         }
 
         [Property(Group.BoolReportItemOptions, Order = 30, PreferedTemplate = "ReportItemOptionBoolTemplate")]
