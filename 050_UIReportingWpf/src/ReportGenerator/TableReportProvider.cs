@@ -98,11 +98,11 @@ public abstract class TableReportProvider
     /// Creates a new table with a title and column format using the <see cref="ColumnFormats"/> enum.
     /// </summary>
     /// <param name="title"> Title of table.</param>
-    /// <param name="columnFormat">Column format of table.</param>
-    /// <param name="iconResource">(optional)URI of icon image.</param>
+    /// <param name="colFormats">Column format of table.</param>
+    /// <param name="iconPath">(optional)URI of icon image.</param>
     /// <param name="datumLabel">(optional)Label for datum floodbar.</param>
     /// <param name="headerText">(optional) Expanded header text.</param>
-    public abstract void SetupNewTable(string title, ColumnFormats columnFormat, string iconResource = null, string datumLabel = null, string headerText = null);
+    public abstract void SetupNewTable(string title, ColumnFormats colFormats, string iconPath = null, string datumLabel = null, string headerText = null);
 
     /// <summary>
     /// Number of columns in table.
@@ -177,6 +177,15 @@ public abstract class TableReportProvider
     public abstract void SetCellFont(FontFamily font, double fontPointSize, bool bold, bool italic, int col, int row = -1);
 
     /// <summary>
+    /// Sets the font of every cell of the last row.
+    /// </summary>
+    public void SetCellFont(FontFamily font, double fontPointSize, bool bold, bool italic)
+    {
+        for (int col = 0; col < NumberOfColumns; col++)
+            SetCellFont(font, fontPointSize, bold, italic, col);
+    }
+
+    /// <summary>
     /// Sets the font color for a cell.
     /// </summary>
     /// <param name="color">New font color.</param>
@@ -192,6 +201,15 @@ public abstract class TableReportProvider
     /// <param name="col">Column index of cell.</param>
     /// <param name="row">Row index of cell.  If left blank, last row is used.</param>
     public abstract void SetCellAlignment(HorizontalAlignment hAlign, VerticalAlignment vAlign, int col, int row = -1);
+
+    /// <summary>
+    /// Aligns every cell of the last row.
+    /// </summary>
+    public void SetCellAlignment(HorizontalAlignment hAlign, VerticalAlignment vAlign)
+    {
+        for (int col = 0; col < NumberOfColumns; col++)
+            SetCellAlignment(hAlign, vAlign, col);
+    }
 
     /// <summary>
     /// Right-aligns the value cells (all but the first column) of the last row.
@@ -441,6 +459,19 @@ public abstract class TableReportProvider
         Name,
 
         None,
+
+        // The names the criteria, pattern, comparison, construction and cross-section reports set their tables up
+        // with: the same layouts as the formats above.
+        CriteriaTolDimError = EmptyNomActDeltaTolAmtOut,
+        CriteriaRefIdTolDimError = EmptyCharacteristicIdNomActDeltaTolAmtOut,
+        Criteria = EmptyNomActDeltaTolAmtOut,
+        CriteriaWithCharacteristicIds = EmptyCharacteristicIdNomActDeltaTolAmtOut,
+        NoCharIdsWithJsonDiffs = EmptyNomActDeltaTolAmtOut,
+        AllColsWithJsonDiffs = EmptyCharacteristicIdNomActDeltaTolAmtOut,
+        NameNominalActualXDevnSpecConf = EmptyNomActDeltaTolAmtOut,
+        IdNameNominalActualXDevnSpecConf = EmptyCharacteristicIdNomActDeltaTolAmtOut,
+        CrossSectionGroupInclCnt = SectionNamePointsCount,
+        CrossSectionGroupNomInclCnt = SectionNamePointsAbsError,
     }
 
     /// <summary>

@@ -20,8 +20,8 @@ public class CircularPatternDimensionToyReport : TableReport
         // The column format must agree with the usingCharIds flag passed to the rows, or the cells
         // shift against the columns.
         var format = usingCharIds
-            ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-            : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
+            ? TableReportProvider.ColumnFormats.AllColsWithJsonDiffs
+            : TableReportProvider.ColumnFormats.NoCharIdsWithJsonDiffs;
         ReportGenerator.TableReportProvider.SetupNewTable(toy.Name + " (" + Strings.Pattern_Dimension + ")", format,
             ToyVmToReport.IconResource);
 

@@ -113,9 +113,9 @@ namespace UI.Reporting.Wpf.Reports
 
                     // The font and alignment apply to the row just added, whether it is the
                     // invalid-frame row or the zeroed-axes row.
-                    ReportGenerator.TableReportProvider.SetCellFont(TableReportProvider.RobotoMonoFont, 9, false, true, 0);
+                    ReportGenerator.TableReportProvider.SetCellFont(TableReportProvider.RobotoMonoFont, 9, false, true);
                     ReportGenerator.TableReportProvider.SetCellAlignment(System.Windows.HorizontalAlignment.Left,
-                        System.Windows.VerticalAlignment.Center, 0);
+                        System.Windows.VerticalAlignment.Center);
                 }
 
                 FinalizeAndAddTable(true);
@@ -226,8 +226,8 @@ namespace UI.Reporting.Wpf.Reports
         {
             bool useRefIds = geometryConstructionToyVm.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
             TableReportProvider.ColumnFormats format = useRefIds
-                ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-                : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
+                ? TableReportProvider.ColumnFormats.CriteriaRefIdTolDimError
+                : TableReportProvider.ColumnFormats.CriteriaTolDimError;
 
             ReportGenerator.TableReportProvider.SetupNewTable(TableTitle() + ": " + name, format,
                 ToyVmToReport.IconResource);

@@ -22,8 +22,8 @@ namespace UI.Reporting.Wpf.Reports
                     // Characteristic ids add a reference id column to the table layout.
                     bool useRefIds = tolerancedCriteriaSetToy.CharacteristicsIdSettings.UsingCharacteristicIds;
                     TableReportProvider.ColumnFormats format = useRefIds
-                        ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-                        : (TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut);
+                        ? TableReportProvider.ColumnFormats.CriteriaRefIdTolDimError
+                        : (TableReportProvider.ColumnFormats.CriteriaTolDimError);
 
 
                     ReportGenerator.TableReportProvider.SetupNewTable($"{TableTitle()}", format,

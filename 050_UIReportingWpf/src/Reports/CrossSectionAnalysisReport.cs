@@ -43,7 +43,7 @@ namespace UI.Reporting.Wpf.Reports
             var tolerance = csa.GetTolerance();
 
 			ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), 
-                hasNominal? TableReportProvider.ColumnFormats.SectionNamePointsAbsError : TableReportProvider.ColumnFormats.SectionNamePointsCount,
+                hasNominal? TableReportProvider.ColumnFormats.CrossSectionGroupNomInclCnt : TableReportProvider.ColumnFormats.CrossSectionGroupInclCnt,
                 ToyVmToReport.IconResource);
 
 			// An invalid cut still gets a row of "---" sized to the active column format, so the

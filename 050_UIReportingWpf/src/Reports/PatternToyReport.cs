@@ -24,8 +24,8 @@ namespace UI.Reporting.Wpf.Reports
             // The column layout has to match AddCriteriaToTable's flag, or the ID column and the
             // cells would not line up.
             TableReportProvider.ColumnFormats tableColumnFormat = includeCharacteristicIds
-                    ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-                    : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
+                    ? TableReportProvider.ColumnFormats.CriteriaWithCharacteristicIds
+                    : TableReportProvider.ColumnFormats.Criteria;
 
             ReportGenerator.TableReportProvider.SetupNewTable(patternToy.Name + " (" + Strings.Pattern + ")",
                 tableColumnFormat, ToyVmToReport.IconResource, null, null);

@@ -35,8 +35,8 @@ public class GeometryConstructionReport : TableReport
         // The Id column is present only when characteristic ids are in use, so rows added later
         // must match this column layout.
         TableReportProvider.ColumnFormats colFormats = showIds
-            ? TableReportProvider.ColumnFormats.EmptyCharacteristicIdNomActDeltaTolAmtOut
-            : TableReportProvider.ColumnFormats.EmptyNomActDeltaTolAmtOut;
+            ? TableReportProvider.ColumnFormats.IdNameNominalActualXDevnSpecConf
+            : TableReportProvider.ColumnFormats.NameNominalActualXDevnSpecConf;
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),

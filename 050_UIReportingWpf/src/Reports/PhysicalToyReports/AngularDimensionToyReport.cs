@@ -20,8 +20,8 @@ public class AngularDimensionToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.NameNominalActual,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.NameNominalActual,
+            iconPath: ToyVmToReport.IconResource);
 
         // A missing nominal or actual passes null, which the converter formats as its empty
         // display value.

@@ -28,8 +28,8 @@ public class CircleToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: circleVM.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: circleVM.IconResource);
 
         // Invalid defaults keep every row in the table when the circle is not valid, so the layout
         // stays the same and only the values are empty.

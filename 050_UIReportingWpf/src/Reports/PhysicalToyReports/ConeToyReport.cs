@@ -23,8 +23,8 @@ public class ConeToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
 
         NVector3 xyz = NVector3.Invalid;
         NVector3 ijk = NVector3.Invalid;

@@ -22,8 +22,8 @@ public class CylinderToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
 
         // Invalid values are kept when the cylinder is not valid, so all rows are still written
         // with empty values.

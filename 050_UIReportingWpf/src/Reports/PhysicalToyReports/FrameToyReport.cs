@@ -24,8 +24,8 @@ public class FrameToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
 
         NVector3 origin = NVector3.Invalid;
         NVector3 i = NVector3.Invalid;

@@ -22,8 +22,8 @@ public class LineToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
 
         NVector3 begin = NVector3.Invalid;
         NVector3 end = NVector3.Invalid;

@@ -20,8 +20,8 @@ public class LinearDimensionToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.NameNominalActual,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.NameNominalActual,
+            iconPath: ToyVmToReport.IconResource);
 
         // Either side may be missing; null lengths are handed to the converter rather than
         // skipped.

@@ -22,8 +22,8 @@ public class ParaboloidToyReport : TableReport
 
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
 
         NVector3 focus = NVector3.Invalid;
         double? focalLength = null;

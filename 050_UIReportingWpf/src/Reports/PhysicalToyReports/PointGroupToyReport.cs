@@ -24,8 +24,8 @@ public class PointGroupToyReport : TableReport
         {
             ReportGenerator.TableReportProvider.SetupNewTable(
                 TableTitle(),
-                columnFormat: TableReportProvider.ColumnFormats.NoData,
-                iconResource: ToyVmToReport.IconResource);
+                colFormats: TableReportProvider.ColumnFormats.NoData,
+                iconPath: ToyVmToReport.IconResource);
 
             FinalizeAndAddTable(true, false);
 
@@ -34,8 +34,8 @@ public class PointGroupToyReport : TableReport
         
         ReportGenerator.TableReportProvider.SetupNewTable(
             TableTitle(),
-            columnFormat: TableReportProvider.ColumnFormats.EmptyXYZ,
-            iconResource: ToyVmToReport.IconResource);
+            colFormats: TableReportProvider.ColumnFormats.EmptyXYZ,
+            iconPath: ToyVmToReport.IconResource);
         
         // Points are listed in the order the descendant lookup returns them; invalid points are
         // added unchanged.
