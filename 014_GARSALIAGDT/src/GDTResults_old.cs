@@ -124,6 +124,7 @@ public class GDTResults_old: IBlurSerializable
         Fail = 2,
         Untested = Unknown,
         NotCalculated = Unknown,
+        NotEvaluated = Unknown,
         None = Unknown,
         Passed = Pass,
         InTolerance = Pass,

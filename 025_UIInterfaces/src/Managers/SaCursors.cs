@@ -48,6 +48,7 @@ public enum SaCursors
     Zoom = ZoomWindow,
     ArrowSelectDisabled = No,
     Move = SizeAll,
+    MoveItem = SizeAll,
     WinDrag = SizeAll,
     Normal = Arrow,
     Default = Arrow,

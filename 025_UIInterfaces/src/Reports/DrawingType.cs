@@ -28,5 +28,10 @@ public enum DrawingType
     QuickReport = TitlePage,
     PageTemplate = PageLayout,
     ReportPage = PageLayout,
-    ReportSection = PageLayout
+    ReportSection = PageLayout,
+    // The names the drawing window and document settings use: a figure, a plain drawing, a page template.
+    ModularPage = Figure,
+    Regular = Drawing,
+    LayoutTemplate = PageLayout,
+    Template = PageLayout
 }

@@ -13,5 +13,6 @@ public enum GraphicViewRole
     ReportManager,
     ReportsFlat,
     BestFitView,
-    Measuring
+    Measuring,
+    CrossSectionView = CrossSection
 }

@@ -7,5 +7,7 @@ public enum DeletionMode
 {
     Default,
     DeleteInstance,
-    DeleteAll
+    DeleteAll,
+    // The drawing window's cut removes the cut items' own holders; a toy goes only with its last copy.
+    DeleteOnlyIfLastCopy = DeleteInstance
 }

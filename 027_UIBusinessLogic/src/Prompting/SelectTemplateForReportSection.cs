@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.Prompting
                 var vm = Facade.ViewModelManager.ViewModelForToy(toy) as DrawingToyViewModel;
                 // Only drawings whose view model reports the Template type qualify; a drawing
                 // without a view model is rejected.
-                return vm is not null && vm.DrawingType is Interfaces.Reports.DrawingType.PageTemplate;
+                return vm is not null && vm.DrawingType is Interfaces.Reports.DrawingType.Template;
             }
 
             return false;

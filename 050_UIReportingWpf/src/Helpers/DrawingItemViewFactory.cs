@@ -48,7 +48,7 @@ namespace UI.Reporting.Wpf.Helpers
                     GraphicViewRole role = GraphicViewRole.BestFitView;
                     if (drawingGraphicalViewModel is DrawingCrossSectionGraphicalViewToyViewModel)
                     {
-                        role = GraphicViewRole.CrossSection;
+                        role = GraphicViewRole.CrossSectionView;
                     }
                     var graphicsContext = drawingViewModel.GetInitializedGraphicsForView(control.GraphicsView3D.AttachPoint, (GARSALIA.Data.Metrology.Drawings.DrawingGraphicalBase)drawingGraphicalViewModel.Toy);
                     graphicsContext.GraphicViewRole = role;

@@ -27,7 +27,7 @@ public class GDTCriteriaRowInfo : CriteriaRowInfo
             ];
         }
 
-        if (GDTStatus == Status.NotCalculated)
+        if (GDTStatus == Status.NotEvaluated)
         {
             return
             [

@@ -94,7 +94,7 @@ namespace UI.Reporting.Wpf.Thumbs
             // thread.
             IoC.Current.Container.GetInstance<IDispatcher>().BeginInvoke(() =>
             {
-                Cursor = (Cursor)IoC.Current.Container.GetInstance<ICursorManager>().GetCursor(SaCursors.Move);
+                Cursor = (Cursor)IoC.Current.Container.GetInstance<ICursorManager>().GetCursor(SaCursors.MoveItem);
             });
         }
     }

@@ -146,20 +146,20 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
         // Only new Layout or Figure drawings can choose a template or switch to figure mode.
         // Editing an existing drawing, or creating any other drawing type, shows neither choice.
         if (_newDrawingSettings is null || (_newDrawingSettings.DrawingType is
-            not DrawingType.Layout and not DrawingType.Figure))
+            not DrawingType.Regular and not DrawingType.ModularPage))
         {
             ShowTemplateSelection = false;
             ShowFigureSelector = false;
             // When there is no drawing being edited, the null comparison is false, so the dialog
             // starts in page mode.
-            IsFigure = DrawingToyVm?.DrawingType == DrawingType.Figure; 
+            IsFigure = DrawingToyVm?.DrawingType == DrawingType.ModularPage; 
             PageSizeEnabled = true;
         }
         else
         {
             ShowTemplateSelection = true;
             ShowFigureSelector = true;
-            IsFigure = _newDrawingSettings.DrawingType == DrawingType.Figure; 
+            IsFigure = _newDrawingSettings.DrawingType == DrawingType.ModularPage; 
             // A remembered template is preselected and locks the page size, since the template
             // supplies its own size.
             if (!string.IsNullOrEmpty(OverwriteSettingsProfile<PageLayoutSettings>.Instance.TemplateName))
@@ -453,12 +453,12 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
             // being edited, not only when saving.
             if (_newDrawingSettings is not null)
             {
-                _newDrawingSettings.DrawingType = IsFigure ? DrawingType.Figure : DrawingType.Layout;
+                _newDrawingSettings.DrawingType = IsFigure ? DrawingType.ModularPage : DrawingType.Regular;
             }
 
             if (DrawingToyVm is not null)
             {
-                DrawingToyVm.DrawingType = IsFigure ? DrawingType.Figure : DrawingType.Layout;
+                DrawingToyVm.DrawingType = IsFigure ? DrawingType.ModularPage : DrawingType.Regular;
             }
 
             RaisePropertyChanged(nameof(IsFigure));
@@ -624,7 +624,7 @@ public class DocumentSettingsViewModel : ViewBoss, IDocumentSettingsViewModel
 
         // A named paper size is used only for non-figure drawings. Figures always take their
         // stored dimensions.
-        if (!string.IsNullOrWhiteSpace(_selectedPageSize) && drawingToyViewModel?.DrawingType != DrawingType.Figure)
+        if (!string.IsNullOrWhiteSpace(_selectedPageSize) && drawingToyViewModel?.DrawingType != DrawingType.ModularPage)
         {
             CustomSize = false;
             DefinedSize = true;

@@ -601,7 +601,7 @@ namespace UI.Reporting.Wpf.ViewModels
 		public ICommand NewPageLayout =>
 			new AsyncDelegateCommand<object>(async _ =>
 			{
-				DocumentSettingsViewModel viewmodel = new DocumentSettingsViewModel(new NewDrawingSettings() { DrawingType = DrawingType.PageTemplate, QuickDrawing = false }, GetDrawingWindow());
+				DocumentSettingsViewModel viewmodel = new DocumentSettingsViewModel(new NewDrawingSettings() { DrawingType = DrawingType.LayoutTemplate, QuickDrawing = false }, GetDrawingWindow());
 				await viewmodel.Show();
 			});
 
@@ -642,7 +642,7 @@ namespace UI.Reporting.Wpf.ViewModels
 						case DrawingType.TitlePage:
 							filter = Strings.Title_Page + " (*.int)|*.int";
 							break;
-						case DrawingType.PageTemplate:
+						case DrawingType.LayoutTemplate:
 							filter = Strings.Page_Template + " (*.inp)|*.inp";
 							break;
 					}
@@ -664,7 +664,7 @@ namespace UI.Reporting.Wpf.ViewModels
 
                     // Only layout templates are saved as the default page template. Every other
                     // drawing type, including plain drawings, is saved as the default title page.
-                    if (DrawingViewModel.ViewModel.DrawingType == DrawingType.PageTemplate)
+                    if (DrawingViewModel.ViewModel.DrawingType == DrawingType.LayoutTemplate)
                     {
                         LayoutTemplateSerializer.SaveAsDefaultPageTemplate(serializer);
                     }
@@ -686,7 +686,7 @@ namespace UI.Reporting.Wpf.ViewModels
         public ICommand RestoreFactoryDefaultPageTemplate =>
             new DelegateCommand(async () =>
             {
-                var cmd = new GetOrAddDefaultDrawingCommand(Facade, DrawingType.PageTemplate, true);
+                var cmd = new GetOrAddDefaultDrawingCommand(Facade, DrawingType.LayoutTemplate, true);
                 await cmd.Run();
                 LoadDrawing(cmd.ResultDrawingToy);
             });
@@ -840,7 +840,7 @@ namespace UI.Reporting.Wpf.ViewModels
 
 					// Deletion runs after copying, so the buffer already holds containers for the
 					// removed items.
-					new DeleteCommand(Facade, toCopyAndDelete.Select(s => s.GetToy().GetFirstHolderOfMe()), DeletionMode.DeleteInstance).Run();
+					new DeleteCommand(Facade, toCopyAndDelete.Select(s => s.GetToy().GetFirstHolderOfMe()), DeletionMode.DeleteOnlyIfLastCopy).Run();
 				}, () => IsControlContext);
 
 		public ICommand Paste =>
