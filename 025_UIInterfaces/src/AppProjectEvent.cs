@@ -20,6 +20,7 @@ namespace UI.Interfaces
         ApplicationIsClosing = RequestApplicationClose,
         ApplicationClosing = RequestApplicationClose,
         FacadeCreatedNoFile = DidGenerateFacade,
+        DidGenerateProject = DidGenerateFacade,
         FacadeClosed = FacadeWillDie,
         FacadeIsDying = FacadeWillDie,
         OnFacadeDieEvent = FacadeWillDie,

@@ -186,7 +186,7 @@ public class SelectionHolder : GarsaliaLightVmBase, ISelectionHolder
             hash.ExceptWith(remove);
             // The set is changed in place, so other references to the same selection object see
             // the change.
-            selection.SelectedIndices.IntersectWith(hash);
+            selection.SelectedIndices.Replace(hash);
         }
 
         foreach (var selection in oldSelection.Where(c => c.SelectedIndices.Count == 0))

@@ -84,6 +84,17 @@ namespace GARSALIA.Core
             lock (this) { _set.IntersectWith(copy); }
         }
 
+        /// <summary>Makes the set hold exactly the given items, in one locked step.</summary>
+        public void Replace(IEnumerable<T> other)
+        {
+            var copy = other.ToList();
+            lock (this)
+            {
+                _set.Clear();
+                _set.UnionWith(copy);
+            }
+        }
+
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)ToArray()).GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

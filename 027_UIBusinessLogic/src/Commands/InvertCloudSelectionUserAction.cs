@@ -97,7 +97,7 @@ public class InvertCloudSelectionUserAction : UserAction, IMenuUserAction
                 var newIndices = new HashSet<int>(pastItem.SelectedIndices);
                 // A set union drops duplicate indices, e.g. {1,2} and {2,5} become {1,2,5}.
                 newIndices.UnionWith(item.SelectedIndices);
-                pastItem.SelectedIndices.UnionWith(newIndices);
+                pastItem.SelectedIndices.Replace(newIndices);
             }
         }
         return outList.ToList();

@@ -48,7 +48,7 @@ public class InstrumentTrayViewModel : PaneViewModelBase
     {
         // After a project is generated the manager's instrument list may differ, so the binding is
         // told to re-read it.
-        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidGenerateFacade, async _ => { RaisePropertyChanged(nameof(ConnectedInstruments)); });
+        _didGenerateFacadeEventToken = Notifier.RegisterAppEvent(AppProjectEvent.DidGenerateProject, async _ => { RaisePropertyChanged(nameof(ConnectedInstruments)); });
         _removeFromInstrumentsDisplayEventToken
             = Aggregator.GetEvent<RemoveFromInstrumentsDisplayEvent>().Subscribe(i =>
                                                                                  {
