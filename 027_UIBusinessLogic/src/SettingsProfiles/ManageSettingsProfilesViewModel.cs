@@ -5,6 +5,7 @@ using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Settings;
 using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.ViewModels.Base;
+using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.Injection.Services.Interfaces;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Commands.Base;
@@ -111,11 +112,13 @@ namespace UI.BusinessLogic.SettingsProfiles
             ProcessorRefresh();
         });
 
-        public ICommand AddSettingsAsNewProfile => new DelegateCommand(() =>
+        public ICommand AddSettingsAsNewProfile => new DelegateCommand(async () =>
         {
-            var cmd = new AddNewSettingsProfileCommand(Facade, _managedObjects.First(), NextFreeName(PropertyStrings.NewSettingProfile), _profiles, false);
-            cmd.Run();
-            SelectById(cmd.NewSettingsProfile.Id);
+            // The name prompt adds the profile on Apply; Cancel clears ValidName, a failed add keeps the managed object.
+            var prompt = new AddNewSettingsProfileViewModel(Facade, _managedObjects.First(), _profiles);
+            await prompt.Show();
+            if (prompt.ValidName && prompt.NewObject != _managedObjects.First())
+                SelectById(prompt.NewObject.Id);
         }, () => _managedObjects.Count > 0);
 
         public ICommand ApplyProfileToManagedObjects => new DelegateCommand<ISettingsProfile>(profile =>
