@@ -59,7 +59,7 @@ namespace UI.BusinessLogic
 
             public void DoNotUseTolerance()
             {
-                _stopLimitSettings.Behavior = StopLimitValueBehavior.UserSpecified;
+                _stopLimitSettings.Behavior = StopLimitValueBehavior.Custom;
                 _stopLimitSettings.UserSpecifiedValue = _currentLimitValue;
             }
 

@@ -6,7 +6,7 @@ namespace GARSALIA.Core
     [Blur("HighLimitStopValueSettings")]
     public class HighLimitStopValueSettings : LimitStopValueSettings
     {
-        public HighLimitStopValueSettings(StopLimitValueBehavior behavior = StopLimitValueBehavior.MaxError, double userSpecifiedValue = 0, double percentOfTolerance = 50)
+        public HighLimitStopValueSettings(StopLimitValueBehavior behavior = StopLimitValueBehavior.Max, double userSpecifiedValue = 0, double percentOfTolerance = 50)
             : base(behavior, userSpecifiedValue, percentOfTolerance)
         {
         }

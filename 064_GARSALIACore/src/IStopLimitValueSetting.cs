@@ -7,10 +7,10 @@ namespace GARSALIA.Core
     {
         StopLimitValueBehavior Behavior { get; set; }
 
-        /// <summary>The stop value for <see cref="StopLimitValueBehavior.UserSpecified"/>.</summary>
+        /// <summary>The stop value for <see cref="StopLimitValueBehavior.Custom"/>.</summary>
         double UserSpecifiedValue { get; set; }
 
-        /// <summary>The distance beyond the tolerance limit, in percent of the tolerance range, for <see cref="StopLimitValueBehavior.PercentOfTolerance"/>.</summary>
+        /// <summary>The distance beyond the tolerance limit, in percent of the tolerance range, for <see cref="StopLimitValueBehavior.CustomRangeOffset"/>.</summary>
         double PercentOfTolerance { get; set; }
 
         IStopLimitValueSetting MakeCopy();

@@ -72,9 +72,11 @@ namespace GARSALIA.Core
             double? tol = Direction > 0 ? (tolerance?.UseUpper == true ? tolerance.Upper : null) : (tolerance?.UseLower == true ? tolerance.Lower : null);
             double? value = _behavior switch
             {
-                StopLimitValueBehavior.MaxError => hasData ? (Direction > 0 ? data.Max : data.Min) : null,
-                StopLimitValueBehavior.Plus3Sigma => hasData ? data.Avg + Direction * 3 * data.StdDev : null,
-                StopLimitValueBehavior.PercentOfTolerance => tol.HasValue && tolerance.CanGetDeviationRange()
+                StopLimitValueBehavior.Max => hasData ? data.Max : null,
+                StopLimitValueBehavior.Min => hasData ? data.Min : null,
+                StopLimitValueBehavior.PlusSigma3 => hasData ? data.Avg + 3 * data.StdDev : null,
+                StopLimitValueBehavior.MinusSigma3 => hasData ? data.Avg - 3 * data.StdDev : null,
+                StopLimitValueBehavior.CustomRangeOffset => tol.HasValue && tolerance.CanGetDeviationRange()
                     ? tol + Direction * _percentOfTolerance / 100 * (tolerance.Upper - tolerance.Lower) : null,
                 StopLimitValueBehavior.MatchStopToLimit => tol,
                 _ => _userSpecifiedValue

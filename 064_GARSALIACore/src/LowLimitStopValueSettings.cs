@@ -6,7 +6,7 @@ namespace GARSALIA.Core
     [Blur("LowLimitStopValueSettings")]
     public class LowLimitStopValueSettings : LimitStopValueSettings
     {
-        public LowLimitStopValueSettings(StopLimitValueBehavior behavior = StopLimitValueBehavior.MaxError, double userSpecifiedValue = 0, double percentOfTolerance = 50)
+        public LowLimitStopValueSettings(StopLimitValueBehavior behavior = StopLimitValueBehavior.Min, double userSpecifiedValue = 0, double percentOfTolerance = 50)
             : base(behavior, userSpecifiedValue, percentOfTolerance)
         {
         }

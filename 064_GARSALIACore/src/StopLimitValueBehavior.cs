@@ -1,24 +1,32 @@
 namespace GARSALIA.Core
 {
     /// <summary>
-    /// Where a limit (end) stop of a dynamic colour map is placed. One value serves both limits: for the low limit
-    /// <see cref="MaxError"/> is the data minimum and <see cref="Plus3Sigma"/> is mean - 3 sigma.
+    /// Where a limit (end) stop of a dynamic colour map is placed. <see cref="Max"/> and <see cref="PlusSigma3"/> serve
+    /// the high limit, <see cref="Min"/> and <see cref="MinusSigma3"/> the low one; the rest serve both.
     /// </summary>
     public enum StopLimitValueBehavior
     {
-        /// <summary>The largest (smallest) value of the data.</summary>
-        MaxError = 0,
+        /// <summary>The largest value of the data.</summary>
+        Max = 0,
 
-        /// <summary>Mean plus (minus) three standard deviations of the data.</summary>
-        Plus3Sigma = 1,
+        /// <summary>The smallest value of the data.</summary>
+        Min = 1,
 
-        /// <summary>Beyond the tolerance limit by a percentage of the tolerance range.</summary>
-        PercentOfTolerance = 2,
+        /// <summary>Mean plus three standard deviations of the data.</summary>
+        PlusSigma3 = 2,
+
+        /// <summary>Mean minus three standard deviations of the data.</summary>
+        MinusSigma3 = 3,
 
         /// <summary>A value the user entered.</summary>
-        UserSpecified = 3,
+        Custom = 4,
+
+        /// <summary>Beyond the tolerance limit by a percentage of the tolerance range.</summary>
+        CustomRangeOffset = 5,
 
         /// <summary>At the tolerance limit itself.</summary>
-        MatchStopToLimit = 4
+        MatchStopToLimit = 6,
+
+        PercentOfTolerance = CustomRangeOffset
     }
 }

@@ -69,16 +69,16 @@ public class IN_CreateColorizerCustomStop : ScriptingCommandWithFacade<LimitStop
 		var lowLimit = wpZeroVm.GetAllColorizerSettingsViewModels().First().WorkingColorizer.Settings.DynamicColorizerSettings.StopValueSettings.LowLimitSettings;
 		// The default 0.001 is read as "not set", so a high limit equal to the default within
 		// tolerance is never applied. A limit already marked Custom is left as it is.
-		if (!HighLimit.IsEqualWithinTolerance(0.001) && highLimit.Behavior != StopLimitValueBehavior.UserSpecified)
+		if (!HighLimit.IsEqualWithinTolerance(0.001) && highLimit.Behavior != StopLimitValueBehavior.Custom)
 		{
 			highLimit.UserSpecifiedValue = HighLimit;
-			highLimit.Behavior = StopLimitValueBehavior.UserSpecified; 
+			highLimit.Behavior = StopLimitValueBehavior.Custom; 
 		}
 		// Same rule for the low limit, with -0.001 as the "not set" value.
-		if (!LowLimit.IsEqualWithinTolerance(-0.001) && lowLimit.Behavior != StopLimitValueBehavior.UserSpecified)
+		if (!LowLimit.IsEqualWithinTolerance(-0.001) && lowLimit.Behavior != StopLimitValueBehavior.Custom)
 		{
 			lowLimit.UserSpecifiedValue = LowLimit;
-			lowLimit.Behavior = StopLimitValueBehavior.UserSpecified;
+			lowLimit.Behavior = StopLimitValueBehavior.Custom;
 		}
 		return null;
 	}

@@ -160,7 +160,7 @@ namespace UI.BusinessLogic.Bindables.Components
                 true) 
             {
                 DataSource = () => _actualValuedStop()?.Value,
-                VisibilityCheck = () => _settings.Behavior != StopLimitValueBehavior.UserSpecified
+                VisibilityCheck = () => _settings.Behavior != StopLimitValueBehavior.Custom
             };
         }
 
@@ -183,7 +183,7 @@ namespace UI.BusinessLogic.Bindables.Components
                     _settings, 
                     val, 
                     _scriptSupport),
-                VisibilityCheck = () => _settings.Behavior == StopLimitValueBehavior.UserSpecified
+                VisibilityCheck = () => _settings.Behavior == StopLimitValueBehavior.Custom
             };
         }
 

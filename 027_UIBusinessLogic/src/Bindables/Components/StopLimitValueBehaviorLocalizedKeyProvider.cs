@@ -23,18 +23,18 @@ namespace UI.BusinessLogic.Bindables.Components
         /// </summary>
         public static readonly Dictionary<StopLimitValueBehavior, Func<string>> _getHighLimitStrings = new Dictionary<StopLimitValueBehavior, Func<string>>
         {
-            { StopLimitValueBehavior.MaxError, () => PropertyStrings.Max_Error },
-            { StopLimitValueBehavior.Plus3Sigma, () => PropertyStrings.Plus3SigmaVal },
+            { StopLimitValueBehavior.Max, () => PropertyStrings.Max_Error },
+            { StopLimitValueBehavior.PlusSigma3, () => PropertyStrings.Plus3SigmaVal },
             { StopLimitValueBehavior.PercentOfTolerance, () => PropertyStrings.__Tol_Range_Above_Tol },
-            { StopLimitValueBehavior.UserSpecified, () => Strings.Custom },
+            { StopLimitValueBehavior.Custom, () => Strings.Custom },
         };
 
         public static readonly Dictionary<StopLimitValueBehavior, Func<string>> _getLowLimitStrings = new Dictionary<StopLimitValueBehavior, Func<string>>
         {
-            { StopLimitValueBehavior.MaxError, () => PropertyStrings.DataMinVal },
-            { StopLimitValueBehavior.Plus3Sigma, () => PropertyStrings.Minus3SigmaVal },
+            { StopLimitValueBehavior.Min, () => PropertyStrings.DataMinVal },
+            { StopLimitValueBehavior.MinusSigma3, () => PropertyStrings.Minus3SigmaVal },
             { StopLimitValueBehavior.PercentOfTolerance, () => PropertyStrings.__Tol_Range_Below_Tol },
-            { StopLimitValueBehavior.UserSpecified, () => Strings.Custom },
+            { StopLimitValueBehavior.Custom, () => Strings.Custom },
         };
 
         private StopLimitValueBehaviorLocalizedKeyProvider(

@@ -191,34 +191,34 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                                     SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings = newSettings;
 
                                     // A one-colour style has no tolerance range to offset from, so
-                                    // PercentOfTolerance becomes UserSpecified. Every other style goes
-                                    // the other way, so a limit left at UserSpecified is moved to
-                                    // PercentOfTolerance.
+                                    // CustomRangeOffset becomes Custom. Every other style goes the
+                                    // other way, so a limit left at Custom is moved to
+                                    // CustomRangeOffset.
                                     if (newSettings.ColorizationStyle == ColorizationStyle.OneColor)
                                     {
-                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance)
+                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset)
                                         {
-                                            _highLimitSettings.Behavior = StopLimitValueBehavior.UserSpecified;
+                                            _highLimitSettings.Behavior = StopLimitValueBehavior.Custom;
                                             toggledHigh = true;
                                         }
 
-                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance)
+                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset)
                                         {
-                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.UserSpecified;
+                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.Custom;
                                             toggledLow = true;
                                         }
                                     }
                                     else
                                     {
-                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified)
+                                        if (_highLimitSettings.Behavior == StopLimitValueBehavior.Custom)
                                         {
-                                            _highLimitSettings.Behavior = StopLimitValueBehavior.PercentOfTolerance;
+                                            _highLimitSettings.Behavior = StopLimitValueBehavior.CustomRangeOffset;
                                             toggledHigh = true;
                                         }
 
-                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified)
+                                        if (_lowLimitSettings.Behavior == StopLimitValueBehavior.Custom)
                                         {
-                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.PercentOfTolerance;
+                                            _lowLimitSettings.Behavior = StopLimitValueBehavior.CustomRangeOffset;
                                             toggledLow = true;
                                         }
                                     }
@@ -236,18 +236,18 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
 
                                     // The value to restore comes from the old style, not from what
                                     // the behaviour was before. That gives the same result,
-                                    // because OnDo only toggles between UserSpecified and
-                                    // PercentOfTolerance.
+                                    // because OnDo only toggles between Custom and
+                                    // CustomRangeOffset.
                                     if (toggledHigh)
                                     {
                                         _highLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.UserSpecified : StopLimitValueBehavior.PercentOfTolerance;
+                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
                                     }
 
                                     if (toggledLow)
                                     {
                                         _lowLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.UserSpecified : StopLimitValueBehavior.PercentOfTolerance;
+                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
                                     }
 
                                     SaveChangesToSelectedProfile();
@@ -292,9 +292,9 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         private IEnumerable<StopLimitValueBehavior> LimitValueOptions()
         {
             var opts = Enum.GetValues(typeof(StopLimitValueBehavior)).Cast<StopLimitValueBehavior>().
-                Where(v => v != StopLimitValueBehavior.PercentOfTolerance).ToList();
+                Where(v => v != StopLimitValueBehavior.CustomRangeOffset).ToList();
 
-            // PercentOfTolerance is offered only for these tolerance-based or user-specified
+            // CustomRangeOffset is offered only for these tolerance-based or user-specified
             // styles. It goes at index 2, which assumes the filtered enum list has at least two
             // entries before it.
             if (ColorizerStyle.CurrentSelection == ColorizerStyleType.DiscreteEightColor ||
@@ -302,7 +302,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                 ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedContinuous ||
                 ColorizerStyle.CurrentSelection == ColorizerStyleType.Custom)
             {
-                opts.Insert(2, StopLimitValueBehavior.PercentOfTolerance);
+                opts.Insert(2, StopLimitValueBehavior.CustomRangeOffset);
             }
 
             return opts;
@@ -312,10 +312,10 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         {
             switch (opt)
             {
-                case StopLimitValueBehavior.MaxError: return PropertyStrings.Max_Error;
-                case StopLimitValueBehavior.Plus3Sigma: return PropertyStrings.Plus3SigmaVal;
-                case StopLimitValueBehavior.PercentOfTolerance: return PropertyStrings.__Tol_Range_Above_Tol;
-                case StopLimitValueBehavior.UserSpecified: return UI.Localization.Strings.Custom;
+                case StopLimitValueBehavior.Max: return PropertyStrings.Max_Error;
+                case StopLimitValueBehavior.PlusSigma3: return PropertyStrings.Plus3SigmaVal;
+                case StopLimitValueBehavior.CustomRangeOffset: return PropertyStrings.__Tol_Range_Above_Tol;
+                case StopLimitValueBehavior.Custom: return UI.Localization.Strings.Custom;
                 default: return string.Empty;
             }
         }
@@ -331,7 +331,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.High_Limit)
                     {
                         DataSource = () => _highLimitSettings.UserSpecifiedValue,
-                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified,
+                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.Custom,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(HighLimitStopValueSettings.UserSpecifiedValue), val, _highLimitSettings)
                     });
 
@@ -349,7 +349,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.Percent_Of_Tolerance_Range)
                     {
                         DataSource = () => _highLimitSettings.PercentOfTolerance,
-                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance,
+                        VisibilityCheck = () => _highLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset,
                         MinValue = 0.0,
                         MaxValue = 1000,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(HighLimitStopValueSettings.PercentOfTolerance), val, _highLimitSettings)
@@ -400,10 +400,10 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         {
             switch (opt)
             {
-                case StopLimitValueBehavior.MaxError: return PropertyStrings.DataMinVal;
-                case StopLimitValueBehavior.Plus3Sigma: return PropertyStrings.Minus3SigmaVal;
-                case StopLimitValueBehavior.PercentOfTolerance: return PropertyStrings.__Tol_Range_Below_Tol;
-                case StopLimitValueBehavior.UserSpecified: return UI.Localization.Strings.Custom;
+                case StopLimitValueBehavior.Min: return PropertyStrings.DataMinVal;
+                case StopLimitValueBehavior.MinusSigma3: return PropertyStrings.Minus3SigmaVal;
+                case StopLimitValueBehavior.CustomRangeOffset: return PropertyStrings.__Tol_Range_Below_Tol;
+                case StopLimitValueBehavior.Custom: return UI.Localization.Strings.Custom;
                 default: return string.Empty;
             }
         }
@@ -419,7 +419,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => PropertyStrings.Low_Limit)
                     {
                         DataSource = () => _lowLimitSettings.UserSpecifiedValue,
-                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.UserSpecified,
+                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.Custom,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(LowLimitStopValueSettings.UserSpecifiedValue), val, _lowLimitSettings)
                     });
 
@@ -437,7 +437,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                         () => Strings.Percent_Of_Tolerance_Range)
                     {
                         DataSource = () => _lowLimitSettings.PercentOfTolerance,
-                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.PercentOfTolerance,
+                        VisibilityCheck = () => _lowLimitSettings.Behavior == StopLimitValueBehavior.CustomRangeOffset,
                         MinValue = 0.0,
                         MaxValue = 1000,
                         CommandWhenChanged = (val) => CommandToChangeSettingProfileValue(nameof(LowLimitStopValueSettings.PercentOfTolerance), val, _lowLimitSettings)
