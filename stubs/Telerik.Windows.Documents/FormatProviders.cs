@@ -69,6 +69,68 @@ namespace Telerik.Windows.Documents.FormatProviders.Rtf
         public override string Name => "RtfFormatProvider";
         public override IEnumerable<string> SupportedExtensions => new[] { ".rtf" };
     }
+
+    /// <summary>
+    /// Keeps a RadRichTextBox's document and an RTF string in step: a new Rtf value is imported into the box, and the
+    /// box's edits are exported back into Rtf.
+    /// </summary>
+    public class RtfDataProvider : FrameworkElement
+    {
+        public static readonly DependencyProperty RtfProperty = DependencyProperty.Register(nameof(Rtf), typeof(string), typeof(RtfDataProvider),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RtfDataProvider)d).Load()));
+
+        public static readonly DependencyProperty RichTextBoxProperty = DependencyProperty.Register(nameof(RichTextBox), typeof(Telerik.Windows.Controls.RadRichTextBox),
+            typeof(RtfDataProvider), new PropertyMetadata(null, (d, e) => ((RtfDataProvider)d).OnRichTextBoxChanged(e)));
+
+        private readonly RtfFormatProvider _formatProvider = new();
+        private string _lastRtf;
+        private bool _loading;
+
+        public string Rtf { get => (string)GetValue(RtfProperty); set => SetValue(RtfProperty, value); }
+
+        public Telerik.Windows.Controls.RadRichTextBox RichTextBox
+        {
+            get => (Telerik.Windows.Controls.RadRichTextBox)GetValue(RichTextBoxProperty);
+            set => SetValue(RichTextBoxProperty, value);
+        }
+
+        private void OnRichTextBoxChanged(DependencyPropertyChangedEventArgs e)
+        {
+            if (e.OldValue is Telerik.Windows.Controls.RadRichTextBox oldBox)
+            {
+                oldBox.DocumentContentChanged -= OnDocumentContentChanged;
+            }
+            if (e.NewValue is Telerik.Windows.Controls.RadRichTextBox newBox)
+            {
+                newBox.DocumentContentChanged += OnDocumentContentChanged;
+            }
+            _lastRtf = null;
+            Load();
+        }
+
+        private void Load()
+        {
+            // A value this provider has just exported is already in the box.
+            if (RichTextBox == null || (_lastRtf != null && Rtf == _lastRtf))
+            {
+                return;
+            }
+            _loading = true;
+            RichTextBox.Document = string.IsNullOrEmpty(Rtf) ? new RadDocument() : _formatProvider.Import(Rtf);
+            _lastRtf = Rtf;
+            _loading = false;
+        }
+
+        private void OnDocumentContentChanged(object sender, EventArgs e)
+        {
+            if (_loading)
+            {
+                return;
+            }
+            _lastRtf = _formatProvider.Export(RichTextBox.Document);
+            Rtf = _lastRtf;
+        }
+    }
 }
 
 namespace Telerik.Windows.Documents.FormatProviders.Txt
