@@ -39,6 +39,10 @@ namespace UI.Reporting.Wpf.Helpers
         public DrawingItemWrapper(DrawingItemBaseToyViewModel toyVm, AdornerType adornerType = AdornerType.ResizeAndRotate, bool scale = false)
         {
             Style = TryFindResource("DrawingItemStyle") as Style;
+            // Each item gets transforms of its own for the helper to bind; style setters would share one frozen
+            // instance between all items.
+            RenderTransform = new RotateTransform();
+            LayoutTransform = new ScaleTransform();
             DrawingWrapperHelper.Initialize(this, toyVm);
             _toyViewModel = toyVm;
             InEditMode = false;
