@@ -1,7 +1,8 @@
 namespace GARSALIA.Core
 {
     /// <summary>
-    /// The colour map presets; <see cref="Custom"/> is an edited copy of one.
+    /// The colour map presets; <see cref="Custom"/> is an edited copy of one. The aliases
+    /// come last, so each value's name is its first one.
     /// </summary>
     public enum ColorizerStyleType
     {
@@ -13,6 +14,9 @@ namespace GARSALIA.Core
         TolerancedGoNoGoWithWarning = 5,
         DiscreteEightColor = 6,
         DiscreteSixteenColor = 7,
-        DiscreteThirtyTwoColor = 8
+        DiscreteThirtyTwoColor = 8,
+
+        Unspecified = None,
+        UserSpecified = Custom
     }
 }

@@ -147,13 +147,13 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
             // Unless the UserSpecified style is selected
             // Then UserSpecified goes first in the list as the current selection
             var opts = Enum.GetValues(typeof(ColorizerStyleType)).Cast<ColorizerStyleType>().
-                Where(v => v != ColorizerStyleType.None && v != ColorizerStyleType.Custom).ToList();
+                Where(v => v != ColorizerStyleType.Unspecified && v != ColorizerStyleType.UserSpecified).ToList();
 
             // UserSpecified is only listed when it is already the current style. This keeps the
             // selector able to show it while giving no way to pick it.
-            if (SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings.GetColorizerStyleType() == ColorizerStyleType.Custom)
+            if (SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings.GetColorizerStyleType() == ColorizerStyleType.UserSpecified)
             {
-                opts.Insert(0, ColorizerStyleType.Custom);
+                opts.Insert(0, ColorizerStyleType.UserSpecified);
             }
 
             return opts;
@@ -300,7 +300,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
             if (ColorizerStyle.CurrentSelection == ColorizerStyleType.DiscreteEightColor ||
                 ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedGoNoGo ||
                 ColorizerStyle.CurrentSelection == ColorizerStyleType.TolerancedContinuous ||
-                ColorizerStyle.CurrentSelection == ColorizerStyleType.Custom)
+                ColorizerStyle.CurrentSelection == ColorizerStyleType.UserSpecified)
             {
                 opts.Insert(2, StopLimitValueBehavior.CustomRangeOffset);
             }
