@@ -584,7 +584,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
                     _logger.Info("Automation Mode OFF");
                     return true;
                 case "Set Probing Offset Frame":
-                    var offsetAction = new InstrumentAction(AcType.AC_pluginState) { name = "Offset Transform" };
+                    var offsetAction = new InstrumentAction(AcType.PopUIwithOkButton) { name = "Offset Transform" };
                     var param = new ActionParamNTransform("Offset Transform", this._offsetTransform);
                     offsetAction.parameters.Add(param);
                     // The offset frame is returned later through ApplyUIwithOkButton, so this path
@@ -602,7 +602,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             // Only the offset dialog is handled; whether the dialog closed with OK is not checked,
             // so the offset is applied either way.
             if (settings.name != "Offset Transform") return;
-            var transformAction = new InstrumentAction(AcType.AC_pluginState) { name = "Offset Transform" };
+            var transformAction = new InstrumentAction(AcType.PopUIwithOkButton) { name = "Offset Transform" };
             this.SetOffsetTransform(transformAction, settings);
             this.HostConnectEventHandler.OnTransformOffsetChanged(transformAction);
         }

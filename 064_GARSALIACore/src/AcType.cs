@@ -9,7 +9,6 @@ namespace GARSALIA.Core
         None,
         notSet,
         NotApplicable,
-        AC_pluginState,
         AcAreaScan,
         AcAutoScan,
         AcLineScan,
