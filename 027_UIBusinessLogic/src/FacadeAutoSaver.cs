@@ -26,6 +26,19 @@ namespace UI.BusinessLogic
         {
             _facadeGetter = facadeGetter;
             OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += SettingsPropertyChanged;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded += SettingsReloaded;
+        }
+
+        /// <summary>
+        /// Moves the subscription from the dropped settings to the reloaded ones and applies their
+        /// backup settings.
+        /// </summary>
+        private void SettingsReloaded(object sender, EventArgs e)
+        {
+            if (sender is ApplicationSettings dropped)
+                dropped.PropertyChanged -= SettingsPropertyChanged;
+            OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += SettingsPropertyChanged;
+            UpdateAutosave();
         }
 
         private void SettingsPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -187,6 +200,7 @@ namespace UI.BusinessLogic
         protected override void OnDispose()
         {
             OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged -= SettingsPropertyChanged;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded -= SettingsReloaded;
             lock (this)
             {
                 if (_autosavetimer != null)

@@ -46,7 +46,7 @@ namespace UI.Navigation.ViewModels;
 [Shared]
 public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
 {
-    public RecentFilesSettings RecentFiles { get; } =
+    public RecentFilesSettings RecentFiles =>
         OverwriteSettingsProfile<RecentFilesSettings>.Instance;
 
     private readonly IDisposable _paneVisibilityChangedEventToken;
@@ -61,6 +61,8 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
         // Subscribed here and removed in OnDispose; both must stay paired or the licence source
         // keeps this instance reachable.
         Inspire.OnLicenseStateChanged += InspireOnOnLicenseStateChanged;
+        // Also removed in OnDispose; a reload of the recent files rebinds the recent-files menus.
+        OverwriteSettingsProfile<RecentFilesSettings>.Reloaded += RecentFilesReloaded;
             
         // The subscription token is kept so OnDispose can release it; without that the aggregator
         // would keep this view model alive and keep calling the handler.
@@ -112,6 +114,8 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     }
 
     public bool IsLicensed { get => Inspire.IsLicensed; }
+
+    void RecentFilesReloaded(object sender, EventArgs e) => RaisePropertyChanged(nameof(RecentFiles));
     #endregion
     
     /// <summary>
@@ -570,6 +574,7 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     protected override void OnDispose()
     {
         Inspire.OnLicenseStateChanged -= InspireOnOnLicenseStateChanged;
+        OverwriteSettingsProfile<RecentFilesSettings>.Reloaded -= RecentFilesReloaded;
         // Ends the pane visibility subscription made in the constructor.
         _paneVisibilityChangedEventToken.Dispose();
         base.OnDispose();

@@ -399,6 +399,17 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
 
         #region Sewing
 
+        MatchFaceDirectionForProjection = new(() => XamlStrings.MatchFaceDirectionForProjection)
+        {
+            DataSource = () => ProjectSettings.MatchFaceDirectionForProjection,
+            OnUserChanged = () =>
+            {
+                ProjectSettings.MatchFaceDirectionForProjection = MatchFaceDirectionForProjection.BuildingValue;
+
+                return null;
+            }
+        };
+
         EnableSewing = new(() => Strings.Sewing)
         {
             DataSource = () => Settings.EnableSewing,

@@ -23,14 +23,16 @@ namespace UI.Interfaces.Dialogs
         OverwriteNewerSettings,
         DoNothing,
         None,
-        Ignore,
         Open,
-        Overwrite,
-        Skip,
         OK = Ok,
         NO = No,
         CancelOrClose = Cancel,
         OkayOrYes = Ok,
-        Delete_Some = 24
+        Delete_Some = DeleteSettings,
+        UseDisk = DeleteSettings,
+        Overwrite = OverwriteNewerSettings,
+        OverwriteDisk = OverwriteNewerSettings,
+        Skip = DoNothing,
+        Ignore = DoNothing
     }
 }

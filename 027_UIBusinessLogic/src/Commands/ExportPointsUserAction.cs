@@ -242,10 +242,12 @@ namespace UI.BusinessLogic.Commands
 
         /// <summary>
         /// Writes one row per point toy, then one per cloud point, with X Y Z and the chosen
-        /// optional columns; point toys only fill their normal as direction.
+        /// optional columns, in display units and the working frame as the program shows them;
+        /// point toys only fill their normal as direction.
         /// </summary>
         public override void Do(CancellationToken cancelToken = default)
         {
+            var converter = Facade.Building.Converter;
             var sep = CultureInfo.CurrentCulture.TextInfo.ListSeparator;
             var header = new List<string> { "Name", "X", "Y", "Z" };
             if (ExportDirections)
@@ -259,35 +261,45 @@ namespace UI.BusinessLogic.Commands
             if (ExportBoundaries)
                 header.Add("Boundary");
 
-            var total = Data.GetPointCount() + (Data.PtDict != null ? Data.CldPts?.Count ?? 0 : 0);
+            var cloudCount = Data.CldPts?.Count ?? 0;
+            // Entries for point toys come before the cloud points' own entries in each list.
+            int At(int count, int i) => i + Math.Max(0, count - cloudCount);
+            var total = Data.GetPointCount() + (Data.PtDict != null ? cloudCount : 0);
             var written = 0;
             using var writer = new StreamWriter(FilePath);
             writer.WriteLine(string.Join(sep, header));
             foreach (var pt in Data.PtDict?.Keys ?? Enumerable.Empty<PointToy>())
             {
-                var row = new List<string> { pt.Name, pt.Point.x.ToString(), pt.Point.y.ToString(), pt.Point.z.ToString() };
+                var p = converter.ToDisplayCoordinate(pt.Point).Value;
+                var row = new List<string> { pt.Name, p.x.ToString(), p.y.ToString(), p.z.ToString() };
                 if (ExportDirections)
-                    row.AddRange(pt.Normal.IsValid() ? new[] { pt.Normal.x.ToString(), pt.Normal.y.ToString(), pt.Normal.z.ToString() } : new[] { "", "", "" });
+                {
+                    var n = converter.ToDisplayUnitVector(pt.Normal).Value;
+                    row.AddRange(pt.Normal.IsValid() ? new[] { n.x.ToString(), n.y.ToString(), n.z.ToString() } : new[] { "", "", "" });
+                }
                 row.AddRange(Enumerable.Repeat("", header.Count - row.Count));
                 writer.WriteLine(string.Join(sep, row));
                 _progressUpdater.UpdateProgress((ulong)++written, (ulong)total);
             }
 
-            for (var i = 0; i < (Data.CldPts?.Count ?? 0); i++)
+            for (var i = 0; i < cloudCount; i++)
             {
                 cancelToken.ThrowIfCancellationRequested();
-                var p = Data.CldPts[i];
+                var p = converter.ToDisplayCoordinate(Data.CldPts[i]).Value;
                 var row = new List<string> { "", p.x.ToString(), p.y.ToString(), p.z.ToString() };
                 if (ExportDirections)
-                    row.AddRange(new[] { Data.CldDirs[i].x.ToString(), Data.CldDirs[i].y.ToString(), Data.CldDirs[i].z.ToString() });
+                {
+                    var d = converter.ToDisplayUnitVector(Data.CldDirs[At(Data.CldDirs.Count, i)].ToNVector3()).Value;
+                    row.AddRange(new[] { d.x.ToString(), d.y.ToString(), d.z.ToString() });
+                }
                 if (ExportIntensities)
-                    row.Add(Data.Intensities[i].ToString());
+                    row.Add(Data.Intensities[At(Data.Intensities.Count, i)].ToString());
                 if (ExportQualities)
-                    row.Add(Data.Qualities[i].ToString());
+                    row.Add(Data.Qualities[At(Data.Qualities.Count, i)].ToString());
                 if (ExportErrors)
-                    row.Add(Data.Errors[i].ToString());
+                    row.Add(converter.ToDisplay(Data.Errors[At(Data.Errors.Count, i)]).Value.ToString());
                 if (ExportBoundaries)
-                    row.Add(Data.BoundaryPointFlags[i] ? "1" : "0");
+                    row.Add(Data.BoundaryPointFlags[At(Data.BoundaryPointFlags.Count, i)] ? "1" : "0");
                 writer.WriteLine(string.Join(sep, row));
                 _progressUpdater.UpdateProgress((ulong)++written, (ulong)total);
             }

@@ -1848,6 +1848,8 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Overwrite_Existing;
                 case DialogButton.Skip:
                     return PropertyStrings.Do_Nothing;
+                case DialogButton.Open:
+                    return Strings.Open;
 
                 default:
                     return string.Empty;

@@ -74,15 +74,25 @@ namespace UI.Settings.Base
         }
 
         /// <summary>
+        /// Raised by Reload with the dropped instance as sender, so objects that hold it can take
+        /// up the new Instance.
+        /// </summary>
+        // ReSharper disable once StaticMemberInGenericType
+        public static event EventHandler Reloaded;
+
+        /// <summary>
         /// Drops the cached instance, so the next read of Instance loads the settings file again
         /// (or the defaults when the file has been deleted).
         /// </summary>
         public static void Reload()
         {
+            TSettingsClass dropped;
             lock (_locker)
             {
+                dropped = _instance;
                 _instance = null;
             }
+            Reloaded?.Invoke(dropped, EventArgs.Empty);
         }
 
         static DateTime FileTime() => File.Exists(FilePath) ? File.GetLastWriteTimeUtc(FilePath) : DateTime.MinValue;

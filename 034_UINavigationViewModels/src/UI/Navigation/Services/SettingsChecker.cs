@@ -50,17 +50,17 @@ namespace UI.Navigation.Services
                        Header = PropertyStrings.Newer_Settings_Found,
                        Message = string.Format(PropertyStrings.NewSettingsMessage, s.Setting.Type.GetLocalizationKey().Translate()),
                        IconResource = "ExclamationIconForDialog",
-                       LeftButton = DeleteSettings,
+                       LeftButton = UseDisk,
                        LeftButtonShortcut = 'D',
-                       MiddleButton = OverwriteNewerSettings,
+                       MiddleButton = OverwriteDisk,
                        MiddleButtonShortcut = 'O',
                        RightButton = Ignore,
                        RightButtonShortcut = 'N',
                        CancelButton = Ignore,
-                       DefaultButton = DeleteSettings
+                       DefaultButton = UseDisk
                    });
 
-            if (selection == DeleteSettings)
+            if (selection == UseDisk)
             {
                 // For each setting, the file is deleted first and then its static Reload is
                 // invoked with no arguments.
@@ -70,7 +70,7 @@ namespace UI.Navigation.Services
                     setAndFile.Reload.Invoke(null, null);
                 }
             }
-            else if (selection == OverwriteNewerSettings)
+            else if (selection == OverwriteDisk)
             {
                 foreach (var setAndFile in schemaTypes)
                 {
