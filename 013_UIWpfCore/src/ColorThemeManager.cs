@@ -40,12 +40,24 @@ namespace UI.WpfCore
             // through PropertyChanged.
             Current = OverwriteSettingsProfile<ApplicationSettings>.Instance.ColorTheme;
             OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += SettingsPropertyChanged;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded += SettingsReloaded;
             SetColorTheme();
             UpdateCalloutTranslucencyState();
 
             // Handled on the UI thread because it writes to resource dictionaries that the UI
             // uses.
             _eventAggregator.GetEvent<CalloutTranslucencyToggled>().Subscribe(UpdateCalloutTranslucencyState, ThreadOption.UIThread);
+        }
+
+        /// <summary>
+        /// Follows the reloaded application settings and shows their theme.
+        /// </summary>
+        private void SettingsReloaded(object? sender, EventArgs e)
+        {
+            if (sender is ApplicationSettings dropped)
+                dropped.PropertyChanged -= SettingsPropertyChanged;
+            OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += SettingsPropertyChanged;
+            SettingsPropertyChanged(this, new PropertyChangedEventArgs(nameof(ApplicationSettings.ColorTheme)));
         }
 
         private void SettingsPropertyChanged(object? sender, PropertyChangedEventArgs e)

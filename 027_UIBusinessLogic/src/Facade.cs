@@ -640,7 +640,19 @@ namespace UI.BusinessLogic
             // These subscriptions are removed in OnDispose. Calling StartFacade twice would attach
             // them twice.
             OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += UpdateBuildingSettingsBucket;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded += ApplicationSettingsReloaded;
             Settings.ProjectSettingsChanged += UpdateCADSettingsBucket;
+        }
+
+        /// <summary>
+        /// Follows the reloaded application settings instead of the dropped ones.
+        /// </summary>
+        private void ApplicationSettingsReloaded(object sender, EventArgs e)
+        {
+            if (sender is ApplicationSettings dropped)
+                dropped.PropertyChanged -= UpdateBuildingSettingsBucket;
+            OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged += UpdateBuildingSettingsBucket;
+            UpdateBuildingForCurrentAppSettings();
         }
 
         private void UpdateBuildingForCurrentAppSettings()
@@ -1101,6 +1113,7 @@ namespace UI.BusinessLogic
             MemoryUtilities.OnLowSystemMemory -= OnLowMemory;
 
             OverwriteSettingsProfile<ApplicationSettings>.Instance.PropertyChanged -= UpdateBuildingSettingsBucket;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded                 -= ApplicationSettingsReloaded;
             Settings.ProjectSettingsChanged                                         -= UpdateCADSettingsBucket;
 
             // ... For working frame events...

@@ -33,10 +33,12 @@ namespace UI.Navigation.ViewModels
 {
 	public class StatusBarViewModel : ViewBoss
 	{
-		public ApplicationSettings State { get; } = OverwriteSettingsProfile<ApplicationSettings>.Instance;
+		public ApplicationSettings State => OverwriteSettingsProfile<ApplicationSettings>.Instance;
+		void SettingsReloaded(object sender, EventArgs e) => RaisePropertyChanged(nameof(State));
 		public StatusBarViewModel()
 			: base(null, "StatusBar")
 		{
+			OverwriteSettingsProfile<ApplicationSettings>.Reloaded += SettingsReloaded;
 			SelectWorkingFrame = new SelectWorkingFrameViewModel();
 		}
 		private ApplicationVersionInfoViewModel _applicationVersionInfoVm;
@@ -101,6 +103,7 @@ namespace UI.Navigation.ViewModels
 		protected override void OnDispose()
 		{
 			Facade.GraphicsPaneMgr.OnMouseoverChangedEvent -= OnUpdateLiveReadout;
+			OverwriteSettingsProfile<ApplicationSettings>.Reloaded -= SettingsReloaded;
 			base.OnDispose();
 		}
 

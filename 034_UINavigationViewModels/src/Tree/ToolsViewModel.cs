@@ -71,13 +71,16 @@ namespace UI.Navigation.ViewModels.Tree
 
         public ICommand OnSelectSingle => new DelegateCommand(() => SelectMode = SelectionToolMode.SingleSelect);
 
-        public ApplicationSettings State { get; } = OverwriteSettingsProfile<ApplicationSettings>.Instance;
+        public ApplicationSettings State => OverwriteSettingsProfile<ApplicationSettings>.Instance;
+
+        void SettingsReloaded(object sender, EventArgs e) => RaisePropertyChanged(nameof(State));
 
         public ApplicationRuntimeState RunState { get; } = ApplicationRuntimeState.Instance;
 
         public ToolsViewModel( IFacade facade ) : base ( facade, false, false, false )
         {
             SelectMode = SelectionToolMode.SingleSelect;
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded += SettingsReloaded;
 
             // A registers single select and S registers poly select. OnDispose removes both under
             // the same unit-test condition, so pushes and removals stay paired.
@@ -100,6 +103,7 @@ namespace UI.Navigation.ViewModels.Tree
             _polySelectCompletedToken.Dispose();
             _polySelectModeCancelToken.Dispose();
             _didGenerateFacadeEventToken.Dispose();
+            OverwriteSettingsProfile<ApplicationSettings>.Reloaded -= SettingsReloaded;
 
             if(!Globals.InUnitTest)
             {
