@@ -32,6 +32,22 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
         {PaneType.ScriptRecorder, "ScriptRecorderPane"}
     };
 
+    /// <summary>
+    /// The member of each pane's view model (the pane's DataContext) that holds the pane's title.
+    /// </summary>
+    private static readonly Dictionary<PaneType, string> TitlePathLookup = new()
+    {
+        {PaneType.Tree, "TitleForTreePane"},
+        {PaneType.Actions, "Facade.PlayToysManager.TitleForActionPane"},
+        {PaneType.Properties, "TitleForPropertiesWindow"},
+        {PaneType.Criteria, "TitleForCriteriaWindow"},
+        {PaneType.ScriptRunning, "PaneHeaderTitle"},
+        {PaneType.ScriptRecorder, "PaneHeaderString"},
+        {PaneType.WatchWindow, "WindowHeaderString"},
+        {PaneType.CriteriaWindow, "WindowHeaderString"},
+        {PaneType.Level, "TitleForWindow"}
+    };
+
     public static bool IsPaneTypeSerialized(PaneType paneTypeToCheck) => SerializationTagLookup.ContainsKey(paneTypeToCheck);
 
     protected override RadPane CreatePaneForItem(RadDocking radDocking, object item)
@@ -56,6 +72,11 @@ public class TelerikDockingPaneFactory : DockingPanesFactory
         // AddPane and PaneForItem read the PaneInfo back from Tag by cast, so every pane in the
         // docking control must carry one.
         radPane.Tag = paneModel;
+        if (TitlePathLookup.TryGetValue(paneType, out var titlePath))
+        {
+            radPane.SetBinding(RadPane.HeaderProperty, titlePath);
+            radPane.SetBinding(RadPane.TitleProperty, titlePath);
+        }
 
         // Types not listed here get no DataContext or Content from this factory.
         switch (paneType)

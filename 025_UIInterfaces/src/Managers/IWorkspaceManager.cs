@@ -80,8 +80,8 @@ public enum PaneType
     Level,
     ScriptRecorder,
     CriteriaWindow,
-    ScriptOutput,
     ViewModel,
     Doc,
-    Plot3D
+    Plot3D,
+    ScriptOutput = ScriptRunning
 }

@@ -42,8 +42,13 @@ public class TextValue : TextEntryValue<string, string>, ITextValue
     /// </summary>
     public override string BuildingValue => BindableText;
 
+    /// <summary>
+    /// Reads as the shown text. A write only stores the text, without checking it or sending a
+    /// command; the writer sends OnUserChanged itself (MultiTextValue, the play list's rename).
+    /// </summary>
     public string DisplayValue
     {
+        get => BindableText;
         set
         {
             _bindableText = value;
@@ -136,6 +141,7 @@ public class TextValue : TextEntryValue<string, string>, ITextValue
         string value = DataSource();
         // Goes through the setter; InRefresh keeps it from validating or sending a command.
         BindableText = value;
+        RaisePropertyChanged(nameof(DisplayValue));
     }
 
     public override void OnCultureChanged()

@@ -13,7 +13,7 @@ using UI.Interfaces.UI;
 
 namespace UI.Navigation.ViewModels.Tree;
 
-public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel
+public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel, ISelectionChanged
 {
     #region Construction
 
@@ -25,6 +25,8 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel
         // Unsubscribed in OnDispose; without that the static license event would keep this view
         // model alive.
         Inspire.OnLicenseStateChanged += InspireOnOnLicenseStateChanged;
+        // A new SPC context brings its own play list.
+        facade.SPCManager.SPCContextChanged += OnSPCContextChanged;
 
         SelectProjectionPlaneForSelected = new DelegateCommand<ProjectionPlaneBindable>(projPlaneBindable =>
         {
@@ -52,7 +54,14 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel
     protected override void OnDispose()
     {
         Inspire.OnLicenseStateChanged -= InspireOnOnLicenseStateChanged;
+        Facade.SPCManager.SPCContextChanged -= OnSPCContextChanged;
         base.OnDispose();
+    }
+
+    private void OnSPCContextChanged(object sender, System.EventArgs e)
+    {
+        RaisePropertyChanged(nameof(ActivePlayList));
+        RaisePropertyChanged(nameof(Items));
     }
 
     private void InspireOnOnLicenseStateChanged(bool islicensed)
@@ -65,6 +74,13 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel
     #region Bindables
 
     public bool IsLicensed => Inspire.IsLicensed;
+
+    public ICubbyViewModel ActivePlayList => Facade.ActivePlayList;
+
+    /// <summary>
+    /// The steps of the active play list.
+    /// </summary>
+    public IList<ICubbyViewModel> Items => ActivePlayList?.Children;
 
     #endregion Bindables
 

@@ -20,7 +20,7 @@ using UI.Localization;
 namespace UI.Navigation.ViewModels.Tree
 {
     [Export]
-    public class TreeViewModel : PaneViewModelBase, ITreeViewModel 
+    public class TreeViewModel : PaneViewModelBase, ITreeViewModel, ISelectionChanged
     {
         private ICubbyViewModel? _treeRoot;
         public ITreeView TreeView => (ITreeView)View;

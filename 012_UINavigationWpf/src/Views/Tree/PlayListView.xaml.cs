@@ -157,7 +157,7 @@ namespace UI.Navigation.Wpf.Views.Tree
         
         private async void OnContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
-            var toyVM = (e.OriginalSource as FrameworkElement)?.DataContext as IToyViewModel;
+            var toyVM = ((e.OriginalSource as FrameworkElement)?.DataContext as ICubbyViewModel)?.ToyViewModel;
             if (toyVM == null)
             {
                 // A click on empty space gets only the group action with an empty target list.
@@ -449,11 +449,18 @@ namespace UI.Navigation.Wpf.Views.Tree
             _forceCancel = false;
         }
 
-        void Tree_OnEditedEnded(object sender, RadTreeViewItemEditedEventArgs e)
+        async void Tree_OnEditedEnded(object sender, RadTreeViewItemEditedEventArgs e)
         {
+            // The edit box writes the typed text into the name's DisplayValue, which sends nothing:
+            // a commit sends the name's command, a cancel reads the name back.
+            var name = (_itemInEdit?.DataContext as ICubbyViewModel)?.ToyViewModel.Name;
             _itemInEdit = null;
             _forceCancel = false;
             NameContext = null;
+            if (e.RoutedEvent != RadTreeView.EditedEvent)
+                name?.ProcessorRefresh();
+            else if (name?.OnUserChanged?.Invoke() is { } command)
+                await command.Run();
         }
 
         private void PreviewEditChanges(object sender, RadTreeViewItemEditedEventArgs e)

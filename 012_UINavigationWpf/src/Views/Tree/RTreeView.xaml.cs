@@ -580,6 +580,11 @@ namespace UI.Navigation.Wpf.Views.Tree
 		}
 		private void Tree_OnEditedEnded(object sender, RadTreeViewItemEditedEventArgs e)
 		{
+			// A cancelled edit reads the name back, clearing invalid text the key checks left on it.
+			if (e.RoutedEvent == RadTreeView.EditCanceledEvent)
+			{
+				(_itemInEdit?.DataContext as ICubbyViewModel)?.ToyViewModel.Name.ProcessorRefresh();
+			}
 			_itemInEdit = null; //no longer editing
 			_forceCancel = false; //reset the force bool
 			NameContext = null;
