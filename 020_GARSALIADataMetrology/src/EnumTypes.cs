@@ -443,10 +443,10 @@ public enum AnnotationType
     Line,
     Image,
     ContentRegion,
-    Border = 6,
-    FramedRegion = 7,
-    Text = 8,
-    Title = 9
+    Border = ContentRegion,
+    FramedRegion = ContentRegion,
+    Text = TextBox,
+    Title = ContentRegion
 }
 
 /// <summary>

@@ -43,8 +43,8 @@ namespace GARSALIA.Core
             Avg = sum / n;
             AvgAbs = sumAbs / n;
             Rms = Math.Sqrt(sumSq / n);
-            // Sample standard deviation; a single value has none.
-            StdDev = n > 1 ? Math.Sqrt(Math.Max(0.0, (sumSq - n * Avg * Avg) / (n - 1))) : 0.0;
+            // Sample standard deviation, from the deviations from the mean; a single value has none.
+            StdDev = n > 1 ? Math.Sqrt(values.Where(v => !double.IsNaN(v)).Sum(v => (v - Avg) * (v - Avg)) / (n - 1)) : 0.0;
         }
 
         protected StatisticsDouble(BlurSerializer s)

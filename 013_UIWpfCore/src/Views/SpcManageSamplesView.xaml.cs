@@ -149,6 +149,16 @@ namespace UI.WpfCore.Views
             }
         }
 
+        /// <summary>
+        /// Hands the grid's added and removed rows to the view model, which enables Edit and Delete
+        /// by the selection count.
+        /// </summary>
+        private void OnSelectionChanged(object sender, SelectionChangeEventArgs e)
+        {
+            ViewModel.SelectionChanged(e.AddedItems.OfType<ICubbyViewModel>().ToList(), e.RemovedItems.OfType<ICubbyViewModel>().ToList(),
+                UI.Interfaces.Prompting.SelectionSource.ListView, Keyboard.Modifiers == ModifierKeys.Control);
+        }
+
         private void OnKeyDown(object sender, KeyEventArgs e)
         {
             // Delete removes the current sample and marks the key handled, so the grid does not

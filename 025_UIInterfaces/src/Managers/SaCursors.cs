@@ -55,6 +55,7 @@ public enum SaCursors
     DefaultCursor = Arrow,
     Selecting = Picker,
     CrossHair = Precision,
+    LayoutEditor = Precision,
     CrossHairMinus = PrecisionRemove,
     FreeOrbit = Orbit,
     Grabber = HandOpen,

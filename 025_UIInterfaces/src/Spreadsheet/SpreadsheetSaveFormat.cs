@@ -6,8 +6,8 @@ public enum SpreadsheetSaveFormat
     PDF,
     CSV,
     Text,
-    Txt,
     Xlsx = Excel,
     Pdf = PDF,
-    Csv = CSV
+    Csv = CSV,
+    Txt = Text
 }

@@ -36,7 +36,14 @@ namespace UI.BusinessLogic.ViewModels
                 new AddToyStep<CaliperFeatureToy>(Facade, () =>
                         new AddCaliperCommand(Facade, Facade.UIContext?.GetToy ()?.GetFirstHolderOfMe()), _holder),
                 new ShowToyPropertiesStep(Facade,
-                        ()=> _holder.Toy.YieldList()),
+                        ()=>
+                        {
+                            // The caliper exists from here on; once it is wrapped the pad panel
+                            // can bind its view model.
+                            Facade.ViewModelManager.WaitForToyToBeWrapped(_holder.Toy);
+                            RaisePropertyChanged(nameof(CaliperFeatureToyViewModel));
+                            return _holder.Toy.YieldList();
+                        }),
                 new AddCaliperNominalLocationStep(Facade, _holder, firstPad: true)
             }, () => XamlStrings.AddCaliperUserAction_MenuTitle_Create_Caliper);
             // Closing is tied to the workflow end, so finishing or leaving the prompt also closes

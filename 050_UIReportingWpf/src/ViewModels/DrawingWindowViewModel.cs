@@ -320,7 +320,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _ellipseMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
                 RaisePropertyChanged(nameof(EllipseMode));
             }
         }
@@ -335,7 +335,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _rectangleMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
                 RaisePropertyChanged(nameof(RectangleMode));
             }
         }
@@ -349,7 +349,7 @@ namespace UI.Reporting.Wpf.ViewModels
                     return;
                 _lineMode = value;
                 if (value)
-                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.Precision);
+                    OverrideCursor = (Cursor)Injector.GetInstance<ICursorManager>().GetCursor(SaCursors.LayoutEditor);
                 RaisePropertyChanged(nameof(LineMode));
             }
         }

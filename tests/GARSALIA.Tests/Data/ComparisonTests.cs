@@ -13,7 +13,7 @@ namespace GARSALIA.Tests.Data
     {
         static readonly NVector3[] Measured = { new(1, 2, 0.5), new(3, -1, -0.25), new(0, 0, 1) };
 
-        static (MetrologyBuilding bld, ComparisonToy comp) Compare(double surfaceOffset = 0)
+        static (MetrologyBuilding bld, ComparisonToy comp) Compare(double surfaceOffset = 0, NVector3[] measured = null)
         {
             var bld = new MetrologyBuilding();
             var comp = (ComparisonToy)bld.AddComparisonToy(bld.DataNode, "Comparison1").GetToy();
@@ -21,7 +21,7 @@ namespace GARSALIA.Tests.Data
             var plane = new PlaneToy();
             plane.BoundedPlaneGeom.SetFromCoefficients(new NVector3(0, 0, 1));
             var planeCubby = bld.AddToy("Plane1", plane);
-            var points = Measured.Select((p, i) => bld.AddPoint($"P{i}", p)).ToList();
+            var points = (measured ?? Measured).Select((p, i) => bld.AddPoint($"P{i}", p)).ToList();
             FitTestData.Copy(bld, new[] { planeCubby }, comp.GetReferenceBucket());
             FitTestData.Copy(bld, points, comp.GetInputBucket());
             bld.ComputeEngine.DemandSweep();
@@ -45,6 +45,19 @@ namespace GARSALIA.Tests.Data
             var vectors = comp.GetVectorGroup(PrescribedChild.ComparisonBucketVectorGroupChild).Vectors.ToList();
             Assert.Equal(expected, vectors.Select(v => Math.Round(v.GetSignedMagnitude(), 9)));
             Assert.All(vectors, v => Assert.Equal(0, v.Origin.z, 9));
+        }
+
+        [Fact]
+        public void DeviationsFarFromTheNominalWithASmallSpreadKeepTheirStandardDeviation()
+        {
+            // Points 10 m above the plane, 0.1 um apart.
+            double[] spread = { 0, 1e-4, -1e-4, 2e-4, -2e-4 };
+            var (_, comp) = Compare(measured: spread.Select((d, i) => new NVector3(i, 0, 10000 + d)).ToArray());
+
+            var stats = comp.GetVectorGroup(PrescribedChild.ComparisonBucketVectorGroupChild).ComputeRegionalValueStatistics();
+            Assert.Equal(5, stats.Count);
+            Assert.Equal(10000, stats.Avg, 9);
+            Assert.Equal(Math.Sqrt(1e-7 / 4), stats.StdDev, 9);
         }
 
         [Fact]

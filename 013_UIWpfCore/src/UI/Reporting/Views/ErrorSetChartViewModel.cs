@@ -1,5 +1,6 @@
-using Prism.Mvvm;
+using System.Composition;
 using UI.BusinessLogic.Bindables.Components;
+using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 
 namespace UI.Reporting.Views
@@ -7,14 +8,19 @@ namespace UI.Reporting.Views
     /// <summary>
     /// View model of the error set chart: holds the fit details whose errors are plotted and acts on the selected points.
     /// </summary>
-    public class ErrorSetChartViewModel : BindableBase
+    [Export]
+    public class ErrorSetChartViewModel : ViewModelBase
     {
         private IFitDetailsBindable _facadeHolder;
 
         public IFitDetailsBindable FacadeHolder
         {
             get => _facadeHolder;
-            set => SetProperty(ref _facadeHolder, value);
+            set
+            {
+                _facadeHolder = value;
+                RaisePropertyChanged();
+            }
         }
 
         public void DeselectAll()

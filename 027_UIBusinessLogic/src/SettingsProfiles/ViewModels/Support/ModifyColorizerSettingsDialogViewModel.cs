@@ -11,6 +11,7 @@ using UI.BusinessLogic.DisplayProperties;
 using UI.BusinessLogic.Factory.DoubleDisplay;
 using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
+using UI.BusinessLogic.ViewModels.Dialogs;
 using UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
@@ -27,6 +28,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
             : base(new WindowParameters { IsResizable = true })
         {
             _settings = settings;
+            StopCreationModeSelector = SelectableValueBuilder.Create(new StopCreationMethodSelectorSettings(Facade, settings, () => settings.CreationMethod));
 
             UpdateEditInstructionSet();
 
@@ -76,6 +78,9 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels.Support
                 return new EditColorizerDialogInstructionSet(currentInstructionSet, DesiredMinimumControlHeight, DesiredMinimumInstructionRowHeight);
             }
         }
+
+        [Refreshable]
+        public SelectableValue<string> StopCreationModeSelector { get; }
 
         public IEditColorizerDialogInstructionSet EditDialogColorizerInstructionSet { get; private set; }
         public ModifyDynamicColorizationSettingsOnlyViewModel ModifyDynamicColorizationViewModel { get; private set; }
