@@ -40,18 +40,8 @@ public enum ImportField
     Intensity,
     IsBoundaryPoint,
     AzAngle,
-    Comment,
     DecAngle,
-    DesignHeight,
-    FormOfSurfaceTolType,
-    LowerBonusDiameterOnFoS,
-    MinusTolSize,
-    NominalX,
-    NominalY,
-    NominalZ,
-    NorthDirection,
-    PlusTolSize,
-    UpperBonusDiameterOnFoS
+    NorthDirection
 }
 
 /// <summary>

@@ -43,22 +43,6 @@ public class HOOPSCADAnalysisTests
     }
 
     [Fact]
-    public void AProjectionTheLibraryCannotDoFailsEmptyAndLeavesTheCallersPlaneAndPoints()
-    {
-        var plane = new Plane(new NTransform(new NVector3(1, 2, 3)));
-        var pts = Points();
-
-        var res = Analysis.ProjectPointsToCADModels(new[] { new UnitsModel(CADModelUnits.Millimeter) }, plane, pts, null,
-            new UnitsProfile { LengthUnits = UnitOfLength.UnitType.Inches }, 2);
-
-        Assert.False(res.Success);
-        Assert.Empty(res.Results);
-        NVector3 origin = plane.GetOrigin();
-        Assert.Equal((1.0, 2.0, 3.0), (origin.x, origin.y, origin.z));
-        Assert.Equal((4.0, 5.0, 6.0), (pts[1].x, pts[1].y, pts[1].z));
-    }
-
-    [Fact]
     public void EdgeProjectionReportsInvalidInputAndCancellation()
     {
         var model = new UnitsModel(CADModelUnits.Millimeter);

@@ -3,7 +3,7 @@ using GARSALIA.Core;
 namespace GARSALIA.Tests.Core;
 
 /// <summary>
-/// Surface comparison colour map (job 15): a deviation takes the colour of the band it falls in, and the
+/// Surface comparison colour map: a deviation takes the colour of the band it falls in, and the
 /// stops follow the data.
 /// </summary>
 public class ColorMapTests

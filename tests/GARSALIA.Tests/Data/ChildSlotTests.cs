@@ -8,7 +8,7 @@ using GARSALIA.Tests.Fitting;
 namespace GARSALIA.Tests.Data
 {
     /// <summary>
-    /// Toys the commands add under a drawing and to the play list (jobs 20 and 28), and what the building
+    /// Toys the commands add under a drawing and to the play list, and what the building
     /// derives from where they stand.
     /// </summary>
     public class ChildSlotTests

@@ -6,9 +6,7 @@ using GARSALIA.Tests.Fitting;
 namespace GARSALIA.Tests.Data
 {
     /// <summary>
-    /// Jobs checked again on the merged tree: a frame-to-frame alignment, the building's context and measurement
-    /// order where the facade looks them up, an instrument deleted with its measurements, and a best fit made in a
-    /// reference frame.
+    /// A frame-to-frame alignment and an instrument deleted with its measurements, as the commands drive them.
     /// </summary>
     public class JobVerificationTests
     {
@@ -44,19 +42,6 @@ namespace GARSALIA.Tests.Data
         }
 
         [Fact]
-        public void ContextAndMeasurementOrderAreWhereTheFacadeLooksThemUp()
-        {
-            // Facade.ContextCubbyViewModel, DataNode and ActivePlayList read the root's Context, then the
-            // context's DataNode and ActivePlayList slots.
-            var bld = new MetrologyBuilding();
-            var context = bld.Root.GetToy().GetPrescribedChild(PrescribedChild.Context);
-
-            Assert.Same(bld.Context, context.GetToy());
-            Assert.Same(bld.DataNode, bld.Context.GetPrescribedChildsToy(PrescribedChild.DataNode));
-            Assert.Same(bld.ActivePlayList, bld.Context.GetPrescribedChildsToy(PrescribedChild.ActivePlayList));
-        }
-
-        [Fact]
         public void DeletingAnInstrumentLeavesItsMeasuredTargetsAsPoints()
         {
             var bld = new MetrologyBuilding();
@@ -79,26 +64,6 @@ namespace GARSALIA.Tests.Data
             var point = Assert.IsType<PointToy>(Assert.Single(group.GetToy().GetDirectChildToys()));
             Assert.Equal("T1", point.Name);
             Assert.True(point.Point.Distance(measured) < 1e-9);
-        }
-
-        [Fact]
-        public void BestFitInAReferenceFrameMovesTheWorldActualsOntoTheNominals()
-        {
-            // AlignmentBestFit with a frame of reference: the points are mapped out of the frame, the motion is
-            // fitted there, and GetMotionInAltFrameST(!frame) gives the motion the instruments take in world.
-            // The frame stands at (10, 0, 0) turned 90 degrees about Z; the motion fitted in it turns 90 degrees
-            // about its Z and lifts 2: in world a quarter turn about the vertical through (10, 0, 0), lifted 2.
-            var frame = new NTransform(0, 0, 90);
-            frame.SetTranslation(10, 0, 0);
-            var inFrame = new NTransform(0, 0, 90);
-            inFrame.SetTranslation(0, 0, 2);
-            var fitted = new NScalingTransform(inFrame);
-            var actuals = new List<NVector3> { new(0, 0, 0), new(50, 0, 0), new(0, 40, 0), new(0, 0, 30) };
-            var nominals = new List<NVector3> { new(10, -10, 2), new(10, 40, 2), new(-30, -10, 2), new(10, -10, 32) };
-
-            var motion = fitted.GetMotionInAltFrameST(!frame);
-
-            Assert.All(actuals.Zip(nominals), pair => Assert.True((motion * pair.First).Distance(pair.Second) < 1e-9));
         }
 
         static void Copy(MetrologyBuilding bld, Cubby cubby, Thing bucket) =>

@@ -17,14 +17,17 @@ namespace GARSALIA.Tests.Data
     {
         static List<Cubby> Import(MetrologyBuilding bld, params string[] lines) => Import(bld, new ImportTargetOptions(), lines);
 
-        static List<Cubby> Import(MetrologyBuilding bld, ImportTargetOptions options, params string[] lines)
+        static List<Cubby> Import(MetrologyBuilding bld, ImportTargetOptions options, params string[] lines) =>
+            Import(bld, options, ImportType.Points, new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z }, lines);
+
+        static List<Cubby> Import(MetrologyBuilding bld, ImportTargetOptions options, ImportType type, ImportField[] fields, params string[] lines)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             File.WriteAllLines(path, lines);
             try
             {
-                var details = new FileParseDetails { DelimeterType = DelimeterType.Comma };
-                details.FieldsToImport.AddRange(new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z });
+                var details = new FileParseDetails { DelimeterType = DelimeterType.Comma, ImportType = type };
+                details.FieldsToImport.AddRange(fields);
                 details.FileUnits = bld.Converter.BuildingUnits;
                 return bld.ImportFile(path, details, options, new NTransform(), null);
             }
@@ -48,12 +51,8 @@ namespace GARSALIA.Tests.Data
         public void FramesImportWithTheirRotations()
         {
             var bld = new MetrologyBuilding();
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
-            File.WriteAllLines(path, new[] { "1,2,3,0,0,90" });
-            var details = new FileParseDetails { DelimeterType = DelimeterType.Comma, ImportType = ImportType.Frames, FileUnits = bld.Converter.BuildingUnits };
-            details.FieldsToImport.AddRange(new[] { ImportField.X, ImportField.Y, ImportField.Z, ImportField.RotationX, ImportField.RotationY, ImportField.RotationZ });
-            var cubbies = bld.ImportFile(path, details, new ImportTargetOptions(), new NTransform(), null);
-            File.Delete(path);
+            var cubbies = Import(bld, new ImportTargetOptions(), ImportType.Frames,
+                new[] { ImportField.X, ImportField.Y, ImportField.Z, ImportField.RotationX, ImportField.RotationY, ImportField.RotationZ }, "1,2,3,0,0,90");
             var frame = Assert.Single(cubbies.Select(c => c.GetToy()).OfType<FrameToy>());
             Assert.Equal(new NVector3(1, 2, 3), frame.Transform.GetTranslation());
             Assert.True((frame.Transform.GetXAxis() - new NVector3(0, 1, 0)).Length() < 1e-9);

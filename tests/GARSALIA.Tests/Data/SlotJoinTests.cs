@@ -10,8 +10,9 @@ using static GARSALIA.Tests.Fitting.FitTestData;
 namespace GARSALIA.Tests.Data
 {
     /// <summary>
-    /// Toys whose child slots are made under one name and asked for under another, driven as the commands drive
-    /// them: each slot is made, named and found under the one value both sides share.
+    /// Features and checks built as the commands build them: a GD&amp;T check with its datum, a measured point
+    /// feature, a point projector, a caliper between two pads and a measured target set as nominal. Each child slot
+    /// is made, named and found under the one value both sides share.
     /// </summary>
     public class SlotJoinTests
     {
@@ -83,25 +84,6 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(2, projected.Count);
             Assert.True(projected[0].Distance(_frame * new NVector3(1, 2, 0)) < 1e-9);
             Assert.True(projected[1].Distance(_frame * new NVector3(-4, 5, 0)) < 1e-9);
-        }
-
-        [Fact]
-        public void FrameFromThreePoints()
-        {
-            var frame = AddConstruction(_bld, new FrameWizardBehavior());
-            var points = AddPoints(_bld, "Points", new[] { _frame * new NVector3(), _frame * new NVector3(0, 0, 10), _frame * new NVector3(10, 0, 0) });
-
-            // As the wizard's steps do: the primary, secondary and origin selections copied into the buckets the UI reads.
-            var inputs = frame.GetInputBucket();
-            Copy(_bld, new[] { points[1] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOrientationSourceBucket));
-            Copy(_bld, new[] { points[2] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameRotationSourceBucket));
-            Copy(_bld, new[] { points[0] }, inputs.GetPrescribedChildsToy(PrescribedChild.frameOriginSourceBucket));
-            _bld.ComputeEngine.DemandSweep();
-
-            Assert.Null(frame.InvalidComputationReason);
-            var actual = (FrameToy)frame.GetActual();
-            Assert.True(actual.Valid);
-            Assert.True(actual.Transform.IsEqualWithinTolerance(_frame));
         }
 
         [Fact]

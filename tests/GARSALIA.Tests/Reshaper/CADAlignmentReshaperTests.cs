@@ -5,7 +5,7 @@ using GARSALIA.Core;
 namespace GARSALIA.Tests.Reshaper;
 
 /// <summary>
-/// Cloud-to-CAD and cloud-to-cloud alignment (job 14) through the factory. Without the kernel the
+/// Cloud-to-CAD and cloud-to-cloud alignment through the factory. Without the kernel the
 /// fits fail, and the adapter answers with an unsuccessful result instead of throwing.
 /// </summary>
 public class CADAlignmentReshaperTests

@@ -6,7 +6,7 @@ using GARSALIA.Core;
 namespace GARSALIA.Tests.Reshaper;
 
 /// <summary>
-/// Cloud operations (job 11) through the factory the Bootstrapper installs. The kernel is not
+/// Cloud operations through the factory the Bootstrapper installs. The kernel is not
 /// present, so its calls fail and the adapter reports that through its own paths.
 /// </summary>
 public class CloudOperationsReshaperTests

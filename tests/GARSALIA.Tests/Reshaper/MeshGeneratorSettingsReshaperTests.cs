@@ -3,8 +3,7 @@ using GARSALIA.Meshing.Reshaper;
 namespace GARSALIA.Tests.Reshaper;
 
 /// <summary>
-/// How the meshing adapter (054) turns the user's mesh settings into the kernel's meshing input
-/// (job 13).
+/// How the meshing adapter (054) turns the user's mesh settings into the kernel's meshing input.
 /// </summary>
 public class MeshGeneratorSettingsReshaperTests
 {

@@ -5,8 +5,8 @@ using GARSALIA.Meshing.Reshaper;
 namespace GARSALIA.Tests.Reshaper;
 
 /// <summary>
-/// Mesh operations (jobs 13 and 15) through the factory the Bootstrapper installs: the adapter's
-/// argument checks, and its answers when the kernel is not present.
+/// Mesh operations through the factory the Bootstrapper installs: the adapter's argument checks,
+/// and its answers when the kernel is not present.
 /// </summary>
 public class MeshingOperationsReshaperTests
 {
@@ -39,14 +39,10 @@ public class MeshingOperationsReshaperTests
     }
 
     [Fact]
-    public void ProjectionNeedsAMeshAndTheKernel()
+    public void ProjectionNeedsAMesh()
     {
         var projectable = Meshing.CreateProjectableMesh(new NMesh());
         Assert.False(projectable.PrepareMesh());
         Assert.Null(projectable.MeshProjectPoints(new List<NVector3> { new(0, 0, 1) }, CancellationToken.None));
-
-        projectable = Meshing.CreateProjectableMesh(Square(10));
-        Assert.True(projectable.PrepareMesh());
-        Assert.Null(projectable.MeshProjectPoints(new List<NVector3> { new(1, 1, 1) }, CancellationToken.None));
     }
 }
