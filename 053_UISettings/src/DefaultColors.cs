@@ -25,12 +25,12 @@ namespace UI.Settings
 		}
 
         /// <summary>
-        /// Falls back to the White theme when the container is missing or resolving the theme
+        /// Falls back to the Dark theme when the container is missing or resolving the theme
         /// manager throws, so this is usable during startup.
         /// </summary>
         public void SetCurrentTheme()
         {
-            var theme = ColorTheme.White;
+            var theme = ColorTheme.Dark;
             if (IoC.IsInitialized && IoC.Current?.Container is not null)
             {
                 try
@@ -113,12 +113,12 @@ namespace UI.Settings
 
             var schema = s.GetSavedSchema(typeof(DefaultColors));
 
-			// Schema below 3 stored only the White theme; schema 3 stored themes by index; later
+			// Schema below 3 stored only the Dark theme; schema 3 stored themes by index; later
 			// schemas store each theme key.
 			if(schema < 3)
 			{
 				// white theme only
-				ReadTheme(ColorTheme.White);
+				ReadTheme(ColorTheme.Dark);
 			}
 			else if (schema == 3)
 			{
@@ -442,7 +442,7 @@ namespace UI.Settings
 
 				switch (c)
 				{
-					case ColorTheme.White:
+					case ColorTheme.Dark:
 						{
 							AngularDimensionColor = Color.FromArgb( 255, 237, 139, 0 );
 							LinearDimensionColor = Color.FromArgb( 255, 237, 139, 0 );
@@ -455,9 +455,9 @@ namespace UI.Settings
 							MeasurementConstructAdditionalInformationDefaultColor = Color.FromArgb( 255, 0, 0, 0 );
                             break;
 						}
-					// Black and GreyBlueish share the same theme-specific colours.
-					case ColorTheme.Black:
-                    case ColorTheme.GreyBlueish:
+					// Light and NineteenNinety share the same theme-specific colours.
+					case ColorTheme.Light:
+                    case ColorTheme.NineteenNinety:
 						{
 							AngularDimensionColor = Color.FromArgb( 255, 0, 0, 0 );
 							LinearDimensionColor = Color.FromArgb( 255, 0, 0, 0 );
@@ -479,11 +479,11 @@ namespace UI.Settings
 		}
 
 		/// <summary>
-		/// Drawings always use the Black theme colours, whatever the current theme.
+		/// Drawings always use the Light theme colours, whatever the current theme.
 		/// </summary>
 		public Color GetDefaultColorForToyType(Type toyType, bool inDrawing )
 		{
-			return GetDefaultColorFromSettings( inDrawing ? _allSettings[ColorTheme.Black] : _settings, toyType );
+			return GetDefaultColorFromSettings( inDrawing ? _allSettings[ColorTheme.Light] : _settings, toyType );
 		}
 
 		/// <summary>

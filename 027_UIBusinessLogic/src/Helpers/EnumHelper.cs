@@ -1922,7 +1922,7 @@ namespace UI.BusinessLogic.Helpers
                 case ColorTheme.Light:
                     return PropertyStrings.Light;
                 // This label is a fixed literal and is not localized.
-                case ColorTheme.Retro1990s:
+                case ColorTheme.NineteenNinety:
                     return "1990";
 
                 default:

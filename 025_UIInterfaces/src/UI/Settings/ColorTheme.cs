@@ -7,9 +7,5 @@ public enum ColorTheme
     /// <summary>
     /// Third theme after the dark and light themes.
     /// </summary>
-    NineteenNinety,
-    Black,
-    GreyBlueish,
-    Retro1990s,
-    White
+    NineteenNinety
 }
