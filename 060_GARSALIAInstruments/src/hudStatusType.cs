@@ -131,7 +131,7 @@ public enum hudStatusType
     // The host view model's (027 LiveInstrumentViewModel) names.
     Instrument_Ready = ready,
     Connection_Unexpectedly_Terminated = disconnected,
-    // The names EnumHelper.GetLocalizationKey matches, one for each first-commit state, in its order.
+    // The names EnumHelper.GetLocalizationKey matches, one for each state above, in its order.
     HSTATUS_UNKNOWN = unknown,
     HSTATUS_CONNECTED = connected,
     HSTATUS_DISCONNECTED = disconnected,

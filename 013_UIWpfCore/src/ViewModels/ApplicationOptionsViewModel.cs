@@ -395,10 +395,6 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
         GeomExtractTolerance = CreateLengthIterator(() => Facade, () => UI.Localization.PropertyStrings.Max_Tolerance, propertyValue: () => Settings.GetPropOrField(nameof(Settings.GeomExtractMaxTol))!,
             minVal: 0, maxVal: double.MaxValue, stepSize: 0.0025, validChange: val => !(val > 0) ? Strings.Must_be_greater_than_0_ : null);
 
-        #endregion
-
-        #region Sewing
-
         MatchFaceDirectionForProjection = new(() => XamlStrings.MatchFaceDirectionForProjection)
         {
             DataSource = () => ProjectSettings.MatchFaceDirectionForProjection,
@@ -409,6 +405,10 @@ public class ApplicationOptionsViewModel : ViewBoss, IApplicationOptionsViewMode
                 return null;
             }
         };
+
+        #endregion
+
+        #region Sewing
 
         EnableSewing = new(() => Strings.Sewing)
         {

@@ -18,6 +18,7 @@ using System.Windows.Media.Animation;
 using UI.BusinessLogic;
 using UI.Interfaces.Data;
 using UI.Interfaces;
+using UI.Interfaces.Prompting;
 using Telerik.Windows.Controls.GridView;
 using UI.WpfCore.Behaviors;
 using Telerik.Windows.Controls;
@@ -156,7 +157,7 @@ namespace UI.WpfCore.Views
         private void OnSelectionChanged(object sender, SelectionChangeEventArgs e)
         {
             ViewModel.SelectionChanged(e.AddedItems.OfType<ICubbyViewModel>().ToList(), e.RemovedItems.OfType<ICubbyViewModel>().ToList(),
-                UI.Interfaces.Prompting.SelectionSource.ListView, Keyboard.Modifiers == ModifierKeys.Control);
+                SelectionSource.ListView, Keyboard.Modifiers == ModifierKeys.Control);
         }
 
         private void OnKeyDown(object sender, KeyEventArgs e)

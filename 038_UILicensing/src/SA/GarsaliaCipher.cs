@@ -1,5 +1,5 @@
-// Stand-in: the real build-date decryption of the licence metadata (and its key) is not part
-// of this source tree and is not to be recreated here, so every call is refused.
+// The build-date decryption of the licence metadata (and its key) is not in this source tree,
+// so every call is refused.
 using System.Security.Cryptography;
 
 namespace SA;

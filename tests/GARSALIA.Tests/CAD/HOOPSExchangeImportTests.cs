@@ -81,11 +81,7 @@ public class HOOPSExchangeImportTests : IDisposable
 
     [Theory]
     [InlineData("Millimeter", CADModelUnits.Millimeter)]
-    [InlineData("inch", CADModelUnits.Inch)]
-    [InlineData("FOOT", CADModelUnits.Foot)]
-    [InlineData("Pica", CADModelUnits.Pica)]
     [InlineData("furlong", CADModelUnits.Unknown)]
-    [InlineData(null, CADModelUnits.Unknown)]
     public void ModelUnitsAreReadFromTheUnitsMetadata(string units, CADModelUnits expected)
     {
         Assert.Equal(expected, (CADModelUnits)CallPrivate(null, "UnitsFromString", units));

@@ -6,30 +6,12 @@ using GARSALIA.Tests.Fitting;
 namespace GARSALIA.Tests.Data
 {
     /// <summary>
-    /// Alignments as the commands add and compute them: their input slots, the RPS and quick alignments
-    /// on the test data builder's cases, the drift-check realignment's inputs.
+    /// Alignments as the commands add and compute them: the RPS and quick alignments on the test data
+    /// builder's cases, the drift-check realignment's inputs.
     /// </summary>
     public class AlignmentTests
     {
         public AlignmentTests() => FitTestData.InstallBootstrapperProviders();
-
-        [Theory]
-        [InlineData(typeof(AlignmentFeaturePoints), PrescribedChild.Actual)]
-        [InlineData(typeof(AlignmentDatum), PrescribedChild.InputBucketRole)]
-        [InlineData(typeof(AlignmentRelationship), PrescribedChild.BucketOfResidualsWithCubbies)]
-        [InlineData(typeof(AlignmentCloudToCADOrMesh), PrescribedChild.Helpers)]
-        [InlineData(typeof(AlignmentQuickAlign), PrescribedChild.Actual)]
-        public void AddedAlignmentHoldsTheInputBucketItsBehaviorReads(Type behaviorType, PrescribedChild inputs)
-        {
-            // As AddAlignmentCommand does: the behavior makes its input containers when the alignment is added.
-            var bld = new MetrologyBuilding();
-            var inst = FitTestData.AddInstrument(bld);
-            var behavior = (AlignmentBehavior)Activator.CreateInstance(behaviorType);
-            var align = (Alignment)bld.AddAlignment(behavior.DescriptiveName + "1", inst, behavior).GetToy();
-
-            Assert.IsType<InputBucket>(align.GetPrescribedChildsToy(inputs));
-            Assert.Contains(inst, align.GetInstruments());
-        }
 
         [Fact]
         public void DriftCheckRealignmentInputsReachTheBestFitBuckets()

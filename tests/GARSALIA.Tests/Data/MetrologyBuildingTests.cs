@@ -122,9 +122,6 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(10, dim.GetActual().Length, 9);
         }
 
-        static IEnumerable<NVector3> Corners(NVector3 shift) =>
-            Enumerable.Range(0, 8).Select(i => new NVector3(i % 2 * 100, i / 2 % 2 * 80, i / 4 * 60) + shift);
-
         [Fact]
         public void GeneralToleranceOutsideTheTableFallsBackToItsEdgeRow()
         {

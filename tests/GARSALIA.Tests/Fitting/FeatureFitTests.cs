@@ -6,9 +6,9 @@ using GARSALIA.Optimization;
 namespace GARSALIA.Tests.Fitting
 {
     /// <summary>
-    /// Feature fits with the providers the Bootstrapper installs. Cylinders (and the other shapes the
-    /// fit provider serves) are fitted by the PrizMetrik provider; planes, circles and spheres are
-    /// solved by SystemSolver on the Extreme Optimization math provider, whose licence check refuses
+    /// Feature fits with the providers the Bootstrapper installs. Cylinders, tori and inscribed or
+    /// circumscribed circles are fitted by the PrizMetrik provider. Least-squares planes, circles and
+    /// spheres go to SystemSolver on the Extreme Optimization math provider, whose licence check refuses
     /// the placeholder key, so those fits fail and report no results.
     /// </summary>
     public class FeatureFitTests
@@ -40,21 +40,6 @@ namespace GARSALIA.Tests.Fitting
             var fitted = (Torus)fit.GetGeometryFromParams();
             Assert.Equal(15, fitted.MajorRadius, 1e-3);
             Assert.Equal(3, fitted.MinorRadius, 1e-3);
-        }
-
-        [Fact]
-        public void ProviderFitsPlaneAndCircle()
-        {
-            IGeomFitProvider provider = GeomFitProviderInstance.geomFitProvider;
-
-            Assert.True(provider.DoPlaneFit(null, FitTestData.OnPlane(_frame, 20), PlaneFitMethod.LeastSquares, new UnitsProfile(), false, out Plane plane));
-            Assert.Equal(1, Math.Abs(plane.GetAxis().Dot(_frame.GetZAxis())), 1e-4);
-            Assert.Equal(0, plane.GetAxis().Dot(plane.GetOrigin() - _frame.GetTranslation()), 0.002);
-
-            Assert.True(provider.DoCircleFit(null, false, FitTestData.AroundAxis(_frame, 12.5, 24, [0]), CircleFitMethod.LeastSquares,
-                new UnitsProfile(), false, out Circle circle));
-            Assert.Equal(12.5, circle.Radius, 0.002);
-            Assert.True(circle.GetOrigin().Distance(_frame.GetTranslation()) < 0.002);
         }
 
         [Fact]

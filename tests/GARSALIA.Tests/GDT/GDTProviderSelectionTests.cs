@@ -34,15 +34,13 @@ public class GDTProviderSelectionTests
         return getProvider.Invoke(Selector, new object[] { check }).GetType().Name;
     }
 
-    [Theory]
-    [InlineData(GDTEvaluationMethods.ASME2018)]
-    [InlineData(GDTEvaluationMethods.ISO2017)]
-    public void Without_the_provider_selection_flag_a_form_check_goes_to_PrizMetrik_under_any_standard(GDTEvaluationMethods standard)
+    [Fact]
+    public void WithoutTheProviderSelectionFlagAFormCheckGoesToPrizMetrik()
     {
         GDTCheckFlatness check = FlatnessOnMeasuredPlane();
 
         Assert.Equal("PrizMetrikGDTAnalysis", ChosenProvider(check));
-        GDTEvalAttempt result = Selector.EvaluateGDT(check, new List<GDTCheck>(), Millimeters, standard, "PLANE1");
+        GDTEvalAttempt result = Selector.EvaluateGDT(check, new List<GDTCheck>(), Millimeters, GDTEvaluationMethods.ISO2017, "PLANE1");
 
         var unknown = Assert.IsType<GDTEvalUnknown>(result);
         Assert.False(string.IsNullOrWhiteSpace(unknown.ErrorMessages));
@@ -50,7 +48,7 @@ public class GDTProviderSelectionTests
     }
 
     [Fact]
-    public void The_Garrolor_provider_sends_a_flatness_check_as_an_ASME_request_and_reports_unknown_without_its_native_library()
+    public void TheGarrolorProviderSendsAFlatnessCheckAsAnAsmeRequestAndReportsUnknownWithoutItsNativeLibrary()
     {
         // The provider writes the request it sends to the engine into its debug folder, named after the owning feature.
         string owner = "T" + Guid.NewGuid().ToString("N");

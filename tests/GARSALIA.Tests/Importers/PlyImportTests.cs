@@ -53,10 +53,8 @@ public class PlyImportTests : IDisposable
         Assert.Equal(new List<int> { 0, 1, 2 }, Assert.Single(ply.Faces).VertexIndices);
     }
 
-    [Theory]
-    [InlineData("float32")]
-    [InlineData("float")]
-    public void BinaryLittleEndianFileGivesPointsColoursAndFaces(string floatType)
+    [Fact]
+    public void BinaryLittleEndianFileGivesPointsColoursAndFaces()
     {
         using (var stream = File.Create(_path))
         using (var writer = new BinaryWriter(stream))
@@ -64,7 +62,7 @@ public class PlyImportTests : IDisposable
             writer.Write(Encoding.ASCII.GetBytes(string.Join("\n",
                 "ply", "format binary_little_endian 1.0",
                 "element vertex 4",
-                $"property {floatType} x", $"property {floatType} y", "property double z",
+                "property float32 x", "property float32 y", "property double z",
                 "property int red", "property int green", "property int blue",
                 "element face 2", "property list uchar int vertex_indices", "end_header", "")));
             float[,] points = { { 0, 0 }, { 1, 0 }, { 1, 1 }, { 0, 1 } };

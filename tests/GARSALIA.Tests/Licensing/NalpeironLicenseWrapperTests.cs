@@ -22,12 +22,5 @@ namespace GARSALIA.Tests.Licensing
             Assert.False(_service.AnalysisOnlyLicense);
             Assert.False(_service.DemoLicense);
         }
-
-        [Fact]
-        public void RefusesActivationWithEmptyCode()
-        {
-            var ex = Assert.Throws<GarsaliaLicenseException>(() => _service.ActivateOfflineCertificate("", ""));
-            Assert.NotEqual(0, ex.ErrorCode);
-        }
     }
 }

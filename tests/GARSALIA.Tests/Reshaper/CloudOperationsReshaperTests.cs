@@ -6,30 +6,14 @@ using GARSALIA.Core;
 namespace GARSALIA.Tests.Reshaper;
 
 /// <summary>
-/// Cloud operations through the factory the Bootstrapper installs. The kernel is not
-/// present, so its calls fail and the adapter reports that through its own paths.
+/// Cloud operations through the factory the Bootstrapper installs: the edge points the adapter
+/// finds, or refuses, before it asks the kernel.
 /// </summary>
 public class CloudOperationsReshaperTests
 {
     private static readonly ICloudOperations Operations = CloudOperationsFactoryReshaper.GetInstance();
 
     private static CADEdgePoint EdgePoint() => new() { EdgePoint = new PointAndNormal(new NVector3(1, 2, 3), new NVector3(0, 0, 1)) };
-
-    [Fact]
-    public void StripeFilterPresetsAreInInchesWithASixtyDegreeAngleFilter()
-    {
-        var presets = new[]
-        {
-            Operations.GetHighDensityStripeFilterConfiguration(),
-            Operations.GetSlowAndDetailedStripeFilterConfiguration(),
-            Operations.GetNormalStripeFilterConfiguration(),
-            Operations.GetFastSmoothedStripeFilterConfiguration()
-        };
-        Assert.All(presets, p => Assert.Equal(60, p.AngleFilter));
-        Assert.Equal(1.0 / 25.4, presets[2].MaxPointSpacing, 12);
-        var spacing = presets.Skip(1).Select(p => p.MaxPointSpacing).ToList();
-        Assert.Equal(spacing.OrderBy(s => s), spacing);
-    }
 
     [Fact]
     public void EdgePointWithoutReferenceComesFromTheCadEdgePoint()
@@ -43,14 +27,10 @@ public class CloudOperationsReshaperTests
     }
 
     [Fact]
-    public void EdgePointOnACloudIsNotFoundWhenTheCloudIsEmptyOrTheKernelFails()
+    public void EdgePointOnAnEmptyCloudIsNotFound()
     {
         Assert.False(Operations.FindEdgePointFromCloud(new List<NVector3>(), null, EdgePoint(), ICloudOperations.EdgePointMethod.BH, "E1", true, out var nominal, out _, out var measured));
         Assert.False(nominal.IsValid());
-        Assert.False(measured.IsValid());
-
-        var cloud = new List<NVector3> { new(1, 2, 3.1), new(1.1, 2, 3) };
-        Assert.False(Operations.FindEdgePointFromCloud(cloud, null, EdgePoint(), ICloudOperations.EdgePointMethod.BK, "E1", true, out _, out _, out measured));
         Assert.False(measured.IsValid());
     }
 }

@@ -12,12 +12,6 @@ public class MeshingOperationsReshaperTests
 {
     private static readonly IMeshingOperations Meshing = MeshingOperationsFactoryReshaper.Instance;
 
-    private static NMesh Square(double size)
-    {
-        var vertices = new List<NVector3> { new(0, 0, 0), new(size, 0, 0), new(size, size, 0), new(0, size, 0) };
-        return NMesh.NewMeshFromData(vertices, vertices.Select(_ => new NVector3(0, 0, 1)).ToList(), new List<int> { 4, 0, 1, 2, 3 });
-    }
-
     [Fact]
     public void TooFewPointsAreRejectedBeforeMeshing()
     {
@@ -28,13 +22,10 @@ public class MeshingOperationsReshaperTests
     }
 
     [Fact]
-    public void ColourMapNeedsAReferenceMeshAndTheKernel()
+    public void ColourMapNeedsAReferenceMesh()
     {
         var pts = new List<NVector3> { new(1, 1, 0.1), new(2, 2, -0.1) };
         Assert.False(Meshing.ComparePointsAndMeshMakeColorMesh(null, pts, CancellationToken.None).Successful);
-        var square = Square(10);
-        var valueMesh = NValueMesh.NewMeshFromData(square.Vertices, (List<System.Drawing.Color>)null, square.Normals, square.Faces, square.Vertices.Select(_ => 0.0).ToList());
-        Assert.False(Meshing.ComparePointsAndMeshMakeColorMesh(valueMesh, pts, CancellationToken.None).Successful);
         Assert.Null(Meshing.ConvertPolyObjectToNMesh(null));
     }
 

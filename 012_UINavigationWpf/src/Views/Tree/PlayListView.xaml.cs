@@ -457,7 +457,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             _itemInEdit = null;
             _forceCancel = false;
             NameContext = null;
-            if (e.RoutedEvent != RadTreeView.EditedEvent)
+            if (e.RoutedEvent == RadTreeView.EditCanceledEvent)
                 name?.ProcessorRefresh();
             else if (name?.OnUserChanged?.Invoke() is { } command)
                 await command.Run();

@@ -8,9 +8,9 @@ namespace GARSALIA.Tests.Data
     /// <summary>
     /// A frame-to-frame alignment and an instrument deleted with its measurements, as the commands drive them.
     /// </summary>
-    public class JobVerificationTests
+    public class FrameAlignmentAndInstrumentDeletionTests
     {
-        public JobVerificationTests() => FitTestData.InstallBootstrapperProviders();
+        public FrameAlignmentAndInstrumentDeletionTests() => FitTestData.InstallBootstrapperProviders();
 
         [Fact]
         public void FrameAlignmentMovesTheInstrumentOntoTheNominalFrame()
