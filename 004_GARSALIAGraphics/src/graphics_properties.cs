@@ -23,27 +23,28 @@ public enum PresetView
     ZPlus,
     ZMinus,
     Oblique,
-    Isometric,
-    NegX,
-    NegY,
-    NegZ,
-    PosX,
-    PosY,
-    PosZ,
-    Viewpoint_Back,
-    Viewpoint_Bottom,
-    Viewpoint_Front,
-    Viewpoint_Iso,
-    Viewpoint_Left,
-    Viewpoint_Right,
-    Viewpoint_Top
+    // The script's sign-and-letter names and the play step's viewpoints, for the same views.
+    Isometric = Oblique,
+    NegX = XMinus,
+    NegY = YMinus,
+    NegZ = ZMinus,
+    PosX = XPlus,
+    PosY = YPlus,
+    PosZ = ZPlus,
+    Viewpoint_Back = YPlus,
+    Viewpoint_Bottom = ZMinus,
+    Viewpoint_Front = YMinus,
+    Viewpoint_Iso = Oblique,
+    Viewpoint_Left = XMinus,
+    Viewpoint_Right = XPlus,
+    Viewpoint_Top = ZPlus
 }
 
 public enum Projection
 {
     Ortho,
     Perspective,
-    eProjectionOrthographic,
-    Orthographic,
-    Parallel
+    eProjectionOrthographic = Ortho,
+    Orthographic = Ortho,
+    Parallel = Ortho
 }
