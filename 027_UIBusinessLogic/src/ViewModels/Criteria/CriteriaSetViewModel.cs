@@ -329,6 +329,8 @@ namespace UI.BusinessLogic.ViewModels.Criteria
             lock (itemLocker)
             {
                 UpdateCriteriaIfNeeded();
+                // Refreshes after syncing so that the refresh reaches the current details.
+                GetCopyOfCriteriaDetails().ForEach(c => c.ProcessorRefresh());
             }
 
             RaisePropertyChanged(nameof(UsingCharacteristicsIdColumn));

@@ -99,5 +99,6 @@ public class GDTPatternCriteriaDetailViewModel : GDTCriteriaDetailViewModel, ISy
 		// resynchronised.
 		base.ProcessorRefresh();
 		UpdateFeatureEvaluations();
+		FeatureEvaluations.ForEach(c => c.ProcessorRefresh());
 	}
 }

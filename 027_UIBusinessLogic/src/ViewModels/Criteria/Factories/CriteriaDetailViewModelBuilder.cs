@@ -34,7 +34,18 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
                 criteriaDisplayFactory.TolerancedCriteriaProvider.ToyWithTolerance, doubleDisplayTolFactory);
         }
 
+        /// <summary>
+        /// The detail is refreshed once here, so its display properties hold their text from the start.
+        /// </summary>
         public static ICriteriaDetail CreateCriteriaDetail(IFacade facade, 
+            ICriteriaDisplaySingleFactory criteriaDisplayFactory, IToleranceDisplaySingleFactory toleranceDisplayFactory)
+        {
+            var criteriaDetail = CreateUnfilledCriteriaDetail(facade, criteriaDisplayFactory, toleranceDisplayFactory);
+            criteriaDetail.ProcessorRefresh();
+            return criteriaDetail;
+        }
+
+        private static ICriteriaDetail CreateUnfilledCriteriaDetail(IFacade facade, 
             ICriteriaDisplaySingleFactory criteriaDisplayFactory, IToleranceDisplaySingleFactory toleranceDisplayFactory)
         {
             if (criteriaDisplayFactory is IGdtCriteriaDisplayFactory gdtCriteriaDisplayFactory)

@@ -15,7 +15,7 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
     /// Decorates another single-criteria factory so custom criteria get editable nominal and actual
     /// values; members not overridden here pass straight through to the wrapped factory.
     /// </summary>
-    public class CustomCriteriaDisplayFactory : ICriteriaDisplaySingleFactory
+    public class CustomCriteriaDisplayFactory : ICriteriaDisplaySingleFactory, ICanListenToChangesOnCriteria
     {
         private readonly IFacade _facade;
         private readonly ICriteriaDisplaySingleFactory _displayFactory;
