@@ -12,6 +12,7 @@ using UI.BusinessLogic.Bindables;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Helpers;
 using static UI.BusinessLogic.KeyboardShortcuts;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.Prompting.Steps;
@@ -103,7 +104,8 @@ namespace UI.Navigation.ViewModels.Ribbon
 
             // The coloring mode choices are every value of CloudColoringMode, listed once in the
             // static field.
-            DefaultColoringMode = new SelectableValue<CloudColoringMode>(false, () => _availableColoringModes, () => OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultCloudColoringMode, () => Strings.DefaultCloudColoringMode, DisplayPropertyTooltip.DefaultColoringMode);
+            DefaultColoringMode = new SelectableValue<CloudColoringMode>(false, () => _availableColoringModes, () => OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultCloudColoringMode, () => Strings.DefaultCloudColoringMode, DisplayPropertyTooltip.DefaultColoringMode,
+                namer: mode => EnumHelper.GetLocalizationKey(mode).Translate());
 
                 // The voxel size is held to at least 0.0005 and can only be edited while
                 // voxelizing new clouds is on.
