@@ -66,6 +66,8 @@ namespace Telerik.Windows.Controls
         {
             var popup = new Popup { PlacementTarget = this, StaysOpen = false, Child = new ContentPresenter() };
             ((ContentPresenter)popup.Child).SetBinding(ContentPresenter.ContentProperty, new System.Windows.Data.Binding(nameof(DropDownContent)) { Source = this });
+            // The drop-down content binds against the button's data context, as in the library.
+            popup.SetBinding(FrameworkElement.DataContextProperty, new System.Windows.Data.Binding(nameof(DataContext)) { Source = this });
             popup.Closed += (s, e) => IsOpen = false;
             return popup;
         }
