@@ -66,6 +66,7 @@ namespace UI.WpfCore
 
         public DataTemplate? UnitlessSliderTemplate { get; set; }
         public DataTemplate? ToyTransformTemplate { get; set; }
+        public DataTemplate? ToyCoordinateTemplate { get; set; }
 
         /// <summary>
         /// The checks run in order and the first match wins, so a type that matches more than one
@@ -132,6 +133,10 @@ namespace UI.WpfCore
             if (item is TransformValue)
             {
                 return ToyTransformTemplate;
+            }
+            if (item is CoordinateValue)
+            {
+                return ToyCoordinateTemplate;
             }
             return null;
         }
