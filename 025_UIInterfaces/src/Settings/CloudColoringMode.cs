@@ -11,7 +11,5 @@ public enum CloudColoringMode
     ActualColor,
     Classification,
     DirectionColor,
-    SingleColor,
-    SolidColor,
     WorkingColorizer
 }

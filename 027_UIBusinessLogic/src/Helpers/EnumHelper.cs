@@ -113,7 +113,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (mode)
             {
-                case CloudColoringMode.SolidColor:
+                case CloudColoringMode.ObjectColor:
                     return PropertyStrings.CloudColor;
 
                 case CloudColoringMode.Intensity:

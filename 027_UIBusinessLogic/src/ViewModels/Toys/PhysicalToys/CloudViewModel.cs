@@ -370,11 +370,11 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             get
             {
                 // Colors or normals that the cloud lacks can't be drawn, so the getter reports
-                // SingleColor while the stored choice is kept. If that metadata appears later, the
+                // ObjectColor while the stored choice is kept. If that metadata appears later, the
                 // chosen mode comes back.
                 if ((_coloringMode == CloudColoringMode.ActualColor && !Toy.Metadata.HasFlag(CloudMetadata.HasColor)) 
                     ||
-                    (_coloringMode == CloudColoringMode.DirectionColor && !Toy.Metadata.HasFlag(CloudMetadata.HasNormals))) return CloudColoringMode.SingleColor;
+                    (_coloringMode == CloudColoringMode.DirectionColor && !Toy.Metadata.HasFlag(CloudMetadata.HasNormals))) return CloudColoringMode.ObjectColor;
 
                 return _coloringMode;
             }
@@ -423,9 +423,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
         private List<CloudColoringMode> AvailableColoringModes()
         {
-            // SingleColor is always offered, and the other modes match the fallback rules in the
+            // ObjectColor is always offered, and the other modes match the fallback rules in the
             // ColoringMode getter.
-            var ret = new List<CloudColoringMode>{ CloudColoringMode.SingleColor };
+            var ret = new List<CloudColoringMode>{ CloudColoringMode.ObjectColor };
             var metaData = Toy.Metadata;
             if (metaData.HasFlag(CloudMetadata.HasColor))
             {
