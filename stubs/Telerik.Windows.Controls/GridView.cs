@@ -123,7 +123,7 @@ namespace Telerik.Windows.Controls
         public new GridViewLength Width { get => new GridViewLength(base.Width); set => base.Width = value.Length; }
     }
 
-    /// <summary>A column showing the value its DataMemberBinding reads, or its cell template.</summary>
+    /// <summary>A column showing the value its DataMemberBinding reads, formatted by its DataFormatString, or its cell template.</summary>
     public class GridViewDataColumn : GridViewColumn
     {
         public BindingBase DataMemberBinding { get; set; }
@@ -134,7 +134,9 @@ namespace Telerik.Windows.Controls
         {
             if (CellTemplate != null || DataMemberBinding == null) return base.GenerateElement(cell, dataItem);
             var text = new TextBlock { TextAlignment = TextAlignment };
-            text.SetBinding(TextBlock.TextProperty, DataMemberBinding);
+            // The format ("F2" or "{0:F2}") goes on a copy, as a binding in use cannot change.
+            text.SetBinding(TextBlock.TextProperty, string.IsNullOrEmpty(DataFormatString) || !(DataMemberBinding is Binding b) ? DataMemberBinding
+                : new Binding { Path = b.Path, Converter = b.Converter, ConverterParameter = b.ConverterParameter, Mode = BindingMode.OneWay, StringFormat = DataFormatString });
             return text;
         }
 
@@ -230,6 +232,7 @@ namespace Telerik.Windows.Controls
 
         private GridViewCell _currentCell;
         private ICollectionView _view;
+        private readonly List<GridViewColumn> _keyColumns = new();
 
         public GridViewDataControl()
         {
@@ -304,6 +307,38 @@ namespace Telerik.Windows.Controls
         }
 
         protected override DependencyObject GetContainerForItemOverride() => new GridViewRow();
+
+        /// <summary>
+        /// Rows that are dictionaries (such as ExpandoObjects) have no properties to make columns from: they get one column
+        /// for each key of the first row, in key order, each raised through AutoGeneratingColumn.
+        /// </summary>
+        protected override void OnItemsSourceChanged(IEnumerable oldValue, IEnumerable newValue)
+        {
+            base.OnItemsSourceChanged(oldValue, newValue);
+            foreach (var old in _keyColumns) Columns.Remove(old);
+            _keyColumns.Clear();
+            if (!AutoGenerateColumns || !(newValue?.Cast<object>().FirstOrDefault() is IDictionary<string, object> row)) return;
+            foreach (var key in row.Keys)
+            {
+                var column = new GridViewDataColumn { Header = key, UniqueName = key, DataMemberBinding = new Binding { Converter = DictionaryValue.Instance, ConverterParameter = key } };
+                var args = new GridViewAutoGeneratingColumnEventArgs(AutoGeneratingColumnEvent, this, column);
+                RaiseEvent(args);
+                if (args.Cancel || args.Column == null) continue;
+                _keyColumns.Add(args.Column);
+                Columns.Add(args.Column);
+            }
+        }
+
+        /// <summary>Reads the value a dictionary row holds under the key given as parameter.</summary>
+        private sealed class DictionaryValue : IValueConverter
+        {
+            public static readonly DictionaryValue Instance = new();
+
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) =>
+                value is IDictionary<string, object> row && row.TryGetValue((string)parameter, out var cell) ? cell : null;
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture) => Binding.DoNothing;
+        }
 
         protected override void OnKeyDown(KeyEventArgs e)
         {

@@ -4,6 +4,7 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using PropertyStrings = UI.Localization.PropertyStrings;
+using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.Prompting;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
@@ -71,6 +72,11 @@ namespace UI.BusinessLogic.ViewModels
                 RaisePropertyChanged();
             }
         }
+
+        /// <summary>
+        /// Names an extraction mode of the list by its localized label.
+        /// </summary>
+        public Func<object, string> ExtractionModeName => o => ((CadExtractionMode)o).GetLocalizationKey();
 
         private SelectionStep GenerateNewSelectionStep()
         {

@@ -1,8 +1,10 @@
+using GARSALIA.GDT;
 using Prism.Commands;
 using System.Collections.Generic;
 using System.Windows.Input;
 using UI.BusinessLogic;
 using UI.BusinessLogic.DisplayProperties;
+using UI.BusinessLogic.Helpers;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Attributes;
 using UI.Interfaces.Data;
@@ -24,6 +26,11 @@ namespace UI.Navigation.ViewModels.Dialog
         [Refreshable]
         public BoolValue EnableGDTExtractDisplay { get; }
         public bool ShowDefaultSettings { get; }
+
+        /// <summary>
+        /// Names an evaluation method of the list by its localized label.
+        /// </summary>
+        public Func<object, string> EvaluationMethodName => o => ((GDTEvaluationMethods)o).GetLocalizationKey();
 
         public GDTOptionsViewModel(IGDTProfile profile, bool showDefaultSettings)
             : base(true, true, true, true)
