@@ -59,8 +59,9 @@ namespace GARSALIA.Data.Metrology
 
         /// <summary>
         /// Attribute lists are kept only while every contributing toy supplies them; once one toy
-        /// lacks an attribute, that attribute is dropped for the rest of the run so the lists never
-        /// go out of step with the points.
+        /// lacks an attribute, nothing more is added to it and no list is returned for it, so a
+        /// returned list never falls short of the points. Directions alone come back on with the
+        /// next toy that has cloud points.
         /// </summary>
         public static ExportedPointsInfo GetPointsAndDirectionsForExport( IEnumerable<Toy> sourceToys )
         {
@@ -186,15 +187,15 @@ namespace GARSALIA.Data.Metrology
                     }
                 }
             }
-            // Empty collections are returned as null, so callers can treat null as "nothing to
-            // export" for each attribute.
+            // Empty collections, and attributes a toy lacked, are returned as null, so callers can
+            // treat null as "nothing to export" for each attribute.
             var beifpointToys = pointToys.Any() ? pointToys : null;
             var befcldPts = cldPts.Any() ? cldPts : null;
-            var befcldDirs = cldDirs.Any() ? cldDirs : null;
-            var befintensities = intensities.Any() ? intensities : null;
-            var befquali = qualities.Any() ? qualities : null;
-            var befErrors = errors.Any() ? errors : null;
-            BitArray resultFlags = boundaryPtFlags.Length>0 ? boundaryPtFlags : null;
+            var befcldDirs = keepCldDirs && cldDirs.Any() ? cldDirs : null;
+            var befintensities = keepIntensities && intensities.Any() ? intensities : null;
+            var befquali = keepQualities && qualities.Any() ? qualities : null;
+            var befErrors = keepErrors && errors.Any() ? errors : null;
+            BitArray resultFlags = keepBoundaryPtFlags && boundaryPtFlags.Length>0 ? boundaryPtFlags : null;
             return new( beifpointToys, befcldPts, befcldDirs, befintensities, befquali, befErrors, resultFlags );
         }
 

@@ -1,7 +1,9 @@
 // Stand-in for Telerik's chart view (RadCartesianChart, axes, line series, grid, annotations, pan-and-zoom behaviour and the
-// Telerik.Charting data points): a plain control that holds its series and draws each line series as a polyline.
+// Telerik.Charting data points): a plain control that holds its series as logical children, so that their bindings see its
+// DataContext, and draws each line series as a polyline, again whenever the series' bound collection changes.
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -68,7 +70,14 @@ namespace Telerik.Windows.Controls.ChartView
     public abstract class CartesianSeries : Control
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(IEnumerable), typeof(CartesianSeries),
-            new PropertyMetadata(null, (d, e) => (((FrameworkElement)d).Parent as UIElement)?.InvalidateVisual()));
+            new PropertyMetadata(null, (d, e) =>
+            {
+                // A bound collection that changes redraws the chart, as a new collection does.
+                var series = (CartesianSeries)d;
+                if (e.OldValue is INotifyCollectionChanged oldItems) oldItems.CollectionChanged -= series.OnItemsChanged;
+                if (e.NewValue is INotifyCollectionChanged newItems) newItems.CollectionChanged += series.OnItemsChanged;
+                series.OnItemsChanged(null, null);
+            }));
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public string ValueBinding { get; set; }
@@ -76,6 +85,8 @@ namespace Telerik.Windows.Controls.ChartView
         public ObservableCollection<CategoricalDataPoint> DataPoints { get; } = new();
         public Brush Stroke { get; set; } = Brushes.SteelBlue;
         public double StrokeThickness { get; set; } = 1.5;
+
+        private void OnItemsChanged(object sender, NotifyCollectionChangedEventArgs e) => Dispatcher.InvokeAsync(() => (Parent as UIElement)?.InvalidateVisual());
 
         /// <summary>The points: DataPoints, or the items read through ValueBinding and CategoryBinding.</summary>
         internal IEnumerable<CategoricalDataPoint> Points()
@@ -178,8 +189,19 @@ namespace Telerik.Windows.Controls
 
         public RadCartesianChart()
         {
-            Series.CollectionChanged += (s, e) => InvalidateVisual();
+            Series.CollectionChanged += (s, e) =>
+            {
+                // The series are the chart's logical children, so they take its DataContext and
+                // their bindings resolve against it.
+                foreach (var series in e.OldItems?.OfType<CartesianSeries>() ?? [])
+                    RemoveLogicalChild(series);
+                foreach (var series in e.NewItems?.OfType<CartesianSeries>() ?? [])
+                    AddLogicalChild(series);
+                InvalidateVisual();
+            };
         }
+
+        protected override IEnumerator LogicalChildren => Series.GetEnumerator();
 
         public Axis HorizontalAxis { get; set; }
         public Axis VerticalAxis { get; set; }

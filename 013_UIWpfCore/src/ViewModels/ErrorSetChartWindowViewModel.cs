@@ -1,3 +1,4 @@
+using UI.BusinessLogic;
 using UI.Injection;
 using UI.Interfaces.Data;
 using UI.Interfaces.Dialogs;
@@ -26,13 +27,27 @@ namespace UI.WpfCore.ViewModels
         public void ForceClose() => CloseDialog?.Invoke(this, EventArgs.Empty);
 
         /// <summary>
-        /// Shows the window without a modal wait; the task ends when the window closes.
+        /// Shows the window without a modal wait; the task ends when the window closes. The window
+        /// closes when its fit's item is deleted, and on closing tells the fit details, so that
+        /// they can open a chart again.
         /// </summary>
         public Task Show()
         {
             var closed = new TaskCompletionSource();
-            IoC.GetInstance<IGarsaliaDialogService>().Show(this, () => closed.TrySetResult());
+            var deletedToken = Aggregator.GetEvent<OnFacadeCloseReportErrorSet>().Subscribe(OnFitDetailsDeleted);
+            IoC.GetInstance<IGarsaliaDialogService>().Show(this, () =>
+            {
+                deletedToken.Dispose();
+                FacadeHolder.ClosedErrorChartDialog = true;
+                closed.TrySetResult();
+            });
             return closed.Task;
+        }
+
+        private void OnFitDetailsDeleted(IFitDetailsBindable fitDetails)
+        {
+            if (fitDetails == FacadeHolder)
+                ForceClose();
         }
     }
 }

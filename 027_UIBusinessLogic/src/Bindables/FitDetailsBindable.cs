@@ -47,6 +47,11 @@ public abstract class FitDetailsBindable<TToy, TErrorItem>(IFacade facade, TToy 
     public abstract bool IsToyValid { get; }
 
     public bool IsEnabled => !_toy.GetToy().Locked;
+
+    /// <summary>
+    /// The name of the fitted item; the error chart's title.
+    /// </summary>
+    public string Name => _toy.GetToy().Name;
     public IFacade Facade { get; } = facade;
 
 #region UI Elements

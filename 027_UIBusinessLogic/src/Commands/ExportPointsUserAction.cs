@@ -243,7 +243,7 @@ namespace UI.BusinessLogic.Commands
         /// <summary>
         /// Writes one row per point toy, then one per cloud point, with X Y Z and the chosen
         /// optional columns, in display units and the working frame as the program shows them;
-        /// point toys only fill their normal as direction.
+        /// point toys only fill their normal as direction, reversed as the cloud directions are.
         /// </summary>
         public override void Do(CancellationToken cancelToken = default)
         {
@@ -274,8 +274,9 @@ namespace UI.BusinessLogic.Commands
                 var row = new List<string> { pt.Name, p.x.ToString(), p.y.ToString(), p.z.ToString() };
                 if (ExportDirections)
                 {
-                    var n = converter.ToDisplayUnitVector(pt.Normal).Value;
-                    row.AddRange(pt.Normal.IsValid() ? new[] { n.x.ToString(), n.y.ToString(), n.z.ToString() } : new[] { "", "", "" });
+                    var normal = ReverseDirections ? -pt.Normal : pt.Normal;
+                    var n = converter.ToDisplayUnitVector(normal).Value;
+                    row.AddRange(normal.IsValid() ? new[] { n.x.ToString(), n.y.ToString(), n.z.ToString() } : new[] { "", "", "" });
                 }
                 row.AddRange(Enumerable.Repeat("", header.Count - row.Count));
                 writer.WriteLine(string.Join(sep, row));

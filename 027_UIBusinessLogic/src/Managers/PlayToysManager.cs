@@ -3,6 +3,7 @@ using System.Linq;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using Prism.Commands;
+using Prism.Events;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
@@ -14,9 +15,10 @@ namespace UI.BusinessLogic.Managers
     /// Keeps the active step of the building's play list and runs steps: from the beginning, the
     /// next or the previous one. Steps whose view model is flagged Skip are passed over.
     /// </summary>
-    public class PlayToysManager : GarsaliaLightVmBase, IPlayToysManager
+    public class PlayToysManager : RefreshableVmBase, IPlayToysManager
     {
         private readonly IFacade _facade;
+        private readonly SubscriptionToken _toyRenamedToken;
         private PlayToy _activePlayToy;
         private bool _playbackInProgress;
 
@@ -29,6 +31,10 @@ namespace UI.BusinessLogic.Managers
             // refreshes this as it turns the mode on and off).
             PreviousPlayTarget = new DelegateCommand(PlayPrevious, () => !_facade.State.RemeasureOutOfToleranceMode && GetPreviousUnskippedPlayToy() != null);
             NextPlayTarget = new DelegateCommand(PlayNext, () => GetNextUnskippedPlayToy(true) != null);
+            // The Actions tab shows the active play list's name: each SPC context brings its own
+            // play list, and the list may be renamed.
+            _facade.SPCManager.SPCContextChanged += OnSPCContextChanged;
+            _toyRenamedToken = _facade.EventAggregator.GetEvent<ToyRenamedEvent>().Subscribe(OnToyRenamed);
         }
 
         public PlayList ActivePlayList => _facade?.Building?.ActivePlayList;
@@ -156,18 +162,30 @@ namespace UI.BusinessLogic.Managers
 
         public void StopPlayback() => PlaybackInProgress = false;
 
-        public void ProcessorRefresh()
+        public override void ProcessorRefresh()
         {
+            base.ProcessorRefresh();
             if (_activePlayToy != null && ActivePlayToy == null)
                 _activePlayToy = null;
             UpdateCanPlayNextPrevious();
         }
 
+        private void OnSPCContextChanged(object sender, System.EventArgs e) => RaisePropertyChanged(nameof(TitleForActionPane));
+
+        private void OnToyRenamed(Toy toy)
+        {
+            if (toy == ActivePlayList)
+                RaisePropertyChanged(nameof(TitleForActionPane));
+        }
+
         protected override void OnDispose()
         {
+            _facade.SPCManager.SPCContextChanged -= OnSPCContextChanged;
+            _toyRenamedToken.Dispose();
             _playbackInProgress = false;
             _activePlayToy = null;
             CurrentlyPlayingToy = null;
+            base.OnDispose();
         }
 
         private PlayToy FirstUnskipped(IEnumerable<PlayToy> toys) =>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -19,6 +20,8 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel, ISelecti
 
     public IPlayListView PlayListView => (IPlayListView)View;
 
+    private ICubbyViewModel _watchedPlayList;
+
     public PlayListViewModel(IFacade facade)
         : base(facade, false, false, false)
     {
@@ -27,6 +30,7 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel, ISelecti
         Inspire.OnLicenseStateChanged += InspireOnOnLicenseStateChanged;
         // A new SPC context brings its own play list.
         facade.SPCManager.SPCContextChanged += OnSPCContextChanged;
+        WatchActivePlayList();
 
         SelectProjectionPlaneForSelected = new DelegateCommand<ProjectionPlaneBindable>(projPlaneBindable =>
         {
@@ -55,13 +59,35 @@ public class PlayListViewModel : PaneViewModelBase, IPlayListViewModel, ISelecti
     {
         Inspire.OnLicenseStateChanged -= InspireOnOnLicenseStateChanged;
         Facade.SPCManager.SPCContextChanged -= OnSPCContextChanged;
+        if (_watchedPlayList != null)
+            _watchedPlayList.PropertyChanged -= OnActivePlayListPropertyChanged;
         base.OnDispose();
     }
 
     private void OnSPCContextChanged(object sender, System.EventArgs e)
     {
+        WatchActivePlayList();
         RaisePropertyChanged(nameof(ActivePlayList));
         RaisePropertyChanged(nameof(Items));
+    }
+
+    /// <summary>
+    /// The play list's cubby view model replaces its Children on every insert, remove, move and
+    /// merge, so Items follows that change of the active play list only.
+    /// </summary>
+    private void WatchActivePlayList()
+    {
+        if (_watchedPlayList != null)
+            _watchedPlayList.PropertyChanged -= OnActivePlayListPropertyChanged;
+        _watchedPlayList = ActivePlayList;
+        if (_watchedPlayList != null)
+            _watchedPlayList.PropertyChanged += OnActivePlayListPropertyChanged;
+    }
+
+    private void OnActivePlayListPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+        if (e.PropertyName == nameof(ICubbyViewModel.Children))
+            RaisePropertyChanged(nameof(Items));
     }
 
     private void InspireOnOnLicenseStateChanged(bool islicensed)

@@ -1,10 +1,15 @@
 using GARSALIA.Core;
+using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Cloud_Stuff;
+using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
 {
     /// <summary>
-    /// The values the exports write: building points and directions as the program shows them.
+    /// The points export: the columns gathered from the chosen toys, and the converter that gives
+    /// points and directions in the working frame and display units.
     /// </summary>
     public class ExportTests
     {
@@ -26,6 +31,32 @@ namespace GARSALIA.Tests.Data
 
             Assert.True((point - new NVector3(25.4, 0, 0)).Length() < 1e-9);
             Assert.True((direction - new NVector3(0, 1, 0)).Length() < 1e-9);
+        }
+
+        [Fact]
+        public void AColumnOnlyTheFirstCloudHasIsNotExported()
+        {
+            // Two scanned clouds, as a scanning instrument fills them: one pass each, points with
+            // their directions; only the first scanner reports intensities.
+            var bld = new MetrologyBuilding();
+            var inst = FitTestData.AddInstrument(bld);
+            Cloud Scan(string name, double y, List<byte> intensities)
+            {
+                var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), name, 0, false, true).GetToy();
+                var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + "1", inst, 0, 0).GetToy();
+                var points = new List<NVector3> { new(0, y, 0), new(1, y, 0), new(2, y, 0.1) };
+                pass.AddChunk(new ScanChunk(points, points.Select(_ => new NVector3f(0, 0, 1)).ToList(), intensities));
+                pass.FinishReceiving();
+                return cloud;
+            }
+            var clouds = new List<Toy> { Scan("With intensities", 0, [10, 20, 30]), Scan("Without", 1, null) };
+            bld.ComputeEngine.DemandSweep();
+
+            var data = ExportedPointsInfo.GetPointsAndDirectionsForExport(clouds);
+
+            Assert.Equal(6, data.CldPts.Count);
+            Assert.Equal(6, data.CldDirs.Count);
+            Assert.Null(data.Intensities);
         }
     }
 }
