@@ -2041,9 +2041,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
     {
         Always,
         ExceedsWarning,
-        ExceedsTolerance,
-        AboveRejection,
-        AboveWarning
+        ExceedsTolerance
     }
 
     public bool AutomaticFeatureGroupingEnabled

@@ -55,8 +55,8 @@ public class MeasurementSamplingViewModel : GarsaliaLightVmBase
             return OverwriteSettingsProfile<ApplicationSettings>.Instance.CurrentSamplingRmsMode switch
             {
                 ApplicationSettings.SamplingRMSMode.Always => true,
-                ApplicationSettings.SamplingRMSMode.AboveWarning => ExceedsWarning,
-                ApplicationSettings.SamplingRMSMode.AboveRejection => ExceedsTolerance,
+                ApplicationSettings.SamplingRMSMode.ExceedsWarning => ExceedsWarning,
+                ApplicationSettings.SamplingRMSMode.ExceedsTolerance => ExceedsTolerance,
                 _ => throw new ArgumentOutOfRangeException(),
             };
         }
