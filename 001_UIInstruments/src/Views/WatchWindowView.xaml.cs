@@ -186,6 +186,15 @@ namespace UI.Instruments.Views
 			CalculateInnerHeight();
 		}
 
+		/// <summary>
+		/// A row switched on or off takes or gives up its share of the height at once, not only on
+		/// the next resize. The switch has already written its value when Click is raised.
+		/// </summary>
+		void ShowSwitch_Click(object sender, RoutedEventArgs e)
+		{
+			CalculateInnerHeight();
+		}
+
 		private void CalculateInnerHeight()
 		{
 			var dockPaneHeight = PrimeViewBox.ActualHeight;
