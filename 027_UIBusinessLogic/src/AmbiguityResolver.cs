@@ -81,11 +81,11 @@ namespace UI.BusinessLogic {
             if (selectedToy == null)
                 return;
             if (isSelectable(selectedToy)) {
-                // The clicked item is tagged by kind: computables count as Construction, outputs
+                // The clicked item is tagged by kind: computables count as Feature, outputs
                 // of a computable as Actual, anything else as Nominal.
                 var advancedPromptingTarget = AdvancedPromptingTarget.Nominal;
                 if (selectedToy is IComputable)
-                    advancedPromptingTarget = AdvancedPromptingTarget.Construction;
+                    advancedPromptingTarget = AdvancedPromptingTarget.Feature;
                 else if (selectedToy is ICanBeComputableOutput { MyComputable: not null })
                     advancedPromptingTarget = AdvancedPromptingTarget.Actual;
 
@@ -306,7 +306,7 @@ namespace UI.BusinessLogic {
                 // Assume behaviors replace the clicked item with its source instead of offering
                 // both.
                 toyVmOptions.Remove(toyVmOptions.FirstOrDefault(t => t.Item1.GetToy() == selectedToy));
-                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(meshMaker)!, AdvancedPromptingTarget.Construction));
+                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(meshMaker)!, AdvancedPromptingTarget.Feature));
             }
         }
         private static void ProvideMeshMakerAndMeshToysAsOptions(IFacade facade, Toy selectedToy, ref List<(IToyViewModel, AdvancedPromptingTarget)> toyVmOptions, SelectionSource selectionSource, Predicate<Toy> isSelectable) {
@@ -316,7 +316,7 @@ namespace UI.BusinessLogic {
                     return;
 
                 if (meshToy.MyComputable is MeshMaker { } meshMaker && isSelectable(meshMaker)) {
-                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(meshMaker)!, AdvancedPromptingTarget.Construction));
+                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(meshMaker)!, AdvancedPromptingTarget.Feature));
                 }
 
                 return;
@@ -345,7 +345,7 @@ namespace UI.BusinessLogic {
 
             var pointGroupToy = pointToy.GetPointGroup();
             if (isSelectable(pointGroupToy))
-                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(pointGroupToy)!, AdvancedPromptingTarget.Construction));
+                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(pointGroupToy)!, AdvancedPromptingTarget.Feature));
         }
         
         private static void AssumePointGroup(IFacade facade, Toy selectedToy, ref List<(IToyViewModel, AdvancedPromptingTarget)> toyVmOptions, Predicate<Toy> isSelectable) {
@@ -354,7 +354,7 @@ namespace UI.BusinessLogic {
             var pgt = pointToy.GetPointGroup();
             if (isSelectable(pgt)) {
                 toyVmOptions.Remove(toyVmOptions.FirstOrDefault(t => t.Item1.GetToy() == selectedToy));
-                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(pgt)!, AdvancedPromptingTarget.Construction));
+                toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(pgt)!, AdvancedPromptingTarget.Feature));
             }
         }
         private static void ProvideConstructionOutputsOnly(IFacade facade, Toy selectedToy, SelectionSource selectionSource, ref List<(IToyViewModel, AdvancedPromptingTarget)> toyVmOptions, Predicate<Toy> isSelectable) {
@@ -378,7 +378,7 @@ namespace UI.BusinessLogic {
                 toyVmOptions.Remove(toyVmOptions.FirstOrDefault(t => t.Item1.GetToy() == selectedToy));
                 AddSelectableNominalsActualsAndComputedNominals(facade, construction1, ref toyVmOptions, isSelectable);
                 if (isSelectable(construction1))
-                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(construction1)!, AdvancedPromptingTarget.Construction));
+                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(construction1)!, AdvancedPromptingTarget.Feature));
             }
         }
 
@@ -404,7 +404,7 @@ namespace UI.BusinessLogic {
                 // The construction is preferred; its outputs are offered only when it cannot be
                 // selected itself.
                 if (isSelectable(construction1)) {
-                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(construction1)!, AdvancedPromptingTarget.Construction));
+                    toyVmOptions.Add((facade.ViewModelManager.ViewModelForToy(construction1)!, AdvancedPromptingTarget.Feature));
                 } else {
                     AddSelectableNominalsActualsAndComputedNominals(facade, construction1, ref toyVmOptions, isSelectable);
                 }

@@ -253,7 +253,7 @@ namespace UI.Navigation.ViewModels
 			get
 			{
 				return new DelegateCommand(() =>
-					State.AdvancedPromptingTarget = UI.Settings.SettingsModels.AdvancedPromptingTarget.Undeviated);
+					State.AdvancedPromptingTarget = UI.Settings.SettingsModels.AdvancedPromptingTarget.Feature);
 			}
 		}
 		public ICommand OnPromptingModeActual

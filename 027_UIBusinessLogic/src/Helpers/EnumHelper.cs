@@ -181,10 +181,10 @@ namespace UI.BusinessLogic.Helpers
                 case AdvancedPromptingTarget.Feature:
                     return Strings.Feature;
 
-                case AdvancedPromptingTarget.ReferenceFeature:
+                case AdvancedPromptingTarget.Nominal:
                     return Strings.Nominal;
 
-                case AdvancedPromptingTarget.FeatureToReference:
+                case AdvancedPromptingTarget.Actual:
                     return Strings.Actual;
 
                 default:

@@ -12,9 +12,5 @@ public enum AdvancedPromptingTarget
     Actual,
     Nominal,
     [LocalizedDescription("Nominal-Computed")]
-    ComputedNominal,
-    Construction,
-    FeatureToReference,
-    ReferenceFeature,
-    Undeviated
+    ComputedNominal
 }
