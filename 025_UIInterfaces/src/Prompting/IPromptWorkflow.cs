@@ -56,9 +56,10 @@ public enum WorkflowState
     Disposed,
     StepBegun,
     StepCompleted,
-    Begin,
-    Changed,
-    ChangedStep,
     Idle,
-    PromptBeginFired
+    // The names the workflow fires and its listeners register under.
+    Begin = Started,
+    Changed = StepBegun,
+    ChangedStep = StepBegun,
+    PromptBeginFired = StepCompleted
 }

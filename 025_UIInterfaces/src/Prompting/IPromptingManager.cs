@@ -80,8 +80,9 @@ public enum PromptingEvents
 {
     ActiveStateChanged,
     Disposed,
-    ActivePromptChanged,
-    ActiveToyChanged,
     Count,
-    PromptingActiveStateChanged
+    // The names the prompting manager fires and its listeners register under.
+    ActivePromptChanged = ActiveStateChanged,
+    ActiveToyChanged = ActiveStateChanged,
+    PromptingActiveStateChanged = ActiveStateChanged
 }
