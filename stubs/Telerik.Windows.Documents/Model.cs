@@ -175,9 +175,14 @@ namespace Telerik.Windows.Documents.Model
 
         public Field Field { get; }
         internal System.Windows.Documents.Span Host { get; set; }
-        internal StyleDefinition DefaultSpanStyle => Host == null ? null : StyleDefinition.From(Host);
 
-        internal override System.Windows.Documents.Inline ToFlow() => Host = new System.Windows.Documents.Span();
+        /// <summary>Names the host span (its Tag), so a copy of the document still tells which span holds this field.</summary>
+        internal string Id { get; } = Guid.NewGuid().ToString("N");
+
+        /// <summary>The formatting of the field's text: its first inline's, or the host's when it shows nothing yet.</summary>
+        internal StyleDefinition DefaultSpanStyle => Host == null ? null : StyleDefinition.From(Host.Inlines.FirstInline ?? (TextElement)Host);
+
+        internal override System.Windows.Documents.Inline ToFlow() => Host = new System.Windows.Documents.Span { Tag = Id };
     }
 
     public class FieldRangeEnd : Inline
