@@ -1,4 +1,4 @@
-// Stand-in for PdfSharp.Xps.XpsConverter: each XPS page is drawn into the PDF as a 150 dpi picture (PDFsharp writes the file);
+// Stand-in for PdfSharp.Xps.XpsConverter: each page of the XPS documents is drawn into the PDF as a 150 dpi picture (PDFsharp writes the file);
 // text and vectors are not kept as such.
 using System.IO;
 using System.Windows.Media;
@@ -12,16 +12,16 @@ namespace PdfSharp.Xps
     {
         private const double Dpi = 150;
 
+        /// <summary>Writes the pages of the sequence's fixed documents, from the one at <paramref name="docIndex"/> to the last, into one PDF.</summary>
         public static void Convert(XpsModel.XpsDocument xpsDocument, string pdfFilename, int docIndex)
         {
             var references = xpsDocument.Document.GetFixedDocumentSequence().References;
             if (docIndex < 0 || docIndex >= references.Count)
                 throw new ArgumentOutOfRangeException(nameof(docIndex));
-            var paginator = references[docIndex].GetDocument(false).DocumentPaginator;
             using var pdf = new PdfDocument();
-            for (int i = 0; i < paginator.PageCount; i++)
+            foreach (var page in references.Skip(docIndex).Select(r => r.GetDocument(false).DocumentPaginator)
+                         .SelectMany(paginator => Enumerable.Range(0, paginator.PageCount).Select(paginator.GetPage)))
             {
-                var page = paginator.GetPage(i);
                 var size = page.Size;
                 var bitmap = new RenderTargetBitmap((int)Math.Ceiling(size.Width * Dpi / 96), (int)Math.Ceiling(size.Height * Dpi / 96), Dpi, Dpi, PixelFormats.Pbgra32);
                 var visual = new DrawingVisual();
