@@ -24,8 +24,7 @@ namespace GARSALIA.Data.Metrology
 		public enum ProjectionMode
 		{
 			ProjectToReference,
-			ProjectToActuals,
-			DMM
+			ProjectToActuals
 		}
 
 		private SetToleranceDeviation Tolerance;

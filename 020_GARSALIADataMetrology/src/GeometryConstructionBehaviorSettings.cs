@@ -127,7 +127,6 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 		Auto,
 		On,
 		Off,
-		RansacTypical
 	}
 
 	public enum SurfaceFilterSetting
@@ -139,9 +138,5 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 
 		Custom,
 		Off,
-		Gaussian,
-		IsotropicAutocorrelation,
-		Lowpass,
-		NoFilter
 	}
 }

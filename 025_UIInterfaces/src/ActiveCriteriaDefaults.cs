@@ -21,17 +21,17 @@ namespace UI.Interfaces
                 { Criteria.AngleLine, true },
                 { Criteria.AngleMixed, true },
                 { Criteria.SingleProfile, true },
-                { Criteria.ProfileSurface, true },
-                { Criteria.ProfileLine, true },
+                { Criteria.GDTSurfaceProfile, true },
+                { Criteria.GDTLineProfile, true },
                 { Criteria.ProfileForAccuracyOfTheTangent, true },
                 { Criteria.ProfileForDirectionOfTheUnitNormal, true },
-                { Criteria.SingleFlatness, true },
-                { Criteria.SinglePerpendicularity, true },
-                { Criteria.SinglePosition, true },
+                { Criteria.GDTFlatness, true },
+                { Criteria.GDTPerpendicularity, true },
+                { Criteria.GDTTruePosition, true },
                 { Criteria.GDTSymmetry, true },
                 { Criteria.GDTParallelism, true },
-                { Criteria.CircularRunoutObservation, true },
-                { Criteria.TotalRunoutObservation, true }
+                { Criteria.GDTCircularRunout, true },
+                { Criteria.GDTTotalRunout, true }
             };
         }
 

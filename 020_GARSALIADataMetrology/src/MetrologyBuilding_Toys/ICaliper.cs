@@ -74,7 +74,5 @@ public enum DimensionPointPlacement
 {
     Centered,
     Inside,
-    Outside,
-    Edges,
-    mid
+    Outside
 }

@@ -83,7 +83,7 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
         }
 
         /// <summary>
-        /// Centered keeps the point; Inside and Edges move it by the offset towards the other end, Outside away from it,
+        /// Centered keeps the point; Inside moves it by the offset towards the other end, Outside away from it,
         /// along the inward shift for the component.
         /// </summary>
         private NVector3 Place(NVector3 pt, NVector3 towardsOther, DimensionPointPlacement placement, double offset, NVector3 featureNormal, DimensionComponent component)

@@ -529,8 +529,8 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
         private NVector3 _nominalNormal = NVector3.Invalid;
         private NVector3 _actualNormal = NVector3.Invalid;
 
-        public DimensionPointPlacement StartPointPlacement = DimensionPointPlacement.Edges;
-        public DimensionPointPlacement EndPointPlacement = DimensionPointPlacement.Edges;
+        public DimensionPointPlacement StartPointPlacement = DimensionPointPlacement.Inside;
+        public DimensionPointPlacement EndPointPlacement = DimensionPointPlacement.Inside;
         public double StartPointActualOffset = 0;
         public double EndPointActualOffset = 0;
         public double StartPointNominalOffset = 0;

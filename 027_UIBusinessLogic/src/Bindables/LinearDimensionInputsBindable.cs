@@ -216,7 +216,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
     {
       _overrideStartPointOffset ??= new BoolValue(() => PropertyStrings.OverrideOffset, DisplayPropertyTooltip.None)
       {
-        VisibilityCheck = () => _toy.StartPointPlacement != DimensionPointPlacement.mid,
+        VisibilityCheck = () => _toy.StartPointPlacement != DimensionPointPlacement.Centered,
         DataSource = () => _toy.UseStartPointOffsetOverride,
         OnUserChanged = () =>
         {
@@ -294,7 +294,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
     {
       _overrideEndPointOffset ??= new BoolValue(() => PropertyStrings.OverrideOffset, DisplayPropertyTooltip.None)
       {
-        VisibilityCheck = () => _toy.EndPointPlacement != DimensionPointPlacement.mid,
+        VisibilityCheck = () => _toy.EndPointPlacement != DimensionPointPlacement.Centered,
         DataSource = () => _toy.UseEndPointOffsetOverride,
         OnUserChanged = () =>
         {

@@ -485,12 +485,6 @@ namespace UI.BusinessLogic.Commands
             LineFromCloud = 10,
             RoundSlotFromCloud = 11,
             SquareSlotFromCloud = 12,
-            CylinderFromCloud = 13,
-            PlaneFromCloud = 14,
-            PointFromCloud = 15,
-            SingleCircleFromPlane = 16,
-            SingleCirclesFromPlane = 17,
-            SingleCylinderFromCloud = 18
         }
     }
 }

@@ -25,7 +25,7 @@ namespace UI.BusinessLogic.Commands
 
         /// <summary>
         /// Both the filter mode and the critical wavelength are stored, because switching to
-        /// NoFilter overwrites the wavelength.
+        /// Auto overwrites the wavelength.
         /// </summary>
         private Dictionary<Construction, (GeometryConstructionBehaviorSettings.SurfaceFilterSetting, double)> _oldValues
             = new Dictionary<Construction, (GeometryConstructionBehaviorSettings.SurfaceFilterSetting, double)>();
@@ -72,9 +72,9 @@ namespace UI.BusinessLogic.Commands
         {
             var geometryConstructionSetting = (GeometryConstructionBehaviorSettings)con.Behavior.Settings;
             geometryConstructionSetting.SurfaceFiltering = newValue;
-            // NoFilter always resets the wavelength to 0.02; any other mode keeps the wavelength
+            // Auto always resets the wavelength to 0.02; any other mode keeps the wavelength
             // passed in.
-            if (newValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.NoFilter)
+            if (newValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Auto)
             {
                 geometryConstructionSetting.CriticalWavelength = 0.02;
             }
@@ -83,10 +83,10 @@ namespace UI.BusinessLogic.Commands
                 geometryConstructionSetting.CriticalWavelength = criticalWavelength;
             }
 
-            //If we're going from no filter to Lowpass we can skip the marking dirty logic because
-            //there are no changes
-            if (!(oldValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.NoFilter &&
-                  _newValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Lowpass))
+            //If we're going from Auto to Custom we can skip the marking dirty logic because
+            //the wavelength stays 0.02, so there are no changes
+            if (!(oldValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Auto &&
+                  _newValue == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Custom))
             {
                 Facade.Building.ComputeEngine.MarkDirty(con, false);
             }

@@ -24,8 +24,7 @@ namespace UI.BusinessLogic.ViewModels
         public enum OffsetPointModes
         {
             Points,
-            PointFeatures,
-            RootPoints
+            PointFeatures
         }
 
         public enum OffsetPointFeatureDestination

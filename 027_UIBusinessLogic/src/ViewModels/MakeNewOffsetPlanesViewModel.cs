@@ -23,7 +23,7 @@ namespace UI.BusinessLogic.ViewModels
         private PlaneToy _extractedPlane;
         public override string Title => PropertyStrings.MakeSectionCuts;
 
-        private PlaneDirection _selectedDirection = PlaneDirection.Y;
+        private PlaneDirection _selectedDirection = PlaneDirection.YZ;
 
         public MakeNewOffsetPlanesViewModel(Thing destinationParent, IFacade facade)
             : base(facade, destinationParent, true)
@@ -62,21 +62,21 @@ namespace UI.BusinessLogic.ViewModels
         }
 
         /// <summary>
-        /// Reorders the working-frame axes so the plane normal (new Z) lies along the chosen axis:
-        /// X gives normal X, Y gives normal Y.
+        /// Reorders the working-frame axes so the plane lies in the chosen pair of axes:
+        /// XZ gives normal Y, YZ gives normal X, XY gives normal Z.
         /// </summary>
         private void RotatePlaneAxis(ref PlaneToy plane, PlaneDirection direction)
         {
             Facade.Building.Converter.WorkingFrame.GetAxes(out NVector3 x, out NVector3 y,out NVector3 z );
-            if (direction == PlaneDirection.Z)
+            if (direction == PlaneDirection.XY)
             {
                 plane.Transform.SetAxes(x, y, z);
             }
-            else if (direction == PlaneDirection.X)
+            else if (direction == PlaneDirection.XZ)
             {
                 plane.Transform.SetAxes(z, x,y);
             }
-            else if (direction == PlaneDirection.Y)
+            else if (direction == PlaneDirection.YZ)
             {
                 plane.Transform.SetAxes(y, z, x);
             }

@@ -9,6 +9,5 @@ public enum RetroProbe
     /// Point is the zero value, so an unset probe reads as Point.
     /// </summary>
     Point,
-    Ball,
-    Disc
+    Ball
 }

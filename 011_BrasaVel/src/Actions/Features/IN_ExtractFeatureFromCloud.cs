@@ -29,14 +29,14 @@ public class IN_ExtractFeatureFromCloud : ScriptingCommandWithFacade<ExtractGeom
 	/// </summary>
 	private static readonly Dictionary<ExtractionMode, string> ExtractionModes = new()
 	{
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.SingleCircleFromPlane, "Single Circle From Plane" },
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.SingleCylinderFromCloud, "Single Circle From Cylinder" },
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.SingleCirclesFromPlane, "Multiple Circles From Plane" },
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.PlaneFromCloud, "Single Plane" },
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.CylinderFromCloud, "Single Cylinder" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.CircleFromPlane, "Single Circle From Plane" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.CircleFromCylinder, "Single Circle From Cylinder" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.CirclesFromPlane, "Multiple Circles From Plane" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.Plane, "Single Plane" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.Cylinder, "Single Cylinder" },
 		{ ExtractGeometryFromCloudCommand.ExtractionMode.RoundSlotFromPlane, "Single Round Slot From Plane" },
 		{ ExtractGeometryFromCloudCommand.ExtractionMode.SquareSlotFromPlane, "Single Square Slot From Plane" },
-		{ ExtractGeometryFromCloudCommand.ExtractionMode.PointFromCloud, "Point Feature" },
+		{ ExtractGeometryFromCloudCommand.ExtractionMode.PointFeatureFromCloud, "Point Feature" },
 		{ ExtractGeometryFromCloudCommand.ExtractionMode.Sphere, "Sphere" },
 	};
 

@@ -76,9 +76,9 @@ namespace BrasaVel.Actions.Features
             {
                 var autoCompleteItem = new AutoCompleteItem(typeof(string))
             {
-                new ValueDetail{ Value = "X", Description = "X Axis", Source = PlaneDirection.X},
-                new ValueDetail{ Value = "Y", Description = "Y Axis", Source = PlaneDirection.Y},
-                new ValueDetail{ Value = "Z", Description = "Z Axis", Source = PlaneDirection.Z},
+                new ValueDetail{ Value = "X", Description = "X Axis", Source = PlaneDirection.YZ},
+                new ValueDetail{ Value = "Y", Description = "Y Axis", Source = PlaneDirection.XZ},
+                new ValueDetail{ Value = "Z", Description = "Z Axis", Source = PlaneDirection.XY},
             };
 
                 return new AutoCompleteItems { autoCompleteItem };

@@ -57,13 +57,13 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 // type on every refresh, so later probe changes still show.
                 _usePoint ??= new BoolValue(() => PropertyStrings.Point_Retro_Probe_End_Type)
                 {
-                    DataSource = () => RetroProbeToolingType.RetroProbe == RetroProbe.Disc,
+                    DataSource = () => RetroProbeToolingType.RetroProbe == RetroProbe.Point,
                     OnUserChanged = () => !_usePoint.BuildingValue
                         ? null
                         : new SetRetroProbeTypeCommand(_facade,
                             _instrument,
                             RetroProbeToolingType,
-                            RetroProbe.Disc,
+                            RetroProbe.Point,
                             () => _facade.RequestRefresh(_toolingDefinitionBindable))
                 };
                 return _usePoint;

@@ -47,7 +47,7 @@ namespace UI.BusinessLogic.Commands.ImportPLY
             }
             // Each vertex becomes a projection entry carrying only its position and normal, so
             // vertex colors are not used for clouds.
-            Cloud.FillColoredCloudWithErrors(cloud, stuff, null, ComparisonSettings.ProjectionMode.DMM);
+            Cloud.FillColoredCloudWithErrors(cloud, stuff, null, ComparisonSettings.ProjectionMode.ProjectToReference);
             return cloud;
         }
     }

@@ -45,7 +45,7 @@ namespace UI.BusinessLogic.Commands.Thing
         public override void Do(CancellationToken cancelToken = default)
         {
             // If we don't have a selected point group and we're creating root points, let's create a new point group.
-            if (_offsetPointMode == CreateOffsetPointsViewModel.OffsetPointModes.RootPoints &&
+            if (_offsetPointMode == CreateOffsetPointsViewModel.OffsetPointModes.Points &&
                 ((PointGroupToy == null) || PointGroupToy.IsDisconnected()))
             {
                 // The new group also becomes PointGroupToy, so later commands reuse it instead of
@@ -58,11 +58,11 @@ namespace UI.BusinessLogic.Commands.Thing
                 PointGroupToy = createPointGroupCommand.NewToy;
             }
 
-            if (_offsetPointMode == CreateOffsetPointsViewModel.OffsetPointModes.RootPoints)
+            if (_offsetPointMode == CreateOffsetPointsViewModel.OffsetPointModes.Points)
             {
                 var offsetPointName = string.Format(CommandStrings.ConstructionName_Offset, _offsetSourceName);
                 // Safe to dereference because the branch above guarantees a connected group in
-                // RootPoints mode.
+                // Points mode.
                 var createPointCommand = new CreatePointCommand(Facade, offsetPointName,
                     PointGroupToy!.GetFirstHolderOfMe(), _newPoint, NVector3.Invalid);
                 DoNestedCommand(createPointCommand, cancelToken);

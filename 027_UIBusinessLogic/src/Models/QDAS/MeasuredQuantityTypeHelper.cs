@@ -13,34 +13,43 @@ namespace UI.BusinessLogic.Models.QDAS
             switch (criteria)
             {
                 case Criteria.GDTFlatness: return MeasuredQuantityType.Flatness;
-                case Criteria.Roundness: return MeasuredQuantityType.Roundness;
+                case Criteria.GDTCircularity: return MeasuredQuantityType.Roundness;
                 case Criteria.GDTCylindricity: return MeasuredQuantityType.Cylindricity;
                 case Criteria.GDTStraightness: return MeasuredQuantityType.Straightness;
-                case Criteria.ProfileOfALine: return MeasuredQuantityType.ProfileOfALine;
-                case Criteria.ProfileOfASurface: return MeasuredQuantityType.ProfileOfASurface;
+                case Criteria.GDTLineProfile: return MeasuredQuantityType.ProfileOfALine;
+                case Criteria.GDTSurfaceProfile: return MeasuredQuantityType.ProfileOfASurface;
                 case Criteria.GDTPerpendicularity: return MeasuredQuantityType.Perpendicularity;
-                case Criteria.Parallel: return MeasuredQuantityType.Parallelism;
+                case Criteria.GDTParallelism: return MeasuredQuantityType.Parallelism;
                 case Criteria.GDTAngularity: return MeasuredQuantityType.Angularity;
                 case Criteria.GDTTruePosition: return MeasuredQuantityType.TruePositionValue;
                 case Criteria.GDTSymmetry: return MeasuredQuantityType.Symmetry;
-                case Criteria.Runout: return MeasuredQuantityType.Runout;
+                case Criteria.GDTCircularRunout: return MeasuredQuantityType.Runout;
                 case Criteria.GDTTotalRunout: return MeasuredQuantityType.TotalRunout;
                 case Criteria.GDTConcentricity: return MeasuredQuantityType.Concentricity;
                 case Criteria.Diameter:
                 case Criteria.FormedDiameter: return MeasuredQuantityType.Diameter;
                 case Criteria.Radius:
                 case Criteria.FormedRadius: return MeasuredQuantityType.Radius;
-                case Criteria.XCoordinate:
+                case Criteria.CenterX:
+                case Criteria.OriginX:
+                case Criteria.VertexX:
+                case Criteria.FocalPointX:
                 case Criteria.HAlignX: 
                 case Criteria.UXTranslation:
                 case Criteria.ZNormal:
                     return MeasuredQuantityType.XCoordinate;
-                case Criteria.YCoordinate:
+                case Criteria.CenterY:
+                case Criteria.OriginY:
+                case Criteria.VertexY:
+                case Criteria.FocalPointY:
                 case Criteria.HAlignY: 
                 case Criteria.UYTranslation:
                 case Criteria.YNormal:
                     return MeasuredQuantityType.YCoordinate;
-                case Criteria.ZCoordinate:
+                case Criteria.CenterZ:
+                case Criteria.OriginZ:
+                case Criteria.VertexZ:
+                case Criteria.FocalPointZ:
                 case Criteria.HAlignZ: 
                 case Criteria.UZTranslation:
                 case Criteria.XNormal:

@@ -24,8 +24,8 @@ namespace UI.BusinessLogic.ViewModels.Behaviors
         public override Dictionary<Criteria, bool> GetDefaultCriteria()
         {
             Dictionary<Criteria, bool> defaultCriteria = base.GetDefaultCriteria();
-            defaultCriteria.Add(Criteria.XValue, true);
-            defaultCriteria.Add(Criteria.YValue, true);
+            defaultCriteria.Add(Criteria.CenterX, true);
+            defaultCriteria.Add(Criteria.CenterY, true);
             defaultCriteria.Add(Criteria.Radius, true);
             defaultCriteria.Add(Criteria.Diameter, true);
             

@@ -18,14 +18,14 @@ namespace UI.BusinessLogic.ViewModels.Behaviors
         }
 
         /// <summary>
-        /// Adds X, Y, Z and diameter, all enabled. Add throws on any key the base already supplies.
+        /// Adds vertex X, Y, Z and diameter, all enabled. Add throws on any key the base already supplies.
         /// </summary>
         public override Dictionary<Criteria, bool> GetDefaultCriteria()
         {
             Dictionary<Criteria, bool> defaultCriteria = base.GetDefaultCriteria();
-            defaultCriteria.Add(Criteria.XValue, true);
-            defaultCriteria.Add(Criteria.YValue, true);
-            defaultCriteria.Add(Criteria.ZValue, true);
+            defaultCriteria.Add(Criteria.VertexX, true);
+            defaultCriteria.Add(Criteria.VertexY, true);
+            defaultCriteria.Add(Criteria.VertexZ, true);
             defaultCriteria.Add(Criteria.Diameter, true);
             return defaultCriteria;
         }

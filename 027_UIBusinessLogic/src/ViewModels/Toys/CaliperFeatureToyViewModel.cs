@@ -379,9 +379,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
         }
 
         /// <summary>
-        /// Only the caliper value criterion is active, and it is switched on by default.
+        /// Only the caliper length criterion is active, and it is switched on by default.
         /// </summary>
-        public ActiveCriteria ActiveCriteria => _activeCriteria ??= new ActiveCriteria(new Dictionary<GARSALIA.Data.Metrology.Criteria, bool>{{GARSALIA.Data.Metrology.Criteria.CaliperValue, true}});
+        public ActiveCriteria ActiveCriteria => _activeCriteria ??= new ActiveCriteria(new Dictionary<GARSALIA.Data.Metrology.Criteria, bool>{{GARSALIA.Data.Metrology.Criteria.Length, true}});
 
         public ICalloutInformation CalloutInfo => _calloutInfo ??= new CaliperFeatureCalloutInformation(this);
 

@@ -148,7 +148,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                                 "OutlierSigma", val, Toy.Yield()),
                         VisibilityCheck = IsCandidateForOutlierDisplay,
                         MinValue = 0,
-                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.RejectOutliers != GeometryConstructionBehaviorSettings.RejectOutlierSetting.RansacTypical
+                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.RejectOutliers != GeometryConstructionBehaviorSettings.RejectOutlierSetting.Off
                     };
                 }
                 return _outlierSigmaDisplay;
@@ -194,9 +194,9 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                         CommandWhenChanged =
                             val => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings.Yield(),
                                 "CriticalWavelength", val, Toy.Yield()),
-                        VisibilityCheck = () => IsCandidateForSurfaceFilteringDisplay()&& Behavior.TypedSettings.SurfaceFiltering != GeometryConstructionBehaviorSettings.SurfaceFilterSetting.IsotropicAutocorrelation,
+                        VisibilityCheck = () => IsCandidateForSurfaceFilteringDisplay()&& Behavior.TypedSettings.SurfaceFiltering != GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Off,
                         MinValue = 1e-8,
-                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.SurfaceFiltering == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Gaussian
+                        EnabledCheck = () => !Toy.Locked && Behavior.TypedSettings.SurfaceFiltering == GeometryConstructionBehaviorSettings.SurfaceFilterSetting.Custom
                     };
                 }
                 return _criticalWavelengthDisplay;
