@@ -166,13 +166,7 @@ public class FrameWizardBehaviorSettings : ConstructionBehaviorSettings
         /// Use the average frame from one or more frame constructions
         /// </summary>
         AverageFrames = 2,
-        AverageOfFrames = 3,
-        BestFitFromAxes = 4,
-        FromFeatures = 5,
-        FromFeaturesOnlyMethod = 6,
-        FromObjectOnlyMethod = 7,
         LowNumberExtremes = 8,
-        PreDefinedFrame = 9,
         RoughFrame = 10
     }
 }

@@ -41,9 +41,7 @@ namespace GARSALIA.Data.Metrology
             Auto,
             Inside,
             Outside,
-            Ignore,
-            None,
-            OutsourfaceToolSide
+            Ignore
         }
 
         public enum SurfaceDirection
@@ -51,7 +49,6 @@ namespace GARSALIA.Data.Metrology
             Auto,
             Inward,
             Outward,
-            Outside
         }
     }
 }

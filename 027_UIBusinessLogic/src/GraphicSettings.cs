@@ -273,7 +273,7 @@ namespace UI.BusinessLogic
 
         public ColorizationMode CurrentColorizationMode(IRegionalValues colorizableToy)
         {
-            return ToyColorizationSettings.TryGetValue(colorizableToy, out var mode) ? mode : ColorizationMode.ScalarUsingTheoretical;
+            return ToyColorizationSettings.TryGetValue(colorizableToy, out var mode) ? mode : ColorizationMode.Colored;
         }
 
         public void SetColorizationMode(IRegionalValues colorableToy, ColorizationMode mode)
@@ -287,7 +287,7 @@ namespace UI.BusinessLogic
                         return; //If set to the same value, do nothing since the toy is already in the dictionary
                     }
 
-                    if (mode == ColorizationMode.ScalarUsingTheoretical)
+                    if (mode == ColorizationMode.Colored)
                     {
                         ToyColorizationSettings.Remove(colorableToy); // Un-set toy so we don't store a useless entry
                     }
@@ -296,7 +296,7 @@ namespace UI.BusinessLogic
                         ToyColorizationSettings[colorableToy] = mode;
                     }
                 }
-                else if (mode != ColorizationMode.ScalarUsingTheoretical)
+                else if (mode != ColorizationMode.Colored)
                     ToyColorizationSettings.Add(colorableToy, mode);
             }
         }

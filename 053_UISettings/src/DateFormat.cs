@@ -14,8 +14,5 @@ public enum DateFormat
     [LocalizedDescription("International")]
     International,
     [LocalizedDescription("Japanese")]
-    Japanese,
-    AmericanDateFormat,
-    IntlDateFormat,
-    JapaneseDateFormat
+    Japanese
 }

@@ -9,7 +9,5 @@ public enum PointOffsetMode
     ReversePointOffset,
     PointOffsetOverride,
     NoOffset,
-    BestFit,
-    Override,
-    PointOffsetAmount
+    BestFit
 }

@@ -8,11 +8,12 @@ public enum GroupNodeName
     AlignmentsNode,
     InstrumentsNode,
     WatchWindowsNode,
-    Alignments,
     FitAndAnalysisTree,
-    Instruments,
-    MainInspectionPlan,
-    Watch_Window,
-    WatchWindows,
-    WidgetsAndModelling
+    // The grouping command's and the creating commands' names for the groups above.
+    Alignments = AlignmentsNode,
+    Instruments = InstrumentsNode,
+    WatchWindows = WatchWindowsNode,
+    WidgetsAndModelling = AlignmentsNode,
+    MainInspectionPlan = InstrumentsNode,
+    Watch_Window = WatchWindowsNode
 }

@@ -9,8 +9,7 @@ public enum StartOrStopOption
 public enum OpenOrCloseOption
 {
     Open,
-    Close,
-    OpenWatchWindow
+    Close
 }
 
 /// <summary>

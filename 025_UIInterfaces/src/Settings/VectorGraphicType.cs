@@ -6,7 +6,5 @@ namespace UI.Interfaces.Settings;
 public enum VectorGraphicType
 {
     Line = 1,
-    Spike = 2,
-    Lines = 3,
-    Spikes = 4
+    Spike = 2
 }

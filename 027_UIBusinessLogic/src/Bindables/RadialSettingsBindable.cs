@@ -59,7 +59,7 @@ namespace UI.BusinessLogic.Bindables
                         new SelectableValue<GeometryRadialSettings.OffsetMode>(
                             false,
                             dataSource,
-                            () => RadialSettings?.RadialOffsetMode ?? GeometryRadialSettings.OffsetMode.OutsourfaceToolSide,
+                            () => RadialSettings?.RadialOffsetMode ?? GeometryRadialSettings.OffsetMode.Outside,
                             () => Strings.MeasuredSide,
                             DisplayPropertyTooltip.None,
                             null,
@@ -90,7 +90,7 @@ namespace UI.BusinessLogic.Bindables
                     _surfaceDirections = new SelectableValue<GeometryRadialSettings.SurfaceDirection>(
                         false,
                         () => ListDataSource,
-                        () => RadialSettings?.RadialSurfaceDirection ?? GeometryRadialSettings.SurfaceDirection.Outside,
+                        () => RadialSettings?.RadialSurfaceDirection ?? GeometryRadialSettings.SurfaceDirection.Outward,
                         () => PropertyStrings.RadialDirectionText,
                         DisplayPropertyTooltip.None,
                         null,

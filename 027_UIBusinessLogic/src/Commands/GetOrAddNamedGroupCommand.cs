@@ -38,11 +38,6 @@ namespace UI.BusinessLogic.Commands
 
 		public override void Do(CancellationToken cancelToken = default)
 		{
-			// Nothing is done unless more than one toy of the chosen kind exists anywhere below
-			// the data node.
-			if (!DoAnythingAtAll()) return;
-
-			var cubbiesToGroup = GetCubbiesToGroup();
 			string groupName = EnumHelper.GetLocalizationKey(GroupedNode);
 
 			if (string.IsNullOrWhiteSpace(groupName))
@@ -50,6 +45,12 @@ namespace UI.BusinessLogic.Commands
 				// Unknown group selected
 				return;
 			}
+
+			// Nothing is done unless more than one toy of the chosen kind exists anywhere below
+			// the data node.
+			if (!DoAnythingAtAll()) return;
+
+			var cubbiesToGroup = GetCubbiesToGroup();
 
 			// An existing group is reused even if only one item would move into it.
 			if (DoesGroupNodeAlreadyExist(ParentCubby, groupName, out var existingGroupNode))

@@ -131,11 +131,11 @@ namespace UI.BusinessLogic.Commands
                 regionalValueToy => regionalValueToy,
                 regionalValueToy =>
                 {
-                    // Items with no stored entry are recorded as ByToy, so undo writes ByToy
-                    // explicitly instead of removing the entry.
+                    // Items with no stored entry are recorded as Colored, the default, so undo
+                    // removes their entry again.
                     if (!_graphicSettings.ToyColorizationSettings.TryGetValue(regionalValueToy, out var mode))
                     {
-                        return ColorizationMode.ByToy;
+                        return ColorizationMode.Colored;
                     }
 
                     return mode;

@@ -47,7 +47,7 @@ public class SetMeasurementMethodCommand : CommandBase
             return;
         }
 
-        if (MeasurementMethod == LiveInstrumentViewModel.ScanOrProbeOption.Scanning)
+        if (MeasurementMethod == LiveInstrumentViewModel.ScanOrProbeOption.Scan)
         {
             // A false result means the instrument cannot switch, and the command fails.
             if (!instrumentViewModel.LiveInstrumentVM.SwitchToScanning())
@@ -71,7 +71,7 @@ public class SetMeasurementMethodCommand : CommandBase
             return;
         }
 
-        if (_previousScanOrProbeOption == LiveInstrumentViewModel.ScanOrProbeOption.Scanning)
+        if (_previousScanOrProbeOption == LiveInstrumentViewModel.ScanOrProbeOption.Scan)
         {
             // Switch results are ignored here; the stored method is set afterwards whatever
             // happened.

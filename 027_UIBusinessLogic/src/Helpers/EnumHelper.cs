@@ -218,7 +218,7 @@ namespace UI.BusinessLogic.Helpers
                     return PropertyStrings.Inside;
                 case GeometryRadialSettings.OffsetMode.Outside:
                     return PropertyStrings.Outside;
-                case GeometryRadialSettings.OffsetMode.None:
+                case GeometryRadialSettings.OffsetMode.Ignore:
                     return Strings.None;
 
                 default:
@@ -413,11 +413,11 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (method)
             {
-                case FrameWizardBehaviorSettings.FrameWizardMethod.FromFeaturesOnlyMethod:
+                case FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes:
                     return PropertyStrings.From_Features;
-                case FrameWizardBehaviorSettings.FrameWizardMethod.FromObjectOnlyMethod:
+                case FrameWizardBehaviorSettings.FrameWizardMethod.FromObject:
                     return PropertyStrings.From_Object;
-                case FrameWizardBehaviorSettings.FrameWizardMethod.AverageOfFrames:
+                case FrameWizardBehaviorSettings.FrameWizardMethod.AverageFrames:
                     return PropertyStrings.AverageOfFrames;
 
                 default:
@@ -429,7 +429,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (mode)
             {
-                case PointOffsetMode.Override:
+                case PointOffsetMode.PointOffsetOverride:
                     return Strings.Override;
 
                 case PointOffsetMode.PointOffset:
@@ -1992,11 +1992,11 @@ namespace UI.BusinessLogic.Helpers
             {
                 case DateFormat.Default:
                     return Strings.Default;
-                case DateFormat.AmericanDateFormat:
+                case DateFormat.American:
                     return PropertyStrings.American_Date_Format;
-                case DateFormat.IntlDateFormat:
+                case DateFormat.International:
                     return PropertyStrings.Intl_Date_Format;
-                case DateFormat.JapaneseDateFormat:
+                case DateFormat.Japanese:
                     return PropertyStrings.Japanese_Date_Format;
 
                 default:

@@ -46,8 +46,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     {
         Scan,
         Probe,
-        NoSelection,
-        Scanning
+        NoSelection
     }
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("LiveInstrumentViewModel");
 

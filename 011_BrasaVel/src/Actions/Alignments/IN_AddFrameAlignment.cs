@@ -222,7 +222,7 @@ namespace BrasaVel.Actions.Alignments
 
         /// <summary>
         /// Returns an empty list for null input. Limit is 1 for From Object or the origin bucket,
-        /// unlimited for From Features, otherwise 2; inputs past the limit are ignored.
+        /// unlimited for From Axes, otherwise 2; inputs past the limit are ignored.
         /// </summary>
         private List<Cubby> ValidateBucketInputs(string bucketName, List<Cubby> inputsGiven)
         {
@@ -235,7 +235,7 @@ namespace BrasaVel.Actions.Alignments
             int maxSize = _frameConstructionMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromObject ||
                           bucketName.Equals("origin") ? 1 : 2;
 
-            if (_frameConstructionMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromFeatures)
+            if (_frameConstructionMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes)
             {
                 maxSize = Int32.MaxValue;
             }
@@ -248,10 +248,10 @@ namespace BrasaVel.Actions.Alignments
                     if (validCubbies.Count != maxSize)
                     {
                         // A construction whose actual is not point-reducible is accepted only as
-                        // the first entry, except under From Features where every construction is
+                        // the first entry, except under From Axes where every construction is
                         // taken.
                         if (construction.GetActual() is IPointReducible ||
-                            _frameConstructionMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromFeatures)
+                            _frameConstructionMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes)
                         {
                             validCubbies.Add(cubby);
                         }

@@ -32,7 +32,7 @@ namespace BrasaVel.Actions.Features
         [EnumInput("Projection Mode.  Only applicable if Operation is OffsetAlongNormal.", typeof(PointOffsetMode), 8, false, "PointOffset", ExcludeFromValidation = true)]
         public string ProjectionMode { get; set; } = "PointOffset";
 
-        [Input("Offset value.  Only applicable if ProjectionOperation is OffsetAlongNormal and ProjectionMode is Override.", 9, false, "0.0", ExcludeFromValidation = true)]
+        [Input("Offset value.  Only applicable if ProjectionOperation is OffsetAlongNormal and ProjectionMode is PointOffsetOverride.", 9, false, "0.0", ExcludeFromValidation = true)]
         public double OffsetValue { get; set; } = double.NaN;
 
         public IN_AddPointProjector()
@@ -143,7 +143,7 @@ namespace BrasaVel.Actions.Features
             // The override amount is written only for OffsetAlongNormal with Override mode and a
             // finite value; otherwise the behavior keeps its existing amount.
             if (op == ConstructionMethod.OffsetAlongNormal
-                && mode == PointOffsetMode.Override
+                && mode == PointOffsetMode.PointOffsetOverride
                 && !OffsetValue.IsNaNOrInfinity())
             {
                 var changeOffsetAmount = new SetPropertyOrFieldCommand(_command.Facade, ((PointProjectorBehavior)newPointProjector.Behavior).PointProjectorBehaviorSettings, nameof(PointProjectorBehaviorSettings.PointOffsetOverrideAmount), OffsetValue, newPointProjector);

@@ -242,10 +242,10 @@ namespace UI.BusinessLogic.ViewModels.Toys
                     // clears the cache.
                     switch (SettingsCopy.DesiredMethod)
                     {
-                        case FrameWizardBehaviorSettings.FrameWizardMethod.BestFitFromAxes:
+                        case FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes:
                             _inputsBindable = new FrameConstructionFromAxesBindable(Facade, this);
                             break;
-                        case FrameWizardBehaviorSettings.FrameWizardMethod.PreDefinedFrame:
+                        case FrameWizardBehaviorSettings.FrameWizardMethod.FromObject:
                             _inputsBindable = new FrameConstructionFromObjectBindable(Facade, this);
                             break;
                         case FrameWizardBehaviorSettings.FrameWizardMethod.AverageFrames:
@@ -304,7 +304,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         nameof(FrameWizardBehaviorSettings.ProjectOriginToPrimaryPlane),
                         _projectToPrimaryDisplay.BuildingValue, Toy),
                     EnabledCheck = () => IsAlignmentActive && !Toy.Locked,
-                    VisibilityCheck = () => FrameSettings.DesiredMethod == FrameWizardBehaviorSettings.FrameWizardMethod.BestFitFromAxes
+                    VisibilityCheck = () => FrameSettings.DesiredMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes
                 };
             }
         }
@@ -340,7 +340,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         nameof(FrameWizardBehaviorSettings.OffsetOriginInSecondaryAndTertiaryDirectionForPlaneLinePoint),
                         _projectToCornerDisplay.BuildingValue, Toy),
                     EnabledCheck = () => IsAlignmentActive && !Toy.Locked,
-                    VisibilityCheck = () => FrameSettings.DesiredMethod == FrameWizardBehaviorSettings.FrameWizardMethod.BestFitFromAxes
+                    VisibilityCheck = () => FrameSettings.DesiredMethod == FrameWizardBehaviorSettings.FrameWizardMethod.FromAxes
                 };
             }
         }

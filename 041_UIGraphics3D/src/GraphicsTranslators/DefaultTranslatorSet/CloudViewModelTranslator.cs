@@ -137,7 +137,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 
                     _ => lastUpdate.ColoringMode == vm.ColoringMode
                 };
-                // Changing the colorization mode alone (for example to Gray) also forces a
+                // Changing the colorization mode alone (for example to Uncolored) also forces a
                 // recolor.
                 sameAsLastUpdate &= lastUpdate.ColorizationMode == colorizationMode;
 
@@ -151,7 +151,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                     // Determine point color if the colorizer is selection mode.
                     Color GetColorForColorizerSelectionMode() 
                     {
-                        if (currentColorizationMode == ColorizationMode.Gray)
+                        if (currentColorizationMode == ColorizationMode.Uncolored)
                         {
                             return Color.Gray;
                         }
@@ -165,7 +165,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                             color = colorService.ShiftHue(boundaryColor, 30);
                         }
 
-                        if (currentColorizationMode == ColorizationMode.Colorized)
+                        if (currentColorizationMode == ColorizationMode.Subdued)
                         {
                             color = colorService.DesaturateColor(boundaryColor, 0.75);
                         }
@@ -229,14 +229,14 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                         }
                         else
                         {
-                            // Intensity is 0 unless the mode is Colorized (0.75) or Gray (1).
+                            // Intensity is 0 unless the mode is Subdued (0.75) or Uncolored (1).
                             float intensity = 0;
-                            // colorized
-                            if(currentColorizationMode == ColorizationMode.Colorized)
+                            // subdued
+                            if(currentColorizationMode == ColorizationMode.Subdued)
                             {
                                 intensity = 0.75f;
                             }
-                            else if(currentColorizationMode == ColorizationMode.Gray)
+                            else if(currentColorizationMode == ColorizationMode.Uncolored)
                             {
                                 intensity = 1f;
                             }

@@ -51,7 +51,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
       if (!isSelected && !isHighlighed)
       {
         var colorization = DesiredColorizationMode(vm.Facade, vm.Toy as GARSALIA.Core.IRegionalValues, vm);
-        gfxPoints.DisplayColor = colorization == ColorizationMode.SolidColor ? System.Drawing.Color.FromArgb(vm.Color.A, 128, 128, 128) : vm.Color;
+        gfxPoints.DisplayColor = colorization == ColorizationMode.Uncolored ? System.Drawing.Color.FromArgb(vm.Color.A, 128, 128, 128) : vm.Color;
       }
 
       GfxUpdateInfo info = GetBasicEntitySettings(vm.Toy, vm);

@@ -351,14 +351,14 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         protected ColorizationMode DesiredColorizationMode(IFacade facade, IRegionalValues regionalValueToy, IToyViewModel vm)
         {
             // A toy without regional values gets the same default as an unlisted one.
-            var colorizationMode = regionalValueToy is null ? ColorizationMode.ScalarUsingTheoretical : PaneVm.GraphicSettings.CurrentColorizationMode(regionalValueToy);
+            var colorizationMode = regionalValueToy is null ? ColorizationMode.Colored : PaneVm.GraphicSettings.CurrentColorizationMode(regionalValueToy);
             // During a selection prompt, toys that are not valid choices switch to
-            // FixedDesaturated, whatever the pane's mode.
+            // Subdued, whatever the pane's mode.
             if (facade.PromptingManager.ActivePrompt?.CurrentStep is SelectionStep selectionStep)
             {
                 if (DeemphasizeForPrompting(vm, selectionStep))
                 {
-                    colorizationMode = ColorizationMode.FixedDesaturated;
+                    colorizationMode = ColorizationMode.Subdued;
                 }
             }
             return colorizationMode;
@@ -382,7 +382,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         /// </summary>
         protected static List<Color> AdjustColorSettingsBasedOnColorizationMode(IColorService colorService, List<Color> colors, ColorizationMode colorizationMode)
         {
-            if (colorizationMode == ColorizationMode.FixedGray)
+            if (colorizationMode == ColorizationMode.Uncolored)
             {
                 System.Threading.Tasks.Parallel.For(0, colors.Count, i =>
                 {
@@ -390,7 +390,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 });
                 return colors;
             }
-            else if (colorizationMode == ColorizationMode.FixedDesaturated)
+            else if (colorizationMode == ColorizationMode.Subdued)
             {
                 System.Threading.Tasks.Parallel.For(0, colors.Count, i =>
                 {

@@ -151,21 +151,21 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 
 				if (gfxVectors[0] is IGraphicsPolyLine)
 				{
-					if (latestVectorGraphicType != VectorGraphicType.Lines || latestLengthOffset.IsZeroWithinTolerance())
+					if (latestVectorGraphicType != VectorGraphicType.Line || latestLengthOffset.IsZeroWithinTolerance())
 					{
 						incompatibleType = true;
 					}
 				}
 				else if (gfxVectors[0] is IGraphicsLine)
 				{
-					if (latestVectorGraphicType != VectorGraphicType.Lines || !latestLengthOffset.IsZeroWithinTolerance())
+					if (latestVectorGraphicType != VectorGraphicType.Line || !latestLengthOffset.IsZeroWithinTolerance())
 					{
 						incompatibleType = true;
 					}
 				}
 				else if (gfxVectors[0] is IGraphicsPolyCylinder)
 				{
-					if (latestVectorGraphicType != VectorGraphicType.Spikes)
+					if (latestVectorGraphicType != VectorGraphicType.Spike)
 					{
 						incompatibleType = true;
 					}
@@ -191,7 +191,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 			{
 				Func<IGraphicsEntity> addFunc;
 
-				if (latestVectorGraphicType == VectorGraphicType.Lines)
+				if (latestVectorGraphicType == VectorGraphicType.Line)
 				{
 					if (latestLengthOffset.IsZeroWithinTolerance())
 					{
@@ -292,7 +292,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 					{
 						mag *= -1f;
 					}
-					if (latestVectorGraphicType == VectorGraphicType.Lines)
+					if (latestVectorGraphicType == VectorGraphicType.Line)
 					{
 						// Line magnification is clamped to ±20 and compressed on a log scale into
 						// a ratio in [-1, 1]. For example, 20 gives log2(21)/log2(21) = 1, while 1
@@ -542,7 +542,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 			// Per-vector colours are computed only when neither the whole object nor every single
 			// vector is selected or highlighted; in those cases the selection styling covers
 			// everything.
-			if (!selected && !highlighted && desiredColorizationMode != ColorizationMode.None
+			if (!selected && !highlighted && desiredColorizationMode != ColorizationMode.Uncolored
 				&& selectedVectors.Count != vectors.Count && highlightedVectors.Count != vectors.Count)
 			{
 				colors = vm.WorkingColorizerSettingsVm.GetColors(
@@ -561,7 +561,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 				var vector = vectors[i];
 				Color color;
 
-				if (desiredColorizationMode == ColorizationMode.None)
+				if (desiredColorizationMode == ColorizationMode.Uncolored)
 				{
 					color = StopColorSettingsFactory.GrayNotBackgroundColor;
 				}

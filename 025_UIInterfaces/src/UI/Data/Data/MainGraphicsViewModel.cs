@@ -58,14 +58,6 @@ namespace UI.Data.Data
     {
         Uncolored,
         Subdued,
-        Colored,
-        ByToy,
-        Colorized,
-        FixedDesaturated,
-        FixedGray,
-        Gray,
-        None,
-        ScalarUsingTheoretical,
-        SolidColor
+        Colored
     }
 }

@@ -60,7 +60,7 @@ public class PointProjectorBehaviorSettingsViewModel : ConstructionBehaviorSetti
             DataSource = () => Behavior.PointProjectorBehaviorSettings.PointOffsetOverrideAmount,
             CommandWhenChanged = val => new SetPropertyOrFieldCommand(_facade, Behavior.PointProjectorBehaviorSettings, nameof(Behavior.PointProjectorBehaviorSettings.PointOffsetOverrideAmount), val, Toy),
             VisibilityCheck = () => Behavior.DesiredConstructionMethod == ConstructionMethod.PointProjector
-                                    && Behavior.PointProjectorBehaviorSettings.PointOffsetMode == GARSALIA.Data.Metrology.Constructions.PointOffsetMode.PointOffsetAmount
+                                    && Behavior.PointProjectorBehaviorSettings.PointOffsetMode == GARSALIA.Data.Metrology.Constructions.PointOffsetMode.PointOffsetOverride
         };
     }
 

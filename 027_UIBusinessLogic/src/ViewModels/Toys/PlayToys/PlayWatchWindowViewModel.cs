@@ -52,9 +52,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                 throw new ArgumentNullException();
             }
 
-            // Any value other than OpenWatchWindow closes the window, so a new enum member would
+            // Any value other than Open closes the window, so a new enum member would
             // fall into the close branch.
-            if (_openOrClose == OpenOrCloseOption.OpenWatchWindow)
+            if (_openOrClose == OpenOrCloseOption.Open)
             {
                 WatchWindowManager.Show(Toy.GetData(), Facade);
             }
