@@ -4,7 +4,8 @@ public enum ToastLocation
 {
 	Right = 0,
 	Top = 1,
-	HeadsUp = 2
+	// The toast overlay's name for the top banner.
+	HeadsUp = Top
 }
 
 /// <summary>

@@ -635,7 +635,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
         CloudPointSizeMultiplier = 3.0;
         OffsetPointDistance = 1.0;
         CalloutTextSize = 12.0;
-        CalloutAutoArrangeMode = CalloutAutoArrangeMode.ToFeaturesOnScreen;
+        CalloutAutoArrangeMode = CalloutAutoArrangeMode.NearAnchor;
 
         TranslucentCallouts = true;
         // int.MaxValue means the threshold is effectively never reached by default.

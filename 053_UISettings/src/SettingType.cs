@@ -12,6 +12,7 @@ public enum SettingType
     Application,
     [LocalizedDescription("Instrument")]
     Instrument,
-    ApplicationSettings,
-    InstrumentSettings
+    // The names EnumHelper.GetLocalizationKey matches.
+    ApplicationSettings = Application,
+    InstrumentSettings = Instrument
 }

@@ -10,9 +10,10 @@ public enum PowerType
     PowerOverEthernet,
     BatteryProblem,
     Accumulator,
-    Error,
-    PoE,
-    BadPowerRequestedBySystem = BatteryProblem
+    PoE = 6,
+    BadPowerRequestedBySystem = BatteryProblem,
+    // The power wrapper's name for a battery problem.
+    Error = BatteryProblem
 }
 
 public enum ConnectionProtocol
@@ -26,13 +27,8 @@ public enum ConnectionProtocol
     WiredEthernet,
     USB,
     COM,
-    Ip,
     None,
-    NONE,
-    Serial,
-    WIFI,
-    WifiEthernet,
-    WirelessEthernet
+    NONE
 }
 
 public enum ScanFeatureType

@@ -61,8 +61,7 @@ public enum hudStatusType
     CameraNotAvailable,
     ClearButtonStatus,
     Closing,
-    DRIVING_BUSY,
-    DataProcessingError,
+    DataProcessingError = 34,
     DegradedOperation,
     DriveCompleted,
     DrivingUpdate,
@@ -73,9 +72,7 @@ public enum hudStatusType
     INCLINIOMETER_DONE,
     Initialize,
     InstrumentShutDown,
-    NONE = 46,
-    SEARCH_BUSY = 48,
-    TimeBaseUnavailable,
+    TimeBaseUnavailable = 49,
     UpdateNotAvaliable,
     hudTypePiersMeasureDone = 55,
     hudTypePiersMeasureReadyOmitGui = 57,
@@ -84,7 +81,6 @@ public enum hudStatusType
     AlignmentComplete = 72,
     Cleared = 73,
     Correct_Orientation = 75,
-    Driving_To_Feature = 76,
     eStatusTypeError = 77,
     eStatusTypeISO_IEC_GUIDE_98_conformance_failure = 78,
     HSTATUS_QUEUED = 93,
@@ -131,6 +127,12 @@ public enum hudStatusType
     // The host view model's (027 LiveInstrumentViewModel) names.
     Instrument_Ready = ready,
     Connection_Unexpectedly_Terminated = disconnected,
+    Driving_To_Feature = driving,
+    // The simulator's (063) busy states, and NONE, which it sends once a search, drive, face
+    // change or level is over ("not busy anymore"): the instrument is ready again.
+    SEARCH_BUSY = searching,
+    DRIVING_BUSY = driving,
+    NONE = ready,
     // The names EnumHelper.GetLocalizationKey matches, one for each state above, in its order.
     HSTATUS_UNKNOWN = unknown,
     HSTATUS_CONNECTED = connected,

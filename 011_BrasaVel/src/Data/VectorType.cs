@@ -10,8 +10,10 @@ namespace BrasaVel.Data
     {
         NVector,
         UnitVector,
-        Normalized,
-        NormalVector,
-        XYZ
+        // The script validator's and the automation helper's names: a general vector is an
+        // NVector, a normalized one a UnitVector.
+        Normalized = UnitVector,
+        NormalVector = NVector,
+        XYZ = NVector
     }
 }

@@ -11,9 +11,7 @@ public delegate void MeasurementTargetUpdatedHandler(Instrument instrument, IMea
 public enum MeasurementMode
 {
     Manual,
-    Multiple,
-    Multi,
-    MultiPass
+    Multiple
 }
 
 /// <summary>

@@ -8,5 +8,4 @@ public enum CalloutAutoArrangeMode
     Off,
     AlongEdges,
     NearAnchor,
-    ToFeaturesOnScreen,
 }

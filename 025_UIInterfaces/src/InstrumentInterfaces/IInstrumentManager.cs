@@ -64,11 +64,9 @@ public enum InstrumentState
     ActionProcessing = 31,
     CHANGEFACE = 32,
     Connected = 33,
-    DrivingToFeature = 35,
     Jumping = 36,
     NotConnected = 38,
     Processing = 40,
-    READY = 41,
     Scanning = 42,
     WaitingToFinishMeasurement = 47,
     FatalError = 48,
@@ -88,5 +86,9 @@ public enum InstrumentState
     WAITINGFORSTABLE = WaitingForStable,
     MEASURING = Measuring,
     WAITINGFORTARGET = WaitingForTarget,
-    DRIVING = Driving
+    DRIVING = Driving,
+    // The live instrument view model's states: ready is made as Connected, driving to a feature
+    // is Driving.
+    READY = Connected,
+    DrivingToFeature = Driving
 }

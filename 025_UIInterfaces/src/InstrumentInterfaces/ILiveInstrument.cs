@@ -110,9 +110,10 @@ public enum InstrumentMeasurementType
     Frame,
     Scan,
     Bundle,
-    ColorScan,
     PointScan,
     Probe,
     Relative,
-    Scanning
+    // The live instrument makes the scan mode as ColorScan; the HUD and camera read it as Scanning.
+    ColorScan = Scan,
+    Scanning = Scan
 }

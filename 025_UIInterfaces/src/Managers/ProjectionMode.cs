@@ -9,8 +9,7 @@ public enum ProjectionMode
     /// Each feature uses its own projection plane.
     /// </summary>
     PlanePerFeature,
-    Automatic,
-    AverageOfBuilding,
+    AverageOfBuilding = 5,
     BestPlane,
     Coordinate,
     Default,
@@ -20,8 +19,7 @@ public enum ProjectionMode
     LowestCloudPoint,
     Move,
     Origin,
-    PerFeature,
-    Plane,
+    Plane = 16,
     Project,
     Projecting,
     ProjectionPlane

@@ -55,13 +55,8 @@ public enum SelectionSource
     Automation,
     Expansive,
     InspectionProgramOutputChange,
-    ListView,
-    MetrologyBuildingTree,
     Mouse,
-    MouseClick,
-    MouseinGfxWindow,
     NormalLMBOrKeyboardArrow,
-    PlaylistTree,
     Program,
     ScriptCommand,
     ToyTree,
@@ -71,9 +66,18 @@ public enum SelectionSource
     UserInput,
     UIViewElement,
     ContextMenu,
-    Background,
     ActivePane,
-    Browser = Tree
+    Browser = Tree,
+    // Picks in the graphics pane are made as Graphics; the selection manager and the callout step
+    // read them under these names.
+    MouseinGfxWindow = Graphics,
+    MouseClick = Graphics,
+    // Grouping reads the data tree and the play list (the play list's blank area makes
+    // Background) under these names.
+    ListView = Tree,
+    MetrologyBuildingTree = Tree,
+    PlaylistTree = PlayList,
+    Background = PlayList
 }
 
 public enum PromptingEvents

@@ -4,11 +4,13 @@ public enum DynamicDataFieldType
 {
     Data,
     Chart,
-    Double,
-    Length,
-    None,
-    NonLogical,
-    Number,
-    Text,
-    Value
+    // The [DynamicDataField] attributes' names: value fields read as Data, the fit-detail charts
+    // (Text, NonLogical) as Chart.
+    Double = Data,
+    Length = Data,
+    None = Data,
+    NonLogical = Chart,
+    Number = Data,
+    Text = Chart,
+    Value = Data
 }

@@ -9,6 +9,7 @@ public enum DynamicDataRetrievalStatus
     FieldNotFound,
     IncorrectType,
     NotFound,
-    Successful,
-    ParamRetrievalFailure
+    ParamRetrievalFailure,
+    // The header fields' name for Success.
+    Successful = Success
 }

@@ -146,16 +146,18 @@ public enum DisplayPropertyTooltip
     PointSizeTooltip,            
     ClippingPlaneOffsetTooltip,
     RestoreOriginalDataTooltip,
-    DefaultColoringMode,
-    PreserveRawDataOnSave,
-    SpecsMetrologyImportReverseDirections,
-    StripeAngleFilter,
-    StripeHoleSize,
-    VoxelizeNewClouds_DefaultColoring,
-    VoxelSize_DefaultColoring,
-    DecimalSeparatorHelp,
-    AutomaticBackup,
-    AutomaticBackupCount,
-    LargeHudFont,
-    SmallHudFont
+    // The names the features ribbon, the application options and the import dialog give the
+    // tooltips above.
+    DefaultColoringMode = DefaultCloudColoringModeTooltip,
+    PreserveRawDataOnSave = PreserveRawDataOnSaveTooltip,
+    SpecsMetrologyImportReverseDirections = ReverseDirectionsTooltip,
+    StripeAngleFilter = StripeFilterAngle,
+    StripeHoleSize = MinimumStripeHoleSize,
+    VoxelizeNewClouds_DefaultColoring = Voxelize,
+    VoxelSize_DefaultColoring = NewCloudVoxelSizeTooltip,
+    DecimalSeparatorHelp = DecimalSeparatorTooltip,
+    AutomaticBackup = AutomaticBackupIntervalTooltip,
+    AutomaticBackupCount = AutoSaveLimitTooltip,
+    LargeHudFont = LargeHudFontTooltip,
+    SmallHudFont = SmallHudFontTooltip
 }

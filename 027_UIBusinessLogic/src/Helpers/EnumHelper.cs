@@ -449,7 +449,7 @@ namespace UI.BusinessLogic.Helpers
             {
                 case MeasurementMode.Manual:
                     return Strings.Manual;
-                case MeasurementMode.MultiPass:
+                case MeasurementMode.Multiple:
                     return Strings.Multi_Pass;
 
                 default:
@@ -2573,7 +2573,7 @@ namespace UI.BusinessLogic.Helpers
                     return Strings.Custom;
                 case ProjectionMode.Off:
                     return Strings.Off;
-                case ProjectionMode.PerFeature:
+                case ProjectionMode.PlanePerFeature:
                     return Strings.Per_Feature;
 
                 default:
@@ -2926,13 +2926,13 @@ namespace UI.BusinessLogic.Helpers
 
                 // These connection labels are fixed literals and are not looked up in the
                 // resources, so they read the same in every language.
-                case ConnectionProtocol.Serial:
+                case ConnectionProtocol.COM:
                     return "COM Port";
-                case ConnectionProtocol.WirelessEthernet :
+                case ConnectionProtocol.WiredEthernet :
                     return "Wired Ethernet";
-                case ConnectionProtocol.WifiEthernet:
+                case ConnectionProtocol.Wireless:
                     return "WiFi";
-                case ConnectionProtocol.Ip:
+                case ConnectionProtocol.TCPIP:
                     return "IP";
                 case ConnectionProtocol.USB :
                     return "USB";

@@ -165,7 +165,7 @@ namespace UI.BusinessLogic.Managers
             // The mode is always applied. Only the plane is conditional.
             ProjectionSettings.SelectedProjectionMode = mode;
             // keep the current projection plane if the mode is automatic and the proposed plane clips clouds
-            if (!(mode == ProjectionMode.Automatic && projectionPlane != null &&
+            if (!(mode == ProjectionMode.Auto && projectionPlane != null &&
                   projectionPlane.GetCloudsWeClip().Any()))
             {
                 // clear the plane if the mode finds its own plane from the cloud points

@@ -11,8 +11,6 @@ public enum DeprecationType
     Property,
     Constructor,
     PropertyGetter,
-    /// <summary>A constructor that is no longer offered.</summary>
-    DoNotUse,
     ExposureToScripting = Command,
     Soft = Command,
     Warning = Command,
@@ -21,5 +19,7 @@ public enum DeprecationType
     PropertyHard = Property,
     variableOrMethod = Property,
     parametersAreOutOfOrder = Constructor,
-    ParameterSource = Constructor
+    ParameterSource = Constructor,
+    /// <summary>A constructor that is no longer offered: the constructor service's name for Constructor.</summary>
+    DoNotUse = Constructor
 }

@@ -52,24 +52,24 @@ public class IN_ConnectInstrumentByIPAddress : ScriptingCommand
         ConnectionParameter? connParam = connAttributes.IpConnectionParameter;
         // Only touches the selected protocol when the current IP parameter's WiFi state differs
         // from the request; a null parameter counts as non-WiFi.
-        if (((connParam?.Protocol == ConnectionProtocol.WIFI) != UseWiFiConnection))
+        if (((connParam?.Protocol == ConnectionProtocol.Wireless) != UseWiFiConnection))
         {
             // Captured before the change so the undo step can restore whatever protocol was
             // selected, or NONE if nothing was.
             ConnectionProtocol currentSelected = connAttributes.Selected?.ConnectionParameter.Protocol ?? ConnectionProtocol.NONE;
-            ConnectionProtocol tgtProtocol = ConnectionProtocol.WIFI;
+            ConnectionProtocol tgtProtocol = ConnectionProtocol.Wireless;
             if (!UseWiFiConnection)
             {
                 // connParam = null means connection parameter not set for the protocol,
                 // try to use only connection parameters using other protocols
-                connParam = connAttributes.Parameters.OfType<SelectableConnectionParameter>().FirstOrDefault(param => param.Protocol != ConnectionProtocol.WIFI)?.ConnectionParameter;
+                connParam = connAttributes.Parameters.OfType<SelectableConnectionParameter>().FirstOrDefault(param => param.Protocol != ConnectionProtocol.Wireless)?.ConnectionParameter;
                 if (connParam == null)
                 {
-                    connParam = connAttributes.Parameters.OfType<IpConnectionParameter>().FirstOrDefault(param => param.Protocol != ConnectionProtocol.WIFI);
+                    connParam = connAttributes.Parameters.OfType<IpConnectionParameter>().FirstOrDefault(param => param.Protocol != ConnectionProtocol.Wireless);
                 }
                 if (connParam == null)
                 {
-                    connParam = connAttributes.Parameters.FirstOrDefault(param => param.Protocol != ConnectionProtocol.WIFI);
+                    connParam = connAttributes.Parameters.FirstOrDefault(param => param.Protocol != ConnectionProtocol.Wireless);
                 }
                 tgtProtocol = connParam?.Protocol ?? ConnectionProtocol.NONE;
             }
@@ -86,7 +86,7 @@ public class IN_ConnectInstrumentByIPAddress : ScriptingCommand
 
         // if it is still not a wifi connection parameter
         // tell user to use IN_ConnectInstrument 
-        if (connParam?.Protocol != ConnectionProtocol.WIFI && UseWiFiConnection)
+        if (connParam?.Protocol != ConnectionProtocol.Wireless && UseWiFiConnection)
         {
             // Reached when WiFi was requested but selecting it still left no WiFi parameter.
             throw new ScriptCommandException($"Instrument \"{Instrument}\" cannot be connected through WiFi. To connect without WiFi, use IN_ConnectInstrument.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);

@@ -10,8 +10,10 @@ namespace UI.BusinessLogic.Models.QDAS
             NoLimit = 0,
             LimitValue = 1,
             NaturalLimit = 2,
-            RealNumber = 3,
-            Unlimited = 4
+            // The tolerance builder's names: a side with a tolerance value has a limit value, a
+            // disabled side has no limit.
+            RealNumber = LimitValue,
+            Unlimited = NoLimit
         }
 
         /// <summary>

@@ -79,14 +79,14 @@ namespace UI.BusinessLogic.ViewModels.Toys {
         #endregion
 
         #region multi mode behaviors
-        private List<MeasurementMode> AvailableModes => _availableModes ??= new List<MeasurementMode>{ MeasurementMode.Manual, MeasurementMode.Multi };
+        private List<MeasurementMode> AvailableModes => _availableModes ??= new List<MeasurementMode>{ MeasurementMode.Manual, MeasurementMode.Multiple };
 
         [Property(Group.Measurements, Composite = CompositeGroup.AutoMeasureModeControl)]
         public SelectableValue<MeasurementMode> Modes => _modes ??= new SelectableValue<MeasurementMode>(false,
             () => AvailableModes,
             () => AvailableModes.First(i=>i== CurrentMode),
             () => Strings.Mode) {
-            OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy, nameof(Toy.NumberOfPasses), _modes.BuildingValue == MeasurementMode.Multi?2:0, Toy) {
+            OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy, nameof(Toy.NumberOfPasses), _modes.BuildingValue == MeasurementMode.Multiple?2:0, Toy) {
                 Description = PropertyStrings.Set_Measurement_Mode
             },
             NamerFunc = type => type.GetLocalizationKey().Translate(), 
@@ -97,10 +97,10 @@ namespace UI.BusinessLogic.ViewModels.Toys {
         /// Mode is inferred rather than stored: any nonzero pass count is Multi, so 0 is the only
         /// Manual value.
         /// </summary>
-        public MeasurementMode CurrentMode => Toy.NumberOfPasses!=0 ? MeasurementMode.Multi : MeasurementMode.Manual;
+        public MeasurementMode CurrentMode => Toy.NumberOfPasses!=0 ? MeasurementMode.Multiple : MeasurementMode.Manual;
 
         [Property(Group.Measurements, Composite = CompositeGroup.AutoMeasureModeControl)]
-        public bool InMultiMode => CurrentMode == MeasurementMode.Multi;
+        public bool InMultiMode => CurrentMode == MeasurementMode.Multiple;
 
         [Property(Group.Measurements, Composite = CompositeGroup.AutoMeasureModeControl)]
         public bool InManualMode => CurrentMode == MeasurementMode.Manual;

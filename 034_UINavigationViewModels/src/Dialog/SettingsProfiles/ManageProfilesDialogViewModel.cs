@@ -17,6 +17,12 @@ public class ManageProfilesDialogViewModel : ViewBoss, IManageProfilesDialogView
     public IManageSettingsProfilesViewModel SettingsProfiles { get; set; }
 
     /// <summary>
+    /// The window takes its title from the associated view model (useAssociatedViewModelTitle):
+    /// the dialog title the profiles hold.
+    /// </summary>
+    public override string Title => SettingsProfiles?.ManageProfileDialogTitle;
+
+    /// <summary>
     /// Ctor
     /// </summary>
     public ManageProfilesDialogViewModel() : base(new WindowParameters(null, showClose: true),
