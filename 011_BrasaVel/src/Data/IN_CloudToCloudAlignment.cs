@@ -97,9 +97,9 @@ namespace BrasaVel.Data
             }
             set
             {
-                // The property name is taken from the settings path, but the command targets the
-                // toy itself, so the toy must expose a member of that same name.
-                var command = new SetPropertyOrFieldCommand(this.ViewModel.Facade, this.ViewModel.Toy, nameof(ViewModel.Toy.TypedBehavior.TypedSettings.OutlierRejectionTolerance), ConvertToBuildingLength(value), this.ViewModel.Toy)
+                // The command targets the toy's cloud-to-cloud settings, which hold the member, and
+                // marks the toy dirty.
+                var command = new SetPropertyOrFieldCommand(this.ViewModel.Facade, this.ViewModel.Toy.TypedBehavior.TypedSettings, nameof(ViewModel.Toy.TypedBehavior.TypedSettings.OutlierRejectionTolerance), ConvertToBuildingLength(value), this.ViewModel.Toy)
                 {
                     Description = Strings.Set + " " + PropertyStrings.Outlier_Rejection,
                 };

@@ -68,7 +68,7 @@ namespace BrasaVel.Data
             // The property is changed through a command rather than by direct assignment, so the
             // change goes through the facade like other edits; the value is converted to building
             // length first.
-            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy, "MinorAxis", ConvertToBuildingLength( value ), ViewModel.Toy )
+            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy.EllipseGeom, "MinorAxis", ConvertToBuildingLength( value ), ViewModel.Toy )
                       {
                          Description = $"{Strings.Set} {PropertyStrings.Minor_Radius}"
                       };
@@ -96,7 +96,7 @@ namespace BrasaVel.Data
             // Same rule as the minor radius: a feature that cannot be modified is left untouched.
             if( !CanBeModified( ViewModel.Toy ) ) return;
 
-            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy, "MajorAxis", ConvertToBuildingLength( value ), ViewModel.Toy )
+            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy.EllipseGeom, "MajorAxis", ConvertToBuildingLength( value ), ViewModel.Toy )
                       {
                          Description = $"{Strings.Set} {PropertyStrings.Major_Radius}"
                       };
@@ -124,7 +124,7 @@ namespace BrasaVel.Data
             if( !CanBeModified( ViewModel.Toy ) ) return;
 
             // Halve before converting back, so a diameter of 10 stores a minor axis of 5.
-            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy, "MinorAxis", ConvertToBuildingLength( value / 2 ), ViewModel.Toy )
+            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy.EllipseGeom, "MinorAxis", ConvertToBuildingLength( value / 2 ), ViewModel.Toy )
             {
                Description = $"{Strings.Set} {PropertyStrings.Minor_Diameter}"
             };
@@ -150,7 +150,7 @@ namespace BrasaVel.Data
             if( !CanBeModified( ViewModel.Toy ) ) return;
 
             // Same halving as the minor diameter, applied to the major axis.
-            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy, "MajorAxis", ConvertToBuildingLength( value / 2 ), ViewModel.Toy )
+            var cmd = new SetPropertyOrFieldCommand( ViewModel.Facade, ViewModel.Toy.EllipseGeom, "MajorAxis", ConvertToBuildingLength( value / 2 ), ViewModel.Toy )
             {
                Description = $"{Strings.Set} {PropertyStrings.Major_Diameter}"
             };

@@ -41,7 +41,7 @@ namespace BrasaVel.Data
                 // Goes through a command, so the change gets an undoable description, rather than
                 // writing the field directly.
                 var command = new SetPropertyOrFieldCommand(ViewModel.Facade,
-                                                            ViewModel.Toy,
+                                                            ViewModel.Toy.ParaboloidGeom,
                                                             "FocalLength",
                                                             ConvertToBuildingLength(value),
                                                             ViewModel.Toy)

@@ -32,8 +32,7 @@ namespace BrasaVel.Data
                 if (!Valid)
                     return double.NaN;
 
-                // Minor and major radii are read from the torus geometry but written through the
-                // toy's own MinorRadius and MajorRadius members.
+                // Minor and major radii are read from and written to the torus geometry.
                 return ConvertFromBuildingToDisplayLength(ViewModel.Toy.TorusGeom.MinorRadius);
             }
             set
@@ -42,7 +41,7 @@ namespace BrasaVel.Data
                 if (!CanBeModified(ViewModel.Toy))
                     return;
 
-                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy, "MinorRadius", ConvertToBuildingLength(value),
+                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.TorusGeom, "MinorRadius", ConvertToBuildingLength(value),
                 ViewModel.Toy)
                 { Description = Strings.Set + " " + PropertyStrings.Minor_Radius };
                 // Waiting after the command keeps a read right after the set consistent with the
@@ -66,7 +65,7 @@ namespace BrasaVel.Data
                 if (!CanBeModified(ViewModel.Toy))
                     return;
 
-                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy, "MajorRadius", ConvertToBuildingLength(value),
+                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.TorusGeom, "MajorRadius", ConvertToBuildingLength(value),
                 ViewModel.Toy)
                 { Description = Strings.Set + " " + PropertyStrings.Major_Radius };
                 RunSync(cmd);
@@ -91,7 +90,7 @@ namespace BrasaVel.Data
                     return;
 
                 // Halved before conversion: a minor diameter of 4 stores a minor radius of 2.
-                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy, "MinorRadius", ConvertToBuildingLength(value/2),
+                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.TorusGeom, "MinorRadius", ConvertToBuildingLength(value/2),
                 ViewModel.Toy)
                 { Description = Strings.Set + " " + PropertyStrings.Minor_Diameter };
                 RunSync(cmd);
@@ -114,7 +113,7 @@ namespace BrasaVel.Data
                     return;
 
                 // A major diameter of 30 stores a major radius of 15, converted to building units.
-                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy, "MajorRadius", ConvertToBuildingLength(value/2),
+                var cmd = new SetPropertyOrFieldCommand(ViewModel.Facade, ViewModel.Toy.TorusGeom, "MajorRadius", ConvertToBuildingLength(value/2),
                 ViewModel.Toy)
                 { Description = Strings.Set + " " + PropertyStrings.Major_Diameter };
                 RunSync(cmd);

@@ -34,7 +34,7 @@ namespace BrasaVel.Actions.Alignments
             Alignment = alignment;
         }
 
-        [ToyInput("Restore saved snapshot for this alignment.", typeof(Alignment), null, 0, true)]
+        [ListToStringInput("Restore saved snapshot for this alignment.", typeof(Alignment), null, 0, true, MappedArgument = "Alignments")]
         public string Alignment { get; set; }
 
         protected override RestoreAlignmentSnapshotCommand OnGetCommandFromThis()

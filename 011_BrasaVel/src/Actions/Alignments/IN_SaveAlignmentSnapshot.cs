@@ -34,7 +34,7 @@ namespace BrasaVel.Actions.Alignments
             Alignment = alignment;
         }
 
-        [ToyInput("Save snapshot for this Alignment.", typeof(Alignment), null, 0, true)]
+        [ListToStringInput("Save snapshot for this Alignment.", typeof(Alignment), null, 0, true, MappedArgument = "Alignments")]
         public string Alignment { get; set; }
 
         protected override SaveAlignmentSnapshotCommand OnGetCommandFromThis()

@@ -100,7 +100,8 @@ namespace BrasaVel.Actions.Graphics
 			}
 
 			//else, hope passed in value (NewProp) is of right type
-			setting2.SetValue(CurrentFacade.MainGraphicsViewModel.GraphicsPaneViewModel, NewValue, true);
+			var grphVm = CurrentFacade.MainGraphicsViewModel.GraphicsPaneViewModel;
+			setting2.SetValue(Setting == "Camera State" ? grphVm.GraphicSettings : grphVm, NewValue, true);
 		}
 
 		/// <summary>
@@ -186,8 +187,8 @@ namespace BrasaVel.Actions.Graphics
 		private static void LoadEditableSettings(IFacade facade)
 		{
 			// Each key is the script-facing name and each value is the property or field on
-			// GraphicsPaneViewModel. Adding an entry here exposes it to both RunTask and
-			// autocomplete.
+			// GraphicsPaneViewModel (Camera State: on its IGraphicSettings). Adding an entry here
+			// exposes it to both RunTask and autocomplete.
 			Settings = new()
 			{
 				{ "Display Mode", GetProperty(facade, "DisplayMode") },
@@ -201,7 +202,7 @@ namespace BrasaVel.Actions.Graphics
 				{ "Draw Normals", GetProperty(facade, "DrawNormals") },
 				{ "Draw Point Labels", GetProperty(facade, "DrawPointLabels") },
 				{ "Enable Orbit Operator", GetProperty(facade, "EnableOrbitOperator") },
-				{ "Camera State", GetProperty(facade, "CameraState") },
+				{ "Camera State", facade.MainGraphicsViewModel.GraphicsPaneViewModel.GraphicSettings.GetPropOrField("CameraState") },
 			};
 		}
 

@@ -56,7 +56,7 @@ namespace BrasaVel.Actions.Instruments
             order: 1, defaultValuesSeparatedByComma : "None")]
         public List<string> ReferencePoints { get; set; }
         
-        [Input("Start MultiPass immediately after creation.", order: 4, false, "False", isSwitch: true)]
+        [Input("Start MultiPass immediately after creation.", order: 4, false, "False", isSwitch: true, ExcludeFromValidation = true)]
         public bool StartMultiPassCycleImmediately { get; set; }
         
         [Output("Newly created AutoMeasure.")]

@@ -49,7 +49,7 @@ namespace BrasaVel.Actions.Instruments
             order: 1, defaultValuesSeparatedByComma : "None")]
         public List<string> ReferencePoints { get; set; }
         
-        [Input("Run first check immediately after creation.", order: 2, false, "False", isSwitch: true)]
+        [Input("Run first check immediately after creation.", order: 2, false, "False", isSwitch: true, ExcludeFromValidation = true)]
         public bool RunCheckImmediately { get; set; }
         
         [Output("Newly created drift check.")]

@@ -21,6 +21,12 @@ public abstract class GarsaliaLightVmBase : INotifyPropertyChanged, IDisposable
     private static IEventAggregator _aggregator;
     private static IDispatcher _dispatcher;
     private static IAppProjectNotify _notifier;
+
+    /// <summary>
+    /// Subscription tokens held per view model (weakly keyed), listed by the developer options'
+    /// subscribed-tokens check.
+    /// </summary>
+    private static readonly GARSALIA.Core.GarsaliaThreadSafeDictionary<WeakReference<GarsaliaLightVmBase>, GARSALIA.Core.GarsaliaThreadSafeList<IDisposable>> _tokens = new();
     
     #region Properties.Protected
     protected bool _noPropChangedEvents;

@@ -81,7 +81,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         public LiveInstrumentViewModel LiveInstrumentVM
         {
             get { return _liveInstrumentVm; }
-            set { _liveInstrumentVm = value; }
+            set { _liveInstrumentVm = value; RaisePropertyChanged(nameof(LiveInstrumentVM)); }
         }
 
         public double HudFontSize => Type == InstType.Arm
