@@ -700,7 +700,7 @@ namespace GARSALIA.Data.Metrology
                     if(alignCubby != null && (alignCubby.Behavior is AlignmentCloudToCADOrMesh))
                     {
                         //Determine if I need to delete this interior helper guide point
-                        if ((((data is CADToy) || (data is MeshToy)) && inputToy.GetFirstHolderOfMe().ChildTag == PrescribedChild.Input)
+                        if ((((data is CADToy) || (data is MeshToy)) && inputToy.GetFirstHolderOfMe().ChildTag == PrescribedChild.Nominal)
                             || (data is Cloud && inputToy.GetFirstHolderOfMe().ChildTag == PrescribedChild.DerivedInput))
                         {
                             //One side of the Cloud to CAD/Mesh best fit is going away, so the guide points of this best fit go too.
@@ -791,9 +791,11 @@ namespace GARSALIA.Data.Metrology
         private List<Cubby> HandleMeasuredPhysicalToyExtinction(PhysicalToy physToy, DeletionTracker tracker)
         {
             List<Cubby> additionalCubbies = new();
-            // This cast requires the tracker's settings to be the metrology-specific type; any
-            // other settings type throws here.
-            if(((DeletionTrackerMetrologyBuildingSettings)tracker.settings).measDeletionMode == DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.RemoveTarget)
+            // The mode is read as HandleTargetExtinction reads it: plain settings (an output's clean-up, which
+            // also reaches a measured toy's contributors) keep the default mode.
+            DeletionTrackerMetrologyBuildingSettings settings = new();
+            settings.Set(tracker.settings);
+            if(settings.measDeletionMode == DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.RemoveTarget)
             {
                 additionalCubbies.AddRange(tracker.GetRemainingHoldersOfToy(physToy));
             }

@@ -115,12 +115,8 @@ namespace GARSALIA.Data.Framework
         ActualCompareData,
         ActualConstruction,
         ActualObservation,
-        Alignment_FrameOrigin,
-        Alignment_PrimaryAxis,
-        Alignment_SecondaryAxis,
         AlignmentColorizerSettings,
         AlignmentOffsetFixture,
-        AlignmentState,
         AnyUniqueToy,
         AssemblyGeometry,
         Automeasure,
@@ -134,7 +130,6 @@ namespace GARSALIA.Data.Framework
         CalloutDataInput,
         CalloutRegionalValueProperties,
         Candidates,
-        Cardinal,
         CenterToCenterColorizer,
         CenterToCenterGlobalColorizer,
         Checks,
@@ -157,15 +152,12 @@ namespace GARSALIA.Data.Framework
         ConstructionWideApertureName,
         ConstructionYawApertureName,
         ControlScriptEnviroment_EditOrFree,
-        Criteria,
         CrossSectionAnalysisVectorGroupSettings,
         CustomFeatureReportingFrame,
         DataNub,
         DataToy,
         datumBIntakeCycle,
         Default,
-        DerivedInput,
-        DestinationInstrument,
         DeviationColorizer,
         DeviationVectorColorizer,
         DrawingItem,
@@ -221,7 +213,6 @@ namespace GARSALIA.Data.Framework
         InputBucket_Instrument,
         InputBucket_ScanInstructions,
         InputBucket_ScanInstructionSets,
-        InputFeatures,
         InputNominalData,
         InputReferenceFrame,
         Inside,
@@ -278,9 +269,7 @@ namespace GARSALIA.Data.Framework
         RayToy,
         ReferencedElement,
         ReferenceFrame,
-        ReferencePoint,
         RegularChild,
-        Report,
         ReportingFrame,
         SA_Reference,
         SamplesManualNotes,
@@ -295,7 +284,6 @@ namespace GARSALIA.Data.Framework
         StartPoint,
         Statistics,
         StopsScalar,
-        SubToys_Contributors,
         Target,
         Text,
         ToleranceColorizer,
@@ -309,7 +297,6 @@ namespace GARSALIA.Data.Framework
         Unknown,
         VectorGroupDynamic,
         VectorGroupSettings,
-        VectorGroupToy,
         VectorOutput,
         Vectors,
         WorkingContent,
@@ -528,6 +515,26 @@ namespace GARSALIA.Data.Framework
         PlayList = ActivePlayList,
         // An observation's instrument, as the building's deletion rules look for it.
         InstrumentObservation = Instrument,
+        // A scan pass's or a measured cloud's, mesh's or frame's instruments (its contributors bucket), as the
+        // building's deletion rules and the frame report look for them.
+        AlignmentState = Contributors,
+        SubToys_Contributors = Contributors,
+        // A cloud-to-CAD fit's clouds, as the deletion rules look for them.
+        DerivedInput = Actual,
+        // A comparison's vector group, as the scripts ask for it.
+        VectorGroupToy = VectorOutput,
+        // Slots the recorded script lines ask for: a frame construction's axes and origin, a drift check's or
+        // automeasure's reference points, a pattern's features, a play step's data and a jump's destination.
+        Alignment_PrimaryAxis = Primary,
+        Alignment_SecondaryAxis = Secondary,
+        Alignment_FrameOrigin = Origin,
+        ReferencePoint = Touchstone,
+        InputFeatures = Features,
+        Report = Data,
+        Criteria = Data,
+        DestinationInstrument = Instrument,
+        // A feature's cardinal points bucket, as its points' view models look for it.
+        Cardinal = CardinalPoints,
     }
 
     /// <summary>

@@ -93,7 +93,7 @@ namespace BrasaVel.Actions
             return string.Empty;
         }
 
-        [ViewModelToyInput("Target Instrument", typeof(PlaySetMeasurementProfileViewModel), typeof(PlaySetMeasurementProfile), typeof(Instrument), PrescribedChild.Instrument, null, 6, true, MappedArgument = nameof(AddPlayToyWithDataCommand<PlaySetMeasurementProfile, Instrument>.NewToy))]
+        [ViewModelToyInput("Target Instrument", typeof(PlaySetMeasurementProfileViewModel), typeof(PlaySetMeasurementProfile), typeof(Instrument), PrescribedChild.Data, null, 6, true, MappedArgument = nameof(AddPlayToyWithDataCommand<PlaySetMeasurementProfile, Instrument>.NewToy))]
         public string Instrument { get; set; }
 
         [CanBeNull]

@@ -126,14 +126,14 @@ namespace UI.BusinessLogic.Commands
 
             if (selectedToy is IComputable c)
             {
-                // A frame wizard construction offers its three fixed segment lists; other
+                // A frame wizard construction offers its primary, secondary and origin buckets; other
                 // computables offer those prescribed inputs that are shown in the tree and are
                 // drillable containers.
                 List<Toy>? options = c is Construction { Behavior: FrameWizardBehavior } construction
                     ? [
-                        construction.GetPrescribedChildsToy(PrescribedChild.SegmentList).GetPrescribedChildsToy(PrescribedChild.AssemblyGeometry),
-                        construction.GetPrescribedChildsToy(PrescribedChild.SegmentList).GetPrescribedChildsToy(PrescribedChild.FeaturesForAssembly),
-                        construction.GetPrescribedChildsToy(PrescribedChild.SegmentList).GetPrescribedChildsToy(PrescribedChild.FeaturesForLocalization)
+                        construction.GetPrescribedChildsToy(PrescribedChild.Points).GetPrescribedChildsToy(PrescribedChild.Primary),
+                        construction.GetPrescribedChildsToy(PrescribedChild.Points).GetPrescribedChildsToy(PrescribedChild.Secondary),
+                        construction.GetPrescribedChildsToy(PrescribedChild.Points).GetPrescribedChildsToy(PrescribedChild.Origin)
                     ]
 
                     : c.GetPrescribedInputs().Select(b => new

@@ -1,6 +1,7 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
@@ -52,18 +53,37 @@ namespace GARSALIA.Tests.Data
             var measured = target.Point;
 
             // As DeleteCommand does with the default mode, keeping measured data (MeasurementDeletionMode.Nothing).
-            var settings = new DeletionTrackerMetrologyBuildingSettings
-            {
-                deleteAllHoldersIfFirstCubbyRemoved = true,
-                deleteAllHoldersOfIComputableOutput = true,
-                measDeletionMode = DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.Nothing,
-            };
-            bld.PerformDeletion(bld.PrepareToDelete(settings, new List<Thing> { inst.GetFirstHolderOfMe() }));
-            bld.ComputeEngine.DemandSweep();
+            Delete(bld, inst, DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.Nothing);
 
             var point = Assert.IsType<PointToy>(Assert.Single(group.GetToy().GetDirectChildToys()));
             Assert.Equal("T1", point.Name);
             Assert.True(point.Point.Distance(measured) < 1e-9);
+        }
+
+        [Fact]
+        public void DeletingAnInstrumentWithItsMeasurementsDeletesItsMeasuredCloud()
+        {
+            var bld = new MetrologyBuilding();
+            var inst = (Instrument)bld.AddInstrument(bld.DataNode, "Scanner", new Instrument()).GetToy();
+            var cloud = (Cloud)bld.AddCloud(bld.DataNode.GetToy(), "Scan", CloudType.Imported).GetToy();
+            cloud.SetContributor(inst);
+
+            // The cloud's instrument sits in its Contributors bucket; the clean-up removes the measured cloud.
+            Delete(bld, inst, DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode.RemoveTarget);
+
+            Assert.Empty(cloud.GetWhoHoldsMe());
+        }
+
+        static void Delete(MetrologyBuilding bld, Instrument inst, DeletionTrackerMetrologyBuildingSettings.MeasurementDeletionMode mode)
+        {
+            var settings = new DeletionTrackerMetrologyBuildingSettings
+            {
+                deleteAllHoldersIfFirstCubbyRemoved = true,
+                deleteAllHoldersOfIComputableOutput = true,
+                measDeletionMode = mode,
+            };
+            bld.PerformDeletion(bld.PrepareToDelete(settings, new List<Thing> { inst.GetFirstHolderOfMe() }));
+            bld.ComputeEngine.DemandSweep();
         }
 
         static void Copy(MetrologyBuilding bld, Cubby cubby, Thing bucket) =>

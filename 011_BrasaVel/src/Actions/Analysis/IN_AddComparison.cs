@@ -64,7 +64,7 @@ public class IN_AddComparison:
     [CanBeNull]
     public List<string>? References { get; set; }
 
-    [BucketInput("List of input objects", PrescribedChild.InputBucket, null, 4)]
+    [BucketInput("List of input objects", PrescribedChild.Measurement, null, 4)]
     [CanBeNull]
     public List<string>? Measurements { get; set; }
 
