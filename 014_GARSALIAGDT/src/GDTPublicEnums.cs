@@ -22,24 +22,11 @@ public enum GDTEvaluationMethods
     ISO2004,
     ISO2012,
     ISO2017,
-    Default = ISO2017 + 1,
-    ASME_Y14_5,
-    ASME_Y14_5_Magnified,
     ASME_M816,
-    ISO,
-    ISO_1101,
-    ISO_5459,
-    ISO_2692,
-    ISO_3040,
     Unimeasure,
     UnimeasureOnePlusApprox,
     Unimeasure85,
-    Unimeasure97,
-    Calculated = 21,
-    CircumscribedReference = 22,
-    ClassicalLeastSquares = 23,
-    InscribedReference = 24,
-    TangentPlaneReference = 25
+    Unimeasure97
 }
 
 /// <summary>

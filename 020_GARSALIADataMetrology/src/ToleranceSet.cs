@@ -40,9 +40,9 @@ public class ToleranceSet : IBlurSerializable
 
     public GarsaliaThreadSafeDictionary<CriteriaId, ISetHighTolerance> Convert()
     {
-        // Keys that are no longer members of the Criteria enum are dropped, so stale entries from
-        // old files do not reach the new dictionary.
-        return Tolerances.Where(t => Enum.GetValues<Criteria>().Contains(t.Key))
+        // Keys that are no longer criteria the program makes (no behavior) are dropped, so stale
+        // entries from old files do not reach the new dictionary.
+        return Tolerances.Where(t => CriteriaBehavior.CriteriaBehaviors.ContainsKey(t.Key))
             .ToDictionary(t => t.Key, t => t.Value)
             .ToGarsaliaThreadSafeDictionary(key => new CriteriaId(key), tolerance => tolerance);
     }

@@ -42,7 +42,7 @@ namespace UI.BusinessLogic
 
         public void RestoreDefaults()
         {
-            GDTEvaluationMethod = GDTEvaluationMethods.Calculated;
+            GDTEvaluationMethod = GDTEvaluationMethods.ASME2018;
         }
     }
 }

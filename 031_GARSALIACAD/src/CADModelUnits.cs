@@ -18,7 +18,5 @@ public enum CADModelUnits
 	Mile,
 	Microns,
 	Mils,
-	Mixed,
-	Unspecified,
 	USSurveyFoot
 }

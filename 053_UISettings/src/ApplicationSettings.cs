@@ -683,7 +683,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
         ParaboloidCountLimitEnabled = false;
         ParaboloidCountLimit = 9;
 
-        CadExtractionMode = CadExtractionMode.Dimension;
+        CadExtractionMode = CadExtractionMode.PrimitiveGeometry;
         ExtractFromCloudMode = "Cylinder";
         OffsetPointCreationMode = "Points";
         OffsetPointDirectionMode = "FromSelection";
@@ -714,7 +714,7 @@ public class ApplicationSettings : OverwriteSettingsProfile<ApplicationSettings>
 
         LargeHudFontSize = 38;
         SmallHudFontSize = 26;
-        _defaultCloudColoringMode = CloudColoringMode.Classification;
+        _defaultCloudColoringMode = CloudColoringMode.ObjectColor;
     }
 
     /// <summary>

@@ -51,14 +51,14 @@ namespace UI.Settings
 		}
 
 	    /// <summary>
-	    /// Unspecified maps to an empty label; any enum value not listed here throws, so new units
+	    /// Unknown maps to an empty label; any enum value not listed here throws, so new units
 	    /// must be added.
 	    /// </summary>
 	    public static string GetStringForCADModelUnit(CADModelUnits unit)
 	    {
 	        switch (unit)
 	        {
-	            case CADModelUnits.Unspecified:
+	            case CADModelUnits.Unknown:
 	                return "";
                 case CADModelUnits.Millimeter:
                     return PropertyStrings.Millimeters;

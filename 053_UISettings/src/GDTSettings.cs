@@ -119,7 +119,7 @@ namespace UI.Settings
         public void RestoreDefaults()
         {
             _enableGDTExtract = true;
-            _gdtEvaluationMethod = GDTEvaluationMethods.ASME_Y14_5;
+            _gdtEvaluationMethod = GDTEvaluationMethods.ASME2018;
             _crossSectionCriteriaTolerance = 0.0394;
             _opposedPointsCriteriaTolerance = 0.0394;
         }

@@ -87,9 +87,11 @@ namespace UI.Settings
         public static List<ProgrammableButton> CloneProgrammableButtonForEachAvailableFunction(IEnumerable<PlayToy> getPlayToys, ProgrammableButton button)
         {
             // Builds one copy of the button per built-in and user-selectable function;
-            // RunPlayAction is left out because it needs a play toy to be meaningful.
+            // RunPlayAction is left out because it needs a play toy to be meaningful. The built-in
+            // functions after SendUpdate (PlayToyFunction, GuiHomeButtonFunction, MakeObject,
+            // CONTACT) have no name and nothing dispatches them, so they are not offered.
             var functionsToCopy = new List<int>();
-            functionsToCopy.AddRange(Enum.GetValues(typeof(ProgrammableButtonFunctions)).OfType<ProgrammableButtonFunctions>().Select(e => (int)e));
+            functionsToCopy.AddRange(Enum.GetValues(typeof(ProgrammableButtonFunctions)).OfType<ProgrammableButtonFunctions>().Where(e => e <= ProgrammableButtonFunctions.SendUpdate).Select(e => (int)e));
             functionsToCopy.AddRange(Enum.GetValues(typeof(UserSelectableProgrammableButtons)).OfType<UserSelectableProgrammableButtons>().Where(en => en != UserSelectableProgrammableButtons.RunPlayAction).Select(e => (int)e));
 
             var result = new List<ProgrammableButton>();

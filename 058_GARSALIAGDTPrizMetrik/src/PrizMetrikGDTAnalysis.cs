@@ -539,7 +539,7 @@ namespace  GARSALIA.GDT.PrizMetrik
                 global::PrizMetrik.GdtAnalysis.GdtObject.GdtStandard prizEvalMethod = GdtStandard.Custom;
                 switch (evalMethod)
                 {
-                    case GDTEvaluationMethods.ISO:
+                    case GDTEvaluationMethods.ISO1983: case GDTEvaluationMethods.ISO2004: case GDTEvaluationMethods.ISO2012: case GDTEvaluationMethods.ISO2017:
                         prizEvalMethod = GdtStandard.Custom;
                         break;
                     case GDTEvaluationMethods.ASME2018:

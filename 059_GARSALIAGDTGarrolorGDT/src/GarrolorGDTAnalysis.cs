@@ -247,19 +247,12 @@ namespace GARSALIA.GDT.GarrolorGDT
                 return new GDTEvalUnknown(errorMessage);
             }
 
-            // The ISO sub-standards all share one ISO GPS evaluation, while Default goes to ASME.
+            // The ASME editions share one ASME evaluation and the ISO editions one ISO GPS evaluation.
             switch (evalMethod)
             {
                 case GDTEvaluationMethods.ASME1994: case GDTEvaluationMethods.ASME2009: case GDTEvaluationMethods.ASME2018:
-                case GDTEvaluationMethods.ASME_Y14_5:
-                case GDTEvaluationMethods.ASME_Y14_5_Magnified:
-                case GDTEvaluationMethods.Default: //for GarrolorGDT this is the same as ASME
                     return EvaluateGDTGarrolorASME(primaryGDTCheck, relatedGDTChecks, reuseMgr, logMgr);
                 case GDTEvaluationMethods.ISO1983: case GDTEvaluationMethods.ISO2004: case GDTEvaluationMethods.ISO2012: case GDTEvaluationMethods.ISO2017:
-                case GDTEvaluationMethods.ISO_1101:
-                case GDTEvaluationMethods.ISO_5459:
-                case GDTEvaluationMethods.ISO_2692:
-                case GDTEvaluationMethods.ISO_3040:
                     return EvaluateGDTGarrolorISO(primaryGDTCheck, relatedGDTChecks, reuseMgr, logMgr);
                 default:
                     logMgr.Log("ERROR: invalid eval Method");

@@ -49,7 +49,6 @@ namespace GARSALIA.Instruments
         /// </summary>
         tt_ZG_MarvelScan,
         fixedProbe = 39,
-        reflector = 40,
         scanningAndFixedProbe = 41,
         scanningAndStandardProbe = 42,
         standardProbe = 43,

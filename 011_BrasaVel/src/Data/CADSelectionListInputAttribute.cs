@@ -44,13 +44,13 @@ namespace BrasaVel.Data
             {
                 foreach (ICadComponentSelection selection in selections)
                 {
-                    // In model-point mode the point and normal come from the model hit. Otherwise
+                    // In surface-point mode the point and normal come from the model hit. Otherwise
                     // they come from the first world ray, which must exist.
-                    var startPoint = new IN_NVector(ExtractionMode == CadExtractionMode.ModelPoint
+                    var startPoint = new IN_NVector(ExtractionMode == CadExtractionMode.SurfacePoints
                         ? selection.ComponentInfo.SelectedPointOnModel
                         : selection.SelectionRaysInWorld[0].startPoint);
 
-                    var normal = ExtractionMode == CadExtractionMode.ModelPoint
+                    var normal = ExtractionMode == CadExtractionMode.SurfacePoints
                         ? new IN_UnitVector(selection.ComponentInfo.SelectedNormalOnModel)
                         : new IN_UnitVector(selection.SelectionRaysInWorld[0].normal);
 

@@ -13,24 +13,9 @@ namespace UI.Interfaces.Graphics
         GeneralSurface,
         EdgeCurve,
         All,
-        BestSubCurve,
         Centroid,
         ConnectedEdgesWithSlotSearch,
-        ConnectedFace,
-        Cylinder,
-        HitPoint,
-        ModelPoint,
-        NodalPoint,
-        Plane,
-        PluginFeature,
-        PointCloud,
-        ReferenceLocator,
-        Sphere,
-        SurfacePrimitive,
         SymCAD,
-        Tess,
-        ToPlane,
-        WholeElement,
-        Dimension
+        Tess
     }
 }

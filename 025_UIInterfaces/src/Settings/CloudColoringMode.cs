@@ -8,8 +8,6 @@ public enum CloudColoringMode
     ObjectColor,
     Intensity,
     Quality,
-    ActualColor,
-    Classification,
     DirectionColor,
     WorkingColorizer
 }

@@ -44,12 +44,13 @@ namespace UI.BusinessLogic.Commands
         private static readonly List<Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>> _table;
 
         /// <summary>
-        /// Types are sorted by name so the column order does not depend on enum declaration order.
+        /// The types are the criteria the program makes (each has a behavior), sorted by name so the
+        /// column order does not depend on enum declaration order.
         /// </summary>
         static ExportCriteriaToCsvFileCommand()
         {
             _table = new List<Tuple<CriteriaLabel, GARSALIA.Data.Metrology.Criteria>>();
-            foreach (var type in Enum.GetValues(typeof(GARSALIA.Data.Metrology.Criteria)).OfType<GARSALIA.Data.Metrology.Criteria>().OrderBy(a=>a.ToString()))
+            foreach (var type in CriteriaBehavior.CriteriaBehaviors.Keys.OrderBy(a=>a.ToString()))
             {
                 if (type==GARSALIA.Data.Metrology.Criteria.None)
                 {

@@ -51,9 +51,10 @@ public class SetProjectedPointNormalCommand : CommandBase
 
         //Quick check that everything is the same cad units, because otherwise the normals are probably going to be all wrong
         var sharedUnits = CADToys.Define(c => c.Model.Units);
-        // Mixed units across the models stop the command with a warning toast and a false result
-        // instead of an exception, so nothing is changed or recorded.
-        if (sharedUnits == CADModelUnits.Mixed)
+        // Mixed units across the models (Define gives the default, Unknown) stop the command with
+        // a warning toast and a false result instead of an exception, so nothing is changed or
+        // recorded.
+        if (sharedUnits == CADModelUnits.Unknown)
         {
             var payload = new ShowToastPayload(CommandStrings.Different_Cad_Units_Toast_Title, CommandStrings.Different_Cad_Units_Toast_Message, ToastSeverity.Warning);
             GarsaliaLightVmBase.Aggregator?.GetEvent<ShowToastEvent>().Publish(payload);

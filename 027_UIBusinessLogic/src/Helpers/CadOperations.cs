@@ -23,8 +23,8 @@ namespace UI.BusinessLogic.Helpers
     public static class CadOperations
     {
         /// <summary>
-        /// Returns one toy per selection, except that merged toys in All, WholeElement and Tess
-        /// modes collapse into the first one kept. Selections that give no geometry or have the
+        /// Returns one toy per selection, except that merged toys in All, PrimitiveGeometry and
+        /// Tess modes collapse into the first one kept. Selections that give no geometry or have the
         /// wrong entity type are skipped.
         /// </summary>
         public static List<PhysicalToy> CreatePhysicalToysFromCadExtraction(IFacade facade, IEnumerable<ICadComponentSelection> cadSelections, CadExtractionMode extractionMode)
@@ -39,14 +39,14 @@ namespace UI.BusinessLogic.Helpers
 
                 switch (extractionMode)
                 {
-                    case CadExtractionMode.HitPoint:
+                    case CadExtractionMode.SurfacePoints:
                     case CadExtractionMode.Centroid:
-                        // HitPoint and Centroid both use the picked point and normal, so neither
-                        // mode reads extracted geometry.
+                        // SurfacePoints and Centroid both use the picked point and normal, so
+                        // neither mode reads extracted geometry.
                         physToy = new PointToy { Point = selectedOb.ComponentInfo.SelectedPointOnModel, Normal = selectedOb.ComponentInfo.SelectedNormalOnModel, Name = Strings.Extracted_Point };
                         physToyToPaths.Add(physToy, null);
                         break;
-                    case CadExtractionMode.NodalPoint:
+                    case CadExtractionMode.EdgePoints:
                         // A selection with no edge point under it yields no toy, and nothing is
                         // added to the dictionary.
                         if (selectedOb.ComponentInfo.EdgePoint != null)
@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.Helpers
                             physToyToPaths.Add(physToy, null);
                         }
                         break;
-                    case CadExtractionMode.WholeElement:
+                    case CadExtractionMode.PrimitiveGeometry:
                     case CadExtractionMode.All:
                     case CadExtractionMode.Tess:
                         //Get geometry if this extraction mode needs it.
@@ -64,9 +64,9 @@ namespace UI.BusinessLogic.Helpers
                         //Get the cadModelToy
                         var cadModelToy = (CADToy)((IExposeToy)selectedOb.ComponentInfo?.Ob)?.GetToy();
 
-                        if (extractionMode == CadExtractionMode.WholeElement)
+                        if (extractionMode == CadExtractionMode.PrimitiveGeometry)
                         {
-                            // In WholeElement mode a selection with no extracted geometry is
+                            // In PrimitiveGeometry mode a selection with no extracted geometry is
                             // dropped by going straight to the next selection.
                             if (result?.GotGeometry != true)
                                 continue;
@@ -139,15 +139,15 @@ namespace UI.BusinessLogic.Helpers
                 }
             }
 
-            // Merging is only attempted when there are at least two toys. HitPoint, Centroid and
-            // NodalPoint results are never merged.
+            // Merging is only attempted when there are at least two toys. SurfacePoints, Centroid
+            // and EdgePoints results are never merged.
             if (physToyToPaths.Count > 1)
             {
                 if (extractionMode == CadExtractionMode.All) //If all features are extracted, combine them into a single graphic
                 {
                     CombineEquivalentGeometry(physToyToPaths, extractionMode == CadExtractionMode.All);
                 }
-                else if (extractionMode == CadExtractionMode.WholeElement) //if whole element mode and more than one physToy was created, try to combine
+                else if (extractionMode == CadExtractionMode.PrimitiveGeometry) //if whole element mode and more than one physToy was created, try to combine
                 {
                     CombineEquivalentGeometry(physToyToPaths, false);
                 }
@@ -331,12 +331,12 @@ namespace UI.BusinessLogic.Helpers
         }
 
         /// <summary>
-        /// Returns null in NodalPoint mode when no edge point is available. Any mode not handled
+        /// Returns null in EdgePoints mode when no edge point is available. Any mode not handled
         /// here returns a marker with no point set.
         /// </summary>
         public static LocationMarker GenerateCadMarker(
             ISupportMarkers selection, 
-            CadExtractionMode extractionMode = CadExtractionMode.HitPoint, 
+            CadExtractionMode extractionMode = CadExtractionMode.SurfacePoints, 
             LocationMarkerType markerType = LocationMarkerType.Alignment)
         {
             var locationController = new LocationMarker
@@ -347,7 +347,7 @@ namespace UI.BusinessLogic.Helpers
 
             switch (extractionMode)
             {
-                case CadExtractionMode.HitPoint:
+                case CadExtractionMode.SurfacePoints:
                     locationController.Pt = selection.SelectedPoint;
                     locationController.Normal = NVector3.Invalid;
 
@@ -359,7 +359,7 @@ namespace UI.BusinessLogic.Helpers
                     //Ensure the normal is valid
                     locationController.Normal = locationController.Normal.IsValid() ? locationController.Normal : new NVector3(0, 0, 1);
                     break;
-                case CadExtractionMode.NodalPoint:
+                case CadExtractionMode.EdgePoints:
                     if ((selection as ICadComponentSelection)?.ComponentInfo.EdgePoint is not {} edgePoint)
                     {
                         return null;

@@ -122,6 +122,9 @@ namespace UI.BusinessLogic.Helpers
                 case CloudColoringMode.Quality:
                     return PropertyStrings.Quality;
 
+                case CloudColoringMode.WorkingColorizer:
+                    return Strings.Colorizer;
+
                 default:
                     return string.Empty;
             }

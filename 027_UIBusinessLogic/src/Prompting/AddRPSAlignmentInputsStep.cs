@@ -161,7 +161,7 @@ public class AddRPSAlignmentInputsStep : SelectionStep
             return candidate;
         }
         
-        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.HitPoint, LocationMarkerType.Point);
+        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints, LocationMarkerType.Point);
     }
     
 
@@ -203,12 +203,12 @@ public class AddRPSAlignmentInputsStep : SelectionStep
                                  as IPointReducible;
         if (asConstruction is not null)
         {
-            // Point-reducible geometry is extracted as a point-cloud construction; anything else
-            // is extracted as a marker at the clicked location.
+            // Point-reducible geometry is extracted as a construction of that geometry; anything
+            // else is extracted as a marker at the clicked location.
             return new CreateConstructionFromPhysicalToyExtractCommand(Facade,
                                                                        selection.YieldList(),
                                                                        Facade.Building.DataNode,
-                                                                       CadExtractionMode.PointCloud,
+                                                                       CadExtractionMode.PrimitiveGeometry,
                                                                        null,
                                                                        _bucket.Invoke().GetFirstHolderOfMe());
         }
@@ -219,7 +219,7 @@ public class AddRPSAlignmentInputsStep : SelectionStep
                                                                                  TargetedGraphicsPaneViewModel
                                                                                     .GraphicsPane,
                                                                                  Facade.Building.DataNode,
-                                                                                 CadExtractionMode.HitPoint,
+                                                                                 CadExtractionMode.SurfacePoints,
                                                                                  null,
                                                                                  _bucket.Invoke()
                                                                                         .GetFirstHolderOfMe());

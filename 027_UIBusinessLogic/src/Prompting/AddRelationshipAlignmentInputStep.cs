@@ -140,7 +140,7 @@ public class AddRelationshipAlignmentInputStep : SelectionStep
             if (selection is ICadComponentSelection cadComponentSelection)
             {
 
-                // Entities whose extraction yielded geometry are fitted from a point cloud; the
+                // Entities whose extraction yielded geometry are extracted as that geometry; the
                 // rest fall back to symbolic CAD extraction.
                 var geomSelection = cadComponentSelection.ComponentInfo.SubEntity.Entity.ExtractResults.GotGeometry;
 
@@ -150,7 +150,7 @@ public class AddRelationshipAlignmentInputStep : SelectionStep
                     extractCmd = new CreateConstructionFromPhysicalToyExtractCommand(Facade,
                                                                                      cadComponentSelection.YieldList(),
                                                                                      Facade.Building.DataNode,
-                                                                                     CadExtractionMode.PointCloud)
+                                                                                     CadExtractionMode.PrimitiveGeometry)
                     {
                         BlockSweeps = true
                     };
@@ -237,7 +237,7 @@ public class AddRelationshipAlignmentInputStep : SelectionStep
             new CreateConstructionFromPhysicalToyExtractCommand(Facade,
                                                                 cadToConvert,
                                                                 Facade.Building.DataNode,
-                                                                CadExtractionMode.PointCloud,
+                                                                CadExtractionMode.PrimitiveGeometry,
                                                                 null, //possibleConstructionName
                                                                 inputs.GetFirstHolderOfMe(),
                                                                 -1,

@@ -193,6 +193,6 @@ public class ExtractCadNominalGeometryFromPointsStep : CompositeSelectionStep
             CadHelper.HighlightCad(candidate.ComponentInfo, TargetedGraphicsPaneViewModel.GraphicsPane);
         }
 
-        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePrimitive, LocationMarkerType.Surface);
+        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints, LocationMarkerType.Surface);
     }
 }

@@ -50,7 +50,7 @@ public class ExtractFeaturesUsingPointsModel
     public void AddPoint(CadComponentSelection cadSelection, SelectionStep step)
     {
         // Always extracts in plain point mode; a result that is not a PointToy is ignored.
-        var cadPoints = CadOperations.CreatePhysicalToysFromCadExtraction(_facade, cadSelection.Yield().ToList(), CadExtractionMode.HitPoint);
+        var cadPoints = CadOperations.CreatePhysicalToysFromCadExtraction(_facade, cadSelection.Yield().ToList(), CadExtractionMode.SurfacePoints);
         if (cadPoints.Any())
         {
             var cadPoint = cadPoints.First();

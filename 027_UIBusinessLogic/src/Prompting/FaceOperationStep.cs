@@ -116,7 +116,7 @@ namespace UI.BusinessLogic.Prompting
 			{
 				// Any operation other than ExtractGeneralSurface extracts as connected faces here,
 				// including ExtractEdges.
-				var toys = CadOperations.CreatePhysicalToysFromCadExtraction(Facade, selectedObjects.Cast<ICadComponentSelection>().ToList(), _faceOperation == CadFaceOperation.ExtractGeneralSurface ? CadExtractionMode.GeneralSurface : CadExtractionMode.ConnectedFace);
+				var toys = CadOperations.CreatePhysicalToysFromCadExtraction(Facade, selectedObjects.Cast<ICadComponentSelection>().ToList(), _faceOperation == CadFaceOperation.ExtractGeneralSurface ? CadExtractionMode.GeneralSurface : CadExtractionMode.PrimitiveGeometry);
 				_customAction(toys);
 			}
 			else
@@ -138,7 +138,7 @@ namespace UI.BusinessLogic.Prompting
 						cmd = new CreateConstructionFromPhysicalToyExtractCommand(Facade,
 							selectedObjects.Cast<ICadComponentSelection>().ToList(),
 							Facade.Building.DataNode,
-							CadExtractionMode.ConnectedFace,
+							CadExtractionMode.PrimitiveGeometry,
 							Facade.ProjectionPlaneSelector.DataContext.NextFeatureNameControlIsEnabled ? Facade.ProjectionPlaneSelector.DataContext.GetNextUniqueFeatureName() : null);
 
 						break;

@@ -80,12 +80,12 @@ public class SelectQuickAlignmentInputStep : SelectionStep
 
     protected override object OnMouseEnter(CadComponentSelection candidate)
     {
-        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.HitPoint, LocationMarkerType.Point);
+        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints, LocationMarkerType.Point);
     }
 
     protected override object OnMouseLoiter(CadComponentSelection candidate)
     {
-        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.HitPoint, LocationMarkerType.Point);
+        return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints, LocationMarkerType.Point);
     }
 
     protected override bool IsSelectable(CadComponentSelection cadSelection)
@@ -124,7 +124,7 @@ public class SelectQuickAlignmentInputStep : SelectionStep
                                                                                                    .GraphicsPane,
                                                                                                 md
                                                                                                    .GetFirstHolderOfMe(),
-                                                                                                CadExtractionMode.HitPoint,
+                                                                                                CadExtractionMode.SurfacePoints,
                                                                                                 PropertyStrings
                                                                                                    .Hardpoint + "1");
         // Taken before the command runs, because the copy below needs the CAD toy that was

@@ -36,7 +36,7 @@ public class CADSettingsViewModel : ViewModelBase
             return _preferredImportUnits ??= new SelectableValue<CADModelUnits>(
                 false,
                 () => Enum.GetValues(typeof(CADModelUnits)).OfType<CADModelUnits>()
-                    .Where(u => u != CADModelUnits.Unknown),
+                    .Where(u => u != CADModelUnits.Unknown && !string.IsNullOrEmpty(u.GetLocalizationKey())),
                 () => CADSettings.PreferredImportCADModelUnits,
                 () => PropertyStrings.ImportUnitlessCadIn,
                 DisplayPropertyTooltip.None)

@@ -74,6 +74,12 @@ namespace UI.BusinessLogic.ViewModels
         }
 
         /// <summary>
+        /// The extraction modes the list offers: those with a localized label.
+        /// </summary>
+        public List<CadExtractionMode> ExtractionModes { get; } = Enum.GetValues<CadExtractionMode>()
+            .Where(m => !string.IsNullOrEmpty(m.GetLocalizationKey())).ToList();
+
+        /// <summary>
         /// Names an extraction mode of the list by its localized label.
         /// </summary>
         public Func<object, string> ExtractionModeName => o => ((CadExtractionMode)o).GetLocalizationKey();
@@ -87,14 +93,10 @@ namespace UI.BusinessLogic.ViewModels
                 case CadExtractionMode.EdgePoints:
                     selectionStep = new ExtractCadPointsStep(Facade, _extractionMode, _repeat, _customAction);
                     break;
-                case CadExtractionMode.Cylinder:
-                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Cylinder, _repeat, _customAction);
-                    break;
-                case CadExtractionMode.Sphere:
-                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Sphere, _repeat, _customAction);
-                    break;
-                case CadExtractionMode.Plane:
-                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.Plane, _repeat, _customAction);
+                // A picked face gives its own primitive (cylinder, sphere, plane, ...), through the
+                // face step's feature extraction.
+                case CadExtractionMode.PrimitiveGeometry:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.ExtractConstruction, _repeat, _customAction);
                     break;
                 case CadExtractionMode.NominalGeometryFromPoints:
                     selectionStep = new ExtractCadNominalGeometryFromPointsStep(Facade, _repeat, _customAction);

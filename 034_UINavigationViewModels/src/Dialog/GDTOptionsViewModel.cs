@@ -28,6 +28,12 @@ namespace UI.Navigation.ViewModels.Dialog
         public bool ShowDefaultSettings { get; }
 
         /// <summary>
+        /// The evaluation methods the list offers: those with a localized label.
+        /// </summary>
+        public List<GDTEvaluationMethods> EvaluationMethods { get; } = Enum.GetValues<GDTEvaluationMethods>()
+            .Where(m => !string.IsNullOrEmpty(m.GetLocalizationKey())).ToList();
+
+        /// <summary>
         /// Names an evaluation method of the list by its localized label.
         /// </summary>
         public Func<object, string> EvaluationMethodName => o => ((GDTEvaluationMethods)o).GetLocalizationKey();

@@ -37,6 +37,7 @@ namespace UI.Navigation.ViewModels.Ribbon
     {
         private static readonly List<CloudColoringMode> _availableColoringModes = Enum.GetValues(typeof(CloudColoringMode))
             .Cast<CloudColoringMode>()
+            .Where(mode => !string.IsNullOrEmpty(EnumHelper.GetLocalizationKey(mode)))
             .ToList();
 
         public DelegateCommand OnCreatePointFeature { get; }
@@ -102,8 +103,8 @@ namespace UI.Navigation.ViewModels.Ribbon
                                      }
             };
 
-            // The coloring mode choices are every value of CloudColoringMode, listed once in the
-            // static field.
+            // The coloring mode choices are the named values of CloudColoringMode, listed once in
+            // the static field.
             DefaultColoringMode = new SelectableValue<CloudColoringMode>(false, () => _availableColoringModes, () => OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultCloudColoringMode, () => Strings.DefaultCloudColoringMode, DisplayPropertyTooltip.DefaultColoringMode,
                 namer: mode => EnumHelper.GetLocalizationKey(mode).Translate());
 

@@ -189,7 +189,7 @@ namespace UI.Graphics3D.ViewModels
         private LocationMarker UpdateHoverMarker(ISupportMarkers selection, LocationMarker markerToUpdate)
         {
 
-            LocationMarker locMarker = CadOperations.GenerateCadMarker(selection, CadExtractionMode.ToPlane, LocationMarkerType.Bulb);
+            LocationMarker locMarker = CadOperations.GenerateCadMarker(selection, CadExtractionMode.SurfacePoints, LocationMarkerType.Bulb);
 
             markerToUpdate.ComponentSelection = locMarker.ComponentSelection;
             markerToUpdate.Normal = locMarker.Normal;

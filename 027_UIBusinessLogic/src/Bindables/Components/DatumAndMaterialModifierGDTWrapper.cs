@@ -411,10 +411,11 @@ namespace UI.BusinessLogic.Bindables.Components
 		public static List<MaterialModifierWrapperObject> GetMatModifiers()
 		{
 			// this is the list of all the GDTMatmods and their wrapper objects
-			var ignoredMods = new[] { GDTMatMod.Invalid };
+			var ignoredMods = new[] { GDTMatMod.Invalid, GDTMatMod.AboutSpecifiedDatumElement };
 
 			// For example, an enum of Invalid, MMC, LMC and RFS gives three wrappers; Invalid is
-			// never offered.
+			// never offered, nor AboutSpecifiedDatumElement, which no wrapper names and nothing
+			// makes.
 			var allMatModValues = Enum
 				.GetValues(typeof(GDTMatMod))
 				.Cast<GDTMatMod>()

@@ -56,11 +56,11 @@ namespace UI.BusinessLogic.Prompting.Steps
             SelectionManager.SelectionModes.MeshComponent;
 
         protected override object OnMouseEnter(CadComponentSelection candidate) => 
-            CadOperations.GenerateCadMarker(candidate, CadExtractionMode.BestSubCurve,
+            CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints,
                 LocationMarkerType.Cursor);
 
         protected override object OnMouseLoiter(CadComponentSelection candidate) => 
-            CadOperations.GenerateCadMarker(candidate, CadExtractionMode.BestSubCurve,
+            CadOperations.GenerateCadMarker(candidate, CadExtractionMode.SurfacePoints,
                 LocationMarkerType.Cursor);
 
         public override SelectionModeFeatures MouseOverSelectionFeatures

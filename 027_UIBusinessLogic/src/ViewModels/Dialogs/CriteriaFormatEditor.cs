@@ -49,8 +49,9 @@ public class CriteriaFormatEditorViewModel : ViewBoss
 	public CriteriaFormatEditorViewModel()
 		: base (new WindowParameters(null, true, null, true, true), null, true, true, true, true)
 	{
-		// Every criteria value except the enum default is offered, one field per value.
-		AvailableFields = new ObservableCollection<CriteriaFieldValue>(Enum.GetValues<Criteria>().Where(i => i != default).Select(i => new CriteriaFieldValue(i)));
+		// Every criteria the program makes (each has a behavior) except the enum default is
+		// offered, one field per value, in value order.
+		AvailableFields = new ObservableCollection<CriteriaFieldValue>(CriteriaBehavior.CriteriaBehaviors.Keys.Where(i => i != default).Order().Select(i => new CriteriaFieldValue(i)));
 		UsedFields = new ObservableCollection<CriteriaFieldValue>();
 		CriteriaWatchList = new HashSet<Criteria>();
 		// The subscription only adds to the watch list, so removals are applied by

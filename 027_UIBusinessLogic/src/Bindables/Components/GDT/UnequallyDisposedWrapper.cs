@@ -53,12 +53,11 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
 
         private static bool IsIsoEvaluationMethod(GDTEvaluationMethods method)
         {
-            return method is GDTEvaluationMethods.ClassicalLeastSquares or GDTEvaluationMethods.CircumscribedReference or GDTEvaluationMethods.InscribedReference or GDTEvaluationMethods.TangentPlaneReference;
+            return method is GDTEvaluationMethods.ISO1983 or GDTEvaluationMethods.ISO2004 or GDTEvaluationMethods.ISO2012 or GDTEvaluationMethods.ISO2017;
         }
 
         /// <summary>
-        /// The four listed reference methods count as ISO; they change the label to Offset, any
-        /// other method shows Outer.
+        /// The four ISO standards change the label to Offset; any other method shows Outer.
         /// </summary>
         public bool IsIso => IsIsoEvaluationMethod(Facade.Settings.GDTProfile.GDTEvaluationMethod);
 

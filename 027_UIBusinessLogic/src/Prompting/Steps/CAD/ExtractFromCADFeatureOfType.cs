@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.Prompting.Steps.CAD
         protected override IEnumerable<IPromptStep> OnSelected(List<object> selectedObjects, SelectionSource selectionSource)
         {
             foreach (var s in CadOperations.CreatePhysicalToysFromCadExtraction(this.Facade,selectedObjects.Cast<ICadComponentSelection>().ToList()
-                ,CadExtractionMode.PluginFeature))
+                ,CadExtractionMode.PrimitiveGeometry))
             {
                 var toy = s as TToy;
 

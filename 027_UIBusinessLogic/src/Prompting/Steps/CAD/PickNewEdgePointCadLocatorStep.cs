@@ -78,12 +78,12 @@ namespace UI.BusinessLogic.Prompting.Steps.CAD
 
         protected override object OnMouseEnter(CadComponentSelection candidate)
         {
-            return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.ReferenceLocator);
+            return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.EdgePoints);
         }
 
         protected override object OnMouseLoiter(CadComponentSelection candidate)
         {
-            return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.ReferenceLocator);
+            return CadOperations.GenerateCadMarker(candidate, CadExtractionMode.EdgePoints);
         }
 
 

@@ -369,10 +369,10 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
         {
             get
             {
-                // Colors or normals that the cloud lacks can't be drawn, so the getter reports
+                // Intensities or normals that the cloud lacks can't be drawn, so the getter reports
                 // ObjectColor while the stored choice is kept. If that metadata appears later, the
                 // chosen mode comes back.
-                if ((_coloringMode == CloudColoringMode.ActualColor && !Toy.Metadata.HasFlag(CloudMetadata.HasColor)) 
+                if ((_coloringMode == CloudColoringMode.Intensity && !Toy.Metadata.HasFlag(CloudMetadata.Intensities)) 
                     ||
                     (_coloringMode == CloudColoringMode.DirectionColor && !Toy.Metadata.HasFlag(CloudMetadata.HasNormals))) return CloudColoringMode.ObjectColor;
 
@@ -423,18 +423,14 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
         private List<CloudColoringMode> AvailableColoringModes()
         {
-            // ObjectColor is always offered, and the other modes match the fallback rules in the
-            // ColoringMode getter.
+            // ObjectColor is always offered, and intensity matches the fallback rule in the
+            // ColoringMode getter. DirectionColor has no name and nothing draws it, so it is not
+            // offered.
             var ret = new List<CloudColoringMode>{ CloudColoringMode.ObjectColor };
             var metaData = Toy.Metadata;
-            if (metaData.HasFlag(CloudMetadata.HasColor))
+            if (metaData.HasFlag(CloudMetadata.Intensities))
             {
-                ret.Add(CloudColoringMode.ActualColor);
-            }
-
-            if (metaData.HasFlag(CloudMetadata.HasNormals))
-            {
-                ret.Add(CloudColoringMode.DirectionColor);
+                ret.Add(CloudColoringMode.Intensity);
             }
 
             return ret;

@@ -25,7 +25,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             return radius;
         }
 
-        public targetType SelectedTargetType { get; set; } = targetType.reflector;
+        public targetType SelectedTargetType { get; set; } = targetType.tt_reflector_default;
 
         /// <summary>
         /// Starts on the first static preset, or null if the list is empty, in which case

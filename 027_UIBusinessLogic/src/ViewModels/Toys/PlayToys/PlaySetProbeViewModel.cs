@@ -29,7 +29,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         public PlaySetProbeViewModel(GARSALIA.Data.Metrology.Play_Toys.PlaySetProbe toy, IFacade facade) : base(toy, facade)
         {
             // With an instrument connected, a new step defaults to the first target it supports
-            // rather than reflector; First throws if that list is empty.
+            // rather than the default reflector; First throws if that list is empty.
             if (TargetInstrumentIsConnected(out var _))
                 Settings.SelectedTargetType = GetSelectableTargets().First();
         }
