@@ -10,8 +10,7 @@ public enum DisplayMode
     Artistic,
     ShadedWithEdges,
     Flat,
-    Shaded,
-    eDisplayModeIsometric
+    eDisplayModeIsometric = 7
 }
 
 public enum PresetView

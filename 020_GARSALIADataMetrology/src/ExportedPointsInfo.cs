@@ -30,6 +30,12 @@ namespace GARSALIA.Data.Metrology
 
         public List<NVector3f>? CldDirs { get; set; }
 
+        /// <summary>
+        /// Set where <see cref="CldDirs"/> were reversed for export, so the point toys' normals are
+        /// written reversed too.
+        /// </summary>
+        public bool DirectionsReversed { get; set; }
+
         public List<byte>? Intensities { get; set; }
 
         public List<byte>? Qualities { get; set; }
@@ -61,7 +67,8 @@ namespace GARSALIA.Data.Metrology
         /// Attribute lists are kept only while every contributing toy supplies them; once one toy
         /// lacks an attribute, nothing more is added to it and no list is returned for it, so a
         /// returned list never falls short of the points. Directions alone come back on with the
-        /// next toy that has cloud points.
+        /// next toy that has cloud points, after a point toy's invalid normal (its row writes that
+        /// normal), never after a toy whose cloud points had no directions.
         /// </summary>
         public static ExportedPointsInfo GetPointsAndDirectionsForExport( IEnumerable<Toy> sourceToys )
         {
@@ -74,6 +81,7 @@ namespace GARSALIA.Data.Metrology
             // Starts with zero bits so that the first concatenation copies nothing from it.
             BitArray boundaryPtFlags = new( 0 );
             var keepCldDirs = true;
+            var cldDirsMissing = false;
             var keepIntensities = true;
             var keepQualities = true;
             var keepErrors = true;
@@ -108,7 +116,7 @@ namespace GARSALIA.Data.Metrology
                         cldPts.AddRange( resultCldPts );
                         // Cloud points re-enable directions after an invalid normal; directions
                         // for the cloud come from CldDirs, not from toy normals.
-                        if (!keepCldDirs)
+                        if (!keepCldDirs && !cldDirsMissing)
                             keepCldDirs = true;//  we have cloud points, so allow this on the next one
                     }
                     if (keepCldDirs)
@@ -125,7 +133,11 @@ namespace GARSALIA.Data.Metrology
                             else
                                 ptDict.Keys.ToList().ForEach( pk => cldDirs.Add( NVector3f.Invalid ) );
                         else
+                        {
                             keepCldDirs = false;
+                            // Cloud points without directions keep directions off for good.
+                            cldDirsMissing = resultCldPts.HasElements();
+                        }
                     if (keepIntensities)
                         if (resultPtSet.Intensities == null)
                             keepIntensities = false;

@@ -826,7 +826,7 @@ namespace UI.BusinessLogic
         {
             get
             {
-                 return _mainGraphicSettings ??= new GraphicSettings(DisplayMode.Shaded, Projection.Orthographic);
+                 return _mainGraphicSettings ??= new GraphicSettings(DisplayMode.ShadedWithEdges, Projection.Orthographic);
             }
         }
         #endregion

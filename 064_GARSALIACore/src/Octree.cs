@@ -140,6 +140,10 @@ namespace GARSALIA.Core
         public virtual void AddChunk(int count, IList<NVector3> points, bool singleDirection, IList<NVector3f> directions,
             IList<byte> intensities, IList<byte> qualities, ICollection<int> boundaries)
         {
+            // The metadata set before the chunks says whether the cloud keeps directions; a caller
+            // whose chunks carry none still hands over its unfilled direction buffer.
+            if (!_metadata.HasFlag(CloudMetadata.HasDirections))
+                directions = null;
             AddRange(count, i => points[i], directions == null ? null : singleDirection ? _ => directions[0] : i => directions[i], null,
                 intensities == null ? null : i => intensities[i], qualities == null ? null : i => qualities[i], boundaries);
         }

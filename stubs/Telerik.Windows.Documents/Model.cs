@@ -183,6 +183,9 @@ namespace Telerik.Windows.Documents.Model
         internal StyleDefinition DefaultSpanStyle => Host == null ? null : StyleDefinition.From(Host.Inlines.FirstInline ?? (TextElement)Host);
 
         internal override System.Windows.Documents.Inline ToFlow() => Host = new System.Windows.Documents.Span { Tag = Id };
+
+        /// <summary>Set once a delete took the field's start and text; its end stays for the next delete.</summary>
+        internal bool StartDeleted { get; set; }
     }
 
     public class FieldRangeEnd : Inline
@@ -368,6 +371,14 @@ namespace Telerik.Windows.Documents.Model
             var field = Document.Fields.FirstOrDefault(f => f.Host != null && f.Host.ElementStart.CompareTo(pointer) == 0);
             if (field != null && !deletePrevious)
             {
+                // A field is two elements, its start (with its text) and its end, and each call
+                // removes one: the first leaves the empty end, the next removes it and the field.
+                if (!field.StartDeleted)
+                {
+                    field.StartDeleted = true;
+                    field.Host.Inlines.Clear();
+                    return;
+                }
                 ((System.Windows.Documents.Paragraph)field.Host.Parent).Inlines.Remove(field.Host);
                 Document.Fields.Remove(field);
                 return;

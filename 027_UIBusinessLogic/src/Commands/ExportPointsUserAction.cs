@@ -191,7 +191,8 @@ namespace UI.BusinessLogic.Commands
             PointSourceToys = toysToExport;
             Data = data;
             ExportDirections = Data.CldDirs != null;
-            ReverseDirections = false;
+            // The dialog reversed the directions in the data; point toys' normals follow its choice.
+            ReverseDirections = Data.DirectionsReversed;
             ExportIntensities = Data.Intensities != null;
             ExportQualities = Data.Qualities != null;
             ExportErrors = Data.Errors != null;

@@ -128,6 +128,7 @@ namespace UI.BusinessLogic.ViewModels
          else if (ReverseDirections)
          {
             Data.CldDirs = Data.CldDirs.ReverseDirections();
+            Data.DirectionsReversed = true;
          }
 
          if (!ExportIntensities)

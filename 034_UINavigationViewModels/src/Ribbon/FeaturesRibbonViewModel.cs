@@ -135,8 +135,9 @@ namespace UI.Navigation.ViewModels.Ribbon
                     OverwriteSettingsProfile<ApplicationSettings>.Instance.VoxelizeNewClouds = val;
                     // The voxel size field's enabled state reads VoxelizeNewClouds, so it is
                     // refreshed after the new flag is stored and before saving; refreshing before
-                    // the assignment would leave the size field showing the old enabled state.
-                    NewCloudVoxelSize.DisplayProperty.ProcessorRefresh();
+                    // the assignment would leave the size field showing the old enabled state. The
+                    // iterator is refreshed, as its template binds the iterator's IsEnabled.
+                    NewCloudVoxelSize.ProcessorRefresh();
                     OverwriteSettingsProfile<ApplicationSettings>.Save();
                     return null;
                 },
@@ -269,6 +270,8 @@ namespace UI.Navigation.ViewModels.Ribbon
             {
                 UpdateCanExecutes();
                 MeshGeneratorSettings = new ManageMeshGeneratorSettingsViewModel();
+                // The ribbon view has bound already, so its drop-down is told of the new settings.
+                RaisePropertyChanged(nameof(MeshGeneratorSettings));
             }
 
             base.OnFacadeDidChange();

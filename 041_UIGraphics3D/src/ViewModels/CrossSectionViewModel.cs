@@ -257,7 +257,6 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
 
     protected override void OnDispose()
     {
-        ApplicationShortcuts.Remove(UI.Interfaces.UI.Key.V, UI.Interfaces.UI.ModifierKeys.Control);
         // The camera is saved before the graphics pane view model is disposed further down,
         // because it must still be readable at this point.
         CutToyVm.GraphicSettings.CameraState = GraphicsPane.GetCameraState();

@@ -33,30 +33,46 @@ namespace GARSALIA.Tests.Data
             Assert.True((direction - new NVector3(0, 1, 0)).Length() < 1e-9);
         }
 
-        [Fact]
-        public void AColumnOnlyTheFirstCloudHasIsNotExported()
+        /// <summary>
+        /// Two scanned clouds, as a scanning instrument fills them: one pass each, three points,
+        /// with directions and intensities where given.
+        /// </summary>
+        static ExportedPointsInfo ExportTwoScans(bool dirs1, List<byte> intensities1, bool dirs2, List<byte> intensities2)
         {
-            // Two scanned clouds, as a scanning instrument fills them: one pass each, points with
-            // their directions; only the first scanner reports intensities.
             var bld = new MetrologyBuilding();
             var inst = FitTestData.AddInstrument(bld);
-            Cloud Scan(string name, double y, List<byte> intensities)
+            Toy Scan(double y, bool dirs, List<byte> intensities)
             {
-                var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), name, 0, false, true).GetToy();
+                var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Scan" + y, 0, false, true).GetToy();
                 var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + "1", inst, 0, 0).GetToy();
                 var points = new List<NVector3> { new(0, y, 0), new(1, y, 0), new(2, y, 0.1) };
-                pass.AddChunk(new ScanChunk(points, points.Select(_ => new NVector3f(0, 0, 1)).ToList(), intensities));
+                pass.AddChunk(new ScanChunk(points, dirs ? points.Select(_ => new NVector3f(0, 0, 1)).ToList() : null, intensities));
                 pass.FinishReceiving();
                 return cloud;
             }
-            var clouds = new List<Toy> { Scan("With intensities", 0, [10, 20, 30]), Scan("Without", 1, null) };
+            var clouds = new List<Toy> { Scan(0, dirs1, intensities1), Scan(1, dirs2, intensities2) };
             bld.ComputeEngine.DemandSweep();
+            return ExportedPointsInfo.GetPointsAndDirectionsForExport(clouds);
+        }
 
-            var data = ExportedPointsInfo.GetPointsAndDirectionsForExport(clouds);
+        [Fact]
+        public void AColumnOnlyTheFirstCloudHasIsNotExported()
+        {
+            var data = ExportTwoScans(true, [10, 20, 30], true, null);
 
             Assert.Equal(6, data.CldPts.Count);
             Assert.Equal(6, data.CldDirs.Count);
             Assert.Null(data.Intensities);
+        }
+
+        [Fact]
+        public void DirectionsOnlyTheSecondCloudHasAreNotExported()
+        {
+            // The first cloud's rows would otherwise take the second cloud's directions.
+            var data = ExportTwoScans(false, null, true, null);
+
+            Assert.Equal(6, data.CldPts.Count);
+            Assert.Null(data.CldDirs);
         }
     }
 }

@@ -80,6 +80,8 @@ public class LevelViewModel : PaneViewModelBase
         OnlyX = onlyX;
         LabelLevelX = xLabel;
         LabelLevelY = yLabel;
+        // The show switches read their flags, so the pane opens with the readout and graphic.
+        ProcessorRefresh();
     }
 
     public string TitleForWindow => _instrument == null
@@ -471,6 +473,8 @@ public class LevelViewModel : PaneViewModelBase
     /// </summary>
     public override void ProcessorRefresh()
     {
+        // The [Refreshable] show switches (ShowXYValue, ShowLevelValue).
+        base.ProcessorRefresh();
         RaisePropertyChanged(nameof(LevelXDisplay));
         RaisePropertyChanged(nameof(LevelYDisplay));
         RaisePropertyChanged(nameof(PosX));

@@ -21,6 +21,8 @@ public class MeasurementSamplingViewModel : GarsaliaLightVmBase
         _facade = facade;
         _rmsValue = newRms;
         RejectedLastMeasurement = rejectedLast;
+        // The view model is made anew for each measurement, so its value is read once here.
+        SampleValue.ProcessorRefresh();
     }
 
     public LengthValue SampleValue => _sampleValue ??= new LengthValue(

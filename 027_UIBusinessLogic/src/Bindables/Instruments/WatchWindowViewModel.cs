@@ -1383,6 +1383,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 LengthValue wwDataContext1Low = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? XLow : RLow;
                 BoolValue wwDataContext1ZeroValue = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? ZeroXValue : ZeroRValue;
                 string wwDataContext1RowToolTip = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? TooltipStrings.ToggleXTooltip : TooltipStrings.ToggleRTooltip;
+                BoolValue wwDataContext1ShowRow = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? ShowDxValue : ShowDrValue;
 
                 // Set properties conditionally.
                 if (Coordinate1DataContext.Label != wwDataContext1Label)
@@ -1398,6 +1399,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 Coordinate1DataContext.Tolerance = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? XTol : RTol;
                 if (Coordinate1DataContext.RowTooltip != wwDataContext1RowToolTip)
                     Coordinate1DataContext.RowTooltip = wwDataContext1RowToolTip;
+                if (Coordinate1DataContext.ShowRow != wwDataContext1ShowRow)
+                    Coordinate1DataContext.ShowRow = wwDataContext1ShowRow;
 
                 RaisePropertyChanged(nameof(Coordinate1DataContext)); // This converters should update.
             }
@@ -1411,6 +1414,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 string wwDataContext2Label = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? "Y" : Strings.theta;
                 string wwDataContext2Pos = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? PosY : PosTheta;
                 string wwDataContext2RowToolTip = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? TooltipStrings.ToggleYTooltip : TooltipStrings.ToggleThetaTooltip;
+                BoolValue wwDataContext2ShowRow = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? ShowDyValue : ShowThetaValue;
 
                 // Set properties conditionally.
                 if (Coordinate2DataContext.Label != wwDataContext2Label)
@@ -1442,6 +1446,8 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 Coordinate2DataContext.Tolerance = AxisDisplay.BuildingValue == CoordinateSystem.Cartesian ? YTol : ThetaTol;
                 if (Coordinate2DataContext.RowTooltip != wwDataContext2RowToolTip)
                     Coordinate2DataContext.RowTooltip = wwDataContext2RowToolTip;
+                if (Coordinate2DataContext.ShowRow != wwDataContext2ShowRow)
+                    Coordinate2DataContext.ShowRow = wwDataContext2ShowRow;
 
                 RaisePropertyChanged(nameof(Coordinate2DataContext)); // This converters should update.
             }

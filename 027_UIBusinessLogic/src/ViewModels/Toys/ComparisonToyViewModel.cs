@@ -395,6 +395,16 @@ namespace UI.BusinessLogic.ViewModels.Toys
             base.OnDispose();
         }
 
+        /// <summary>
+        /// An error chart still open on this comparison is closed.
+        /// </summary>
+        public override void OnDeleted()
+        {
+            _fitDetailsBindable?.OnDeleted();
+            _fitDetailsWorstErrors?.OnDeleted();
+            base.OnDeleted();
+        }
+
         public ISetToleranceDeviationProvider ToleranceProvider => Toy;
 
         IHaveColorizedOutput IToyViewModel<IHaveColorizedOutput>.Toy => Toy;

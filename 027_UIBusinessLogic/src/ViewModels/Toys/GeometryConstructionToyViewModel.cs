@@ -323,6 +323,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		public override void OnDeleted()
 		{
 			_constructionBehavior?.FitDetailsBindable?.OnDeleted();
+			// The panel's buttons open the charts of these two.
+			_fitDetailsBindable?.OnDeleted();
+			_fitDetailsWorstErrors?.OnDeleted();
 			base.OnDeleted();
 		}
 
