@@ -199,7 +199,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             {
                 return _constructionMethod ??
                     (_constructionMethod = new SelectableValue<FrameWizardBehaviorSettings.FrameWizardMethod>(true,
-                        () => (Enum.GetValues(typeof(FrameWizardBehaviorSettings.FrameWizardMethod)).Cast<FrameWizardBehaviorSettings.FrameWizardMethod>()),
+                        () => (Enum.GetValues(typeof(FrameWizardBehaviorSettings.FrameWizardMethod)).Cast<FrameWizardBehaviorSettings.FrameWizardMethod>().Where(method => !string.IsNullOrEmpty(method.GetLocalizationKey()))),
                         () => SettingsCopy.DesiredMethod,
                         () => PropertyStrings.Construction_Method,
                         DisplayPropertyTooltip.None,

@@ -41,7 +41,7 @@ public class PointProjectorBehaviorSettingsViewModel : ConstructionBehaviorSetti
     void CommonInit()
     {
         _pointOffsetMode = new SelectableValue<PointOffsetMode>(false, 
-                                                                () => Enum.GetValues(typeof(PointOffsetMode)).OfType<PointOffsetMode>().ToList(),
+                                                                () => Enum.GetValues(typeof(PointOffsetMode)).OfType<PointOffsetMode>().Where(mode => !string.IsNullOrEmpty(EnumHelper.GetLocalizationKey(mode))).ToList(),
                                                                 () => Behavior.PointProjectorBehaviorSettings.PointOffsetMode,
                                                                 () => Strings.Mode)
         {
