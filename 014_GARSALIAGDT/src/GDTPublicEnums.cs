@@ -212,7 +212,8 @@ public enum GDTFlatnessPerUnitAreaType
 	RectangularArea = Rectangular,
 	CircularArea = Circular,
 	SquareArea = Square,
-	AreaOnly = 5,
-	False = 6,
-	True = 7
+	// The per-unit-area box and the feature control frame: ticked is a length by width area, unticked none.
+	AreaOnly = Rectangular,
+	False = None,
+	True = Rectangular
 }

@@ -49,8 +49,11 @@ public enum CloudType
     Color,
     ColorMap,
     CrossSectionDeviations,
-    Raw,
-    Splitted,
+    Splitted = 18,
     Sub,
-    Uniform
+    Uniform,
+    /// <summary>
+    /// A cloud read from a PLY file: an imported cloud.
+    /// </summary>
+    Raw = Imported
 }

@@ -88,7 +88,6 @@ public enum ConstructionMethod
     Construction = 63,
     ConstructionByParabola = 64,
     ConstructionByPoints = 65,
-    CrossSection = 66,
     EdgePointCadAndUserInputs = 67,
     EdgePointCadPosAndLinearDirection = 68,
     Estimation = 72,
@@ -100,7 +99,6 @@ public enum ConstructionMethod
     FreeVector = 79,
     FromCloud = 81,
     FromCompoundCrossSection = 82,
-    geometry = 83,
     LengthVector = 85,
     LineFit2D = 86,
     LineSegment = 89,
@@ -108,7 +106,6 @@ public enum ConstructionMethod
     Mean = 91,
     MovingAverage = 93,
     Plane = 98,
-    Point = 99,
     PointByCircle = 100,
     Pointcloud = 101,
     PointFromSinglePoint = 102,
@@ -117,7 +114,6 @@ public enum ConstructionMethod
     Profile = 106,
     Projection = 107,
     Rake = 108,
-    SigmaEmbeddedInstruction = 109,
     SinglePointDerivedCircle = 110,
     SinglePointRadiusCircle = 111,
     Slice = 112,
@@ -465,13 +461,14 @@ public enum DimensionableCharacteristicID
     AngleID = 8,
     dcAngle1 = 9,
     dcLength1 = 10,
-    DimLinear = 11,
     Ellipse_Major_Diameter = 12,
     Ellipse_Minor_Diameter = 13,
     LengthID = 14,
-    ParallelAngleDimensionID = 15,
     ToyDiameter = 16,
-    ToyLength = 17
+    ToyLength = 17,
+    // An angular dimension between parallel edges, drawn and dragged as a length.
+    ParallelAngleDimensionID = ParallelAngle,
+    DimLinear = ParallelAngle
 }
 
 #endregion

@@ -50,7 +50,8 @@ namespace GARSALIA.Data.Metrology
         {
             Spherical,
             Cylindric,
-            Cylindrical
+            // The point panels' name for the cylindric zone.
+            Cylindrical = Cylindric
         }
 
         #endregion

@@ -26,7 +26,8 @@ public enum PreviewMeshSettingInfluence
 {
     LiveMesh,
     RawMesh,
-    Initial,
-    Stitching,
-    Meshing
+    Meshing,
+    // The stitching overlap: it changes the live generators only.
+    Initial = LiveMesh,
+    Stitching = LiveMesh
 }

@@ -28,12 +28,13 @@ public class CircleExtraction : GeometryExtraction
         ThinShell = CylinderAndPlane,
         Revolved = PlaneOnly,
         GaussKronrod = SectionCut,
-        Automatic = 4,
         RadialRandomSearch = 5,
-        Thick = 6,
-        Thin = 7,
         FiniteTheCenter = 8,
-        PlaneCutPoints = SectionCut
+        PlaneCutPoints = SectionCut,
+        // The settings panels' names: a thick wall gives a cylinder and a plane, a thin one a plane only.
+        Automatic = Auto,
+        Thick = CylinderAndPlane,
+        Thin = PlaneOnly
     }
 
     /// <summary>

@@ -13,8 +13,7 @@ namespace GARSALIA.Fitting.Geometry
         {
             LeastSquares,
             MinCircumscribe,
-            MaxInscribe,
-            LeastSquareEquationSolving
+            MaxInscribe
         }
 
         private NVector3 localOrigin;
@@ -93,7 +92,7 @@ namespace GARSALIA.Fitting.Geometry
         /// </summary>
         public override bool RunFit(CancellationToken cancelTokenIn = default(CancellationToken))
         {
-            if (desiredFitType == FitType.LeastSquares || desiredFitType == FitType.LeastSquareEquationSolving)
+            if (desiredFitType == FitType.LeastSquares)
                 return base.RunFit(cancelTokenIn);
             FitSuccessful = false;
             Circle nominal = null;

@@ -59,10 +59,6 @@ public partial class PlaneFit : PlanarGeometryFit
         LeastSquares,
         LeastSquaresMaxPoint,
         LeastSquaresMinPoint,
-        Maximum,
-        Minimum,
-        Highest,
-        Lowest
     }
     public FitType desiredFitType;
     public override bool RunFit(CancellationToken cancelTokenIn = default)

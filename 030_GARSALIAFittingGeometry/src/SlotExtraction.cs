@@ -18,10 +18,10 @@ public class SlotExtraction : GeometryExtraction
         SlotExtractionAuto = Auto,
         ThickAlgorithm = Thick,
         ThinAlgorithm = Thin,
-        Automatic = 4,
         RadialRandomSearch = 5,
         FiniteTheCenter = 6,
-        PlaneCutPoints = SectionCut
+        PlaneCutPoints = SectionCut,
+        Automatic = Auto
     }
 
     static readonly ILogIt logger = LogItFactory.Instance.GetLogger("SlotExtraction");

@@ -24,9 +24,10 @@ namespace GARSALIA.CAD
             Fail = 2,
             Invalid = 3,
             Ready = Success,
-            Error = 4,
-            Failed = 5,
-            Unprepared = 6
+            // The CAD toy's names: a model that could not be read, one whose caches failed, one not prepared.
+            Error = Invalid,
+            Failed = Fail,
+            Unprepared = None
         }
 
         public class ExportToFileOptions

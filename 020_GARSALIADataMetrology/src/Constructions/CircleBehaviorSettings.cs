@@ -25,7 +25,7 @@ public class CircleBehaviorSettings : GeometryConstructionBehaviorSettings
         Planar = new();
         Radial = new();
         UseNominalCircleForSinglePointCircleProjectionPlane = false;
-        this.DesiredFitAlgorithm = CircleFit.FitType.LeastSquareEquationSolving;
+        this.DesiredFitAlgorithm = CircleFit.FitType.LeastSquares;
         LockedRadius = 1;
         UseLockedRadius = false;
         DesiredRadius = 1;

@@ -8,8 +8,7 @@ public enum VisibilityState
     /// </summary>
     Visible, AncestorHidden, Hidden, AutoHidden, NotApplicable,
     ALL,
-    AlphaVisibleSelected,
-    CannotShow,
+    CannotShow = 7,
     Deleted,
     Disabled,
     Expanded,
@@ -65,5 +64,7 @@ public enum VisibilityState
     On = Visible,
     // The script's hide (IN_SetVisibility) and the toy view models' shown state, for the values above.
     Hide = Hidden,
-    Shown = Visible
+    Shown = Visible,
+    // Show only shows what it picks, and Frame in View frames the toys shown.
+    AlphaVisibleSelected = Visible
 }

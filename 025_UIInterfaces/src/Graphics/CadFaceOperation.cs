@@ -14,17 +14,18 @@ public enum CadFaceOperation
     ExtractFeature,
     ExtractGeneralSurface,
     ExtractEdgeCurve,
-    Copy,
-    Cylinder,
-    Delete,
-    DeleteFaces,
-    ExtractConstruction,
-    ExtractEdges,
-    NewModelFromFaces,
-    Plane,
-    Profile,
-    Sphere,
-    SelectComponent
+    SelectComponent,
+    // The names the face step, the CAD operations and the face actions use for the operations above.
+    Delete = Remove,
+    DeleteFaces = Remove,
+    Copy = CopyToNewCad,
+    NewModelFromFaces = CopyToNewCad,
+    ExtractConstruction = ExtractFeature,
+    Cylinder = ExtractFeature,
+    Sphere = ExtractFeature,
+    Plane = ExtractFeature,
+    Profile = ExtractFeature,
+    ExtractEdges = ExtractEdgeCurve
 }
 
 #endregion ReverseCadFaces

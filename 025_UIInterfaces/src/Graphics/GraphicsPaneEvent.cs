@@ -13,10 +13,11 @@ public enum GraphicsPaneEvent
     /// Sent before the settings change so listeners can act on the old ones.
     /// </summary>
     GraphicSettingsWillChange,
-    GraphicsPaneDisposed,
-    MouseEnter,
-    MouseLeave,
     RightClick,
-    SettingChanged,
-    UnitTestEvent
+    // The names the pane fires and its prompt step waits under.
+    MouseEnter = OnMouseOver,
+    MouseLeave = OnMouseLeave,
+    SettingChanged = GraphicSettingsWillChange,
+    UnitTestEvent = Dispose,
+    GraphicsPaneDisposed = Dispose
 }

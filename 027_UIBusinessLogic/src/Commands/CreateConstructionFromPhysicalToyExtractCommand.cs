@@ -63,7 +63,7 @@ public class CreateConstructionFromPhysicalToyExtractCommand(
 
             //  为了在 "Extract Features from CAD using Points" 功能下拉列表的 "Point Or Corner" 菜单功能下，使得用户可以共用当前代码，以创建 点 的 Construction 而不是 Corner 的 Construction.
             if (ExtractMode is CadExtractionMode.HitPoint && _setSinglePointMode)
-                DoNestedCommand(new SetConstructionMethodCommand(Facade, con.Yield(), ConstructionMethod.Point), cancelToken);
+                DoNestedCommand(new SetConstructionMethodCommand(Facade, con.Yield(), ConstructionMethod.SinglePoint), cancelToken);
         }
 
         RequestDirtSweep();

@@ -88,7 +88,7 @@ namespace UI.BusinessLogic.Commands
 
             // Circle, slot and point settings turn off automatic extraction so fitting keeps to
             // the cut points; lines take the cut plane as their single input.
-            con.Behavior.DesiredConstructionMethod = ConstructionMethod.CrossSection;
+            con.Behavior.DesiredConstructionMethod = ConstructionMethod.ExtractFromCloud;
             switch (behavior)
             {
                 case CircleBehavior circBehav:

@@ -310,7 +310,7 @@ namespace UI.BusinessLogic.Commands
                         ParentCubby = Building.DataNode.GetToy().GetFirstHolderOfMe();
                     }
                 }
-                rCb.DesiredConstructionMethod = ConstructionMethod.geometry;
+                rCb.DesiredConstructionMethod = ConstructionMethod.ExtractFromCloud;
                 // A custom name is reused for every member, so CirclesFromPlane with a custom name
                 // gives several constructions with the same name.
                 var constructionName = this.CustomName ?? rCb.DescriptiveName + "1";

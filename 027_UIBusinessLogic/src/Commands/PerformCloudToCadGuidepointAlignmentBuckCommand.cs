@@ -97,7 +97,7 @@ namespace UI.BusinessLogic.Commands
             DoNestedCommand(_constructionCommand, cancelToken);
             var newConstruction = _constructionCommand.NewConstruction;
 
-            DoNestedCommand(new SetConstructionMethodCommand(this.Facade, newConstruction.Yield(), Point),
+            DoNestedCommand(new SetConstructionMethodCommand(this.Facade, newConstruction.Yield(), SinglePoint),
                 cancelToken);
 
             const bool hideToys = true;

@@ -1067,10 +1067,10 @@ namespace UI.BusinessLogic.Helpers
                 case PlaneFit.FitType.LeastSquares:
                     return PropertyStrings.Least_Squares_FitType;
 
-                case PlaneFit.FitType.Highest:
+                case PlaneFit.FitType.LeastSquaresMaxPoint:
                     return PropertyStrings.Highest_PlaneFitType;
 
-                case PlaneFit.FitType.Lowest:
+                case PlaneFit.FitType.LeastSquaresMinPoint:
                     return PropertyStrings.Lowest_PlaneFitType;
             }
 

@@ -1346,7 +1346,7 @@ public class MeasurementController : MeasurementManager, IMeasurementController
     {
         var bldg = _facade.Building;
 
-        var behavior = new PointBehavior { DesiredConstructionMethod = ConstructionMethod.SigmaEmbeddedInstruction };
+        var behavior = new PointBehavior { DesiredConstructionMethod = ConstructionMethod.SinglePoint };
 
         var name = NextFeatureNameControlIsEnabled ? GetNextUniqueFeatureName() : PropertyStrings.SurfaceComparison;
 

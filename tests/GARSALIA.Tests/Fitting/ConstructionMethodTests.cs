@@ -1,5 +1,8 @@
 using GARSALIA.Core;
+using GARSALIA.Core.Octrees;
+using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Physical_Toys;
 
 namespace GARSALIA.Tests.Fitting
 {
@@ -82,6 +85,27 @@ namespace GARSALIA.Tests.Fitting
             var point = (PointToy)con.GetActual();
             Assert.True(point.Valid);
             Assert.Equal(new NVector3(2, 2, 1), point.Point);
+        }
+
+        [Fact]
+        public void PointExtractedFromCloudTakesThePanelsCylindricZone()
+        {
+            // As ExtractGeometryFromCloudCommand makes it, with the zone the point panel sets: two cloud points
+            // on the normal, beyond the 0.1 sphere but inside the 0.2 long cylinder.
+            var bld = new MetrologyBuilding();
+            var cloud = (Cloud)bld.AddCloud(bld.DataNode, "Cloud1", CloudType.Imported).GetToy();
+            cloud.AddDataInWorld(new CloudData(new[] { new NVector3(1, 2, 3.12), new NVector3(1, 2, 3.18) }));
+            var behavior = new PointBehavior { DesiredConstructionMethod = ConstructionMethod.ExtractFromCloud };
+            var con = FitTestData.AddConstruction(bld, behavior);
+            var settings = (PointCloudExtractionSettings)behavior.TypedSettings.CloudExtractionSettings;
+            settings.Automatic = false;
+            settings.ExtractionMode = PointCloudExtractionSettings.ExtractionMethods.Cylindrical;
+            con.SetFilterGeometry(new PointToy { Point = new NVector3(1, 2, 3), Normal = new NVector3(0, 0, 1) });
+            con.GetInputBucketOrAdd().AddChild(new Cubby(cloud, PrescribedChild.Cloud));
+            bld.ComputeEngine.DemandSweep();
+
+            Assert.Null(con.InvalidComputationReason);
+            Assert.True(((PointToy)con.GetActual()).Point.Distance(new NVector3(1, 2, 3.15)) < 1e-9);
         }
     }
 }

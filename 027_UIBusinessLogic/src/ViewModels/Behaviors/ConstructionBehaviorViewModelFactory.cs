@@ -18,7 +18,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors
                 ConstructionMethod.Plane,
                 ConstructionMethod.Cone,
                 ConstructionMethod.Auto,
-                ConstructionMethod.Point
+                ConstructionMethod.SinglePoint
             };
 
         /// <summary>

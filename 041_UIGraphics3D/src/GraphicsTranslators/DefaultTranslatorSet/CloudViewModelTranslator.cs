@@ -106,7 +106,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 // rebuild branch to have run in this same call.
                 pointsOnGfx = vm.BoundaryMode switch
                 {
-                    CloudViewModel.BoundaryRenderMode.AllPoints => cloud.GetAllPointsInCloudFrameAsReference(),
+                    CloudViewModel.BoundaryRenderMode.AllPoints or CloudViewModel.BoundaryRenderMode.Show => cloud.GetAllPointsInCloudFrameAsReference(),
                     CloudViewModel.BoundaryRenderMode.BoundaryOnly => cloud.GetAllBoundaryPointsInCloudFrame(),
                     _ => throw new NotSupportedException()
                 };

@@ -90,7 +90,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
     public LengthIterator GuidanceTolerance => _guidanceTolerance ??= new (() => _facade, new LengthValue(() => _facade, () => PropertyStrings.Guidance,
         DisplayPropertyTooltip.None
         ) {
-            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.Point) || Behavior.EvaluatesToMethod(ConstructionMethod.Torus),
+            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePoint) || Behavior.EvaluatesToMethod(ConstructionMethod.Torus),
             DataSource = () => GuidanceValue,
             CommandWhenChanged = value => new SetGuidanceEnvelopeCommand(_facade, Toy.Yield(), value),
             EnabledCheck = () => GuidanceEnabled && !Toy.Locked,

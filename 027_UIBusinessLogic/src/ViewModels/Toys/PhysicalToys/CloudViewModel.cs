@@ -443,8 +443,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
         public enum BoundaryRenderMode
         {
             Hide = 0, Show = 1, Only = 2,
-            AllPoints = 3,
-            BoundaryOnly = 4
+            // The translator's names: Hide draws all points (Show does too), Only the boundary.
+            AllPoints = Hide,
+            BoundaryOnly = Only
         }
 
         public override string IconResource => "CloudIcon";
