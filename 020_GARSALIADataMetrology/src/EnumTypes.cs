@@ -95,7 +95,6 @@ public enum ConstructionMethod
     Fit = 78,
     FreeVector = 79,
     FromCloud = 81,
-    FromCompoundCrossSection = 82,
     LengthVector = 85,
     LineFit2D = 86,
     LineSegment = 89,

@@ -569,7 +569,7 @@ namespace UI.Navigation.ViewModels.Ribbon
             // CanFeatureBeCreated blocks the others there.
             if (Facade.UIContext is CrossSectionCutToyViewModel)
             {
-                beh.DesiredConstructionMethod = ConstructionMethod.FromCompoundCrossSection;
+                beh.DesiredConstructionMethod = ConstructionMethod.FitToCloud;
 
                 ConstructionHolder holder = new ConstructionHolder(() => beh);
                 List<IPromptStep> steps = new List<IPromptStep>
