@@ -50,8 +50,7 @@ public enum CloudType
     ColorMap,
     CrossSectionDeviations,
     Splitted = 18,
-    Sub,
-    Uniform,
+    Uniform = 20,
     /// <summary>
     /// A cloud read from a PLY file: an imported cloud.
     /// </summary>

@@ -144,8 +144,8 @@ namespace UI.Navigation.ViewModels
 								return;
 
 							_livePosition = cloud.GetPointInWorldFrameAtIndex(index);
-							// Only Sub clouds carry per-point errors.
-							_liveError = cloud.CloudType == CloudType.Sub ? cloud.GetError(index) : double.NaN;
+							// Only Error clouds carry per-point errors.
+							_liveError = cloud.CloudType == CloudType.Error ? cloud.GetError(index) : double.NaN;
 						}
 						break;
 

@@ -13,8 +13,5 @@ public enum MeasurementTriggerOutputMode
     /// AllTogether merges the results; SortedByTrigger splits them by trigger.
     /// </summary>
     AllTogether,
-    SortedByTrigger,
-    Combine = 2,
-    InCloud = 3,
-    NeverOutputATrigger = 4
+    SortedByTrigger
 }

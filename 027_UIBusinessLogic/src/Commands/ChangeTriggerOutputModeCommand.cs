@@ -75,9 +75,9 @@ namespace UI.BusinessLogic.Commands
             SwapModes();
 
 
-            // After the swap the values hold the old modes. Only a change away from InCloud moves
-            // the child clouds of the output cubbies to the output node.
-            if (originalMode == MeasurementTriggerOutputMode.InCloud)
+            // originalMode was read before the swap, so it is the requested mode. Only a change to AllTogether
+            // moves the child clouds of the per-trigger output cubbies to the shared output node.
+            if (originalMode == MeasurementTriggerOutputMode.AllTogether)
             {
                 _moveCmds = new List<MoveCommand>();
                 foreach (var kvp in _previousModes)

@@ -124,10 +124,10 @@ namespace UI.BusinessLogic.Commands
                 //if we don't have inputs, handle the projection plane here
                 if (InputCubbies == null || !InputCubbies.Any())
                 {
-                    // In Move mode a separate plane construction is created first and becomes the
+                    // In PlanePerFeature mode a separate plane construction is created first and becomes the
                     // measurement target. Its own nested command passes useProjPlane false, so it
                     // cannot recurse into creating another plane.
-                    if (measurementManager.ProjectionSettings.SelectedProjectionMode == ProjectionMode.Move)
+                    if (measurementManager.ProjectionSettings.SelectedProjectionMode == ProjectionMode.PlanePerFeature)
                     {
                         //create faux plane
                         var cmd = new CreateConstructionCommand(Facade, new PlaneBehavior(), true, ParentCubby, null, false,

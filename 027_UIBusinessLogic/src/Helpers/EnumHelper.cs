@@ -2556,7 +2556,7 @@ namespace UI.BusinessLogic.Helpers
         {
             switch (outputMode)
             {
-                case MeasurementTriggerOutputMode.Combine:
+                case MeasurementTriggerOutputMode.AllTogether:
                     return PropertyStrings.Combine;
 
                 case MeasurementTriggerOutputMode.SortedByTrigger:

@@ -1259,7 +1259,7 @@ public class MeasurementController : MeasurementManager, IMeasurementController
             {
                 //  Current projection setting needs to be taken into account here
 
-                if (ProjectionSettings.SelectedProjectionMode == ProjectionMode.Fitting)
+                if (ProjectionSettings.SelectedProjectionMode == ProjectionMode.PlanePerFeature)
                 {
                     var planeFeatureCubby = bldg.AddConstruction(Strings.ProjectionPlane + "1", new PlaneBehavior());
                     projectionPlane = planeFeatureCubby.GetToy();

@@ -181,8 +181,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
             var existingOutputs = Toy.GetOutputCubbies();
             var deleteCubbies = new List<Cubby>();
-            // In this mode every existing output node is deleted and no new ones are created.
-            if (Toy.OutputMode == MeasurementTriggerOutputMode.NeverOutputATrigger)
+            // In AllTogether mode the results share the output node, so every per-trigger output node is
+            // deleted and no new ones are created.
+            if (Toy.OutputMode == MeasurementTriggerOutputMode.AllTogether)
             {
                 deleteCubbies = existingOutputs;
             }
