@@ -27,16 +27,16 @@ namespace GARSALIA.CAD
             PolyBrep,
             CADCurve,
             CADEdge,
-            Curve,
             Cylinder,
             ExtrudedEntity,
             Facet,
-            Feature,
             Mesh,
             Plane,
             RevolvedEntity,
             Sphere,
-            Surface
+            Surface,
+            Curve = Edge,
+            Feature = Face
         }
 
         // This will be what type of entity this is. 

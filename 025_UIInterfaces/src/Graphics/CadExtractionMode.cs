@@ -12,10 +12,7 @@ namespace UI.Interfaces.Graphics
         NominalGeometryFromPoints,
         GeneralSurface,
         EdgeCurve,
-        All,
         Centroid,
-        ConnectedEdgesWithSlotSearch,
-        SymCAD,
-        Tess
+        SymCAD
     }
 }

@@ -23,8 +23,8 @@ namespace UI.BusinessLogic.Helpers
     public static class CadOperations
     {
         /// <summary>
-        /// Returns one toy per selection, except that merged toys in All, PrimitiveGeometry and
-        /// Tess modes collapse into the first one kept. Selections that give no geometry or have the
+        /// Returns one toy per selection, except that merged toys in GeneralSurface, PrimitiveGeometry and
+        /// EdgeCurve modes collapse into the first one kept. Selections that give no geometry or have the
         /// wrong entity type are skipped.
         /// </summary>
         public static List<PhysicalToy> CreatePhysicalToysFromCadExtraction(IFacade facade, IEnumerable<ICadComponentSelection> cadSelections, CadExtractionMode extractionMode)
@@ -56,8 +56,8 @@ namespace UI.BusinessLogic.Helpers
                         }
                         break;
                     case CadExtractionMode.PrimitiveGeometry:
-                    case CadExtractionMode.All:
-                    case CadExtractionMode.Tess:
+                    case CadExtractionMode.GeneralSurface:
+                    case CadExtractionMode.EdgeCurve:
                         //Get geometry if this extraction mode needs it.
                         var result = selectedOb.ComponentInfo.SubEntity.Entity.ExtractResults ?? ExtractGeometryFromCad(facade, selectedOb.ComponentInfo);
 
@@ -74,7 +74,7 @@ namespace UI.BusinessLogic.Helpers
                             //To make sure both the physToy and the tuple contain different geom variables
                             physToy = MetrologyBuilding.MakePhysicalToyFromGeometryBase(result.SelectionGeometry.MakeCopy());
                         }
-                        else if (extractionMode == CadExtractionMode.All)
+                        else if (extractionMode == CadExtractionMode.GeneralSurface)
                         {
                             //Not a feature element, exit
                             if (selectedOb.ComponentInfo.SubEntity.Entity.TypeOfEntity != CADModelEntity.EntityType.Feature)
@@ -143,15 +143,15 @@ namespace UI.BusinessLogic.Helpers
             // and EdgePoints results are never merged.
             if (physToyToPaths.Count > 1)
             {
-                if (extractionMode == CadExtractionMode.All) //If all features are extracted, combine them into a single graphic
+                if (extractionMode == CadExtractionMode.GeneralSurface) //If all features are extracted, combine them into a single graphic
                 {
-                    CombineEquivalentGeometry(physToyToPaths, extractionMode == CadExtractionMode.All);
+                    CombineEquivalentGeometry(physToyToPaths, extractionMode == CadExtractionMode.GeneralSurface);
                 }
                 else if (extractionMode == CadExtractionMode.PrimitiveGeometry) //if whole element mode and more than one physToy was created, try to combine
                 {
                     CombineEquivalentGeometry(physToyToPaths, false);
                 }
-                else if (extractionMode == CadExtractionMode.Tess) //if this is a curve element and more than one curve found, combine into a single curve
+                else if (extractionMode == CadExtractionMode.EdgeCurve) //if this is a curve element and more than one curve found, combine into a single curve
                 {
                     CombineEdgeCurves(physToyToPaths);
                 }

@@ -156,7 +156,7 @@ namespace UI.BusinessLogic.Prompting
 						cmd = new CreateConstructionFromPhysicalToyExtractCommand(Facade,
 							selectedObjects.Cast<ICadComponentSelection>().ToList(),
 							Facade.Building.DataNode,
-							CadExtractionMode.ConnectedEdgesWithSlotSearch,
+							CadExtractionMode.EdgeCurve,
 							Facade.ProjectionPlaneSelector.DataContext.NextFeatureNameControlIsEnabled ? Facade.ProjectionPlaneSelector.DataContext.GetNextUniqueFeatureName() : null);
 
 						break;

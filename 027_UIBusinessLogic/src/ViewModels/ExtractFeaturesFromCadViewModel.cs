@@ -98,6 +98,12 @@ namespace UI.BusinessLogic.ViewModels
                 case CadExtractionMode.PrimitiveGeometry:
                     selectionStep = new FaceOperationStep(Facade, CadFaceOperation.ExtractConstruction, _repeat, _customAction);
                     break;
+                case CadExtractionMode.GeneralSurface:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.ExtractGeneralSurface, _repeat, _customAction);
+                    break;
+                case CadExtractionMode.EdgeCurve:
+                    selectionStep = new FaceOperationStep(Facade, CadFaceOperation.ExtractEdges, _repeat, _customAction);
+                    break;
                 case CadExtractionMode.NominalGeometryFromPoints:
                     selectionStep = new ExtractCadNominalGeometryFromPointsStep(Facade, _repeat, _customAction);
                     break;

@@ -102,6 +102,11 @@ namespace BrasaVel.Actions.Graphics
 			//else, hope passed in value (NewProp) is of right type
 			var grphVm = CurrentFacade.MainGraphicsViewModel.GraphicsPaneViewModel;
 			setting2.SetValue(Setting == "Camera State" ? grphVm.GraphicSettings : grphVm, NewValue, true);
+			// The pane reads its graphic settings' camera only when created, so a set camera is applied to it here.
+			if (Setting == "Camera State")
+			{
+				grphVm.GraphicsPane.SetCameraState(grphVm.GraphicSettings.CameraState);
+			}
 		}
 
 		/// <summary>
