@@ -60,10 +60,10 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				case GuidePointBehavior: return nameof(Resources.Icons.GuidePointIcon);
 				case PointBehavior pointBehavior:
 				{
-					// A point built by mean or moving average gets the average point icon; any
-					// other point method gets the plain point icon.
-					return pointBehavior.EvaluatesToMethod(ConstructionMethod.Mean) ||
-					       pointBehavior.EvaluatesToMethod(ConstructionMethod.MovingAverage) ?
+					// A point averaged from several points or a cloud (fit to points or cloud) gets
+					// the average point icon; any other point method gets the plain point icon.
+					return pointBehavior.EvaluatesToMethod(ConstructionMethod.FitToPoints) ||
+					       pointBehavior.EvaluatesToMethod(ConstructionMethod.FitToCloud) ?
 						nameof(Resources.Icons.AveragePointFeatureIcon) :
 						nameof(Resources.Icons.PointFeatureIcon);
 				}
@@ -121,10 +121,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		public static bool IsGeomFit(this Construction construction)
 		{
 			var beh = construction.GetActualBehavior();
-			// Mean and moving average count as geometric fits, as well as Fit itself.
-			return beh.EvaluatesToMethod(ConstructionMethod.Mean) ||
-					beh.EvaluatesToMethod(ConstructionMethod.MovingAverage) ||
-					beh.EvaluatesToMethod(ConstructionMethod.Fit);
+			// A geometric fit is a fit to points or to clouds, the engine's own test for a fit.
+			return beh.EvaluatesToMethod(ConstructionMethod.FitToPoints) ||
+					beh.EvaluatesToMethod(ConstructionMethod.FitToCloud);
 		}
 	}
 }

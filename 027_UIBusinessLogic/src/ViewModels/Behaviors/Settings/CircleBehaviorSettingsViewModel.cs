@@ -65,13 +65,13 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 
         /// <summary>
         /// Builds the quadrant selector. It is shown only when the behavior evaluates to the
-        /// single-point derived circle method.
+        /// circle from tangent lines at radius, the only method that reads the quadrant.
         /// </summary>
         private void CommonInit(out SelectableValue<Quadrant> desiredQuadrant)
         {
             desiredQuadrant = new SelectableValue<Quadrant>(false, () => QuadrantHelper.Options, 
                 () => Behavior.CircleBehaviorSettings.DesiredQuadrant, () => PropertyStrings.Quadrant, DisplayPropertyTooltip.CircleFromTangentLinesQuadrantTooltip, null, namer: QuadrantHelper.Namer);
-            desiredQuadrant.VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointDerivedCircle);
+            desiredQuadrant.VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.FromTangentLinesAtRadius);
             // The command targets CircleBehaviorSettings directly, so the property name must match
             // a member of that type.
             desiredQuadrant.CommandWhenChanged = val => new SetPropertyOrFieldCommand(_facade, Behavior.CircleBehaviorSettings, nameof(CircleBehaviorSettings.DesiredQuadrant), val, Toy);
@@ -85,7 +85,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 
         /// <summary>
         /// The checkbox can be used only when a nominal exists or can be computed and the
-        /// construction is unlocked. It is shown only for the constructed-points circle method.
+        /// construction is unlocked. It is shown only for the single-point circle method.
         /// </summary>
         [Property(Group.Inputs, true, 55, PreferedTemplate = "BoolEntryLabelLeft")]
         public BoolValue UseNominalForProjectionPlane => _useNominalForProjectionPlane ?? (_useNominalForProjectionPlane = new BoolValue(() => PropertyStrings.UseNominalForCirclePlane,
@@ -93,12 +93,13 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         {
             DataSource = () => Behavior.CircleBehaviorSettings.UseNominalCircleForSinglePointCircleProjectionPlane,
             OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.TypedSettings, "UseNominalCircleForSinglePointCircleProjectionPlane", _useNominalForProjectionPlane.BuildingValue ,Toy),
-            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.ConstructedPointsCircle),
+            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointCircle),
             EnabledCheck = () => Toy.GetNominalOrComputedNominal() != null && !Toy.Locked
         });
 
         /// <summary>
-        /// The desired radius is shown for both single-point circle methods. MinValue keeps the
+        /// The desired radius is shown for both methods that read it: at radius on a cone and from
+        /// tangent lines at radius. MinValue keeps the
         /// radius strictly positive, so zero is rejected.
         /// </summary>
         [Property(Group.Inputs, true, 60, PreferedTemplate = "TextEntryLabelLeft")]
@@ -108,7 +109,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
             OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.CircleBehaviorSettings,  nameof(Behavior.CircleBehaviorSettings.DesiredRadius),_desiredRadiusDisplay.BuildingValue, Toy),
             EnabledCheck = () => !Toy.Locked,
             MinValue = 1e-14,
-            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointRadiusCircle) || Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointDerivedCircle)
+            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.AtRadiusOnCone) || Behavior.EvaluatesToMethod(ConstructionMethod.FromTangentLinesAtRadius)
         });
 
         [Property(Group.Inputs, true, 65, PreferedTemplate = "SelectableValueLabelLeft")]

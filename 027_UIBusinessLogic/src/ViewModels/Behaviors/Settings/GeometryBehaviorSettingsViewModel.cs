@@ -206,8 +206,8 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         /// <summary>
         /// Surface filtering applies only to surface geometry: either the actual physical toy has
         /// an ISurfaceGeometry, or the nominal is a CAD feature. Point behaviors and LMS plane
-        /// construction are excluded. Otherwise it requires either a probe fit or a geom-fit
-        /// construction.
+        /// construction are excluded. Otherwise it requires a geom-fit construction (fit to
+        /// points or to clouds).
         /// </summary>
         private bool IsCandidateForSurfaceFilteringDisplay()
         {
@@ -230,7 +230,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                 return false;
             }
 
-            if (lastConstructionMethod != ConstructionMethod.ProbeFit && !ConstructionHelper.IsGeomFit(Toy))
+            if (!ConstructionHelper.IsGeomFit(Toy))
             {
                 return false;
             }
@@ -244,13 +244,12 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         /// </summary>
         private bool IsCandidateForOutlierDisplay()
         {
-            var lastConstructionMethod = Toy.GetActualBehavior().LastConstructionMethod;
             if (Toy.Behavior is PointBehavior)
             {
                 return false;
             }
 
-            if (lastConstructionMethod != ConstructionMethod.ProbeFit && !ConstructionHelper.IsGeomFit(Toy))
+            if (!ConstructionHelper.IsGeomFit(Toy))
             {
                 return false;
             }
@@ -278,14 +277,13 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                         VisibilityCheck = () =>
                         {
                             // Geom-fit constructions always show the limit. Otherwise it shows
-                            // only when the behavior evaluates to probe fit or extracted cloud.
+                            // only when the behavior evaluates to extraction from a cloud.
                             if (ConstructionHelper.IsGeomFit(Toy))
                             {
                                 return true;
                             }
                             var lcb = Toy.GetActualBehavior();
-                            if (lcb.EvaluatesToMethod(ConstructionMethod.ProbeFit) ||
-                                lcb.EvaluatesToMethod(ConstructionMethod.ExtractedCloud))
+                            if (lcb.EvaluatesToMethod(ConstructionMethod.ExtractFromCloud))
                             {
                                 return true;
                             }
@@ -317,10 +315,11 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                     _editTolerance = new EditLinearToleranceButtonViewModel(_facade, Toy)
                     {
                         VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.LMSPlane) ||
-                                                Behavior.EvaluatesToMethod(ConstructionMethod.ExtractedMesh) ||
-                                                Behavior.EvaluatesToMethod(ConstructionMethod.ProbeFit) ||
+                                                Behavior.EvaluatesToMethod(ConstructionMethod.ExtractFromMesh) ||
+                                                Behavior.EvaluatesToMethod(ConstructionMethod.FitToPoints) ||
+                                                Behavior.EvaluatesToMethod(ConstructionMethod.FitToCloud) ||
                                                 Behavior.EvaluatesToMethod(ConstructionMethod.Estimation)||
-                                                Behavior.EvaluatesToMethod(ConstructionMethod.ExtractedCloud)
+                                                Behavior.EvaluatesToMethod(ConstructionMethod.ExtractFromCloud)
 
 
                     };

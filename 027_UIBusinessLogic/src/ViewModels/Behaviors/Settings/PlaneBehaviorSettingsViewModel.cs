@@ -74,14 +74,14 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
 
         /// <summary>
         /// Order 3 places this among the first entries of the Output group. It is shown only for
-        /// the BestFitThreePlanes method.
+        /// the PlanePlaneBisector method, the only one that reads it.
         /// </summary>
         [Property(Group.Output, true, 3, null, CompositeGroup.None, false, false, PreferedTemplate = "BoolEntryLabelLeft")]
         public BoolValue OppositeBisectorPlane => this._oppositeBisectorPlane ?? (this._oppositeBisectorPlane = new BoolValue(() => PropertyStrings.Opposite_Bisector_Plane, DisplayPropertyTooltip.None)
         {
             DataSource = oppositeBisectorPlane,
             CommandWhenChanged = (bool val) => new SetPropertyOrFieldCommand(_facade, (this.Toy.GetActualBehavior() as PlaneBehavior).TypedSettings, "OppositeBisectorPlane", val, this.Toy),
-            VisibilityCheck = () => this.Behavior.EvaluatesToMethod(ConstructionMethod.BestFitThreePlanes),
+            VisibilityCheck = () => this.Behavior.EvaluatesToMethod(ConstructionMethod.PlanePlaneBisector),
             EnabledCheck = () => !this.Toy.Locked,
         }
         );

@@ -90,7 +90,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
     public LengthIterator GuidanceTolerance => _guidanceTolerance ??= new (() => _facade, new LengthValue(() => _facade, () => PropertyStrings.Guidance,
         DisplayPropertyTooltip.None
         ) {
-            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePoint) || Behavior.EvaluatesToMethod(ConstructionMethod.Torus),
+            VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePoint) || Behavior.EvaluatesToMethod(ConstructionMethod.FitToPoints),
             DataSource = () => GuidanceValue,
             CommandWhenChanged = value => new SetGuidanceEnvelopeCommand(_facade, Toy.Yield(), value),
             EnabledCheck = () => GuidanceEnabled && !Toy.Locked,
@@ -111,7 +111,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
             toyVm => ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel).Settings as PointBehaviorSettingsViewModel, value,
             () => UI.Localization.Strings.Toggle_Auto_Trigger),
         EnabledCheck = () => GuidanceEnabled && !Toy.Locked,
-        VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.Torus)
+        VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePoint)
     };
 
     [Property(Group.Inputs, order: 60, Composite = CompositeGroup.GuidanceTolerance)]

@@ -49,17 +49,17 @@ public class PointProjectorBehaviorSettingsViewModel : ConstructionBehaviorSetti
             // writes it into the behavior's projector settings.
             OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.PointProjectorBehaviorSettings, nameof(Behavior.PointProjectorBehaviorSettings.PointOffsetMode), _pointOffsetMode.CurrentSelection, Toy),
             NamerFunc = type => EnumHelper.GetLocalizationKey(type).Translate(),
-            VisibilityCheck = () => Behavior.DesiredConstructionMethod == ConstructionMethod.PointProjector,
+            VisibilityCheck = () => Behavior.DesiredConstructionMethod == ConstructionMethod.OffsetAlongNormal,
             EnabledCheck = () => !Toy.Locked
         };
 
-        // The offset amount field is shown only in point-projector method and only when the offset
+        // The offset amount field is shown only in offset-along-normal method and only when the offset
         // mode is the override amount mode, so changing the mode hides or shows it.
         _pointOffsetOverrideAmountValue = new LengthValue(() => _facade, () => PropertyStrings.Offset_Amount, DisplayPropertyTooltip.None, false)
         {
             DataSource = () => Behavior.PointProjectorBehaviorSettings.PointOffsetOverrideAmount,
             CommandWhenChanged = val => new SetPropertyOrFieldCommand(_facade, Behavior.PointProjectorBehaviorSettings, nameof(Behavior.PointProjectorBehaviorSettings.PointOffsetOverrideAmount), val, Toy),
-            VisibilityCheck = () => Behavior.DesiredConstructionMethod == ConstructionMethod.PointProjector
+            VisibilityCheck = () => Behavior.DesiredConstructionMethod == ConstructionMethod.OffsetAlongNormal
                                     && Behavior.PointProjectorBehaviorSettings.PointOffsetMode == GARSALIA.Data.Metrology.Constructions.PointOffsetMode.PointOffsetOverride
         };
     }

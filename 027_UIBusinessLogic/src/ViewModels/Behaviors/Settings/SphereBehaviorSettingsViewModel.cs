@@ -51,13 +51,13 @@ public class SphereBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel
             DataSource = () => Behavior.SphereBehaviorSettings.DesiredRadius,
             OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.SphereBehaviorSettings, nameof(Behavior.SphereBehaviorSettings.DesiredRadius),
                                                                 _lockedRadius.BuildingValue, Toy),
-            EnabledCheck = () => !Toy.Locked && (UseLockedRadius.BuildingValue || Behavior.EvaluatesToMethod(ConstructionMethod.ExpansionCone)),
+            EnabledCheck = () => !Toy.Locked && (UseLockedRadius.BuildingValue || Behavior.EvaluatesToMethod(ConstructionMethod.AtPointWithRadius)),
             MinValue = 1e-14,
         };
 
     /// <summary>
     /// This field and LockedRadius edit the same DesiredRadius value; this one appears only for
-    /// expansion cone, under the inputs group.
+    /// the point-with-radius method, under the inputs group.
     /// </summary>
     [Property(Group.Inputs, order: 60, PreferedTemplate = PreferedTemplates.TextEntryLabelLeft)]
     public LengthValue DesiredRadiusDisplay => _desiredRadiusDisplay ??= new LengthValue(() => _facade, () => PropertyStrings.DesiredRadius, DisplayPropertyTooltip.None, false)
@@ -66,7 +66,7 @@ public class SphereBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel
         OnUserChanged = () => new SetPropertyOrFieldCommand(_facade, Behavior.SphereBehaviorSettings, nameof(Behavior.SphereBehaviorSettings.DesiredRadius), _desiredRadiusDisplay.BuildingValue, Toy),
         EnabledCheck = () => !Toy.Locked,
         MinValue = 1e-14,
-        VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.ExpansionCone)
+        VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.AtPointWithRadius)
     };
 
     private RadialSettingsBindable _radialSettings;
