@@ -135,7 +135,7 @@ namespace UI.BusinessLogic.Bindables
 
         /// <summary>
         /// Edge filtering and the point limit apply only when all of these hold: the behavior makes
-        /// a physical toy with a surface geometry, the behavior offers the Surface construction
+        /// a physical toy with a surface geometry, the behavior offers the ExtractFromCloud construction
         /// method, and the nominal has a CAD toy. Any one missing returns false.
         /// </summary>
         bool DoesFaceFilteringApply()
@@ -146,7 +146,7 @@ namespace UI.BusinessLogic.Bindables
             if (behavior.MakeToy() is PhysicalToy physicalToy
                 && physicalToy.GetGeometry() is GARSALIA.Geometry.ISurfaceGeometry
                 && behavior is GeometryBehavior { AvailableConstructionMethods: var availableMethods }
-                && availableMethods.Contains(ConstructionMethod.Surface))
+                && availableMethods.Contains(ConstructionMethod.ExtractFromCloud))
             {
             }
             else

@@ -52,10 +52,10 @@ namespace UI.BusinessLogic.Bindables
                 // Every construction must evaluate to one of these methods; one outside the list
                 // hides the control.
                 if (actBehaviors.All(beh => beh.EvaluatesToMethod(ConstructionMethod.Plane)
-                                            || beh.EvaluatesToMethod(ConstructionMethod.LineFit2D)
+                                            || beh.EvaluatesToMethod(ConstructionMethod.FitToPoints)
                                             || beh.EvaluatesToMethod(ConstructionMethod.FreeVector)
                                             || beh.EvaluatesToMethod(ConstructionMethod.LineSegment)
-                                            || beh.EvaluatesToMethod(ConstructionMethod.Circle)
+                                            || beh.EvaluatesToMethod(ConstructionMethod.SinglePointCircle)
                                             || beh.EvaluatesToMethod(ConstructionMethod.Slice)
                                             || beh.EvaluatesToMethod(ConstructionMethod.Profile)
                                             || beh.EvaluatesToMethod(ConstructionMethod.LengthVector)
@@ -95,7 +95,7 @@ namespace UI.BusinessLogic.Bindables
                                 return false;
                             // Only circle constructions are checked; the cast assumes every circle
                             // behavior carries CircleBehaviorSettings.
-                            var stgs = Toys.Where(t => t.Behavior.EvaluatesToMethod(ConstructionMethod.Circle))
+                            var stgs = Toys.Where(t => t.Behavior.EvaluatesToMethod(ConstructionMethod.SinglePointCircle))
                                 .Select(t => t.Behavior.Settings).Cast<CircleBehaviorSettings>().ToList();
                             // A circle set to use its nominal circle for the single-point
                             // projection plane blocks picking a plane.

@@ -45,7 +45,7 @@ namespace UI.BusinessLogic.Bindables
                                 },
                                 new SetConstructionMethodStep(_facade,
                                     InputContainers(SourceData()).Select(ib => ib.GetFirstComputableForWhichIAmAnInput()).Cast<Construction>(),
-                                    ConstructionMethod.Pointcloud)
+                                    ConstructionMethod.FitToCloud)
                             };
                             var prompt = new PromptWorkflow(_facade, steps, () => PropertyStrings.Make_Cloud_from_Cloud_Points);
                         

@@ -65,8 +65,8 @@ public abstract class CreateConstructionFromPhysicalToyCommandBase : CommandWith
         // the construction is not a guide point.
         bool onlyCloud = cloud is not null && !IsGuidePoint && ProjectToCloud;
         // The only CAD mesh is used when there is exactly one and the behavior supports
-        // projection.
-        bool onlySoleCad = meshes.Count is 1 && behavior.SelectableConstructionMethods.Contains(ConstructionMethod.Projection) && !IsGuidePoint && ProjectToCloud;
+        // extraction from a mesh.
+        bool onlySoleCad = meshes.Count is 1 && behavior.SelectableConstructionMethods.Contains(ConstructionMethod.ExtractFromMesh) && !IsGuidePoint && ProjectToCloud;
 
         if (onlyCloud || onlySoleCad)
         {

@@ -61,17 +61,17 @@ public class CreateEdgePointConstructionCommand : CommandWithToyResult<Construct
         // through that wrapper.
         Facade.ViewModelManager.WaitForToyToBeWrapped(constructedPoint).VisibilityState = VisibilityState.Hidden;
 
-        // if user curve or 2 user planes selected, make those construction method
+        // if a cloud or mesh is given, the edge point is scanned from it
         if (_inputToy is not null)
         {
-            // With an extra user input the construction uses both CAD and user inputs; without one
-            // it relies on the CAD position and a linear direction.
-            createEdgeConstructionCommand.NewToy.Behavior.DesiredConstructionMethod = ConstructionMethod.EdgePointCadAndUserInputs;
+            // With a cloud or mesh input the edge is found in it; without one the construction
+            // waits for its probed point.
+            createEdgeConstructionCommand.NewToy.Behavior.DesiredConstructionMethod = ConstructionMethod.ScanEdgePointBK;
             Building.AddCubby(createEdgeConstructionCommand.NewToy.GetInputBucket(), _inputToy);
         }
         else
         {
-            createEdgeConstructionCommand.NewToy.Behavior.DesiredConstructionMethod = ConstructionMethod.EdgePointCadPosAndLinearDirection;
+            createEdgeConstructionCommand.NewToy.Behavior.DesiredConstructionMethod = ConstructionMethod.ProbedEdgePoint;
         }
         
         // Sweeps once after every input and the construction method are set.

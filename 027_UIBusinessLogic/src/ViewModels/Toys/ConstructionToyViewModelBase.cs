@@ -351,7 +351,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         }
 
         /// <summary>
-        /// Cloud input is shown only when every construction both offers FromCloud and currently
+        /// Cloud input is shown only when every construction both offers FitToCloud and currently
         /// evaluates to it; one that fails hides it for all. An empty sequence yields true.
         /// </summary>
         private static bool CloudInputVisibility(IEnumerable<Construction> constructions)
@@ -359,11 +359,11 @@ namespace UI.BusinessLogic.ViewModels.Toys
             foreach (Construction construction in constructions)
             {
                 ConstructionBehavior behavior = construction.GetActualBehavior();
-                if (!behavior.SelectableConstructionMethods.Contains(ConstructionMethod.FromCloud))
+                if (!behavior.SelectableConstructionMethods.Contains(ConstructionMethod.FitToCloud))
                 {
                     return false;
                 }
-                if (!behavior.EvaluatesToMethod(ConstructionMethod.FromCloud))
+                if (!behavior.EvaluatesToMethod(ConstructionMethod.FitToCloud))
                 {
                     return false;
                 }

@@ -112,7 +112,7 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
         });
 
         /// <summary>
-        /// Visible only for ByPoints and ByPointsConvex; a missing behavior maps to Undefined and
+        /// Visible only for ScanEdgePointBH and ScanEdgePointBK; a missing behavior maps to Unknown and
         /// hides the toggle.
         /// </summary>
         [Property(Group.Inputs, true, 14, "BoolEntryLabelLeft", CompositeGroup.None, false, false)]
@@ -123,8 +123,8 @@ namespace UI.BusinessLogic.ViewModels.Behaviors.Settings
                     ? beh.NoiseFilter
                     : null,
             EnabledCheck = () => !Toy.Locked,
-            VisibilityCheck = () => ((Toy.Behavior as GeometryBehavior)?.DesiredConstructionMethod ?? ConstructionMethod.Undefined)
-                                    is ConstructionMethod.ByPoints or ConstructionMethod.ByPointsConvex,
+            VisibilityCheck = () => ((Toy.Behavior as GeometryBehavior)?.DesiredConstructionMethod ?? ConstructionMethod.Unknown)
+                                    is ConstructionMethod.ScanEdgePointBH or ConstructionMethod.ScanEdgePointBK,
             OnUserChanged = () => new SetPropertyOrFieldCommand(_facade,
                 (Toy.Behavior as GeometryBehavior)?.TypedSettings is EdgePointBehaviorSettings beh ? beh : null,
                 nameof(EdgePointBehaviorSettings.NoiseFilter), _noiseFilter.BuildingValue, Toy)
