@@ -23,19 +23,16 @@ public enum VisibilityState
     MonogrammeOnly,
     Normal,
     NoUserCheck,
-    Off,
-    OnTop,
+    OnTop = 23,
     PartiallyShown,
     PartiallyVisible,
     Remove,
     SelectionHighlight,
     ShowFixedSelect,
     Unhideable,
-    VisibilityOverridden,
-    Readonly,
+    Readonly = 31,
     MixedOrGhost,
-    Invisible,
-    Metadata,
+    Metadata = 34,
     Historical,
     HiddenExclusive,
     HardHidden,
@@ -56,15 +53,21 @@ public enum VisibilityState
     ReadingsOnly = InACubby + 1,
     BinaryReadingsOnly,
     HiddenUnfit,
-    VisibleDisabled,
-    Unknown,
-    VisibleAsInvisible,
-    VisibleAsIndependent,
+    Unknown = 51,
+    VisibleAsIndependent = 53,
     HiddenExplicit = Hidden,
     On = Visible,
     // The script's hide (IN_SetVisibility) and the toy view models' shown state, for the values above.
     Hide = Hidden,
     Shown = Visible,
     // Show only shows what it picks, and Frame in View frames the toys shown.
-    AlphaVisibleSelected = Visible
+    AlphaVisibleSelected = Visible,
+    // The tree's eye: a press hides the row itself (Invisible) and reads that state back to show it again
+    // (VisibleAsInvisible); hiding a toy marks its children as hidden by an ancestor (SetVisibilityCommand);
+    // Off is the hide handed to SetVisibilityCommand (On is its show); rows without graphics show no eye.
+    Invisible = Hidden,
+    VisibleAsInvisible = Hidden,
+    VisibilityOverridden = AncestorHidden,
+    Off = Hidden,
+    VisibleDisabled = NotApplicable
 }

@@ -21,7 +21,6 @@ namespace UI.Reporting.Wpf.Converters {
                             case VisibilityState.AncestorHidden:
                                 return Application.Current.FindResource("AncestorHiddenTreeIcon");
                             case VisibilityState.Hidden:
-                            case VisibilityState.Invisible:
                                 return Application.Current.FindResource("HiddenTreeIcon");
                             case VisibilityState.Visible:
                                 return Application.Current.FindResource("VisibleIcon");

@@ -85,8 +85,8 @@ namespace UI.Navigation.Wpf.Views.Tree
 				DownAction = (IToyViewModel tvm, out VisibilityState desiredVisState) =>
 				{
 					VisibilityState vis = tvm.VisibilityState;
-					// A gray-checked state (visible as invisible or independent) turns fully
-					// visible; any other state turns invisible.
+					// A row the eye hid (Invisible, read back as VisibleAsInvisible) turns visible;
+					// a visible row, or one grayed by a hidden ancestor, hides itself.
 					desiredVisState = vis == VisibilityState.VisibleAsInvisible ||
 					                  vis == VisibilityState.VisibleAsIndependent
 						? VisibilityState.Visible
