@@ -108,6 +108,7 @@ namespace GARSALIA.Data.Metrology
             {
                 case ConstructionMethod.Auto:
                 case ConstructionMethod.FitToPoints:
+                case ConstructionMethod.FitToCloud:
                     geometry = (Sphere)DoGeomFit(isNominal,
                                                  info,
                                                  method,

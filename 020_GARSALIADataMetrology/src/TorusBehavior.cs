@@ -43,8 +43,8 @@ namespace GARSALIA.Data.Metrology
         #region Construction
 
         /// <summary>
-        /// A torus can only be fitted from points, taken as Auto, or copied from measured geometry;
-        /// the extract and mesh methods are absent.
+        /// A torus can only be fitted from points or a cloud, taken as Auto, or copied from measured
+        /// geometry; the extract and mesh methods are absent.
         /// </summary>
         public override HashSet<ConstructionMethod> AvailableConstructionMethods => _fitNoExtractConstructionMethods;
         public override HashSet<ConstructionMethod> SelectableConstructionMethods => AvailableConstructionMethods;
@@ -65,6 +65,7 @@ namespace GARSALIA.Data.Metrology
             {
                 case ConstructionMethod.Auto:
                 case ConstructionMethod.FitToPoints:
+                case ConstructionMethod.FitToCloud:
                     geometry = (Torus)DoGeomFit(isNominal,
                                                 info,
                                                 method,

@@ -28,7 +28,7 @@ public class CircleExtraction : GeometryExtraction
         ThinShell = CylinderAndPlane,
         Revolved = PlaneOnly,
         GaussKronrod = SectionCut,
-        RadialRandomSearch = 5,
+        RadialRandomSearch = SectionCut,
         FiniteTheCenter = 8,
         PlaneCutPoints = SectionCut,
         // The settings panels' names: a thick wall gives a cylinder and a plane, a thin one a plane only.

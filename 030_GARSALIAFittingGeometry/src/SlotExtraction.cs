@@ -18,7 +18,7 @@ public class SlotExtraction : GeometryExtraction
         SlotExtractionAuto = Auto,
         ThickAlgorithm = Thick,
         ThinAlgorithm = Thin,
-        RadialRandomSearch = 5,
+        RadialRandomSearch = SectionCut,
         FiniteTheCenter = 6,
         PlaneCutPoints = SectionCut,
         Automatic = Auto

@@ -737,6 +737,10 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
 
   #region Data Set Extraction
 
+  // The form a geometry fit to clouds calls: it reads the planar and radial offsets of every point.
+  public static CloudDataset GetSubsetFromMultipleCloudsInWorld(IReadOnlyList<Cloud> clouds, int maxCount, bool getDirections, bool getBoundaryIndices)
+    => GetSubsetFromMultipleCloudsInWorld(clouds, maxCount, getDirections, getBoundaryIndices, true, true);
+
   public static CloudDataset GetSubsetFromMultipleCloudsInWorld(
     IReadOnlyList<Cloud> clouds,
     int maxCount,

@@ -1,0 +1,35 @@
+using GARSALIA.Core;
+using GARSALIA.Core.Octrees;
+using GARSALIA.Data.Framework;
+using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.Geometry;
+
+namespace GARSALIA.Tests.Fitting
+{
+    /// <summary>Features whose input is a cloud, built as the create buttons build them with a selected cloud.</summary>
+    public class CloudFitTests
+    {
+        public CloudFitTests() => FitTestData.InstallBootstrapperProviders();
+
+        [Fact]
+        public void TorusFromCloudIsFittedToTheCloud()
+        {
+            var frame = FitTestData.TiltedFrame();
+            var bld = new MetrologyBuilding();
+            var cloudCubby = bld.AddCloud(bld.DataNode, "Cloud1", CloudType.Imported);
+            var points = new Torus { Frame = frame, MajorRadius = 20, MinorRadius = 5 }.SimulateMeasurements(1.5).Item1;
+            ((Cloud)cloudCubby.GetToy()).AddDataInWorld(new CloudData(points));
+            // As CreateConstructionCommand does with a selected cloud: the torus added, the cloud copied into its input, a sweep.
+            var con = (Construction)bld.AddConstruction(bld.DataNode, "Torus1", new TorusBehavior()).GetToy();
+            FitTestData.Copy(bld, [cloudCubby], con.GetInputBucket());
+            bld.ComputeEngine.DemandSweep();
+
+            var torus = ((TorusToy)con.GetActual()).TorusGeom;
+            Assert.Null(con.InvalidComputationReason);
+            Assert.Equal(ConstructionMethod.FitToCloud, con.Behavior.LastConstructionMethod);
+            Assert.Equal(20, torus.MajorRadius, 1e-3);
+            Assert.Equal(5, torus.MinorRadius, 1e-3);
+        }
+    }
+}
