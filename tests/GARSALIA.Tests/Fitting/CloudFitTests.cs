@@ -3,6 +3,7 @@ using GARSALIA.Core.Octrees;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
 
 namespace GARSALIA.Tests.Fitting
@@ -30,6 +31,30 @@ namespace GARSALIA.Tests.Fitting
             Assert.Equal(ConstructionMethod.FitToCloud, con.Behavior.LastConstructionMethod);
             Assert.Equal(20, torus.MajorRadius, 1e-3);
             Assert.Equal(5, torus.MinorRadius, 1e-3);
+        }
+
+        [Fact]
+        public void SlotExtractedInACrossSectionViewTakesTheCutPoints()
+        {
+            // As ExtractGeometryFromCloudCommand makes it in a cross-section view: Automatic off, RadialRandomSearch,
+            // the slot as filter geometry, the cloud (points of a cut of a 40 x 10 slot at its plane) in the input.
+            var slot = new Slot { Frame = FitTestData.TiltedFrame(), Length = 40, Width = 10 };
+            var bld = new MetrologyBuilding();
+            var cloud = (Cloud)bld.AddCloud(bld.DataNode, "Cloud1", CloudType.Imported).GetToy();
+            cloud.AddDataInWorld(new CloudData(slot.SimulateMeasurements(0.5).Item1));
+            var behavior = new SlotBehavior { DesiredConstructionMethod = ConstructionMethod.ExtractFromCloud };
+            var con = FitTestData.AddConstruction(bld, behavior);
+            var settings = (SlotCloudExtractionSettings)behavior.TypedSettings.CloudExtractionSettings;
+            settings.Automatic = false;
+            settings.DesiredExtractionMethod = SlotExtraction.SlotExtractionMethod.RadialRandomSearch;
+            con.SetFilterGeometry(new SlotToy { SlotGeom = new Slot(slot) });
+            con.GetInputBucketOrAdd().AddChild(new Cubby(cloud, PrescribedChild.Cloud));
+            bld.ComputeEngine.DemandSweep();
+
+            var extracted = (SlotToy)con.GetActual();
+            Assert.True(extracted.Valid, con.InvalidComputationReason);
+            Assert.Equal(40, extracted.SlotGeom.Length, 0.1);
+            Assert.Equal(10, extracted.SlotGeom.Width, 0.1);
         }
     }
 }
