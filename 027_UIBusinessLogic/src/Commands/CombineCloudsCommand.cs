@@ -68,8 +68,8 @@ namespace UI.BusinessLogic.Commands
 
          // need to put everything in an Input Bucket
          List<Cubby> cubbies = new List<Cubby>(SourceClouds.Select(s => s.GetFirstHolderOfMe()));
-         // Waits for the bucket's view model to exist before expanding it, so the moved clouds are
-         // visible.
+         // Waits for the bucket's view model to exist before making it visible, so the moved clouds
+         // are visible.
          this.Facade.ViewModelManager.WaitForToyToBeWrapped(inputBucket).VisibilityState = UI.Interfaces.Data.VisibilityState.Expanded;
          MoveCommand moveCommand = new MoveCommand(Facade, cubbies, inputBucket);
          DoNestedCommand(moveCommand, cancelToken);

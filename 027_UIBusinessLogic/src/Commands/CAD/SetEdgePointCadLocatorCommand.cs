@@ -69,8 +69,8 @@ namespace UI.BusinessLogic.Commands.CAD
         {
           Cubby newCubby = Building.AddCubby(inputBucket, workingTarget);
           AddToUndo(newCubby, cancelToken, DeletionMode.DeleteInstance);
-          // The point is made unhideable once its view model exists, and this waits for that
-          // wrapping.
+          // The point is hidden once its view model exists, as CreateEdgePointConstructionCommand
+          // hides it, and this waits for that wrapping.
           Facade.ViewModelManager.WaitForToyToBeWrapped(workingTarget).VisibilityState =
             Interfaces.Data.VisibilityState.Unhideable;
           Building.ComputeEngine.MarkDirty(workingTarget, false);

@@ -21,7 +21,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 public class ImageToyViewModel : ToyViewModel<GARSALIA.Data.Metrology.ImageToy>
 {
       /// <summary>
-      /// The view model reacts to its graphics being selected or focused.
+      /// A screenshot has no graphics in the 3-D view, so its eye does not apply.
       /// </summary>
       public ImageToyViewModel(GARSALIA.Data.Metrology.ImageToy toy, UI.Interfaces.Data.IFacade facade)
       : base(toy, facade, UI.Interfaces.Data.VisibilityState.GraphicsSelected|UI.Interfaces.Data.VisibilityState.GraphicsFocus){

@@ -178,7 +178,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             _hudFontChanged = Aggregator.GetEvent<ApplicationOptionChanged>().Subscribe(_ => { RaisePropertyChanged("HudFontSize"); });
 
             PluginAndInst pInst = new PluginAndInst(Toy.PluginId, Toy.InstId);
-            // Without the plugin the instrument is hidden and typed Unknown, which also empties
+            // Without the plugin the instrument can't be shown and is typed Unknown, which also empties
             // its connection menu items and adornment icon.
             if (!InstrumentPluginManager.IsAvailable(pInst))
             {

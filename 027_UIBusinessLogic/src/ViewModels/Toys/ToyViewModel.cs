@@ -594,7 +594,6 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         : desiredVisibility;  // Parent was already shown or hidden. Children should not be hardHidden, but rather normal hidden, which they are by default
                     break;
                 case VisibilityState.SoftHidden:
-                case VisibilityState.Partial:
                     // The parent is more or less hidden, keep the desired state.
                     VisibilityState = desiredVisibility;
                     break;
