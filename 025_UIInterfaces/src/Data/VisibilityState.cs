@@ -36,7 +36,6 @@ public enum VisibilityState
     NoShow = CannotShow,
     ReadingsOnly = 47,
     BinaryReadingsOnly,
-    HiddenUnfit,
     Unknown = 51,
     VisibleAsIndependent = 53,
     HiddenExplicit = Hidden,
@@ -77,5 +76,8 @@ public enum VisibilityState
     Minimized = Hidden,
     Unhideable = Hidden,
     // The instrument camera's own hide, which it alone restores; the user's hide stays Hidden.
-    HiddenByCamera = AutoHidden
+    HiddenByCamera = AutoHidden,
+    // The eye's converters name the five first-commit states Visible, AncestorHidden, HiddenExplicit, HiddenUnfit
+    // and VisibleDisabled: a hide the program made shows the hidden icon.
+    HiddenUnfit = AutoHidden
 }
