@@ -7,29 +7,20 @@ public enum VisibilityState
     /// hides it.
     /// </summary>
     Visible, AncestorHidden, Hidden, AutoHidden, NotApplicable,
-    ALL,
-    CannotShow = 7,
-    Deleted,
+    Deleted = 8,
     Disabled,
-    Expanded,
-    FilterHidden,
-    GraphicsFocus,
-    GraphicsSelected,
-    HiddenByCamera,
-    HiddenForChildOverride,
+    FilterHidden = 11,
+    HiddenForChildOverride = 15,
     HiddenWithParent,
     InheritsHide,
-    Minimized,
-    MonogrammeOnly,
+    MonogrammeOnly = 19,
     Normal,
     NoUserCheck,
     OnTop = 23,
-    PartiallyShown,
-    PartiallyVisible,
+    PartiallyVisible = 25,
     Remove,
     SelectionHighlight,
     ShowFixedSelect,
-    Unhideable,
     Readonly = 31,
     MixedOrGhost,
     Metadata = 34,
@@ -37,22 +28,14 @@ public enum VisibilityState
     HiddenExclusive,
     HardHidden,
     SoftHidden,
-    VisibleInTree,
-    AlwaysAvailable,
-    ShowsTreeAndSummary,
-    CleanSlate,
-    NeedsValidFrame,
-    Private,
-    Public,
-    InACubby,
+    NeedsValidFrame = 43,
     ExplicitHidden = Hidden,
     ExplicitlyHidden = Hidden,
     ImplicitHidden = AncestorHidden,
     Partial = PartiallyShown,
     NoShow = CannotShow,
-    ReadingsOnly = InACubby + 1,
+    ReadingsOnly = 47,
     BinaryReadingsOnly,
-    HiddenUnfit,
     Unknown = 51,
     VisibleAsIndependent = 53,
     HiddenExplicit = Hidden,
@@ -69,5 +52,32 @@ public enum VisibilityState
     VisibleAsInvisible = Hidden,
     VisibilityOverridden = AncestorHidden,
     Off = Hidden,
-    VisibleDisabled = NotApplicable
+    VisibleDisabled = NotApplicable,
+    // Rows that start visible: holders of drawn children, as SetVisibilityCommand grays a child shown under a
+    // holder that is not Visible (folders and group nodes, comparisons, cross-section cuts, whose Draw Curves
+    // starts on); generic toys, as the other untranslated input buckets and targets; watch windows, as
+    // criteria windows; and the input bucket shown before clouds are moved into it (MoveCommand).
+    PartiallyShown = Visible,
+    ShowsTreeAndSummary = Visible,
+    CleanSlate = Visible,
+    AlwaysAvailable = Visible,
+    InACubby = Visible,
+    Expanded = Visible,
+    // Rows whose eye does not apply: scan passes (drawn while selected, whatever their state), instruments
+    // without their plugin, reports with their sections and items, spreadsheets and screenshots (no graphics).
+    ALL = NotApplicable,
+    CannotShow = NotApplicable,
+    VisibleInTree = NotApplicable,
+    Private = NotApplicable,
+    Public = NotApplicable,
+    GraphicsSelected = NotApplicable,
+    GraphicsFocus = NotApplicable,
+    // Helper geometry a command hides as it makes it (as CreateEdgePointConstructionCommand hides its CAD point).
+    Minimized = Hidden,
+    Unhideable = Hidden,
+    // The instrument camera's own hide, which it alone restores; the user's hide stays Hidden.
+    HiddenByCamera = AutoHidden,
+    // The eye's converters name the five first-commit states Visible, AncestorHidden, HiddenExplicit, HiddenUnfit
+    // and VisibleDisabled: a hide the program made shows the hidden icon.
+    HiddenUnfit = AutoHidden
 }
