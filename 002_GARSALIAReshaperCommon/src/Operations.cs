@@ -659,8 +659,15 @@ namespace GARSALIA.Reshaper.Common
             // there is not seen by the caller, and repeated calls overwrite the same two files.
             new System.Threading.Thread(() =>
             {
-                File.WriteAllLines(Path.Combine(debugFolderPath, "points.csv"), ptsForDebugLogging);
-                File.WriteAllLines(Path.Combine(debugFolderPath, "vectors.csv"), vecsForDebugLogging);
+                try
+                {
+                    File.WriteAllLines(Path.Combine(debugFolderPath, "points.csv"), ptsForDebugLogging);
+                    File.WriteAllLines(Path.Combine(debugFolderPath, "vectors.csv"), vecsForDebugLogging);
+                }
+                catch (Exception ex)
+                {
+                    logger.Error($"CAUGHT: {nameof(LogPointsAndDirectionsForDebugReference)}: {ex}");
+                }
             }).Start();
         }
 
