@@ -60,7 +60,7 @@ public static class StringsExtensions
         }
         else
         {
-          resourceSet = manager.GetResourceSet(currentCulture, true, true);
+          resourceSet = manager.GetResourceSet(CultureInfo.InvariantCulture, true, true);
         }
 
         Dictionary<string, string> keys = resourceSet.Cast<DictionaryEntry>().ToDictionary(r => r.Key.ToString(), r => r.Value.ToString());
@@ -185,8 +185,8 @@ public static class StringsExtensions
     if (_resourceKeys.TryGetValue(value, out ResourceManager? resman))
     {
       string translated = resman.GetString(value, info);
-      // A key that has no translation in the requested culture falls back to the default string
-      // without logging a warning.
+      // A key that has no translation in the requested culture gets the neutral text; only a
+      // null result falls back to the default string, without logging a warning.
       return translated ?? TranslateTestDouble.GetDefaultString(value);
     }
 

@@ -29,8 +29,8 @@ namespace UI.BusinessLogic
                     return TranslateTestDouble.GetDefaultString(key);
                 }
 
-                // Resource managers are looked up per current culture, so a key missing for that
-                // culture falls back to the default string.
+                // Every neutral key has a manager, so a key missing for the current culture falls
+                // back to the neutral text.
                 if (StringsExtensions.GetResourceKeys(OverwriteSettingsProfile<CultureSettings>.Instance.Current).TryGetValue(key, out var manager))
                 {
                     return manager.GetString(key, OverwriteSettingsProfile<CultureSettings>.Instance.Current);

@@ -139,8 +139,8 @@ public static class ResxLocalizationProvider
                     break;
             }
 
-            // Keys for "Strings" come from the invariant set; other files use the given culture's
-            // set, with parent fallback.
+            // Keys come from the invariant set for every file, so keys not yet translated into the
+            // given culture are kept too.
             if (key == "Strings")
             {
                 resourceSet = strResourceManager
@@ -149,7 +149,7 @@ public static class ResxLocalizationProvider
             else
             {
                 resourceSet =
-                    strResourceManager.GetResourceSet(currentCulture, true, true); //load the resourceset for that resx file
+                    strResourceManager.GetResourceSet(CultureInfo.InvariantCulture, true, true); //load the resourceset for that resx file
             }
 
             // Only keys are kept; string values are used just to build the dictionary.
