@@ -73,7 +73,9 @@ namespace Garrolor.GDT
 		/// </summary>
 		public bool deviationsAreSigned()
 		{
-			return GarrolorGDT_scaledFeatureStatistics_getDeviationsAreSigned(myScaledFeatureStatisticsObject);
+			bool signed = GarrolorGDT_scaledFeatureStatistics_getDeviationsAreSigned(myScaledFeatureStatisticsObject);
+			GC.KeepAlive(this);
+			return signed;
 		}
 
 		public double[] getDeviationsFromZoneCenter()
@@ -93,6 +95,7 @@ namespace Garrolor.GDT
 			// The array stays pinned only for the duration of the native call; the native side
 			// must not keep the address, since after Free the collector may move the array.
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -107,6 +110,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getDeviationsFromNominal(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -123,6 +127,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getDeviationsInZone(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -144,6 +149,7 @@ namespace Garrolor.GDT
 			// three consecutive doubles in the row-major pinned array, so 4 points mean a buffer
 			// length of 12.
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -158,6 +164,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getDeviationVectors(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize * 3);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -172,6 +179,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getNominalPoints(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize * 3);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -186,6 +194,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getUpperBoundaryPoints(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize * 3);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -200,6 +209,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getCenterOfToleranceZonePoints(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize * 3);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 
@@ -214,6 +224,7 @@ namespace Garrolor.GDT
 			GCHandle gCHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 			GarrolorGDT_scaledFeatureStatistics_getLowerBoundaryPoints(myScaledFeatureStatisticsObject, gCHandle.AddrOfPinnedObject(), bufferSize * 3);
 			gCHandle.Free();
+			GC.KeepAlive(this);
 			return array;
 		}
 	}
