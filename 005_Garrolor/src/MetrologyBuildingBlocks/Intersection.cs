@@ -27,10 +27,12 @@ namespace Garrolor.MetrologyBuildingBlocks
 			Cylinder outputCylinder=default(Cylinder);
 			var outputIntersectionExists = false;
 
-			Garrolor_MetrologyBuildingBlocks_IntersectPlanePlane(ref inputPlane1,ref inputPlane2,ref outputIntersectionExists,ref outputCylinder);
+			if(!Garrolor_MetrologyBuildingBlocks_IntersectPlanePlane(ref inputPlane1,ref inputPlane2,ref outputIntersectionExists,ref outputCylinder))
+			{
+				throw new MathFailedException("Plane-plane intersection failed.");
+			}
 
-			// Only the out flag decides the result; the native call's own bool return value is
-			// ignored.
+			// Once the native call succeeds, the out flag decides the result.
 			if(outputIntersectionExists)
 			{
 				return outputCylinder;
@@ -44,7 +46,10 @@ namespace Garrolor.MetrologyBuildingBlocks
 			Point outputPoint=default(Point);
 			var outputIntersectionExists = false;
 
-			Garrolor_MetrologyBuildingBlocks_IntersectCylinderPlane(ref inputCylinder,ref inputPlane,ref outputIntersectionExists,ref outputPoint);
+			if(!Garrolor_MetrologyBuildingBlocks_IntersectCylinderPlane(ref inputCylinder,ref inputPlane,ref outputIntersectionExists,ref outputPoint))
+			{
+				throw new MathFailedException("Cylinder-plane intersection failed.");
+			}
 
 			if(outputIntersectionExists)
 			{
