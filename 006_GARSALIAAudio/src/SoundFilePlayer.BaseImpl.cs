@@ -43,7 +43,7 @@ internal class SoundFilePlayerBaseImpl : ISoundFilePlayer, IDisposable
 			logger.Trace($"playing {soundFile} at volume={volume}");
 			var waveVolume = GetWaveOutVolumeFromNormalizedVolume(volume);
 
-			using var soundFileStream = GetSoundFileStream(soundFile);
+			var soundFileStream = GetSoundFileStream(soundFile);
 
 			// Only one sound plays at a time: a new request stops and releases the one still
 			// playing.
@@ -55,11 +55,16 @@ internal class SoundFilePlayerBaseImpl : ISoundFilePlayer, IDisposable
 
 			if (soundFileStream != null)
 			{
-				using var audioFileReader = new WaveChannel32(new WaveFileReader(soundFileStream));
+				var audioFileReader = new WaveChannel32(new WaveFileReader(soundFileStream));
 
 				// Volume goes to the output unclamped, so values outside 0 to 1 reach WaveOutEvent
 				// as given.
 				_previous = new WaveOutEvent { Volume = (float)volume };
+				_previous.PlaybackStopped += (sender, args) =>
+				{
+					audioFileReader.Dispose();
+					soundFileStream.Dispose();
+				};
 				_previous.Init(audioFileReader);
 				_previous.Play();
 			}
