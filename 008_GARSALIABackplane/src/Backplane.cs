@@ -4,6 +4,7 @@ using GARSALIA.Instruments;
 using GARSALIA.Logging;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -830,15 +831,15 @@ namespace GARSALIA.Backplane
                         var dims = line.Split(' ').ToList();
 
                         // feature is assumed to give millimeters
-                        double x = Convert.ToDouble(dims[1]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
-                        double y = Convert.ToDouble(dims[2]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
-                        double z = Convert.ToDouble(dims[3]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                        double x = Convert.ToDouble(dims[1], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                        double y = Convert.ToDouble(dims[2], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                        double z = Convert.ToDouble(dims[3], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                         var v0 = new NVector3(x, y, z);
                         v0 = v0.MapPointToWorld(bld.Converter.WorkingFrame);
 
-                        double fnx = Convert.ToDouble(dims[4]);
-                        double fny = Convert.ToDouble(dims[5]);
-                        double fnz = Convert.ToDouble(dims[6]);
+                        double fnx = Convert.ToDouble(dims[4], CultureInfo.InvariantCulture);
+                        double fny = Convert.ToDouble(dims[5], CultureInfo.InvariantCulture);
+                        double fnz = Convert.ToDouble(dims[6], CultureInfo.InvariantCulture);
                         var normal = new NVector3(fnx, fny, fnz).Normalize();
                         normal = normal.MapDirectionToWorld(bld.Converter.WorkingFrame);
 
@@ -876,7 +877,7 @@ namespace GARSALIA.Backplane
                                 circleGeom.Transform = baseTransform;
 
                                 // The radius is read in millimetres; 12.5 gives 0.0125 m.
-                                circleGeom.Radius = Convert.ToDouble(dims[7]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                circleGeom.Radius = Convert.ToDouble(dims[7], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                                 constructionCircle.SetContributor(instrument);
 
                                 break;
@@ -905,9 +906,9 @@ namespace GARSALIA.Backplane
 
                                 // Fields 7-9 give the clocking direction that fixes the slot's X
                                 // axis around the normal.
-                                double dx = Convert.ToDouble(dims[7]);
-                                double dy = Convert.ToDouble(dims[8]);
-                                double dz = Convert.ToDouble(dims[9]);
+                                double dx = Convert.ToDouble(dims[7], CultureInfo.InvariantCulture);
+                                double dy = Convert.ToDouble(dims[8], CultureInfo.InvariantCulture);
+                                double dz = Convert.ToDouble(dims[9], CultureInfo.InvariantCulture);
                                 var clockDir = new NVector3(dx, dy, dz).Normalize();
                                 clockDir = clockDir.MapDirectionToWorld(bld.Converter.WorkingFrame);
                                 baseTransform.SetOriginZAxisAndClockX(v0, normal, clockDir);
@@ -916,8 +917,8 @@ namespace GARSALIA.Backplane
                                 {
                                     case 'g':
                                         slotSettings.SlotType = slotGeom.SlotType = Slot.TypeOfSlot.Gap;
-                                        double length = Convert.ToDouble(dims[10]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
-                                        double width = Convert.ToDouble(dims[11]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                        double length = Convert.ToDouble(dims[10], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                        double width = Convert.ToDouble(dims[11], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                                         // The gap length is stored as length plus width. For
                                         // example, 20 mm and 5 mm give a slot length of 0.025 m.
                                         length += width;
@@ -927,7 +928,7 @@ namespace GARSALIA.Backplane
 
                                     case 's':
                                         slotSettings.SlotType = slotGeom.SlotType = Slot.TypeOfSlot.Step;
-                                        slotGeom.Length = Convert.ToDouble(dims[10]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                        slotGeom.Length = Convert.ToDouble(dims[10], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                                         // A step gives only one size, which is used for both
                                         // length and width.
                                         slotGeom.Width = slotGeom.Length;
@@ -939,13 +940,13 @@ namespace GARSALIA.Backplane
                                         // 13-14; shorter lines use fields 10-11.
                                         if(dims.Count < 15)
                                         {
-                                            slotGeom.Length = Convert.ToDouble(dims[10]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
-                                            slotGeom.Width = Convert.ToDouble(dims[11]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                            slotGeom.Length = Convert.ToDouble(dims[10], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                            slotGeom.Width = Convert.ToDouble(dims[11], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                                         }
                                         else
                                         {
-                                            slotGeom.Length = Convert.ToDouble(dims[13]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
-                                            slotGeom.Width = Convert.ToDouble(dims[14]).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                            slotGeom.Length = Convert.ToDouble(dims[13], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
+                                            slotGeom.Width = Convert.ToDouble(dims[14], CultureInfo.InvariantCulture).Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters);
                                         }
                                         break;
                                 }
