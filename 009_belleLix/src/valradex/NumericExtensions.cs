@@ -55,13 +55,12 @@ namespace valradex
         public static T Negate<T>(this T first) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return NegateDynamic(first);
+            return (T) Convert.ChangeType((object) NegateDynamic(first), typeof(T));
         }
 
         /// <summary>
         /// The dynamic binder resolves the operator at run time, which lets generic T use built-in
-        /// numeric operators; for byte or short the result is int, and casting back to T in Negate
-        /// throws if int is returned.
+        /// numeric operators; for byte or short the result is int, which Negate converts back to T.
         /// </summary>
         private static dynamic NegateDynamic(dynamic first)
         {
@@ -71,7 +70,7 @@ namespace valradex
         public static T Add<T>(this T first, T second) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return AddDynamic(first, second);
+            return (T) Convert.ChangeType((object) AddDynamic(first, second), typeof(T));
         }
 
         /// <summary>
@@ -86,7 +85,7 @@ namespace valradex
         public static T Subtract<T>(this T first, T second) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return SubtractDynamic(first, second);
+            return (T) Convert.ChangeType((object) SubtractDynamic(first, second), typeof(T));
         }
 
         private static dynamic SubtractDynamic(dynamic first, dynamic second)
@@ -97,7 +96,7 @@ namespace valradex
         public static T Multiply<T>(this T first, T second) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return MultiplyDynamic(first, second);
+            return (T) Convert.ChangeType((object) MultiplyDynamic(first, second), typeof(T));
         }
 
         private static dynamic MultiplyDynamic(dynamic first, dynamic second)
@@ -108,7 +107,7 @@ namespace valradex
         public static T Divide<T>(this T first, T second) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return DivideDynamic(first, second);
+            return (T) Convert.ChangeType((object) DivideDynamic(first, second), typeof(T));
         }
 
         /// <summary>
@@ -134,7 +133,7 @@ namespace valradex
         public static T Round<T>(this T value, int decimals) where T : struct, IComparable, IComparable<T>, IConvertible,
             IEquatable<T>, IFormattable
         {
-            return RoundDynamic(value, decimals);
+            return (T) Convert.ChangeType((object) RoundDynamic(value, decimals), typeof(T));
         }
 
         /// <summary>
