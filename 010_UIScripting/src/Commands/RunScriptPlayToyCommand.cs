@@ -44,16 +44,22 @@ namespace UI.Scripting.Commands
             }
 
             // Set before the run and cleared after, so that set-active requests made while the
-            // script runs are flagged to be ignored. If the script throws, the flag is left set.
+            // script runs are flagged to be ignored. The flag is cleared even if the script throws.
             Facade.PlayToysManager.IgnoreSetActivePlaytoy = true;
-            var commandTracker = new CaptureExternalCommands(Facade);
-            RunSyncScript();
-            // Off stops capture and returns what ran since the tracker was created, so only
-            // commands issued by the script are collected.
-            var usedCommands = commandTracker.Off();
+            try
+            {
+                var commandTracker = new CaptureExternalCommands(Facade);
+                RunSyncScript();
+                // Off stops capture and returns what ran since the tracker was created, so only
+                // commands issued by the script are collected.
+                var usedCommands = commandTracker.Off();
 
-            _nestedCommands.AddRange(usedCommands);
-            Facade.PlayToysManager.IgnoreSetActivePlaytoy = false;
+                _nestedCommands.AddRange(usedCommands);
+            }
+            finally
+            {
+                Facade.PlayToysManager.IgnoreSetActivePlaytoy = false;
+            }
         }
 
         /// <summary>
