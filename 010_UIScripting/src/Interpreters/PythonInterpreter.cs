@@ -90,7 +90,7 @@ public class PythonInterpreter : GarsaliaLightVmBase, ILanguageInterpreter
             if (value != null)
             {
                 Type secondaryType = value.GetType();
-                if (IsGenericList(secondaryType))
+                if (IsGenericList(secondaryType) && value is IList)
                 {
                     IList list = (IList)value;
                     if (list.Count == 0)
@@ -136,6 +136,10 @@ public class PythonInterpreter : GarsaliaLightVmBase, ILanguageInterpreter
                 log = $"{log}).{hasRunMethods.Name}()\n\n";
             }
             scriptKey += $"\n{localScript}.{hasRunMethods.Name}()\n\n";
+        }
+        else if (hasConstructors)
+        {
+            log = $"{log})";
         }
         
         // The compact form is used only when the command has constructor arguments and verbose

@@ -112,7 +112,7 @@ namespace UI.Scripting.Models
         {
           var pk = scriptValues.Keys.ElementAt(i);
           var v = scriptValues.Values.ElementAt(i);
-          if (_languageInterpreter.IsGenericList(v.GetType()))
+          if (_languageInterpreter.IsGenericList(v.GetType()) && v is IList)
           {
             // The first element decides for the whole list: NVector3 lists are replaced in the
             // dictionary by script-type vector lists before interpretation.
