@@ -116,7 +116,7 @@ namespace UI.Scripting.Models
           {
             // The first element decides for the whole list: NVector3 lists are replaced in the
             // dictionary by script-type vector lists before interpretation.
-            if (((IList)v)[0]?.GetType() == typeof(NVector3))
+            if (((IList)v).Count > 0 && ((IList)v)[0]?.GetType() == typeof(NVector3))
             {
               List<IN_NVector> formatted = ScriptableObject.ConvertFromInspireTypeListToScriptTypeList(v);
               scriptValues[pk] = formatted;
@@ -152,7 +152,7 @@ namespace UI.Scripting.Models
 
         var thisString = detail.ToString();
         detail.ScriptLength = (thisString).Length;
-        detail.ScriptIndex = _snippetString.Length == 0 ? 0 : _snippetString.Length - 1;
+        detail.ScriptIndex = _snippetString.Length;
         _snippetString += thisString;
 
         OnPropertyChanged(nameof(SnippetsString));
@@ -174,7 +174,7 @@ namespace UI.Scripting.Models
           var thisString = detail.ToString() + "\n";
 
           detail.ScriptLength = thisString.Length;
-          detail.ScriptIndex = _snippetString.Length == 0 ? 0 : _snippetString.Length - 1;
+          detail.ScriptIndex = _snippetString.Length;
           _snippetString += thisString;
         }
 
@@ -201,7 +201,7 @@ namespace UI.Scripting.Models
           {
             var thisString = thisDetail.ToString();
             thisDetail.ScriptLength = (thisString).Length;
-            thisDetail.ScriptIndex = (_snippetString.Length == 0 ? 0 : _snippetString.Length - 1);
+            thisDetail.ScriptIndex = _snippetString.Length;
 
             _snippetString += thisString;
           }
@@ -209,6 +209,13 @@ namespace UI.Scripting.Models
         else
         {
           _snippetString = _snippetString.Remove(detail.ScriptIndex, detail.ScriptLength);
+          foreach (var thisDetail in this)
+          {
+            if (thisDetail.ScriptIndex > detail.ScriptIndex)
+            {
+              thisDetail.ScriptIndex -= detail.ScriptLength;
+            }
+          }
         }
 
         OnPropertyChanged(nameof(SnippetsString));
