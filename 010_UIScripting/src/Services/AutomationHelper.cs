@@ -52,8 +52,8 @@ namespace UI.Scripting.Services
             dataObject.AttributesNames = parameterNames;
             dataObject.ReturnedValues = args;
             dataObject.NativeValues = nativeValues;
-            // Throws if no command was matched, because commandType is then null.
-            var outputNames = ScriptCommandOutputProperties(commandType.Name);
+            // When no command was matched, commandType is null and the output list is empty.
+            var outputNames = ScriptCommandOutputProperties(commandType?.Name);
             dataObject.OutputNames = outputNames;
             Aggregator.GetEvent<AutomationDataTransferred>().Publish(dataObject);
         }
@@ -209,7 +209,7 @@ namespace UI.Scripting.Services
                             // if CAD selection list or List<> construct
                             regionRegex = new Regex("\\[([^\\]]+)]");
                             var stringMatches = regionRegex.Matches(strArgs);
-                            if (stringMatches.Count > 0)
+                            if (stringMatches.Count > 1)
                             {
                                 // Expects at least two bracket groups, the element type and the
                                 // list contents, e.g. "[str]" then "['a','b']"; values then holds
@@ -269,27 +269,29 @@ namespace UI.Scripting.Services
                                 if (parsedStr.Contains(".Run("))
                                 {
                                     parsedStr = parsedStr.Replace(").Run(", string.Empty);
+                                    startInd = strArgs.IndexOf(parsedStr);
                                     endInd = startInd + parsedStr.Length;
                                 }
                                 else if (parsedStr.EndsWith(")") && parsedStr.IndexOf(',') == -1)
                                 {
                                     // last arg so end of text stream
                                     parsedStr = parsedStr.Replace(")", string.Empty);
+                                    startInd = strArgs.IndexOf(parsedStr);
                                     endInd = startInd + parsedStr.Length;
                                     needsParameters = false;
                                 }
                                 else
                                 {
+                                    startInd = strArgs.IndexOf(parsedStr);
                                     endInd = startInd + parsedStr.Length + 1;
                                 }
-                                // startInd is recomputed after endInd has already been derived
-                                // from its previous value.
+                                // startInd is taken from the final parsedStr before endInd is
+                                // derived from it.
                                 startInd = strArgs.IndexOf(parsedStr);
                                 if (!string.IsNullOrWhiteSpace(parsedStr))
                                 {
-                                    // Vector arguments are added to iTypes and iTypeNames here and
-                                    // again after the loop body, so they appear twice in those
-                                    // lists.
+                                    // Vector arguments are added to iTypes and iTypeNames here,
+                                    // and the adds after the loop body skip them.
                                     values.Add(info.Name, parsedStr);
                                     iTypes.Add(iType);
                                     iTypeNames.Add(info.Name);
@@ -307,6 +309,7 @@ namespace UI.Scripting.Services
                         // if not a list or multi-select list
                         if (!foundList)
                         {
+                            endInd = strArgs.IndexOf(',');
                             if (endInd >= 0)
                             {
                                 parsedStr = strArgs.Substring(0, endInd).Trim().Replace("'", string.Empty)
@@ -372,8 +375,11 @@ namespace UI.Scripting.Services
                         // Advances past the consumed argument and its separator; when endInd is -1
                         // this keeps the whole remainder.
                         strArgs = strArgs.Substring(endInd + 1).Trim();
-                        iTypes.Add(iType);
-                        iTypeNames.Add(info.Name);
+                        if (!(iType is VectorInputAttribute && foundList && !string.IsNullOrWhiteSpace(parsedStr)))
+                        {
+                            iTypes.Add(iType);
+                            iTypeNames.Add(info.Name);
+                        }
                     }
                 }
 
@@ -394,7 +400,7 @@ namespace UI.Scripting.Services
                 .Select(a => new { a, attr = Attribute.GetCustomAttribute(a.property, typeof(OutputAttribute)) as OutputAttribute })
                 .Where(a => a.attr != null && !a.attr.HideFromUi)
                 .Select(a => new { Name = a.a.type.Name, header = a.a.property.Name, valueType = a.attr.OutputType, CommandOutputAttribute = a.attr })
-                .ForEach(oa => outputNames.Add(oa.Name, oa.CommandOutputAttribute));
+                .ForEach(oa => outputNames.Add(oa.header, oa.CommandOutputAttribute));
             return outputNames;
         }
         private static bool IsMultiLineInput(string scriptText)
@@ -451,7 +457,7 @@ namespace UI.Scripting.Services
             {
                 foreach (var entry in splitList)
                 {
-                    argList.Add(entry);
+                    argList.Add(entry.Trim().Trim('"'));
                 }
             }
 
