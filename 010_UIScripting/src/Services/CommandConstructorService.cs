@@ -109,9 +109,8 @@ public class CommandConstructorService : ObservableCollection<IConstructorArgume
             {
                 if (preferredConstructorInfo == null)
                 {
-                    // No usable constructor on a type that is not cached yet gives null rather
-                    // than an empty list.
-                    return null;
+                    // No usable constructor on a type that is not cached yet gives an empty list.
+                    return new List<PropertyInfo>();
                 }
 
                 // Deprecated inputs are kept only when they are also marked
@@ -221,6 +220,7 @@ public class CommandConstructorService : ObservableCollection<IConstructorArgume
                 continue;
             }
 
+            int ordinalAtStart = ordinalIdx;
             for (int j = 0; j < properties.Count; j++)
             {
                 var type = properties[j].PropertyType;
@@ -275,6 +275,12 @@ public class CommandConstructorService : ObservableCollection<IConstructorArgume
                         }
                     }
                 }
+            }
+
+            // When every input at this ordinal was passed over, move on to the next ordinal.
+            if (!exitCondition && ordinalIdx == ordinalAtStart)
+            {
+                ordinalIdx++;
             }
 
         } while (!exitCondition);
@@ -401,7 +407,7 @@ public class CommandConstructorService : ObservableCollection<IConstructorArgume
                     {
                         Name = t.Name,
                         cArgs = constructorArgument.GetParameters()
-                            .GroupBy(cArg => cArg.ParameterType, cArg => cArg.ParameterType)
+                            .GroupBy(cArg => cArg, cArg => cArg.ParameterType)
                             .Select(sub => new
                             {
                                 Key = sub.Key,
@@ -432,14 +438,14 @@ public class CommandConstructorService : ObservableCollection<IConstructorArgume
                         var ctorClsName = constructorArguments[i];
                         var ctorArgNames = argNames[i];
 
-                        List<Type> argTypes = null;
+                        List<Type> argTypes = new List<Type>();
                         List<string> ctorArgNamesLst = new List<string>();
 
-                        // Only the last group is kept here, so the argument list follows the types
-                        // of that group.
+                        // Every group is kept, so the argument list follows the types of all
+                        // parameters in order.
                         foreach (var cargs in ctorClsName.cArgs)
                         {
-                            argTypes = (from d in cargs.p select d).ToList();
+                            argTypes.AddRange((from d in cargs.p select d).ToList());
                         }
 
                         foreach (var argName in ctorArgNames.argNames)
