@@ -106,7 +106,7 @@ namespace UI.Scripting.Services
                 {
                     // For a member node this yields "cmd = X()cmd.Name." for a top-level member,
                     // or "cmd = X()cmd.A.B." deeper down.
-                    quickWatchStr = $"cmd = {CompletionCommandString}()" + $"cmd.{CompletionString}.{Name}.";
+                    quickWatchStr = $"cmd = {CompletionCommandString}()" + $"cmd.{Parent?.CompletionString}{Name}.";
                 }
 
                 // The service holds only the result of its last CreateCompletionItems call, so
