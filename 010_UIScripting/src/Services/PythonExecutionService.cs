@@ -59,6 +59,7 @@ namespace UI.Scripting.Services
 
 
     private readonly AutoResetEvent _executingAllDone = new AutoResetEvent( false );
+    private readonly SemaphoreSlim _runGate = new SemaphoreSlim( 1, 1 );
     private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("PythonExecutionService");
 
     public EventManager<ExecutionState> EventManager { get; } = new EventManager<ExecutionState>( ExecutionState.NotRunning );
@@ -534,6 +535,19 @@ namespace UI.Scripting.Services
     /// </summary>
     public async Task RunScript( IFacade facade, IExecutionService optionalService = null, CancellationTokenSource ts = null )
     {
+      try
+      {
+        if ( Executing )
+        {
+          // A second run while one is still executing cancels the first run, and then waits below
+          // until the first run has finished its cleanup before this run starts.
+          CancellationTokenSource.Cancel();
+        }
+      }
+      catch ( Exception )
+      {
+      }
+      await _runGate.WaitAsync();
       var areLoggingCommands = CommandQueueItem.LogCommands;
       // Command logging is turned off for the length of the run. The finally block always restores
       // the saved value, even when the run fails or returns early.
@@ -541,21 +555,6 @@ namespace UI.Scripting.Services
       try
       {
         EventManager.Fire( ExecutionState.AboutToRun );
-        try
-        {
-          if ( Executing )
-          {
-            // A second run while one is still executing cancels the first run and sets the done
-            // event. The set releases any earlier RunScript still waiting on it. An AutoResetEvent
-            // that is set while nobody waits stays signalled, so the next WaitOne can return at
-            // once.
-            CancellationTokenSource.Cancel();
-            _executingAllDone.Set();
-          }
-        }
-        catch ( Exception )
-        {
-        }
 
         if ( _deprecationManager != null )
         {
@@ -633,6 +632,7 @@ namespace UI.Scripting.Services
         // The scope is dropped after each run. CreateEngine builds a fresh engine and scope on
         // every RunScript, so variables from one run never carry over to the next.
         _scope = null;
+        _runGate.Release();
       }
     }
 
