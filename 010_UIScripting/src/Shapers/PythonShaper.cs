@@ -193,7 +193,7 @@ namespace UI.Scripting.Shapers
 				{
 					// Removes the trailing comma left by the short-form loop, turning
 					// "IN_Data(\"a\"),IN_Data(\"b\")," into "IN_Data(\"a\"),IN_Data(\"b\")".
-					result = result.Remove(result.LastIndexOf(",", StringComparison.Ordinal), 1);
+					result = result.TrimEnd(',');
 					singleLineData = $"List[IN_Data]([{result}])";
 				}
 
@@ -254,7 +254,7 @@ namespace UI.Scripting.Shapers
 				}
 				else
 				{
-					return "List[IN_NVector](["+result+"])";
+					return "List[IN_NVector](["+string.Join(",", saDataObjects.Values)+"])";
 				}
 			}
 
@@ -505,7 +505,7 @@ namespace UI.Scripting.Shapers
 			if (value is IN_BestFitPoint bestFitPoint)
 			{
 				string declaration = $"bestFitPoint{_currentIndex++}";
-				string pointStencil = $"{declaration} = {bestFitPoint.PythonString(ref _currentIndex, facade)})";
+				string pointStencil = $"{declaration} = {bestFitPoint.PythonString(ref _currentIndex, facade)}";
 
 				return $"{startingString}{pointStencil}";
 			}
@@ -550,7 +550,7 @@ namespace UI.Scripting.Shapers
 				var temp = (double)value;
 				// Comparing with zero maps -0.0 to 0, so "-0" is never printed. G15 keeps up to 15
 				// significant digits, so 0.1 prints as "0.1".
-				return startingString + ((temp == 0) ? 0 : temp).ToString("G15");
+				return startingString + ((temp == 0) ? 0 : temp).ToString("G15", System.Globalization.CultureInfo.InvariantCulture);
 			}
 
 			return startingString + value.ToString();
@@ -722,7 +722,7 @@ namespace UI.Scripting.Shapers
 			if (value is double)
 			{
 				var temp = (double)value;
-				return startingString + ((temp == 0) ? 0 : temp).ToString();
+				return startingString + ((temp == 0) ? 0 : temp).ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 			
 			return startingString + value?.ToString();
