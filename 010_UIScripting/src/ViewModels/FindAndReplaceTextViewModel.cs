@@ -56,7 +56,7 @@ namespace UI.Scripting.ViewModels
         {
             // Escaping makes the search literal: "a.b" matches only "a.b", not "axb". Matches do
             // not overlap, so "aa" in "aaaa" counts 2, in line with string.Replace.
-            OccurrenceCount  = Regex.Matches(_editorText, Regex.Escape(TextToReplace)).Count;
+            OccurrenceCount  = string.IsNullOrEmpty(TextToReplace) ? 0 : Regex.Matches(_editorText, Regex.Escape(TextToReplace)).Count;
             _occurrenceText    = string.Format(Strings.Will_Replace_0_occurances, OccurrenceCount);
             OccurrenceText.ProcessorRefresh();
             // Replace stays enabled only after a preview that found at least one hit.
