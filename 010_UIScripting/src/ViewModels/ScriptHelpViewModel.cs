@@ -229,11 +229,14 @@ public class ScriptHelpViewModel : ViewBoss, IScriptHelpViewModel, IDriveDialog
         }
 
         // Commands without a Category attribute are gathered under "Miscellaneous". An existing
-        // "Miscellaneous" list from a CategoryAttribute is replaced here, so the categorized
-        // commands already in it are dropped.
+        // "Miscellaneous" list from a CategoryAttribute is kept, and the uncategorized commands
+        // are added to it.
         if (uncategorizedCmdList.Any())
         {
-            cmdListByCategory["Miscellaneous"] = new List<Type>();
+            if (!cmdListByCategory.ContainsKey("Miscellaneous"))
+            {
+                cmdListByCategory["Miscellaneous"] = new List<Type>();
+            }
             cmdListByCategory.FirstOrDefault(kvp => kvp.Key.Equals("Miscellaneous")).Value.AddRange(uncategorizedCmdList);
         }
 
@@ -457,10 +460,14 @@ public class ScriptHelpViewModel : ViewBoss, IScriptHelpViewModel, IDriveDialog
         this.TopicAttributes.Clear();
         TopicAttributes.AddRange(attrs);
 
-        // The Has* flags and TopicExample raise no change here; the view picks them up only
-        // through other notifications.
+        // TopicExample raises no change here; the view picks it up only through other
+        // notifications.
         RaisePropertyChanged("HasSelectedTopic");
         RaisePropertyChanged("ConstructorText");
+        RaisePropertyChanged("HasMethods");
+        RaisePropertyChanged("HasProperties");
+        RaisePropertyChanged("HasParameters");
+        RaisePropertyChanged("HasOutputs");
     }
     /// <summary>
     /// Generates constructor text for a given command help topic.
@@ -787,9 +794,9 @@ public class ScriptHelpViewModel : ViewBoss, IScriptHelpViewModel, IDriveDialog
 
                         var parameters = query.ToList();
 
-                        string sig = "(";
                         foreach (var param in parameters)
                         {
+                            string sig = "(";
 
                             List<ParameterInfo> inner = param.Args.ToList();
                             string temp = string.Empty;
@@ -1045,7 +1052,7 @@ public class ScriptHelpViewModel : ViewBoss, IScriptHelpViewModel, IDriveDialog
         {
             propTypeText = "bool";
         }
-        else if (propType.IsAssignableFrom(typeof(BrasaVel.Data.Base.IN_Data)))
+        else if (typeof(BrasaVel.Data.Base.IN_Data).IsAssignableFrom(propType))
         {
             propTypeText = propType.Name;
         }
