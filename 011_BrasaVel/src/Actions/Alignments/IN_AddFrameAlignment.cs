@@ -196,17 +196,16 @@ namespace BrasaVel.Actions.Alignments
             // Add primary axis.
             if (inputsValidated != null && inputsValidated.Any())
             {
-                // The copy uses all parsed primary cubbies, not only the validated ones;
-                // validation decides only whether a copy happens.
+                // The copy uses only the validated primary cubbies.
                 var copyCommand = new CopyCommand(_typedMappedCommand.Facade,
-                    primaryCubbies, ((Construction)frameConstruction.GetToy()).GetPrimaryBucket());
+                    inputsValidated, ((Construction)frameConstruction.GetToy()).GetPrimaryBucket());
                 RunSync(copyCommand);
             }
             // Add secondary axis.
             if (secondaryInputsValidated is { } && secondaryInputsValidated.Any())
             {
                 var copyCommand = new CopyCommand(_typedMappedCommand.Facade,
-                    secondaryCubbies, ((Construction)frameConstruction.GetToy()).GetSecondaryBucket());
+                    secondaryInputsValidated, ((Construction)frameConstruction.GetToy()).GetSecondaryBucket());
                 RunSync(copyCommand);
             }
             // Origin
