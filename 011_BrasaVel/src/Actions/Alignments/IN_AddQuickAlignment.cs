@@ -81,6 +81,8 @@ namespace BrasaVel.Actions.Alignments
                 return;
             _typedMappedCommand = _mappedCommand as AddAlignmentCommandForScripting;
             WaitForChanges();
+            if (_typedMappedCommand.AlignmentToy != null && Cad == null && !(HardPoints == null || !HardPoints.Any()))
+                throw new ScriptCommandException("CAD not specified.  Cannot create hardpoints without CAD model.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
             AddAlignmentInputs();
             PostAlignment();
 
@@ -125,7 +127,10 @@ namespace BrasaVel.Actions.Alignments
                         var pointSelection = (ICadComponentSelection)cadMarker.ComponentSelection;
                         
                         if (cadModel == null)
+                        {
                             cadModel = (CADToy)pointSelection.Toy;
+                            ((IN_AddQuickAlignment)scriptCmd).Cad = cadModel.GetPath(false);
+                        }
                         
                         IN_CADEntityDetails entityDetails = new IN_CADEntityDetails(cmd.Facade, pointSelection.ComponentInfo.SubEntity.Entity.EntityPath, 
                             pointSelection.ComponentInfo.SubEntity.Entity.TypeOfEntity.ToString(), pointSelection.Toy.GetPath(false));
