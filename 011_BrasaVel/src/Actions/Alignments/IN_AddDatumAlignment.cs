@@ -48,7 +48,7 @@ namespace BrasaVel.Actions.Alignments
         /// If GdtCheck is null or empty, nothing is copied and the alignment is left without
         /// inputs.
         /// </summary>
-        protected override async void AddAlignmentInputs()
+        protected override void AddAlignmentInputs()
         {
             if (_typedMappedCommand?.AlignmentToy == null)
                 return;

@@ -133,7 +133,7 @@ namespace BrasaVel.Actions.Alignments
         /// needed, then copies primary, secondary and origin inputs into the construction's
         /// buckets.
         /// </summary>
-        protected override async void AddAlignmentInputs()
+        protected override void AddAlignmentInputs()
         {
             // Only do if we are creating.
             var alignmentToy = _typedMappedCommand?.AlignmentToy;
