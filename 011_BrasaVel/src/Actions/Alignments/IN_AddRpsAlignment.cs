@@ -62,7 +62,7 @@ namespace BrasaVel.Actions.Alignments
         /// Copies the requested features into the actual input bucket of a newly created alignment;
         /// when no alignment was created nothing is done.
         /// </summary>
-        protected override async void AddAlignmentInputs()
+        protected override void AddAlignmentInputs()
         {
             // Only do if we are creating.
             var alignmentToy = _typedMappedCommand?.AlignmentToy;
