@@ -164,7 +164,7 @@ namespace BrasaVel.Actions.Base
             // Any IEnumerable except string counts as a list, so arrays and other collections also
             // take the list path, not only List<T>.
             if (IsGenericList(sourceProperty.ValueType)) {
-               ConvertCommandListValue(sourceProperty.Value, sourceProperty.ValueType.GenericTypeArguments[0], scriptProp);
+               ConvertCommandListValue(sourceProperty.Value, sourceProperty.ValueType.IsArray ? sourceProperty.ValueType.GetElementType() : sourceProperty.ValueType.GenericTypeArguments[0], scriptProp);
             } else {
                switch (sourceProperty.ValueType) {
                   // Interface-typed sources are stored as the object's path string, not as the
@@ -337,7 +337,9 @@ namespace BrasaVel.Actions.Base
                         // because a switch on type patterns takes the first matching case.
                         case ViewModelInputAttribute:
                            sInfo.Value = sInfo.InputInfo.ConvertCommandValue<object>(value, sInfo.PropInfo.Name, null);
-                           subProp.ValueType = value.GetType();
+                           // The caller writes raw bool, int and double values back over the
+                           // text; an enum keeps the converted name, as no enum attribute is there.
+                           subProp.ValueType = value is Enum ? null : value.GetType();
                            break;
                         default:
                            if (subObjPropInfo?.PropertyType == typeof(bool)) {
