@@ -80,6 +80,7 @@ public class IN_ExtractMultipleHolesFromCAD : ScriptingCommandWithFacade<Extract
 
     protected override void HarvestResults()
     {
+        NewFeatures = null;
         if (_command == null) { return;}
         
         // Only new items whose data is a GeometryConstruction are returned. NewFeatures stays null
