@@ -87,7 +87,7 @@ public class IN_ImportCAD : ScriptingCommandWithFacade<AddCadFileCommand>
         if (ApplicationSettings.Instance.PreserveCadHierarchy)
         {
             // With hierarchy preserved, every imported model is returned. If NewCadToys is null,
-            // the list is empty and First below throws.
+            // the list is empty and CADItem below is left null.
             CADItems = _command.NewCadToys?.Select(c => c.Wrap(CurrentFacade))?.ToList() ?? [];
         }
         else
@@ -96,7 +96,7 @@ public class IN_ImportCAD : ScriptingCommandWithFacade<AddCadFileCommand>
             CADItems = [_command.NewCadToys?.First().Wrap(CurrentFacade)];
         }
         
-        CADItem = CADItems.First();
+        CADItem = CADItems.FirstOrDefault();
     }
     
     [ScriptableMethod("Returns true/false if Cad file path is supported.")]
