@@ -453,21 +453,21 @@ namespace BrasaVel.Actions.EditOperations
                         return null;
                 }
 
-                if (dataField.FieldType.GenericTypeArguments.Any())
+                var fieldType = dataField.FieldType;
+                if (fieldType.GenericTypeArguments.Any())
                 {
-                    // This overwrites FieldType on the shared DataOption in the static list, so
-                    // after one autocomplete request that entry reports the unwrapped type to
-                    // RunTask and OnSetThisFromCommand as well.
-                    dataField.FieldType = dataField.FieldType.GenericTypeArguments[0];
+                    // The unwrapped type is kept locally so the shared DataOption in the static
+                    // list keeps its declared type.
+                    fieldType = fieldType.GenericTypeArguments[0];
                 }
 
                 //is an enum
-                if (dataField.FieldType.IsEnum)
+                if (fieldType.IsEnum)
                 {
                     //we have an enum, provide help for the user
                     var optionsList = new AutoCompleteItem(typeof(string));
 
-                    var enumNames = Enum.GetNames(dataField.FieldType);
+                    var enumNames = Enum.GetNames(fieldType);
 
                     // Names are sorted alphabetically, not by underlying value.
                     optionsList.AddRange(enumNames.OrderBy(d => d).Select(d => new ValueDetail()
@@ -482,7 +482,7 @@ namespace BrasaVel.Actions.EditOperations
                     autoValues.Add(optionsList);
                     return autoValues;
                 }
-                else if (dataField.FieldType == typeof(bool) || dataField.FieldType == typeof(BoolValue))
+                else if (fieldType == typeof(bool) || fieldType == typeof(BoolValue))
                 {
                     //we have a boolean, provide help for the user
                     var optionsList = new AutoCompleteItem(typeof(string));
