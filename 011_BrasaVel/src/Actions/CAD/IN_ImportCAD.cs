@@ -38,7 +38,7 @@ public class IN_ImportCAD : ScriptingCommandWithFacade<AddCadFileCommand>
     public string FilePath { get; set; }
     
     [Input("Autoscale graphics after adding CAD.", 1, false, "True")]
-    public bool AutoscaleAfterAdd { get; set; }
+    public bool AutoscaleAfterAdd { get; set; } = true;
 
     [CanBeNull]
     [CubbyInput("CAD Parent.", "Parent \"{0}\" not found.", 2, false, "None")]

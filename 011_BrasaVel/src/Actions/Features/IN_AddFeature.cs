@@ -67,7 +67,7 @@ namespace BrasaVel.Actions.Features
         public bool SetMeasurementTarget { get; set; }
 
         [Input("Set to 'True' to automatically use the active projection plane for the new feature (if applicable).", 4, defaultInput: "True", MappedArgument = "UseProjectionPlane")]
-        public bool UseProjectionPlane { get; set; }
+        public bool UseProjectionPlane { get; set; } = true;
         #endregion
 
         #region Outputs

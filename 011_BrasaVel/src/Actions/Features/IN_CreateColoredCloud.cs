@@ -36,7 +36,7 @@ namespace BrasaVel.Actions.Features
         public List<string> Alignments { get; set; }
 
         [Input("True to create the colored cloud; false to remove it.", 1, false, "True")]
-        public bool CreateCloud { get; set; }
+        public bool CreateCloud { get; set; } = true;
 
         protected override CreateColoredCloudCommand OnGetCommandFromThis()
         {

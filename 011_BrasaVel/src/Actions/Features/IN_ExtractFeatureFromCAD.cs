@@ -73,7 +73,7 @@ public class IN_ExtractFeatureFromCAD : ScriptingCommandWithFacade<CreateConstru
 	public bool CreateMarker { get; set; }
 
 	[Data.Input("Use a projection plane for the new feature.", order: 6, defaultValue: "True", MappedArgument = nameof(CreateConstructionFromPhysicalToyExtractCommand.UseProjPlane))]
-	public bool UseProjectionPlane { get; set; }
+	public bool UseProjectionPlane { get; set; } = true;
 	
 	[CubbyInput("Copies the feature to another location. Default is 'None'.", "Reference location \"{0}\" does not exist.", order: 7, defaultValue: "", MappedArgument = nameof(CreateConstructionFromPhysicalToyExtractCommand.ReferenceParentCubby))]
 	[CanBeNullAttribute]
