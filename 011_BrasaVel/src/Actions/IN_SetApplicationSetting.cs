@@ -130,14 +130,14 @@ namespace BrasaVel.Actions
                     if (value is SetToleranceDeviation symTolDev)
                     {
                         // A single NewValue gives a symmetric tolerance, e.g. 0.05 gives
-                        // -0.05/+0.05. The unboxing cast needs a boxed double; an int or a string
-                        // throws.
-                        var tol = SetToleranceDeviation.CreateSymmetric((double)NewValue);
+                        // -0.05/+0.05. NewValue is converted to double, so a whole number is
+                        // accepted too.
+                        var tol = SetToleranceDeviation.CreateSymmetric(Convert.ToDouble(NewValue));
                         symTolDev.Set(tol);
                     }
                     else if (value is SetHighTolerance highTol)
                     {
-                        highTol.Upper = (double)NewValue;
+                        highTol.Upper = Convert.ToDouble(NewValue);
                     }
                 }
                 else
