@@ -156,6 +156,7 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 		// Fails only when no file showed any known geometry marker.
 		if (!isCone && !isMesh && !isCircle && !isPlane)
 		{
+			CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
 			throw new ScriptCommandException($"No importable geometry found in any files in path {GeometryFolder}",
 				ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
 		}
@@ -180,6 +181,7 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 			var scInstViewModel = CurrentFacade.ViewModelManager.ViewModelForToy(scanner) as IInstrumentToyViewModel;
 			if (scInstViewModel is null)
 			{
+				CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
 				throw new ScriptCommandException("ZGScanner instrument is invalid!", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
 			}
 
@@ -206,6 +208,7 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 			// Blocks and waits for completion of backplane event.  Necessary to return only when data has been imported.
 			_allDone.WaitOne();
 		}
+		CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
 	}
 	
 	/// <summary>
