@@ -108,8 +108,14 @@ namespace BrasaVel.Actions.Instruments
 
             if (playCubby == null) throw new ScriptCommandException($@"Cannot find item ""{ActionItemName}"" in Actions list. Must use unique Name for play list item.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
 
-            // Without a Parent the move goes into the active play list root; an index of -1 means
+            // Without a Parent the item stays under its current parent; an index of -1 means
             // the end position.
+            if (parentCubby == null)
+            {
+                string playPath = playCubby.GetPath(false);
+                int lastSeparator = playPath.LastIndexOf('/');
+                if (lastSeparator > 0) parentCubby = FindCubby(playPath.Substring(0, lastSeparator));
+            }
             RunSync(new MoveCommand(CurrentFacade, playCubby.YieldList(), parentCubby ?? CurrentFacade.ActivePlayList.Cubby, false, NewOrderInsertBeforeIndex));
         }
         
