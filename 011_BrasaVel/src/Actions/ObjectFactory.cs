@@ -61,11 +61,11 @@ namespace BrasaVel.Actions
         /// </summary>
         static Type IsSubclassOfRawGeneric(this Type generic, Type toCheck)
         {
-            // Walks the base type chain and returns the closed generic base whose definition
-            // matches, or null at the top of the chain.
+            // Walks the base type chain and returns the closed generic base that equals it or whose
+            // definition matches, or null at the top of the chain.
             while (toCheck != null)
             {
-                if (toCheck.IsGenericType && toCheck.GetGenericTypeDefinition() == generic)
+                if (toCheck == generic || (toCheck.IsGenericType && toCheck.GetGenericTypeDefinition() == generic))
                 {
                     return toCheck;
                 }
