@@ -215,9 +215,8 @@ namespace BrasaVel.Actions.PlayActions
                 // "DateAndTimePrefix" differs from the property initializer
                 // "OverwriteWithoutPrompt".
                 InputValidator.Parse<SaveBehaviorOption>(() => SaveBehavior, out Enum saveBehavior);
-                // settings receives the path and save option, but only ptsSettings is written back
-                // by setCommand below; the path reaches the view model through commandSetName only
-                // when prompting is off.
+                // settings receives the path and save option and is written back after setCommand
+                // below; commandSetName also sets the path when prompting is off.
                 settings.Option = (SaveBehaviorOption)saveBehavior;
 
                 // Either the named items are copied into the toy's bucket, or export-everything is
@@ -254,6 +253,11 @@ namespace BrasaVel.Actions.PlayActions
                     _command.NewToy, toyVm => toyVm, ptsSettings);
 
                 RunSync(setCommand);
+
+                var setExportSettingsCmd = new SetViewModelPropertyCommand(CurrentFacade,
+                    ptsVm.GetPropOrField(nameof(PlayExportPointsViewModel.ExportSettings)),
+                    _command.NewToy, toyVm => toyVm, settings);
+                RunSync(setExportSettingsCmd);
 
                 //handle dialog/no-dialog scenario
                 var showDialogCmd = ptsVm.GetSetPromptForFilenameCommand(PromptForFileName);
