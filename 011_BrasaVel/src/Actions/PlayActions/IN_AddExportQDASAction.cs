@@ -77,6 +77,8 @@ namespace BrasaVel.Actions.PlayActions
                 // name fails here rather than later.
                 InputValidator.Parse<SaveBehaviorOption>(() => SaveBehavior, out Enum saveOpt);
                 tmpSettings.Option = (SaveBehaviorOption) saveOpt;
+                SetViewModelPropertyCommand setOptionCmd = new SetViewModelPropertyCommand(CurrentFacade, viewModel.ExportSettings.GetPropOrField("Option"), _command.NewToy, vm => viewModel.ExportSettings, tmpSettings.Option);
+                RunSync(setOptionCmd);
 
                 // Listed items are copied into the toy's bucket only when not exporting
                 // everything; with ExportAllItems true, ExportItems is ignored.
