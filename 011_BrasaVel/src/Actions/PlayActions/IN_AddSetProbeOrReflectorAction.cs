@@ -171,7 +171,7 @@ namespace BrasaVel.Actions.PlayActions
                         }
                     }
 
-                    if (!CustomDiameter.IsEqualWithinTolerance(radiiSettings.ManuallyDefinedRadius))
+                    if (CustomDiameter != double.MinValue && !(CustomDiameter / 2.0).IsEqualWithinTolerance(radiiSettings.ManuallyDefinedRadius))
                     {
                         radiiSettings.ManuallyDefinedRadius = CustomDiameter / 2.0;
                         doCommand = true;
