@@ -76,12 +76,12 @@ namespace BrasaVel.Actions.PlayActions
                 ToolingType toolingtype = setToolingVm.ToolingDefinitionBindable.ToolingType.CurrentSelection;
                 string currLang = OverwriteSettingsProfile<CultureSettings>.Instance.CurrentCulture;
                                 // The tooling name is read while the culture is forced to "en" so
-                                // Tooling holds the English name, which is what the lookup below
-                                // and script text compare against; the previous culture is
-                                // restored right after. An exception from Name would leave the
-                                // culture at "en".
+                                // an empty Tooling takes the English name of the current selection,
+                                // which is what the lookup below and script text compare against;
+                                // the previous culture is restored right after. An exception from
+                                // Name would leave the culture at "en".
                                 OverwriteSettingsProfile<CultureSettings>.Instance.CurrentCulture = "en";
-                                Tooling = toolingtype.Name;
+                                if (string.IsNullOrEmpty(Tooling)) Tooling = toolingtype.Name;
                                 OverwriteSettingsProfile<CultureSettings>.Instance.CurrentCulture = currLang;
 
                 // Match by exact, case-sensitive name against the bindable's tooling list; an
@@ -149,9 +149,6 @@ namespace BrasaVel.Actions.PlayActions
                         var temp = currOption.Radius;
 
                         setToolingVm.ToolingDefinitionBindable.RadiusOptions.CurrentSelection = currOption;
-                        // This repeats the match test that got us into the loop, so it always
-                        // breaks here and the radius command below is never reached.
-                        if (optionsList.OptionName(currOption).Equals(ProbeDiameter)) break;
 
                         // The radius is converted to inches before the command is built, e.g. a 3
                         // mm option becomes about 0.118 in; an option already in inches is passed
