@@ -131,8 +131,8 @@ namespace BrasaVel.Actions.Reporting
                 //Is our callout target something the Regional Callout Can work with?
                 else if (calloutTargetThing != null)
                 {
-                    // Unlike IN_AddCallout, this reuses the toy found by the first path segment.
-                    validCalloutTargetItems.Add(calloutTargetThing);
+                    // The parsed target itself is kept, as in IN_AddCallout.
+                    validCalloutTargetItems.Add(calloutTargetItems[i]);
                 }
                 else
                 {
@@ -160,7 +160,7 @@ namespace BrasaVel.Actions.Reporting
             calloutColor = activePaneVm.GraphicSettings;
 
             // Otherwise create the command which contains our callout targets
-            var command = new AddRegionalCalloutCommand(CurrentFacade, calloutTargetItems, convertedTargetPoints,
+            var command = new AddRegionalCalloutCommand(CurrentFacade, validCalloutTargetItems.OfType<MetrologyBuildingToy>().ToList(), convertedTargetPoints,
                 (GraphicSettings)calloutColor, calloutFolder);
 
             return command;
