@@ -94,10 +94,10 @@ public class IN_TakePaneScreenShot : ScriptingCommand
         //FilNamePath given, verify directory exists
         if (!string.IsNullOrWhiteSpace(FileName))
         {
-            // The directory is everything before the last backslash. A path with no backslash
-            // makes LastIndexOf return -1, and Substring then throws.
-            var directory = FileName.Substring(0, FileName.LastIndexOf("\\", StringComparison.Ordinal));
-            if (!global::System.IO.Directory.Exists(directory))
+            // The directory is the directory part of the path. A path with no directory part
+            // refers to the current directory, so there is nothing to verify.
+            var directory = global::System.IO.Path.GetDirectoryName(FileName);
+            if (!string.IsNullOrEmpty(directory) && !global::System.IO.Directory.Exists(directory))
                 throw new ScriptCommandException($"Directory \"{directory}\" does not exist.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
         }
 
