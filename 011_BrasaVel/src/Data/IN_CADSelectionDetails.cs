@@ -40,7 +40,7 @@ public class IN_CADSelectionDetails : IN_Data, IMultiLineOutput
     {
 
         // When Ob is not a toy view model, every property keeps its default, including a null
-        // SelectedPoint, which Convert then dereferences.
+        // SelectedPoint, which Convert then maps to the invalid vector.
         if (info.Ob is IToyViewModel cad)
         {
             // An invalid point or normal from the model becomes null rather than an object holding
@@ -70,7 +70,7 @@ public class IN_CADSelectionDetails : IN_Data, IMultiLineOutput
     {
         // The script-side point is converted to building coordinates before it goes back to the
         // model info.
-        var selectedPoint = ConvertToBuildingCoordinate(SelectedPoint.GetVector());
+        var selectedPoint = SelectedPoint != null ? ConvertToBuildingCoordinate(SelectedPoint.GetVector()) : GARSALIA.Core.NVector3.Invalid;
         var cadToy = new IN_Data(ObjectPath)?.Object?.GetToy();
 
         var returnInfo = new SelectedObCADModelInfo();
