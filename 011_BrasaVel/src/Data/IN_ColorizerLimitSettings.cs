@@ -22,13 +22,13 @@ namespace BrasaVel.Data
 		}
 
 		/// <summary>
-		/// Reads give the enum's ToString, while writes match the localized display strings. A
-		/// value that was read may therefore fail to write back.
+		/// Reads and writes both use the localized display strings, falling back to the enum's
+		/// ToString when no localized string matches the current behavior.
 		/// </summary>
 		[Parameter("Limit Evaluation Behavior: 'Max Error', '+3 Sigma', '% Tol Range Above Tol', or 'Custom' for High Limit values; 'Min Error', '-3 Sigma', '% Tol Range Below Tol' or 'Custom' for Low Limit values.")]
 		public string LimitEvaluationBehavior
 		{
-			get => Settings.Behavior.ToString();
+			get => GetBehaviorString();
 			set
 			{
 				var hit = false;
@@ -66,6 +66,21 @@ namespace BrasaVel.Data
 				if (!hit)
 					throw new ScriptCommandException("Argument \"LimitEvaluationBehavior\" has an invalid value for specified type.");
 			}
+		}
+
+		private string GetBehaviorString()
+		{
+			if (Settings is HighLimitStopValueSettings)
+				foreach (var val in StopLimitValueBehaviorLocalizedKeyProvider._getHighLimitStrings)
+					if (val.Key.Equals(Settings.Behavior))
+						return val.Value();
+
+			if (Settings is LowLimitStopValueSettings)
+				foreach (var val in StopLimitValueBehaviorLocalizedKeyProvider._getLowLimitStrings)
+					if (val.Key.Equals(Settings.Behavior))
+						return val.Value();
+
+			return Settings.Behavior.ToString();
 		}
 
 		private void SetBehavior(StopLimitValueBehavior behavior)
