@@ -105,7 +105,7 @@ namespace BrasaVel.Data
 		[Parameter("User Specified Value")]
 		public double UserSpecifiedValue
 		{
-			get => Settings.UserSpecifiedValue;
+			get => Settings.UserSpecifiedValue / ConvertToBuildingLength(1.0);
 			set => SetUserSpecifiedValue(value);
 		}
 

@@ -23,7 +23,7 @@ namespace BrasaVel.Data
         [Parameter("Upper Warning Offset")]
         public double UpperWarningOffset
         {
-            get => Settings.UpperOffset;
+            get => Settings.UpperOffset / ConvertToBuildingLength(1.0);
             set => SetUpperWarningOffset(value);
         }
 
@@ -44,7 +44,7 @@ namespace BrasaVel.Data
         [Parameter("Lower Warning Offset")]
         public double LowerWarningOffset
         {
-            get => Settings.LowerOffset;
+            get => Settings.LowerOffset / ConvertToBuildingLength(1.0);
             set => SetLowerWarningOffset(value);
         }
 
