@@ -140,9 +140,9 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     [Parameter("Fit Setting High Tolerance.  Automatically sets UseHigh to True.", false)]
     public double FitHighTolerance
     {
-        // Unlike FitLowTolerance, there is no null check here, so a construction without a
-        // tolerance throws instead of returning a default.
-        get => ConvertFromBuildingToDisplayLength(((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetTolerance()).Upper);
+        // Like FitLowTolerance, double.MinValue stands for "no tolerance" when GetTolerance
+        // returns null.
+        get => ((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetTolerance()) is { } tol ? ConvertFromBuildingToDisplayLength(tol.Upper) : double.MinValue;
 
         set
         {
