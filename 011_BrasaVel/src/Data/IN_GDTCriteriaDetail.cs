@@ -313,9 +313,8 @@ public class IN_GDTCriteriaDetail : IN_CriteriaDetailBase
                 throw new InvalidOperationException("Criteria does not support Plus value.");
             }
 
-            // The getter requires the with-nominal type, while the setter accepts the plain
-            // plus/minus type.
-            if (dimCheck.Tolerance is not GDTDimensionTolPlusMinus plusMinus)
+            // The getter accepts the plain plus/minus type, the same as the setter.
+            if (dimCheck.Tolerance is not GDTDimensionTolPlusMinusNoNominal plusMinus)
             {
                 throw new ScriptCommandException(
                     "Gdt Dimension check does not contain Plus value.",
@@ -903,9 +902,12 @@ public class IN_GDTCriteriaDetail : IN_CriteriaDetailBase
                     CurrentFacade.Building.ComputeEngine.MarkDirty(this._tolerancedCriteriaProvider.Toy.GetToy().GetFirstHolderOfMe(), false);
                     CurrentFacade.DemandSweep();
                 }).Wait();
-                // After removing the primary datum the method returns, so any secondary or
-                // tertiary request in the same call is not processed.
-                return;
+                // After removing the primary datum the method returns unless a secondary or
+                // tertiary removal was also requested in the same call.
+                if (secondaryDatum != true && tertiaryDatum != true)
+                {
+                    return;
+                }
             }
         }
 
@@ -1086,9 +1088,7 @@ public class IN_GDTCriteriaDetail : IN_CriteriaDetailBase
             {
                 patternString += "Tolerance:  ";
                 var toleranceToDisplay = GetToleranceForCheck(patGDTCritInstance);
-                patternString +=
-                    this.GetCriteriaFactoryDoubleForType((ICriteriaDisplaySingleFactory)_criteriaDetail.CriteriaDisplayFactory,
-                        toleranceToDisplay) + "\r\n";
+                patternString += toleranceToDisplay + "\r\n";
             }
 
             return patternString;
