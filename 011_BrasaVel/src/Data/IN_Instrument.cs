@@ -144,9 +144,12 @@ public class IN_Instrument : IN_DataTyped<InstrumentToyViewModel>
         // Stops any earlier scan timer so that its Elapsed handler cannot end this new scan early.
         // The old timer's pending EndScan is dropped.
         _scanTimer?.Stop();
-        // The boolean result is ignored. Only the connection checks inside can stop the scan; a
-        // non-scanning mode still reaches BeginScan.
-        IsValidScanInstrument();
+        // The connection checks inside throw, and an instrument that cannot scan in its current
+        // mode is rejected before BeginScan.
+        if (!IsValidScanInstrument())
+        {
+            throw new ScriptCommandException($"Instrument \"{ViewModel.GetToy().GetPath()}\" is not in scanning mode or does not support scanning.  Scan cancelled.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
+        }
         var liveVm = ViewModel.LiveInstrumentVM;
 
         // The interval is in milliseconds and must be positive, or the Timer constructor throws.
