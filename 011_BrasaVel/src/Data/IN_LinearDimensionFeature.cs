@@ -48,11 +48,8 @@ public class IN_LinearDimensionFeature : IN_DataTyped<LinearDimensionFeatureView
     [Output("YZ component of linear feature.")]
     public IN_LinearDimension YZComponent => new(ViewModel.Toy.GetDimension(DimensionComponent.YZ)?.GetPath());
 
-    /// <summary>
-    /// The script-facing name is XZ, but it maps to DimensionComponent.ZX.
-    /// </summary>
     [Output("XZ component of linear feature.")]
-    public IN_LinearDimension XZComponent => new(ViewModel.Toy.GetDimension(DimensionComponent.ZX)?.GetPath());
+    public IN_LinearDimension XZComponent => new(ViewModel.Toy.GetDimension(DimensionComponent.XZ)?.GetPath());
 
     #endregion Properties
 
@@ -67,9 +64,8 @@ public class IN_LinearDimensionFeature : IN_DataTyped<LinearDimensionFeatureView
     [ScriptableMethod("Show/Hide dimension component.  Valid component names are ThreeD, X, Y, Z, XY, YZ and XZ.  ShowComponent defaults to true.")]
     public void ShowFeatureComponent(string component, bool showComponent = true)
     {
-        // The name is parsed case-sensitively against the enum, so "XZ" is rejected unless the
-        // enum defines it; the ZX member parses as "ZX". Numeric strings also parse, even if they
-        // match no defined member.
+        // The name is parsed case-sensitively against the enum. Numeric strings also parse, even
+        // if they match no defined member.
         if (!Enum.TryParse(component, out DimensionComponent dimComponent))
         {
             throw new ScriptCommandException($"Component \"{component}\" is not valid.  Valid component names are ThreeD, X, Y, Z, XY, YZ and XZ.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
@@ -99,9 +95,9 @@ public class IN_LinearDimensionFeature : IN_DataTyped<LinearDimensionFeatureView
                 var setXYCmd = new SetDimensionComponentCommand(ViewModel.Facade, ViewModel.Toy.Yield(), DimensionComponent.XY, showComponent);
                 RunSync(setXYCmd);
                 break;
-            case DimensionComponent.ZX:
-                var setZXCmd = new SetDimensionComponentCommand(ViewModel.Facade, ViewModel.Toy.Yield(), DimensionComponent.ZX, showComponent);
-                RunSync(setZXCmd);
+            case DimensionComponent.XZ:
+                var setXZCmd = new SetDimensionComponentCommand(ViewModel.Facade, ViewModel.Toy.Yield(), DimensionComponent.XZ, showComponent);
+                RunSync(setXZCmd);
                 break;
             case DimensionComponent.YZ:
                 var setYZCmd = new SetDimensionComponentCommand(ViewModel.Facade, ViewModel.Toy.Yield(), DimensionComponent.YZ, showComponent);
