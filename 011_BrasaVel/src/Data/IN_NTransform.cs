@@ -13,7 +13,10 @@ namespace BrasaVel.Data
         {
             Transform = new NTransform();
         }
-        public IN_NTransform(NTransform transform) : this(transform.GetTranslationX(), transform.GetTranslationY(), transform.GetTranslationZ(), transform.GetRotation().rX, transform.GetRotation().rY, transform.GetRotation().rZ) { }
+        public IN_NTransform(NTransform transform) : base()
+        {
+            Transform = transform;
+        }
         /// <summary>
         /// Inputs are display units; the direction is converted, normalized, then rotated into the
         /// working frame, so its length does not matter but a zero vector cannot be normalized.
@@ -43,20 +46,17 @@ namespace BrasaVel.Data
         [ScriptableMethod("Set Position on NTransform")]
         public void SetPosition(double x, double y, double z)
         {
+            // The conversion also maps the position through the working frame.
             NVector3 position =
-                ConvertToBuildingCoordinate(new NVector3(ConvertToBuildingLength(x), ConvertToBuildingLength(y),
-                    ConvertToBuildingLength(z)));
-            //Ensure we are in the working frame prior to setting the translation
-            NVector3 workingFramePosition = CurrentFacade.Building.Converter.WorkingFrame * position;
-            Transform.SetTranslation(ref workingFramePosition);
+                ConvertToBuildingCoordinate(new NVector3(x, y, z));
+            Transform.SetTranslation(ref position);
         }
         [ScriptableMethod("Set Rotation on NTransform")]
         public void SetRotation(double rX, double rY, double rZ)
         {
             //Transform Rotation into Radians prior to generating rotation matrix
             NAngleVector angleVector =
-                ConvertToBuildingAngleVector(new NAngleVector(ConvertToBuildingAngle(rX), ConvertToBuildingAngle(rY),
-                    ConvertToBuildingAngle(rZ)));
+                ConvertToBuildingAngleVector(new NAngleVector(rX, rY, rZ));
 
             // Angles are converted to building angle units before the rotation matrix is built.
             NTransform intermediateTransform = new NTransform(angleVector.rX, angleVector.rY, angleVector.rZ);
