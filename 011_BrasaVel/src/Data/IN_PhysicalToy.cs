@@ -216,9 +216,8 @@ public abstract class IN_PhysicalToy<TPhysicalToyViewModel> : Base.IN_DataTyped<
         // frame instead.
         newPosition = CurrentFacade.Building.Converter.WorkingFrame * newPosition;
         newXForm.SetTranslation(newPosition);
-        // Each angle is converted here with ConvertToBuildingAngle and then again as a vector,
-        // whereas SetRotation converts only once.
-        var input = ConvertToBuildingAngleVector(new NAngleVector(ConvertToBuildingAngle(rotX), ConvertToBuildingAngle(rotY), ConvertToBuildingAngle(rotZ)));
+        // The angles are converted once as a vector, as in SetRotation.
+        var input = ConvertToBuildingAngleVector(new NAngleVector(rotX, rotY, rotZ));
         var right = new NTransform(input.rX, input.rY, input.rZ);
         var result = new NTransform();
         result.MultiplyRot(CurrentFacade.Building.Converter.WorkingFrame, right);
