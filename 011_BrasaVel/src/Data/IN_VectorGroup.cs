@@ -74,9 +74,10 @@ namespace BrasaVel.Data
                 if (!value.HasValue)
                     return;
 
-                // The value goes to the command as given; only the getter converts to display
-                // units.
-                var command = ViewModel.VectorGroupBindable.CreateModifySpikeRadiusCommand(value.Value);
+                // The value is converted from display units to building units before it goes to
+                // the command.
+                var buildingRadius = (double)(value.Value / ConvertFromBuildingToDisplayLength(1.0));
+                var command = ViewModel.VectorGroupBindable.CreateModifySpikeRadiusCommand(buildingRadius);
                 RunSync(command);
                 WaitForChanges();
             }
