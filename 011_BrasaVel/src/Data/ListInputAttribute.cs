@@ -38,11 +38,11 @@ namespace BrasaVel.Data
 
         public virtual List<TType> ConvertCommandValueToDataType<T, TType>(T listValues, ICommandBase cmd)
         {
-            // The conversion target is T itself, so it changes nothing; the cast to List<T> only
-            // succeeds when the value already is one.
-            var labeledListValues = (List<T>)Convert.ChangeType(listValues, typeof(T));
+            // The value is read as a sequence, turned into strings, and each string is converted
+            // to TType.
+            var labeledListValues = (IEnumerable)listValues;
             var listValues2 = ConvertListValueToStringList(labeledListValues);
-            return (List<TType>)Convert.ChangeType(listValues2, typeof(TType));
+            return listValues2 == null ? null : listValues2.ConvertAll(v => (TType)Convert.ChangeType(v, typeof(TType)));
         }
 
 
