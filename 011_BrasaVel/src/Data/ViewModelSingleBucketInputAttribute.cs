@@ -61,8 +61,9 @@ namespace BrasaVel.Data
 				return null;
 			if (IgnoreUnexecutedCommand && commandValueToys.Count == 0)
 				return null;
-			// An empty list passes this check and ends up in the else branch, where indexing the
-			// first element throws.
+			// An empty list has no bucket to read, so it yields no paths.
+			if (commandValueToys.Count == 0)
+				return new List<string>();
 			if (commandValueToys.Count > 1)
 				throw new ScriptCommandException("Multiple input buckets found.  Currently no support for multiple input buckets",
 					ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
