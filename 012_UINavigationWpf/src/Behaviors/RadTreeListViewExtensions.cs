@@ -52,6 +52,8 @@ namespace UI.Navigation.Wpf.Behaviors
         /// </summary>
         private static void ExpandAndScrollRecursive(RadTreeListView treeListView, object item, IList<object> itemsToExpand)
         {
+            if (itemsToExpand.Count == 0)
+                return;
             treeListView.ScrollIntoViewAsync(item, (f) => 
             {
                 treeListView.ExpandHierarchyItem(item);
