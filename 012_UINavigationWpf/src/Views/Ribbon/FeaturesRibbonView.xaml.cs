@@ -77,12 +77,12 @@ public partial class FeaturesRibbonView : GarsaliaViewBase {
   /// while a value is edited.
   /// </summary>
   private void UpDownSliderValue_OnPreviewLostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e) {
-    if (this.CloudMenu.IsKeyboardFocusWithin && e.NewFocus.Equals(this.CloudLeftButton)) {
+    if (this.CloudMenu.IsKeyboardFocusWithin && this.CloudLeftButton.Equals(e.NewFocus)) {
       e.Handled = true;
       return;
     }
 
-    if (this.MeshMenu.IsKeyboardFocusWithin && e.NewFocus.Equals(this.MeshLeftButton)) {
+    if (this.MeshMenu.IsKeyboardFocusWithin && this.MeshLeftButton.Equals(e.NewFocus)) {
       e.Handled = true;
     }
   }
