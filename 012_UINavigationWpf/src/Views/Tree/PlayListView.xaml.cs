@@ -76,6 +76,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             // Queued requests run only once the handlers are attached and the tree is ready.
             foreach (var f in _pendingOnLoadedActions)
                 f();
+            _pendingOnLoadedActions.Clear();
         }
 
         /// <summary>
