@@ -36,38 +36,30 @@ namespace UI.WpfCore.Behaviors.DataGridSorters
                     {
                         // Magnitude only, so a delta of -5 ranks above 3 when ascending. A missing
                         // DeltaDataSource counts as 0.
-                        result = Math.Abs(leftBest.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()) >
-                                 Math.Abs(rightBest.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault())
-                            ? 1
-                            : -1;
+                        result = Math.Abs(leftBest.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                                 Math.Abs(rightBest.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()));
                     }
                     else if (SortMemberPath == "DeltaBindable.DeltaY.Delta")
                     {
-                        result = Math.Abs(leftBest.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()) >
-                                 Math.Abs(rightBest.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault())
-                            ? 1
-                            : -1;
+                        result = Math.Abs(leftBest.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                                 Math.Abs(rightBest.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()));
                     }
                     else if (SortMemberPath == "DeltaBindable.DeltaZ.Delta")
                     {
-                        result = Math.Abs(leftBest.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()) >
-                                 Math.Abs(rightBest.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault())
-                            ? 1
-                            : -1;
+                        result = Math.Abs(leftBest.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                                 Math.Abs(rightBest.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()));
                     }
                     else if (SortMemberPath == "DeltaBindable.DeltaMag.Delta")
                     {
-                        result = Math.Abs(leftBest.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()) >
-                                 Math.Abs(rightBest.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault())
-                            ? 1
-                            : -1;
+                        result = Math.Abs(leftBest.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                                 Math.Abs(rightBest.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()));
                     }
                 }
                 else
                 {
                     // Used for every other path whenever the pair is not two best-fit wrappers,
                     // including a mix of one best-fit and one plain wrapper.
-                    result = Math.Abs(leftSide.Value.BuildingValue) > Math.Abs(rightSide.Value.BuildingValue) ? 1 : -1;
+                    result = Math.Abs(leftSide.Value.BuildingValue).CompareTo(Math.Abs(rightSide.Value.BuildingValue));
                 }
             }
 
