@@ -27,31 +27,23 @@ namespace UI.WpfCore.Behaviors.DataGridSorters
                 {
                     // Absolute values are compared, so -0.4 ranks above 0.3 when ascending. A
                     // missing DeltaDataSource counts as 0.
-                    result = Math.Abs(leftSide.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()) >
-                             Math.Abs(rightSide.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault())
-                        ? 1
-                        : -1;
+                    result = Math.Abs(leftSide.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                             Math.Abs(rightSide.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()));
                 }
                 else if (SortMemberPath == "DeltaBindable.DeltaY.Delta")
                 {
-                    result = Math.Abs(leftSide.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()) >
-                             Math.Abs(rightSide.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault())
-                        ? 1
-                        : -1;
+                    result = Math.Abs(leftSide.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                             Math.Abs(rightSide.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()));
                 }
                 else if (SortMemberPath == "DeltaBindable.DeltaZ.Delta")
                 {
-                    result = Math.Abs(leftSide.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()) >
-                             Math.Abs(rightSide.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault())
-                        ? 1
-                        : -1;
+                    result = Math.Abs(leftSide.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                             Math.Abs(rightSide.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()));
                 }
                 else if (SortMemberPath == "DeltaBindable.DeltaMag.Delta")
                 {
-                    result = Math.Abs(leftSide.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()) >
-                             Math.Abs(rightSide.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault())
-                        ? 1
-                        : -1;
+                    result = Math.Abs(leftSide.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                             Math.Abs(rightSide.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()));
                 }
             }
 
