@@ -28,15 +28,15 @@ namespace UI.WpfCore.Behaviors.DataGridSorters
                 {
                     // The column binds to Max text, but ordering uses MaxAbs's BuildingValue,
                     // compared by magnitude.
-                    result = Math.Abs(leftSide.LinearResults.MaxAbs.BuildingValue) >
-                        Math.Abs(rightSide.LinearResults.MaxAbs.BuildingValue) ? 1 : -1;
+                    result = Math.Abs(leftSide.LinearResults.MaxAbs.BuildingValue).CompareTo(
+                        Math.Abs(rightSide.LinearResults.MaxAbs.BuildingValue));
                 }
                 else if (SortMemberPath == "AngleResults.Max.BindableText")
                 {
                     // Angle results are compared by the absolute value of AngularMax's
                     // BuildingValue.
-                    result = Math.Abs(leftSide.AngleResults.AngularMax.BuildingValue) >
-                        Math.Abs(rightSide.AngleResults.AngularMax.BuildingValue) ? 1 : -1;
+                    result = Math.Abs(leftSide.AngleResults.AngularMax.BuildingValue).CompareTo(
+                        Math.Abs(rightSide.AngleResults.AngularMax.BuildingValue));
                 }
             }
 
