@@ -142,8 +142,8 @@ namespace UI.WpfCore.Behaviors
         {
             #region Remove timer and animation (if they have already started)
 
-            // A fade is in progress. CompletedAnimation is unhooked so it cannot set Opacity to 0
-            // and clear the field. The fade is then recomposed with no begin time, and its end
+            // A fade is in progress. The field is cleared below so its completion cannot set Opacity
+            // to 0 and clear the field. The fade is then recomposed with no begin time, and its end
             // restores full opacity.
             if (_animation != null)
             {
@@ -204,7 +204,13 @@ namespace UI.WpfCore.Behaviors
             };
 
             opacityFadingBehavior._animation = doubleAnimation;
-            _animation.Completed += CompletedAnimation;
+            _animation.Completed += (s, args) =>
+            {
+                if (_animation == doubleAnimation)
+                {
+                    CompletedAnimation(s, args);
+                }
+            };
             TextBox.BeginAnimation(UIElement.OpacityProperty, _animation, HandoffBehavior.SnapshotAndReplace);
         }
 
