@@ -48,7 +48,7 @@ namespace UI.WpfCore.Behaviors
                 _desiredDragDropBehavior = new ReportInputsControlDragDropBehavior();
             }
 
-            _desiredDragDropBehavior.Attach(AssociatedObject);
+            _desiredDragDropBehavior?.Attach(AssociatedObject);
         }
 
         #endregion
