@@ -39,15 +39,20 @@ namespace UI.WpfCore.Behaviors
         private static void SelectedItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var beh = d as SelectedItemsBindingBehavior;
-            // Runs each time the bound collection is replaced, subscribing the handlers again each
-            // time.
-            beh?.LoadEvents();
+            if (beh == null) return;
+            if (e.OldValue is INotifyCollectionChanged oldItems)
+                oldItems.CollectionChanged -= beh.OnSelectedChanged;
+            beh.AssociatedObject.SelectionChanging -= beh.OnTreeChanging;
+            // Runs each time the bound collection is replaced, after the previous handlers are
+            // removed.
+            beh.LoadEvents();
         }
 
         private void LoadEvents()
         {
             this.AssociatedObject.SelectionChanging += OnTreeChanging;
-            this.SelectedItems.CollectionChanged += OnSelectedChanged;
+            if (this.SelectedItems != null)
+                this.SelectedItems.CollectionChanged += OnSelectedChanged;
             // Copies the bound collection into the tree's selection at once so both start equal.
             SelectedItemsBindingBehavior.Transfer(SelectedItems as IList, this.AssociatedObject?.SelectedItems);
         }
@@ -55,7 +60,8 @@ namespace UI.WpfCore.Behaviors
         protected override void OnDetaching()
         {
             this.AssociatedObject.SelectionChanging -= OnTreeChanging;
-            this.SelectedItems.CollectionChanged -= OnSelectedChanged;
+            if (this.SelectedItems != null)
+                this.SelectedItems.CollectionChanged -= OnSelectedChanged;
             base.OnDetaching();
         }
 

@@ -70,7 +70,8 @@ namespace UI.WpfCore.Behaviors
         protected override void OnDetaching()
         {
             AssociatedObject.PreviewSelectionChanged -= OnControlSelectionChanging;
-            SelectedItems.CollectionChanged -= OnSelectedChanged;
+            if (SelectedItems != null)
+                SelectedItems.CollectionChanged -= OnSelectedChanged;
             base.OnDetaching();
         }
 
