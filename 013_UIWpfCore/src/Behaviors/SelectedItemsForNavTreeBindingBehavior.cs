@@ -54,12 +54,15 @@ namespace UI.WpfCore.Behaviors
         {
             // Events are wired only when a non-null collection is assigned. AssociatedObject must
             // already be attached by then.
+            if (e.OldValue is INotifyCollectionChanged oldItems && d is SelectedItemsForNavTreeBindingBehavior owner)
+                oldItems.CollectionChanged -= owner.OnSelectedChanged;
             if (e.NewValue != null && d is SelectedItemsForNavTreeBindingBehavior behavior)
                 behavior.LoadEvents();
         }
 
         protected virtual void LoadEvents()
         {
+            AssociatedObject.PreviewSelectionChanged -= OnControlSelectionChanging;
             AssociatedObject.PreviewSelectionChanged += OnControlSelectionChanging;
             SelectedItems.CollectionChanged += OnSelectedChanged;
 
