@@ -61,13 +61,16 @@ public class AsyncObservableCollection<T> : ObservableCollection<T>, UI.Interfac
 
 	private void Synchronize(Action action)
 	{
-		// The lock is held across the whole dispatcher round trip, so changes from several threads
-		// are applied one at a time. WPF bindings take this same lock once ResumeUpdates enables
+		// The lock is taken on the dispatcher thread while the change runs, so changes from several
+		// threads are applied one at a time. WPF bindings take this same lock once ResumeUpdates enables
 		// synchronisation.
-		lock (_locker)
+		PushToUiThreadSynchronously(() =>
 		{
-			PushToUiThreadSynchronously(action);
-		}
+			lock (_locker)
+			{
+				action();
+			}
+		});
 	}
 
 	protected override void ClearItems()
