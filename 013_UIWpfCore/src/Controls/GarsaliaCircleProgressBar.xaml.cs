@@ -130,7 +130,7 @@ namespace UI.WpfCore.Controls
             // callback once with 100; negative values are not clamped.
             if (circleProgressBar.Percentage > 100)
             {
-                circleProgressBar.Percentage = 100;
+                circleProgressBar.SetCurrentValue(PercentageProperty, 100.0);
             }
 
             // Setting Angle triggers RenderArc through its own callback, e.g. 25 percent gives
