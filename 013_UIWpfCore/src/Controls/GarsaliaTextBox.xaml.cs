@@ -161,7 +161,10 @@ namespace UI.WpfCore.Controls
 					bindingExpression?.UpdateSource();
 
 					if (IsContentInvalid)
+					{
 						SelectAll();
+						e.Handled = true;
+					}
 					else
 						MoveFocusToNextEligibleAncestor();
 					break;
