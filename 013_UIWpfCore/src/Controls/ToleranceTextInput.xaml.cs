@@ -81,6 +81,7 @@ namespace UI.WpfCore.Controls
                                 }
 
                                 _inEdit = false;
+                                _oldValue = null;
                            }
 
                           ((e.Source as ToleranceTextInput).DataContext as GarsaliaLightVmBase).RaisePropertyChanged("BindableText");
@@ -247,6 +248,7 @@ namespace UI.WpfCore.Controls
                     {
                         bindingExpression.UpdateSource();
                         _inEdit = false;
+                        _oldValue = null;
                     }
                 }
             }
@@ -289,7 +291,7 @@ namespace UI.WpfCore.Controls
             var control = dependencyObject as ToleranceTextInput;
             if (control?.ClearButtonCommand != null)
             {
-                control.ClearCommand = new DelegateCommand(arg => ((ICommand)control.ClearButtonCommand).Execute(null));
+                control.ClearCommand = new DelegateCommand(arg => (control.ClearButtonCommand as ICommand)?.Execute(null));
             }
             
         }
