@@ -246,7 +246,7 @@ namespace SA
                 var moduleTypes = AppDomain.CurrentDomain.GetAssemblies()
                     .Where(a => a.FullName.StartsWith("UI."))
                     .SelectMany(a => a.GetTypes()
-                        .Where(t => t != typeof(UI.Interfaces.UI.IGarsaliaModule) && t.IsAssignableTo(typeof(UI.Interfaces.UI.IGarsaliaModule))));
+                        .Where(t => t != typeof(UI.Interfaces.UI.IGarsaliaModule) && !t.IsAbstract && t.IsAssignableTo(typeof(UI.Interfaces.UI.IGarsaliaModule))));
 
                 foreach (var mType in moduleTypes)
                 {

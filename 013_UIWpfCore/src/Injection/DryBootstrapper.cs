@@ -193,7 +193,7 @@ namespace UI.WpfCore.Injection
         {
             // Only assemblies already loaded into the AppDomain are scanned. Modules start in
             // enumeration order, with no dependency ordering between them.
-            foreach (var mod in AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes().Where(t => t != typeof(IGarsaliaModule) && t.IsAssignableTo(typeof(IGarsaliaModule)))))
+            foreach (var mod in AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes().Where(t => t != typeof(IGarsaliaModule) && !t.IsAbstract && t.IsAssignableTo(typeof(IGarsaliaModule)))))
             {
                 // Each module is registered with default reuse and resolved at once, so its
                 // constructor dependencies are injected before Initialize.
