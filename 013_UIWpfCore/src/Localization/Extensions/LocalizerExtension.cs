@@ -218,7 +218,8 @@ namespace UI.WpfCore.Localization.Extensions
 			// For an element of a list property the first generic argument is used, e.g.
 			// List<string> gives String.
 			if (info.TargetPropertyIndex != -1 && typeof(System.Collections.IList).IsAssignableFrom(info.TargetPropertyType))
-				targetType = info.TargetPropertyType.GetGenericArguments()[0];
+				targetType = info.TargetPropertyType.IsArray ? info.TargetPropertyType.GetElementType()
+					: info.TargetPropertyType.GetGenericArguments().Length > 0 ? info.TargetPropertyType.GetGenericArguments()[0] : typeof(object);
 
 			string locKey = Key;
 
