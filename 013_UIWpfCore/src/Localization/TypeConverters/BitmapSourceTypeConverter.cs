@@ -64,6 +64,11 @@ public class BitmapSourceTypeConverter : TypeConverter
             return null;
         }
 
+        if (source.Format != PixelFormats.Pbgra32)
+        {
+            source = new FormatConvertedBitmap(source, PixelFormats.Pbgra32, null, 0);
+        }
+
         // Target buffer is 32bpp premultiplied ARGB at the source's pixel size.
         var bitmap = new BMS.Bitmap(
             source.PixelWidth,
