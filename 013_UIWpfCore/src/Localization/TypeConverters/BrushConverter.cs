@@ -26,7 +26,7 @@ public class BrushConverter : TypeConverter
         {
             if (cspec.StartsWith("#"))
             {
-                byte a1 = 0;
+                byte a1 = 255;
                 byte r = 0;
                 byte g = 0;
                 byte b = 0;
@@ -37,8 +37,8 @@ public class BrushConverter : TypeConverter
                 if (cspec.Length == 9)
                 {
                     // With 9 characters the first pair is alpha; with 7 no alpha is read and A
-                    // stays 0.
-                    byte.TryParse(cspec.Substring(index, 2), out a1);
+                    // stays 255.
+                    byte.TryParse(cspec.Substring(index, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out a1);
                     index += 2;
                 }
                 else if (cspec.Length != 7)
@@ -47,9 +47,9 @@ public class BrushConverter : TypeConverter
                 }
 
                 // Each pair goes through byte.TryParse; a pair that fails leaves its channel at 0.
-                byte.TryParse(cspec.Substring(index, 2), out r);
-                byte.TryParse(cspec.Substring(index + 2, 2), out g);
-                byte.TryParse(cspec.Substring(index + 4, 2), out b);
+                byte.TryParse(cspec.Substring(index, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out r);
+                byte.TryParse(cspec.Substring(index + 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out g);
+                byte.TryParse(cspec.Substring(index + 4, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out b);
 
                 brush = new(new()
                 {
