@@ -90,28 +90,37 @@ public class ContextMenuService : IContextMenuService {
             return;
         }
 
-        var allDone = new ManualResetEventSlim(false);
-        // Every call to Show subscribes new handlers to the same menu, so handlers from earlier
-        // calls also run again.
+        using var allDone = new ManualResetEventSlim(false);
+        // Each call to Show subscribes its handlers to the shared menu and removes them when the
+        // menu closes.
         await _dispatcher.BeginInvoke(() =>
         {
-            if (CaptureMouse) {
-                _menu.Opened += (s, e) =>
-                {
-                    _menu.CaptureMouse();
-                };
-                _menu.Closed += (s, e) => {
+            RoutedEventHandler opened = (s, e) =>
+            {
+                _menu.CaptureMouse();
+            };
+            KeyEventHandler keyUp = (s, e) => {
+                previewKeyUp(KeyboardService.ConvertToKey(e.Key));
+            };
+            var captured = CaptureMouse;
+            RoutedEventHandler closed = null;
+            closed = (s, e) => {
+                _menu.Opened -= opened;
+                _menu.Closed -= closed;
+                _menu.PreviewKeyUp -= keyUp;
+                if (captured) {
                     _menu.ReleaseMouseCapture();
-                    allDone.Set();
-                };
-            } else {
-                _menu.Closed += (s, e) => { allDone.Set(); };
+                }
+                allDone.Set();
+            };
+
+            if (captured) {
+                _menu.Opened += opened;
             }
+            _menu.Closed += closed;
 
             if (previewKeyUp is { }) {
-                _menu.PreviewKeyUp += (s, e) => {
-                    previewKeyUp(KeyboardService.ConvertToKey(e.Key));
-                };
+                _menu.PreviewKeyUp += keyUp;
             }
 
             _menu.IsOpen = true;
