@@ -112,9 +112,10 @@ public class TreeDynamicFieldDragBehavior : Behavior<telerik.RadTreeView> {
                     } else if (domainHolder is IDynamicDataField field) {
                         dropData = HeaderableDropContextProvider.CreateForSingleDataField(field);
                     } else {
-                        // IDynamicData that is neither a provider nor a field starts no drag, but
-                        // _isDragging and _dragVisual stay set here, and later moves return early
-                        // until OnDragCompleted resets them.
+                        // IDynamicData that is neither a provider nor a field starts no drag, so
+                        // _isDragging and _dragVisual are cleared here.
+                        _isDragging = false;
+                        _dragVisual = null;
                         return;
                     }
 
