@@ -63,12 +63,9 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.SelectionSync
             // Re-sync selection from the new manager
             if (behavior.AssociatedObject != null && newV != null)
             {
-                // This copy runs without setting _updatingSelection, so each Add raises
-                // ListBox_SelectionChanged, which writes the selection back to the workbook and
-                // the manager.
-                behavior.AssociatedObject.SelectedItems.Clear();
-                foreach (var ctx in newV.SelectedItems)
-                    behavior.AssociatedObject.SelectedItems.Add(ctx);
+                // The copy maps contexts to their view models and runs with _updatingSelection set,
+                // so it is not written back to the workbook or the manager.
+                behavior.SynchronizeListBoxSelection(newV.SelectedItems);
             }
         }
 
