@@ -368,7 +368,7 @@ namespace UI.WpfCore.Spreadsheet.XlsxFormatProvider
 
             try
             {
-                using (var stream = new FileStream(importFilePath, FileMode.Open))
+                using (var stream = new FileStream(importFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     var workbookProvider = new Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx.XlsxFormatProvider();                    
                     workbookWithImportedXlsx = workbookProvider.Import(stream, DoNotTimeout);
