@@ -43,8 +43,11 @@ namespace UI.Navigation.Wpf.Behaviors
                 }
             }
             
-            // Fields whose value is zero are never inserted.
-            itemsToInsert = itemsToInsert.OfType<CriteriaFieldValue>().Where(f => (int)f.Value != 0);
+            // Fields whose value is zero are not inserted, except when reordered within the same list.
+            if (!state.IsSameControl || !IsMovingItems(state))
+            {
+                itemsToInsert = itemsToInsert.OfType<CriteriaFieldValue>().Where(f => (int)f.Value != 0);
+            }
 
             InsertItems(state.DestinationItemsSource, insertIndex, (System.Collections.IEnumerable)itemsToInsert);
         }
