@@ -356,8 +356,9 @@ public class WpfMap
             // grid, without an expander of their own.
             if (section.Container.Definition.Self == 0 || section.Container.Definition.NoExpander)
             {
+                var flattened = section.Container;
                 section.Expander = null;
-                _wpfMap.CreateMapLayer(this, section.Container?.Properties, section.Container?.Children);
+                _wpfMap.CreateMapLayer(this, flattened?.Properties, flattened?.Children);
                 return;
             }
 
