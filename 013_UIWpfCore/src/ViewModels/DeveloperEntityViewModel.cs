@@ -1525,8 +1525,9 @@ namespace UI.WpfCore.ViewModels
             var gcp = facade.ViewModelManager.AllToyViewModelsOfType<GeometryConstructionToyViewModel>()
                 .FirstOrDefault(g => g.Toy.GetActualBehavior() is CircleBehavior);
             var circle = (gcp?.Toy.GetActualBehavior() as CircleBehavior);
-            // This throws a NullReferenceException when no geometry construction with
-            // CircleBehavior exists, because gcp and circle are then null.
+            // Nothing is done when no geometry construction with CircleBehavior exists, because
+            // gcp and circle are then null.
+            if (circle == null) return;
             var existingOption = circle.Settings.GetMakeOutput((PrescribedChild) GeometryConstruction.ChildrenTypes.UnorderedChildren);
             var cmd = new SetMakeOutputCommand(facade, new List<Construction> {gcp.Toy}, !existingOption, (PrescribedChild) GeometryConstruction.ChildrenTypes.UnorderedChildren);
             await cmd.Run();
