@@ -127,7 +127,11 @@ namespace UI.WpfCore.ViewModels
                 _running = value;
                 if (value)
                 {
-                    Task.Run(RunLoopAndOperations);
+                    Task.Run(RunLoopAndOperations).ContinueWith(t =>
+                    {
+                        logger.Debug("Run failed \n" + t.Exception);
+                        Running = false;
+                    }, TaskContinuationOptions.OnlyOnFaulted);
                 }
                 RaisePropertyChanged();  
                 RaisePropertyChanged(nameof(RunningString));  
@@ -179,7 +183,7 @@ namespace UI.WpfCore.ViewModels
             // completed files.
             while (!System.IO.Directory.Exists(SelectedDirectory))
             {
-                if (!SelectDirectoryDialog())
+                if (!System.Windows.Application.Current.Dispatcher.Invoke<bool>(SelectDirectoryDialog))
                 {
                     break;
                 }
@@ -301,23 +305,28 @@ namespace UI.WpfCore.ViewModels
             var processMessagePopup = new TopShowToastPayload(processMessage) { ToastDuration = TimeSpan.Zero, ToastID = toastObject };
             Aggregator.GetEvent<ShowToastEvent>().Publish(processMessagePopup);
             var result = "";
-            new OpenFileCommand(file).Do();
-            var currentFacade = Injector.GetInstance<IFacade>();
-            // OpenFileCommand is expected to replace the injected IFacade. If the same instance is
-            // still registered afterwards, the open counts as failed, but the checks and
-            // operations still run against it.
-            if (facade == currentFacade)
+            try
             {
-                result += "\nFailed to open file " + file + "..";
+                new OpenFileCommand(file).Do();
+                var currentFacade = Injector.GetInstance<IFacade>();
+                // OpenFileCommand is expected to replace the injected IFacade. If the same instance is
+                // still registered afterwards, the open counts as failed, but the checks and
+                // operations still run against it.
+                if (facade == currentFacade)
+                {
+                    result += "\nFailed to open file " + file + "..";
+                }
+                await FindBugsDeveloperWindow.FacadeStateSafetyChecks.AfterLoadOrImportCheck(currentFacade, false);
+                var operationsResults = await loopOperations();
+                if (!string.IsNullOrWhiteSpace(operationsResults))
+                {
+                    result += "\nLoopOperations Failed for " + file + "..\n "+  operationsResults;
+                }
             }
-            await FindBugsDeveloperWindow.FacadeStateSafetyChecks.AfterLoadOrImportCheck(currentFacade, false);
-            var operationsResults = await loopOperations();
-            if (!string.IsNullOrWhiteSpace(operationsResults))
+            finally
             {
-                result += "\nLoopOperations Failed for " + file + "..\n "+  operationsResults;
+                Aggregator.GetEvent<KillToastEvent>().Publish(toastObject);
             }
-            
-            Aggregator.GetEvent<KillToastEvent>().Publish(toastObject);
             if (!string.IsNullOrWhiteSpace(result))
             {
                 var failedpopup = new TopShowToastPayload("Failed to open " + System.IO.Path.GetFileName(file))
@@ -345,32 +354,37 @@ namespace UI.WpfCore.ViewModels
             Aggregator.GetEvent<ShowToastEvent>().Publish(processMessagePopup);
 
             var result = "";
-            new ImportSAIFileCommand(facade, file, facade.Building.DataNode.GetToy().GetFirstHolderOfMe()).Do();
-           
-            // The sweep and the two waits let queued building changes and refreshes settle before
-            // the state checks read the facade.
-            facade.DemandSweep();
-            facade.WaitForBuildingChangeQueueToCatchUp();
-            facade.WaitForRefreshesToComplete();
-            
-            await FindBugsDeveloperWindow.FacadeStateSafetyChecks.AfterLoadOrImportCheck(facade, true);
-
-            var operationsResults = await loopOperations();
-            if (!string.IsNullOrWhiteSpace(operationsResults))
+            try
             {
-                result += "\nLoopOperations Failed for " + file + "..\n "+  operationsResults;
-            }
+                new ImportSAIFileCommand(facade, file, facade.Building.DataNode.GetToy().GetFirstHolderOfMe()).Do();
+               
+                // The sweep and the two waits let queued building changes and refreshes settle before
+                // the state checks read the facade.
+                facade.DemandSweep();
+                facade.WaitForBuildingChangeQueueToCatchUp();
+                facade.WaitForRefreshesToComplete();
+                
+                await FindBugsDeveloperWindow.FacadeStateSafetyChecks.AfterLoadOrImportCheck(facade, true);
 
-            // Resets to a new file after each import, so the next import does not stack onto this
-            // one. Its failure is reported on its own line.
-            var newResult = await LoopOperationFactory.NewFile();
-            
-            if (!string.IsNullOrWhiteSpace(newResult))
-            {
-                result += "\nFailed FileNew..";
+                var operationsResults = await loopOperations();
+                if (!string.IsNullOrWhiteSpace(operationsResults))
+                {
+                    result += "\nLoopOperations Failed for " + file + "..\n "+  operationsResults;
+                }
+
+                // Resets to a new file after each import, so the next import does not stack onto this
+                // one. Its failure is reported on its own line.
+                var newResult = await LoopOperationFactory.NewFile();
+                
+                if (!string.IsNullOrWhiteSpace(newResult))
+                {
+                    result += "\nFailed FileNew..";
+                }
             }
-            
-            Aggregator.GetEvent<KillToastEvent>().Publish(facade);
+            finally
+            {
+                Aggregator.GetEvent<KillToastEvent>().Publish(facade);
+            }
             if (!string.IsNullOrWhiteSpace(result))
             {
                 var failedpopup = new TopShowToastPayload("Failed to import " + System.IO.Path.GetFileName(file))
