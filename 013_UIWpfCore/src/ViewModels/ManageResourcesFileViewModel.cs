@@ -82,6 +82,9 @@ public class ManageResourcesFileViewModel : ViewBoss
         {
             Searching = true;
             RaisePropertyChanged(nameof(Searching));
+            try
+            {
+            UnusedStrings.Clear();
             // Paths are relative to the working directory, four levels up.
             var _resourcefilePath = "..\\..\\..\\..\\User Interface\\UI.Localization\\Strings.resx";
             var allFiles = Directory
@@ -159,8 +162,16 @@ public class ManageResourcesFileViewModel : ViewBoss
 
                 }
             }
-            Searching = false;
-            RaisePropertyChanged(nameof(Searching));
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex);
+            }
+            finally
+            {
+                Searching = false;
+                RaisePropertyChanged(nameof(Searching));
+            }
         });
     }
 
