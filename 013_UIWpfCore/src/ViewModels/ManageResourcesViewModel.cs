@@ -222,7 +222,7 @@ public class ManageResourcesViewModel : RefreshableVmBase
                         // This searches the whole file, not the current line, so it gives the same
                         // answer on every line. Once it is true, this file counts as a user of the
                         // key.
-                        if (!string.IsNullOrWhiteSpace(lines.FirstOrDefault(l => l.IndexOf("{lex:Localizer " + key, StringComparison.Ordinal) >= 0)))
+                        if (!string.IsNullOrWhiteSpace(lines.FirstOrDefault(l => Regex.IsMatch(l, @"\{lex:Localizer " + Regex.Escape(key) + @"\b"))))
                         {
                             if (holder.Any(k => k.ResXKey.Equals(key)))
                             {
@@ -410,10 +410,10 @@ public class ManageResourcesViewModel : RefreshableVmBase
 
     private void DividePropertyResources(int resLimit, List<ResXKeyUsage> propResourcesToLoad)
     {
-        // This is integer division, so a remainder is dropped. With 250 keys and a limit of 100,
-        // two files of 100 are written and the last 50 keys are never saved. A resLimit of 0
+        // The count is rounded up, so a remainder goes into one last, smaller file. With 250 keys
+        // and a limit of 100, files of 100, 100 and 50 are written. A resLimit of 0
         // throws DivideByZeroException.
-        var numOfFiles = Convert.ToInt64(propResourcesToLoad.Count / resLimit);
+        var numOfFiles = Convert.ToInt64((propResourcesToLoad.Count + resLimit - 1) / resLimit);
         var keyCounter = 0;
         for (var k = 0; k < numOfFiles; k++)
         {
@@ -470,9 +470,9 @@ public class ManageResourcesViewModel : RefreshableVmBase
                             tempContents.Add("using PropertyStrings = UI.Localization.PropertyStrings;");
                         }
                     }
-                    else if (line.IndexOf("Strings." + key, StringComparison.InvariantCulture) >= 0)
+                    else if (Regex.IsMatch(line, @"\bStrings\." + Regex.Escape(key) + @"\b"))
                     {
-                        var replaced = line.Replace("Strings." + key, "PropertyStrings." + key);
+                        var replaced = Regex.Replace(line, @"\bStrings\." + Regex.Escape(key) + @"\b", "PropertyStrings." + key);
                         tempContents.Add(replaced);
                     }
                     else
