@@ -107,8 +107,8 @@ namespace UI.WpfCore.ViewModels
             foreach (var cad in _cadToys)
             {
                 // A change in a toy's display properties can change its locked state, which gates
-                // DoMirror, so the command binding is re-raised.
-                _lockTokens.Add(((IHaveToyVmEventManager)cad.GetViewModel(Facade)).EventManager.Register(ToyVmEvent.DisplayPropertiesChanged, () => RaisePropertyChanged(nameof(DoMirror))));
+                // DoMirror, so the command's enabled state is re-evaluated.
+                _lockTokens.Add(((IHaveToyVmEventManager)cad.GetViewModel(Facade)).EventManager.Register(ToyVmEvent.DisplayPropertiesChanged, () => DoMirror.RaiseCanExecuteChangedOnUi()));
             }
         }
 
