@@ -26,6 +26,19 @@ namespace UI.WpfCore.ViewModels
         /// </summary>
         readonly static ILogIt logger = LogItFactory.Instance.GetLogger(nameof(ShowScriptingCommandsViewModel));
 
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException typeLoadEx)
+            {
+                logger.Error(typeLoadEx.ToString());
+                return typeLoadEx.Types.Where(t => t != null);
+            }
+        }
+
         public ShowScriptingCommandsViewModel() : base(new WindowParameters(clearErrorsActionOnClose: false, isRapidCloseWindow: true), null, true, true, true, false)
         {
             // The view model is its own single page.
@@ -72,8 +85,8 @@ namespace UI.WpfCore.ViewModels
                }
 
                // Concrete classes implementing ICommandBase whose full name contains Command.
-               // GetTypes can still throw for an assembly loaded above.
-               var commandList = assemblyList.SelectMany(a => a.GetTypes().Where(t => typeof(ICommandBase).IsAssignableFrom(t))).Where(a => a.FullName.Contains("Command") && a.IsClass).ToList();
+               // Types that cannot be loaded from an assembly above are logged and skipped.
+               var commandList = assemblyList.SelectMany(a => GetLoadableTypes(a).Where(t => typeof(ICommandBase).IsAssignableFrom(t))).Where(a => a.FullName.Contains("Command") && a.IsClass).ToList();
 
                var mapCommandToScriptCommand = ScriptingCommandRepository.AllCommands;
                Dictionary<string, List<string>> commandScriptDict = new Dictionary<string, List<string>>();
