@@ -187,10 +187,9 @@ namespace UI.WpfCore.ViewModels
 
                 Dictionary<string,string> files2;
                 string guid;
-                // The lookup uses the raw folder and file name, but stored keys are component Ids
-                // of the form group_file. A match happens only if those strings coincide;
-                // otherwise a new GUID is issued below.
-                if(_packages.TryGetValue(folder, out files2) && files2.TryGetValue(fileName, out guid))
+                // The lookup uses the group name and component Id, the same keys as those stored
+                // from existing files. If no entry matches, a new GUID is issued below.
+                if(_packages.TryGetValue(groupName, out files2) && files2.TryGetValue(componentFileIdAtr.Value, out guid))
                 {
                     componentFileGudAtr.Value = guid;
                 }
