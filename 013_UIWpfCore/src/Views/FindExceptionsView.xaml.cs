@@ -25,10 +25,11 @@ namespace UI.WpfCore.Views
 
         /// <summary>
         /// Removes the selected loop operation. With nothing selected, SelectedIndex is -1 and
-        /// RemoveAt throws.
+        /// nothing is removed.
         /// </summary>
         private void ButtonBase_OnClick(object sender, RoutedEventArgs e)
         {
+             if (TheListBox.SelectedIndex < 0) return;
              ((FindExceptionsViewModel) DataContext).FindExceptions.OperationsWithinLoop.RemoveAt(TheListBox.SelectedIndex);
         }
 
