@@ -140,8 +140,8 @@ namespace UI.WpfCore.Views
                     return;
                 }
                 // Only works for rows that have a container. A row that is virtualised out of view
-                // returns null, and the cast then throws before the null check.
-                var cell = (GridViewCell)((GridViewRow)SampleItems.ItemContainerGenerator.ContainerFromItem(sampleVm)).Cells.First();
+                // returns null, and the null check then skips it.
+                var cell = (GridViewCell)((GridViewRow)SampleItems.ItemContainerGenerator.ContainerFromItem(sampleVm))?.Cells.First();
                 if (cell == null)
                 {
                     return;
