@@ -289,11 +289,10 @@ namespace UI.WpfCore.WindowSupport
             }
             _lastUsedWindowPos = potential;
 
-            // Right and Bottom are passed where SetWindowPos expects width and height, so the call
-            // is correct only when the work area starts at 0,0. The flags post the move
+            // The width and height are computed from the work area edges. The flags post the move
             // asynchronously, because this runs on the automation thread and not the window's
             // thread.
-            NativeMethods.SetWindowPos(_thisWindowHwnd.Handle, IntPtr.Zero, potential.Left, potential.Top, potential.Right, potential.Bottom, 0x4214 /*SWP_ASYNCWINDOWPOS | SWP_NOOWNERZORDER | SWP_NOACTIVATE | SWP_NOZORDER*/);
+            NativeMethods.SetWindowPos(_thisWindowHwnd.Handle, IntPtr.Zero, potential.Left, potential.Top, potential.Right - potential.Left, potential.Bottom - potential.Top, 0x4214 /*SWP_ASYNCWINDOWPOS | SWP_NOOWNERZORDER | SWP_NOACTIVATE | SWP_NOZORDER*/);
         }
 
         private void OnSourceInitialized(object sender, EventArgs e)
@@ -332,9 +331,8 @@ namespace UI.WpfCore.WindowSupport
 
             // query the setting
             NativeMethods.SHAppBarMessage((int)NativeMethods.AppBarMessages.GetTaskBarPos, ref app1);
-            // GetState returns a bit mask; any nonzero value, including always-on-top alone, is
-            // read here as auto-hide.
-            potential.TaskBarAutoHide = Convert.ToBoolean(NativeMethods.SHAppBarMessage((int)NativeMethods.AppBarMessages.GetState, ref app1));
+            // GetState returns a bit mask; only the auto-hide bit (ABS_AUTOHIDE, 1) is read here.
+            potential.TaskBarAutoHide = (Convert.ToInt64(NativeMethods.SHAppBarMessage((int)NativeMethods.AppBarMessages.GetState, ref app1)) & 1) != 0;
 
             // The AppBarMessages.GetTaskBarPos doesn't really function as well as it should on some systems
             // As such we postpone using automation to detect the taskbar location until this more accurate data
@@ -858,6 +856,7 @@ namespace UI.WpfCore.WindowSupport
             // Only an explicit false from the driver cancels closing; no driver or a true result
             // lets the window close.
             e.Cancel = Driver?.Closing() == false;
+            base.OnClosing(e);
             // Closing the main window sets _stayAlive, ending the automation worker thread.
             if (Application.Current.MainWindow == this)
             {
