@@ -13,7 +13,7 @@ public class ResponsiveLoadingIndicator : IDisposable
 {
     private Window? _indicatorWindow;
     private Thread? _indicatorThread;
-    private bool _disposed;
+    private volatile bool _disposed;
     private readonly Window _parentWindow;
 
     /// <summary>
@@ -95,6 +95,12 @@ public class ResponsiveLoadingIndicator : IDisposable
 
                 _indicatorWindow.Show();
 
+                // Dispose may have run before this dispatcher existed; close once it runs
+                if (_disposed)
+                {
+                    _indicatorWindow.Dispatcher.BeginInvoke(new Action(_indicatorWindow.Close));
+                }
+
                 // Keep this thread running the WPF dispatcher
                 System.Windows.Threading.Dispatcher.Run();
             }
@@ -155,6 +161,8 @@ public class ResponsiveLoadingIndicator : IDisposable
             return;
         }
 
+        _disposed = true;
+
         if (disposing)
         {
             try
@@ -167,7 +175,7 @@ public class ResponsiveLoadingIndicator : IDisposable
                     {
                         dispatcher.BeginInvoke(() =>
                         {
-                            if (_indicatorWindow != null && _indicatorWindow.IsLoaded)
+                            if (_indicatorWindow != null)
                             {
                                 _indicatorWindow.Close();
                                 _indicatorWindow = null;
