@@ -108,12 +108,12 @@ namespace UI.WpfCore.WindowSupport
             {
                 Dispatcher.Invoke(() =>
                 {
-                    foreach (var pane in _dockingControl.Panes)
+                    foreach (var pane in _dockingControl.Panes.ToList())
                     {
                         // Only panes that had content are rebuilt, so that new view models get the
                         // new facade; hidden panes without content stay empty until they are
                         // shown.
-                        if (this.KillContentForPane(pane))
+                        if (this.KillContentForPane(pane) && !PaneInfo.IsTransient(((PaneInfo)pane.Tag).PaneType))
                         {
                             this.CreateContentForPane(pane);
                         }
@@ -308,10 +308,8 @@ namespace UI.WpfCore.WindowSupport
 
         public System.Drawing.Image TakeScreenshotOfPane(PaneType panelType)
         {
-            // Panes is indexed by the enum value, which only lines up while the constructor's
-            // insertion order matches PaneType and LoadLayout has not moved any entry to the end
-            // of the collection.
-            UIElement toImage = (UIElement)((ContentControl)TelerikDockingPaneFactory.PaneForItem(_dockingControl, Panes[(int)panelType])).Content;
+            // The first entry of the requested type in Panes is used.
+            UIElement toImage = (UIElement)((ContentControl)TelerikDockingPaneFactory.PaneForItem(_dockingControl, Panes.FirstOrDefault(p => p.PaneType == panelType))).Content;
             double actualHeight = toImage.RenderSize.Height;
             // Size is taken from RenderSize at 96 DPI, so a 300.4 x 200.6 pane renders as 300 x
             // 201 pixels; a pane that has not been laid out yet has zero size and cannot produce
@@ -626,6 +624,10 @@ namespace UI.WpfCore.WindowSupport
 
         private void SetFacadePaneAccess(PaneType paneType, PaneViewModelBase vm)
         {
+            if (_facade == null)
+            {
+                return;
+            }
             switch (paneType)
             {
                 case PaneType.Tools:
