@@ -31,12 +31,14 @@ namespace GARSALIA.GDT
         }
 
         /// <summary>
-        /// The source is a line profile, so Set finds no surface profile fields and leaves both of
-        /// them null.
+        /// The source is a line profile, so Set finds no surface profile fields; the outer
+        /// tolerances are copied from the line profile's own.
         /// </summary>
         public GDTCheckCompositeSurfaceProfile(GDTCheckCompositeLineProfile source)
         {
             Set(source, null);
+            OuterTolerance = source?.OuterTolerance;
+            OuterToleranceLowerTiers = source?.OuterToleranceLowerTiers?.ToList() ?? new List<double?>();
         }
 
         /// <summary>
