@@ -241,7 +241,7 @@ namespace GARSALIA.GDT {
         }
 
         public GDTEvalFailed(GDTEvalFailed evalFailed)
-            : this(evalFailed, evalFailed.AmountOut) {
+            : this(evalFailed._eval.MakeCopy(), evalFailed.AmountOut) {
         }
 
         protected GDTEvalFailed(BlurSerializer s) : base(s) {
@@ -333,7 +333,7 @@ namespace GARSALIA.GDT {
         }
 
         public GDTEvalFailedComposite(GDTEvalFailedComposite r) :
-            this(r, r.AmountOut, r._amountOutUpper, r._amountOutLower) {
+            this(r._eval.MakeCopy(), r.AmountOut, r._amountOutUpper, r._amountOutLower) {
         }
 
         protected GDTEvalFailedComposite(BlurSerializer s) : base(s) {
