@@ -308,10 +308,11 @@ public class PointCloud : IDisposable {
   }
   
   /// <summary>
-  /// Hashes the native address, so two wrappers with the same handle hash alike.
+  /// Returns a constant, because equality is decided natively and equal wrappers may hold
+  /// different native addresses.
   /// </summary>
   public override int GetHashCode() {
-    return cptr.Handle.GetHashCode();
+    return 0;
   }
 
   public bool Equals(OOC.PointCloud other) {
@@ -1802,10 +1803,11 @@ public class NodeHandle : IDisposable {
   }
   
   /// <summary>
-  /// Hashes the native address held by this wrapper.
+  /// Returns a constant, because equality is decided natively and equal handles may hold
+  /// different native addresses.
   /// </summary>
   public override int GetHashCode() {
-    return cptr.Handle.GetHashCode();
+    return 0;
   }
 
   public bool Equals(OOC.NodeHandle other) {
