@@ -792,7 +792,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             TInCADUnits.ScaleTranslation(scaleToCAD);
 
             // The native transform produces a new model file, which is imported to replace this
-            // model's implementation; the model before the transform is not disposed here.
+            // model's implementation; the model before the transform is released once the import succeeds.
             var newFilePtr = Operations.TransformCADModel(filePtr, TInCADUnits, label);
             if (newFilePtr == IntPtr.Zero)
                 return;
@@ -802,6 +802,17 @@ namespace GARSALIA.CAD.HOOPSExchange
             importNotifier.Wait();
             if (importNotifier.Status() != global::HPS.IOResult.Success)
                 return;
+
+            var oldCad = _cadModelImpl as global::HPS.CADModel;
+            if (oldCad != null)
+            {
+                FlushCachedData();
+                var oldEm = new global::HPS.Exchange.CADModel(oldCad);
+                if (!oldEm.GetEntityOwnership())
+                    Operations.DisposeModelFile(filePtr);
+                else if (oldCad.Type() != global::HPS.Type.None)
+                    oldCad.Delete();
+            }
 
             _cadModelImpl = importNotifier.GetCADModel();
 
