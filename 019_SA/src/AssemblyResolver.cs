@@ -141,11 +141,10 @@ internal class AssemblyResolver : IAssemblyResolver {
                          }
                          _loadedAssemblies.Add(modifiedName, loadedAssembly);
                     } else {
-                         // Every loaded simple name is mapped to the one found assembly, not to
-                         // itself.
+                         // Every loaded simple name is mapped to its own assembly.
                          foreach (var a in appDomainAssemblies) {
                               if (!_loadedAssemblies.ContainsKey(a.GetName().Name)) {
-                                   _loadedAssemblies.Add(a.GetName().Name, loadedAssembly);
+                                   _loadedAssemblies.Add(a.GetName().Name, a);
                               }
                          }
                     }
