@@ -63,7 +63,7 @@ namespace GARSALIA.Data.Metrology
 		}
 
 		/// <summary>
-		/// SurfaceOffset is not copied here, so a copy keeps its own value.
+		/// SurfaceOffset is copied here along with the other settings.
 		/// </summary>
 		public void Set(AlignmentCloudtoCADOrMeshSettings source)
 		{
@@ -74,6 +74,7 @@ namespace GARSALIA.Data.Metrology
 			MakeColoredCloud = source.MakeColoredCloud;
 			MaxPointCount = source.MaxPointCount;
 			OnlyPerformHelperPointsAlignment = source.OnlyPerformHelperPointsAlignment;
+			SurfaceOffset = source.SurfaceOffset;
 		}
 
 		public override bool CanMakeOutput(PrescribedChild chk)
