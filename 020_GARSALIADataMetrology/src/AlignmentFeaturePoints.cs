@@ -153,8 +153,10 @@ namespace GARSALIA.Data.Metrology
 							continue;
 						}
 
-						var distToTarget = nomPoint.GetProximityToFeature(targetContributor, false);
-						distFromAxis = distToTarget ?? nomPoint.Point.Distance(targetContributor.Point);
+						// The target is moved by the pending alignment, as the actual point is above.
+						var movedTarget = (TargetToy)GetActualPointAdjustedForPendingMovement(targetContributor, instTransforms);
+						var distToTarget = nomPoint.GetProximityToFeature(movedTarget, false);
+						distFromAxis = distToTarget ?? nomPoint.Point.Distance(movedTarget.Point);
 					}
 
 					// The running maximum only grows here. A value left from a previous run is
