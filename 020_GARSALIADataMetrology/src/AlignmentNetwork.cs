@@ -199,9 +199,9 @@ private static readonly ILogIt logger = LogItFactory.Instance.GetLogger(nameof(A
 
         //Best fit a composite set of points to the nominal set of points to get a global transform
         NScalingTransform nominalAlignTrans = null;
-        // The nominal fit runs only with more than three priors; with three or fewer the network
+        // The nominal fit runs only with at least three priors; with fewer the network
         // result stands alone and old nominal results are cleared.
-        if (priors.Count > 3)
+        if (priors.Count >= 3)
         {
             var nameMatchWorked = BestFitPointsHelper.NameMatchPointSets(priors, compositePoints, out var redundants, false);
             // Name matching must be unique and give at least three pairs; duplicates fail the fit
