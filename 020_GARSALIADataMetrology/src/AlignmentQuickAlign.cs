@@ -167,11 +167,11 @@ public class AlignmentQuickAlignSettings : AlignmentSettingsBase
     }
 
     /// <summary>
-    /// Only the base settings are copied; AllowPointNormalNominalsInsteadOfProjection keeps its
-    /// default in the copy.
+    /// The base settings and AllowPointNormalNominalsInsteadOfProjection are copied.
     /// </summary>
     private void Set(AlignmentQuickAlignSettings source)
     {
         base.Set(source);
+        AllowPointNormalNominalsInsteadOfProjection = source.AllowPointNormalNominalsInsteadOfProjection;
     }
 }
