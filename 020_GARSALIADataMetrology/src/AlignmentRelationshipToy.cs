@@ -267,10 +267,7 @@ namespace GARSALIA.Data.Metrology
 						matches.Add(new Tuple<int, int>(iA, iB));
 
 						// Yes, break here immediately. Don't remove, no matter how redundant the previous condition is.
-						if(redundantNames)
-						{
-							break;
-						}
+						break;
 					}
 				}
 			}

@@ -55,5 +55,17 @@ namespace GARSALIA.Tests.Data
             var z1Weight = features.First().GetSpecificSingleChild<WeightToyVector>().GetWeightValueOrDefault(align);
             Assert.Equal(new NVector3(0, 0, 1), z1Weight.ComponentWeights);
         }
+
+        [Fact]
+        public void NameMatchPairsEachNominalWithItsFirstActualOnly()
+        {
+            // P1 measured twice: the nominal P1 takes the first P1 only.
+            var nominals = new[] { "P1", "P2", "P3" }.Select(n => new PointToy { Name = n }).ToList();
+            var actuals = new[] { "P1", "P2", "P3", "P1" }.Select(n => new PointToy { Name = n }).ToList();
+
+            var matches = BestFitPointsHelper.NameMatchPointSets(nominals, actuals, out _, false);
+
+            Assert.Equal(new[] { (0, 0), (1, 1), (2, 2) }, matches.Select(m => (m.Item1, m.Item2)));
+        }
     }
 }
