@@ -140,6 +140,8 @@ public abstract class CADBehaviorBase : GeometryBehavior
                 contributors = null;
                 return null;
             }
+
+            projectionResults = projectionData;
         }
 
         Cloud filteredCloud = parentConstruction.GetFilteredCloudOrAdd();
