@@ -207,7 +207,7 @@ namespace GARSALIA.Data.Metrology
 
         public double? GetNominalValue()
         {
-            return GetOrComputeModelBoundingBox().GetLargestDimension();
+            return GetOrComputeModelBoundingBox()?.GetLargestDimension();
         }
 
         public void Dispose()
@@ -235,7 +235,7 @@ namespace GARSALIA.Data.Metrology
 
             // The model is released only on an explicit Dispose. The finalizer path (disposing
             // false) leaves it alone.
-            model.Dispose();
+            model?.Dispose();
         }
     }
 }
