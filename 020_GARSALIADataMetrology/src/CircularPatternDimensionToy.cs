@@ -140,7 +140,7 @@ namespace GARSALIA.Data.Metrology
         [Obsolete]
         private void ConvertLegacyNominalOverrides()
         {
-            List<CriteriaId> legacyCriteriaIds = criteriaNominalOverrides.Keys.ToList();
+            List<CriteriaId> legacyCriteriaIds = CriteriaNominalOverrides.Keys.ToList();
             if ( !legacyCriteriaIds.Any() )
                 return;
 
