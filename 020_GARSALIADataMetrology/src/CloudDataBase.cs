@@ -226,7 +226,7 @@ namespace GARSALIA.Data.Metrology
 
             // The indices are sorted so a single forward pass can skip each removed index in turn.
             // Duplicates are skipped without being counted again.
-            List<ulong> ordered = indicesToRemove.OrderBy( v => v ).ToList();
+            List<ulong> ordered = indicesToRemove.Distinct().OrderBy( v => v ).ToList();
             int curIdx = 0;
             // The indices are read before the lock is taken. Indices beyond the point count are
             // ignored, so deleted can be lower than the number requested.
@@ -243,6 +243,8 @@ namespace GARSALIA.Data.Metrology
             {
                 newValues = null;
             }
+            List<NPointFloat>
+                newDirections = _probingDirections != null && _probingDirections.Count == cloud.Count ? new List<NPointFloat>() : null;
 
             int deleted = 0;
             for ( int i = 0; i < cloud.Count; i++ )
@@ -264,6 +266,7 @@ namespace GARSALIA.Data.Metrology
                     newCloud.Add( cloud[i] );
 
                     newValues?.Add( values[i] );
+                    newDirections?.Add( _probingDirections[i] );
                 }
             };
 
@@ -272,6 +275,11 @@ namespace GARSALIA.Data.Metrology
             if ( newValues != null )
             {
                 values = newValues;
+            }
+
+            if ( newDirections != null )
+            {
+                _probingDirections = newDirections;
             }
 
             return (ulong) deleted;
@@ -324,12 +332,12 @@ namespace GARSALIA.Data.Metrology
             List<double>
                 result = new List<double>();
 
-            // Points inside the inner box, whose half-size is radius over the square root of 2,
+            // Points inside the inner box, whose half-size is radius over the square root of 3,
             // are certainly within the radius. Only points in the outer box but not the inner box
-            // need the distance test. Example: radius 10 gives an inner half-size of about 7.07.
+            // need the distance test. Example: radius 10 gives an inner half-size of about 5.77.
             BoundingBox
                 box = new BoundingBox( ref center, radius ),
-                tinyBox = new BoundingBox( ref center, radius / Math.Sqrt( 2.0 ) );
+                tinyBox = new BoundingBox( ref center, radius / Math.Sqrt( 3.0 ) );
             double
                 sqrRadius = radius * radius;
 
