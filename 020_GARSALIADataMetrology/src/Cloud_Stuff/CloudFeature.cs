@@ -124,10 +124,13 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
         protected CloudFeature(BlurSerializer s) : base(FixLegacyFile(s))
         {
             // When the header was substituted, only the original stream is restored and no
-            // CloudFeature fields are read, leaving the feature with default values.
+            // CloudFeature fields are read, leaving the feature with default values and default
+            // preview mesh settings.
             if (_stream != null)
             {
                 s.SetStream(_stream);
+                PreviewMeshSettings = ProviderStubHub.MeshingOperations.CreatePreviewMeshGeneratorSettings();
+                RegisterForPreviewMeshSettingsChanges();
                 return;
             }
 
@@ -203,8 +206,8 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
 
         #region Clouds/Quick Meshing
         /// <summary>
-        /// Lazily caches the quick mesh child; once a value is cached it is not looked up again,
-        /// even if the child is later deleted.
+        /// Lazily caches the quick mesh child; once a value is cached it is not looked up again
+        /// until the preview mesh flag is turned off.
         /// </summary>
         private MeshToy PreviewMesh => _previewMesh ?? (_previewMesh = GetQuickMesh());
 
@@ -226,6 +229,7 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
                     // Turning the flag off deletes the quick mesh output through the building, if
                     // there is one.
                     GetMetrologyBuilding()?.PerformDeletionOfOutputsAndTriggeredDeletions(PreviewMesh.Yield());
+                    _previewMesh = null;
                 }
             }
         }
@@ -738,6 +742,7 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
                 // The whole accumulated mesh is appended to the cumulative toy at pass end; live
                 // pieces were only sent as notifications before this.
                 cumulative.Append(Mesh, false);
+                Mesh = new NMesh();
                 Generator.CompleteScanPass();
                 CurrentState = QuickMeshState.RawFromInstrument;
                 // Releases the use taken by the caller's GetOrCreateCloudToMeshGenerator.
