@@ -712,7 +712,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
             for (var i = _selectionOperations.Count - count; i < _selectionOperations.Count; i++)
             {
                 var op = _selectionOperations[i];
-                if (op is CloudSelectionVolume selectVolume)
+                if (op is CloudSelectionVolume selectVolume && selectVolume.ChunkIndicesToTest is not null)
                 {
                     _linesToRestore ??= [];
                     _linesToRestore.UnionWith(selectVolume.ChunkIndicesToTest);
@@ -1348,7 +1348,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
             if (op is null)
             {
                 if (selectBoundaries)
-                    surviveBoundaries.ExceptWith(currentInds);
+                    surviveBoundaries?.ExceptWith(currentInds);
                 else
                 {
                     surviveInds ??= new HashSet<int>(Enumerable.Range(0, chunk.Points.Count));
@@ -1362,7 +1362,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
             {
                 HashSet<int> indsToConsider;
                 if (selectBoundaries)
-                    indsToConsider = new HashSet<int>(surviveBoundaries);
+                    indsToConsider = new HashSet<int>(surviveBoundaries ?? new HashSet<int>());
                 else
                 {
                     surviveInds ??= new HashSet<int>(Enumerable.Range(0, chunk.Points.Count));
@@ -1373,11 +1373,11 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
                 {
                     var vol = (CloudSelectionVolume)op;
                     // A subtractive volume only needs to test points already selected, so it works
-                    // on currentInds itself and removes the hits.
+                    // on a copy of currentInds and removes the hits.
                     if (!vol.IsAdditive)
-                        indsToConsider = currentInds;
+                        indsToConsider = new HashSet<int>(currentInds);
                     if (!selectBoundaries && vol.ShowingBoundariesOnly)
-                        indsToConsider.IntersectWith(surviveBoundaries);
+                        indsToConsider.IntersectWith(surviveBoundaries ?? []);
                     var newIndices = vol.GetIndicesInVolume(indsToConsider, chunk.Points, normDirs, neededDirs);
                     if (vol.IsAdditive)
                         currentInds.UnionWith(newIndices);
@@ -1387,7 +1387,7 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
                 else
                 {
                     if (!selectBoundaries && inversion.ShowingBoundariesOnly)
-                        indsToConsider.IntersectWith(surviveBoundaries);
+                        indsToConsider.IntersectWith(surviveBoundaries ?? []);
                     // Inversion selects every candidate not currently selected, replacing the
                     // working set.
                     indsToConsider.ExceptWith(currentInds);
