@@ -771,6 +771,7 @@ namespace GARSALIA.Data.Metrology
                     //This is NOT the same as taking the projected point and the delta!
                     //(to do so would be to work in the wrong frame!
                     NVector3 ptToProjInRefFrame = pd.PointToProject;
+                    worldToReference.TransformPointRobust(ref ptToProjInRefFrame);
                     // The probe point and delta are both mapped by the same transform before being
                     // added, so the end point is built in one frame.
                     referenceToWorld.TransformPointRobust(ref ptToProjInRefFrame);

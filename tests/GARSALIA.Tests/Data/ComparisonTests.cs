@@ -79,5 +79,18 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(Measured, atActuals.Select(p => new NVector3(Math.Round(p.x, 6), Math.Round(p.y, 6), Math.Round(p.z, 6))));
             Assert.Equal(Measured.Select(p => p.z), comp.GetErrorSet().ErrorList.Select(e => Math.Round(e.Value, 9)));
         }
+
+        [Fact]
+        public void VectorsWithAnAxisOffInAShiftedFrameStayAtTheirPoints()
+        {
+            var (bld, comp) = Compare();
+            comp.Settings.UseX = false;
+            comp.SetFrameOfReference((FrameToy)bld.AddFrame("Frame1", new NTransform(new NVector3(5, 0, 0))).GetToy());
+            comp.UpdateOutput(bld);
+            bld.ComputeEngine.DemandSweep();
+
+            var ends = comp.GetVectorGroup(PrescribedChild.ComparisonBucketVectorGroupChild).Vectors.Select(v => v.GetEndPoint());
+            Assert.Equal(Measured.Select(p => (p.x, p.y)), ends.Select(e => (Math.Round(e.x, 9), Math.Round(e.y, 9))));
+        }
     }
 }
