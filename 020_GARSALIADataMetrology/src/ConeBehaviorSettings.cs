@@ -61,6 +61,7 @@ namespace GARSALIA.Data.Metrology
             // Radial is copied rather than shared, so editing one settings object never changes
             // another.
             Radial = other.Radial.MakeCopy();
+            UseExhaustiveSearch = other.UseExhaustiveSearch;
         }
 
         /// <summary>
