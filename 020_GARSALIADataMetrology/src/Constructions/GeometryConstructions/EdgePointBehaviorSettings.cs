@@ -54,6 +54,10 @@ public class EdgePointBehaviorSettings : GeometryConstructionBehaviorSettings, I
         {
             CloudSliceThickness = s.ReadDouble();
         }
+        else
+        {
+            CloudSliceThickness = ((EdgePointBehaviorSettings)_factoryDefaults[0]).CloudSliceThickness;
+        }
 
         if (ver >= 2)
         {
