@@ -154,8 +154,13 @@ namespace GARSALIA.Data.Metrology
         /// </summary>
         public CriteriaId UpdateRelatesToForDuplication(Dictionary<MetrologyBuildingToy, MetrologyBuildingToy> sourceToTargetLookup)
         {
-            // The copy is always a base CriteriaId, even when this is a circular-pattern subtype.
-            var newCriteriaId = new CriteriaId(Name, Tag);
+            // The circular-pattern subtypes are copied as their own type so their name-aware
+            // equality still applies.
+            CriteriaId newCriteriaId = this is CircularPatternPointsCriteriaId
+                ? (CriteriaId)new CircularPatternPointsCriteriaId(Name, Array.Empty<Guid>())
+                : this is CircularPatternAnglesCriteriaId
+                    ? (CriteriaId)new CircularPatternAnglesCriteriaId(Name, Array.Empty<Guid>())
+                    : new CriteriaId(Name, Tag);
             foreach (var relation in _relatesTo.ToList())
             {
                 // Searches the keys by serial number, so the cost is linear per relation.
@@ -206,13 +211,15 @@ namespace GARSALIA.Data.Metrology
         {
             var code = new HashCode();
             code.Add(Tag);
-            // Relations are added in set order, which can differ for sets with equal contents.
+            // Relations are combined in an order-independent way, so sets with equal contents hash alike.
             if (_relatesTo != null && _relatesTo.Any())
             {
+                var relationsHash = 0;
                 foreach (var g in _relatesTo)
                 {
-                    code.Add(g);
+                    relationsHash ^= g.GetHashCode();
                 }
+                code.Add(relationsHash);
             }
             return code.ToHashCode();
         }

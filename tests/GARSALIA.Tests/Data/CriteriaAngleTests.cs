@@ -22,5 +22,18 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(expectedActual, theta.Actual.Value, 9);
             Assert.Equal(expectedDelta, theta.Delta.Value, 9);
         }
+
+        [Fact]
+        public void CriteriaIdsStayEqualAndHashAlikeWhenReorderedOrDuplicated()
+        {
+            Guid a = Guid.NewGuid(), b = Guid.NewGuid();
+            var id = new CriteriaId(Criteria.Radius, a, b);
+            Assert.Equal(id.GetHashCode(), new CriteriaId(Criteria.Radius, b, a).GetHashCode());
+
+            // A duplicated pattern radius id still finds its nominal override.
+            var radius = new CircularPatternPointsCriteriaId("P1", new[] { a, b });
+            var overrides = new Dictionary<CriteriaId, double> { [radius] = 5 };
+            Assert.True(overrides.ContainsKey(radius.UpdateRelatesToForDuplication(new())));
+        }
     }
 }
