@@ -68,7 +68,8 @@ public sealed partial class DisplayConverter : IBlurSerializable, IDisposable
 
 		// The property setter is bypassed during load, so frame events are wired by hand and
 		// OnWorkingFrameChanged is not raised.
-		SubscribeToWorkingFrameEvents();
+		if (this.workingFrameToy != null)
+			SubscribeToWorkingFrameEvents();
 	}
 
 	#endregion
