@@ -215,9 +215,9 @@ namespace GARSALIA.Data.Metrology
 			System.Threading.Tasks.Parallel.For(0, measuredPts.Count,
 			i =>
 		    {
-		       // Direction is not used for frames, so every point gets an invalid direction; each
-		       // index writes only its own slot.
-		       results[i] = ProjectPointInternal(origin, measuredPts[i], NVector3f.Invalid);
+		       // The direction only flips the sign of distance when needed; points without one get
+		       // an invalid direction. Each index writes only its own slot.
+		       results[i] = ProjectPointInternal(origin, measuredPts[i], measuredDirsPartToInst != null && i < measuredDirsPartToInst.Count ? measuredDirsPartToInst[i] : NVector3f.Invalid);
             }
 			);
 
