@@ -343,6 +343,10 @@ public partial class FrameWizardBehavior : ConstructionBehavior
             computedNominalFrame.SetFrame(newNominalFrame);
             computedNominalFrame.Valid = true;
         }
+        else if (computedNominalFrame != null)
+        {
+            computedNominalFrame.Valid = false;
+        }
 
         // Build the actual frame
         if (primaryVec.actual?.axis == null ||
