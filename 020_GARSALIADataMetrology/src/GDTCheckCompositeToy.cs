@@ -121,6 +121,10 @@ namespace GARSALIA.Data.Metrology
 
             //SET DEFAULT TOL 
             _toleranceLowerTier = GDTMetroMarshaller.GetDefaultSettingsCopy(this, defaultTolerances);
+            if (_obsoleteSerializedField_ToleranceLowerTier.HasValue)
+            {
+                _toleranceLowerTier.Upper = _obsoleteSerializedField_ToleranceLowerTier.Value;
+            }
         }
 
 
