@@ -606,10 +606,9 @@ namespace GARSALIA.Data.Metrology
                         if (widthCriteria != null)
                         {
                             var temp = (ISetToleranceDeviation)widthCriteria;
-                            // Both limits are forced on here regardless of the stored flags, so
-                            // the check below that both bounds are used never rejects a width
-                            // criteria.
-                            currentTol = new SetToleranceDeviation(temp.Lower, temp.Upper, true, true);
+                            // The stored use flags are kept, so the check below rejects a
+                            // one-sided width criteria.
+                            currentTol = new SetToleranceDeviation(temp.Lower, temp.Upper, temp.UseLower, temp.UseUpper);
                             strBuilder.Append($", using width criteria {temp.Lower}-{temp.Upper}");
                         }
                         if (currentTol == null)
@@ -724,12 +723,11 @@ namespace GARSALIA.Data.Metrology
 
             
             // The angle override is keyed by the criteria id of the primary check and read only
-            // from the first geometry. A null geometry list ends the call with success, but an
-            // empty list would throw on index 0.
+            // from the first geometry. A null or empty geometry list ends the call with success.
             if (primaryCheckToy is GDTCheckAngularityToy angularityToy)
             {
                 var geomsForCheck = angularityToy.GetGeometryConstructionsForCheck();
-                if (geomsForCheck == null)
+                if (geomsForCheck == null || !geomsForCheck.Any())
                     return true;
                 var firstGeom = geomsForCheck[0];
                 var key = CriteriaGDT.CreateCriteriaId(primaryCheckToy);
