@@ -44,6 +44,7 @@ namespace GARSALIA.Data.Metrology
         protected GdtTolerancedCriteriaDouble(BlurSerializer s)
         {
             _tolerancedCriteriaDouble = (ITolerancedCriteriaDouble)s.ReadObject();
+            _criteriaGdt = _tolerancedCriteriaDouble?.Criteria as CriteriaGDT;
         }
 
         public ISetHighTolerance GetTolerance()
