@@ -967,7 +967,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 					Array.Resize(ref offsetFilterDirs, maxPts);
 				}
 
-				geomResult = this.FitToClouds(geomFit, res.points, cloudPts.Directions, offsetFilterPts, offsetFilterDirs, boundedPlane, planarSettings, radialSettings, toyRemover, out invalidReason);
+				geomResult = this.FitToClouds(geomFit, res.points, res.dirs, offsetFilterPts, offsetFilterDirs, boundedPlane, planarSettings, radialSettings, toyRemover, out invalidReason);
 			}
 		}
 		else //FitToPoints etc.
@@ -1939,7 +1939,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 		// it is shown.
 		this.ShowCriticalWavelengthWarning(hasExcursions);
 		this.parentConstruction.GetSurfaceFilterCloudOrAdd(PrescribedChild.SurfaceFilterCloud).Clear();
-		this.parentConstruction.GetSurfaceFilterCloudOrAdd(PrescribedChild.SurfaceFilterCloud).AddDataInCloud(new CloudData(filteredPoints, dataDirs, null, null, null, null));
+		this.parentConstruction.GetSurfaceFilterCloudOrAdd(PrescribedChild.SurfaceFilterCloud).AddDataInCloud(new CloudData(filteredPoints, filteredDirs, null, null, null, null));
 
 		return (true, filteredPoints, filteredDirs, indices, string.Empty);
 	}
