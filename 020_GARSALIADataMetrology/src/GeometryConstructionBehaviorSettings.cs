@@ -27,7 +27,7 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 		: base(other)
 	{
 		AttemptAutoNominalExtract = other.AttemptAutoNominalExtract;
-		CloudExtractionSettings = other.CloudExtractionSettings.MakeCopy();
+		CloudExtractionSettings = other.CloudExtractionSettings?.MakeCopy();
 		MaxPointsToUse = other.MaxPointsToUse;
 		RejectOutliers = other.RejectOutliers;
 		SurfaceFiltering = other.SurfaceFiltering;
@@ -113,7 +113,7 @@ public class GeometryConstructionBehaviorSettings : ConstructionBehaviorSettings
 	public bool AttemptAutoNominalExtract { get; set; }
 	/// <summary>
 	/// CloudExtractionSettings is never set by the parameterless constructor. The copy constructor
-	/// dereferences it and will throw if it is null.
+	/// leaves it null in the copy if it is null.
 	/// </summary>
 	public IBaseGeometryConstructionCloudExtractionSettings CloudExtractionSettings { get; init; }
 	public int MaxPointsToUse { get; init; }
