@@ -185,7 +185,7 @@ namespace GARSALIA.Data.Metrology
                         SourceEntity = fitPt.sourceEntity,
                         Value = fitPt.error,
                         Radial = fitPt.errorRadial,
-                        Planar = fitPt.errorRadial,
+                        Planar = fitPt.errorPlanar,
                     };
                 }
                 else

@@ -66,5 +66,17 @@ namespace GARSALIA.Tests.Fitting
                 CylinderFitMethod.LeastSquares, new UnitsProfile(), false, false, out Cylinder cylinder));
             Assert.Null(cylinder);
         }
+
+        [Fact]
+        public void CircleErrorSetKeepsRadialAndPlanarDeviationsApart()
+        {
+            var fit = new CircleFit { points = [new FitPoint(new NVector3(5.5, 0, 0.2)), new FitPoint(new NVector3(0, 4.75, -0.1))] };
+            fit.SetParamsFromGeometry(new Circle { Radius = 5 });
+            fit.EvaluateSystem(new double[4]);
+
+            var errors = GARSALIA.Data.Metrology.GeometryFitHelper.GetErrorSet(fit).ErrorList.Cast<GARSALIA.Data.Metrology.ErrorItemRadialPlanar>().ToList();
+            Assert.Equal([0.5, -0.25], errors.Select(e => Math.Round(e.Radial, 9)));
+            Assert.Equal([0.2, -0.1], errors.Select(e => Math.Round(e.Planar, 9)));
+        }
     }
 }
