@@ -54,8 +54,9 @@ namespace GARSALIA.Data.Metrology
                 using (MemoryStream imageStream = new MemoryStream(bitmapBuffer))
                 {
                     // System.Drawing expects the stream to stay open for the life of an image made
-                    // by Image.FromStream, yet this stream is disposed when the using block ends.
-                    TheImage = Image.FromStream(imageStream);
+                    // by Image.FromStream, so a copy that does not depend on this stream is kept.
+                    using (Image loadedImage = Image.FromStream(imageStream))
+                        TheImage = new Bitmap(loadedImage);
                 }
         }
         #endregion
