@@ -37,8 +37,10 @@ namespace GARSALIA.Data.Metrology.Import.ImportServices
         {
             _sourceName = dataToImport.SourceName;
             // The first entry decides which optional channels exist for all points; an empty
-            // result list makes First throw.
+            // result list imports nothing.
             var original = dataToImport.Results.OfType<CloudImportResult>().ToList();
+            if (original.Count == 0)
+                return [];
 
             double lengthConversionFactor = UnitOfLength.GetConversionFactor(dataToImport.FileUnits.LengthUnits, building.Converter.BuildingUnits.LengthUnits);
 
