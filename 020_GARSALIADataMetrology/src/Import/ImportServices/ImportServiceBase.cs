@@ -41,6 +41,7 @@ public abstract class ImportServiceBase<T> where T : ImportResultBase
     {
         List<Cubby> importedCubbies = [];
         Dictionary<string, Cubby> groupLookup = [];
+        _effectiveParent = null;
 
         if (addUnderNode)
         {
