@@ -40,7 +40,7 @@ namespace GARSALIA.Data.Metrology.Import
 
                 var playtarg = target.MakePrescribedChild(PrescribedChild.PlayTarget);
 
-                var pt_world = pt.MapPointToWorld(importFrame);
+                var pt_world = pt;
 
                 // The measurement is stored in the instrument's own coordinates, not in building
                 // coordinates.

@@ -155,5 +155,21 @@ namespace GARSALIA.Tests.Data
             Assert.Empty(cubbies.Select(c => c.GetToy()).OfType<PointToy>());
             Assert.Empty(bld.DataNode.GetChildToysOfTypeAndDrillContainers<PointToy>());
         }
+
+        [Fact]
+        public void PointsImportedAsMeasurementsAreMovedOnceByTheImportFrame()
+        {
+            var bld = new MetrologyBuilding();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            File.WriteAllLines(path, new[] { "T1,1,2,3" });
+            var details = new FileParseDetails { DelimeterType = DelimeterType.Comma, FileUnits = bld.Converter.BuildingUnits };
+            details.FieldsToImport.AddRange(new[] { ImportField.Name, ImportField.X, ImportField.Y, ImportField.Z });
+            var frame = FitTestData.TiltedFrame();
+            var cubbies = bld.ImportFile(path, details, new ImportTargetOptions { ImportAsMeasurements = true }, frame, null);
+            File.Delete(path);
+
+            var target = Assert.Single(cubbies.Select(c => c.GetToy()).OfType<TargetToy>());
+            Assert.True(target.Point.Distance(frame.TransformPoint(new NVector3(1, 2, 3))) < 1e-9);
+        }
     }
 }
