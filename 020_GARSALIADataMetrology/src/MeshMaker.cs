@@ -195,8 +195,8 @@ public class MeshMaker : MetrologyBuildingToy, IComputableTransformable, IComput
     {
         var example = GetMesh();
 
-        // GetMesh can return null here, since this call is not guarded.
-        if (example.GetCommonTransformFromAllContributors(movingInstsAndDeltaTransforms) is not { } commonTransform)
+        // GetMesh can return null here, which also requests a full recompute.
+        if (example?.GetCommonTransformFromAllContributors(movingInstsAndDeltaTransforms) is not { } commonTransform)
         {
             return false;
         }
