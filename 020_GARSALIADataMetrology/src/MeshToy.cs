@@ -135,7 +135,7 @@ namespace GARSALIA.Data.Metrology
                 // The transform is set first, because SetMeshDataInWorld maps the world mesh into
                 // this local frame.
                 this._transform = new NTransform(sourceMeshToy.Transform);
-                this.SetMeshDataInWorld(sourceMeshToy.GetMeshDataInWorld(true));
+                this.SetMeshDataInWorld(sourceMeshToy.GetMeshDataInWorld(false));
             }
         }
 
@@ -344,8 +344,8 @@ namespace GARSALIA.Data.Metrology
             try
             {
                 this._meshData.Append(toAdd, doCompatibilityCheck);
-                // The cached projection is built from the old geometry and must be rebuilt.
-                this.ClearProjectableMeshCache();
+                // The revision is raised and the caches built from the old geometry are cleared.
+                this.MarkRevision();
             }
             finally
             {
@@ -460,7 +460,7 @@ namespace GARSALIA.Data.Metrology
 
         public override IList<PointAndNormal> ProjectPoints(List<NVector3> measuredPts, List<NVector3f> measuredDirsPartToInst, CancellationToken cancelToken = default(CancellationToken))
         {
-            var results = GetProjectableMesh().MeshProjectPoints(measuredPts, cancelToken);
+            var results = UseProjectableMesh(m => m.MeshProjectPoints(measuredPts, cancelToken));
 
             if(results == null)
             {
@@ -549,6 +549,35 @@ namespace GARSALIA.Data.Metrology
             }
 
             return ret;
+        }
+
+        /// <summary>
+        /// Runs the given use of the projectable mesh while the read lock keeps the cache alive.
+        /// </summary>
+        private T UseProjectableMesh<T>(Func<IProjectableMesh, T> use)
+        {
+            IProjectableMesh projectableMesh;
+
+            _meshLock.EnterUpgradeableReadLock();
+            try
+            {
+                projectableMesh = GetProjectableMesh();
+                // Downgrade to read, so other readers can project at the same time.
+                _meshLock.EnterReadLock();
+            }
+            finally
+            {
+                _meshLock.ExitUpgradeableReadLock();
+            }
+
+            try
+            {
+                return use(projectableMesh);
+            }
+            finally
+            {
+                _meshLock.ExitReadLock();
+            }
         }
 
         #endregion //IProjectable
