@@ -109,6 +109,8 @@ namespace GARSALIA.Data.Metrology
             GDT.ICanBeDatum newMe = null;
             if (features.Count > 1)
             {
+                // The datum toy is the pattern, not a single forced duplicate feature
+                cubbyUsedForForcedDuplicate = null;
                 // use a pattern for >1 features
                 var patToy = reuseMgr.GetPatternToy(gdtDatum.Features);
                 if (patToy == null)
