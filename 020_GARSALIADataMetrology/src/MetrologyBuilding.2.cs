@@ -203,7 +203,7 @@ namespace GARSALIA.Data.Metrology
             }
 
             // schema 30 and beyond push center points on to instruments
-            if (existingSchema < 31)
+            if (existingSchema < 30)
             {
                 // get the primary instrument
                 var instrument = Root.GetDescendentToysOfType<Instrument>().FirstOrDefault();
