@@ -355,7 +355,7 @@ namespace GARSALIA.Data.Metrology
                 return false;
             }
 
-            var parentConstruction = GetConstruction(currentParentDestination?.GetToy());
+            var parentConstruction = currentParentDestination == null ? null : GetConstruction(currentParentDestination.GetToy());
             if (parentConstruction != null && parentConstruction.IsSolidEnoughToConsiderAutoJump()) //only do this logic if the feature looks like it might be a actual feature
             {
                 if (ComputePositionUpdate(measurement, sourceInstrument, out var tempTarget))
