@@ -221,7 +221,7 @@ namespace GARSALIA.Data.Metrology
         // Only a construction whose own output toy is also in the list is dropped, so a result and
         // the construction that makes it are never both kept. Null cubbies are skipped by the
         // null-conditional chain.
-        if (computable is Construction && cubbies.Any(cub => cub.GetToy() == computable))
+        if (computable is Construction && cubbies.Any(cub => cub?.GetToy() == computable))
         {
           // Step the index back after removing so the element that shifts into slot i is still
           // examined; without the decrement every entry following a removal would be skipped.
