@@ -171,6 +171,8 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
         public override string Compute(ComputeInformation computeInfo)
         {
             PrepareOutputsForComputation(computeInfo.ToyRemover);
+            NominalArc = null;
+            ActualArc = null;
 
             if (FrameOfRefIsNotValid())
             {
