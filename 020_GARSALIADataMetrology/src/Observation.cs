@@ -77,6 +77,10 @@ namespace GARSALIA.Data.Metrology
             // Unspecified.
             TimeStamp = new DateTime( source.TimeStamp.Ticks );
             Offsets = source.Offsets;
+            temperature = source.temperature;
+            pressure = source.pressure;
+            humidity = source.humidity;
+            samplingRms = source.samplingRms;
             //  Note: we do not set the instrument - this requires coordination with other classes outside of the constructor
             Name = source.Name;
         }
