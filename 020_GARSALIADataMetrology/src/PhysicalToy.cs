@@ -405,8 +405,8 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
             {
                 // Treat Error as a Warning and resume.
                 logger.Error("Failed to create cad model subset. Will use the full CAD model for projection instead.");
-                // This also returns before attaching, leaving the CAD cubby empty.
-                return;
+                // The full model is attached below, with the raw paths kept.
+                _elementPaths = theElementPaths;
             }
             else
             {
@@ -919,7 +919,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
             }
         }
 
-        if (_contributorTransforms == null)
+        if (_contributorTransforms == null || _initialTransform == null)
         {
             RestoreCache();
             return false;
