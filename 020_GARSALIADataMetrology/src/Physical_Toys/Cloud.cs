@@ -313,7 +313,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     }
 
     // Added by SCHEMA 1, removed by SCHEMA 6
-    if (schema > 0)
+    if (schema > 0 && schema <= 6)
       s.ReadDouble(); // _actualCloudBoundingRadius
 
     // Added by SCHEMA 4, removed by SCHEMA 6
@@ -712,9 +712,9 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
 
     var directions = _octree.GetAllDirectionsAsReference()?.MapDirectionsFromFrameToFrame(Transform, newTransform, false);
 
-    Reset();
     var mappedData = new CloudData(ptsInMyFrame, directions,
-      _octree.GetAllErrorsAsReference(), _octree.GetAllBoundaryIndicesAsReference(), _octree.GetAllIntensitiesAsReference(), _octree.GetAllQualitiesAsReference());
+      _octree.GetAllErrorsAsCopy(), _octree.GetAllBoundaryIndicesAsCopy(), _octree.GetAllIntensitiesAsCopy(), _octree.GetAllQualitiesAsCopy());
+    Reset();
     AddDataInCloud(mappedData);
   }
 
@@ -909,16 +909,16 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
             {
               Cloud cld = clouds[i];
               var fullCloudBoundaryIndices = cld.GetAllBoundaryIndicesAsReference();
-              double increment = fullCloudBoundaryIndices.ComputeIncrement(ptsPerCloud[i]);
-              int boundaryIndex = 0;
+              int taken = Math.Min(cld.PointCount, ptsPerCloud[i]);
+              double increment = (double)cld.PointCount / taken;
               // The boundary indices of the subset follow the same stride walk that the decimation
               // uses, numbered as a running count across all clouds.
-              while (boundaryIndex < cld.PointCount)
+              for (int k = 0; k < taken; k++)
               {
-                if (fullCloudBoundaryIndices.Contains(boundaryIndex))
-                  res.BoundaryIndices.Add(boundaryCount++);
-                boundaryIndex += (int)increment;
+                if (fullCloudBoundaryIndices.Contains((int)(k * increment)))
+                  res.BoundaryIndices.Add(boundaryCount + k);
               }
+              boundaryCount += taken;
             }
           }));
       }

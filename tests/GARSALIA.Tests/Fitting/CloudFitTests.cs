@@ -56,5 +56,16 @@ namespace GARSALIA.Tests.Fitting
             Assert.Equal(40, extracted.SlotGeom.Length, 0.1);
             Assert.Equal(10, extracted.SlotGeom.Width, 0.1);
         }
+
+        [Fact]
+        public void ADecimatedCloudSubsetKeepsTheBoundaryFlagsOfItsSampledPoints()
+        {
+            var cloud = new Cloud("Cloud1", CloudType.Imported);
+            cloud.AddDataInWorld(new CloudData(Enumerable.Range(0, 10).Select(i => new NVector3(i, 0, 0)), boundaries: [1, 2, 3, 4, 5, 6]));
+
+            // Five of ten points are kept: 0, 2, 4, 6 and 8, of which 2, 4 and 6 are boundary points.
+            var subset = Cloud.GetSubsetFromMultipleCloudsInWorld([cloud], 5, false, true);
+            Assert.Equal([2.0, 4, 6], subset.BoundaryIndices.Order().Select(i => subset.Points[i].x));
+        }
     }
 }
