@@ -177,7 +177,7 @@ namespace GARSALIA.Data.Metrology
                     {
                         contributors.UnionWith(phys.GetContributors());
                     }
-                    var t = ib.Transforms[0].Transform;
+                    var t = new NTransform(ib.Transforms[0].Transform);
                     // The chosen axis of the input transform becomes the plane normal, with the
                     // origin kept at the input translation.
                     t.SetOriginAndZAxis(t.GetTranslation(), t.GetAxis(PlaneBehaviorSettings.FromObjectAxis));

@@ -107,5 +107,22 @@ namespace GARSALIA.Tests.Fitting
             Assert.Null(con.InvalidComputationReason);
             Assert.True(((PointToy)con.GetActual()).Point.Distance(new NVector3(1, 2, 3.15)) < 1e-9);
         }
+
+        [Fact]
+        public void PlaneFromACylinderAxisLeavesTheCylinderAsItWas()
+        {
+            var bld = new MetrologyBuilding();
+            var frame = FitTestData.TiltedFrame();
+            var cylinder = new CylinderToy { CylinderGeom = new GARSALIA.Geometry.Cylinder { Frame = new NTransform(frame), Radius = 5 } };
+            var cylinderCubby = bld.AddToy("Cylinder1", cylinder);
+            var behavior = new PlaneBehavior { DesiredConstructionMethod = ConstructionMethod.FromObjectAxis };
+            behavior.PlaneBehaviorSettings.FromObjectAxis = NVector3.Component.X;
+            var con = FitTestData.AddConstruction(bld, behavior);
+            FitTestData.Copy(bld, [cylinderCubby], con.GetInputBucket());
+            bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(1, ((PlaneToy)con.GetActual()).BoundedPlaneGeom.GetAxis().Dot(frame.GetXAxis()), 1e-9);
+            Assert.True(cylinder.CylinderGeom.GetAxis().Distance(frame.GetZAxis()) < 1e-12);
+        }
     }
 }
