@@ -113,6 +113,10 @@ namespace GARSALIA.Data.Metrology
 			if (probingDirection.IsValid()) {
 				probingDirection = deltaTransInWorld.MultiplyRot( probingDirection ).Normalize ();
 			}
+
+			if (_approachDirection.IsValid()) {
+				_approachDirection = deltaTransInWorld.MultiplyRot( _approachDirection ).Normalize ();
+			}
 			return hadPointToTransform;
 		}
         #endregion
