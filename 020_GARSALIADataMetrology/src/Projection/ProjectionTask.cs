@@ -423,6 +423,10 @@ namespace GARSALIA.Data.Metrology.Projection
                 return false;
             }
 
+            if (_results.Count == 0)
+            {
+                return false;
+            }
             pd = _results[0];
             if (pd.ProjectionSourceIndex == FailedProjectionIndex)
             {
@@ -490,6 +494,7 @@ namespace GARSALIA.Data.Metrology.Projection
             }
 
             Task task = null;
+            List<Task> edgeTasks = new List<Task>();
             if (_projectionSettings.EdgeFilterThreshold > 0 ||
                 _projectionSettings.OutlierRejectionTolerance > 0)
             {
@@ -533,14 +538,16 @@ namespace GARSALIA.Data.Metrology.Projection
                     
                     if (_projectionSettings.EdgeFilterThreshold > 0)
                     {
-                        // Only the last model's edge task is kept and waited on. With several
-                        // models, earlier tasks may still be running when projection starts.
-                        task = Task.Run(() =>
+                        // Every model's edge task is kept, and all of them are waited on together.
+                        edgeTasks.Add(Task.Run(() =>
                         {
                             var bbList = new List<BoundingBox>();
                             var edges = new List<Line>();
-                            _edgeBoundingBoxes.Add(cadModel, bbList);
-                            _edges.Add(cadModel, edges);
+                            lock (_cadMap)
+                            {
+                                _edgeBoundingBoxes.Add(cadModel, bbList);
+                                _edges.Add(cadModel, edges);
+                            }
                             List<List<Tuple<Line, int, int>>> edgeLineWithPointIndices = cadModel.GetFaceBoundingLineListsFromElementPaths(paths);
                             if (edgeLineWithPointIndices == null)
                             {
@@ -577,7 +584,7 @@ namespace GARSALIA.Data.Metrology.Projection
                                     }
                                 }
                             }
-                        });
+                        }));
                     }
 
                     if (_projectionSettings.OutlierRejectionTolerance > 0)
@@ -624,11 +631,18 @@ namespace GARSALIA.Data.Metrology.Projection
                                 }
 
 
-                                (CadEdgeCurveMode ? _edgeBoundingBoxes : _faceBoundingBoxes).Add(cadModel, fullBB);
+                                lock (_cadMap)
+                                {
+                                    (CadEdgeCurveMode ? _edgeBoundingBoxes : _faceBoundingBoxes).Add(cadModel, fullBB);
+                                }
                             }
                         }
                     }
                 }
+            }
+            if (edgeTasks.Count > 0)
+            {
+                task = Task.WhenAll(edgeTasks);
             }
             _cadPrepped = true;
             return task;
@@ -730,7 +744,7 @@ namespace GARSALIA.Data.Metrology.Projection
                 }
 
                 OffsetHandling offsetHandling = OffsetCompensationMethod;
-                PointAndNormal pn = new PointAndNormal(projPt, projResults.OutwardDirections[i]);
+                PointAndNormal pn = new PointAndNormal(projPt, projResults.OutwardDirections.Count == projResults.Points.Count ? projResults.OutwardDirections[i] : NVector3.Invalid);
                 // The offset is taken from the outward direction only when the provider returned
                 // one per point.
                 if (projResults.OutwardDirections.Count == projResults.Points.Count)
@@ -990,13 +1004,13 @@ namespace GARSALIA.Data.Metrology.Projection
 
         PointAndNormal IProjectionTarget.ProjectPoint(NVector3 measuredPt, NVector3f measuredDirPartToInst)
         {
-            if (!ProjectPoint(measuredPt, measuredDirPartToInst))
+            if (!ProjectPoint(measuredPt, measuredDirPartToInst) || Results.Count == 0)
             {
                 return null;
             }
 
-            // Relies on Results being non-empty. ProjectPoint can return true with empty results
-            // after rejection, or when there are no targets.
+            // ProjectPoint can return true with empty results after rejection, or when there are
+            // no targets. That case is returned as null above.
             return new PointAndNormal(Results[0].ProjectedPoint, Results[0].Normal) { edgeProjection = Results[0].IsEdgeProjection() } ; 
         }
 
