@@ -40,8 +40,7 @@ namespace GARSALIA.Data.Metrology
         }
 
         /// <summary>
-        /// Only the base fields are copied; slot fields keep the defaults from the field
-        /// initialisers.
+        /// The base copy constructor calls Apply, which copies the base fields and the slot fields.
         /// </summary>
         public SlotCloudExtractionSettings(SlotCloudExtractionSettings other)
             : base((IBaseGeometryConstructionCloudExtractionSettings)other)
