@@ -160,8 +160,8 @@ namespace GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Data
 		/// Defaults are Medium for length and angle and class K for form and position; they pick
 		/// the row class from the shared default tables.
 		/// </summary>
-		private static readonly LengthAndAngleToleranceClass _defaultLengthAndAngleToleranceClass = LengthAndAngleToleranceClass.Medium;
-		private static readonly FormAndPositionToleranceClass _defaultFormAndPositionToleranceClass = FormAndPositionToleranceClass.K;
+		private const LengthAndAngleToleranceClass _defaultLengthAndAngleToleranceClass = LengthAndAngleToleranceClass.Medium;
+		private const FormAndPositionToleranceClass _defaultFormAndPositionToleranceClass = FormAndPositionToleranceClass.K;
 
 		private static FormAndPositionToleranceSettings CreateDefaultSettings
 			(double defaultFormTol, ToleranceType tableType)
