@@ -98,6 +98,7 @@ public class GeneralToleranceSettings : IGeneralToleranceSettings, INotifyProper
         {
             if (Equals(value, _toleranceTable)) return;
             _toleranceTable = value;
+            _toleranceTableHelper = null;
             OnPropertyChanged();
         }
     }
@@ -105,7 +106,7 @@ public class GeneralToleranceSettings : IGeneralToleranceSettings, INotifyProper
     public IHighTolerance GetTolerance()
     {
         // The helper captures the table at the moment it is created. Assigning ToleranceTable
-        // later does not replace it, so lookups keep using the first table.
+        // clears it, so the next lookup rebuilds it with the new table.
         if (_toleranceTableHelper == null)
             _toleranceTableHelper = new ToleranceFromTableHelper(_toleranceTable);
 
