@@ -24,7 +24,7 @@ namespace GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables
             new(new UpToValue(100), 0.2, 0.4, 0.6),
             new(new NominalRange(100, 300), 0.3, 0.6, 1.0),
             new(new NominalRange(300, 1000), 0.4, 0.8, 1.5),
-            new(new NominalRange(1000, 3000), 0.5, 0.8, 2.0),
+            new(new NominalRange(1000, 3000), 0.5, 1.0, 2.0),
         };
         
         private static readonly List<FormAndPositionToleranceRow> _symmetry_mm = new()
