@@ -90,8 +90,8 @@ public class LengthAndAngleToleranceRow : IToleranceRow<LengthAndAngleToleranceC
         };
 
     /// <summary>
-    /// Converts the range bounds and every non-null tolerance in place. The cached CSV array is not
-    /// rebuilt, so GetCSV keeps returning the pre-conversion values.
+    /// Converts the range bounds and every non-null tolerance in place. The cached CSV array is
+    /// rebuilt afterwards, so GetCSV returns the converted values.
     /// </summary>
     public void ConvertToDesiredUnits(Func<double, double> convert)
     {
@@ -100,6 +100,7 @@ public class LengthAndAngleToleranceRow : IToleranceRow<LengthAndAngleToleranceC
         Medium = ToleranceRowHelpers.Convert(convert, Medium);
         Coarse = ToleranceRowHelpers.Convert(convert, Coarse);
         VeryCoarse = ToleranceRowHelpers.Convert(convert, VeryCoarse);
+        _csv = MakeCsv();
     }
 
     /// <summary>
