@@ -1697,14 +1697,14 @@ namespace Garrolor.RDS_API
 		private int OnReferenceChunk(sRDSChunk chunk, byte[] data, int offset)
 		{
 			var reference = (sRDSReference)RawSerializer.RawDeserialize(data, offset, typeof(sRDSReference));
-			OnReferenceData(reference);
+			OnReferenceDataEvent?.Invoke(reference);
 			return 0;
 		}
 
 		private int OnAllEnvironmentalSensorsChunk(sRDSChunk chunk, byte[] data, int offset)
 		{
 			var environmentalSensors = (sRDSAllEnvironmentalSensors)RawSerializer.RawDeserialize(data, offset, typeof(sRDSAllEnvironmentalSensors));
-			OnAllEnvironmentalSensors(environmentalSensors);
+			OnAllEnvironmentalSensorsEvent?.Invoke(environmentalSensors);
 			return 0;
 		}
 
