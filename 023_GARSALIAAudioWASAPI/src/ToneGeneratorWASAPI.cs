@@ -134,11 +134,22 @@ namespace GARSALIA.Audio.WASAPI
                 return;
             }
 
+            lock (_playerStopLock)
+            {
+                _playerStopPending = false;
+                _playerStopTimer?.Stop();
+            }
+
             // Starting an already running tone is skipped, so calling this twice does not restart
             // the output.
             if (!PInvoke.ToneGen_IsPlaying(_toneGenInstance))
             {
                 PInvoke.ToneGen_Start(_toneGenInstance, _continuousToneFrequency, _continuousToneVolume);
+            }
+            else
+            {
+                PInvoke.ToneGen_SetFrequency(_toneGenInstance, _continuousToneFrequency);
+                PInvoke.ToneGen_SetVolume(_toneGenInstance, _continuousToneVolume);
             }
         }
 
