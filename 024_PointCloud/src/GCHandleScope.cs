@@ -41,9 +41,10 @@ internal class GCHandleScope : IDisposable
   {
     foreach (GCHandle handle in m_Handels)
       {
-        // Nothing clears the list, so calling Dispose twice frees the handles twice.
+        // The list is cleared afterwards, so calling Dispose twice frees each handle once.
         handle.Free();
       }
+    m_Handels.Clear();
   }
 
   protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
