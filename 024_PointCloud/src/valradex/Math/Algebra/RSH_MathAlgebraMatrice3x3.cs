@@ -82,6 +82,11 @@ public sealed unsafe class NativeMatrix3x3Handle : IDisposable {
         GC.KeepAlive(this);
     }
 
+    ~NativeMatrix3x3Handle()
+    {
+        Dispose(false);
+    }
+
     public NativeMatrix3x3Handle(valradex.Math.Algebra.Matrix3x3* inNativePointer)
     {
         nativePointer =inNativePointer;

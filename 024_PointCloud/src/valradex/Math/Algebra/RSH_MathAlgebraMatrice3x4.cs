@@ -75,6 +75,11 @@ public sealed unsafe class NativeMatrix3x4Handle : IDisposable {
         GC.KeepAlive(this);
     }
 
+    ~NativeMatrix3x4Handle()
+    {
+        Dispose(false);
+    }
+
     public NativeMatrix3x4Handle(valradex.Math.Algebra.Matrix3x4* inNativePointer)
     {
         nativePointer =inNativePointer;
