@@ -67,7 +67,7 @@ namespace UI.Interfaces.InstrumentInterfaces
 		{
 			unchecked
 			{
-				return ((Data != null ? Data.GetHashCode() : 0) * 397) ^ (Type != null ? Type.GetHashCode() : 0);
+				return ((DescriptiveName != null ? DescriptiveName.GetHashCode() : 0) * 397) ^ (Type != null ? Type.GetHashCode() : 0);
 			}
 		}
 	}
