@@ -326,6 +326,8 @@ namespace UI.BusinessLogic.Bindables
             // The sign flip also has its own command rather than the generic property setter.
             reverseErrors.OnUserChanged = () => new SetReverseErrorsOnComparisonCommand(facade, [comparisonToy], reverseErrors.BuildingValue);
 
+            reverseErrors.EnabledCheck = () => !comparisonToy.Locked;
+
             return reverseErrors;
         }
     }
