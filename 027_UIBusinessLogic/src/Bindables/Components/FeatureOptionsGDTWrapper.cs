@@ -83,10 +83,9 @@ public class FeatureOptionsGDTWrapper : RefreshableVmBase
 			}
 			_selectedGeomCharacteristic = wrapper;
 
-			// Finding the first "Multiple" entry picks up the one just inserted above, so a mixed
-			// selection ends with no "Multiple" entry in the list while it is the selected item.
+			// A leftover "Multiple" entry is removed only when the new selection is a single type.
 			var lastMulti = GeomCharacteristicsList.FirstOrDefault(g => g is MultiGDTCheckWrapperItem);
-			if (lastMulti != null)
+			if (lastMulti != null && !(wrapper is MultiGDTCheckWrapperItem))
 			{
 				GeomCharacteristicsList.Remove(lastMulti);
 			}
