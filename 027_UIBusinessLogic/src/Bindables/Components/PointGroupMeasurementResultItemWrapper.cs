@@ -78,7 +78,7 @@ namespace UI.BusinessLogic.Bindables.Components
         /// Remove the measured point
         /// </summary>
         [Property(Group.Checks, false, Composite = CompositeGroup.DriftCheckChecks)]
-        public ButtonValue RemoveItem => _removeItem ?? (_removeItem =new ButtonValue(() => Item.Name)
+        public ButtonValue RemoveItem => _removeItem ?? (_removeItem =new ButtonValue(() => Item?.Name)
         {
             OnUserClicked = () =>
             {
