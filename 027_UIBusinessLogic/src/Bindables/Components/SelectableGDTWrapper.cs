@@ -44,7 +44,7 @@ namespace UI.BusinessLogic.Bindables.Components
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return GDTCheckToyCubby?.GetHashCode() ?? 0;
         }
     }
 }
