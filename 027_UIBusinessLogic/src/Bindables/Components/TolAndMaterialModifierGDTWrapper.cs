@@ -177,9 +177,9 @@ namespace UI.BusinessLogic.Bindables.Components
                         })
 
                     {
-                        // ZoneType.Value throws if the "multiple" item is chosen. The user-changed
-                        // callback depends on that item never being committed.
-                        OnUserChanged = () => new SetGDTZoneTypeCommand(Facade, CheckToysBase, _zoneSelector.CurrentSelection.ZoneType.Value),
+                        // Choosing the "multiple" item has no zone type to apply, so no command is
+                        // created for it.
+                        OnUserChanged = () => _zoneSelector.CurrentSelection?.ZoneType is GDTZoneType zoneType ? new SetGDTZoneTypeCommand(Facade, CheckToysBase, zoneType) : null,
                         NamerFunc = type => type.ZoneType.HasValue ? EnumHelper.GetLocalizationKey(type.ZoneType.Value).Translate() : null,       //how to name the options - localize
                         VisibilityCheck = () => IsVisible && CheckToys.All(c => c.HasZoneType), //hide if not visible or a check has no zone type
                     };
