@@ -300,7 +300,7 @@ namespace UI.BusinessLogic.Bindables
                     // Falls back to the first listed cut when nothing is selected, so the button
                     // still opens a view whenever at least one connected cut exists; with no cuts
                     // it does nothing.
-                    CrossSectionCutToy toy = _cutToys.CurrentSelection?.SectionCut ?? InputList.FirstOrDefault()?.SectionCut;
+                    CrossSectionCutToy toy = _cutToys.CurrentSelection?.SectionCut ?? InputList?.FirstOrDefault()?.SectionCut;
                     if (toy != null)
                     {
                         toy.GetViewModel<CrossSectionCutToyViewModel>(_facade)?.ShowCutView.OnUserClicked();
