@@ -25,11 +25,11 @@ namespace UI.BusinessLogic.Bindables
             get
             {
                 // With a zero or missing value the step function is called with 1. That result is
-                // returned without unit conversion, unlike the other branch.
+                // converted to display units, as in the other branch.
                 var val = DisplayProperty.GetRawDisplayValueOrZeroIfNull();
                 if (val.IsEqualWithinTolerance(0))
                 {
-                    return StepSizeFunction(1.0);
+                    return GetDisplayValue(StepSizeFunction(1.0));
                 }
                 return GetDisplayValue(StepSizeFunction(val));
             }
