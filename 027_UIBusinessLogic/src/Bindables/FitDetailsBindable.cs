@@ -187,7 +187,7 @@ public abstract class FitDetailsBindable<TToy, TErrorItem>(IFacade facade, TToy 
 
     protected bool IsOutsideTolerance(double val)
     {
-	    return MaxErrorTolerance.IsOutsideTolerance(val);
+	    return MaxErrorTolerance?.IsOutsideTolerance(val) == true;
     }
     
     protected virtual Func<TErrorItem, int, ErrorItemWrapper> CreateNewErrorItemWrapper =>
@@ -368,19 +368,19 @@ public class ErrorSetVecBestFitBindable(IFacade facade, Alignment toyWithErrorSe
 	/// </summary>
 	[Refreshable]
 	public StatisticsBindable StatisticsBindableX => 
-		_statisticsBindableX ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsX, val => MaxErrorTolerance.IsOutsideTolerance(val));
+		_statisticsBindableX ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsX, val => MaxErrorTolerance?.IsOutsideTolerance(val) == true);
 
 	[Refreshable]
 	public StatisticsBindable StatisticsBindableY =>
-		_statisticsBindableY ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsY, val => MaxErrorTolerance.IsOutsideTolerance(val));
+		_statisticsBindableY ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsY, val => MaxErrorTolerance?.IsOutsideTolerance(val) == true);
 
 	[Refreshable]
 	public StatisticsBindable StatisticsBindableZ =>
-		_statisticsBindableZ ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsZ, val => MaxErrorTolerance.IsOutsideTolerance(val));
+		_statisticsBindableZ ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsZ, val => MaxErrorTolerance?.IsOutsideTolerance(val) == true);
 
 	[Refreshable]
 	public StatisticsBindable StatisticsBindableMag =>
-		_statisticsBindableMag ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsMag, val => MaxErrorTolerance.IsOutsideTolerance(val));
+		_statisticsBindableMag ??= new StatisticsBindable(Facade, () => (_toy.Behavior as AlignmentBestFit)?.LastFitStatsMag, val => MaxErrorTolerance?.IsOutsideTolerance(val) == true);
 }
 
 public class AlignmentNetworkErrorItemsWithItemsBindable(IFacade facade, AlignmentNetwork toyWithErrorSet)
