@@ -111,7 +111,7 @@ public abstract class InputsWrapper : RefreshableVmBase
                     () => UI.Localization.Strings.Remove_All, DisplayPropertyTooltip.None, HorizontalAlignment.Stretch);
                 _removeInputs.OnUserClicked = () => new DeleteCommand(_facade,
                     InputContainers(SourceData())
-                        .SelectMany(t => t?.Children).ToList());
+                        .Where(t => t != null).SelectMany(t => t.Children).ToList());
                 // Enabled only when at least one non-null container has a child and the caller's
                 // predicate allows edits. A null container counts as having no children.
                 _removeInputs.EnabledCheck = () => InputContainers(SourceData()).Any(t => t?.Children.Any() ?? false) &&
