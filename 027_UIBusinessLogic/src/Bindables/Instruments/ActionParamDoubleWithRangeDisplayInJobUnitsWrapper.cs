@@ -34,9 +34,11 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 if (_timeValue != null)
                     return !_timeValue.DisplayValueIsInvalid;
 
-                // With no field set yet, or the base display in use, this reports valid and does
-                // not ask the base class.
-                return _unitlessSlider == null || !_unitlessSlider.DisplayProperty.DisplayValueIsInvalid;
+                // With no field set yet, or the base display in use, this defers to the base
+                // class.
+                if (_unitlessSlider != null)
+                    return !_unitlessSlider.DisplayProperty.DisplayValueIsInvalid;
+                return base.IsValid;
             }
         }
 
