@@ -125,7 +125,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
             // Reached when no plain IP parameter exists and the selected option does not wrap one,
             // so a discovered address has nowhere to go.
             if (param == null)
-                throw new InvalidOperationException("Errror finding IPConnectionParameterWrapper");
+                return;
             await param!.SetIpAddressCmd(newIp).Run();
         }
 
