@@ -68,7 +68,10 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
         public void RemoveGraphics()
         {
-            _gfxPaneMgr.RemoveGraphicsForObjects(_instList);
+            if (_instrument.Facade != null)
+            {
+                _gfxPaneMgr.RemoveGraphicsForObjects(_instList);
+            }
 
             foreach (var inst in InstModelPieces.OfType<IDisposable>())
             {
