@@ -129,6 +129,9 @@ public class LevelViewModel : PaneViewModelBase
             // limit of 0 gives an infinite factor.
             var halfBackground = (TargetDimension - (TargetPadding * 2)) * 0.5;
             _greenFactor = halfBackground / _greenLimit * 0.5;
+            _yellowFactor = _yellowLimit == 0 || _yellowLimit == _greenLimit
+                ? _greenFactor
+                : halfBackground / (_yellowLimit - _greenLimit) * 0.5;
 
             RaisePropertyChanged(nameof(XFillBrush));
             RaisePropertyChanged(nameof(YFillBrush));
@@ -151,8 +154,9 @@ public class LevelViewModel : PaneViewModelBase
 
             _yellowLimit = value;
 
-            // A zero error limit reuses the green scale so the divisor below is never zero.
-            if (_yellowLimit == 0)
+            // A zero error limit, or one equal to the warning limit, reuses the green scale so the
+            // divisor below is never zero.
+            if (_yellowLimit == 0 || _yellowLimit == _greenLimit)
             {
                 _yellowFactor = _greenFactor;
             }
@@ -160,7 +164,7 @@ public class LevelViewModel : PaneViewModelBase
             {
                 var halfBackground = (TargetDimension - (TargetPadding * 2)) * 0.5;
                 // The yellow band fills the other half of the half-width, e.g. limits 10 and 30
-                // give 500 / 20 * 0.5 = 12.5 pixels per unit. Equal limits divide by zero.
+                // give 500 / 20 * 0.5 = 12.5 pixels per unit.
                 _yellowFactor = halfBackground / (_yellowLimit - _greenLimit) * 0.5;
             }
 
