@@ -116,6 +116,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
         private bool _invalid;
 
         private ProjectionTask _projectionTask;
+        private object[] _projectionTargets;
         private readonly object _projectionTaskLocker = new object();
 
         #endregion
@@ -1090,13 +1091,14 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 else
                 {
                     // The projection task is built once per target set and then reused on every
-                    // probe update; it is set back to null only by the Deleted handler on the toy
-                    // view model, so a new one is built after that.
-                    if (_projectionTask == null)
+                    // probe update; a new one is built when the target set changes or after the
+                    // Deleted handler on the toy view model sets it back to null.
+                    if (_projectionTask == null || !_projectionTargets.SequenceEqual(projectTo.Cast<object>()))
                     {
                         ProjectionSettings pSettings = new ProjectionSettings();
 
                         _projectionTask = new ProjectionTask(projectTo, pSettings);
+                        _projectionTargets = projectTo.Cast<object>().ToArray();
                     }
 
                     // Project to the target and cache the result for the next refresh
