@@ -150,7 +150,7 @@ namespace UI.BusinessLogic.Bindables
 
         private void RunCommand(int value)
         {
-            if(_lastRunValue.HasValue && _lastRunValue == value)
+            if(_lastRunValue.HasValue && _lastRunValue == value && DisplayProperty.BuildingValue == value)
             {
                 return;
             }
