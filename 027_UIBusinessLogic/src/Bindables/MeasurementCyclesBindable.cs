@@ -70,8 +70,8 @@ namespace UI.BusinessLogic.Bindables
         public override void ProcessorRefresh()
         {
             base.ProcessorRefresh();
-            // This assumes SelectedCycle is not null, because the call on it is not null-guarded.
-            SelectedCycle.GetViewModel(_facade)?.ProcessorRefresh();
+            // SelectedCycle is null when the measurement has no cycles, so the call on it is null-guarded.
+            SelectedCycle?.GetViewModel(_facade)?.ProcessorRefresh();
             RaisePropertyChanged(nameof(IsVisible));
             RaisePropertyChanged(nameof(SelectedCycle));
         }
