@@ -95,7 +95,8 @@ public class CloudSelection : IndexBasedComponentSelection, ICloudSelection
                 var selectedPoints = SelectedPointsInCloudFrame;
                 var avgPoint = selectedPoints.Avg();
                 // FindClosestPoint returns a position in selectedPoints, not a cloud index.
-                _bestIndex = selectedPoints.FindClosestPoint(avgPoint, out _);
+                var position = selectedPoints.FindClosestPoint(avgPoint, out _);
+                _bestIndex = position >= 0 ? SelectedIndices.ElementAt(position) : -1;
                 
             }
         }
