@@ -65,19 +65,17 @@ namespace UI.BusinessLogic
         /// <param name="target">the target list of values that should exist after this method is done</param>
         public static void Synchronize<T>(this SafeObservableCollection<T> current, IList<T> target)
         {
-            // Duplicates in the target are dropped only for the removal step; the loop below still
-            // walks the full target, including repeats.
+            // Duplicates in the target are dropped, and the loop below walks this distinct list.
             var targetList = target.Cast<object>().Distinct().ToList();
 
             // removing first
             current.Cast<object>().Except(targetList).ToList().ForEach(o => current.Remove((T)o));
             lock (current.GetLockObject())
             {
-                // Each target item is moved or inserted at its target index; a repeated item is
-                // moved again rather than added twice.
-                for (var i = 0; i < target.Count; i++)
+                // Each distinct target item is moved or inserted at its target index.
+                for (var i = 0; i < targetList.Count; i++)
                 {
-                    var item = target[i];
+                    var item = (T)targetList[i];
                     var indexOf = current.IndexOf(item);
                     if (indexOf > -1)
                     {
@@ -176,9 +174,9 @@ namespace UI.BusinessLogic
                 var indexOf = -1;
                 for (var j = i; j < current.Count; j++)
                 {
-                    // Matches by reference equality, so equal but distinct objects or boxed values
-                    // are not found and get inserted as extra entries.
-                    if (current[j] == element)
+                    // Matches by value equality, so equal but distinct objects or boxed values
+                    // are found.
+                    if (Equals(current[j], element))
                     {
                         indexOf = j;
                         break;
