@@ -81,14 +81,14 @@ namespace UI.BusinessLogic
                                               RaiseChanges();
                                               try
                                               {
-                                                  if (item is null || !_redos.Any()) return;
+                                                  if (item is null || !_redos.Any() || !_redos.Contains(item)) return;
                                                   UndoRedoStackItem currentItem = null;
-                                                  // If the item is no longer in the stack this keeps
-                                                  // popping until Pop fails on an empty stack.
+                                                  // Only items still in the stack are redone down to;
+                                                  // others return above without popping.
                                                   do
                                                   {
                                                       currentItem = _redos.Pop();
-                                                      _processInQueue(currentItem);
+                                                      await TaskEx.Run(() => { _processInQueue(currentItem); });
                                                       if (currentItem == item && currentItem.Command.LastException == null)
                                                           ShowRedoToast(currentItem.Command.Description);
                                                   } while (currentItem != item);
