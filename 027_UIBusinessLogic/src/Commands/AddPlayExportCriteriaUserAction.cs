@@ -25,7 +25,7 @@ namespace UI.BusinessLogic.Commands
             // exportable. With an empty selection nothing is added.
             if (toyVms.Any(ExportableThingsFactory.IsThingExportable))
             {
-                actionList.Add(new AddPlayExportQDASUserAction(facade, fromSelection: true, menuName: null));
+                actionList.Add(new AddPlayExportCriteriaUserAction(facade, fromSelection: true, menuName: null));
             }
         }
         public AddPlayExportCriteriaUserAction(IFacade facade, Func<string> menuName = null, bool fromSelection = true, Toy parent=null) : base(facade, menuName, fromSelection, parent)
