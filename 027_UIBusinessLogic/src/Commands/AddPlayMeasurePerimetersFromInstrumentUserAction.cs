@@ -18,10 +18,10 @@ public class AddPlayMeasurePerimetersFromInstrumentUserAction : AddPlayMeasurePe
 
 	public static void AddUserActionsForContext(IFacade facade, List<IUserAction> actionList, List<ICubbyViewModel> _, List<IToyViewModel> __, List<Toy> toys)
 	{
-		// The cast throws if the single item is not an Instrument.
-		if (toys.Count == 1)
+		// Offered only when the single item is an Instrument.
+		if (toys.Count == 1 && toys[0] is Instrument instrument)
 		{
-			actionList.Add(new AddPlayMeasurePerimetersFromInstrumentUserAction(facade, () => Strings.Measure_Perimeters, (Instrument)toys[0]));
+			actionList.Add(new AddPlayMeasurePerimetersFromInstrumentUserAction(facade, () => Strings.Measure_Perimeters, instrument));
 		}
 	}
 
