@@ -18,10 +18,10 @@ public class AddPlayMeasurePerimetersFromPerimetersUserAction : AddPlayMeasurePe
 
 	public static void AddUserActionsForContext(IFacade facade, List<IUserAction> actionList, List<ICubbyViewModel> _, List<IToyViewModel> __, List<Toy> toys)
 	{
-		// The cast throws if the single item is not a PerimeterToy.
-		if (toys.Count == 1)
+		// The action is only offered when the single item is a PerimeterToy.
+		if (toys.Count == 1 && toys[0] is PerimeterToy perimeterToy)
 		{
-			actionList.Add(new AddPlayMeasurePerimetersFromPerimetersUserAction(facade, () => Strings.Measure_Perimeters, (PerimeterToy)toys[0]));
+			actionList.Add(new AddPlayMeasurePerimetersFromPerimetersUserAction(facade, () => Strings.Measure_Perimeters, perimeterToy));
 		}
 	}
 
