@@ -90,7 +90,7 @@ namespace UI.BusinessLogic.Commands
         {
             // _oldScales and _instruments are filled together in Do, so index i pairs an
             // instrument with its own prior scale.
-            for (var i = 0; i < _instruments.Count; ++i)
+            for (var i = _instruments.Count - 1; i >= 0; --i)
             {
                 this.Building.SetInstrumentScale(_instruments[i], _oldScales[i]);
             }
