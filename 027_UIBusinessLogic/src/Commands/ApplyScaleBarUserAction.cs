@@ -29,9 +29,9 @@ namespace UI.BusinessLogic.Commands
 
         protected override async Task OnExecute()
         {
-            // Cast rather than OfType: any context toy that is not a ScaleBarToy throws here,
-            // while CanExecute only looked at the scale bars.
-            var scaleBars = ContextToys.Cast<ScaleBarToy>().ToList();
+            // OfType, as in CanExecute: context toys that are not ScaleBarToys are skipped,
+            // so only the scale bars are applied.
+            var scaleBars = ContextToys.OfType<ScaleBarToy>().ToList();
             var command = new ApplyScaleBarCommand(Facade, scaleBars);
             await command.Run();
         }
