@@ -23,7 +23,7 @@ namespace UI.BusinessLogic.Commands.Clouds
         /// </summary>
         [CoalescingCostructor]
         public ChangeStripeFilterSettingCommand(List<ChangeStripeFilterSettingCommand> cmds)
-            : this(cmds[0].Facade, cmds.SelectMany(cmd => cmd.PreviousSettings.Keys).ToList(),
+            : this(cmds[0].Facade, cmds.SelectMany(cmd => cmd.PreviousSettings.Keys).Distinct().ToList(),
                 cmds[0].NewConfiguration)
         { }
 
