@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.Commands.Clouds
             
             if (cloudsToPromote.Count > 0)
             {
-                _finalizeCommand = new FinalizeCloudsCommand(Facade, cloudsToPromote);
+                _finalizeCommand = new FinalizeCloudsCommand(Facade, cloudsToPromote.Distinct().ToList());
                 DoNestedCommand(_finalizeCommand, cancelToken);
             }
 
