@@ -134,6 +134,7 @@ namespace UI.BusinessLogic.Commands
                     {
                         // Any exception from Connect becomes a user-facing configuration failure
                         // and aborts the rest of the loop.
+                        instrumentViewModel.ConnectionInProgress = false;
                         throw new CommandFailureException(CommandStrings.Connection_Failure__Check_Configuration_);
                     }
 
