@@ -86,8 +86,8 @@ namespace UI.BusinessLogic.Commands
             }
             catch (Exception e)
             {
-                // A failure is logged and swallowed, so LastResult keeps whatever value it held
-                // before.
+                // A failure is logged and swallowed, and LastResult is set to false.
+                LastResult = false;
                 logger.Error("exception in Do(), " + e.Message);
             }
         }

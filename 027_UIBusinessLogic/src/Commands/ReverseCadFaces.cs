@@ -101,7 +101,8 @@ namespace UI.BusinessLogic.Commands
             }
             catch (Exception e)
             {
-                // Exceptions are logged and swallowed, so LastResult is not set to false here.
+                // Exceptions are logged and swallowed, and LastResult is set to false.
+                LastResult = false;
                 logger.Error("exception in Do(), " + e.Message);
             }
         }

@@ -256,10 +256,10 @@ namespace UI.BusinessLogic.Helpers
         }
 
         /// <summary>
-        /// async void, so callers cannot await this method or catch its exceptions. Selections are
-        /// grouped per model, so each model is edited once with all of its face paths.
+        /// Runs synchronously, so callers catch its exceptions. Selections are grouped per model,
+        /// so each model is edited once with all of its face paths.
         /// </summary>
-        public static async void ModifyFaces(IFacade facade, List<SelectedObCADModelInfo> results, CadFaceOperation optype)
+        public static void ModifyFaces(IFacade facade, List<SelectedObCADModelInfo> results, CadFaceOperation optype)
         {
             var msgMaps = new Dictionary<CadModelPack, HashSet<string>>();
 
