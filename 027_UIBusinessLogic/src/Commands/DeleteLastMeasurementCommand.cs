@@ -57,7 +57,8 @@ namespace UI.BusinessLogic.Commands
       {
          // Only the deleted measurement is pushed back; disconnected entries skipped during Do are
          // not restored.
-         _instrument.MeasurementController.MeasurementHistory.Push(_measurementToDelete);
+         if (_measurementToDelete != null)
+            _instrument.MeasurementController.MeasurementHistory.Push(_measurementToDelete);
 
          _deleteCmd?.Undo();
       }
