@@ -61,10 +61,9 @@ public class DeletingReferencedProjectionPlane : CommandBase
     public override string Description { get; set; } = CommandStrings.Delete_Projection_Plane_s_;
 
     /// <summary>
-    /// This method is async void, so an exception thrown from it cannot be awaited and is not
-    /// returned to Do's caller as a normal return.
+    /// This method runs synchronously, so an exception thrown from it propagates to Do's caller.
     /// </summary>
-    public async void CheckIfProjectionPlaneToBeDeleted()
+    public void CheckIfProjectionPlaneToBeDeleted()
     {
         // This check also refreshes ConstructionsUsingPlanesToBeDeleted, which the loop below
         // needs.

@@ -50,6 +50,10 @@ public class PrepareViewModelsForDeletion : CommandBase
             return;
         }
 
+        // This command is not stored, because its Undo does nothing. It runs first, so a delete it
+        // blocks leaves no step done.
+        DoNestedCommand(new DeletingReferencedProjectionPlane(Facade, ToysToDelete.ToList()), cancelToken);
+
         // Toys that have no view model are dropped, so the view-model based steps see only toys
         // that have one.
         var toyViewmodels = ToysToDelete.Select(t => t.GetViewModel(Facade)).Where(t => t != null).ToList();
@@ -69,8 +73,6 @@ public class PrepareViewModelsForDeletion : CommandBase
 
         _deletingConnectedInstrumentsCommand = DoNestedCommand(new DeletingConnectedInstrumentsCommand(Facade, toyViewmodels), cancelToken);
         _preparingToDeleteDataFieldToyUpdateDrawings = DoNestedCommand(new PreparingToDeleteDataFieldToyUpdateDrawings(Facade, ToysToDelete), cancelToken);
-        // This command is not stored, because its Undo does nothing.
-        DoNestedCommand(new DeletingReferencedProjectionPlane(Facade, ToysToDelete.ToList()), cancelToken);
 
         // The optional steps run only when toys of the matching type are present. Their fields
         // stay null otherwise, and Undo skips null fields.
