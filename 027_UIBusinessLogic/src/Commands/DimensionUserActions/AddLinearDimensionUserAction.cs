@@ -112,7 +112,7 @@ namespace UI.BusinessLogic.Commands.DimensionUserActions
         {
             foreach (var newDim in newDims)
             {
-                if (!(facade.ViewModelManager.ViewModelForToy(newDim)?.NameChangedByUser ?? false))
+                if (newDim != null && !(facade.ViewModelManager.ViewModelForToy(newDim)?.NameChangedByUser ?? false))
                 {
                     var ib = newDim.GetInputBucket();
                     var childToys = ib?.GetDirectChildToys().ToList();
