@@ -83,8 +83,15 @@ namespace UI.BusinessLogic.Commands
          try
          {
             // Drivers run in parallel; Wait wraps any driver failure in an AggregateException.
-            Task.WhenAll(GetRunnableDrivers()
-               .Select(driver => Task.Run(() => driver.Drive(cancelToken), cancelToken))).Wait();
+            try
+            {
+               Task.WhenAll(GetRunnableDrivers()
+                  .Select(driver => Task.Run(() => driver.Drive(cancelToken), cancelToken))).Wait();
+            }
+            catch (AggregateException ex) when (ex.Flatten().InnerExceptions.Any(e => e is OperationCanceledException))
+            {
+               throw new OperationCanceledException(ex.Message, ex, cancelToken);
+            }
          }
          finally
          {
