@@ -11,7 +11,7 @@ namespace UI.BusinessLogic.Commands;
 
 /// <summary>
 /// ToyVis holds the visibility states to restore. Do clears the active isolation, and Undo installs
-/// a fresh ExitIsolationCommand built from the states it put back.
+/// a fresh ExitIsolationCommand built from ToyVis.
 /// </summary>
 public class ExitIsolationCommand : CommandBase
 {
@@ -46,8 +46,8 @@ public class ExitIsolationCommand : CommandBase
         foreach (KeyValuePair<Toy, VisibilityState> toyVis in _startState)
             Facade.ViewModelManager.ViewModelForToy(toyVis.Key).VisibilityState = toyVis.Value;
         // Re-entering isolation means the next exit must restore the states that were visible
-        // before this command ran.
-        Facade.IsolationCommand = new ExitIsolationCommand(Facade, _startState);
+        // before isolation began.
+        Facade.IsolationCommand = new ExitIsolationCommand(Facade, ToyVis);
     }
 
     public override string Description
