@@ -279,7 +279,7 @@ namespace UI.BusinessLogic.Commands
                 memberResults.Add(result);
             }
 
-            // One successful member is enough to continue; failed members still go through the
+            // One successful member is enough to continue; failed members are skipped in the
             // loop below.
             if (memberResults.Any(r => r?.Successful ?? false))
             {
@@ -295,6 +295,8 @@ namespace UI.BusinessLogic.Commands
             foreach (GeometryExtractionResult r in memberResults)
             {
                 cancelToken.ThrowIfCancellationRequested();
+                if (!(r?.Successful ?? false))
+                    continue;
                 var rPt = MetrologyBuilding.MakePhysicalToyFromGeometryBase(r.GeometryResult);
                 var rCb = MetrologyBuilding.MakeDefaultConstructionBehaviorFromPhysicalToy(rPt);
                 // Parent is resolved once and shared by every construction made in this run.
