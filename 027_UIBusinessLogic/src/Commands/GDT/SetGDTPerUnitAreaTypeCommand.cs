@@ -178,6 +178,7 @@ namespace UI.BusinessLogic.Commands.GDT
 
         public override void Undo()
         {
+            if (_previousProjectedZoneValues == null) return;
             _previousProjectedZoneValues.ForEach(c => c.Key.ProjectedZone = c.Value);
             UpdateGDTBucket();
         }
