@@ -26,14 +26,22 @@ namespace UI.BusinessLogic.Commands.ImportPLY
         private static NMesh Build(ParsedPlyFile plyFile)
         {
             var vertices = plyFile.Vertices.Select(v => v.Vector).ToList();
-            // Invalid normals and empty colors are dropped, so these lists can be shorter than the
-            // vertex list; NMesh.NewMeshFromData receives them as they are.
+            // Invalid normals and empty colors are dropped; a list that no longer matches the
+            // vertex list is left empty before NMesh.NewMeshFromData receives it.
             var normals = plyFile.Vertices.Select(v => v.Normal)
                                          .Where(normal => normal.IsValid())
                                          .ToList();
             var colors = plyFile.Vertices.Select(v => v.Color)
                                          .Where(c => c != Color.Empty)
                                          .ToList();
+            if (normals.Count != vertices.Count)
+            {
+                normals.Clear();
+            }
+            if (colors.Count != vertices.Count)
+            {
+                colors.Clear();
+            }
             var indices = new List<int>();
             foreach (var plyFace in plyFile.Faces)
             {
