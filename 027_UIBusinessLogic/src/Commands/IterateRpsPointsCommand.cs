@@ -72,6 +72,7 @@ public partial class IterateRpsPointsCommand : CommandBase
     private bool _enableInstrumentCameraOnExit = false;
     private IInstrumentToyViewModel? _guidedInstrumentVm;
     private Construction? _needsGuidanceDisabledOnExit;
+    private bool _guidanceEnabledByIteration;
     private double _previousGuidanceTolerance;
 
     private IDisposable? _alignmentCleanedToken;
@@ -197,7 +198,7 @@ public partial class IterateRpsPointsCommand : CommandBase
     }
 
     /// <summary>
-    /// waitForMeasurement is ignored. The method always blocks on the cleaned waiter until it is
+    /// When waitForMeasurement is true, the method blocks on the cleaned waiter until it is
     /// set or the iteration is cancelled.
     /// </summary>
     private void GuideUserToRemeasurePoint(Construction construction, bool waitForMeasurement = true)
@@ -217,7 +218,10 @@ public partial class IterateRpsPointsCommand : CommandBase
         {
             // Cancellation is swallowed here. The outer loop then sees the cancelled token and
             // exits through its normal cancelled path.
-            _alignmentCleanedWaiter.Wait(_iterationCancellationToken);
+            if (waitForMeasurement)
+            {
+                _alignmentCleanedWaiter.Wait(_iterationCancellationToken);
+            }
         }
         catch (OperationCanceledException) { }
     }
@@ -328,7 +332,7 @@ public partial class IterateRpsPointsCommand : CommandBase
             ((PointBehaviorSettingsViewModel)constVm.ConstructionBehaviorViewModel.Settings).GuidanceValue = _previousGuidanceTolerance;
             // GuidanceEnabled is switched off only when this command enabled it. If guidance was
             // already on, only the tolerance value is restored.
-            if (_needsGuidanceDisabledOnExit != null)
+            if (_guidanceEnabledByIteration)
             {
                 constVm.ConstructionBehaviorViewModel.Settings.GuidanceEnabled = false;
             }
@@ -336,6 +340,7 @@ public partial class IterateRpsPointsCommand : CommandBase
             Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_guidedInstrumentVm.Yield(), 999);
         }
         _needsGuidanceDisabledOnExit = null;
+        _guidanceEnabledByIteration = false;
     }
 
     private void EnableConstructionGuidanceIfNeeded(GeometryConstructionToyViewModel constVm)
@@ -351,9 +356,10 @@ public partial class IterateRpsPointsCommand : CommandBase
         // it can be restored on the next point or on exit.
         constBvm.GuidanceValue = _iterationTolerance;
 
+        _needsGuidanceDisabledOnExit = constVm.Toy;
         if (!constBvm.GuidanceEnabled)
         {
-            _needsGuidanceDisabledOnExit = constVm.Toy;
+            _guidanceEnabledByIteration = true;
             constBvm.GuidanceEnabled = true;
         }
 
@@ -506,9 +512,9 @@ public partial class IterateRpsPointsCommand : CommandBase
                     if (!_runAsPlayAction)
                     {
                         var targetConstruction = (playToysManager.ActivePlayToy as PlayMeasurementTarget)?.GetData() as IMeasurementTarget;
-                        // The comparison uses the worst point if one is known, otherwise the first
-                        // unmeasured point. If the new target is null, the run is cancelled.
-                        RespondToMeasurementTargetChanged(targetConstruction, _behavior.LastWorstPoint ?? GetConstructionsNeedingMeasurement().FirstOrDefault());
+                        // The comparison uses the first unmeasured point if there is one, otherwise
+                        // the worst point. If the new target is null, the run is cancelled.
+                        RespondToMeasurementTargetChanged(targetConstruction, GetConstructionsNeedingMeasurement().FirstOrDefault() ?? _behavior.LastWorstPoint);
                     }
                 });
 
