@@ -55,7 +55,7 @@ namespace UI.BusinessLogic.Commands
                 _cmds.Add(jumpCmd);
 
                 // A null target is passed for the destination instrument.
-                var setTarget = new SetMeasurementTargetCommand(Facade, jumpInstruction.InstrumentTo, null);
+                var setTarget = new SetMeasurementTargetCommand(Facade, jumpCmd.DestinationInstrument, null);
                 DoNestedCommand(setTarget, cancelToken);
                 _cmds.Add(setTarget);
             }
