@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.Commands
 
         public override void Undo()
         {
-            _modifyHelpers.ForEach(m => m.RevertValue());
+            for (int i = _modifyHelpers.Count - 1; i >= 0; i--) _modifyHelpers[i].RevertValue();
         }
 
         public override string Description { get => CommandStrings.Modify_Characteristic_Id; set { } }
