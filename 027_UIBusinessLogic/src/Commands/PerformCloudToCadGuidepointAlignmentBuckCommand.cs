@@ -121,8 +121,7 @@ namespace UI.BusinessLogic.Commands
             var newInstTransform = primaryInstrument.InstTrans.MakeCopy();
 
             // Delta = new * inverse(original), so new = delta * original for the primary
-            // instrument. Redo multiplies in the other order (original * delta), which only
-            // matches this when the two transforms commute.
+            // instrument. Redo multiplies in the same order (delta * original).
             AppliedDeltaTransform = newInstTransform * !_originalInstrumentPositions[primaryInstrument];
         }
 
@@ -139,7 +138,7 @@ namespace UI.BusinessLogic.Commands
         public override void Redo()
         {
             _constructionCommand.Redo();
-            var newTransforms = _originalInstrumentPositions.Values.Select(tran => tran * AppliedDeltaTransform).ToList();
+            var newTransforms = _originalInstrumentPositions.Values.Select(tran => AppliedDeltaTransform * tran).ToList();
             Building.SetInstrumentTransforms(_originalInstrumentPositions.Keys.ToList(), newTransforms);
             RequestDirtSweep();
         }
