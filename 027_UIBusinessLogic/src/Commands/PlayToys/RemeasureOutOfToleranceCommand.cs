@@ -79,13 +79,16 @@ public class RemeasureOutOfToleranceCommand : CommandBase
         _inst = (Instrument)Facade.InstManager.ConnectedInstruments.First().GetToy();
 
 
-        // The wait handle is created once and reused, so a later run starts from whatever state
-        // the previous Set left it in.
+        // The wait handle is created once and reused; it is reset on each run, together with the
+        // scan position and retry count.
         if (_waiter == null)
         {
             _waiter =
                 new ManualResetEvent(false);
         }
+        _waiter.Reset();
+        _lastTargetIndex = -1;
+        _retryCount = -1;
 
         // Nothing out of tolerance at the start means there is no work; termination still clears
         // the target and sets the wait handle.
@@ -169,6 +172,11 @@ public class RemeasureOutOfToleranceCommand : CommandBase
                     continue;
 
                 listToytoOrder.Add(measurableToy);
+                if (!GetTargets(listToytoOrder, feats).Any())
+                {
+                    listToytoOrder.Clear();
+                    continue;
+                }
                 break;
             }
 
@@ -281,13 +289,12 @@ public class RemeasureOutOfToleranceCommand : CommandBase
     }
 
     /// <summary>
-    /// Nested commands are undone newest first. Reverse changes the list in place, so a second Undo
-    /// would run them in the original order.
+    /// Nested commands are undone newest first. The list itself keeps its order, so every Undo
+    /// runs them the same way.
     /// </summary>
     public override void Undo()
     {
-        _nestedCommands.Reverse();
-        foreach (var cmd in _nestedCommands)
+        foreach (var cmd in Enumerable.Reverse(_nestedCommands))
         {
             cmd.Undo();
         }
