@@ -24,6 +24,10 @@ namespace UI.BusinessLogic.Commands
         //after an undo & redo operation
         private ICommandBase _addPlayMeasurementCmd;
 
+        //Measurement command per converted point, keyed by the old point toy
+        private readonly Dictionary<PointToy, ICommandBase> _addPlayMeasurementCmds =
+            new Dictionary<PointToy, ICommandBase>();
+
         private readonly MetrologyBuilding.PointConversionMode _conversionMode;
         /// <summary>
         /// Executable only when no selected toy is locked; an empty list passes this check.
@@ -101,9 +105,10 @@ namespace UI.BusinessLogic.Commands
                 // cubbies make Do fail partway.
                 _replacedToys.Add(oldToy, newCons);
 
-                // Only the last created measurement command is kept in the field, so Undo calls
-                // Undo on that one instance once per converted point.
+                // Each created measurement command is also kept per converted point so Undo
+                // can undo every one of them.
                 _addPlayMeasurementCmd = new AddPlayMeasurementTargetCommand(Facade, newCons);
+                _addPlayMeasurementCmds[oldToy] = _addPlayMeasurementCmd;
 								_addPlayMeasurementCmd.Do(cancelToken);
                 //User can create two points, and callouts holding them at the same time, then convert both points
                 //to proper features, from which action there is no undo.   This fixed a crash in this case.
@@ -138,7 +143,7 @@ namespace UI.BusinessLogic.Commands
         {
             foreach (var ptToDeletionTracker in _replacedPts)
             {
-                _addPlayMeasurementCmd.Undo();
+                _addPlayMeasurementCmds[ptToDeletionTracker.Key].Undo();
                 // Undo returns a new tracker that Redo needs in order to restore the feature; it
                 // is stored under the same old point key.
                 var undoDeletionTracker = Building.UndoReplacePointToyWithFeature(ptToDeletionTracker.Value);
@@ -200,6 +205,7 @@ namespace UI.BusinessLogic.Commands
                 // A fresh measurement command is made per point because the earlier one was
                 // undone; the field again keeps only the last one.
                 _addPlayMeasurementCmd = new AddPlayMeasurementTargetCommand(Facade, newcons);
+                _addPlayMeasurementCmds[toy] = _addPlayMeasurementCmd;
                 _addPlayMeasurementCmd.Do();
             }
 
