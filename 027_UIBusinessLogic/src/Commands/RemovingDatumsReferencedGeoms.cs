@@ -59,7 +59,11 @@ namespace UI.BusinessLogic.Commands
 							foreach (var pathCubby in pathAsList)
 							{
 								if (pathCubby.GetToy().Locked)
+								{
+									Undo();
+									_datumsRemovedFromMediator.Clear();
 									throw new CommandFailureException(string.Format(Strings.DeletingDatumInLockedObject__0__Prevented, pathCubby.GetToy()));
+								}
 							}
 							datumsTotallyRemoved++;
 						}
