@@ -77,7 +77,7 @@ namespace UI.BusinessLogic.Commands
             {
                 // Nominals keep their names: taking them out of the cache keeps them off the GUID
                 // step and out of AfterDo's restore.
-                if (_originalNames.ContainsKey(fitPair.nominalToy))
+                if (fitPair.nominalToy != null && _originalNames.ContainsKey(fitPair.nominalToy))
                     _originalNames.Remove(fitPair.nominalToy);
             }
 
