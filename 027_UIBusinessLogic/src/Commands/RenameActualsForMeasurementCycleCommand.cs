@@ -84,7 +84,7 @@ namespace UI.BusinessLogic.Commands
             {
                 // Nominals keep their names: taking them out of the cache keeps them off the GUID
                 // step and out of AfterDo's restore.
-                if (_originalNames.ContainsKey(resultItem.Nominal as Toy))
+                if (resultItem.Nominal is Toy && _originalNames.ContainsKey(resultItem.Nominal as Toy))
                     _originalNames.Remove(resultItem.Nominal as Toy);
             }
 
