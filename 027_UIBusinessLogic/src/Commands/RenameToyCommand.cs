@@ -28,7 +28,7 @@ namespace UI.BusinessLogic.Commands
             {
                 // A locked toy can still be renamed by the program itself; only user renames are
                 // blocked.
-                return (Toy.Locked && ChangedByUser) ? new CommandFailureException(CommandStrings.CommandPreventedToyLocked) : null;
+                return (Toy != null && Toy.Locked && ChangedByUser) ? new CommandFailureException(CommandStrings.CommandPreventedToyLocked) : null;
             }
         }
 
@@ -209,10 +209,12 @@ namespace UI.BusinessLogic.Commands
 
             totalListOfRenamedToys.AddRange(renamedThisIteration);
 
+            var endCount = totalListOfRenamedToys.Count;
+
             // Cleared so the shared buffer is empty before the next visited toy fills it.
             renamedThisIteration.Clear();
 
-            for (int qq = startCount; qq < totalListOfRenamedToys.Count; qq++)
+            for (int qq = startCount; qq < endCount; qq++)
             {
                 Toy t = totalListOfRenamedToys[qq];
                 RecursiveChangeName(t, totalListOfRenamedToys, renamedThisIteration);
