@@ -25,10 +25,9 @@ public class RepositionDrawingCalloutAnchorUserAction : UserAction
     public static void AddUserActionsForContext(IFacade facade, List<IUserAction> actionList,
         List<ICubbyViewModel> _, List<IToyViewModel> toyVms, List<GARSALIA.Data.Framework.Toy> toys)
     {
-        // toys[0] is cast directly, which assumes toys lines up with toyVms and holds a
-        // CalloutToy.
-        if (toyVms.Count == 1 && toyVms[0] is PointReducibleCalloutViewModel
-            && RepositionCalloutAnchorCommand.CanAnchorBePositionedOnCallout(facade, (CalloutToy)toys[0]))
+        // The drawing callout's model callout decides, as for the reposition button.
+        if (toyVms.Count == 1 && (toyVms[0] as DrawingCalloutToyViewModel)?.CalloutVm is PointReducibleCalloutViewModel calloutVm
+            && RepositionCalloutAnchorCommand.CanAnchorBePositionedOnCallout(facade, calloutVm.Toy))
         { 
             actionList.Add(new RepositionDrawingCalloutAnchorUserAction{ Facade = facade });
         }
