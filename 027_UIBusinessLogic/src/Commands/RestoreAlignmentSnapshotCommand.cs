@@ -67,10 +67,10 @@ namespace UI.BusinessLogic.Commands
         {
             if (!_instMoveCommands.HasElements()) return;
 
-            foreach (var cmd in _instMoveCommands)
+            foreach (var cmd in Enumerable.Reverse(_instMoveCommands))
             {
-                // Undo runs in the same order as Do, so an instrument that appears in more than
-                // one snapshot ends at the position recorded by its first move.
+                // Undo runs in the reverse order of Do, so an instrument that appears in more than
+                // one snapshot ends at the position it had before its first move.
                 cmd.Undo();
             }
 
