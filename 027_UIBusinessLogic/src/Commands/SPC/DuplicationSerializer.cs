@@ -77,6 +77,18 @@ namespace UI.BusinessLogic.Commands.SPC
             {
                 sourceToys.Add(sourceParentToy);
                 var cubby = sourceParentToy.GetAllDescendents(false, false, true);
+                var excludedCubbies = new HashSet<GARSALIA.Data.Framework.Cubby>();
+                if (_cubbiesToExcludeFunc != null)
+                {
+                    foreach (var excludedCandidate in cubby)
+                    {
+                        if (!_cubbiesToExcludeFunc(excludedCandidate))
+                            continue;
+                        excludedCubbies.Add(excludedCandidate);
+                        if (excludedCandidate.GetToy() is MetrologyBuildingToy excludedToy)
+                            excludedCubbies.UnionWith(excludedToy.GetAllDescendents(false, false, true));
+                    }
+                }
                 foreach (var descendent in cubby)
                 {
                     var toy = descendent.GetToy();
@@ -91,7 +103,7 @@ namespace UI.BusinessLogic.Commands.SPC
 
                     // Returning true for a cubby excludes that cubby and its children from
                     // duplication.
-                    if (_cubbiesToExcludeFunc != null && _cubbiesToExcludeFunc(descendent))
+                    if (excludedCubbies.Contains(descendent))
                         continue;
 
                     if (!(toy is MetrologyBuildingToy metToy)) // Don't add non-metrology toys like MessageToy...
