@@ -180,10 +180,11 @@ namespace UI.BusinessLogic.Commands.SPC
             // Find equivalent cubbies in the sample and delete the ones that no longer exist in the control
             // Since this is a deep sync, if some toy is deleted from control that toy might have some children that still exist in another part of the control (like on the DDM)
             // Try to remove them and select the actual cubbies for deletion
-            cubbiesToRemove.AddRange(sampleThing.Children.Where(c => ShouldBeRemovedIfNotInControl(c) && Facade.Building.GetEquivalentCubbyForContext(c, Facade.SPCManager.ControlNode) == null));
+            var newCubbiesToRemove = sampleThing.Children.Where(c => !cubbiesToRemove.Contains(c) && ShouldBeRemovedIfNotInControl(c) && Facade.Building.GetEquivalentCubbyForContext(c, Facade.SPCManager.ControlNode) == null).ToList();
+            cubbiesToRemove.AddRange(newCubbiesToRemove);
             // cubbiesToRemove builds up across the whole walk and every sample, so this delete
-            // gets the full list each time; locked duplicates are deletable here.
-            var deleteDuplicatesCommand = new DeleteCommand(Facade, cubbiesToRemove, DeletionMode.Default) { AllowLockedItemsToBeDeleted = true, DeleteSpawnedFromCompute = true };
+            // gets only the cubbies not already deleted; locked duplicates are deletable here.
+            var deleteDuplicatesCommand = new DeleteCommand(Facade, newCubbiesToRemove, DeletionMode.Default) { AllowLockedItemsToBeDeleted = true, DeleteSpawnedFromCompute = true };
             DoNestedCommand(deleteDuplicatesCommand, CancellationToken.None);
 
             // Tracks the position among the children that are synced, so skipped control children
