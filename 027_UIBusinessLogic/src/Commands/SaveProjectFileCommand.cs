@@ -100,6 +100,11 @@ namespace UI.BusinessLogic.Commands
 
                     // File.Delete does nothing when the target does not exist, so a first save to
                     // a new path reaches the move.
+                    // The temp file is first moved beside the target, so the slow move that can
+                    // fail happens while the existing file is still in place.
+                    var stagedFilePath = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(FilePath)), Path.GetRandomFileName());
+                    File.Move(tempFilePath, stagedFilePath);
+                    tempFilePath = stagedFilePath;
                     File.Delete(FilePath);
                     File.Move(tempFilePath, FilePath);
                 }
