@@ -24,7 +24,7 @@ public class SetActiveInstrumentCommand : CommandBase
         _instrument = instrument;
         // Captured at construction, not at Do, so undo restores whatever was active when the
         // command was created.
-        _previousActive = facade.InstManager.PrimaryHudModel.Toy;
+        _previousActive = facade.InstManager.PrimaryHudModel?.Toy;
     }
     #region public methods
     private void SetPrimaryHud(Instrument instrument)
