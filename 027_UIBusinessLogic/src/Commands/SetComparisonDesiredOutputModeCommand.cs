@@ -35,9 +35,9 @@ namespace UI.BusinessLogic.Commands
         public override Exception CanExecuteException {
             get
             {
-                // Only comparisons whose mode actually changes are checked; before Do runs this
-                // map is empty, so the check passes until Do has filled it.
-                if (!_originalSettings.Keys.Any(t => t.Locked))
+                // Only comparisons whose mode actually changes are checked; before Do runs these
+                // are the input comparisons whose mode differs from the new mode.
+                if (!Comparisons.Any(t => t.Locked && (_originalSettings.ContainsKey(t) || t.Settings.DesiredOutput != NewMode)))
                 {
                     return null;
                 }
