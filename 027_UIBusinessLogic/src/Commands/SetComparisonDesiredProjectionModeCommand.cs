@@ -34,9 +34,10 @@ namespace UI.BusinessLogic.Commands
         {
             get
             {
-                // Only comparisons that really change are checked; the map is empty until Do fills
-                // it, so the check passes before that.
-                if (!_originalSettings.Keys.Any(t => t.Locked))
+                // Only comparisons that really change are checked; before Do fills the map they are
+                // taken from the input list.
+                var changing = Comparisons?.Where(c => c.Settings.DesiredProjectionMode != NewMode) ?? _originalSettings.Keys;
+                if (!changing.Any(t => t.Locked))
                 {
                     return null;
                 }
