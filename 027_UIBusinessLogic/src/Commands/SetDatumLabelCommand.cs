@@ -231,7 +231,10 @@ namespace UI.BusinessLogic.Commands
 
         public override void Undo()
         {
-            Facade.WrappedDatumsMediator.RemoveAvailableDatum(_datum);
+            if (string.IsNullOrWhiteSpace(_datum.DatumLabel))
+                Facade.WrappedDatumsMediator.RemoveAvailableDatum(_datum);
+            else
+                Facade.WrappedDatumsMediator.AddOrSetAvailableDatum(_datum);
         }
     }
 
