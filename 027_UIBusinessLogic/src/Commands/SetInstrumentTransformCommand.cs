@@ -38,7 +38,7 @@ public class SetInstrumentTransformCommand : CommandBase
     [CoalescingCostructor]
     public SetInstrumentTransformCommand(List<SetInstrumentTransformCommand> cmds)
         : this(cmds[0].Facade,
-               cmds.SelectMany(cmd => cmd.Instruments),
+               cmds.SelectMany(cmd => cmd.Instruments).Distinct(),
                cmds[0].NewTransform,
                cmds[0]._supressAlignmentDeactivatedToast)
     {
@@ -205,7 +205,7 @@ public class SetInstrumentTransformCommand : CommandBase
             // Reapplies the instrument's own scale; the stored transform is unscaled, so without
             // this the move would reset scale.
             scalingTransform.PostMultiplyScale(instrument.GetOverallInstrumentScale()); // Yuck hack -- we are resetting to a scalable transform so it won't reset scale
-            scalingTransforms.Add(scalingTransform);
+            scalingTransforms.Insert(0, scalingTransform);
         }
 
         Building.SetInstrumentTransforms(instruments, scalingTransforms);
