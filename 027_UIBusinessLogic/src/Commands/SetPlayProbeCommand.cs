@@ -102,9 +102,9 @@ namespace UI.BusinessLogic.Commands
 
         private static bool DoesTargetMatchProbeSize(SelectableTarget target, double probeRadius)
         {
-            // The leading greedy ".*" means only the last decimal number in the name is captured,
-            // and only its final integer digit: "Ball 12.7" yields "2.7".
-            Match match = Regex.Match(target.name, @"^.*([0-9]+\.[0-9]+).*$"); //any number of digits, a decimal point ('.' in invariant culture), any number of digits
+            // The leading lazy ".*?" means the first decimal number in the name is captured whole:
+            // "Ball 12.7" yields "12.7".
+            Match match = Regex.Match(target.name, @"^.*?([0-9]+\.[0-9]+).*$"); //any number of digits, a decimal point ('.' in invariant culture), any number of digits
             return match.Success && Convert.ToDouble(match.Groups[1].Value, InvariantCulture).IsEqualWithinTolerance(probeRadius * 2, 1e-14, false);
         }
     }
