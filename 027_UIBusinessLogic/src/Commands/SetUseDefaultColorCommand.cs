@@ -93,6 +93,10 @@ namespace UI.BusinessLogic.Commands
             foreach (var colorable in ColorableToys)
             {
                 var vm = Facade.ViewModelManager.ViewModelForToy(colorable as Toy) as IColorableToyViewModel;
+                if (vm == null)
+                {
+                    continue;
+                }
                 // The setting is flipped rather than set, so applying it twice returns the
                 // original state.
                 vm.UsingSpecialColor = !vm.UsingSpecialColor;
