@@ -240,10 +240,9 @@ namespace UI.BusinessLogic.Commands
                     Toy holderToy = toy.GetParent().GetToy();
                     if (holderToy as RootToy == null)
                     {
-                        if (holderToy.GetViewModel(Facade) == null && !ToyViewModelFactory.ShouldWrapToy(holderToy))
-                            return;
-
-                        IToyViewModel holderVm = Facade.ViewModelManager.WaitForToyToBeWrapped(holderToy);
+                        IToyViewModel holderVm = null;
+                        if (holderToy.GetViewModel(Facade) != null || ToyViewModelFactory.ShouldWrapToy(holderToy))
+                            holderVm = Facade.ViewModelManager.WaitForToyToBeWrapped(holderToy);
                         if (holderVm != null && holderVm.VisibilityState != VisibilityState.MonogrammeOnly &&
                             holderVm.VisibilityState != VisibilityState.Visible)
                         {
