@@ -312,7 +312,7 @@ public class DynamicCellOperationsSynchronizer
 
         LinkedTelerikCommandWithOperation potentialLinkedOperation = null;
         // When the image is neither being added nor removed, potentialLinkedOperation stays null
-        // and is still passed to LinkOperation.
+        // and nothing is linked.
         if (imageAdapter.BeingAdded)
         {
             if (_unlinkedChartField == null)
@@ -342,6 +342,11 @@ public class DynamicCellOperationsSynchronizer
             var cellOperation = ModifyDynamicCellsOperation.Remove(matching, DynamicCells[matching]);
 
             potentialLinkedOperation = new LinkedTelerikCommandWithOperation(telerikCommand, cellOperation);
+        }
+
+        if (potentialLinkedOperation == null)
+        {
+            return false;
         }
 
         LinkOperation(potentialLinkedOperation);
