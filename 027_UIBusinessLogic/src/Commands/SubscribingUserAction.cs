@@ -192,14 +192,15 @@ public abstract class SubscribingUserAction : UserAction, ISubscribingUserAction
 
         if(Subscription.HasFlag(Subscriptions.InstrumentConnectionStatusChanged))
         {
-            // If no aggregator is registered the token is null and a null entry is added to the
+            // If no aggregator is registered the token is null and nothing is added to the
             // list.
             var token = Aggregator?.GetEvent<InstrumentConnectedEvent>().Subscribe(_ =>
             {
                 // Might not have been executed on UI thread
                 this.RaiseCanExecuteChangedOnUi();
             });
-            _tokens.Add(token);
+            if (token != null)
+                _tokens.Add(token);
         }
 
         _canExecutes.AddRange(GetCanExecutes());
