@@ -72,13 +72,15 @@ namespace UI.BusinessLogic.Commands.Thing
         {
             _showOnlyCommand.Undo();
             // Undo and Redo assume Do ran to the end, because _showOnlyCommand is set only there.
-            Facade.IsolationCommand = null;
+            if (_isolationCmd != null)
+                Facade.IsolationCommand = null;
         }
 
         public override void Redo()
         {
             _showOnlyCommand.Redo();
-            Facade.IsolationCommand = _isolationCmd;
+            if (_isolationCmd != null)
+                Facade.IsolationCommand = _isolationCmd;
         }
 
         public override string Description
