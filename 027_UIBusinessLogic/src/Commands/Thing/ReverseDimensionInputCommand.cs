@@ -18,6 +18,7 @@ namespace UI.BusinessLogic.Commands.Thing
         private readonly DimensionFeatureToy _dimensionFeature;
         private CubbyToyPair _originalBegin;
         private CubbyToyPair _originalEnd;
+        private bool _pairsRecorded;
 
         public override Exception CanExecuteException
         {
@@ -55,7 +56,7 @@ namespace UI.BusinessLogic.Commands.Thing
             }
 
             // Only exactly two inputs can be reversed; otherwise nothing is recorded, and Undo
-            // would then hit null pairs.
+            // then does nothing.
             if (inputBucket.Children.Count == 2)
             {
                 var oldFirstCubby = inputBucket.Children[0];
@@ -63,6 +64,7 @@ namespace UI.BusinessLogic.Commands.Thing
 
                 _originalBegin = new CubbyToyPair {cubby = oldFirstCubby, toy = oldFirstCubby.GetToy()};
                 _originalEnd = new CubbyToyPair {cubby = oldSecondCubby, toy = oldSecondCubby.GetToy()};
+                _pairsRecorded = true;
 
                 // Both toys are detached before either is reattached, so no cubby holds two toys
                 // at once.
@@ -80,6 +82,11 @@ namespace UI.BusinessLogic.Commands.Thing
 
         public override void Undo()
         {
+            if (!_pairsRecorded)
+            {
+                return;
+            }
+
             _originalBegin.cubby.DetachToy();
             _originalEnd.cubby.DetachToy();
 
