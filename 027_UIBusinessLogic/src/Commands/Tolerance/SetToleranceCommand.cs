@@ -78,7 +78,7 @@ namespace UI.BusinessLogic.Commands.Tolerance
             // Cleared so that a repeated Do saves only the current values and does not hit
             // duplicate keys.
             _previousValues.Clear();
-            Dictionary<ISetToleranceProvider, ISetHighTolerance> currentTolerances = ToleranceProviders.ToDictionary(
+            Dictionary<ISetToleranceProvider, ISetHighTolerance> currentTolerances = ToleranceProviders.Distinct().ToDictionary(
                 eth => eth,
                 eth => ((IToleranceProvider<ISetHighTolerance>)eth).GetTolerance());
 
