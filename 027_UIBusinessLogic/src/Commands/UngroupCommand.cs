@@ -77,10 +77,9 @@ public class UngroupCommand : CommandBase
             {
                 var myTreeNodeParent = cub.FirstTreeNodeParent();
                 var myTreeNodeChildren = cub.Data.Children.ToList();
-                var myTreeNodeGrandParent = myTreeNodeParent.FirstTreeNodeParent();
-                var atIndex = myTreeNodeGrandParent?.Children.IndexOf(myTreeNodeGrandParent);
+                var atIndex = myTreeNodeParent?.Data.Children.IndexOf(cub);
 
-                // When there is no grandparent, atIndex is null and -1 is passed as the insert
+                // When there is no parent, atIndex is null and -1 is passed as the insert
                 // position.
                 var moveCommand = new MoveCommand(Facade, myTreeNodeChildren, myTreeNodeParent?.Data, false, atIndex ?? -1);
                 moveCommand.Do(cancelToken);
