@@ -41,10 +41,10 @@ namespace UI.BusinessLogic.Commands.UserActions
 
             // When no source was given, it is inferred: if any selected item lies in the active
             // playlist the source is PlayList, otherwise ListView.
-            _source ??=
+            var source = _source ?? (
                 ContextCubbyViewModels.Any(cvm => cvm.IsDescendentOf(Facade.ActivePlayList)) 
                     ? SelectionSource.PlayList 
-                    : SelectionSource.ListView;
+                    : SelectionSource.ListView);
             
             //dont group a locked item
             if (inputCubbies.Any(c => c.GetToy().Locked))
@@ -52,7 +52,7 @@ namespace UI.BusinessLogic.Commands.UserActions
 
 
 
-            var createGroupAtCommonBranch = GetCreateGroupAtCommonBranchCommand(Facade, _source.Value, inputCubbies);
+            var createGroupAtCommonBranch = GetCreateGroupAtCommonBranchCommand(Facade, source, inputCubbies);
 
             await createGroupAtCommonBranch.Run();
 
@@ -69,7 +69,7 @@ namespace UI.BusinessLogic.Commands.UserActions
             
             IEditableName listView = null;
 
-            if (_source == SelectionSource.ListView)
+            if (source == SelectionSource.ListView)
             {
                 if (Facade.TreeViewModel?.TreeView != null)
                 {
@@ -77,7 +77,7 @@ namespace UI.BusinessLogic.Commands.UserActions
                     listView = Facade.TreeViewModel.TreeView.ListView;
                 }
             }
-            else if (_source == SelectionSource.PlayList)
+            else if (source == SelectionSource.PlayList)
             {
                 if (Facade.PlayListViewModel != null)
                 {
