@@ -374,7 +374,7 @@ public class CubbyViewModel : ICubbyViewModel
     {
       for (var i = working.Count - 1; i >= 0; i--)
       {
-        if (working[i].ToyViewModel is GDTCheckToyViewModel)
+        if (working[i]?.ToyViewModel is GDTCheckToyViewModel)
         {
           working.RemoveAt(i);
         }
@@ -386,7 +386,7 @@ public class CubbyViewModel : ICubbyViewModel
     // parent link from this node, and nothing is read here.
     if (s.GetSavedSchema("TreeNode") == 0)
     {
-      _children.ForEach(c => ((CubbyViewModel)c).treeNodeParent = this);
+      _children.Where(c => c != null).ForEach(c => ((CubbyViewModel)c).treeNodeParent = this);
     }
     else
     {
@@ -797,14 +797,12 @@ public class CubbyViewModel : ICubbyViewModel
           }
           if (anyNullAfterChildIndex)
           {
-            // This walks from the end toward idx and copies each slot's left neighbour into any
-            // null slot. The copy fills gaps, so slot idx is free for the write below.
-            for (var i = _orderedSet.Length - 1; i > idx; i--)
+            // This walks from the nearest null after idx toward idx and copies each slot's left
+            // neighbour into it. The shift fills that gap, so slot idx is free for the write below.
+            var nullIdx = Array.IndexOf(_orderedSet, null, idx + 1);
+            for (var i = nullIdx; i > idx; i--)
             {
-              if (_orderedSet[i] == null)
-              {
-                _orderedSet[i] = _orderedSet[i - 1];
-              }
+              _orderedSet[i] = _orderedSet[i - 1];
             }
           }
           else if (autoGrowToAccomodate)
