@@ -275,7 +275,11 @@ namespace UI.BusinessLogic.DisplayProperties
 				{
 					return _proposedValue2;
 				}
-				// The Y and Z getters read DisplayValue without the null check done for X.
+				// The Y and Z getters check DisplayValue for null as done for X.
+				if (DisplayValue == null)
+				{
+					return DisplayTypeBase.NullText;
+				}
 				if (HasFocus2)
 				{
 					var value = DisplayValue.Value;
@@ -325,6 +329,10 @@ namespace UI.BusinessLogic.DisplayProperties
 				if (DisplayValueIsInvalid3)
 				{
 					return _proposedValue3;
+				}
+				if (DisplayValue == null)
+				{
+					return DisplayTypeBase.NullText;
 				}
 				if (HasFocus3)
 				{
