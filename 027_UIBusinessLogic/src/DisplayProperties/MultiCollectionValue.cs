@@ -56,20 +56,18 @@ namespace UI.BusinessLogic.DisplayProperties
 
             _labelFunc = () => first.Label;
             _backingFunctionForListDataSource = () => first.NonGenericDataSource.ToList();
-            // The first object's selection is captured once, and later comparisons run against
-            // this snapshot.
-            var curObj = first.SelectedItem;
             ListItemNamer = first.GetName;
             ListItemSourceTemplate = GarsaliaLightVmBase.Injector.GetInstance<UI.Interfaces.IResourceFinder>()?.TryFindResource("CollectionValueWithNamer");
 
             Func<object> dataSource = () =>
             {
                 var ret = Values.First().SelectedItem; 
+                var current = ret;
                 foreach (var v in Values)
                 {
-                    // Any object whose selection differs from the snapshot makes the current item
-                    // null, which shows mixed values.
-                    if (!Values.First().AreEqual(v.SelectedItem, curObj))
+                    // Any object whose selection differs from the first object's current selection
+                    // makes the current item null, which shows mixed values.
+                    if (!Values.First().AreEqual(v.SelectedItem, current))
                         ret = null;
                 }
                 return ret;
