@@ -73,8 +73,8 @@ public class MultiSelectorSettings_ForNonNullableSelectorSettings<TSelectableTyp
         // options.
         foreach (var newList in _settings.Skip(1).Select(s => s.GetAvailableOptions()))
         {
-            // Intersect uses the default comparer of TSelectableType, not the stored comparer.
-            list = list.Intersect(newList).ToList();
+            // Intersect uses the stored comparer of TSelectableType.
+            list = list.Intersect(newList, _tSelectableEqualityComparer).ToList();
         }
 
         return list;
