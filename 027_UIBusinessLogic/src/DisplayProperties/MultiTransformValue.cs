@@ -219,7 +219,7 @@ namespace UI.BusinessLogic.DisplayProperties
                 var newVal = tr.Value.GetTranslationY();
                 DisplayValue.Value.SetTranslationY(newVal);
 
-                _values.ForEach(p => p.DisplayValue.Value.SetTranslationY(newVal));
+                _values.ForEach(p => p.DisplayValue?.Value.SetTranslationY(newVal));
 
 
                 RepresentsDifferentValues2 = false;
@@ -252,7 +252,7 @@ namespace UI.BusinessLogic.DisplayProperties
                 var newVal = tr.Value.GetTranslationZ();
                 DisplayValue.Value.SetTranslationZ(newVal);
 
-                _values.ForEach(p => p.DisplayValue.Value.SetTranslationZ(newVal));
+                _values.ForEach(p => p.DisplayValue?.Value.SetTranslationZ(newVal));
 
                 RepresentsDifferentValues3 = false;
                 var cmd = GetCommand();
