@@ -40,15 +40,12 @@ namespace UI.BusinessLogic.DisplayProperties
 										 double x      = values.Select(u => u.x).ToList().DefineDouble();
 										 double y      = values.Select(u => u.y).ToList().DefineDouble();
 										 double z      = values.Select(u => u.z).ToList().DefineDouble();
-										 // A NaN component means the items disagree. When any
-										 // component is NaN, all three components are flagged as
-										 // differing.
-										 if (double.IsNaN(x) || double.IsNaN(y) || double.IsNaN(z))
-										 {
-											 RepresentsDifferentValues = true;
-											 RepresentsDifferentValues2 = true;
-											 RepresentsDifferentValues3 = true;
-										 }
+										 // A NaN component means the items disagree. Each
+										 // component is flagged as differing only when it is
+										 // NaN itself.
+										 RepresentsDifferentValues = double.IsNaN(x);
+										 RepresentsDifferentValues2 = double.IsNaN(y);
+										 RepresentsDifferentValues3 = double.IsNaN(z);
 										 return new NVector3(x, y, z);
 									 };
 			List<Func<NVector3, ICommandBase?>> commandsWhenChanged = _values.Select(v => v.CommandWhenChanged).ToList();
