@@ -60,8 +60,8 @@ namespace UI.BusinessLogic.DisplayProperties
 				}
 				DisplayPercentage newValue = new DisplayPercentage((double)result, DisplayFormatter);
 				double bldg = Converter.ToBuilding(newValue);
-				// Out-of-range entries are clamped, e.g. 150 becomes 100, but validation and
-				// UpdateValue still receive the unclamped bldg value.
+				// Out-of-range entries are clamped, e.g. 150 becomes 100, and validation and
+				// UpdateValue receive the clamped bldg value.
 				if(bldg < MinValue)
 				{
 					newValue = new DisplayPercentage(MinValue, DisplayFormatter);
@@ -70,6 +70,7 @@ namespace UI.BusinessLogic.DisplayProperties
 				{
 					newValue = new DisplayPercentage(MaxValue, DisplayFormatter);
 				}
+				bldg = Converter.ToBuilding(newValue);
 				InvalidValueText = ValidChange?.Invoke(bldg);
 				if(InvalidValueText != null)
 				{
