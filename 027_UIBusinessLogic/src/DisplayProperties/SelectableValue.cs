@@ -306,8 +306,10 @@ public class SelectableValue<T> : EditableDataValue<T, T>, ISelectableValue<T>, 
         get => CommandWhenChanged is not null
             ? item => CommandWhenChanged((T)item)
             : null;
-        // The setter wraps the untyped delegate, so a null value fails only when invoked.
-        set => CommandWhenChanged = item => value(item);
+        // The setter wraps the untyped delegate; a null value clears the command.
+        set => CommandWhenChanged = value is not null
+            ? item => value(item)
+            : null;
     }
 
     #endregion
