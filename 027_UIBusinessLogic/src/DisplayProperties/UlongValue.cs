@@ -86,11 +86,12 @@ public class UlongValue : TextEntryValue<ulong, ulong?>
         {
             // Parsing already clamps to the range, so the range checks below only catch values
             // that the parse step let through unclamped.
+            this.InvalidValueText = null;
             if (!this.ValidateEnteredTextAsUlong(false, value, out var validValue, this.DisplayValue, this.MinValue, this.MaxValue) || validValue == null)
             {
                 this._proposedValue = value;
                 this.DisplayValueIsInvalid = true;
-                this.InvalidValueText = Strings.Value_is_invalid_;
+                this.InvalidValueText = this.InvalidValueText ?? Strings.Value_is_invalid_;
                 return;
             }
 
