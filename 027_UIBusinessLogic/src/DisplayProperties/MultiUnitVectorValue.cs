@@ -99,7 +99,7 @@ namespace UI.BusinessLogic.DisplayProperties
 				// Only the X component is replaced. Each item keeps its own Y and Z and is
 				// renormalized, so items with different vectors can end up with different X values
 				// after normalization.
-				foreach(UnitVectorValue dispProp in _values)
+				foreach(UnitVectorValue dispProp in _values.Where(v => v.DisplayValue.Value.IsValid()))
 				{
 					NVector3 temp = new NVector3(double.Parse(sourceText), double.Parse(dispProp.BindableText2), double.Parse(dispProp.BindableText3));
 					DisplayUnitVector newVector = new DisplayUnitVector(temp.Normalize(), Facade().Building.Converter.DisplayFormatter);
@@ -127,7 +127,7 @@ namespace UI.BusinessLogic.DisplayProperties
 				{
 					return;
 				}
-				foreach(UnitVectorValue dispProp in _values)
+				foreach(UnitVectorValue dispProp in _values.Where(v => v.DisplayValue.Value.IsValid()))
 				{
 					NVector3 temp = new NVector3(double.Parse(dispProp.BindableText), double.Parse(sourceText), double.Parse(dispProp.BindableText3));
 					DisplayUnitVector newVector = new DisplayUnitVector(temp.Normalize(), Facade().Building.Converter.DisplayFormatter);
@@ -153,7 +153,7 @@ namespace UI.BusinessLogic.DisplayProperties
 				{
 					return;
 				}
-				foreach(UnitVectorValue dispProp in _values)
+				foreach(UnitVectorValue dispProp in _values.Where(v => v.DisplayValue.Value.IsValid()))
 				{
 					NVector3 temp = new NVector3(double.Parse(dispProp.BindableText), double.Parse(dispProp.BindableText2), double.Parse(sourceText));
 					DisplayUnitVector newVector = new DisplayUnitVector(temp.Normalize(), Facade().Building.Converter.DisplayFormatter);
@@ -183,8 +183,12 @@ namespace UI.BusinessLogic.DisplayProperties
 		protected override void ApplyChanges()
 		{
 			// Builds the vector from the three staged component texts and normalizes it, e.g. (1,
-			// 1, 0) becomes about (0.707, 0.707, 0).
-			NVector3 temp = new NVector3(double.Parse(_bindableText), double.Parse(_bindableText2), double.Parse(_bindableText3));
+			// 1, 0) becomes about (0.707, 0.707, 0). If a text fails to parse, nothing is applied.
+			if (!double.TryParse(_bindableText, out double x) || !double.TryParse(_bindableText2, out double y) || !double.TryParse(_bindableText3, out double z))
+			{
+				return;
+			}
+			NVector3 temp = new NVector3(x, y, z);
 			DisplayUnitVector newVector = new DisplayUnitVector(temp.Normalize(), Facade().Building.Converter.DisplayFormatter);
 			NVector3 vectorBldg = Converter.ToBuilding(newVector);
 			DisplayValueIsInvalid = false;

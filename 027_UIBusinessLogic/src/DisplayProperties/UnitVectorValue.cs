@@ -381,7 +381,7 @@ public class UnitVectorValue : VectorValue<NVector3, DisplayUnitVector>
 
     /// <summary>
     /// Returns the entry as culture text, or null when it equals the stored component and there is
-    /// no mixed selection or pending error.
+    /// no mixed selection, pending edit or pending error.
     /// </summary>
     private string CheckForValidEntry(double parsedValue, Component component)
     {
@@ -411,7 +411,7 @@ public class UnitVectorValue : VectorValue<NVector3, DisplayUnitVector>
         bool hasValidationErrors = this.DisplayValueIsInvalid || this.DisplayValueIsInvalid2 || this.DisplayValueIsInvalid3;
 
         // Exact double comparison, so only an identical value counts as unchanged.
-        if (!represntsDiffValues && !hasValidationErrors && parsedValue == currentValue)
+        if (!represntsDiffValues && !hasValidationErrors && !this.HasUncommittedChanges && parsedValue == currentValue)
         {
             return null;
         }
@@ -429,8 +429,13 @@ public class UnitVectorValue : VectorValue<NVector3, DisplayUnitVector>
         this.DisplayValueIsInvalid = false;
 
         // The fields are parsed in the current culture and normalised, for example (3, 0, 4)
-        // becomes (0.6, 0, 0.8). A field that fails to parse throws here.
-        NVector3 normalizedVector = new NVector3(double.Parse(this._bindableText), double.Parse(this._bindableText2), double.Parse(this._bindableText3));
+        // becomes (0.6, 0, 0.8). If a field fails to parse, nothing is applied.
+        if (!double.TryParse(this._bindableText, out double x) || !double.TryParse(this._bindableText2, out double y) || !double.TryParse(this._bindableText3, out double z))
+        {
+            return;
+        }
+
+        NVector3 normalizedVector = new NVector3(x, y, z);
         normalizedVector = normalizedVector.Normalize();
 
         DisplayUnitVector displayValue = new DisplayUnitVector(normalizedVector, this.Facade().Building.Converter.DisplayFormatter);
