@@ -54,7 +54,7 @@ namespace UI.BusinessLogic.DisplayProperties
 				}
 				// Re-entering the current value does nothing unless the items differ, in which
 				// case the entry applies it to all of them.
-				if(!RepresentsDifferentValues && (double)result == DisplayValue!.Value.Value)
+				if(!RepresentsDifferentValues && DisplayValue?.Value == result)
 				{
 					return;
 				}

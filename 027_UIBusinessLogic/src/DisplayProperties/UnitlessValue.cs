@@ -129,9 +129,9 @@ public class UnitlessValue : DoubleBuildingValue<DisplayUnitless>
                 return;
             }
 
-            // This assumes DisplayValue and its value are non-null unless the field represents
+            // An entry equal to the current value is ignored unless the field represents
             // different values.
-            if (!this.RepresentsDifferentValues && (double)dParsedValue == this.DisplayValue.Value.Value)
+            if (!this.RepresentsDifferentValues && this.DisplayValue?.Value == dParsedValue)
             {
                 return;
             }
