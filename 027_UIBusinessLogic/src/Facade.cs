@@ -854,7 +854,7 @@ namespace UI.BusinessLogic
                 // InIsolationMode and the exit command depend only on whether an isolation command
                 // is set, so both are refreshed on every change.
                 RaisePropertyChanged(nameof(InIsolationMode));
-                OnExitIsolationMode.RaiseCanExecuteChangedOnUi();
+                OnExitIsolationMode?.RaiseCanExecuteChangedOnUi();
             }
         }
 
