@@ -90,7 +90,7 @@ public class AngleLabelDragHelper : LabelDragHelper
                 // The quadrant and radius follow the pointer only when the arc has a nonzero span
                 // and the ray meets the arc plane at a steep enough angle. IsNotParallel also
                 // moves newEndPos onto that plane.
-                if (!parentFeature.UseOppositeAngle && !arcInFirstQuadrant.SpanDeg.IsZeroWithinTolerance() && IsNotParallel(new Plane(arcInFirstQuadrant.Frame)))
+                if (!parentFeature.UseOppositeAngle && arcInFirstQuadrant != null && !arcInFirstQuadrant.SpanDeg.IsZeroWithinTolerance() && IsNotParallel(new Plane(arcInFirstQuadrant.Frame)))
                 {
                     var currentQuadrant = AngularDimensionFeatureToy.TryToFindQuadrant(arcInFirstQuadrant, newEndPos, out var mquadrant);
                     // Marking the feature dirty and requesting a sweep happen only when the
