@@ -59,6 +59,8 @@ namespace UI.BusinessLogic.Helpers
                 }
 
                 _currHighlight = selCADInfo.SubEntity;
+                if (_currHighlight == null)
+                    return;
                 _currHighlight.Highlighted = true;
                 // An entity already in the pane filter only needs a redraw; otherwise adding it to
                 // the filter draws it.
