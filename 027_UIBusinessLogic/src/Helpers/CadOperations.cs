@@ -201,9 +201,15 @@ namespace UI.BusinessLogic.Helpers
                     if (combineAllRegardlessOfGeometry || ((firstGeom == null && nextGeom == null) || (firstGeom != null && firstGeom.Merge(nextGeom, OverwriteSettingsProfile<ApplicationSettings>.Instance.GeomExtractMaxTol, OverwriteSettingsProfile<ApplicationSettings>.Instance.GeomExtractMaxTol))))
                     {
                         first.GraphicalMesh.Append(next.GraphicalMesh, true);
-                        // Assumes both toys have path tuples. A toy stored with null info would
-                        // throw here.
-                        physToyToPaths[first].Item1.AddRange(physToyToPaths[next].Item1);
+                        // A toy stored with null info adds no paths. If the base has null info it
+                        // takes over the absorbed toy's path tuple.
+                        if (physToyToPaths[next] != null)
+                        {
+                            if (physToyToPaths[first] == null)
+                                physToyToPaths[first] = Tuple.Create(new List<string>(physToyToPaths[next].Item1), physToyToPaths[next].Item2);
+                            else
+                                physToyToPaths[first].Item1.AddRange(physToyToPaths[next].Item1);
+                        }
                         next.SetCadModelInfo(null, null); // remove deleted model/path info from the merged toy since all are extracted.
                         physToyToPaths.Remove(next);
                         remainingPhysToy.RemoveAt(i);
