@@ -51,8 +51,8 @@ namespace UI.BusinessLogic.Helpers
             if (fcf == null)
                 return false;
 
-            return fcf.FirstLine == FirstLine &&
-                    fcf.SecondLine == SecondLine &&
+            return fcf.FirstLine?.ToString() == FirstLine?.ToString() &&
+                    fcf.SecondLine?.ToString() == SecondLine?.ToString() &&
                     fcf.UseFeatureControlFrame == UseFeatureControlFrame &&
                     fcf.TopStart == TopStart &&
                     fcf.TopEnd == TopEnd &&
@@ -64,8 +64,8 @@ namespace UI.BusinessLogic.Helpers
 
         public override int GetHashCode()
         {
-            return FirstLine.GetHashCode() ^
-                   SecondLine.GetHashCode() ^
+            return FirstLine.ToString().GetHashCode() ^
+                   SecondLine.ToString().GetHashCode() ^
                    TopStart.GetHashCode() ^
                    TopEnd.GetHashCode() ^
                    PlusTol.GetHashCode() ^
