@@ -29,7 +29,7 @@ namespace UI.BusinessLogic.Helpers
             // The previous list is kept so its graphics are removed only after the new models are
             // registered.
             var original = this._viewModels;
-            this._viewModels = viewModels.ToList();
+            this._viewModels = viewModels?.ToList();
 
             // A null or empty new set skips highlighting and filtering, but the old graphics are
             // still removed.
