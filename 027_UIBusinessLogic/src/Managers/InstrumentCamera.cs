@@ -543,7 +543,7 @@ namespace UI.BusinessLogic.Managers
             // viewDirection is within the fudge area created by looking at an axis directly,
             // the fudge area being the distance the view direction has to move before the camera
             // has to flip to put the new view direction above the old one.
-            var cameraZ = _initialCameraState.GetCameraTransform().GetZAxis();
+            var cameraZ = (_initialCameraState ?? MainPane.GetCameraState()).GetCameraTransform().GetZAxis();
             // Random axes are drawn until one is not parallel to the view direction, so that the
             // cross product below is non-zero.
             while (cameraZ.AngleBetweenIgnoreSign(desiredViewDirection) < 0.05)
