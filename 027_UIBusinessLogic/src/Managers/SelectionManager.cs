@@ -621,7 +621,7 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
     private void DeselectKnownList(List<ICubbyViewModel> list)
     {
         //Seems cleaner to dump the whole set at once and then notify them.
-        if (list.Count == _selection.SelectedItems.Count)
+        if (list.Distinct().Count() == _selection.SelectedItems.Count)
         {
             _selection.Clear();
         }
