@@ -79,6 +79,12 @@ namespace UI.BusinessLogic.Mapping
                 if ( matched == null )
                 {
                     logger.Error( $"Unable to find a group under {parentGroup?.ToString() ?? "root"} for {group}" );
+
+                    // Keep the push and pop paired by re-pushing the enclosing default, if any.
+                    if ( DefaultContainers.Any() )
+                    {
+                        DefaultContainers.Push( DefaultContainers.Peek() );
+                    }
                 }
                 else
                 {
@@ -96,9 +102,14 @@ namespace UI.BusinessLogic.Mapping
                 {
                     fetch( inner.Children, inner.Definition.Self );
                 }
-                else if (inner.Definition.Self != group)
+                else
                 {
-                    logger.Error( $"Group {group} is not associated to any parent Group!" );
+                    if (inner.Definition.Self != group)
+                    {
+                        logger.Error( $"Group {group} is not associated to any parent Group!" );
+                    }
+
+                    DefaultContainers.Push( inner );
                 }
             }
             else
