@@ -50,8 +50,8 @@ namespace UI.BusinessLogic.Mapping
                     // array of all details' view models via a constructor taking that array; mixed
                     // types, or a null entry, leave the result null.
                     var r = RealValues.Select(c => c.MenuViewModel).ToArray();
-                    var firstType = r.First().GetType();
-                    if (r.All(v => v?.GetType() == firstType))
+                    var firstType = r.FirstOrDefault()?.GetType();
+                    if (firstType != null && r.All(v => v?.GetType() == firstType))
                         _menuViewModel = Activator.CreateInstance(firstType, new object[] { r }) as IManageSettingsProfilesViewModel;
                 }
                 return _menuViewModel;
@@ -83,7 +83,7 @@ namespace UI.BusinessLogic.Mapping
 
         public bool? IsChecked
         {
-            get => RealValues.Define(v => v.IsChecked.DisplayValue);
+            get => RealValues.Define(v => v.IsChecked?.DisplayValue);
             set
             {
                 var defineLocalCommand = RealValues.Define(v => v.IsChecked);
