@@ -30,7 +30,7 @@ public class CopyPointsToCloudStep : SelectionStep
 
 	protected override IPromptStep OnMakeCopy()
 	{
-		return new CopyPointsToCloudStep(Facade, PromptText);
+		return new CopyPointsToCloudStep(Facade, PromptText) { ParentCubbies = ParentCubbies };
 	}
 
 	public override SelectionManager.SelectionModes AllowedSelectionModes => SelectionManager.SelectionModes.CloudComponent;
