@@ -43,7 +43,7 @@ public class CreateConstructionStep : PromptStepBase
 
 	protected override IPromptStep OnMakeCopy()
 	{
-		return new CreateConstructionStep(Facade, Holder, _createPlayToy, null, false, null);
+		return new CreateConstructionStep(Facade, Holder, _createPlayToy, _parent, _setMeasurementTarget, _customName, _useProjectionPlane);
 	}
 
 	public CreateConstructionCommand CreateConstructionCommand { get; protected set; }
