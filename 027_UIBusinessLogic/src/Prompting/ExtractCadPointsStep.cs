@@ -179,7 +179,7 @@ namespace UI.BusinessLogic.Prompting
             {
                 // The repeat step gets a fresh view model, not this one, so the next round starts
                 // with no points.
-                var next = new ExtractCadPointsStep(Facade, ExtractionMode, true);
+                var next = new ExtractCadPointsStep(Facade, ExtractionMode, true, _customAction);
                 // Carries the ghosting exclusions over so results made here stay unghosted in the
                 // next round.
                 next.ToysToExcludeFromGhosting.ReplaceWith(ToysToExcludeFromGhosting);
