@@ -87,8 +87,8 @@ namespace UI.BusinessLogic.Prompting
 
 		protected override IPromptStep OnMakeCopy()
 		{
-			// The copy always passes false for noLockedCad, so copies accept locked CAD again.
-			return new FaceOperationStep(Facade, _faceOperation, _repeat, _customAction, false);
+			// The copy keeps noLockedCad, so copies reject locked CAD like the original.
+			return new FaceOperationStep(Facade, _faceOperation, _repeat, _customAction, _noLockedCad);
 		}
 
 		protected override bool IsSelectable(CadComponentSelection cadSelection)
