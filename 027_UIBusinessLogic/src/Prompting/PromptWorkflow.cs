@@ -385,7 +385,7 @@ namespace UI.BusinessLogic.Prompting
             }
 
             _promptSteps.Clear();
-            var steps = _pristineSteps.ToList();
+            var steps = _pristineSteps.Select((s) => s.Duplicate()).ToList();
             steps.Reverse();
             foreach (var s in steps)
             {
@@ -404,6 +404,7 @@ namespace UI.BusinessLogic.Prompting
             _commandRunner.Undoer.UndoCommands(_commandRunner.Undoer.Undos.Select((u) => u.Command));
             // Begin captures the selection again, so after a reset the restore target is the
             // selection at reset time.
+            CommandQueueItem.LogCommands = _prevLogCommands;
             Begin(_whenDone);
         }
 
