@@ -85,7 +85,7 @@ namespace UI.BusinessLogic.Prompting
                 // accept a null instrument.
                 GetCommandFromSelectedObjects(null).Run().Wait();
             }
-            return null;
+            return _forceSelection ? base.PromptConfirmedWithNoSelection() : null;
         }
 
         protected override IPromptStep OnMakeCopy()
