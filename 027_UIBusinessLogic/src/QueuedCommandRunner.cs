@@ -69,6 +69,11 @@ namespace UI.BusinessLogic
         {
             _cancelTokenSource.Cancel();
             _processingQueue.WaitForQueueToCatchUp();
+            if (_facade == null)
+            {
+                _cancelTokenSource.Dispose();
+                _cancelTokenSource = new CancellationTokenSource();
+            }
             _facade?.Building.ComputeEngine.WaitForSweepQueueToEmpty(() =>
             {
                 _cancelTokenSource.Dispose();
@@ -248,6 +253,11 @@ namespace UI.BusinessLogic
                     _cancelTokenSource.Dispose();
                     _cancelTokenSource = new CancellationTokenSource();
                 });
+            if (_cancelTokenSource.IsCancellationRequested && computeEngine == null)
+            {
+                _cancelTokenSource.Dispose();
+                _cancelTokenSource = new CancellationTokenSource();
+            }
         }
 
         private void ReportAndLogError(string errorMessage)
