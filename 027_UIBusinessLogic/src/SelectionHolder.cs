@@ -27,6 +27,11 @@ public class SelectionHolder : GarsaliaLightVmBase, ISelectionHolder
         _selection = new GarsaliaThreadSafeList<ISelectedItem>(initialItems);
         SelectedItems = new SafeObservableCollection<ICubbyViewModel>() { NeverOnUiThread = false };
         SelectedAncestorItems = [];
+        foreach (var node in initialItems.OfType<ICubbyViewModel>())
+        {
+            SelectedItems.AddIfNew(node);
+            UpdateAncestors(node, true);
+        }
     }
 
     public SafeObservableCollection<ICubbyViewModel> SelectedItems { get; }
