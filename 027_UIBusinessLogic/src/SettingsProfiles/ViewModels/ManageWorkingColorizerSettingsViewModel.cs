@@ -234,20 +234,19 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
                                 {
                                     SelectedColorizerSettings.DynamicColorizerSettings.StopColorSettings = curSettings;
 
-                                    // The value to restore comes from the old style, not from what
-                                    // the behaviour was before. That gives the same result,
-                                    // because OnDo only toggles between Custom and
+                                    // The value to restore is the opposite of what OnDo set for
+                                    // the new style, because OnDo only toggles between Custom and
                                     // CustomRangeOffset.
                                     if (toggledHigh)
                                     {
-                                        _highLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
+                                        _highLimitSettings.Behavior = newSettings.ColorizationStyle == ColorizationStyle.OneColor ?
+                                            StopLimitValueBehavior.CustomRangeOffset : StopLimitValueBehavior.Custom;
                                     }
 
                                     if (toggledLow)
                                     {
-                                        _lowLimitSettings.Behavior = curSettings.ColorizationStyle == ColorizationStyle.OneColor ?
-                                            StopLimitValueBehavior.Custom : StopLimitValueBehavior.CustomRangeOffset;
+                                        _lowLimitSettings.Behavior = newSettings.ColorizationStyle == ColorizationStyle.OneColor ?
+                                            StopLimitValueBehavior.CustomRangeOffset : StopLimitValueBehavior.Custom;
                                     }
 
                                     SaveChangesToSelectedProfile();
