@@ -417,8 +417,11 @@ namespace UI.BusinessLogic
                 return viewModel;
             }
 
-            // Unlike the toy version, there is no should-wrap check, so a cubby that is never
-            // wrapped blocks the caller until it is disconnected.
+            // As in the toy version, a cubby that should never be wrapped is not waited for.
+            if (!CubbyViewModel.ShouldWrapCubby(cubby, cubby.GetToy()))
+            {
+                return null;
+            }
             using (var allDone = new ManualResetEventSlim(false))
             {
                 this.OnCubbyWrapped(cubby, vm => { viewModel = vm; allDone.Set(); });
