@@ -150,12 +150,15 @@ namespace UI.BusinessLogic.ViewModels
 
         /// <summary>
         /// Syncs image, plugin id, logo and connection parameters with the selected instrument;
-        /// with no selection only the plugin id is cleared and the rest keep their previous values.
+        /// with no selection the plugin id and connection parameters are cleared and the rest keep
+        /// their previous values.
         /// </summary>
         private void OnNewInstrumentSelected()
         {
             if (SelectedInstInfo == null) {
                 _selectedPluginId = Guid.Empty;
+                _connectionAttributes = null;
+                _onConfigure?.RaiseCanExecuteChangedOnUi();
                 return;
             }
 
