@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using GARSALIA.Logging;
 using UI.Interfaces.Commands.Base;
 using UI.Localization;
 
@@ -11,6 +12,7 @@ namespace UI.BusinessLogic.ViewModels.Base;
 /// </summary>
 public class AsyncDelegateCommand<TArgType> : IAsyncCommand<TArgType>
 {
+    private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("AsyncDelegateCommand");
     private bool _running;
     public AsyncDelegateCommand(Func<TArgType, Task> asyncExecute, Predicate<TArgType> canExecute = null)
     {
@@ -31,8 +33,8 @@ public class AsyncDelegateCommand<TArgType> : IAsyncCommand<TArgType>
     }
 
     /// <summary>
-    /// The async void entry point swallows every exception, so failures from the delegate never
-    /// reach the caller.
+    /// The async void entry point catches and logs every exception, so failures from the delegate
+    /// never reach the caller.
     /// </summary>
     public async void Execute(object parameter)
     {
@@ -40,8 +42,9 @@ public class AsyncDelegateCommand<TArgType> : IAsyncCommand<TArgType>
         {
             await ExecuteAsync((TArgType) parameter);
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            logger.Error($"Command failed: {ex.Message}", ex);
         }
     }
 
