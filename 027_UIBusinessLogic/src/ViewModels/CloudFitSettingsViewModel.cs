@@ -32,6 +32,8 @@ namespace UI.BusinessLogic.ViewModels
                         },
                         MinValue = 0,
                     };
+                    // OK is checked again whenever the tolerance text turns valid or invalid.
+                    _toleranceValue.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(_toleranceValue.DisplayValueIsInvalid)) _onOkClicked?.RaiseCanExecuteChanged(); };
                     RaisePropertyChanged(nameof(ToleranceValue));
                 }
 
@@ -53,7 +55,8 @@ namespace UI.BusinessLogic.ViewModels
         /// <summary>
         /// OK is disabled while the tolerance text is invalid.
         /// </summary>
-        public ICommand OnOkClicked => new DelegateCommand(() => { DialogResult = DialogButton.OK; ForceClose(); }, IsDialogValid);
+        private DelegateCommand _onOkClicked;
+        public ICommand OnOkClicked => _onOkClicked ?? (_onOkClicked = new DelegateCommand(() => { DialogResult = DialogButton.OK; ForceClose(); }, IsDialogValid));
 
         private bool IsDialogValid()
         {

@@ -38,6 +38,8 @@ namespace UI.BusinessLogic.ViewModels
             _inputs = inputs;
             _outlierThreshold = outlierThreshold;
             OutlierThresholdDisplay = CreateOutlierToleranceDisplayProperty();
+            // Apply is checked again whenever the threshold text turns valid or invalid.
+            OutlierThresholdDisplay.PropertyChanged += (_, e) => { if (e.PropertyName == nameof(OutlierThresholdDisplay.DisplayValueIsInvalid)) _apply?.RaiseCanExecuteChanged(); };
         }
 
         private LengthValue CreateOutlierToleranceDisplayProperty()
@@ -52,10 +54,10 @@ namespace UI.BusinessLogic.ViewModels
         }
 
         /// <summary>
-        /// A new command is created on each property read, so its can-execute state is evaluated
-        /// when the view binds it.
+        /// The command is kept, so the view hears its can-execute changes.
         /// </summary>
-        public ICommand Apply => new DelegateCommand(async () =>
+        private DelegateCommand _apply;
+        public ICommand Apply => _apply ??= new DelegateCommand(async () =>
         {
             // Clouds that still carry inputs are finalized by this operation, so the user is
             // warned first; with no such clouds the warning is skipped.
