@@ -353,8 +353,8 @@ namespace UI.BusinessLogic.ViewModels.Criteria
         protected override void OnDispose()
         {
             _observeCriteriaSetProviderSetup.Dispose();
-            _criteriaSetChanged.Dispose();
-            _characteristicIdsChanged.Dispose();
+            _criteriaSetChanged?.Dispose();
+            _characteristicIdsChanged?.Dispose();
             Facade.Settings.ProjectUnits.PropertyChanged -= ProjectUnitsChanged;
             _criteriaDetails.ForEach(c => c?.Dispose());
             base.OnDispose();
