@@ -48,7 +48,7 @@ public class FeatureEvaluationsTolerancedCriteriaSetProvider :
     /// </summary>
     public bool AllActiveAreInTolerance => true;
 
-    public List<ITolerancedCriteriaDouble> ActiveTolerancedCriteriaSet { get; private set; }
+    public List<ITolerancedCriteriaDouble> ActiveTolerancedCriteriaSet { get; private set; } = new();
 
     private void UpdateTolerancedCriteriaSet()
     {
