@@ -210,8 +210,8 @@ public record struct InfiniteEndStopsAdjustment
     public double AdjustedTotalValueSpan { readonly get; private set; }
 
     /// <summary>
-    /// Only one end is replaced: if the high end is NaN or infinite the low end is not checked,
-    /// even if it is also infinite.
+    /// Each end that is NaN or infinite is replaced; when both are, the high end is replaced first
+    /// and the low end after it.
     /// </summary>
     public static bool NeedsAdjustment(List<WorkingColorStop> stops, double totalValueSpan,
         out InfiniteEndStopsAdjustment adjustment)
@@ -239,7 +239,7 @@ public record struct InfiniteEndStopsAdjustment
                valueToAdd => validStopValues.Max() + valueToAdd);
             needsAdjustment = true;
         }
-        else if (lowLimitValue.IsNaNOrInfinity())
+        if (lowLimitValue.IsNaNOrInfinity())
         {
             adjustment.LowLimitValue = ReplaceInfiniteWithPercentOfRange(ref totalValueSpan,
                 valueToRemove => validStopValues.Min() - valueToRemove);
