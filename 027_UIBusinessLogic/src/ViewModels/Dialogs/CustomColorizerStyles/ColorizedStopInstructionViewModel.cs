@@ -115,8 +115,8 @@ namespace UI.BusinessLogic.ViewModels.Dialogs.CustomColorizerStyles
            if (other == null)
               return false;
            // Two null pickers count as equal; one null and one set do not.
-           var aboveColorsEqual = AboveColor?.Equals(other.AboveColor) ?? AboveColor == null;
-           var belowColorsEqual = BelowColor?.Equals(other.BelowColor) ?? BelowColor == null;
+           var aboveColorsEqual = AboveColor?.Equals(other.AboveColor) ?? other.AboveColor == null;
+           var belowColorsEqual = BelowColor?.Equals(other.BelowColor) ?? other.BelowColor == null;
            if (!aboveColorsEqual || !belowColorsEqual)
               return false;
             return base.Equals(obj);
