@@ -263,7 +263,20 @@ public class DeleteCloudNoiseViewModel : ViewBoss
 	public ICommand Cancel => new DelegateCommand(() =>
 	{
 		OnUserCanceled();
-		ForceClose();
+		Task.Run(() =>
+		{
+			// No new previews may start after this, and running ones finish before closing so none
+			// draws after the preview graphics are cleared.
+			bool mustWait;
+			lock (_clouds)
+			{
+				_allowPreviewsToStart = false;
+				mustWait = _inProgressCount > 0;
+			}
+			if (mustWait)
+				_waiter.Wait();
+			ForceClose();
+		});
 	});
 
 	#endregion
