@@ -70,9 +70,12 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
 			}
 
 			using var criteriaSetVm = new CriteriaSetViewModel(criteria, GetFacade(), ((IRefreshManager)GetFacade()).RequestRefresh);
-			// If no detail matches CriteriaId, the null result reaches GetValue and dereferencing
-			// it throws.
+			// If no detail matches CriteriaId, NotFound is reported with a null value.
 			var criteriaDetailForGivenCriteriaId = criteriaSetVm.GetCopyOfCriteriaDetails().FirstOrDefault(c => ((IHaveCriteriaId)c.CriteriaDisplayFactory).Id.Equals(CriteriaId));
+			if (criteriaDetailForGivenCriteriaId == null)
+			{
+				return DynamicDataRetrievalStatus.NotFound;
+			}
 			value = GetValue(criteriaDetailForGivenCriteriaId);
 			return DynamicDataRetrievalStatus.Success;
 		}
