@@ -271,7 +271,7 @@ namespace UI.BusinessLogic.ViewModels
                 _vm.CalculatorSetting.ReferenceTemperature = _referenceTemperature;
                 _vm.CalculatorSetting.ActualTemperature = _actualTemperature;
                 if (_selectedMaterial == Materials.Custom)
-                    _vm.CalculatorSetting.CustomCte = _selectedMaterialCTE.BuildingValue;
+                    _vm.CalculatorSetting.CustomCte = _customCte;
                 // Accept only after the command has run and the settings are copied, so the scale
                 // change lands in the single wrapped undo step.
                 await _operationGrouper.Accept(AcceptAction.WrapCommands(Strings.Set_Instrument_Scale));
