@@ -98,7 +98,7 @@ namespace UI.BusinessLogic.ViewModels.Spreadsheet
 				{
 					// A cubby is kept when any descendant has fields, even if it has none itself;
 					// the recursion does not stop after the first match.
-					if (GetCubbyVmsWithDynamicData(child).Any())
+					if (DynamicDataFieldGenerator.HasAnyDynamicFields(child.ToyViewModel) || GetCubbyVmsWithDynamicData(child).Any())
 					{
 						allowAdd = true;
 					}
