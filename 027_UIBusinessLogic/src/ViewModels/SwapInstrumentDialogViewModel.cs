@@ -34,10 +34,9 @@ namespace UI.BusinessLogic.ViewModels
 
             foreach (var c in connectionsAvailable)
             {
-                // The plugin comes from the instrument being swapped and only the instrument id
-                // from each connection, so every choice is described under the current
-                // instrument's plugin.
-                var info = InstrumentPluginManager.GetInstInfo(new PluginAndInst(_instrumentToSwap.PluginId, c.PluginAndInstrument.InstId));
+                // Both the plugin and the instrument id come from each connection, so every choice
+                // is described under its own plugin.
+                var info = InstrumentPluginManager.GetInstInfo(c.PluginAndInstrument);
                 ConnectionsAvailable.Add(new ConnectionAttributesWrapper(info, c));
             }
             // First() throws on an empty list, so the caller must pass at least one connection.
