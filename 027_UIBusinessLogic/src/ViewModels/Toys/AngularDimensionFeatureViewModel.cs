@@ -245,7 +245,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				InputBucket inputBucket = Toy.GetInputBucket();
 				// The apex is taken as the third input (index 2). With fewer than three children,
 				// or a child without a toy, the name is null.
-				return inputBucket == null ? null : inputBucket.Children.ElementAtOrDefault(2)?.GetToy().Name;
+				return inputBucket == null ? null : inputBucket.Children.ElementAtOrDefault(2)?.GetToy()?.Name;
 			}
 		});
 

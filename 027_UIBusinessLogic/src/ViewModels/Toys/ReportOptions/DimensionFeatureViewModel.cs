@@ -137,13 +137,13 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
         [Property(Group.DimensionInputs, Order = 10, PreferedTemplate = "TextReadOnlyLabelLeft")]
         public ITextValue BeginToyName => _beginToyName ?? (_beginToyName = new TextValue(()=>Facade, () => PropertyStrings.End_A)
         {
-            DataSource = () => Toy.GetInputBucket()?.Children.FirstOrDefault()?.GetToy().Name
+            DataSource = () => Toy.GetInputBucket()?.Children.FirstOrDefault()?.GetToy()?.Name
         });
 
         [Property(Group.DimensionInputs, Order = 20, PreferedTemplate = "TextReadOnlyLabelLeft")]
         public ITextValue EndToyName => _endToyName ?? (_endToyName = new TextValue(()=>Facade, () => PropertyStrings.End_B)
         {
-            DataSource = () => Toy.GetInputBucket()?.Children.ElementAtOrDefault(1)?.GetToy().Name
+            DataSource = () => Toy.GetInputBucket()?.Children.ElementAtOrDefault(1)?.GetToy()?.Name
         });
 
         [Property(Order = 20, PreferedTemplate = "ButtonNoLabel", Intersectable = true)]
