@@ -49,6 +49,7 @@ public abstract class CalloutToyViewModelBase : ToyViewModel<CalloutToy>, ICallo
                 }
 
                 _expansionState = value;
+                Dirty = true;
                 RaisePropertyChanged(nameof(ExpansionState));
             }
         }
@@ -351,7 +352,7 @@ public abstract class CalloutToyViewModelBase : ToyViewModel<CalloutToy>, ICallo
             {
                 VisibilityState = VisibilityState.Visible;
 
-                if(DataVM.CalloutInfo.HasCalloutData == false)
+                if(DataVM.CalloutInfo == null || DataVM.CalloutInfo.HasCalloutData == false)
                 {
                     ExpansionState = CalloutExpansionState.Collapsed;
                 }
