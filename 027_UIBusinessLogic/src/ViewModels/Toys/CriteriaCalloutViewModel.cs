@@ -38,10 +38,12 @@ public class CriteriaCalloutViewModel : PointReducibleCalloutViewModel
         }
 
         /// <summary>
-        /// A copy keeps a fresh visibility with every flag off; the source's flags are not copied.
+        /// A copy keeps its own visibility object, with the flags taken from a criteria callout source.
         /// </summary>
         public CriteriaCalloutViewModel(CalloutToyViewModelBase source) : base(source)
         {
+            if (source is CriteriaCalloutViewModel criteriaSource)
+                _calloutVisibility.Set(criteriaSource._calloutVisibility);
         }
 
         public override void Serialize(BlurSerializer s)
