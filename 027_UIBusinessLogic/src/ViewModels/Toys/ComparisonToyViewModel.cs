@@ -181,9 +181,11 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
         public void SetVectorGroupSettings(VectorGroupSettings settings, PrescribedChild role = PrescribedChild.VectorGroup)
         {
-            // Replaces the settings object; the role is ignored because only the vector group
-            // child uses it.
+            // Replaces the settings object and rebuilds the bindable against it; the role is
+            // ignored because only the vector group child uses it.
             _vectorGroupSettings = settings;
+            _vectorGroupBindable?.Dispose();
+            _vectorGroupBindable = Bindables.VectorGroupBindable.Create(Facade, this, PrescribedChild.VectorGroup);
         }
 
         [Drillable(Group.VectorSettings)]

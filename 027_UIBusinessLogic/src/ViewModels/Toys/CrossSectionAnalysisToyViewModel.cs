@@ -203,12 +203,17 @@ namespace UI.BusinessLogic.ViewModels.Toys
         }
 
         /// <summary>
-        /// Replaces only the settings reference. The existing bindable was built from the old
-        /// settings object and is not rebuilt here.
+        /// Replaces the settings reference and rebuilds the bindable against the new settings
+        /// object.
         /// </summary>
         public void SetVectorGroupSettings(VectorGroupSettings settings, PrescribedChild role = PrescribedChild.CrossSectionAnalysisVectorGroupSettings)
         {
             _vectorGroupSettings = settings;
+            _vectorGroupBindable?.Dispose();
+            _vectorGroupBindable = new VectorGroupBindable(Facade, _vectorGroupSettings, OnVectorSettingsChanged)
+            {
+                ShowVectorTypeDisplayProperty = false,
+            };
         }
 
         /// <summary>

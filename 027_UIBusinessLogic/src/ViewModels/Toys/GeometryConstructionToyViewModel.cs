@@ -814,6 +814,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				else
 					_vectorGroupSettings.Add(role, settings);
 			}
+			// A bindable built for the replaced settings is dropped, so the next one wraps these.
+			if (_vectorGroupBindables.TryGetValueAndRemoveKey(role, out var oldBindable))
+				oldBindable.Dispose();
 		}
 
 		[Drillable(Group.Fit_Errors)]

@@ -154,6 +154,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         public void SetVectorGroupSettings(VectorGroupSettings settings, PrescribedChild _)
         {
             _vectorGroupSettings = settings;
+            _vectorGroupBindable?.Dispose();
+            _vectorGroupBindable = Bindables.VectorGroupBindable.Create<PointsToPointsAlignmentViewModel>(Facade, this, PrescribedChild.ErrorVectors);
         }
 
         #endregion

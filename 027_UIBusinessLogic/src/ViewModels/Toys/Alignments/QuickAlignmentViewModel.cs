@@ -158,8 +158,12 @@ public class QuickAlignmentViewModel : AlignmentToyViewModel, IProvideColorizati
     public VectorGroupSettings GetVectorGroupSettings(PrescribedChild _) => 
         _vectorGroupSettings ??= new VectorGroupSettings();
 
-    public void SetVectorGroupSettings(VectorGroupSettings settings, PrescribedChild _) => 
+    public void SetVectorGroupSettings(VectorGroupSettings settings, PrescribedChild _)
+    {
         _vectorGroupSettings = settings;
+        _vectorGroupBindable?.Dispose();
+        _vectorGroupBindable = Bindables.VectorGroupBindable.Create(Facade, this, PrescribedChild.AlignmentColorizerSettings);
+    }
 
     [Composite(CompositeGroup.VectorGroup, relativeOrder: 10)]
     [Drillable(Group.Vectors)]
