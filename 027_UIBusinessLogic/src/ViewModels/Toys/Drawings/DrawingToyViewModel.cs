@@ -32,8 +32,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
         /// <summary>
         /// Default page is Letter at 96 units per inch: 11 x 96 = 1056 and 8.5 x 96 = 816.
         /// </summary>
-        private double _pageHeight = 816.0;
-        private double _pageWidth = 1056.0;
+        private double _pageHeight = 1056.0;
+        private double _pageWidth = 816.0;
         private PageOrientation _pageOrientation = PageOrientation.Portrait;
         private string _pageName = PaperKind.Letter.ToString();
         private DrawingType _drawingType;
