@@ -798,7 +798,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         /// </summary>
         public async Task<bool> ModifyConnectionOrCancel()
         {
-            if (!ConnectionAttributes.HasConnectionParameters)
+            if (ConnectionAttributes?.HasConnectionParameters != true)
                 return true;
 
             PluginAndInst pAndI = new PluginAndInst(Toy.PluginId, Toy.InstId);
