@@ -246,12 +246,18 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
                 {
                     _outputFileNameDisplay = new ButtonValue(() => PropertyStrings.FileName, () => GetProjectFileName(), DisplayPropertyTooltip.None, HorizontalAlignment.Stretch)
                     {
-                        OnUserClicked = () => new SetViewModelPropertyCommand(
-                            Facade,
-                            ExportSettings.GetPropOrField(nameof(ExportSettings.OutputFilePath)),
-                            Toy,
-                            (IToyViewModel vm) => ExportSettings,
-                            GetFileNameFromDialog()),
+                        OnUserClicked = () =>
+                        {
+                            var pickedFileName = GetFileNameFromDialog();
+                            if (string.IsNullOrEmpty(pickedFileName))
+                                return null;
+                            return new SetViewModelPropertyCommand(
+                                Facade,
+                                ExportSettings.GetPropOrField(nameof(ExportSettings.OutputFilePath)),
+                                Toy,
+                                (IToyViewModel vm) => ExportSettings,
+                                pickedFileName);
+                        },
                         EnabledCheck = () => !Toy.Locked,
                     };
                     // This replaces the EnabledCheck set in the initialiser: a fixed path can only
