@@ -24,9 +24,10 @@ public static class InstrumentObservables
         return instVM.ObservePropertyChanged()
             .Where(v => v.EventArgs.PropertyName == nameof(InstrumentToyViewModel.LiveInstrumentVM))
             .Select(_ => instVM.LiveInstrumentVM)
-            .Select(liveInstVm => liveInstVm?
+            .StartWith(instVM.LiveInstrumentVM)
+            .Select((liveInstVm, i) => liveInstVm?
                 .ObservePropertyChanged()
-                .Where(v => v.EventArgs.PropertyName == nameof(LiveInstrumentViewModel.SelectableTargetsViewModels)) ?? Observable.Return((object)null))
+                .Where(v => v.EventArgs.PropertyName == nameof(LiveInstrumentViewModel.SelectableTargetsViewModels)) ?? (i == 0 ? Observable.Empty<object>() : Observable.Return((object)null)))
             .Switch()
             .Subscribe(_ => onTargetsChanged());
     }
