@@ -95,17 +95,15 @@ public class PlayRunProgramViewModel
                         filepicker.Filter = "Executable files (*.exe)|*.exe|Batch files (*.bat)|*.bat|All files (*.*)|*.*";
                         filepicker.Title = CommandStrings.Select_File__;
 
-                        // Cancelling the dialog leaves the name empty, and that empty name is
-                        // still written, so cancelling clears the previous choice.
+                        // Cancelling the dialog leaves the previous choice unchanged.
                         if (filepicker.ShowDialog() == true)
                         {
                             programFilename = filepicker.FileName;
+                            // Runs the command at once, then refreshes so the button text and
+                            // ValidPlay update.
+                            GetSetProgramFilenameCommand(programFilename).Run();
+                            ProcessorRefresh();
                         }
-
-                        // Runs the command at once, then refreshes so the button text and
-                        // ValidPlay update.
-                        GetSetProgramFilenameCommand(programFilename).Run();
-                        ProcessorRefresh();
                         return null;
                     }, 
                     EnabledCheck = () => !Toy.Locked

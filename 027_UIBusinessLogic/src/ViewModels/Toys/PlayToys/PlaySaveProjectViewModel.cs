@@ -115,6 +115,10 @@ public class PlaySaveProjectViewModel : PlayToyViewModel<PlaySaveProject>
             OnUserClicked = () =>
             {
                 var filename = GetSelectedProjectFile();
+                if (filename == null)
+                {
+                    return null;
+                }
                 return GetSetProjectFilenameCommand(filename);
             },
             EnabledCheck = () => !_promptForFilename && !Toy.Locked

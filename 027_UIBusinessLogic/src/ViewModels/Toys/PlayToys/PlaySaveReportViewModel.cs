@@ -99,6 +99,10 @@ public class PlaySaveReportViewModel : PlayToyWithDataViewModel<PlaySaveReport, 
                 // The button builds a name from the report instead of opening a file dialog, and
                 // stores it through a command.
                 var filename = ShowReportUserAction.GenerateReportFileName(Facade, Toy.GetData(), string.Empty, false);
+                if (string.IsNullOrEmpty(filename))
+                {
+                    return null;
+                }
                 return GetSetReportFilenameCommand(filename);
             },
             EnabledCheck = () => !_promptForFilename && !Toy.Locked
