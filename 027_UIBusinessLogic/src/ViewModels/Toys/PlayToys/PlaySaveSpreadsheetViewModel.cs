@@ -166,9 +166,11 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                         {
                             string newFilePath;
                             SpreadsheetSaveFormat saveFormat;
-                            // The return value is ignored, so the commands below are built even
-                            // when no file is picked.
-                            SaveSpreadsheetUserAction.DidGenerateFileName(false, out newFilePath, out saveFormat);
+                            // No command is built when no file is picked.
+                            if (!SaveSpreadsheetUserAction.DidGenerateFileName(false, out newFilePath, out saveFormat))
+                            {
+                                return null;
+                            }
 
                             var command1 = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.Path)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, newFilePath);
                             var command2 = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.SpreadsheetSaveFormat)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, saveFormat);
