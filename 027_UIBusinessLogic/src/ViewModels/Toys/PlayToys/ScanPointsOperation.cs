@@ -99,6 +99,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                 // Instructions with no points are skipped and never added to a set.
                 if (scanInstruction.hasPtsToScan)
                 {
+                    instructionSet = null;
                     if (scanInstruction is IScanLinesParameter)
                     {
                         instructionSet = scanLinesParameter ?? (scanLinesParameter = GetScanLinesParameter(scanParameters));
@@ -108,9 +109,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                         instructionSet = scanRegionsParameter ?? (scanRegionsParameter = GetScanRegionsParameter(scanParameters));
                     }
                     // Needs a matching parameter in the list; an instruction of neither type, or a
-                    // type with no matching parameter, leaves instructionSet null or pointing at
-                    // the previous set.
-                    instructionSet.AddScanInstruction(scanInstruction);
+                    // type with no matching parameter, leaves instructionSet null and is not added.
+                    instructionSet?.AddScanInstruction(scanInstruction);
                 }
             }
         }
