@@ -184,7 +184,7 @@ namespace UI.BusinessLogic.ViewModels.Toys {
             IInstrumentToyViewModel instrumentVm = (IInstrumentToyViewModel)Facade.ViewModelManager.ViewModelForToy(instrument);
             if (instrumentVm is null) return false;
             if(!(instrumentVm.LiveInstrument?.CanDriveToPoint ?? false)) return false;
-            if (!Toy.GetTouchstoneBucket().GetChildToysOfTypeAndDrillContainers<PointToy>().Any()) return false;
+            if (Toy.GetTouchstoneBucket()?.GetChildToysOfTypeAndDrillContainers<PointToy>().Any() != true) return false;
             return true;
         }
 

@@ -283,8 +283,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 return false;
 
             // Has no inputs?
-            if (!pointGroupMeasurement.GetTouchstoneBucket()
-                    .GetChildToysOfTypeAndDrillContainers<IPointReducible>().Any())
+            if (pointGroupMeasurement.GetTouchstoneBucket()
+                    ?.GetChildToysOfTypeAndDrillContainers<IPointReducible>().Any() != true)
             {
                 return false;
             }
