@@ -37,11 +37,6 @@ namespace UI.BusinessLogic.ViewModels.Toys {
     private EditLinearToleranceButtonViewModel _editTolerance;
     private PointGroupMeasurementReferenceBindable _touchstonePoints;
     private MeasurementCyclesBindable _measurementCyclesBindable;
-    private static readonly SetToleranceDeviation DefaultInitialTolerance =
-      new SetToleranceDeviation(
-        typeof( TGroupMeas ) == typeof( DriftCheck )
-          ? OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultTolerances.DriftCheck
-          : OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultTolerances.AutoMeasure );    // Constant -- creating it again later will compare it equal to this one and it won't serialize correctly
 
     private IDisposable _listener;
     private IDisposable _instrumentConnectedEventToken;
@@ -243,14 +238,8 @@ namespace UI.BusinessLogic.ViewModels.Toys {
     /// Setting this non-null here allows subclasses to return a non-null value even if the toly object does not have one.
     /// </summary>
     public ISetToleranceDeviation GetTolerance() {
-      // The static default is assigned by reference so the value compares equal to the shared
-      // default instance, which the existing comment on the field says is needed for
-      // serialization.
-      if ( _toleranceDeviation is null ) {
-        _toleranceDeviation = DefaultInitialTolerance;
-      }
-      // After the assignment above, _toleranceDeviation is not null here unless
-      // DefaultInitialTolerance is, so this fallback builds a fresh instance only in that case.
+      // Each measurement gets its own instance built from the default settings, so editing one
+      // measurement's tolerance does not change any other measurement.
       return _toleranceDeviation ?? ( _toleranceDeviation = new SetToleranceDeviation( typeof( TGroupMeas ) == typeof( DriftCheck ) ?
         OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultTolerances.DriftCheck :
         OverwriteSettingsProfile<ApplicationSettings>.Instance.DefaultTolerances.AutoMeasure ) );
