@@ -5,6 +5,8 @@ using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Import;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Tolerance;
+using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Data;
+using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Settings;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables;
 using GARSALIA.Tests.Fitting;
 
@@ -135,6 +137,41 @@ namespace GARSALIA.Tests.Data
             // The fine class has no value from 2000 mm: no tolerance is in use.
             var unset = (IToleranceDeviation)table.GetTolerance(3000, nameof(LengthAndAngleToleranceClass.Fine));
             Assert.False(unset.UseLower || unset.UseUpper);
+        }
+
+        [Fact]
+        public void DefaultGeneralTolerancesUseMediumAndClassK()
+        {
+            var defaults = GeneralTolerances.DefaultCopy;
+
+            Assert.Equal(nameof(LengthAndAngleToleranceClass.Medium), defaults.LinearDimensions.GeneralToleranceSettings.ToleranceClass);
+            Assert.Equal(nameof(LengthAndAngleToleranceClass.Medium), defaults.AngularDimensions.GeneralToleranceSettings.ToleranceClass);
+            Assert.Equal(nameof(FormAndPositionToleranceClass.K), defaults.Perpendicularity.GeneralToleranceSettings.ToleranceClass);
+        }
+
+        [Fact]
+        public void PerpendicularityClassKFrom1000To3000IsOneMillimetre()
+        {
+            var table = DIN_ISO_2768_T2.Perpendicularity_mm;
+
+            Assert.Equal(1.0, table.GetTolerance(2000, nameof(FormAndPositionToleranceClass.K)).Upper, 9);
+        }
+
+        sealed class FixedNominal(double value) : INominalValueProvider
+        {
+            public double? GetNominalValue() => value;
+        }
+
+        [Fact]
+        public void GeneralToleranceFollowsANewTable()
+        {
+            var settings = new GeneralToleranceSettings(LengthAndAngleToleranceClass.Medium,
+                DIN_ISO_2768_T1.LinearDimensionsTable_mm, new FixedNominal(10));
+            Assert.Equal(0.2, settings.GetTolerance().Upper, 9);
+
+            // 10 mm, class medium: ±0.2 as a linear dimension, ±1 as an external radius.
+            settings.ToleranceTable = DIN_ISO_2768_T1.ExternalRadiusAndChamferHeightsTable_mm;
+            Assert.Equal(1.0, settings.GetTolerance().Upper, 9);
         }
 
         [Fact]
