@@ -588,9 +588,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 case VisibilityState.ImplicitHidden:
                 case VisibilityState.Shown:
                     // Under a shown or plainly hidden parent, a HardHidden request is downgraded
-                    // to Shown. Every other request is kept.
+                    // to normal hidden. Every other request is kept.
                     VisibilityState = desiredVisibility == VisibilityState.HardHidden
-                        ? VisibilityState.Shown
+                        ? VisibilityState.ExplicitHidden
                         : desiredVisibility;  // Parent was already shown or hidden. Children should not be hardHidden, but rather normal hidden, which they are by default
                     break;
                 case VisibilityState.SoftHidden:
