@@ -69,9 +69,10 @@ public class PlyAsciiParser : IParsePlyContents
                     result.Faces.Add(parsedFace);
                 }
 
-                // Runs after the face block, so any element listed after faces sees an already
-                // consumed reader.
-                VerifyDoesNotHaveAnyAdditionalFaces(reader);
+                // Runs only when faces are the last element, so lines of elements listed after
+                // faces are not read as extra faces.
+                if (Equals(element, elements.Last()))
+                    VerifyDoesNotHaveAnyAdditionalFaces(reader);
             }
         }
 
