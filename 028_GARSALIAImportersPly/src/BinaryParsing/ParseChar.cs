@@ -4,7 +4,7 @@ using System.IO;
 namespace GARSALIA.Importers.Ply.BinaryParsing
 {
     /// <summary>
-    /// Reads two bytes per value into a colour channel through ParseIntAction.
+    /// Reads one byte per value into a colour channel through ParseIntAction.
     /// </summary>
     public class ParseChar : PlyVertexPropertyParser
     {
@@ -15,8 +15,7 @@ namespace GARSALIA.Importers.Ply.BinaryParsing
         public static ParseChar CreateForLittleEndian(ParseIntAction setValue) => new (
             (r, p) =>
             {
-                byte[] bytes = r.ReadBytes(2);
-                char value = BitConverter.ToChar(bytes, 0);
+                byte value = r.ReadByte();
                 setValue.SetValue(p, value);
             }
         );
@@ -24,9 +23,7 @@ namespace GARSALIA.Importers.Ply.BinaryParsing
         public static ParseChar CreateForBigEndian(ParseIntAction setValue) => new (
             (r, p) =>
             {
-                byte[] bytes = r.ReadBytes(2);
-                Array.Reverse(bytes);
-                char value = BitConverter.ToChar(bytes, 0);
+                byte value = r.ReadByte();
                 setValue.SetValue(p, value);
             }
         );
