@@ -59,8 +59,7 @@ namespace GARSALIA.Fitting.Geometry
             this.radius = otherCylFit.radius;
             this.LockRadius = otherCylFit.LockRadius;
             this.desiredFitType = otherCylFit.desiredFitType;
-            // The copy flag is copied too, so taking over the alternative fit also marks this one
-            // as a copy.
+            // The copy flag is copied too; RunFit clears it after taking over the alternative fit.
             this._isCopyForAlternativeFitTest = otherCylFit._isCopyForAlternativeFitTest;
         }
 
@@ -362,6 +361,7 @@ namespace GARSALIA.Fitting.Geometry
                 if (!FitSuccessful || (altFit.ErrorStatistics.Rms < ErrorStatistics.Rms))
                 {
                     MatchOtherFit(altFit);
+                    _isCopyForAlternativeFitTest = false;
                 }
             }
 
