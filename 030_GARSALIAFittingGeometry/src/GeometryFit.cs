@@ -229,7 +229,7 @@ public abstract class GeometryFit : ISolveable
 
         PerturbLength = other.PerturbLength;
         PerturbAngle = other.PerturbAngle;
-        // Throws if the other fit has no statistics yet.
+        // Stays null if the other fit has no statistics yet.
         ErrorStatistics = other.ErrorStatistics.MakeCopy();
         FitSuccessful = other.FitSuccessful;
         StatisticsValid = other.StatisticsValid;
@@ -340,9 +340,9 @@ public abstract class GeometryFit : ISolveable
         }
         if (FitSuccessful)
         {
-            // Validation failure returns false but leaves FitSuccessful true.
+            // Validation failure returns false and marks the fit unsuccessful.
             if (!ValidateGeometry())
-                return false;
+                return FitSuccessful = false;
 
             ComputeStatistics();
         }
