@@ -5,8 +5,8 @@ namespace GARSALIA.Fitting.Geometry;
 
 public partial class PlaneFit
 {
-    /// <summary>The plane passes localD along the normal from the data centroid.</summary>
-    private NVector3 PlaneOrigin => (DataCentroid.IsValid() ? DataCentroid : new NVector3()) + normal * localD;
+    /// <summary>The plane is n.x + localD = 0 about the data centroid: it passes -localD along the normal from it.</summary>
+    private NVector3 PlaneOrigin => (DataCentroid.IsValid() ? DataCentroid : new NVector3()) - normal * localD;
 
     /// <summary>Signed distance along the normal, less the probe offset on the measured side.</summary>
     public override void EvaluateSystem(double[] rhsResult, bool finalEvaluation = false, CancellationToken cancelToken = default)
@@ -28,7 +28,7 @@ public partial class PlaneFit
         if (geomIn is not Plane plane)
             return;
         normal = plane.GetAxis().Normalize();
-        localD = normal.Dot(plane.GetOrigin() - (DataCentroid.IsValid() ? DataCentroid : new NVector3()));
+        localD = -normal.Dot(plane.GetOrigin() - (DataCentroid.IsValid() ? DataCentroid : new NVector3()));
     }
 
     protected override void GetGeometryFromParams(out GeometryBase geomOut)

@@ -84,7 +84,7 @@ public partial class PlaneFit : PlanarGeometryFit
         double shift = desiredFitType == FitType.LeastSquaresMinPoint ? min : max;
 
         //we ook at shifting the origin. since we are asking for the closest to the input we will adjust to the same direction. The same direction being defined by the user (pos or neg side)
-        localD -= shift;
+        localD -= ReverseFinalPlaneNormal ? -shift : shift;
 
         // A zero step re-evaluates the system at the shifted plane so every point error matches
         // the moved plane. It runs without cancellation so errors and statistics never disagree.
