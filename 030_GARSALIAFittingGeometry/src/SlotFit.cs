@@ -141,11 +141,11 @@ public partial class SlotFit : PlanarGeometryFit
 
             // Refit seeded by the current result with the corrected side. If it fails, the earlier
             // valid result stays.
-            FitSuccessful = fitProvider.DoSlotFit(ResultingSlot, slotType, !MeasuredOutside, points,
+            bool refitSuccessful = fitProvider.DoSlotFit(ResultingSlot, slotType, !MeasuredOutside, points,
                 SlotFitMethod.LeastSquares,
                 SlotFitType.Slot2D, unitsProfile, out fitSlot);
 
-            if(FitSuccessful) // if it failed, we still have our good answer from before.
+            if(refitSuccessful) // if it failed, we still have our good answer from before.
             {
                 ResultingSlot.Set(fitSlot);
             }
