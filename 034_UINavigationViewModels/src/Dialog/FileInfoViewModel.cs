@@ -155,7 +155,8 @@ namespace UI.Navigation.ViewModels.Dialog
 			_savedVersion = null;
 			// FileShare.ReadWrite lets the file be read while another process holds it open for
 			// writing.
-			if (MetrologyBuilding.GetFileVersionAndSavedDate(new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), out Version version, out DateTime _))
+			using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+			if (MetrologyBuilding.GetFileVersionAndSavedDate(stream, out Version version, out DateTime _))
 			{
 				_savedVersion = version.ToString();
 
