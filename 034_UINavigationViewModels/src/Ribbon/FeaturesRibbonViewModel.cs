@@ -696,7 +696,7 @@ namespace UI.Navigation.ViewModels.Ribbon
         protected override void OnDispose()
         {
             RemoveHotkeys();
-            MeshGeneratorSettings.ProcessorRefresh();
+            MeshGeneratorSettings?.ProcessorRefresh();
             base.OnDispose();
         }
 
@@ -706,7 +706,7 @@ namespace UI.Navigation.ViewModels.Ribbon
         public override void ProcessorRefresh()
         {
             base.ProcessorRefresh();
-            MeshGeneratorSettings.ProcessorRefresh();
+            MeshGeneratorSettings?.ProcessorRefresh();
         }
     }
 }
