@@ -813,11 +813,11 @@ public partial class TitleBarViewModel : ViewBoss, IManageProjectFiles
     }
 
     /// <summary>
-    /// Runs the default layout command, the same as LayoutLoadDefault.
+    /// Runs the load workspace command, which asks for a saved layout file.
     /// </summary>
     void LayoutLoadSaved()
     {
-        OnLoadDefaultLayout.ExecuteIfAble();
+        OnLoadWorkspace.ExecuteIfAble();
     }
 
     void LayoutOpenDrawingEditor()
