@@ -123,6 +123,8 @@ public class PropertyMapViewModel : PropertyPanelViewModelBase, IPropertyMap
 
     protected void InnerRebuild()
     {
+        _removeHandlersOnDispose.ForEach(a => { a(); });
+        _removeHandlersOnDispose.Clear();
         // A rebuild queued before disposal must not repopulate a disposed panel.
         if (_disposed)
         {
@@ -172,8 +174,7 @@ public class PropertyMapViewModel : PropertyPanelViewModelBase, IPropertyMap
                     {
                         prop.PreparedDataContext = prop.Value;
                         prop.ValueChangedEvent += SingleItemPropertyValueChangedEvent;
-                        // Handler removal is recorded so OnDispose can detach it; a rebuild does
-                        // not run these removals.
+                        // Handler removal is recorded so a rebuild or OnDispose can detach it.
                         _removeHandlersOnDispose.Add(() => prop.ValueChangedEvent -= SingleItemPropertyValueChangedEvent);
                     }
                 }
