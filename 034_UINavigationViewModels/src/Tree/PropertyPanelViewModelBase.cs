@@ -76,17 +76,23 @@ namespace UI.Navigation.ViewModels.Tree
             _toyRenamedEventToken = facade.EventAggregator.GetEvent<ToyRenamedEvent>().Subscribe(
                                                                                                  ( renamedToy ) =>
                                                                                                  {
+                                                                                                     var raiseTitle = false;
                                                                                                      _itemsLock.EnterReadLock();
                                                                                                      try
                                                                                                      {
                                                                                                          if ( _items.Count == 1 && _items[ 0 ].GetToy() == renamedToy )
                                                                                                          {
-                                                                                                             RaisePropertyChanged( nameof( TitleForPropertiesWindow ) );
+                                                                                                             raiseTitle = true;
                                                                                                          }
                                                                                                      }
                                                                                                      finally
                                                                                                      {
                                                                                                          _itemsLock.ExitReadLock();
+                                                                                                     }
+
+                                                                                                     if ( raiseTitle )
+                                                                                                     {
+                                                                                                         RaisePropertyChanged( nameof( TitleForPropertiesWindow ) );
                                                                                                      }
                                                                                                  });
 
