@@ -99,18 +99,29 @@ unsafe partial class GetGDT_PRCWalker : PRCWalker
 
                     // [self vs other] position and index in all arrays
                     var iPos = i * 8L;
-                    // Each array slot holds an 8-byte pointer, so entry j sits at j*8; for example
-                    // j=3 is offset 24.
-                    var jPos = j * 8L;
                     // The list struct's first field is read as the base address of its pointer
                     // array.
                     var entitiesData = *(long*)linkedEntities;
                     var entityBrepsData = *(long*)linkedEntityBreps;
                     var thisFaceAddr = *(long*)(entitiesData + iPos);
-                    var otherFaceAddr = *(long*)(entitiesData + jPos);
                     var thisFaceBrepAddr = *(long*)(entityBrepsData + iPos);
-                    var otherFaceBrepAddr = *(long*)(entityBrepsData + jPos);
-                    if (DoFacesShareAtLeastOneEdge(thisFaceAddr, thisFaceBrepAddr, otherFaceAddr, otherFaceBrepAddr))
+                    var sharesEdge = false;
+                    foreach (var existingID in existingGeom.FeatureIDs)
+                    {
+                        var jIdx = linkedEntityIDs.IndexOf(existingID);
+                        if (jIdx < 0) { continue; }
+                        // Each array slot holds an 8-byte pointer, so entry j sits at j*8; for example
+                        // j=3 is offset 24.
+                        var jPos = jIdx * 8L;
+                        var otherFaceAddr = *(long*)(entitiesData + jPos);
+                        var otherFaceBrepAddr = *(long*)(entityBrepsData + jPos);
+                        if (DoFacesShareAtLeastOneEdge(thisFaceAddr, thisFaceBrepAddr, otherFaceAddr, otherFaceBrepAddr))
+                        {
+                            sharesEdge = true;
+                            break;
+                        }
+                    }
+                    if (sharesEdge)
                     {
                         // at least one shared edge here so this is a real duplicate
                     }
