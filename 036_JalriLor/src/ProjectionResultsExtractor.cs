@@ -68,6 +68,7 @@ public unsafe class ProjectionResultsExtractorCtx : IDisposable
             // kept.
             NativeModule.DestroyProjectionResults(sortedExchangeResults);
             NativeModule.delete(sortedExchangeResults, 24);
+            sortedExchangeResults = null;
         }
     }
 
