@@ -216,8 +216,8 @@ public class ImgCameraInfoC : IDisposable {
   }
 
   public ImgCameraInfoC AssignImgCameraInfoC(ImgCameraInfoC oSecond) {
-    // The returned wrapper is created as owning the pointer that native code returns.
-    ImgCameraInfoC ret = new ImgCameraInfoC(LowLevelSdkPINVOKE.ImgCameraInfoC_AssignImgCameraInfoC(swigCPtr, ImgCameraInfoC.getCPtr(oSecond)), true);
+    // The returned wrapper does not own the pointer that native code returns.
+    ImgCameraInfoC ret = new ImgCameraInfoC(LowLevelSdkPINVOKE.ImgCameraInfoC_AssignImgCameraInfoC(swigCPtr, ImgCameraInfoC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
