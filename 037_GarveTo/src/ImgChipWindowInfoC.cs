@@ -102,8 +102,8 @@ public class ImgChipWindowInfoC : IDisposable {
   }
 
   public ImgChipWindowInfoC AssignImgChipWindowInfoC(ImgChipWindowInfoC oSecond) {
-    // The returned wrapper owns the pointer that native code returns, and frees it when disposed.
-    ImgChipWindowInfoC ret = new ImgChipWindowInfoC(LowLevelSdkPINVOKE.ImgChipWindowInfoC_AssignImgChipWindowInfoC(swigCPtr, ImgChipWindowInfoC.getCPtr(oSecond)), true);
+    // The returned wrapper refers to the pointer that native code returns, and does not free it when disposed.
+    ImgChipWindowInfoC ret = new ImgChipWindowInfoC(LowLevelSdkPINVOKE.ImgChipWindowInfoC_AssignImgChipWindowInfoC(swigCPtr, ImgChipWindowInfoC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
