@@ -147,11 +147,11 @@ public class ImgExteriorOrientationC : IDisposable {
   }
   
   /// <summary>
-  /// Copies oSecond into this object and returns a new wrapper that also claims ownership of the
-  /// returned pointer. Disposing both wrappers may delete the same native object.
+  /// Copies oSecond into this object and returns a new wrapper over the returned pointer that does
+  /// not own it, so only the original wrapper deletes the native object.
   /// </summary>
   public ImgExteriorOrientationC AssignImgExteriorOrientationC(ImgExteriorOrientationC oSecond) {
-    ImgExteriorOrientationC ret = new ImgExteriorOrientationC(LowLevelSdkPINVOKE.ImgExteriorOrientationC_AssignImgExteriorOrientationC(swigCPtr, ImgExteriorOrientationC.getCPtr(oSecond)), true);
+    ImgExteriorOrientationC ret = new ImgExteriorOrientationC(LowLevelSdkPINVOKE.ImgExteriorOrientationC_AssignImgExteriorOrientationC(swigCPtr, ImgExteriorOrientationC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
