@@ -71,11 +71,11 @@ public class ImgImageC : IDisposable {
   }
   
   /// <summary>
-  /// Copies oSecond into this object; the returned wrapper is also marked as owner of the returned
-  /// pointer.
+  /// Copies oSecond into this object; the returned wrapper refers to this object's native instance
+  /// and does not own it.
   /// </summary>
   public ImgImageC AssignImgImageC(ImgImageC oSecond) {
-    ImgImageC ret = new ImgImageC(LowLevelSdkPINVOKE.ImgImageC_AssignImgImageC(swigCPtr, ImgImageC.getCPtr(oSecond)), true);
+    ImgImageC ret = new ImgImageC(LowLevelSdkPINVOKE.ImgImageC_AssignImgImageC(swigCPtr, ImgImageC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
