@@ -175,11 +175,11 @@ public class ImgInteriorOrientationC : IDisposable {
   }
 
   /// <summary>
-  /// Returns a new wrapper that owns the pointer returned by native assignment; disposing it
-  /// deletes that pointer, so both wrappers must not end up owning one object.
+  /// Returns a new wrapper that does not own the pointer returned by native assignment; disposing it
+  /// leaves that pointer alone, so both wrappers must not end up owning one object.
   /// </summary>
   public ImgInteriorOrientationC AssignImgInteriorOrientationC(ImgInteriorOrientationC oSecond) {
-    ImgInteriorOrientationC ret = new ImgInteriorOrientationC(LowLevelSdkPINVOKE.ImgInteriorOrientationC_AssignImgInteriorOrientationC(swigCPtr, ImgInteriorOrientationC.getCPtr(oSecond)), true);
+    ImgInteriorOrientationC ret = new ImgInteriorOrientationC(LowLevelSdkPINVOKE.ImgInteriorOrientationC_AssignImgInteriorOrientationC(swigCPtr, ImgInteriorOrientationC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
