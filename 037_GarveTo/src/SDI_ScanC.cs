@@ -80,11 +80,11 @@ public class SDI_ScanC : IDisposable {
   }
 
   /// <summary>
-  /// The result is wrapped with ownership, so the returned object must be disposed separately from
-  /// this one.
+  /// The result is wrapped without ownership, as it refers to this scan's native object, so it
+  /// must not outlive this one.
   /// </summary>
   public SDI_ScanC AssignScanC(SDI_ScanC oSecond) {
-    SDI_ScanC ret = new SDI_ScanC(LowLevelSdkPINVOKE.SDI_ScanC_AssignScanC(swigCPtr, SDI_ScanC.getCPtr(oSecond)), true);
+    SDI_ScanC ret = new SDI_ScanC(LowLevelSdkPINVOKE.SDI_ScanC_AssignScanC(swigCPtr, SDI_ScanC.getCPtr(oSecond)), false);
     if (LowLevelSdkPINVOKE.SWIGPendingException.Pending) throw LowLevelSdkPINVOKE.SWIGPendingException.Retrieve();
     return ret;
   }
