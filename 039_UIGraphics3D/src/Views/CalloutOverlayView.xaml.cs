@@ -45,6 +45,7 @@ namespace UI.Graphics3D.Views
 
 		private void CalloutOverlayView_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
+			Dispose();
 			_paneVm = (GraphicsPaneViewModel)DataContext;
 			if (_paneVm == null)
 			{
