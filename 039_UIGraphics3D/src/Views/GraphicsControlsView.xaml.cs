@@ -31,9 +31,9 @@ namespace UI.Graphics3D.Views
 			var aWindow = this.FindAncestor<Window>();
 
 			AddNewCustomViewViewModel addCustomViewVm = new AddNewCustomViewViewModel(paneVm.Facade, paneVm.GraphicsPane, new WindowParameters(null, true, (IGarsaliaWindow)aWindow, true, true));
-			// The dialog is awaited off the UI thread, so the click handler returns at once.
-			// OnSavedViewsChanged then runs on a pool thread after the dialog closes.
-			Task.Run(async () =>
+			// The dialog is awaited asynchronously on the UI thread, so the click handler returns at once.
+			// OnSavedViewsChanged then runs on the UI thread after the dialog closes.
+			Dispatcher.InvokeAsync(async () =>
 			{
 				await addCustomViewVm.Show();
 				paneVm.OnSavedViewsChanged();
@@ -46,7 +46,7 @@ namespace UI.Graphics3D.Views
 			var aWindow = this.FindAncestor<Window>();
 
 			DeleteCustomViewViewModel deleteCustomViewVm = new DeleteCustomViewViewModel(paneVm.Facade, new WindowParameters(null, true, (IGarsaliaWindow)aWindow, true, true));
-			Task.Run(async () =>
+			Dispatcher.InvokeAsync(async () =>
 			{
 				await deleteCustomViewVm.Show();
 				paneVm.OnSavedViewsChanged();
