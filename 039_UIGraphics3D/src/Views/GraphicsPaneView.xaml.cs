@@ -159,7 +159,7 @@ namespace UI.Graphics3D.Views
         {
             // A right press that moved past the drag threshold was an orbit or other camera drag,
             // so no menu is shown on its release.
-            if (PointPastThreshold(mouseDownPoint))
+            if (PointPastThreshold(Dispatcher.Invoke(() => Mouse.GetPosition(this))))
             {
                 return;
             }
