@@ -63,14 +63,14 @@ namespace UI.Graphics3D.Views
             DataContextChanged += OnDataContextChanged;
             // The HUD calls back into this view whenever it resizes, so the label region follows
             // the HUD size as well as the pane and color bar sizes.
-            HudView.ResizeAction = UpdateAutoArrangeRegion;
+            if (HudView != null) HudView.ResizeAction = UpdateAutoArrangeRegion;
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // Registers this view with each new view model so that screenshot requests reach the
             // view that currently shows it.
-            ViewModel.ViewForScreenshots = this;
+            if (ViewModel != null) ViewModel.ViewForScreenshots = this;
         }
 
         public IGraphicsPaneViewModel GetGraphicsPaneViewModel => ViewModel.GraphicsPaneViewModel;
