@@ -55,6 +55,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             public CloudColoringMode ColoringMode;
             public int ModifiedDirectionRevision;
             public int DirectionIncrement;
+            public bool ShowDirections;
         }
 
         public override void OnUpdateObjectRequest(object obj, int updateLevel,
@@ -98,12 +99,14 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 lastUpdate.ModifiedPointRevision = cloud.ModifiedPointRevision;
                 lastUpdate.ModifiedBoundaryRevision = cloud.ModifiedBoundaryRevision;
                 lastUpdate.ModifiedDirectionRevision = cloud.ModifiedDirectionRevision;
+                lastUpdate.DirectionIncrement = vm.ShowEveryIthDirection;
+                lastUpdate.ShowDirections = vm.ShowDirections;
                 // A reload drops any per-point colors, so the flag is reset to match the cleared
                 // entity.
                 lastUpdate.HadPointColorsOtherThanSelection = false;
 
-                // pointsOnGfx stays null when no rebuild happens. Any later use of it needs the
-                // rebuild branch to have run in this same call.
+                // pointsOnGfx stays null when no rebuild happens; later uses then take the count from
+                // the cloud.
                 pointsOnGfx = vm.BoundaryMode switch
                 {
                     CloudViewModel.BoundaryRenderMode.AllPoints or CloudViewModel.BoundaryRenderMode.Show => cloud.GetAllPointsInCloudFrameAsReference(),
@@ -123,6 +126,13 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 // The cloud in the gfx will always have the full amount of vectors.
                 // So we set here by increment how many vectors to show.
                 gfxCloud.ShowDirections(vm.ShowEveryIthDirection, mode);
+            }
+            else if (lastUpdate.DirectionIncrement != vm.ShowEveryIthDirection || lastUpdate.ShowDirections != vm.ShowDirections)
+            {
+                // Only the direction display changed: the points and their colors are kept.
+                lastUpdate.DirectionIncrement = vm.ShowEveryIthDirection;
+                lastUpdate.ShowDirections = vm.ShowDirections;
+                gfxCloud.ShowDirections(vm.ShowEveryIthDirection, vm.ShowDirections ? PointCloudDisplayMode.ColorAndDirection : PointCloudDisplayMode.Points);
             }
 
             // Check if there are colors on the sensor.
@@ -290,10 +300,11 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                     if (actualBoundaryMode == CloudViewModel.BoundaryRenderMode.BoundaryOnly)
                     {
                         // We need to update colors of boundary points after removal of them.
-                        gfxCloud.UpdatePointColors(pointsOnGfx.Count * 2);
+                        gfxCloud.UpdatePointColors((pointsOnGfx?.Count ?? cloud.GetNumberOfBoundaryPoints()) * 2);
                     }
 
                     lastUpdate.WereColorsAddedProgressively = colorsWereAddedProgressively;
+                    lastUpdate.HadPointColorsOtherThanSelection = pointsHaveColorsOtherThanSelection;
                 }
                 // These are recorded even when nothing changed, so the next call compares against
                 // the current modes.
