@@ -179,7 +179,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 				var dragFactor = tempLabelDragHelper.CurrentOffset;
 				// The drag offset is a fraction of the arc span, so 0.5 on a 90 degree arc puts
 				// the label at 45 degrees along the arc.
-				var dragAngle = arcSpan * dragFactor;
+				var dragAngle = angleDim.StartAngle + arcSpan * dragFactor;
 				NVector3 labelPos = arcFrame *
 									new NVectorCylindric(angleDim.Radius, dragAngle, 0).GetCartesian();
 				CreateAndUpdateDimensionLabel(angleDim, gfxList, 5, vm, gPro, labelPos, displayColor);
