@@ -96,9 +96,8 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 			}
 		}
 
-		protected void RemoveGraphicDimensions(GraphicsEntitySet gfxSet)
+		protected void RemoveGraphicDimensions(GraphicsEntitySet gfxSet, int dimIndex = 999)
 		{
-			int dimIndex = 999;
 			var entityList = gfxSet.GetEntityList(dimIndex);
 			// Dimension lists occupy consecutive slots from 999 upward; the first empty slot ends
 			// the removal, so a gap would leave later lists behind.
@@ -164,6 +163,9 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 					gfx.Update();
 				}
 			}
+
+			// Lists left from an earlier, longer set of dimensions are removed.
+			RemoveGraphicDimensions(gfxSet, 999 + lengthOfDims);
 		}
 	}
 }
