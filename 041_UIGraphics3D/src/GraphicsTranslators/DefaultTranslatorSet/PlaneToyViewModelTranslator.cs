@@ -74,7 +74,7 @@ internal class PlaneToyViewModelTranslator : PhysicalToyViewModelTranslator
             {
                 // The outline is built only once, while none exists, so later updates do not add
                 // duplicates.
-                if (outlines == null)
+                if (outlines == null || outlines.Count == 0)
                 {
                     outlines = gfxSet.GetOrAddEntityList((int)EntityId.Outline);
                     var plane = toy.BoundedPlaneGeom;
