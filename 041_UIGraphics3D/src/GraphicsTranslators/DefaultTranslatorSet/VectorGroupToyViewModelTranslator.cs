@@ -203,9 +203,10 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 						{
 							var line = gPro.AddPolyLine();
 							line.Points.Capacity = 6;
-							// Seeds the first two points so the per-vector pass can assign by
+							// Seeds the three points so the per-vector pass can assign by
 							// index rather than add.
 							line.Points.Add(default);
+							line.Points.Add(NVector3.Invalid);
 							line.Points.Add(NVector3.Invalid);
 							return line;
 						};
@@ -222,6 +223,10 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 						// by index.
 						cyl.Points.Add(default);
 						cyl.Points.Add(NVector3.Invalid);
+						cyl.Points.Add(NVector3.Invalid);
+						cyl.Points.Add(NVector3.Invalid);
+						cyl.Radii.Add(0);
+						cyl.Radii.Add(0);
 						cyl.Radii.Add(0);
 						cyl.Radii.Add(0);
 						return cyl;
@@ -316,7 +321,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 						startPos = vector.StartPosition + latestPositionOffset * vector.Opposite.Delta.GetUnitVector();
 					}
 
-					if (vecLength < 10E-06)
+					if (System.Math.Abs(vecLength) < 10E-06)
 					{
 						vecLength = 0;
 					}
