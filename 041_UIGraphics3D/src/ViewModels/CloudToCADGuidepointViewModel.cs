@@ -32,6 +32,7 @@ namespace UI.Graphics3D.ViewModels
         public List<ISupportMarkers> ReferenceMarkers { get; set; }
         public List<ISupportMarkers> ActualMarkers { get; set; }
         private PerformCloudToCadGuidepointAlignmentBuckCommand _buckCmd;
+        private readonly Stack<PerformCloudToCadGuidepointAlignmentBuckCommand> _buckCmdHistory = new Stack<PerformCloudToCadGuidepointAlignmentBuckCommand>();
 
         public CloudToCADGuidepointViewModel(IFacade facade) 
             : base(facade, false, false, false)
@@ -105,6 +106,7 @@ namespace UI.Graphics3D.ViewModels
             // Blocks until the alignment command finishes, because its AppliedDeltaTransform is
             // read right after.
             _buckCmd.Run().Wait();
+            _buckCmdHistory.Push(_buckCmd);
             Facade.DemandSweep();
             CameraState camera = ActualPaneViewModel.GraphicsPane.GetCameraState();
             // Composing the applied delta with the current camera transform moves the camera with
@@ -137,10 +139,10 @@ namespace UI.Graphics3D.ViewModels
             Facade.GraphicsPaneMgr.PauseGraphicalUpdates();
 
             CameraState camera = ActualPaneViewModel.GraphicsPane.GetCameraState();
-            // Uses the inverse of the last applied delta to undo that move. Only one step is held
-            // in _buckCmd, so a second removal in a row undoes the same move again, not the one
-            // before it. The method also throws if no actual point was ever added, because
-            // _buckCmd is then null.
+            // Uses the inverse of the delta applied for the removed point to undo that move. The
+            // method also throws if no actual point was ever added, because the history is then
+            // empty.
+            _buckCmd = _buckCmdHistory.Pop();
             var selfTransform = !_buckCmd.AppliedDeltaTransform * camera.GetCameraTransform();
             foreach (ISupportMarkers selectedActualToy in ActualMarkers)
             {
