@@ -246,13 +246,12 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
 
     private double GetHighlightedVectorMagnitude()
     {
-        // With no highlight, FirstOrDefault returns 0 and a missing vector group gives -1. The
-        // index check below rejects both, so vector 0 is never reported even when it is
-        // highlighted.
-        var highlightedIndex = CutToyVm.VectorGroupToyViewModel?.VectorHighlightList.FirstOrDefault() ?? -1;
+        // With no highlight, or with a missing vector group, the index is -1. The index check
+        // below rejects it, while vector 0 is still reported when it is highlighted.
+        var highlightedIndex = CutToyVm.VectorGroupToyViewModel?.VectorHighlightList.DefaultIfEmpty(-1).First() ?? -1;
         // -1 is returned whenever no highlighted vector resolves, so it is not a real signed
         // magnitude.
-        return highlightedIndex > 0 && CrossSectionCutToy.GetVectorGroup().Vectors.TryGet(highlightedIndex, out var item) ? item.GetSignedMagnitude() : -1;
+        return highlightedIndex >= 0 && CrossSectionCutToy.GetVectorGroup().Vectors.TryGet(highlightedIndex, out var item) ? item.GetSignedMagnitude() : -1;
     }
 
     protected override void OnDispose()
