@@ -199,7 +199,6 @@ namespace GARSALIA.Fitting
           // The match window is the larger of 0.1% of the distance and 0.05. For example, 20 gives
           // max(0.02, 0.05) = 0.05, and 200 gives 0.2.
           var num1 = Math.Max(distance * isItDistanceMatchRatio, isItDistanceMatchMinimum);
-          var flag = false;
           foreach (var ipd in list2)
           {
             var num2 = Math.Abs(ipd.distance - distance);
@@ -216,14 +215,9 @@ namespace GARSALIA.Fitting
                 ipd.b2 = index2;
                 ipd.delta = num2;
               }
-              flag = true;
               break;
             }
           }
-          // This break leaves the inner B loop after the first B pair that matched any A distance.
-          // As a result, each index1 of setB contributes at most one candidate pair.
-          if (flag)
-            break;
         }
       }
       var list3 = list2.Where(m => m.valid && m.hasMatch).ToList();
