@@ -95,13 +95,13 @@ namespace GARSALIA.Fitting
         }
       }
       // If fewer than three frame points were found, the list is topped up with points weighted on
-      // two axes, then with points weighted on one. The same point may then appear twice.
+      // two axes, then with points weighted on one.
       if (!IgnoreWeights)
       {
         for (var index2 = 0; index2 < points.Count && index1 < 3; ++index2)
         {
           var point = points[index2];
-          if (point.weight.GetNumberOfNonZeroComponents() >= 2)
+          if (point.weight.GetNumberOfNonZeroComponents() == 2)
           {
             nVector3Array2[index1] = point.nominal;
             nVector3Array1[index1++] = point.actual;
@@ -110,7 +110,7 @@ namespace GARSALIA.Fitting
         for (var index2 = 0; index2 < points.Count && index1 < 3; ++index2)
         {
           var point = points[index2];
-          if (point.weight.GetNumberOfNonZeroComponents() >= 1)
+          if (point.weight.GetNumberOfNonZeroComponents() == 1)
           {
             nVector3Array2[index1] = point.nominal;
             nVector3Array1[index1++] = point.actual;
