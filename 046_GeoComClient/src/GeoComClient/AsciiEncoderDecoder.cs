@@ -123,15 +123,17 @@ namespace GeoComClient
                     this.useCrc16 = true;
 
                     ++headerLength;
-                    ushort responceChecksum = (ushort)this.WordFormAlgorithm(header, ref headerLength);
+                    byte[] checksumDigits = header.Skip(headerLength).TakeWhile(delegate (byte p) { return char.IsDigit(Convert.ToChar(p)); }).ToArray();
+                    headerLength += checksumDigits.Length;
+                    ushort responceChecksum = Convert.ToUInt16(Encoding.ASCII.GetString(checksumDigits));
 
                     int checkSumsEndIdx = headerLength;
 
                     ushort calculatedChecksum = 0;
-                    // The Crc16 results are discarded here, so calculatedChecksum stays 0 for the
+                    // Each Crc16 result seeds the next call and ends in calculatedChecksum for the
                     // comparison.
-                    ChecksumHelper.Crc16(header, 0, header.Length, calculatedChecksum);
-                    ChecksumHelper.Crc16(header, checkSumsEndIdx, header.Length - checkSumsEndIdx, calculatedChecksum);
+                    calculatedChecksum = ChecksumHelper.Crc16(header, 0, header.Length, calculatedChecksum);
+                    calculatedChecksum = ChecksumHelper.Crc16(header, checkSumsEndIdx, header.Length - checkSumsEndIdx, calculatedChecksum);
 
                     if (responceChecksum != calculatedChecksum)
                     {
