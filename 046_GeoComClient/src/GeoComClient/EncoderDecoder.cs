@@ -178,7 +178,7 @@ namespace GeoComClient
 			bool escaped = false;
 			int readIndex = 0;
 			int writeIndex = 0;
-			while (writeIndex < buffer.Length)
+			while (readIndex < buffer.Length)
 			{
 				char c = (char)buffer[readIndex++];
 				if (escaped)
