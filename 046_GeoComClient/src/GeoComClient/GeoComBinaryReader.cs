@@ -295,7 +295,8 @@ namespace GeoComClient
             // The result always has the same length as the input array, even when reading stopped
             // early. An empty input gives an empty array and reads nothing.
             var arrResult = Array.CreateInstance(type, tempList.Length);
-            Array.Copy(tempList, arrResult, tempList.Length);
+            for (int i = 0; i < tempList.Length; i++)
+                if (tempList[i] != null) arrResult.SetValue(tempList[i], i);
             return arrResult;
         }
 
