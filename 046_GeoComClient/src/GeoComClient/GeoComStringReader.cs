@@ -78,17 +78,17 @@ namespace GeoComClient
                             var xChars = new char[2];
                             this.reader.Read(xChars, 0, 2);
                             // After \x or \X, two hex digits follow; \x41 gives 0x41 (65). This
-                            // branch and the raw-character cases do not consume a following comma.
-                            return (byte)int.Parse(new string(xChars), NumberStyles.HexNumber);
+                            // branch and the raw-character cases also consume a following comma.
+                            return this.SkipComma((byte)int.Parse(new string(xChars), NumberStyles.HexNumber));
 
                         default:
                             // Any other escaped character is returned as its own code, truncated
                             // to eight bits, so \\ gives 92.
-                            return (byte)this.reader.Read();
+                            return this.SkipComma((byte)this.reader.Read());
                     }
 
                 default:
-                    return (byte)this.reader.Read();
+                    return this.SkipComma((byte)this.reader.Read());
             }
         }
 
@@ -110,7 +110,7 @@ namespace GeoComClient
         public decimal ReadDecimal()
         {
             var str = this.ReadValue();
-            return Convert.ToDecimal(str);
+            return Convert.ToDecimal(str, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -120,8 +120,8 @@ namespace GeoComClient
         public double ReadDouble()
         {
             var str = this.ReadValue();
-            // Doubles are parsed with the invariant culture so that a period is always the decimal
-            // separator; the other numeric readers use the current culture.
+            // Doubles, singles and decimals are parsed with the invariant culture so that a period
+            // is always the decimal separator; the integer readers use the current culture.
             return Convert.ToDouble(str, CultureInfo.InvariantCulture);
         }
 
@@ -172,7 +172,7 @@ namespace GeoComClient
         public float ReadSingle()
         {
             var str = this.ReadValue();
-            return Convert.ToSingle(str);
+            return Convert.ToSingle(str, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace GeoComClient
 
                 // Only the character directly after a backslash is escaped; in "a\\" the second
                 // backslash clears the flag, so a following quote ends the token.
-                escaped = c == '\\';
+                escaped = !escaped && c == '\\';
             }
 
             // A NUL may follow the token; it is consumed before the separator check so that the
@@ -304,6 +304,21 @@ namespace GeoComClient
             }
 
             return new string(output.ToArray());
+        }
+
+        /// <summary>
+        /// Skips a following comma and returns the given byte.
+        /// </summary>
+        /// <param name="value">The byte read.</param>
+        /// <returns>The same byte.</returns>
+        private byte SkipComma(byte value)
+        {
+            if (this.reader.Peek() == ',')
+            {
+                this.reader.Read(); // read past comma
+            }
+
+            return value;
         }
 
         /// <summary>
@@ -441,6 +456,11 @@ namespace GeoComClient
 
                 var result = byte.Parse(new string(chars), NumberStyles.HexNumber);
                 retval.Add(result);
+            }
+
+            if (this.reader.Peek() == '\'')
+            {
+                this.reader.Read(); // Read past '
             }
 
             if (this.reader.Peek() == 0)
