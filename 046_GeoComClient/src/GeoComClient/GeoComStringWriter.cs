@@ -27,7 +27,7 @@ namespace GeoComClient
         {
             // TrimEnd removes trailing zeros but leaves the point, so 2.50 becomes "2.5" and 3.00
             // becomes "3.".
-            var o = value.ToString("N", CultureInfo.InvariantCulture).TrimEnd('0');
+            var o = value.ToString("0.00" + new string('#', 49), CultureInfo.InvariantCulture).TrimEnd('0');
             WriteFormatted(o);
         }
 
@@ -38,7 +38,7 @@ namespace GeoComClient
             {
                 var _d when _d > 1000000000000000.0 => string.Format(CultureInfo.InvariantCulture, "{0:E15}", value),
                 var _d when _d < 1E-15 => string.Format(CultureInfo.InvariantCulture, "{0:E15}", value),
-                _ => value.ToString("N15", CultureInfo.InvariantCulture)
+                _ => value.ToString("F15", CultureInfo.InvariantCulture)
             };
             // Lower-casing turns the exponent marker into a lowercase e.
             WriteFormatted(o.ToLower());
