@@ -138,8 +138,8 @@ namespace GeoComClient {
       // than length real bytes; the remaining entries stay zero and the caller cannot tell them
       // from received data.
       while (nRead < length) { // stop reading until requested number of bytes read
-        if (serialPort.BytesToRead == 0) {
-          // nothing received
+        if (nRead > 0 && serialPort.BytesToRead == 0) {
+          // nothing more received
           break;
         }
         // something has been received already
