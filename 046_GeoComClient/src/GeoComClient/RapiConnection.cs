@@ -64,13 +64,17 @@ namespace GeoComClient
                         this.cancellationTokenSource.Dispose();
                     }
                     this.cancellationTokenSource = new CancellationTokenSource();
+                    var tokenSource = this.cancellationTokenSource;
                     var task = Task.Factory.StartNew(this.InputStreamReader, this.cancellationTokenSource.Token);
                     // This continuation runs whenever the reader ends, normally or faulted, so
                     // IsOpen turns false even if the link drops without Close.
                     task.ContinueWith(
                         (result) =>
                         {
-                            this.open = false;
+                            if (this.cancellationTokenSource == tokenSource)
+                            {
+                                this.open = false;
+                            }
                             if (result.Exception != null)
                             {
                                 // Returning true marks every inner exception as handled, so a
