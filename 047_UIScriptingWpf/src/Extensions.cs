@@ -76,9 +76,9 @@ namespace UI.Scripting.Wpf
                     // type names.
                     var commandMatch = command.Value.Remove(command.Value.LastIndexOf('('), 1);
                     int startAt = toEvaluate.IndexOf(commandMatch) + commandMatch.Length + 1;
-                    // Argument text ends just before ").Run()" followed by CRLF; the +1 keeps the
+                    // Argument text ends just before ").Run()"; the +1 keeps the
                     // closing ")" in the slice.
-                    int findEnd = toEvaluate.IndexOf(").Run()\r\n") + 1;
+                    int findEnd = toEvaluate.IndexOf(").Run()") + 1;
                     string matchesToUse = toEvaluate.Substring(startAt, findEnd - startAt);
                     var result = ScriptingCommandRepository.AllCommands.Values
                         .Select(command =>
@@ -104,6 +104,7 @@ namespace UI.Scripting.Wpf
                         {
                             InputAttribute customAttribute = constructorInPut.GetCustomAttribute<InputAttribute>();
                             string argumentToBeAdded = null;
+                            findEnd = matchesToUse.IndexOf(',');
                             // Quoted-string inputs take the first single- or double-quoted
                             // literal, escapes allowed, then cut the text past it plus one
                             // separator character.
@@ -135,7 +136,7 @@ namespace UI.Scripting.Wpf
                                 // "[A][B]" the value becomes "List[A]([B])".
                                 Regex regex = new("\\[([^\\]]+)]");
                                 var matchCollection = regex.Matches(matchesToUse);
-                                if (matchCollection.Count > 0)
+                                if (matchCollection.Count > 1)
                                 {
                                     argumentToBeAdded = $"List{matchCollection[0]}({matchCollection[1]})";
                                     valueDictionary.Add(constructorInPut.Name, argumentToBeAdded);
