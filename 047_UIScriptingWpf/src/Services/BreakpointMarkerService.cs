@@ -160,15 +160,14 @@ namespace UI.Scripting.Wpf.Services
       }
 
       // The order matters: state is set to None before the waiter is signalled, so a trace thread
-      // blocked on it resumes with debugging already off. Disposing right after Set depends on the
-      // waiting thread having been released.
+      // blocked on it resumes with debugging already off. The signalled waiter is left for the
+      // next pause to dispose, since the trace thread may not have reached its wait yet.
       _executionCancelledEventToken.Dispose();
       _FunctionCallStack.Clear();
       _processedBreakpoints.Clear();
 
       DebuggerState = IBreakpointMarkerService.DebuggingState.None;
       TracebackWaiter?.Set();
-      TracebackWaiter?.Dispose();
     }
 
     private void Initialize()
@@ -479,8 +478,8 @@ namespace UI.Scripting.Wpf.Services
                                      out ManualResetEvent resetEvent)
     {
       // The previous waiter is disposed and cleared before any early return, so a command issued
-      // while no pause is pending finds TracebackWaiter null; the step and continue commands call
-      // Set on it without a null check.
+      // while no pause is pending finds TracebackWaiter null; the step and continue commands then
+      // skip the signal.
       TracebackWaiter?.Dispose();
       TracebackWaiter = null;
       resetEvent = null;
@@ -745,8 +744,8 @@ namespace UI.Scripting.Wpf.Services
                           textEditor.ScrollToVerticalOffset(vertOffset);
 
                           // The caret is put at the start of the following line; on the last line
-                          // of the document this offset lookup raises an exception.
-                          var textPos = textEditor.Document.GetOffset(lineNumber + 1, 0);
+                          // of the document it stays on that line.
+                          var textPos = textEditor.Document.GetOffset(Math.Min(lineNumber + 1, textEditor.Document.LineCount), 0);
                           textEditor.TextArea.Caret.Offset = textPos;
                         }
                       });
@@ -809,28 +808,28 @@ namespace UI.Scripting.Wpf.Services
                                                           {
                                                             logger.Debug("OnStepIn");
                                                             DebuggerState = IBreakpointMarkerService.DebuggingState.StepIn;
-                                                            TracebackWaiter.Set();
+                                                            TracebackWaiter?.Set();
                                                           });
 
     public ICommand OnStepOut => new DelegateCommand(() =>
                                                            {
                                                              logger.Debug("OnStepOut");
                                                              DebuggerState = IBreakpointMarkerService.DebuggingState.StepOut;
-                                                             TracebackWaiter.Set();
+                                                             TracebackWaiter?.Set();
                                                            });
 
     public ICommand OnStepOver => new DelegateCommand(() =>
                                                             {
                                                               logger.Debug("OnStepOver");
                                                               DebuggerState = IBreakpointMarkerService.DebuggingState.StepOver;
-                                                              TracebackWaiter.Set();
+                                                              TracebackWaiter?.Set();
                                                             });
 
     public ICommand OnContinue => new DelegateCommand(() =>
                                                             {
                                                               logger.Debug("OnContinue");
                                                               DebuggerState = IBreakpointMarkerService.DebuggingState.Continue;
-                                                              TracebackWaiter.Set();
+                                                              TracebackWaiter?.Set();
                                                             });
 
     #endregion
