@@ -38,13 +38,12 @@ namespace UI.Scripting.Wpf.Services
 
 
         // Markers in a SafeObservableCollection that is bound to the TextEditor monitor
-        protected static SafeObservableCollection<ITextMarker> _observableMarkers;
+        protected SafeObservableCollection<ITextMarker> _observableMarkers;
         public object _editor;
 
         protected TextMarkerService()
         {
-            // Each construction replaces the shared list, so markers held by an earlier instance
-            // are dropped from GetMarkers.
+            // Each instance keeps its own list of markers.
             Markers = new SafeObservableCollection<ITextMarker>();
         }
 
@@ -60,7 +59,7 @@ namespace UI.Scripting.Wpf.Services
             }
         }
 
-        private static SafeObservableCollection<ITextMarker> Markers
+        private SafeObservableCollection<ITextMarker> Markers
         {
             get
             {
