@@ -665,7 +665,7 @@ namespace UI.Scripting.Wpf.Services
             {
                 case DeprecationType.Command:
                     foreach (var deprecation in DeprecationList.Where(
-                        d => (d.Key.DeprecationType == DeprecationType.Command)).ToList())
+                        d => (d.Key.DeprecationType == DeprecationType.Command && d.Key.ReasonForDeprecation == reason)).ToList())
                     {
                         foreach (var t in deprecation.Value)
                         {
@@ -684,7 +684,7 @@ namespace UI.Scripting.Wpf.Services
                 case DeprecationType.Method:
 
                     foreach (var deprecation in DeprecationList.Where(
-                        d => (d.Key.DeprecationType == DeprecationType.Method)).ToList())
+                        d => (d.Key.DeprecationType == DeprecationType.Method && d.Key.ReasonForDeprecation == reason)).ToList())
                     {
                         foreach (var t in deprecation.Value)
                         {
@@ -726,7 +726,7 @@ namespace UI.Scripting.Wpf.Services
                     }
                     break;
                 case DeprecationType.Constructor:
-                    foreach (var dep in DeprecationList.Where(d => (d.Key.DeprecationType == DeprecationType.Constructor)).ToList())
+                    foreach (var dep in DeprecationList.Where(d => (d.Key.DeprecationType == DeprecationType.Constructor && d.Key.ReasonForDeprecation == reason)).ToList())
                     {
                         var idx = GetNextValidUsage(scriptText, dep.Key.DeprecationString, -1);
                         var listArguments = GetConstructorListArgumentsFromSearchString(scriptText,
@@ -735,9 +735,9 @@ namespace UI.Scripting.Wpf.Services
                         {
                             if (scriptText.Contains(t.Name))
                             {
-                                // Unlike the counting pass, this needs DeprecatedConstructor set
-                                // on each attribute, since a null value would throw here.
-                                var deprecatedConstructors = t.GetConstructors().Select(constructor => new { constructor, dattr = constructor.GetCustomAttribute(typeof(DeprecatedAttribute)) as DeprecatedAttribute }).Where(a => a.dattr != null && a.dattr.DeprecatedConstructor.Equals(dep.Key.DeprecatedConstructor)).Select(a => a.constructor).ToList();
+                                // As in the counting pass, a null DeprecatedConstructor matches
+                                // any deprecation of this type.
+                                var deprecatedConstructors = t.GetConstructors().Select(constructor => new { constructor, dattr = constructor.GetCustomAttribute(typeof(DeprecatedAttribute)) as DeprecatedAttribute }).Where(a => a.dattr != null && (a.dattr.DeprecatedConstructor == null || a.dattr.DeprecatedConstructor.Equals(dep.Key.DeprecatedConstructor))).Select(a => a.constructor).ToList();
                                 if (!deprecatedConstructors.HasElements())
                                     break;
                                 var res = MatchScriptArgsToDeprecatedConstructor(deprecatedConstructors, listArguments);
@@ -801,7 +801,7 @@ namespace UI.Scripting.Wpf.Services
                     var posEndRun = scriptText.IndexOf(".Run()", startArgIndex, StringComparison.Ordinal);
                     if (posEndRun == -1)
                     {
-                        posEndRun = scriptText.Length - 1;
+                        posEndRun = scriptText.TrimEnd().Length;
                     }
                     var substr = scriptText.Substring(startArgIndex, posEndRun - startArgIndex - 1);
 
