@@ -92,6 +92,15 @@ namespace UI.Reporting.Wpf.Helpers
             {
                 item.IsSelected = false;
             }
+            var step = _facade.PromptingManager.ActivePrompt?.CurrentStep as SelectionStep;
+            if (step != null)
+            {
+                var oldSelection = new List<object>(SelectedItems.Where(step.IsObjectSelectable));
+                if (oldSelection.Count > 0)
+                {
+                    _facade.PromptingManager.SelectionChanged(new List<object>(), oldSelection, SelectionSource.UIViewElement, SelectionManager.MakeFromKeyboardState());
+                }
+            }
             SelectedItems.Clear();
         }
 
@@ -118,28 +127,24 @@ namespace UI.Reporting.Wpf.Helpers
         private void SelectionChanged(EventPattern<NotifyCollectionChangedEventArgs> args)
         {
             var changedArgs = args.EventArgs;
-            if (changedArgs.NewItems != null)
+            var newItems = changedArgs.NewItems?.OfType<DrawingItemBaseToyViewModel>().ToList() ?? new List<DrawingItemBaseToyViewModel>();
+            foreach (var item in newItems)
             {
-                var newItems = changedArgs.NewItems.OfType<DrawingItemBaseToyViewModel>().ToList();
-                foreach (var item in newItems)
+                item.IsSelected = true;
+            }
+            // Both additions and removals are forwarded to the prompt.
+            var step = _facade.PromptingManager.ActivePrompt?.CurrentStep as SelectionStep;
+            if (step != null)
+            {
+                var newSelection = new List<object>(newItems.Where(step.IsObjectSelectable));
+                List<object> oldSelection = null;
+                if (changedArgs.OldItems != null)
                 {
-                    item.IsSelected = true;
+                    oldSelection = new List<object>(changedArgs.OldItems.OfType<DrawingItemBaseToyViewModel>().Where(step.IsObjectSelectable));
                 }
-                // Forwarding happens only when the change added items, so a pure removal never
-                // reaches the prompt.
-                var step = _facade.PromptingManager.ActivePrompt?.CurrentStep as SelectionStep;
-                if (step != null)
+                if (newSelection.Count > 0 || (oldSelection != null && oldSelection.Count > 0))
                 {
-                    var newSelection = new List<object>(newItems.Where(step.IsObjectSelectable));
-                    List<object> oldSelection = null;
-                    if (changedArgs.OldItems != null)
-                    {
-                        oldSelection = new List<object>(changedArgs.OldItems.OfType<DrawingItemBaseToyViewModel>().Where(step.IsObjectSelectable));
-                    }
-                    if (newSelection.Count > 0 || (oldSelection != null && oldSelection.Count > 0))
-                    {
-                        _facade.PromptingManager.SelectionChanged(newSelection, oldSelection, SelectionSource.UIViewElement, SelectionManager.MakeFromKeyboardState());
-                    }
+                    _facade.PromptingManager.SelectionChanged(newSelection, oldSelection, SelectionSource.UIViewElement, SelectionManager.MakeFromKeyboardState());
                 }
             }
             if (changedArgs.OldItems != null)
