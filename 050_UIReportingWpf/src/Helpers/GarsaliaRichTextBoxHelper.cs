@@ -103,13 +103,14 @@ namespace UI.Reporting.Wpf.Helpers
         {
             if (tb == null || tb.TextSource == null) return [];
             var ret = new List<ICommandBase>();
+            var addedKeys = new HashSet<string>();
             var doc = new RadDocumentEditor(RtfFormatter.Import(tb.TextSource)).Document;
             var customFields = doc.EnumerateChildrenOfType<FieldRangeStart>();
 
             foreach (var fieldsView in customFields)
             {
                 // The known fields are re-read on every pass of the loop. Because the commands are
-                // not run, a key repeated in one document yields one command per occurrence.
+                // not run, keys already added in this call are tracked so each yields one command.
                 var rtfCustomFields = GetAllCustomFields(facade);
 
                 var field = fieldsView.Field;
@@ -117,7 +118,7 @@ namespace UI.Reporting.Wpf.Helpers
                 {
                     // A field counts as known when its type name matches; description and value
                     // play no part.
-                    if (!rtfCustomFields.Select(f => f.FieldTypeName).Contains(field.FieldTypeName))
+                    if (!rtfCustomFields.Select(f => f.FieldTypeName).Contains(field.FieldTypeName) && addedKeys.Add(field.FieldTypeName))
                     {
                         var fVal = new RtbCustomUserField()
                         {
@@ -252,7 +253,7 @@ namespace UI.Reporting.Wpf.Helpers
             var rtdoc = RtfFormatter.Import(tb.TextSource);
 
             var doc = new RadDocumentEditor(rtdoc);
-            var fields = doc.Document.EnumerateChildrenOfType<FieldRangeStart>();
+            var fields = doc.Document.EnumerateChildrenOfType<FieldRangeStart>().ToList();
             bool foundField = false;
             foreach (var fieldsView in fields)
             {
