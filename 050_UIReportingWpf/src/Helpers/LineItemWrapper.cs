@@ -134,10 +134,10 @@ public class LineItemWrapper : DrawingItemWrapper, INotifyPropertyChanged
         Canvas.SetLeft(this, lineAnchor.X);
         Canvas.SetTop(this, lineAnchor.Y);
 
-        X1 -= lineAnchor.X - anchor.X;
-        X2 -= lineAnchor.X - anchor.X;
-        Y1 -= lineAnchor.Y - anchor.Y;
-        Y2 -= lineAnchor.Y - anchor.Y;
+        SetCurrentValue(X1Property, X1 - (lineAnchor.X - anchor.X));
+        SetCurrentValue(X2Property, X2 - (lineAnchor.X - anchor.X));
+        SetCurrentValue(Y1Property, Y1 - (lineAnchor.Y - anchor.Y));
+        SetCurrentValue(Y2Property, Y2 - (lineAnchor.Y - anchor.Y));
 
         // The size is the span between the points, so a horizontal or vertical line ends up with a
         // width or height of zero.
