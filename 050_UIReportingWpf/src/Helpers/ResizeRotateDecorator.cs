@@ -128,6 +128,7 @@ namespace UI.Reporting.Wpf.Helpers
         public ResizeRotateDecorator()
         {
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
             IsContentHitTestVisible = true;
             FocusVisualStyle = null;
         }
@@ -217,12 +218,18 @@ namespace UI.Reporting.Wpf.Helpers
 
         /// <summary>
         /// Removes the adorner so it does not remain in the layer after the item leaves the tree.
-        /// The handler is detached, so a reload does not repeat this.
+        /// The handler is detached here and attached again when the item loads.
         /// </summary>
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
             RemoveAdorner();
             Unloaded -= OnUnloaded;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Unloaded -= OnUnloaded;
+            Unloaded += OnUnloaded;
         }
     }
 }
