@@ -194,8 +194,8 @@ namespace UI.Reporting.Wpf.ReportGenerator
             // A given name keeps its directory and base name; its own extension is dropped and
             // replaced by the one of the report format.
             if (!string.IsNullOrWhiteSpace(reportFileName))
-                reportFileName = Path.GetDirectoryName(reportFileName) + @"\" +
-                                 Path.GetFileNameWithoutExtension(reportFileName);
+                reportFileName = Path.Combine(Path.GetDirectoryName(reportFileName) ?? string.Empty,
+                                 Path.GetFileNameWithoutExtension(reportFileName));
             string extension = EnumHelper.GetAttribute<FileExtensionAttribute, ReportFormats>(_reportToyViewModel.ReportFormat).Extension;
             int i = 1;
             if (!string.IsNullOrWhiteSpace(reportFileName)) return reportFileName + "." + extension;
