@@ -36,7 +36,7 @@ namespace UI.Reporting.Wpf.Reports
                 return;
             }
 
-            var comparisonToyReportItemOptionsViewModel = (ComparsionReportItemOptionsViewModel)ReportItemOptions;
+            var comparisonToyReportItemOptionsViewModel = ReportItemOptions as ComparsionReportItemOptionsViewModel;
             ISetToleranceDeviation tolerance = _comparisonToy.GetTolerance();
 
             // Option 2 is the statistics table; it is on by default when there are no options.

@@ -32,7 +32,7 @@ public class AlignmentBestFitReport : AlignmentReport
         const int fitGraphOptionEnum = 3;
         // With no options of this type the cast gives null, so statistics show by default while
         // graph and details stay off.
-        var specificReportOptionsToy = (PointsToPointsAlignmentReportItemOptionsViewModel)(object)ReportItemOptions;
+        var specificReportOptionsToy = (object)ReportItemOptions as PointsToPointsAlignmentReportItemOptionsViewModel;
         if (specificReportOptionsToy?.GetReportOption(maxMinAvgOptionEnum) ?? true)
         {
             var lengthUnit = Facade.Building.Converter.DisplayFormatter.LengthUnits.GetLocalizationKey().Translate();

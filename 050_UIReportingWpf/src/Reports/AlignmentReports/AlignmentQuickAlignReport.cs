@@ -17,7 +17,7 @@ namespace UI.Reporting.Wpf.Reports.AlignmentReports
       var alignment = Alignment.Behavior as AlignmentQuickAlign;
       if (alignment == null) return;
 
-      var opts = (QuickAlignmentReportItemOptionsViewModel)ReportItemOptions;
+      var opts = ReportItemOptions as QuickAlignmentReportItemOptionsViewModel;
 
       // Summary table is on by default: a null options object or a missing option 2 still adds it,
       // while the chart and details below need an explicit true.
