@@ -37,13 +37,13 @@ namespace UI.Reporting.Wpf.Reports
 
             ReportGenerator.TableReportProvider.SetupNewTable(TableTitle(), TableReportProvider.ColumnFormats.StatisticValueLowTolHighTolAmtOut, ToyVmToReport.IconResource);
 
-            // The cast throws unless the view model is a VectorGroupToyViewModel.
-            ReportSummaryStatistics((VectorGroupToyViewModel)ToyVmToReport);
+            // Summary statistics come from the view model of the vector group toy accepted above.
+            if (Facade.ViewModelManager.ViewModelForToy(toy) is VectorGroupToyViewModel vectorGroupToyVm)
+                ReportSummaryStatistics(vectorGroupToyVm);
             FinalizeAndAddTable(true, true);
 
-            // A direct cast, so any other options type throws. Null options skip the details
-            // table.
-            var options = (ReportItemOptionsDetailsAndReportingFrameToyViewModel)ReportItemOptions;
+            // Null options, or options of another type, skip the details table.
+            var options = ReportItemOptions as ReportItemOptionsDetailsAndReportingFrameToyViewModel;
             if (options?.GetReportOption(ToyReportOption.Details) == true)
                 AddVectorGroupTable(toy, options.GetReportOption(ToyReportOption.NestedObjects));
         }
