@@ -37,9 +37,9 @@ namespace UI.Reporting.Wpf.Views
         private void TreeView_OnSelectionChanging(object sender, SelectionChangingEventArgs e)
         {
             // The change is cancelled only when none of the added cubbies are selectable; a mix
-            // still goes through. Items that are not CubbyViewModel are ignored, and an empty list
-            // also cancels.
-            if (e.AddedItems.OfType<CubbyViewModel>().All(cVm => !cVm.ToyViewModel.IsSelectable))
+            // still goes through. Items that are not CubbyViewModel are ignored; a change that adds
+            // nothing goes through when selecting many, and is cancelled otherwise.
+            if ((!ViewModel.SelectMany || e.AddedItems.Cast<object>().Any()) && e.AddedItems.OfType<CubbyViewModel>().All(cVm => !cVm.ToyViewModel.IsSelectable))
             {
                 e.Cancel = true;
             }
