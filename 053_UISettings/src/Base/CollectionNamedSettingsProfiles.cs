@@ -413,7 +413,7 @@ namespace UI.Settings.Base
       
             // One file per settings type, named after the runtime type of the active profile plus
             // ".isp"; nothing is written if the file can't be opened.
-            using (var fileStreamWithRetry = new SafeFileStreamWithRetry(SettingsProfilesRepository.ProfilesFilePath+$"{Active.GetType().Name}" + ".isp", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None, 3000))
+            using (var fileStreamWithRetry = new SafeFileStreamWithRetry(SettingsProfilesRepository.ProfilesFilePath+$"{Active.GetType().Name}" + ".isp", FileMode.Create, FileAccess.ReadWrite, FileShare.None, 3000))
             {
                 if (fileStreamWithRetry.Stream != null)
                 {
