@@ -77,7 +77,8 @@ namespace UI.Settings.Base
                 {
                     using (var file = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                         settingsObject = (TSettingsClass)BlurSerializer.Deserialize(file, usingResolver: true);
-                    return true;
+                    if (settingsObject != null)
+                        return true;
                 }
 
                 settingsObject = new TSettingsClass();
