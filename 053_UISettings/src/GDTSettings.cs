@@ -34,14 +34,18 @@ namespace UI.Settings
         {
             _enableGDTExtract = s.ReadBool();
             _gdtEvaluationMethod = s.Read<GDTEvaluationMethods>();
-            // Data saved before schema 1 ends here, so the opposed points tolerance keeps its zero
-            // field default.
+            // Data saved before schema 1 ends here, so the opposed points tolerance takes its
+            // restore default.
             _crossSectionCriteriaTolerance = s.ReadDouble();
 
             //Schema 1
             if (s.GetSavedSchema<GDTSettings>(this) >= 1)
             {
                 _opposedPointsCriteriaTolerance = s.ReadDouble();
+            }
+            else
+            {
+                _opposedPointsCriteriaTolerance = 0.0394;
             }
         }
 
