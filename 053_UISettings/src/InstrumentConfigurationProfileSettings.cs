@@ -155,7 +155,9 @@ namespace UI.Settings
                     if (timeParam is ISupportLegacyActionParam legacyParam)
                     {
                         var unitsProfile = new UnitsProfile(UnitOfLength.UnitType.Millimeters, UnitOfAngle.UnitType.Degrees, UnitOfPressure.UnitType.Psi, UnitOfTemperature.UnitType.Celsius, UnitOfTime.UnitType.Second);
-                        time = (IActionParamDoubleWithRange)legacyParam.ConvertToNewType(unitsProfile);
+                        var newParam = legacyParam.ConvertToNewType(unitsProfile);
+                        parameters[exposureIndex] = newParam;
+                        time = (IActionParamDoubleWithRange)newParam;
                     }
                     time.value = shutterVal;
 
