@@ -12,22 +12,29 @@ namespace UI.Settings
     {
         private readonly IEnumerator<T> _inner;
         private ReaderWriterLockSlim _locker;
+        private bool _entered;
 
         public SafeEnumerator(IEnumerator<T> inner, ReaderWriterLockSlim locker)
         {
             // A null lock gets a private new one, which then shuts out no other code.
             _locker = locker ?? new ReaderWriterLockSlim();
             _inner = inner;
-            // Skips entering when this thread already holds the write lock; because this lock is
-            // then not counted, Dispose releases the caller's lock early.
+            // Skips entering when this thread already holds the write lock; Dispose then leaves
+            // the caller's lock held.
             if (!_locker.IsWriteLockHeld)
+            {
                 _locker.EnterWriteLock();
+                _entered = true;
+            }
         }
 
         public void Dispose()
         {
-            if (_locker.IsWriteLockHeld)
+            if (_entered)
+            {
+                _entered = false;
                 _locker.ExitWriteLock();
+            }
         }
 
         public bool MoveNext()
