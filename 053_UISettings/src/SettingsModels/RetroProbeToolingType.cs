@@ -17,7 +17,7 @@ namespace UI.Settings.SettingsModels
         public RetroProbeToolingType(double radialOffset, double planarOffset)
             : base(radialOffset, planarOffset) {}
         public RetroProbeToolingType(RetroProbeToolingType other)
-            : base(other) {}
+            : base(other) { _retroProbe = other._retroProbe; }
 
         /// <summary>
         /// The icon chosen by AddToolingIconResName and both Affects flags depend on this value,
