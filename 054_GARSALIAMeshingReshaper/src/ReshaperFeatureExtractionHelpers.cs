@@ -98,12 +98,20 @@ namespace GARSALIA.Meshing.Reshaper
 
 
 
-            return ExtractThinGeometry(token, nominalGeometry,
-                                       referenceMesh, rshFeatureCalculationParameters,
-                                       null, null,
-                                       radialOffset, radialBandWidth,
-                                       false,
-                                       featureName);
+            try
+            {
+                return ExtractThinGeometry(token, nominalGeometry,
+                                           referenceMesh, rshFeatureCalculationParameters,
+                                           null, null,
+                                           radialOffset, radialBandWidth,
+                                           false,
+                                           featureName);
+            }
+            finally
+            {
+                referenceMesh.Dispose();
+                referencePoly.Dispose();
+            }
         }
 
         public GeometryExtractionResult ExtractThinGeometryFromCloud(CancellationToken token,
@@ -1241,7 +1249,7 @@ namespace GARSALIA.Meshing.Reshaper
                 {
                     var contourResult = GetAndQualifyCircleFromContour(contours[i], planeOrigin, planeNormal);
 
-                    if (contourResult.Successful)
+                    if (contourResult != null && contourResult.Successful)
                     {
                         // Only index 1 is compared against. A candidate beats it when its center
                         // distance to the seed minus its size is smaller, so a large circle around
@@ -1491,7 +1499,7 @@ namespace GARSALIA.Meshing.Reshaper
                     double ioRectWorstPointDistance = 0;
                     double ioRectStandardDeviation = 0;
 
-                    if (!Roundslot)
+                    if (Roundslot)
                     {
                         try
                         {
