@@ -528,7 +528,26 @@ namespace GARSALIA.Instruments.Interface
             _takingMeasurementWaiter = new WaitForInstrumentPacket();
             // Runs the measure call off this thread so that the blocking wait below starts at
             // once, whatever the plugin call does.
-            Task.Run( () => _plugin.GetProbingInterface()?.Measure(CurrentProfile.name));
+            Task.Run( () =>
+            {
+                bool accepted;
+                try
+                {
+                    accepted = _plugin.GetProbingInterface()?.Measure(CurrentProfile.name) ?? false;
+                }
+                catch (Exception ex)
+                {
+                    logger.Error("Measure failed: " + ex.Message);
+                    accepted = false;
+                }
+
+                // A rejected or impossible measure ends the wait at once with a false result.
+                if (!accepted)
+                {
+                    _lastMeasureSuccessful = false;
+                    _takingMeasurementWaiter?.Set();
+                }
+            });
             // Despite its name, noTimeout is true when the wait timed out. A measurement that does
             // not complete within 120000 ms reports false.
             var noTimeout = _takingMeasurementWaiter.WaitOne(MaxMeasureTimeSinglePtMs) == false;
