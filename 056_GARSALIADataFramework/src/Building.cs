@@ -191,7 +191,7 @@ namespace GARSALIA.Data.Framework
             return curCubby;
         }
 
-        /// <summary>Counts how many levels the thing sits below the root, used to order things deepest first.
+        /// <summary>Counts how many levels the thing sits below the root, used to order things shallowest first.
         /// </summary>
         int NodesFromRoot(Thing toChk, int pos = 1)
         {
@@ -212,7 +212,7 @@ namespace GARSALIA.Data.Framework
             DeletionTracker tracker = new DeletionTracker(this, settings);
 
 
-            // get deepest items to map out deletion first(path are longer).
+            // map out the shallowest items first (paths are shorter): a parent's deletion takes its descendants with it.
             var orderedByLeaves = thingsToDelete.OrderBy(t => NodesFromRoot(t));
 
 
