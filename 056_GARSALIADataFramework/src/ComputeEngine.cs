@@ -7,7 +7,7 @@ namespace GARSALIA.Data.Framework
 public class ComputeEngine : IBlurSerializable, IDisposable
 {
     /// <summary>
-    /// Every access to _pendingBatches goes through a lock on the list itself, including the swap
+    /// Every access to _pendingBatches goes through a lock on the list itself, including the drain
     /// in DequeuePendingWork.
     /// </summary>
     private readonly Building _bldg;
@@ -157,10 +157,10 @@ public class ComputeEngine : IBlurSerializable, IDisposable
         List<ComputeBatch> batches;
         lock (_pendingBatches)
         {
-            // The live list is handed to the caller and replaced with a new one, so the caller can
-            // use it without holding the lock.
-            batches = _pendingBatches;
-            _pendingBatches = new List<ComputeBatch>();
+            // A copy of the live list is handed to the caller and the live list is cleared, so the
+            // caller can use it without holding the lock.
+            batches = new List<ComputeBatch>(_pendingBatches);
+            _pendingBatches.Clear();
         }
         return batches;
     }
