@@ -568,8 +568,14 @@ internal class DirtSweeper : IDisposable
 				{
 					// Runs on the queue thread after every packet queued before it, so the sweeper
 					// is idle at that moment.
-					waitRequest.ToExecuteWhenIdle?.Invoke();
-					waitRequest.ResetEvent.Set();
+					try
+					{
+						waitRequest.ToExecuteWhenIdle?.Invoke();
+					}
+					finally
+					{
+						waitRequest.ResetEvent.Set();
+					}
 				}
 			}
 			catch (Exception)
