@@ -736,8 +736,8 @@ namespace  GARSALIA.GDT.PrizMetrik
             }
             else
             {
-                // The result of GetDummyFeature is not negated, unlike GetFeature above.
-                if (PrizMetrikGDTMarshaller.GetDummyFeature(gdtCheck, prizLog, out featPriz, out errorMessage))
+                // The result of GetDummyFeature is negated, like GetFeature above.
+                if ( ! PrizMetrikGDTMarshaller.GetDummyFeature(gdtCheck, prizLog, out featPriz, out errorMessage))
                 {
                     return false;
                 }
