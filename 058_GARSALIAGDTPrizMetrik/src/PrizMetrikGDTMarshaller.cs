@@ -197,8 +197,8 @@ namespace GARSALIA.GDT.PrizMetrik
         /// Builds the library annotation that matches the concrete check type. It also returns a
         /// callback that turns the annotation's results into an evaluation, and that callback must
         /// only be invoked after the library has evaluated the annotation. An unsupported type sets
-        /// only the error message, leaving the annotation and callback null, but the method still
-        /// returns true.
+        /// only the error message, leaving the annotation and callback null, and the method
+        /// returns false.
         /// </summary>
         public static bool GetAnnotation(this GDTCheck check, out Func<GARSALIA.GDT.GDTResults_old.Status, GDTEvalAttempt> postEvalCreateResults, out global::PrizMetrik.GdtAnalysis.GdtAnnotation annot, out string errorMessage)
         {
@@ -1176,6 +1176,7 @@ namespace GARSALIA.GDT.PrizMetrik
             else
             {
                 errorMessage = Strings.unable_to_create_annotation_object_due_to_unsupported_check_type;
+                return false;
             }
 
             return true;
