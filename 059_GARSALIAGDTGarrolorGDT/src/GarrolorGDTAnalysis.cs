@@ -726,7 +726,7 @@ namespace GARSALIA.GDT.GarrolorGDT
                 // This is the diameter at the centre point: distance from the apex times tan(half
                 // angle) times 2. Example: centre at z = 20 with a 60 degree included angle gives
                 // 20 * tan(30°) * 2 ≈ 23.09.
-                hexCone.SizeAtCenter = ((cone.Length - cone.StartOffsetFromOrigin) / 2 + cone.StartOffsetFromOrigin) * Math.Tan(cone.IncludedAngle / 2) * 2;
+                hexCone.SizeAtCenter = ((cone.Length - cone.StartOffsetFromOrigin) / 2 + cone.StartOffsetFromOrigin) * Math.Tan(cone.IncludedAngle / 2 * Math.PI / 180.0) * 2;
                 hexCone.OuterType = GetFeatureOuterType(cone.InwardPositiveNormals);
                 hexCone.Axis = GetVector(cone.GetDirection().Normalize());
                 feat.NominalShape.Cone = hexCone;
