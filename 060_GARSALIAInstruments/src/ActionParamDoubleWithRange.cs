@@ -44,8 +44,8 @@ public class ActionParamDoubleWithRange : InstrumentActionParameter, ISupportLeg
                 instrumentUnits.LengthUnits = UnitOfLength.UnitType.Meters;
                 break;
             case InstrumentActionParameter.UnitType.time_sec:
-                // Both time tags leave the time units at milliseconds.
-                instrumentUnits.TimeUnits = UnitOfTime.UnitType.millisecond;
+                // The seconds tag sets the time units to seconds.
+                instrumentUnits.TimeUnits = UnitOfTime.UnitType.second;
                 break;
             case InstrumentActionParameter.UnitType.time_milliSec:
                 instrumentUnits.TimeUnits = UnitOfTime.UnitType.millisecond;
