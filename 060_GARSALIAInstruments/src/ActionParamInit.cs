@@ -588,15 +588,15 @@ namespace GARSALIA.Instruments
                 return false;
             }
 
-            // List.Equals compares references, so two profile sets holding equal actions in
-            // separate lists are not equal.
-            return this.acs.Equals(b2.acs);
+            // Compares the actions element by element, in order, so separate lists holding equal
+            // actions compare equal.
+            return this.acs.SequenceEqual(b2.acs);
         }
 
         public override int GetHashCode()
         {
-            // Reference-based hash, consistent with the reference-based Equals.
-            return(this.acs.GetHashCode());
+            // Count-based hash, consistent with the element-wise Equals.
+            return(this.acs.Count.GetHashCode());
         }
 
         public void TraceOut()
