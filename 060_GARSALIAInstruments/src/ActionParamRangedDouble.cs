@@ -102,7 +102,7 @@ public class ActionParamRangedDouble : InstrumentActionParameter, IActionParamDo
     public double defaultValue => _defaultValue;
 
     /// <summary>
-    /// Converts range and value without a range check and leaves the default unconverted; with a
+    /// Converts range, value and default without a range check; with a
     /// mm-to-m conversion, min 0, max 500, value 250 become 0, 0.5, 0.25.
     /// </summary>
     public void Scale(Func<double, double> convert)
@@ -110,6 +110,7 @@ public class ActionParamRangedDouble : InstrumentActionParameter, IActionParamDo
         _minRange = convert(_minRange);
         _maxRange = convert(_maxRange);
         _value = convert(_value);
+        _defaultValue = convert(_defaultValue);
     }
 
     protected bool Equals(ActionParamRangedDouble other)

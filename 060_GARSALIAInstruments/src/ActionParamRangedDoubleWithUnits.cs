@@ -157,8 +157,7 @@ namespace GARSALIA.Instruments
         }
         
         /// <summary>
-        /// Converts the inner value and range, then relabels the units; the default is not
-        /// converted by the inner Scale.
+        /// Converts the inner value, range and default, then relabels the units.
         /// </summary>
         public void Scale(UnitsProfile toUnits)
         {
