@@ -49,10 +49,9 @@ namespace GARSALIA.Instruments
                 return;
             
             base.SetEqualTo(input);
-            // The source is converted into this object's current units before the units are
-            // replaced with the source's, so the stored numbers and the final unit label can
-            // disagree when they differ.
-            _rangedDoubleValue = item.ConvertedInUnits(UnitsType);
+            // The source's numbers are copied in the source's own units, and the units are then
+            // taken from the source, so the stored numbers and the unit label agree.
+            _rangedDoubleValue = item.ConvertedInUnits(item._units);
             _units = item._units;
         }
 
@@ -69,11 +68,12 @@ namespace GARSALIA.Instruments
         }
         
         /// <summary>
-        /// The converted result is discarded, so the stored value and units stay unchanged.
+        /// Converts the inner value and range to the given units, then relabels the units.
         /// </summary>
         public void Scale(TUnits toUnits)
         {
-            ConvertToUnits(toUnits, value);
+            _rangedDoubleValue.Scale(val => ConvertToUnits(toUnits, val));
+            _units = toUnits;
         }
 
         /// <summary>
