@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using GARSALIA.Logging;
 using GARSALIA.Core;
@@ -38,9 +39,9 @@ namespace GARSALIA.Instruments
             dy = currentRotation.rY - last3dUpdateRotation.rY;
             dz = currentRotation.rZ - last3dUpdateRotation.rZ;
 
-            // Only increases past the tolerance count; a decrease of any size on every axis
-            // returns false. The baseline changes only when true is returned.
-            if ((dx > updateRotationTolerance) || (dy > updateRotationTolerance) || (dz > updateRotationTolerance))
+            // A change past the tolerance in either direction on any axis counts.
+            // The baseline changes only when true is returned.
+            if ((Math.Abs(dx) > updateRotationTolerance) || (Math.Abs(dy) > updateRotationTolerance) || (Math.Abs(dz) > updateRotationTolerance))
             {
                 last3dUpdateRotation = currentRotation;
                 return true;
