@@ -51,8 +51,11 @@ namespace GARSALIA.Instruments.PluginSupport
         public void UpdateAndPushModelTransforms()
         {
             UpdateModelTransforms();
-            // Throws if no kinematics have been built yet, because GetCADToBaseTransforms is
-            // called without a null check.
+            // Nothing is pushed until kinematics have been built.
+            if (_modelKinematics is null)
+            {
+                return;
+            }
             OnInstrumentModelUpdate(_modelKinematics.GetCADToBaseTransforms().ToList());
         }
         public override bool AcceptModelAndBuildKinematics(InstrumentModel model, string modelingDirectory, string instId)
