@@ -85,7 +85,7 @@ public class PolyLinesActionParam : InstrumentActionParameter, IScanLinesParamet
 
     public void SetLineScanMode(eLineScanMode lineModeIn)
     {
-        _lineScanModes.SelectParam(lineModeIn.ToString());
+        lineScanModes.SelectParam(lineModeIn.ToString());
     }
 
     /// <summary>
@@ -115,7 +115,7 @@ public class PolyLinesActionParam : InstrumentActionParameter, IScanLinesParamet
         if (_lineToLine.Equals(o._lineToLine) == false) { return false; }
         // Compares the backing field, not the lazy property, so a parameter whose modes list was
         // never created cannot equal one whose list was.
-        if (_lineScanModes.Equals(o._lineScanModes) == false) { return false; }
+        if (object.Equals(_lineScanModes, o._lineScanModes) == false) { return false; }
         if (_lineWidth.Equals(o._lineWidth) == false) { return false; }
         if (_getsScanned.Equals(o._getsScanned) == false) { return false; }
         return AreLinesEqual(o);
@@ -187,7 +187,7 @@ public class PolyLinesActionParam : InstrumentActionParameter, IScanLinesParamet
         base.TraceOut();
         logger.Debug("ptToPt Dist = " + _ptToPt.value.ToString());
         logger.Debug("lineToLine Dist = " + _lineToLine.value.ToString());
-        logger.Debug("Scan Mode = " + _lineScanModes.Selected?.ToString());
+        logger.Debug("Scan Mode = " + _lineScanModes?.Selected?.ToString());
         logger.Debug("line Width = " + _lineWidth.value.ToString());
         logger.Debug("getsScanned = " + _getsScanned.value.ToString());
         // The cast to ActionParamPolyLine throws if the list holds another IPolyLineParameter
