@@ -128,13 +128,13 @@ namespace GARSALIA.Instruments
         }
 
         /// <summary>
-        /// A different name returns false, meaning "no changes", not true. Buttons are compared by
+        /// A different name returns true, meaning the sets differ. Buttons are compared by
         /// position, so the same buttons in another order count as changed.
         /// </summary>
         public bool HasChanges(ProgrammableButtonSet programmableButtonSet)
         {
             if(Name != programmableButtonSet.Name)
-                return false;
+                return true;
 
             if(Buttons.Count != programmableButtonSet.Buttons.Count)
                 return true;
@@ -152,7 +152,7 @@ namespace GARSALIA.Instruments
 
         /// <summary>
         /// Equality is the inverse of HasChanges. Because of that, two sets with different names
-        /// compare equal.
+        /// compare unequal.
         /// </summary>
         public override bool Equals(object? obj)
         {
@@ -165,9 +165,8 @@ namespace GARSALIA.Instruments
 
         public override int GetHashCode()
         {
-            // This hash is the list reference's hash, not its contents. Two sets that are Equal
-            // can therefore hash differently.
-            return Buttons.GetHashCode();
+            // This hash uses the name and the button count, which Equal sets always share.
+            return (Name?.GetHashCode() ?? 0) ^ Buttons.Count;
         }
     }
 
