@@ -333,7 +333,8 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             this.Azimuth += 0.1d * AzimuthIncrementMultiplier;
             // Elevation starts at 90, beyond any range of 90 or less, so the first tick reverses
             // its direction at once.
-            if (this.Elevation >= this._movementRange || this.Elevation <= -this._movementRange)
+            if ((this.Elevation >= this._movementRange && this.ElevationIncrementMultiplier > 0)
+                || (this.Elevation <= -this._movementRange && this.ElevationIncrementMultiplier < 0))
             {
                 this.ElevationIncrementMultiplier = -this.ElevationIncrementMultiplier;
             }
@@ -599,9 +600,9 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 
         public override void ApplyUIwithOkButton(InstrumentAction settings, bool closedWithOK)
         {
-            // Only the offset dialog is handled; whether the dialog closed with OK is not checked,
-            // so the offset is applied either way.
-            if (settings.name != "Offset Transform") return;
+            // Only the offset dialog is handled, and the offset is applied only when it closed
+            // with OK.
+            if (!closedWithOK || settings.name != "Offset Transform") return;
             var transformAction = new InstrumentAction(AcType.PopUIwithOkButton) { name = "Offset Transform" };
             this.SetOffsetTransform(transformAction, settings);
             this.HostConnectEventHandler.OnTransformOffsetChanged(transformAction);
