@@ -468,15 +468,15 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 		{
 			// A single point finishes synchronously inside Measure, so there is nothing to stop.
 			if (acquisition == "Single Point") return true;
-			if (_isPtScanning)
+			var wasScanning = _isPtScanning;
+			if (wasScanning)
 			{
 				EndSpatialScan();
-				// Gives the queued background send in ProcessMeltaRio time to flush the last
-				// points before the stop events go out.
+				// Short pause after the scan has ended, before the remaining status updates go out.
 				Thread.Sleep(250);
 			}
 			_parent.SendHudStatusMessage(hudStatusType.ButtonStatusUpdate);
-			_hostProbingEventHandler.OnPointProbingStopped();
+			if (!wasScanning) _hostProbingEventHandler.OnPointProbingStopped();
 			_parent.SendHudStatusMessage(hudStatusType.DrivingUpdate);
 			return false;
 		}
@@ -602,9 +602,16 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 		{
 			_isPtScanning = false;
 			// Clearing the flag lets the scan loop exit at its next check. The remaining points
-			// are then flushed by ProcessMeltaRio.
+			// are then flushed here, before the stop events go out.
 			loopCheck = false;
-			ProcessMeltaRio();
+			lock (_ptScanLock)
+			{
+				if (_ptScanMeas.pointData.Count > 0)
+				{
+					_hostProbingEventHandler.OnMeasurement(_ptScanMeas);
+					_ptScanMeas = new Measurement(_parent.IsSimulating);
+				}
+			}
 		}
 		
 		private async void StartFakeScan()
@@ -622,9 +629,9 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			await Task.Delay(10);
 			while (loopCheck)
 			{
-				// Up to 100 points are generated per pass, followed by a 100 ms pause between
-				// passes.
-				for (var i = 0; i < 100; i++)
+				// Up to the configured points per second are generated per pass, followed by a
+				// one second pause between passes.
+				for (var i = 0; i < _spatialScanningPtsPerSecond; i++)
 				{
 					// prepare the numbers and put magnitude at the right place in spherical space
 					var center = new NVector3(-0.78f, 0.88f, 102.22f);
@@ -639,11 +646,11 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 					var onspherePoint = center + onUnitSpherePoint * m;
 					var spherePoint = new NVectorSpheric(onspherePoint - center);
 					
-					_ptScanMeas.Add3dProbeMeas(onspherePoint, spherePoint.AsVector(), DateTime.Now, r1.Next(18, 22));
 					lock (_ptScanLock)
 					{
+						_ptScanMeas.Add3dProbeMeas(onspherePoint, spherePoint.AsVector(), DateTime.Now, r1.Next(18, 22));
 						// This needs to be locked, otherwise timing issues will result in the n points not being transmitted.
-						if (_ptScanMeas.pointData.Count >= _spatialScanningPtsPerSecond)
+						if (_ptScanMeas.pointData.Count >= _spatialScanningPtsPerPacket)
 						{
 							SendPtMeltaRio();
 						}
@@ -651,7 +658,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 					if (loopCheck) continue;
 					break;
 				}
-				await Task.Delay(100, ct);
+				await Task.Delay(1000, ct);
 			}
 		}
 
