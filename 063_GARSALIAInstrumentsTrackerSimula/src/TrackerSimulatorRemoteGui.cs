@@ -44,7 +44,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 		internal void CloseWindow()
 		{
 			if (_simWindow == null) return;
-			void Act() { _simWindow.Close(); }
+			void Act() { _simWindow?.Close(); _simWindow = null; }
 			// Closing is queued asynchronously so the caller does not block on the UI thread.
 			Application.Current.Dispatcher.BeginInvoke((Action)Act);
 		}
