@@ -604,6 +604,9 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			// Clearing the flag lets the scan loop exit at its next check. The remaining points
 			// are then flushed here, before the stop events go out.
 			loopCheck = false;
+			// A loop still waiting between passes stops too, even if a new scan has set the flag again.
+			scanTokenSource.Cancel();
+			scanTokenSource = new CancellationTokenSource();
 			lock (_ptScanLock)
 			{
 				if (_ptScanMeas.pointData.Count > 0)
@@ -627,7 +630,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 		private async Task DoFakeScan(CancellationToken ct)
 		{
 			await Task.Delay(10);
-			while (loopCheck)
+			while (loopCheck && !ct.IsCancellationRequested)
 			{
 				// Up to the configured points per second are generated per pass, followed by a
 				// one second pause between passes.
@@ -655,10 +658,10 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 							SendPtMeltaRio();
 						}
 					}
-					if (loopCheck) continue;
+					if (loopCheck && !ct.IsCancellationRequested) continue;
 					break;
 				}
-				await Task.Delay(1000, ct);
+				await Task.Delay(1000);
 			}
 		}
 

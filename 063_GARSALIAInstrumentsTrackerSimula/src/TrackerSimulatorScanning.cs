@@ -32,7 +32,8 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 
         private static readonly ILogIt logger = LogItFactory.Instance.GetLogger("FakeScanning");
         private IScannerEventHandler _hostScanningEventHandler = null;
-        private bool isScanning = false;
+        private volatile bool isScanning = false;
+        private volatile Task _scanTask;
 
         public event PropertyChangedEventHandler PropertyChanged;
         public void RaisePropertyChanged([System.Runtime.CompilerServices.CallerMemberName] String name = null)
@@ -323,7 +324,9 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
             isScanning = true;
             // Runs on a pool thread, so the handler's OnMeasurement and OnUpdate are called off
             // the UI thread.
-            Task.Run(DoFakeScan);
+            var task = new Task(DoFakeScan);
+            _scanTask = task;
+            task.Start(TaskScheduler.Default);
         }
 
         private void DoFakeScan()
@@ -350,7 +353,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
                 // Point spacing along the line is one eightieth of the line width, e.g. 40 gives
                 // 0.5 per point.
                 var deltaLen = linewidthmeters / 80;
-                while (isScanning)
+                while (isScanning && Task.CurrentId == _scanTask?.Id)
                 {
                     // Recomputed every line so a rate change applies while scanning, e.g. 300
                     // lines/s gives 1000/300 = 3 ms after truncation. Rates above 1000 give 0 ms,
