@@ -54,6 +54,17 @@ public class PlyImportTests : IDisposable
     }
 
     [Fact]
+    public void AsciiElementListedAfterTheFacesIsNotReadAsFaces()
+    {
+        File.WriteAllText(_path, "ply\nformat ascii 1.0\nelement vertex 3\nproperty float x\nproperty float y\nproperty float z\n" +
+            "element face 1\nproperty list uchar int vertex_indices\nelement tristrips 1\nproperty list int int vertex_indices\n" +
+            "end_header\n0 0 0\n1 0 0\n0 1 0\n3 0 1 2\n4 0 1 2 0\n");
+
+        Assert.True(PlyReader.TryParse(_path, out var ply));
+        Assert.Equal(new List<int> { 0, 1, 2 }, Assert.Single(ply.Faces).VertexIndices);
+    }
+
+    [Fact]
     public void BinaryLittleEndianFileGivesPointsColoursAndFaces()
     {
         using (var stream = File.Create(_path))
