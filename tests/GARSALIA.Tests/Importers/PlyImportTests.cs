@@ -106,6 +106,30 @@ public class PlyImportTests : IDisposable
         Assert.Equal(new List<int> { 0, 2, 3 }, ply.Faces[1].VertexIndices);
     }
 
+    [Fact]
+    public void BinaryCharColoursTakeOneByteEach()
+    {
+        using (var stream = File.Create(_path))
+        using (var writer = new BinaryWriter(stream))
+        {
+            writer.Write(Encoding.ASCII.GetBytes(string.Join("\n",
+                "ply", "format binary_little_endian 1.0", "element vertex 2",
+                "property float x", "property float y", "property float z",
+                "property char red", "property char green", "property char blue", "end_header", "")));
+            for (int i = 0; i < 2; i++)
+            {
+                writer.Write(1f * i);
+                writer.Write(2f * i);
+                writer.Write(3f * i);
+                writer.Write(new byte[] { 30, 60, 255 });
+            }
+        }
+
+        Assert.True(PlyReader.TryParse(_path, out var ply));
+        Assert.Equal(3, ply.Vertices[1].Vector.z);
+        Assert.Equal(System.Drawing.Color.FromArgb(30, 60, 255), ply.Vertices[1].Color);
+    }
+
     [Theory]
     [InlineData("plx\nformat ascii 1.0\nelement vertex 1\nproperty float x\nend_header\n0\n")]
     [InlineData("ply\nformat utf8 1.0\nelement vertex 1\nproperty float x\nend_header\n0\n")]
