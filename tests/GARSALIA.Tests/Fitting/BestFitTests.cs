@@ -45,5 +45,31 @@ namespace GARSALIA.Tests.Fitting
             Assert.False(fit.RunFit());
             Assert.Null(fit.GetStatistics());
         }
+
+        [Fact]
+        public void GuessFillsTheFrameWithThePartlyWeightedPoint()
+        {
+            var fit = MakeFit(out NTransform actualToNominal);
+            fit.points[2].weight = new NVector3(1, 1, 0);
+            for (int i = 3; i < fit.points.Count; i++)
+                fit.points[i].weight = new NVector3(0, 0, 0);
+
+            // Two points weighted on all axes give two frame points; the third is the one weighted on two.
+            Assert.True(fit.Guess());
+            foreach (var p in fit.points)
+                Assert.True((fit.trans * p.actual).Distance(actualToNominal * p.actual) < 0.02);
+        }
+
+        [Fact]
+        public void InterPointDistancesMatchEveryPoint()
+        {
+            var a = new List<NVector3> { new(0, 0, 0), new(100, 0, 0), new(10, 70, 0), new(30, 20, 50), new(-40, 90, 25) };
+            var move = NTransform.FromAxisAngle(new NVector3(1, 1, 2).Normalize(), 25);
+            var b = a.Select(p => move * p).Reverse().ToList();
+
+            var pairs = new AutoCorrespondPointSets(a, b).MatchByInterPointDistance();
+            Assert.Equal(5, pairs.Count);
+            Assert.All(pairs, p => Assert.Equal(4 - p.Item1, p.Item2));
+        }
     }
 }
