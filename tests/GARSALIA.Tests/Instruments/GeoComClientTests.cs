@@ -78,5 +78,15 @@ namespace GARSALIA.Tests.Instruments
             geoCom.SetCommunicationChannel(error);
             Assert.Equal(GeoComTypes.GRC_AUT + 6, geoCom.AUT_AbortJob());
         }
+
+        [Fact]
+        public void FixedSizeStringEndsAtItsTerminator()
+        {
+            // Image number 7, quality 90, sub-function 0, then the 20-char prefix "img" ended by NUL.
+            var (geoCom, _) = Connect(0, 0, 0, 7, 0, 0, 0, 90, 0, 0, 0, 0, (byte)'i', (byte)'m', (byte)'g', 0);
+            Assert.Equal(0, geoCom.IMG_GetTccConfig(GeoComTypes.IMG_MEM_TYPE.IMG_INTERNAL_MEMORY, out var config));
+            Assert.Equal(90u, config.ulQuality);
+            Assert.Equal("img", new string(config.szFileNamePrefix).TrimEnd('\0'));
+        }
     }
 }
