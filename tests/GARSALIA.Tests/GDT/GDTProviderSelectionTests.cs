@@ -66,4 +66,20 @@ public class GDTProviderSelectionTests
         Assert.IsType<GDTEvalUnknown>(result);
         Assert.Equal(GDTResults_old.Status.Unknown, result.GetStatus());
     }
+
+    [Fact]
+    public void TheGarrolorProviderSendsAConesDiameterAtItsCentre()
+    {
+        // A 60 degree cone from z = 10 to 30 has its centre at z = 20, where the diameter is 2 * 20 * tan(30°).
+        var cone = new GARSALIA.Geometry.Cone { IncludedAngle = 60, Length = 30, StartOffsetFromOrigin = 10 };
+        var points = Enumerable.Range(0, 8).Select(i => new GDTMeasurement(new NVector3(11.547 * Math.Cos(i * Math.PI / 4), 11.547 * Math.Sin(i * Math.PI / 4), 20), NVector3.Invalid, 0.0)).ToList();
+        var check = new GDTCheckCircularity { Name = "CIRC1", Tolerance = 0.05, Features = new List<GDTFeature> { new GDTFeature { Name = "CONE1", Nominal = cone, Measurements = points } } };
+        string owner = "T" + Guid.NewGuid().ToString("N");
+        GARSALIA.GDT.GarrolorGDT.GDTAnalysisFactoryGarrolorGDT.GetInstance().EvaluateGDT(check, new List<GDTCheck>(), Millimeters, GDTEvaluationMethods.ASME2018, owner);
+        string folder = Directory.GetDirectories(Path.Combine(Path.GetTempPath(), "GarrolorGDT-ASME"), owner + "*").Single();
+        Asme.ToleranceRequest request = Asme.ToleranceRequest.Parser.ParseJson(File.ReadAllText(Path.Combine(folder, "ToleranceRequest.json")));
+        Directory.Delete(folder, true);
+
+        Assert.Equal(40 * Math.Tan(Math.PI / 6), Assert.Single(request.Features).NominalShape.Cone.SizeAtCenter, 9);
+    }
 }
