@@ -168,7 +168,7 @@ namespace GARSALIA.Reshaper.Common
             if (values != null) 
             {
                 // The cast to List<NColor> picks the overload that has no colour list.
-                return NValueMesh.NewMeshFromData(vertices, (List<NColor>)null, normals, faces, values);
+                return NValueMesh.NewMeshFromData(vertices, null, normals, faces, values);
             }
 
             return NMesh.NewMeshFromData(vertices, normals, faces);
@@ -408,7 +408,7 @@ namespace GARSALIA.Reshaper.Common
             NSphere garsaliaSph = null;
             if (rsSph is null) { return garsaliaSph; // invalid input
             }
-            valradex.Point.MGPointT<double> origin = ((RSBaseData.Feature.IMGFeature)rsSph).GetCenter();
+            valradex.Point.MGPointT<double> origin = rsSph.GetCenter();
             garsaliaSph = new NSphere(new NVector3(origin.X, origin.Y, origin.Z), rsSph.GetRadius());
             return garsaliaSph;
         }
