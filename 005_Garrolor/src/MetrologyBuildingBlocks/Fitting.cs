@@ -159,7 +159,7 @@ namespace Garrolor.MetrologyBuildingBlocks
 
             // The point count comes from the radii array, which always has one entry per input
             // row; zero rows give zero points and empty arrays.
-            data.internalSurfaceData.numberOfPoints = (long)data.tipRadii.Length;
+            data.internalSurfaceData.numberOfPoints = data.tipRadii.Length;
 
             return data;
         }
