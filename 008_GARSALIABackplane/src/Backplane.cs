@@ -864,7 +864,7 @@ namespace GARSALIA.Backplane
                                     circles = (Metrology.Node)bld.AddNode(bld.Context.DataNode, Metrology.Strings.Circles).GetToy();
                                 }
 
-                                var circlesNode = (Metrology.Node)circles;
+                                var circlesNode = circles;
 
                                 baseTransform.SetOriginAndZAxis(v0, normal);
 
@@ -894,7 +894,7 @@ namespace GARSALIA.Backplane
                                     slots = (Metrology.Node)bld.AddNode(bld.Context.DataNode, Metrology.Strings.Slots).GetToy();
                                 }
 
-                                var slotsNode = (Metrology.Node)slots;
+                                var slotsNode = slots;
                                 var slotBehavior = new Metrology.SlotBehavior();
                                 added_cubby = bld.AddConstruction(slotsNode, slotBehavior.DescriptiveName + "1", slotBehavior);
                                 constructionToy = (Metrology.Construction)added_cubby.GetToy();
