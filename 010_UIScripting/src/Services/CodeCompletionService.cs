@@ -695,7 +695,7 @@ namespace UI.Scripting.Services
                 .Select(vm => new
                 {
                     vm,
-                    t = ((IExposeToy<Toy>)vm).GetToy()
+                    t = vm.GetToy()
                 }).Select(a => GetCompletionItem(
                     LanguageShaper.FormatValue(_facade, a.t.GetPath(false), false) ?? "", string.Empty)).ToList();
             this.AddRange(items);
