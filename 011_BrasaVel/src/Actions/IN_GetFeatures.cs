@@ -33,7 +33,7 @@ namespace BrasaVel.Actions
                                     tvm is LinearDimensionFeatureViewModel ||
                                     tvm is AngularDimensionToyViewModel ||
                                     tvm is AngularDimensionFeatureViewModel)
-                                   .Select(i => (IN_Data)ObjectFactory.Wrap(i)).ToList();
+                                   .Select(i => ObjectFactory.Wrap(i)).ToList();
         }
 
         [Output(description: "All Items in File")]

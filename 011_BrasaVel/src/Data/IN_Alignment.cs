@@ -90,7 +90,7 @@ public class IN_Alignment : IN_DataTyped<AlignmentToyViewModel>
       get
       {
          IN_FitResults fitResults = null;
-         var motFitResults = ((AlignmentToyViewModel)this.ViewModel).Toy.LastFitResults;
+         var motFitResults = ViewModel.Toy.LastFitResults;
          if (motFitResults != null)
             fitResults = new IN_FitResults(motFitResults);
          return fitResults;
@@ -110,7 +110,7 @@ public class IN_Alignment : IN_DataTyped<AlignmentToyViewModel>
       {
          IN_ErrorSet errorSet = null;
          // Reads the error set from the underlying Alignment toy, not from the view model.
-         var toy = (Alignment)((AlignmentToyViewModel)this.ViewModel).GetToy();
+         var toy = (Alignment)ViewModel.GetToy();
          if (toy.LastErrorSet != null)
             errorSet = new IN_ErrorSet(toy);
          return errorSet;
@@ -131,7 +131,7 @@ public class IN_Alignment : IN_DataTyped<AlignmentToyViewModel>
       {
          if (_actualInputBucket != null)
             return _actualInputBucket;
-         var alignment = ((AlignmentToyViewModel)this.ViewModel).Toy;
+         var alignment = ViewModel.Toy;
          // Passing true to GetActualInputBucket differs from the nominal getter's false; the
          // result is dereferenced without a null check.
          var actualInputBucketVm = alignment.GetActualInputBucket(true).GetViewModel(this.CurrentFacade) as InputBucketViewModel;
@@ -157,7 +157,7 @@ public class IN_Alignment : IN_DataTyped<AlignmentToyViewModel>
          {
             // The null-conditional means an alignment without a nominal bucket yields null instead
             // of throwing.
-            var nominalInputBucketVm = ((AlignmentToyViewModel)this.ViewModel).Toy.GetNominalInputBucket(false)?.GetViewModel(this.CurrentFacade) as InputBucketViewModel;
+            var nominalInputBucketVm = ViewModel.Toy.GetNominalInputBucket(false)?.GetViewModel(this.CurrentFacade) as InputBucketViewModel;
             if (nominalInputBucketVm != null)
                this._nominalInputBucket = new IN_Bucket(nominalInputBucketVm);
          }

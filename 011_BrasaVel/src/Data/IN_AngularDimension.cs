@@ -50,7 +50,7 @@ public class IN_AngularDimension : IN_DataTyped<AngularDimensionToyViewModel>
             if (!Valid)
                 return double.NaN;
 
-            var toy = ViewModel?.Toy as AngularDimensionToy;
+            var toy = ViewModel?.Toy;
             var angle = toy?.Actual?.SpanDeg;
             return angle;
         }
@@ -67,7 +67,7 @@ public class IN_AngularDimension : IN_DataTyped<AngularDimensionToyViewModel>
             if (!Valid)
                 return double.NaN;
 
-            var toy = ViewModel?.Toy as AngularDimensionToy;
+            var toy = ViewModel?.Toy;
             var angle = toy?.Nominal?.SpanDeg;
             return angle;
         }

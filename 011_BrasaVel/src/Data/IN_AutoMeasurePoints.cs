@@ -62,7 +62,7 @@ namespace BrasaVel.Data
             }
             // Written through the display property's text, so the value passes through the same
             // parsing and validation as user input.
-            set => (((AutoMeasurePointsViewModel)ViewModel).NumberOfPassesDisplay.DisplayProperty as UI.BusinessLogic.DisplayProperties.IntValue).BindableText = value.ToString();
+            set => ((AutoMeasurePointsViewModel)ViewModel).NumberOfPassesDisplay.DisplayProperty.BindableText = value.ToString();
         }
 
         [Parameter("Time delay between passes")]
@@ -73,7 +73,7 @@ namespace BrasaVel.Data
                 return (ViewModel as AutoMeasurePointsViewModel)?.DelayBetweenPassesDisplay.DisplayProperty.BuildingValue ?? 0;
             }
             // "G15" keeps enough digits that the double survives the round trip through text.
-            set => (((AutoMeasurePointsViewModel)ViewModel).DelayBetweenPassesDisplay.DisplayProperty as UI.BusinessLogic.DisplayProperties.TimeValue).BindableText = value.ToString("G15");
+            set => ((AutoMeasurePointsViewModel)ViewModel).DelayBetweenPassesDisplay.DisplayProperty.BindableText = value.ToString("G15");
         }
 
         private void RunMultiPassCheck()

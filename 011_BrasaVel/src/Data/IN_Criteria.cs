@@ -370,7 +370,7 @@ namespace BrasaVel.Data
             if (CriteriaDetail?.CriteriaDisplayFactory is IGdtCriteriaDisplaySingleFactory gdtDisplayFactory)
             {
                 _displayFactory = gdtDisplayFactory;
-                _tolerancedCriteriaProvider = ((ICriteriaDisplaySingleFactory)gdtDisplayFactory).TolerancedCriteriaProvider;
+                _tolerancedCriteriaProvider = gdtDisplayFactory.TolerancedCriteriaProvider;
                 Criteria = _tolerancedCriteriaProvider.Value;
             }
             else
@@ -422,7 +422,7 @@ namespace BrasaVel.Data
             {
                 // The change goes through a command run synchronously, so the new state is applied
                 // before the setter returns.
-                var cmd = new SetCriteriaActiveCommand(CurrentFacade, [(IExposeActiveTolerancedCriteria)_tolerancedCriteriaProvider], value);
+                var cmd = new SetCriteriaActiveCommand(CurrentFacade, [_tolerancedCriteriaProvider], value);
                 RunSync(cmd);
             }
         }
@@ -452,7 +452,7 @@ namespace BrasaVel.Data
                 : null;
             // The value is stored against this criterion's id in the provider's characteristic ID
             // settings.
-            set => _tolerancedCriteriaProvider.GetCharacteristicsIdSettings().SetId(((IHaveCriteriaId)Criteria).Id, value);
+            set => _tolerancedCriteriaProvider.GetCharacteristicsIdSettings().SetId(Criteria.Id, value);
         }
 
         /// <summary>
@@ -463,11 +463,11 @@ namespace BrasaVel.Data
         {
             // This reads the set-wide setting, so it is the same for every criterion of the set.
             // The setter likewise changes the column for the whole set.
-            get => ((ITolerancedCriteriaSet)((IToyViewModel<IToyWithTolerancedCriteriaSet>)_tolerancedCriteriaProvider).Toy).CharacteristicsIdSettings.UsingCharacteristicIds;
+            get => _tolerancedCriteriaProvider.Toy.CharacteristicsIdSettings.UsingCharacteristicIds;
             set
             {
                 var cmd = new SetCharacteristicsIdColumnVisibilityCommand(CurrentFacade,
-                    ((ITolerancedCriteriaSet)((IToyViewModel<IToyWithTolerancedCriteriaSet>)_tolerancedCriteriaProvider).Toy).CharacteristicsIdSettings.YieldList(), value);
+                    _tolerancedCriteriaProvider.Toy.CharacteristicsIdSettings.YieldList(), value);
                 RunSync(cmd);
             }
         }
@@ -549,7 +549,7 @@ namespace BrasaVel.Data
             var toleranceProvider = (IToleranceProvider<ISetHighTolerance>)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider;
             var setHighTolerance = toleranceProvider.GetTolerance();
             return
-                $"Tolerance: {ToleranceLabelBuilder.GetToleranceString((IHighTolerance)setHighTolerance, new ConvertToScriptUnits(val => ConvertFromBuildingToDisplayLength(val)))}  ";
+                $"Tolerance: {ToleranceLabelBuilder.GetToleranceString(setHighTolerance, new ConvertToScriptUnits(val => ConvertFromBuildingToDisplayLength(val)))}  ";
         }
     }
 }

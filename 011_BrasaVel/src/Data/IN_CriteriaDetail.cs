@@ -39,7 +39,7 @@ namespace BrasaVel.Data
                 var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // Only the use-upper flag changes. No recompute is requested here, unlike the
                 // value setters.
-                var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetUseHigh(value));
+                var dotNetCommand = CriteriaDetail.ToleranceDisplayFactory.CreateSetToleranceCommand(setTolerance.NewSetUseHigh(value));
 
                 RunSync(dotNetCommand);
             }
@@ -50,7 +50,7 @@ namespace BrasaVel.Data
         {
             get
             {
-                return this.GetCriteriaFactoryDoubleForType((ICriteriaDisplaySingleFactory)CriteriaDetail.CriteriaDisplayFactory, ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateUpperDisplayProperty().GetNullableRawDisplayValue());
+                return this.GetCriteriaFactoryDoubleForType((ICriteriaDisplaySingleFactory)CriteriaDetail.CriteriaDisplayFactory, CriteriaDetail.ToleranceDisplayFactory.CreateUpperDisplayProperty().GetNullableRawDisplayValue());
             }
             set
             {
@@ -66,7 +66,7 @@ namespace BrasaVel.Data
                 // the tolerance is rebuilt. The command is built from the current tolerance with
                 // only the high side replaced.
                 var buildingValue = this.GetBuildingValueFromCriteriaFactoryDoubleForType(_displayFactory, value).Value;
-                var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetHigh(buildingValue));
+                var dotNetCommand = CriteriaDetail.ToleranceDisplayFactory.CreateSetToleranceCommand(setTolerance.NewSetHigh(buildingValue));
 
                 RunSync(dotNetCommand);
                 CurrentFacade.Building.ComputeEngine.MarkDirty(_tolerancedCriteriaProvider.Toy.GetToy().GetFirstHolderOfMe());
@@ -86,7 +86,7 @@ namespace BrasaVel.Data
                 var setTolerance = ((ISetToleranceDeviationProvider)((IToleranceDisplaySingleFactory)CriteriaDetail.ToleranceDisplayFactory).ToleranceProvider).GetTolerance();
                 // Only the use-lower flag changes. No recompute is requested here, unlike the
                 // value setters.
-                var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetUseLow(value));
+                var dotNetCommand = CriteriaDetail.ToleranceDisplayFactory.CreateSetToleranceCommand(setTolerance.NewSetUseLow(value));
 
                 RunSync(dotNetCommand);
             }
@@ -113,7 +113,7 @@ namespace BrasaVel.Data
                 // The script value is converted from display to building units in the same way as
                 // for the high tolerance.
                 var buildingValue = this.GetBuildingValueFromCriteriaFactoryDoubleForType(_displayFactory, value).Value;
-                var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(setTolerance.NewSetLow(buildingValue));
+                var dotNetCommand = CriteriaDetail.ToleranceDisplayFactory.CreateSetToleranceCommand(setTolerance.NewSetLow(buildingValue));
 
                 RunSync(dotNetCommand);
                 CurrentFacade.Building.ComputeEngine.MarkDirty(_tolerancedCriteriaProvider.Toy.GetToy().GetFirstHolderOfMe());
@@ -133,7 +133,7 @@ namespace BrasaVel.Data
                 var buildingValue = this.GetBuildingValueFromCriteriaFactoryDoubleForType(_displayFactory, value).Value;
                 // This builds a new symmetric deviation from the single value instead of changing
                 // the current tolerance.
-                var dotNetCommand = ((IToleranceDisplayFactory)CriteriaDetail.ToleranceDisplayFactory).CreateSetToleranceCommand(SetToleranceDeviation.CreateSymmetric(buildingValue));
+                var dotNetCommand = CriteriaDetail.ToleranceDisplayFactory.CreateSetToleranceCommand(SetToleranceDeviation.CreateSymmetric(buildingValue));
 
                 RunSync(dotNetCommand);
                 CurrentFacade.Building.ComputeEngine.MarkDirty(_tolerancedCriteriaProvider.Toy.GetToy().GetFirstHolderOfMe());

@@ -27,13 +27,13 @@ namespace BrasaVel.Data
 		public double? MinError
 		{
 			// Assumes MinMagnitude has a value whenever the stats exist; .Value throws otherwise.
-			get { return ViewModel.Toy.GlobalErrorStats == null ? (double?)null : ConvertFromBuildingToDisplayLength(ViewModel.Toy.GlobalErrorStats.MinMagnitude.Value); }
+			get { return ViewModel.Toy.GlobalErrorStats == null ? null : ConvertFromBuildingToDisplayLength(ViewModel.Toy.GlobalErrorStats.MinMagnitude.Value); }
 		}
 
 		[Output("Section cut max error")]
 		public double? MaxError
 		{
-			get { return ViewModel.Toy.GlobalErrorStats == null ? (double?)null : ConvertFromBuildingToDisplayLength(ViewModel.Toy.GlobalErrorStats.MaxMagnitude.Value); }
+			get { return ViewModel.Toy.GlobalErrorStats == null ? null : ConvertFromBuildingToDisplayLength(ViewModel.Toy.GlobalErrorStats.MaxMagnitude.Value); }
 		}
 
 		[ScriptableMethod("Display view for cross section cut")]

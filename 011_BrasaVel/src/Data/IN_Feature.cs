@@ -53,7 +53,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
             {
                 // The cast to EditableDataValue<bool, bool?> builds the change as a command, so it
                 // goes through the command path instead of writing the display value directly.
-                var commandmMakeVectorGroup = ((UI.BusinessLogic.DisplayProperties.EditableDataValue<bool, bool?>)ViewModel.MakeVectorGroup).CommandWhenChanged(value);
+                var commandmMakeVectorGroup = ViewModel.MakeVectorGroup.CommandWhenChanged(value);
                 RunSync(commandmMakeVectorGroup);
             }
         }
@@ -69,10 +69,10 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
         {
             // The command takes a list, but only this feature's construction is passed, so just
             // one feature gets cardinal points.
-            var commandCP = new UI.BusinessLogic.Commands.DisplayPropertyCommands.CreateCardinalPointFeaturesCommand(((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Facade,
+            var commandCP = new UI.BusinessLogic.Commands.DisplayPropertyCommands.CreateCardinalPointFeaturesCommand(ViewModel.Facade,
             new System.Collections.Generic.List<GARSALIA.Data.Metrology.GeometryConstruction>()
             {
-                ((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy,
+                ViewModel.Toy,
             });
 
             RunSync(commandCP);
@@ -87,7 +87,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
 
             // Wrap returns an object typed as the general wrapper; the "as" cast yields null when
             // the result is not a plane.
-            var projectionPlaneVm = Actions.ObjectFactory.Wrap(((UI.BusinessLogic.ViewModels.Toys.MeasurementTargetViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).ProjectionPlaneVm)
+            var projectionPlaneVm = Actions.ObjectFactory.Wrap(ViewModel.ProjectionPlaneVm)
                 as IN_Plane;
             return projectionPlaneVm;
         }
@@ -102,7 +102,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
             }
 
             var command =
-                new UI.BusinessLogic.Commands.SetProjectionPlaneCommand(((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Facade,
+                new UI.BusinessLogic.Commands.SetProjectionPlaneCommand(ViewModel.Facade,
                     planeToyViewModel.Toy,
                     GARSALIA.Core.IEnumerableExtensions.Yield(ViewModel.Toy));
             RunSync(command);
@@ -114,7 +114,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
             if (!command.LastResult)
             {
                 throw new Actions.Base.ScriptCommandException(
-                    "Unable to set projection plane '" + planeToyViewModel.Name.BindableText + "' for " + ((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Name.BindableText,
+                    "Unable to set projection plane '" + planeToyViewModel.Name.BindableText + "' for " + ViewModel.Name.BindableText,
                     Actions.Base.ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
             }
         }
@@ -124,13 +124,13 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     /// The cast assumes the construction implements ISetToleranceProvider; any other construction
     /// throws InvalidCastException.
     /// </summary>
-    private GARSALIA.Core.ISetToleranceProvider ToleranceProvider => (GARSALIA.Core.ISetToleranceProvider)((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).GetToy();
+    private GARSALIA.Core.ISetToleranceProvider ToleranceProvider => (GARSALIA.Core.ISetToleranceProvider)ViewModel.GetToy();
 
     /// <summary>
     /// The tolerance is cast to SetToleranceDeviation, because NewSetHigh, NewSetLow and
     /// CreateSymmetric all build on that type.
     /// </summary>
-    private GARSALIA.Core.SetToleranceDeviation ToleranceDeviation => (GARSALIA.Core.SetToleranceDeviation)((GARSALIA.Core.IToleranceProvider<GARSALIA.Core.ISetHighTolerance>)ToleranceProvider).GetTolerance();
+    private GARSALIA.Core.SetToleranceDeviation ToleranceDeviation => (GARSALIA.Core.SetToleranceDeviation)ToleranceProvider.GetTolerance();
 
     [Output("Fit Setting Tolerance (Low/High)", null, false)]
     public string Tolerance =>
@@ -142,7 +142,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     {
         // Like FitLowTolerance, double.MinValue stands for "no tolerance" when GetTolerance
         // returns null.
-        get => ((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetTolerance()) is { } tol ? ConvertFromBuildingToDisplayLength(tol.Upper) : double.MinValue;
+        get => (ViewModel.Toy.GetTolerance()) is { } tol ? ConvertFromBuildingToDisplayLength(tol.Upper) : double.MinValue;
 
         set
         {
@@ -162,7 +162,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     {
         get
         {
-            var tol = ((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetTolerance());
+            var tol = (ViewModel.Toy.GetTolerance());
             // double.MinValue stands for "no tolerance" when GetTolerance returns null.
             return tol != null ? ConvertFromBuildingToDisplayLength(tol.Lower) : double.MinValue;
         }
@@ -181,7 +181,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     [ScriptableMethod("Set Fit Setting symmetric tolerance value.", false)]
     public void SetSymmetricTolerance(double symmetricVal)
     {
-        var provider = (GARSALIA.Core.ISetToleranceProvider)((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).GetToy();
+        var provider = (GARSALIA.Core.ISetToleranceProvider)ViewModel.GetToy();
         // One value sets both limits; for example 0.05 display units gives a band of plus and
         // minus 0.05 once converted to building units.
         var sym = GARSALIA.Core.SetToleranceDeviation.CreateSymmetric(ConvertToBuildingLength(symmetricVal));
@@ -196,13 +196,13 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     [Parameter("Maximum Points to Use", false)]
     public int MaxPoints
     {
-        get => (((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).TypedBehavior.TypedSettings.MaxPointsToUse;
+        get => ViewModel.Toy.TypedBehavior.TypedSettings.MaxPointsToUse;
         set
         {
-            var settings = (((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).TypedBehavior.TypedSettings;
+            var settings = ViewModel.Toy.TypedBehavior.TypedSettings;
             // The property is set by its name, "MaxPointsToUse", so renaming that setting breaks
             // this call only when it runs, not at compile time.
-            var command = new UI.BusinessLogic.Commands.SetPropertyOrFieldCommand(((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Facade, settings, "MaxPointsToUse", value, ((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).GetToy())
+            var command = new UI.BusinessLogic.Commands.SetPropertyOrFieldCommand(ViewModel.Facade, settings, "MaxPointsToUse", value, ViewModel.GetToy())
             {
                 Description = UI.Localization.Strings.Set + " " + UI.Localization.PropertyStrings.Max_Point_Count,
             };
@@ -219,7 +219,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     public string GetActualPath()
     {
         // A construction with no actual returns null instead of throwing.
-        return ((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetActual())?.GetPath(false);
+        return (ViewModel.Toy.GetActual())?.GetPath(false);
     }
 
     /// <summary>
@@ -229,7 +229,7 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
     public string GetNominalPath()
     {
         // Falls back to a computed nominal when none was assigned; null only when neither exists.
-        return ((((UI.BusinessLogic.ViewModels.Toys.ToyViewModel<GARSALIA.Data.Metrology.GeometryConstruction>)ViewModel).Toy).GetNominalOrComputedNominal())?.GetPath(false);
+        return (ViewModel.Toy.GetNominalOrComputedNominal())?.GetPath(false);
     }
 
     /// <summary>

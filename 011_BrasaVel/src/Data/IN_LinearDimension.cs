@@ -50,7 +50,7 @@ namespace BrasaVel.Data
 
                 // Actual is null-conditional, so a dimension with no actual result gives null,
                 // while the ViewModel cast failing also gives null.
-                var len = (ViewModel as LinearDimensionToyViewModel)?.Toy.Actual?.Length;
+                var len = ViewModel?.Toy.Actual?.Length;
 
                 return len;
             }
@@ -64,7 +64,7 @@ namespace BrasaVel.Data
                     return double.NaN;
 
                 // Same rule as ActualLength: NaN when invalid, null when the toy has no nominal.
-                var len = (ViewModel as LinearDimensionToyViewModel)?.Toy.Nominal?.Length;
+                var len = ViewModel?.Toy.Nominal?.Length;
 
                 return len;
             }

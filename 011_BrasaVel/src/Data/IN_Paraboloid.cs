@@ -30,7 +30,7 @@ namespace BrasaVel.Data
                 if (!Valid)
                     return double.NaN;
 
-                return ConvertFromBuildingToDisplayLength((ViewModel as ParaboloidToyViewModel).Toy.ParaboloidGeom.FocalLength);
+                return ConvertFromBuildingToDisplayLength(ViewModel.Toy.ParaboloidGeom.FocalLength);
             }
             set
             {

@@ -138,7 +138,7 @@ namespace BrasaVel.Data
             {
                 // Null unless both the operation and the offset mode make the override amount
                 // apply.
-                return (_operation() == ConstructionMethod.OffsetAlongNormal && _offsetMode() == PointOffsetMode.PointOffsetOverride) ? (double?)_behaviorSettings.PointOffsetOverrideAmount : null;
+                return (_operation() == ConstructionMethod.OffsetAlongNormal && _offsetMode() == PointOffsetMode.PointOffsetOverride) ? _behaviorSettings.PointOffsetOverrideAmount : null;
             }
             set
             {

@@ -50,7 +50,7 @@ namespace BrasaVel.Data
             return new Ray(
                 this.ConvertToBuildingCoordinate(this.StartPoint.GetVector()),
                 this.ConvertToBuildingUnitVector(this.Normal.UnitVector),
-                this.Length.HasValue ? this.ConvertToBuildingLength(this.Length.Value) : (double?)null);
+                this.Length.HasValue ? this.ConvertToBuildingLength(this.Length.Value) : null);
         }
 
         #endregion Methods
@@ -64,7 +64,7 @@ namespace BrasaVel.Data
         {
             get
             {
-                return this.Length.HasValue ? this.ConvertFromBuildingToDisplayLength(this.Length.Value) : (double?)null;
+                return this.Length.HasValue ? this.ConvertFromBuildingToDisplayLength(this.Length.Value) : null;
             }
         }
 

@@ -163,7 +163,7 @@ namespace BrasaVel.Data
             {
                 UI.BusinessLogic.Commands.RenameToyCommand renameCommand = new UI.BusinessLogic.Commands.RenameToyCommand(CurrentFacade, (SPCSampleNode)_sampleNode, newNodeName, true, true, true);
                 this.RunSync(renameCommand);
-                ((IRefreshable)CurrentFacade.SPCManager).ProcessorRefresh();
+                CurrentFacade.SPCManager.ProcessorRefresh();
             }
         }
 

@@ -158,7 +158,7 @@ namespace BrasaVel.Data
             {
                 // Null when this slot has no geometry construction or its view model is not a
                 // construction view model.
-                GeometryConstruction myGeomCons = GetMyGeometryConstruction(ViewModel.Toy as SlotToy);
+                GeometryConstruction myGeomCons = GetMyGeometryConstruction(ViewModel.Toy);
                 if (myGeomCons?.GetViewModel(CurrentFacade) is GeometryConstructionToyViewModel geomViewModel)
                 {
                     return geomViewModel.PlanarSettings.ReverseDirection;
@@ -171,7 +171,7 @@ namespace BrasaVel.Data
                 {
                     return;
                 }
-                GeometryConstruction myGeomCons = GetMyGeometryConstruction(ViewModel.Toy as SlotToy);
+                GeometryConstruction myGeomCons = GetMyGeometryConstruction(ViewModel.Toy);
                 if (myGeomCons?.GetViewModel(CurrentFacade) is GeometryConstructionToyViewModel geomViewModel)
                 {
                     // Writes the planar settings of the slot behavior settings, while the getter

@@ -12,7 +12,7 @@ namespace BrasaVel.Data
 		{
 			// The cast throws InvalidCastException if the refreshed value is not a double edit
 			// value; the building value is read after the refresh.
-			IEditDoubleDataValue<double, double?> editData = (IEditDoubleDataValue<double, double?>)doubleDisplayValue.CreateRefreshableAndRefresh();
+			IEditDoubleDataValue<double, double?> editData = doubleDisplayValue.CreateRefreshableAndRefresh();
 			return editData.BuildingValue;
 		}
 

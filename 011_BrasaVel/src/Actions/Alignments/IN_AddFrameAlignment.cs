@@ -73,7 +73,7 @@ namespace BrasaVel.Actions.Alignments
 
         public IN_AddFrameAlignment()
         {
-            _alignmentBehavior = new AlignmentFrameToFrame() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentFrameToFrame();
         }
 
         [MultiConstructor("SingleInstrument")]
@@ -82,7 +82,7 @@ namespace BrasaVel.Actions.Alignments
             List<string> primaryAxis = null, List<string> secondaryAxis = null, string origin = null) :
             base(instrument, setAsActive)
         {
-            _alignmentBehavior = new AlignmentFrameToFrame() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentFrameToFrame();
             FrameConstructionMethod = frameConstructionMethod;
             PrimaryAxis = primaryAxis;
             SecondaryAxis = secondaryAxis;
@@ -95,7 +95,7 @@ namespace BrasaVel.Actions.Alignments
             List<string> primaryAxis = null, List<string> secondaryAxis = null, string origin = null) :
             base(instruments, setAsActive)
         {
-            _alignmentBehavior = new AlignmentFrameToFrame() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentFrameToFrame();
             FrameConstructionMethod = frameConstructionMethod;
             PrimaryAxis = primaryAxis;
             SecondaryAxis = secondaryAxis;

@@ -37,14 +37,14 @@ namespace BrasaVel.Actions.Alignments
         /// </summary>
         public IN_AddRelationshipAlignment()
         {
-            _alignmentBehavior = new AlignmentRelationship() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentRelationship();
         }
 
         [MultiConstructor("SingleInstrument")]
         public IN_AddRelationshipAlignment(string instrument, bool setAsActive = true, List<string> featuresToAdd = null) :
             base(instrument, setAsActive)
         {
-            _alignmentBehavior = new AlignmentRelationship() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentRelationship();
             // Null is kept; the features are only parsed when inputs are added.
             FeaturesToAdd = featuresToAdd;
         }
@@ -53,7 +53,7 @@ namespace BrasaVel.Actions.Alignments
         public IN_AddRelationshipAlignment(List<string> instruments, bool setAsActive = true,
             List<string> featuresToAdd = null) : base(instruments, setAsActive)
         {
-            _alignmentBehavior = new AlignmentRelationship() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentRelationship();
             FeaturesToAdd = featuresToAdd;
         }
         #endregion

@@ -37,14 +37,14 @@ namespace BrasaVel.Actions.Alignments
         /// </summary>
         public IN_AddRpsAlignment()
         {
-            _alignmentBehavior = new AlignmentFeaturePoints() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentFeaturePoints();
         }
 
         [MultiConstructor("SingleInstrument")]
         public IN_AddRpsAlignment(string instrument, bool setAsActive = true, List<string> featuresToAdd = null) :
             base(instrument, setAsActive)
         {
-            _alignmentBehavior= new AlignmentFeaturePoints() as AlignmentBehavior;
+            _alignmentBehavior= new AlignmentFeaturePoints();
             // Null is kept; the features are only parsed when inputs are added.
             FeaturesToAdd = featuresToAdd;
         }
@@ -53,7 +53,7 @@ namespace BrasaVel.Actions.Alignments
         public IN_AddRpsAlignment(List<string> instruments, bool setAsActive = true,
             List<string> featuresToAdd = null) : base(instruments, setAsActive)
         {
-            _alignmentBehavior = new AlignmentFeaturePoints() as AlignmentBehavior;
+            _alignmentBehavior = new AlignmentFeaturePoints();
             FeaturesToAdd = featuresToAdd;
         }
         #endregion

@@ -35,7 +35,7 @@ namespace BrasaVel.Actions.Features
 			base.HarvestResults();
 
 			// Without a new toy the command produced nothing, and Actual stays null.
-			if (((CreateConstructionCommand)_command)?.NewToy is null) return;
+			if (_command?.NewToy is null) return;
 
 			Construction Cone = (Construction)this.NewFeature.Object.GetToy();
 			var coneToy = Cone.GetActual();

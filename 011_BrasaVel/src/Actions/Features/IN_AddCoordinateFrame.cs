@@ -81,7 +81,7 @@ namespace BrasaVel.Actions.Features
 		{
 			base.HarvestResults();
 
-			if (((CreateConstructionCommand)_command)?.NewToy is null) { return; }
+			if (_command?.NewToy is null) { return; }
 
 			InputValidator.Parse(() => this.PrimaryAxis, out List<Cubby> primaryAxisCubbies);
 			InputValidator.Parse(() => this.SecondaryAxis, out List<Cubby> secondaryAxisCubbies);

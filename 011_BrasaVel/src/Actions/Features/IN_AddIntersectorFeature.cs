@@ -65,7 +65,7 @@ namespace BrasaVel.Actions.Features
 		{
 			base.HarvestResults();
 
-			var intersector = ((CreateConstructionCommand)_command)?.NewToy;
+			var intersector = _command?.NewToy;
 			if (intersector is null) return;
 
 			// Extensions.Wrap chooses the wrapper type, which is why Actual is IN_Data rather than

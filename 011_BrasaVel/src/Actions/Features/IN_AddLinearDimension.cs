@@ -122,10 +122,9 @@ namespace BrasaVel.Actions.Features
                 AddLinearDimensionUserAction.RenameDimensionInputs(facade, _command.NewToy.YieldList());
             }
 
-            // The cast assumes the wrapper exposes a Toy and throws otherwise. A missing toy
-            // leaves DimensionFeature null.
+            // A missing toy leaves DimensionFeature null.
             IExposeToy<GARSALIA.Data.Framework.Toy> toy =
-                (IExposeToy<GARSALIA.Data.Framework.Toy>) _command.NewToy.WaitForToyToBeWrapped(facade);
+                _command.NewToy.WaitForToyToBeWrapped(facade);
             if (toy.GetToy() == null) return;
             DimensionFeature = new IN_LinearDimensionFeature(facade, toy.GetToy().GetPath());
         }

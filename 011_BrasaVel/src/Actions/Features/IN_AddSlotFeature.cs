@@ -52,7 +52,7 @@ public class IN_AddSlotFeature : IN_AddFeature
         base.HarvestResults();
 
         // A failed or skipped command leaves NewToy null, so there is nothing to adjust.
-        var slot = ((CreateConstructionCommand)_command)?.NewToy;
+        var slot = _command?.NewToy;
         if (slot is null) return;
 
         // The SlotType string is parsed against TypeOfSlot after creation and then written into

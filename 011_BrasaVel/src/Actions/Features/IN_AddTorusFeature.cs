@@ -36,7 +36,7 @@ namespace BrasaVel.Actions.Features
 			base.HarvestResults();
 
 			// Without a new toy the command produced nothing, and Actual stays null.
-			if (((CreateConstructionCommand)_command)?.NewToy is null) return;
+			if (_command?.NewToy is null) return;
 
 			Construction torus = (Construction)this.NewFeature.Object.GetToy();
 			var torusToy = torus.GetActual();

@@ -107,7 +107,7 @@ namespace BrasaVel.Actions.Features
                 copySettings.StartingTransform = toyToCopy.Transform;
                 // An injected seed is offset relative to the working frame, so the working frame
                 // becomes the origin object.
-                copySettings.OriginToy = (PhysicalToy)CurrentFacade.Building.Converter.WorkingFrameToy;
+                copySettings.OriginToy = CurrentFacade.Building.Converter.WorkingFrameToy;
             }
 
             // Parent is optional. Without one the copies are placed at the root.

@@ -60,7 +60,7 @@ namespace BrasaVel.Actions.Instruments
             var instrumentToyViewModel = CurrentFacade.ViewModelManager.ViewModelForToy(
                 instrument) as InstrumentToyViewModel
                 ;
-            var liveInstrumentVM = instrumentToyViewModel?.LiveInstrumentVM as LiveInstrumentViewModel;
+            var liveInstrumentVM = instrumentToyViewModel?.LiveInstrumentVM;
 
             InstrumentSettingsWrapper instrumentSetting = null;
             // Settings are matched by exact, case-sensitive name; renaming the add-in entries

@@ -34,7 +34,7 @@ namespace BrasaVel.Actions.Instruments
             var context = CurrentFacade.ViewModelManager.ViewModelForToy(
                 CurrentFacade.InstManager.PrimaryHudModel?.Toy);
             var instrumentVm = context as InstrumentToyViewModel;
-            var liveInstrumentVm = instrumentVm?.LiveInstrumentVM as LiveInstrumentViewModel;
+            var liveInstrumentVm = instrumentVm?.LiveInstrumentVM;
 
             if (liveInstrumentVm is null)
             {
