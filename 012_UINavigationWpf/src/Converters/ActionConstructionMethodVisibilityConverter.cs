@@ -18,7 +18,7 @@ public class ActionConstructionMethodVisibilityConverter : IValueConverter
         // The cast chain assumes any IConstructionToyVmBase also exposes a Toy that is a
         // Construction. Otherwise this throws instead of collapsing.
         if (value is not IConstructionToyVmBase actionVmBase
-            || !((Construction)((IExposeToy<Toy>)actionVmBase).GetToy()).GetActualBehavior().SelectableConstructionMethods.Any())
+            || !((Construction)actionVmBase.GetToy()).GetActualBehavior().SelectableConstructionMethods.Any())
         {
             return Visibility.Collapsed;
         }

@@ -256,7 +256,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                     {
                         if (options.DropPosition == DropPosition.Inside)
                         {
-                            if (items.Contains(((FrameworkElement) options.DropTargetItem).DataContext))
+                            if (items.Contains(options.DropTargetItem.DataContext))
                             {
                                 PreventDrop(e);
                                 return;
@@ -377,7 +377,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                     newParentCub = targetCubby;
                     // Dropping inside appends after the existing children, e.g. 4 children give
                     // index 4.
-                    index = ((Thing)newParentCub).GetChildren().Count;
+                    index = newParentCub.GetChildren().Count;
                     break;
                 case DropPosition.Before:
                 case DropPosition.After:
@@ -386,7 +386,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                     // becomes the parent; otherwise the nearest tree-node parent is used.
                     newParentCub = targetCubby.Parent == null ? facadeAsContainer.GetFirstHolderOfMe() : targetCubby.FirstTreeNodeParent();
                     // Example: target at index 2 gives insert index 2 for Before and 3 for After.
-                    index = ((Thing)newParentCub).GetChildren().IndexOf(targetCubby);
+                    index = newParentCub.GetChildren().IndexOf(targetCubby);
                     if (relativeDropPosition == DropPosition.After)
                         index++;
                    break;
@@ -397,7 +397,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             }
             else
             {
-                await new AddManyPlayToysFromDataCommand(ViewModel.Facade, vms.Select(cvm => cvm.GetToy()).ToList(), ((Thing)newParentCub).GetToy(), index).Run();
+                await new AddManyPlayToysFromDataCommand(ViewModel.Facade, vms.Select(cvm => cvm.GetToy()).ToList(), newParentCub.GetToy(), index).Run();
             }
         }
 
@@ -470,7 +470,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             var cub = _itemInEdit.DataContext as CubbyViewModel;
             if (cub == null) return;
             var pName = cub.ToyViewModel as IPlayToyViewModel;
-            var name = (ITextValue)pName?.DisplayName ?? cub.ToyViewModel.Name;
+            var name = pName?.DisplayName ?? cub.ToyViewModel.Name;
             var textbox = _itemInEdit.FindChildByType<NTextBox>();
             var text = textbox?.Text;
 
@@ -502,7 +502,7 @@ namespace UI.Navigation.Wpf.Views.Tree
             var cub = _itemInEdit.DataContext as CubbyViewModel;
             if (cub == null) return;
             var pName = cub.ToyViewModel as IPlayToyViewModel;
-            var name = (ITextValue)pName?.DisplayName ?? cub.ToyViewModel.Name;
+            var name = pName?.DisplayName ?? cub.ToyViewModel.Name;
 
             // A user cancel is blocked while the name is invalid; Escape in ProcessKeyInEditMode
             // forces it instead.
@@ -526,7 +526,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                 return;
             }
             var pName = toy as IPlayToyViewModel;
-            var name = (ITextValue)pName?.DisplayName ?? toy.Name;
+            var name = pName?.DisplayName ?? toy.Name;
             var textbox = _itemInEdit.FindChildByType<NTextBox>();
             var text = textbox?.Text;
             var textValue = name as TextValue;
@@ -559,7 +559,7 @@ namespace UI.Navigation.Wpf.Views.Tree
                 return;
 
             var pName = cub.ToyViewModel as IPlayToyViewModel;
-            var name = (ITextValue)pName?.DisplayName ??  cub.ToyViewModel.Name;
+            var name = pName?.DisplayName ??  cub.ToyViewModel.Name;
             // An invalid name is discarded rather than committed.
             if (name.DisplayValueIsInvalid)
             {

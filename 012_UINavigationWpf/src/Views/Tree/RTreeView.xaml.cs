@@ -404,7 +404,7 @@ namespace UI.Navigation.Wpf.Views.Tree
 
 			if (options.DropPosition == DropPosition.Inside)
 			{
-				if (options.DraggedItems.OfType<CubbyViewModel>().Contains(((FrameworkElement)options.DropTargetItem).DataContext))
+				if (options.DraggedItems.OfType<CubbyViewModel>().Contains(options.DropTargetItem.DataContext))
 				{
 					PreventDrop(e);
 					return;
