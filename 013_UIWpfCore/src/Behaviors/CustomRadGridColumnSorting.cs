@@ -46,7 +46,7 @@ namespace UI.WpfCore.Behaviors
                 return;
             // There is no fallback. A grid with AllowCustomSort and any other ItemsSource type
             // throws on its first sort.
-            if (!(((DataControl)grid).ItemsSource is ListCollectionView collectionView))
+            if (!(grid.ItemsSource is ListCollectionView collectionView))
                 throw new Exception("The DataGrid's ItemsSource property must be of type, ListCollectionView");
 
             ICustomSorter customSorter = GetCustomSorter(grid);
@@ -64,7 +64,7 @@ namespace UI.WpfCore.Behaviors
             customSorter.SortState = e.Column.SortingState = (SortingState)sortState;
             customSorter.SortMemberPath = e.Column.SortMemberPath;
             // Assigning CustomSort makes the ListCollectionView re-sort with the updated state.
-            collectionView.CustomSort = (System.Collections.IComparer)customSorter;
+            collectionView.CustomSort = customSorter;
         }
 
         private static void OnAllowCustomSortChanged(DependencyObject d,

@@ -58,7 +58,7 @@ namespace UI.WpfCore.Behaviors
                 // Looks the element up by name in the control template, so it is null until the
                 // template is applied or if the template has no part with that name.
                 return this.AssociatedObject.Template
-                    .FindName("DragBetweenItemsFeedback", (FrameworkElement)this.AssociatedObject) as FrameworkElement;
+                    .FindName("DragBetweenItemsFeedback", AssociatedObject) as FrameworkElement;
             }
         }
 
@@ -241,7 +241,7 @@ namespace UI.WpfCore.Behaviors
                     return;
                 }
 
-                var height = ((FrameworkElement)row).ActualHeight;
+                var height = row.ActualHeight;
                 var position = e.GetPosition(row);
                 var dropPosition = position.Y < height / 2.0 ? TreeListViewDropPosition.Before : TreeListViewDropPosition.After;
                 // The index is counted among the realized rows, the same way the selected indexes

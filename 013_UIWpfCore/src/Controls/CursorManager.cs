@@ -387,7 +387,7 @@ public class CursorManager : GarsaliaLightVmBase, ICursorManager
                 writer.Write((Int32)memoryStream.Length);        // Cursor data size, in data bytes
                 // 22 is the 6-byte directory header plus one 16-byte entry; adding entries would
                 // shift this offset.
-                writer.Write((Int32)(6 + 16));    // Cursor data begins at byte 22 (6 header size + 16 icon dir size)
+                writer.Write(6 + 16);    // Cursor data begins at byte 22 (6 header size + 16 icon dir size)
 
                 // write the memory data to the cursor
                 memoryStream.Seek(0, SeekOrigin.Begin);

@@ -169,7 +169,7 @@ namespace UI.WpfCore.Controls
                     return;
 
                 // Only a row that already has a generated container can be put into edit.
-                var cell = (GridViewCell)((GridViewRow)this.ReportItems.ItemContainerGenerator.ContainerFromItem(newItem)).Cells.First();
+                var cell = ((GridViewRow)this.ReportItems.ItemContainerGenerator.ContainerFromItem(newItem)).Cells.First();
                 if (cell == null)
                     return;
                 cell.IsInEditMode = true;

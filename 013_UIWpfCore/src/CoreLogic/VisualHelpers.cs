@@ -147,7 +147,7 @@ namespace UI.WpfCore.CoreLogic
 
                 // Convert.ToByte(char) throws OverflowException for any character above 255, so
                 // only Latin-1 text converts.
-                byHead.Add((byte)(Convert.ToByte(c)));
+                byHead.Add(Convert.ToByte(c));
 
             }
             return byHead.ToArray();

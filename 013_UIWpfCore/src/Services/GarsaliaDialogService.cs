@@ -79,7 +79,7 @@ namespace UI.WpfCore.Services
             // fallback when the override fails.
             if (viewModel.MatchingViewOverride != null)
             {
-                var overrideView = (string)viewModel.MatchingViewOverride;
+                var overrideView = viewModel.MatchingViewOverride;
                 Type viewType = null;
                 if (_types.ContainsKey(overrideView))
                 {

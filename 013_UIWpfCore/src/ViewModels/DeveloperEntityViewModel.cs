@@ -144,7 +144,7 @@ namespace UI.WpfCore.ViewModels
                 {
                     // Only the first CAD model found under the root is pierced. With none present,
                     // no prompt starts.
-                    var cad = ((Building)Facade.Building).Root.GetDescendentToysOfType<CADToy>().FirstOrDefault();
+                    var cad = Facade.Building.Root.GetDescendentToysOfType<CADToy>().FirstOrDefault();
                     if (cad == null) return;
 
                     var ptHolder = new ToyHolder<PointToy> { };
@@ -171,7 +171,7 @@ namespace UI.WpfCore.ViewModels
                             Facade.Building.AddPoint($"Intersection{i}", ix);
                         }
 
-                        ((Building)Facade.Building).ComputeEngine.RequestSweep();
+                        Facade.Building.ComputeEngine.RequestSweep();
                     });
 
                     Facade.PromptingManager.BeginPrompt(workflow);
@@ -493,7 +493,7 @@ namespace UI.WpfCore.ViewModels
         public ICommand OnMarkDirtySelected => new DelegateCommand(() =>
         {
             var toys = Facade.SelectionManager.SelectedToys;
-            ((Building)Facade.Building).ComputeEngine.MarkDirty(toys);
+            Facade.Building.ComputeEngine.MarkDirty(toys);
         });
 
         #region async updating
@@ -925,7 +925,7 @@ namespace UI.WpfCore.ViewModels
         {
             get
             {
-                var toys = ((Building)Facade.Building).Root.GetDescendentToysOfType<Toy>();
+                var toys = Facade.Building.Root.GetDescendentToysOfType<Toy>();
 
                 var txt = "";
                 foreach (var toy in toys)
@@ -1038,7 +1038,7 @@ namespace UI.WpfCore.ViewModels
         public ICommand CopyHierarchysToClipboard => new DelegateCommand(async () =>
         {
             // this is the buildy outline used in the unittest building - paste that later
-            var copyToClipboardString = $"{BuildingHierarchy(((Building)Facade.Building).Root)}\n\n" +
+            var copyToClipboardString = $"{BuildingHierarchy(Facade.Building.Root)}\n\n" +
                                         $"{CubbyVmHierarchy(Facade.Root)}\n\n" +
                                         $"{UIToyLookupHierarchy}";
 
@@ -1049,9 +1049,9 @@ namespace UI.WpfCore.ViewModels
         {
             // The three false arguments are passed as given. The count is of descendants under the
             // root, not of view models.
-            var cubbies = ((Building)Facade.Building).Root.GetAllDescendents(false, false, false).Count;
+            var cubbies = Facade.Building.Root.GetAllDescendents(false, false, false).Count;
 
-            var toys = ((Building)Facade.Building).Root.GetDescendentToysOfType<Toy>().Count;
+            var toys = Facade.Building.Root.GetDescendentToysOfType<Toy>().Count;
 
             var showstr = $"Cubby Count: {cubbies}\nToy Count: {toys}";
 
@@ -1250,7 +1250,7 @@ namespace UI.WpfCore.ViewModels
         {
             // Lists only constructions whose input bucket contains at least one target. Each name
             // is followed by that construction's target points.
-            var allFeatures = ((Building)Facade.Building).Root.GetDescendentToysOfType<Construction>().Where(t => t.GetInputBucket().GetDescendentToysOfType<TargetToy>().Any()).Distinct();
+            var allFeatures = Facade.Building.Root.GetDescendentToysOfType<Construction>().Where(t => t.GetInputBucket().GetDescendentToysOfType<TargetToy>().Any()).Distinct();
             var txt = "";
             foreach (var feature in allFeatures)
             {

@@ -27,7 +27,7 @@ namespace UI.WpfCore.ViewModels
             //--------------------------------------------------------------------------------
             var ctx = new DumpBuildingStructureContext();
 
-            var buildingRoot = ((Building)facade.Building).Root;
+            var buildingRoot = facade.Building.Root;
             DumpBuildingStructureWorker("", ctx, buildingRoot);
             var indentDumpFile = outBasePath + ".txt";
             File.WriteAllLines(indentDumpFile, ctx.Lines);
@@ -42,7 +42,7 @@ namespace UI.WpfCore.ViewModels
             // edge key -> dependent in the dot file. A key with an empty set is written as a lone
             // node.
             var dependencyGraph = new Dictionary<Thing, HashSet<Thing>>();
-            BuildDependencyGraph(dependencyGraph, ((Building)facade.Building).Root, null);
+            BuildDependencyGraph(dependencyGraph, facade.Building.Root, null);
 
             var nameMap = BuildUniqueNameMap(dependencyGraph);
             var dotLines = new List<string>();

@@ -108,7 +108,7 @@ namespace UI.WpfCore.ViewModels
             {
                 // A change in a toy's display properties can change its locked state, which gates
                 // DoMirror, so the command's enabled state is re-evaluated.
-                _lockTokens.Add(((IHaveToyVmEventManager)cad.GetViewModel(Facade)).EventManager.Register(ToyVmEvent.DisplayPropertiesChanged, () => DoMirror.RaiseCanExecuteChangedOnUi()));
+                _lockTokens.Add(cad.GetViewModel(Facade).EventManager.Register(ToyVmEvent.DisplayPropertiesChanged, () => DoMirror.RaiseCanExecuteChangedOnUi()));
             }
         }
 

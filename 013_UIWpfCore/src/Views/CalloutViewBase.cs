@@ -260,7 +260,7 @@ public abstract partial class CalloutViewBase : UserControl
         List<UI.Interfaces.Data.ICubbyViewModel> selectedCVms = facade.SelectionManager.IsSelected(contextCubbyVm)
                                                                     ? facade.SelectionManager.SelectedCubbyViewModels.Where(cvm => cvm.ToyViewModel is CalloutToyViewModelBase)
                                                                             .ToList()
-                                                                    : ((UI.Interfaces.Data.ICubbyViewModel)contextCubbyVm).YieldList();
+                                                                    : contextCubbyVm.YieldList();
 
         List<IUserAction> uas = UserAction.GetDistinctUserActionsFor(selectedCVms, true).ToList();
         // Find in tree only makes sense for a single target.

@@ -127,7 +127,7 @@ namespace UI.WpfCore.WindowSupport
             _facade = null;
             // BeginInvoke queues the removal without waiting. Code that reads Panes right after
             // this call may still see transient entries.
-            Dispatcher.BeginInvoke((Action)(() =>
+            Dispatcher.BeginInvoke(() =>
             {
                 foreach (var pane in Panes.ToList())
                 {
@@ -138,7 +138,7 @@ namespace UI.WpfCore.WindowSupport
                         Panes.Remove(pane);
                     }
                 }
-            }));
+            });
         }
         #endregion Facade injection
 
@@ -249,9 +249,9 @@ namespace UI.WpfCore.WindowSupport
             window.SetBinding(FrameworkElement.TagProperty, new Binding
             {
                 Mode = BindingMode.OneWay,
-                Source = (object)window,
+                Source = window,
                 Path = new PropertyPath("IsDragging", []),
-                Converter = (IValueConverter)new WorkspaceManager.WinDragCursorConverter()
+                Converter = new WorkspaceManager.WinDragCursorConverter()
             });
         }
 
@@ -309,7 +309,7 @@ namespace UI.WpfCore.WindowSupport
         public System.Drawing.Image TakeScreenshotOfPane(PaneType panelType)
         {
             // The first entry of the requested type in Panes is used.
-            UIElement toImage = (UIElement)((ContentControl)TelerikDockingPaneFactory.PaneForItem(_dockingControl, Panes.FirstOrDefault(p => p.PaneType == panelType))).Content;
+            UIElement toImage = (UIElement)TelerikDockingPaneFactory.PaneForItem(_dockingControl, Panes.FirstOrDefault(p => p.PaneType == panelType)).Content;
             double actualHeight = toImage.RenderSize.Height;
             // Size is taken from RenderSize at 96 DPI, so a 300.4 x 200.6 pane renders as 300 x
             // 201 pixels; a pane that has not been laid out yet has zero size and cannot produce
@@ -321,8 +321,8 @@ namespace UI.WpfCore.WindowSupport
             formatConvertedBitmap.Source = renderTargetBitmap;
             formatConvertedBitmap.DestinationFormat = PixelFormats.Bgra32;
             formatConvertedBitmap.EndInit();
-            Bitmap bitmap = new Bitmap(((BitmapSource)formatConvertedBitmap).PixelWidth, ((BitmapSource)formatConvertedBitmap).PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-            System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new Rectangle(System.Drawing.Point.Empty, ((System.Drawing.Image)bitmap).Size), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            Bitmap bitmap = new Bitmap(formatConvertedBitmap.PixelWidth, formatConvertedBitmap.PixelHeight, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new Rectangle(System.Drawing.Point.Empty, bitmap.Size), ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // CopyPixels writes Height * Stride bytes straight into the locked GDI+ buffer; the
             // Bgra32 conversion is what makes the WPF pixel layout match Format32bppArgb row for
             // row, so changing either format breaks the copy.
@@ -390,8 +390,8 @@ namespace UI.WpfCore.WindowSupport
             // Each pane view model must have a constructor that takes the facade. If _facade is
             // still null when a pane is shown, the view model gets null.
             var vm = (PaneViewModelBase)Activator.CreateInstance(tMake, _facade);
-            pane.DataContext = (object)vm;
-            pane.Content = (object)vm.View;
+            pane.DataContext = vm;
+            pane.Content = vm.View;
             SetFacadePaneAccess(pi.PaneType, vm);
             // The newest graphics view becomes the fallback target for GetActiveViewWithGraphics
             // until another pane is activated.
@@ -511,7 +511,7 @@ namespace UI.WpfCore.WindowSupport
                 {
                     // A null file name means the default layout, which is read back from the bytes
                     // saved at startup.
-                    using (Stream stream = (fileName == null) ? ((Stream)new MemoryStream(_defaultLayoutAsBytes)) : new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                    using (Stream stream = (fileName == null) ? new MemoryStream(_defaultLayoutAsBytes) : new FileStream(fileName, FileMode.Open, FileAccess.Read))
                     {
                         _dockingControl.LoadLayout(stream, true);
                     }
@@ -616,7 +616,7 @@ namespace UI.WpfCore.WindowSupport
             }
             // If the closed pane's view was the graphics fallback, the fallback goes back to the
             // main graphics view; this needs the facade to be set.
-            if ((object)LastActiveGraphicsView == (object)(vm as PaneViewModelBase)?.View)
+            if (LastActiveGraphicsView == (vm as PaneViewModelBase)?.View)
             {
                 LastActiveGraphicsView = (IViewWithGraphics)((PaneViewModelBase)(object)_facade.MainGraphicsViewModel).View;
             }

@@ -24,20 +24,20 @@ public class RpsAlignmentInputCustomSorter : CustomerSorterBase
             {
                 // Ranks by magnitude and ignores sign, so -0.5 ranks above 0.2. A missing value
                 // counts as 0. A DeltaBindable of any other type fails the cast.
-                result = Math.Abs(((DeltaBindable)input1.DeltaBindable).DeltaX.DeltaDataSource.GetValueOrDefault()).CompareTo(
-                         Math.Abs(((DeltaBindable)input2.DeltaBindable).DeltaX.DeltaDataSource.GetValueOrDefault()));
+                result = Math.Abs(input1.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                         Math.Abs(input2.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()));
             } else if (SortMemberPath == "DeltaBindable.DeltaY.Delta")
             {
-                result = Math.Abs(((DeltaBindable)input1.DeltaBindable).DeltaY.DeltaDataSource.GetValueOrDefault()).CompareTo(
-                         Math.Abs(((DeltaBindable)input2.DeltaBindable).DeltaY.DeltaDataSource.GetValueOrDefault()));
+                result = Math.Abs(input1.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                         Math.Abs(input2.DeltaBindable.DeltaY.DeltaDataSource.GetValueOrDefault()));
             } else if (SortMemberPath == "DeltaBindable.DeltaZ.Delta")
             {
-                result = Math.Abs(((DeltaBindable)input1.DeltaBindable).DeltaZ.DeltaDataSource.GetValueOrDefault()).CompareTo(
-                         Math.Abs(((DeltaBindable)input2.DeltaBindable).DeltaZ.DeltaDataSource.GetValueOrDefault()));
+                result = Math.Abs(input1.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                         Math.Abs(input2.DeltaBindable.DeltaZ.DeltaDataSource.GetValueOrDefault()));
             } else if (SortMemberPath == "DeltaBindable.DeltaMag.Delta")
             {
-                result = Math.Abs(((DeltaBindable)input1.DeltaBindable).DeltaMag.DeltaDataSource.GetValueOrDefault()).CompareTo(
-                         Math.Abs(((DeltaBindable)input2.DeltaBindable).DeltaMag.DeltaDataSource.GetValueOrDefault()));
+                result = Math.Abs(input1.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()).CompareTo(
+                         Math.Abs(input2.DeltaBindable.DeltaMag.DeltaDataSource.GetValueOrDefault()));
             }
         }
 

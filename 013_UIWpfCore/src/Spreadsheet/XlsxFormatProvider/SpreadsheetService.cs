@@ -84,9 +84,9 @@ namespace UI.WpfCore.Spreadsheet.XlsxFormatProvider
         {
             // All workbook edits run on the dispatcher, and the returned task completes only after
             // the edits are done.
-            await _dispatcher.BeginInvoke((Action)(() =>
+            await _dispatcher.BeginInvoke(() =>
             {
-                var w = (Workbook) workbook;
+                var w = (Workbook)workbook;
 
                 // Set remaining cell values
                 var dictionaryFields = dynamicFields.GroupBy(x => x.Key.WorksheetName).ToDictionary(g => g.Key,
@@ -121,7 +121,7 @@ namespace UI.WpfCore.Spreadsheet.XlsxFormatProvider
 
                 // Reset state
                 dynamicFields.ClearRemovedCellsHistory();
-            }));
+            });
         }
 
         /// <summary>

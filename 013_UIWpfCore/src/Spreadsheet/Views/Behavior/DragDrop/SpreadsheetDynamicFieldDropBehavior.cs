@@ -209,7 +209,7 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
 
             // Get target cell from drop position
             var presenter = spreadsheet.ActiveWorksheetEditor.ActivePresenter;
-            Point position = e.GetPosition(presenter as UIElement);
+            Point position = e.GetPosition(presenter);
 
             CellIndex cellIndex = presenter.GetNearestCellIndexFromViewPoint(position);
             if (cellIndex != null)
@@ -414,7 +414,7 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
 
                 // Get the target position
                 var presenter = spreadsheet.ActiveWorksheetEditor.ActivePresenter;
-                Point position = e.GetPosition(presenter as UIElement);
+                Point position = e.GetPosition(presenter);
 
                 CellIndex cellIndex = presenter.GetNearestCellIndexFromViewPoint(position);
                 if (cellIndex != null)

@@ -121,7 +121,7 @@ public class TreeDynamicFieldDragBehavior : Behavior<telerik.RadTreeView> {
 
                     // The drop target reads the payload back under the "DragData" key, so that key
                     // must match on both sides.
-                    var data = DragDropPayloadManager.GeneratePayload((Telerik.Windows.DragDrop.Behaviors.DataConverter) null);
+                    var data = DragDropPayloadManager.GeneratePayload(null);
                     // Store the domain object as drag data
                     data.SetData("DragData", dropData);
                     // Start the drag operation

@@ -72,7 +72,7 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.SelectionSync
         public static readonly DependencyProperty SpreadsheetProperty =
             DependencyProperty.Register(nameof(Spreadsheet),
                 typeof(RadSpreadsheet),
-                typeof(DynamicCellsListBoxSyncSelectionBehavior),new PropertyMetadata((PropertyChangedCallback)null)
+                typeof(DynamicCellsListBoxSyncSelectionBehavior),new PropertyMetadata(null)
                 );
       
 

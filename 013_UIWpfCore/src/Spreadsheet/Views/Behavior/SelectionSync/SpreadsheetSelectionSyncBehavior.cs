@@ -290,7 +290,7 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.SelectionSync
 
         private DisposableTrace Log([CallerMemberName] string callerName = "")
         {
-            return new DisposableTrace(logger, (Func<string>)null, callerName);
+            return new DisposableTrace(logger, null, callerName);
         }
 
     }

@@ -46,10 +46,10 @@ namespace UI.Navigation.Wpf.Behaviors
             // Fields whose value is zero are not inserted, except when reordered within the same list.
             if (!state.IsSameControl || !IsMovingItems(state))
             {
-                itemsToInsert = itemsToInsert.OfType<CriteriaFieldValue>().Where(f => (int)f.Value != 0);
+                itemsToInsert = itemsToInsert.OfType<CriteriaFieldValue>().Where(f => f.Value != 0);
             }
 
-            InsertItems(state.DestinationItemsSource, insertIndex, (System.Collections.IEnumerable)itemsToInsert);
+            InsertItems(state.DestinationItemsSource, insertIndex, itemsToInsert);
         }
     }
 }
