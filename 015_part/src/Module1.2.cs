@@ -883,7 +883,7 @@ internal partial class Module1 {
             return null;
         } else {
             if ((_Bytes >= 4096)) {
-                return (void*)eun(_Bytes);
+                return eun(_Bytes);
             } else {
                 return @new(_Bytes);
             }
@@ -926,7 +926,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void* eqk(valradex.Data.ExtraData.Details.rc* a, valradex.Collection.TableCluster* iCluster, ulong iIndex, void* iData) {
         ulong* slot;
-        slot = ((ulong*)(fsa(iCluster, ((uint)(iIndex)))));
+        slot = fsa(iCluster, ((uint)(iIndex)));
         *slot = *(ulong*)iData;
         return slot;
     }
@@ -936,7 +936,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void* eql(valradex.Data.ExtraData.Details.rc* a, valradex.Collection.TableCluster* iCluster, void* iData) {
         ulong* slot;
-        slot = ((ulong*)(frz(iCluster, false)));
+        slot = frz(iCluster, false);
         *slot = *(ulong*)iData;
         return slot;
     }
@@ -953,7 +953,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void* eqm(valradex.Data.ExtraData.Details.rc* a, valradex.Collection.TableCluster* iCluster, ulong iIndex, void* iData) {
         ulong* slot;
-        slot = ((ulong*)(fsa(iCluster, ((uint)(iIndex)))));
+        slot = fsa(iCluster, ((uint)(iIndex)));
         *slot = *(ulong*)iData;
         return slot;
     }
@@ -1289,7 +1289,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe sbyte* esr(eastl.bv* a, ulong n) {
         sbyte* result;
-        result = ((sbyte*)(fpa(((eastl.allocator*)(a)), n, 0)));
+        result = fpa(((eastl.allocator*)(a)), n, 0);
         return result;
     }
 
@@ -1298,7 +1298,7 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe void ess(eastl.bv* a, sbyte* p, ulong n) {
         if ((p != null)) {
-            fpb(((eastl.allocator*)(a)), ((void*)(p)), n);
+            fpb(((eastl.allocator*)(a)), p, n);
         }
     }
 

@@ -21,7 +21,7 @@ internal partial class Module1
 
     internal static unsafe void dlo(std.exception_ptr* a)
     {
-        __ExceptionPtrDestroy(((void*)(a)));
+        __ExceptionPtrDestroy(a);
         return;
     }
 
@@ -129,7 +129,7 @@ internal partial class Module1
         // is relaxed, so fqb enforces no ordering with other memory accesses.
         if((_Tmp0 != null))
         {
-            fqb(((std.eu*)(_Tmp0)), 1, ((std.memory_order)(0)));
+            fqb(((std.eu*)(_Tmp0)), 1, 0);
         }
 
         return a;
@@ -776,7 +776,7 @@ internal partial class Module1
     {
         // Sized delete with 40 bytes. The size must match the allocation that made p, so it has to
         // follow any change to that allocation.
-        delete(((void*)(p)), 40);
+        delete(p, 40);
     }
 
     internal static unsafe valradex.Data.Cloud.Component.hc** ecn(eastl.ni* a)
@@ -792,7 +792,7 @@ internal partial class Module1
     internal static unsafe void ecp(eastl.nj* a, valradex.Data.Cloud.Component.hc* p)
     {
         // Sized delete with 48 bytes. The size must match the allocation that made p.
-        delete(((void*)(p)), 48);
+        delete(p, 48);
     }
 
     internal static unsafe valradex.Data.Cloud.fb.ScanInfo** gyy(eastl.mb* a)
@@ -843,7 +843,7 @@ internal partial class Module1
     {
         // Frees one byte more than the capacity, because the buffer holds the capacity plus a
         // terminator slot. A capacity of 15 frees 16 bytes.
-        ejk(((void*)(_Old_ptr)), (_Capacity + 1));
+        ejk(_Old_ptr, (_Capacity + 1));
     }
 
     internal static unsafe void ecz(std.jl._Bxty* a)
@@ -948,7 +948,7 @@ internal partial class Module1
     internal static unsafe void efd(std.mk* a, sbyte* _Ptr, ulong _Count)
     {
         // Frees exactly _Count bytes, with no terminator slot added, unlike ecy.
-        ejk(((void*)(_Ptr)), _Count);
+        ejk(_Ptr, _Count);
     }
 
     internal static unsafe void efe(sbyte* _Left, sbyte* _Right)
