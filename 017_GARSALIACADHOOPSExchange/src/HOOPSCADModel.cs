@@ -634,7 +634,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             var scaleFromCAD = GetScaleFromCADToUnitsProfile(unitsProfile);
             // The actual feature is copied before it is scaled into CAD units, so the caller's
             // object keeps its own units.
-            var geomInCADUnits = (GeometryBase)actualFeature.MakeCopy();
+            var geomInCADUnits = actualFeature.MakeCopy();
             geomInCADUnits.Scale(scaleToCAD);
             var proxTolInCADUnits = proximityTolerance * scaleToCAD;
             
@@ -646,7 +646,7 @@ namespace GARSALIA.CAD.HOOPSExchange
             if (geomInCADUnitsFromCADModel == null)
                 return res;
 
-            var geomOut = (GeometryBase)geomInCADUnitsFromCADModel.MakeCopy();
+            var geomOut = geomInCADUnitsFromCADModel.MakeCopy();
             geomOut?.Scale(scaleFromCAD);
             // The score is computed in the caller's units, against the caller's original feature.
             var diffScore = geomOut.GetDifferenceScore(actualFeature);
