@@ -4,7 +4,7 @@ namespace MiroRio
     /// Class VELNONORConnectPoint3Class.
     /// </summary>
     [global::System.Runtime.InteropServices.ComImportAttribute()]
-    [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)2)]
+    [global::System.Runtime.InteropServices.TypeLibTypeAttribute(2)]
     [global::System.Runtime.InteropServices.GuidAttribute("B84639AC-AC69-4573-ABC0-2DAAA7678CE8")]
     [global::System.Runtime.InteropServices.ClassInterfaceAttribute((short)0)]
     [global::System.Runtime.InteropServices.ComSourceInterfacesAttribute("MiroRio._IFAROConnectPointEvents3\0\0")]
@@ -22,7 +22,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(1)]
         public virtual extern int Open([global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string bstrSerialNumber);
         
@@ -34,7 +34,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(2)]
         public virtual extern int Close([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -45,7 +45,7 @@ namespace MiroRio
         /// <returns>S_FALSE = no error.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(3)]
         public virtual extern int GetErrorStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -76,7 +76,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(4)]
         public virtual extern int ReadDevice([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfX, out double lfY, out double lfZ, out double lfA, out double lfB, out double lfC, out double lfE1, out double lfE2, out double lfE3, out double lfE4, out double lfE5, out double lfE6, out double lfE7, out double lfTemperature, out int lTimeStamp, out int nEndStops, out int nButtons, out int nErrors, out int nWaiting);
         
@@ -89,7 +89,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(5)]
         public virtual extern int GetSerialNumber([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] out string sSerialNumber);
         
@@ -102,7 +102,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(6)]
         public virtual extern int EnableReferenceDlg([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -115,7 +115,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(7)]
         public virtual extern int EnableMouseMove([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -128,7 +128,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(8)]
         public virtual extern int EnableErrorDlg([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -140,7 +140,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(9)]
         public virtual extern int GetUsbConnectionStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -152,7 +152,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(10)]
         public virtual extern int GetNumberOfDevices(out int nDevices);
         
@@ -163,7 +163,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(11)]
         public virtual extern int OpenFirstDetected();
         
@@ -176,7 +176,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(12)]
         public virtual extern int Enumerate([global::System.Runtime.InteropServices.InAttribute()] int nIndex, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] out string bstrName);
         
@@ -188,7 +188,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispId(13)]
         public virtual extern int SetHandleOfDeviceAboutToBeAdvised([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -213,7 +213,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(14)]
         public virtual extern int GetProbeByName([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string bstrName, out double lfX, out double lfY, out double lfZ, out double lfDiameter, out double lf2SigmaError, out double lfMaxError, out int lDebounce, out int lAuxiliary, out double lfTemperature, out double lfTempCoeff, out int lCalibrationTimeDate, out int nIndex);
         
@@ -238,7 +238,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(15)]
         public virtual extern int GetProbeByIndex([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] out string bstrName, out double lfX, out double lfY, out double lfZ, out double lfDiameter, out double lf2SigmaError, out double lfMaxError, out int lDebounce, out int lAuxiliary, out double lfTemperature, out double lfTempCoeff, out int lCalibrationTimeDate);
         
@@ -250,7 +250,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(16)]
         public virtual extern int GetMaxProbeIndex([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -260,7 +260,7 @@ namespace MiroRio
         /// <returns>Returns maximum device index supported for enumeration.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(17)]
         public virtual extern int GetMaxEnumerateIndex();
         
@@ -273,7 +273,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(18)]
         public virtual extern int EnableProbe([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -286,7 +286,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(19)]
         public virtual extern int SetUnitScale([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] double lfUnitScale);
         
@@ -301,7 +301,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(20)]
         public virtual extern int SetAuxiliaryProbe([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, [global::System.Runtime.InteropServices.InAttribute()] int bEnable, [global::System.Runtime.InteropServices.InAttribute()] int lDebounce);
         
@@ -314,7 +314,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(21)]
         public virtual extern int GetUnitScale([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfUnitScale);
         
@@ -328,7 +328,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(22)]
         public virtual extern int SetMaxEventUpdatesPerSecond([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int lMaxUpdates, out int lPreviousMax);
         
@@ -341,7 +341,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(23)]
         public virtual extern int GetMaxEventUpdatesPerSecond([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int lMaxUpdates);
         
@@ -355,7 +355,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(24)]
         public virtual extern int GetFirmwareVersion([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int nProductId, out int nFirmwareVersion);
         
@@ -368,7 +368,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(25)]
         public virtual extern int GetCalibrationDate([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int lDate);
         
@@ -381,7 +381,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(26)]
         public virtual extern int GetMachineMode([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int nMode);
         
@@ -396,7 +396,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(27)]
         public virtual extern int SetMouseParameters([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int lSensitivity, [global::System.Runtime.InteropServices.InAttribute()] int nFlipAxis, [global::System.Runtime.InteropServices.InAttribute()] int nBackButtonMode);
         
@@ -411,7 +411,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(28)]
         public virtual extern int GetMouseParameters([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int lSensitivity, out int nFlipAxis, out int nBackButtonMode);
         
@@ -424,7 +424,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(29)]
         public virtual extern int SetMachineMode([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nMode);
         
@@ -449,7 +449,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(30)]
         public virtual extern int SetProbeByIndex([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, [global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string bstrName, [global::System.Runtime.InteropServices.InAttribute()] double lfX, [global::System.Runtime.InteropServices.InAttribute()] double lfY, [global::System.Runtime.InteropServices.InAttribute()] double lfZ, [global::System.Runtime.InteropServices.InAttribute()] double lfDiameter, [global::System.Runtime.InteropServices.InAttribute()] double lf2SigmaError, [global::System.Runtime.InteropServices.InAttribute()] double lfMaxError, [global::System.Runtime.InteropServices.InAttribute()] int lDebounce, [global::System.Runtime.InteropServices.InAttribute()] int lAuxiliary, [global::System.Runtime.InteropServices.InAttribute()] double lfTemperature, [global::System.Runtime.InteropServices.InAttribute()] double lfTempCoeff, [global::System.Runtime.InteropServices.InAttribute()] int lCalibrationTimeDate);
         
@@ -462,7 +462,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(31)]
         public virtual extern int SetCurrentProbeByIndex([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nProbeIndex);
         
@@ -475,7 +475,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(32)]
         public virtual extern int GetCurrentProbeIndex([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int nCurrentProbeIndex);
         
@@ -490,7 +490,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(33)]
         public virtual extern int GetAuxiliaryProbe([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, out int bEnable, out int lDebounce);
         
@@ -502,7 +502,7 @@ namespace MiroRio
         /// Otherwise it returns an HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(34)]
         public virtual extern int GetNumberOfJoints([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -517,7 +517,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(35)]
         public virtual extern int GetBatteryVoltage([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfVoltage, out double lfCurrent, out double lfPercentRemaining);
         
@@ -531,7 +531,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(36)]
         public virtual extern int GetRawTemperature([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, out double lfTemperature);
         
@@ -544,7 +544,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(37)]
         public virtual extern int SetStressStopsEnable([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -558,7 +558,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(38)]
         public virtual extern int SetStressStopsMultiplier([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] double lfMultiplier, [global::System.Runtime.InteropServices.InAttribute()] int bSaveSetting);
         
@@ -571,7 +571,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(39)]
         public virtual extern int GetStressStopsMultiplier([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfMultiplier);
         
@@ -584,7 +584,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(40)]
         public virtual extern int GetStressStopsEnable([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int bEnable);
         
@@ -596,7 +596,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(41)]
         public virtual extern int AreStressStopsAvailable([global::System.Runtime.InteropServices.InAttribute()] int lDevice);
         
@@ -609,7 +609,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(42)]
         public virtual extern int GetProbeTemperatureSensorValue([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfTemperature);
         
@@ -622,7 +622,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(43)]
         public virtual extern int GetCertificationDate([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int lDate);
         
@@ -635,7 +635,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(44)]
         public virtual extern int GetAccuracySpec([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double pAccuracy);
         
@@ -646,7 +646,7 @@ namespace MiroRio
         /// <returns>If the method succeeds, the return value DSP_STATUS_OK. Negative values indicate various error conditions from -1 to -8. Currently, It does not return a HRESULT.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(100)]
         public virtual extern int GetCurrentStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -659,7 +659,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(101)]
         public virtual extern int FlashEraseSector([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nSector);
         
@@ -673,7 +673,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(102)]
         public virtual extern int FlashWriteFile([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string sFileName, [global::System.Runtime.InteropServices.InAttribute()] int bBrowse);
         
@@ -685,7 +685,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(103)]
         public virtual extern int StartLoader([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -697,7 +697,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(104)]
         public virtual extern int RebootDSP([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -712,7 +712,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(105)]
         public virtual extern int ReadDspMemoryBytes([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.OutAttribute()] [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.LPArray, SizeParamIndex=0, SizeConst=1024)] uint[] uBuffer, [global::System.Runtime.InteropServices.InAttribute()] int lAddress, [global::System.Runtime.InteropServices.InAttribute()] int lSize);
         
@@ -724,7 +724,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(106)]
         public virtual extern int StartSerind([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -737,7 +737,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(107)]
         public virtual extern int GetVendorId([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out ushort uId);
         
@@ -750,7 +750,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(108)]
         public virtual extern int GetProductId([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out ushort uId);
         
@@ -763,7 +763,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(109)]
         public virtual extern int GetRevisionId([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out ushort uRevision);
         
@@ -777,7 +777,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(110)]
         public virtual extern int GetNodeStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nNode, out int lStatus);
         
@@ -791,7 +791,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(111)]
         public virtual extern int ClearNodeStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nNode, out int lStatus);
         
@@ -805,7 +805,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(112)]
         public virtual extern int ReadDspMemorySingleWord([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int lAddress, out int lValue);
         
@@ -818,7 +818,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(113)]
         public virtual extern int ReadRawDevice([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out PositionPacket3 theRawData);
         
@@ -831,7 +831,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(114)]
         public virtual extern int ResetNodeReference([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nNode);
         
@@ -844,7 +844,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(115)]
         public virtual extern int SetHandleLed([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nSet);
         
@@ -857,7 +857,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(116)]
         public virtual extern int Set485DeviceActive([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int lActive);
         
@@ -870,7 +870,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(117)]
         public virtual extern int Get485DeviceActive([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out int lActive);
         
@@ -883,7 +883,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(118)]
         public virtual extern int EnableEncoderCountReset([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nNode);
         
@@ -896,7 +896,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(119)]
         public virtual extern int EnableRawEventAngles([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bEnable);
         
@@ -910,7 +910,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(120)]
         public virtual extern int GetEncoderSerialNumber([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int nEncoderIndex, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.BStr)] out string sSerialNumber);
         
@@ -925,7 +925,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(121)]
         public virtual extern int ComputePositionFromOriginalPacket([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bApplyCorrections, [global::System.Runtime.InteropServices.InAttribute()] ref PositionPacket3 theInRawData, out PositionPacket3 theOutRawData);
         
@@ -940,7 +940,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(122)]
         public virtual extern int GetTransferCaseStatus([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] int bForceUpdate, [global::System.Runtime.InteropServices.InAttribute()] int nIndex, out TransferCaseStatus ptrStatus);
         
@@ -949,7 +949,7 @@ namespace MiroRio
         /// </summary>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(123)]
         public virtual extern void KillServer();
         
@@ -959,7 +959,7 @@ namespace MiroRio
         /// <param name="lHandle">[I] Handle for the specific device obtained from the Open method.</param>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(124)]
         public virtual extern void HaveLoaderStay([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -973,7 +973,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(125)]
         public virtual extern int DebugFunc([global::System.Runtime.InteropServices.InAttribute()] int lDeviceHandle, [global::System.Runtime.InteropServices.InAttribute()] int nFuncIndex, [global::System.Runtime.InteropServices.InAttribute()] int nFuncParam);
         
@@ -991,7 +991,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(126)]
         public virtual extern int FindCircle([global::System.Runtime.InteropServices.InAttribute()] ref FindCircleArray theData, out double lfP, out double lfA, out double lfCa, out double lfCb, out double lfR, out double lf2Sig);
         
@@ -1004,7 +1004,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(127)]
         public virtual extern int GetArmCalibration([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double lfCalibrationSigma);
         
@@ -1017,7 +1017,7 @@ namespace MiroRio
         /// </remarks>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(128)]
         public virtual extern void CheckLookUpTable([global::System.Runtime.InteropServices.InAttribute()] int lMask);
         
@@ -1030,7 +1030,7 @@ namespace MiroRio
         /// </remarks>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(45)]
         public virtual extern void GetSerialNumbers([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.Struct)] out object pSNs);
         
@@ -1041,7 +1041,7 @@ namespace MiroRio
         /// <returns>If the method succeeds, the return value is S_OK if the device is a rail and S_FALSE if the device is not a rail. Otherwise, it returns an HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(46)]
         public virtual extern int IsRail([global::System.Runtime.InteropServices.InAttribute()] int lHandle);
         
@@ -1063,7 +1063,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(47)]
         public virtual extern int GetRailInfo([global::System.Runtime.InteropServices.InAttribute()] int lHandle, out double dI, out double dJ, out double dK, out double dTapeScale, out double d2Sigma, out double dMaxError, out int StartMark, out int EndMark, out double dTemperature, out int lCalDate);
         
@@ -1085,7 +1085,7 @@ namespace MiroRio
         /// HRESULT error code.</returns>
 
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        [global::System.Runtime.InteropServices.TypeLibFuncAttribute((short)1088)]
+        [global::System.Runtime.InteropServices.TypeLibFuncAttribute(1088)]
         [global::System.Runtime.InteropServices.DispIdAttribute(48)]
         public virtual extern int SetRailInfo([global::System.Runtime.InteropServices.InAttribute()] int lHandle, [global::System.Runtime.InteropServices.InAttribute()] double dI, [global::System.Runtime.InteropServices.InAttribute()] double dJ, [global::System.Runtime.InteropServices.InAttribute()] double dK, [global::System.Runtime.InteropServices.InAttribute()] double dTapeScale, [global::System.Runtime.InteropServices.InAttribute()] double d2Sigma, [global::System.Runtime.InteropServices.InAttribute()] double dMaxError, [global::System.Runtime.InteropServices.InAttribute()] int StartMark, [global::System.Runtime.InteropServices.InAttribute()] int EndMark, [global::System.Runtime.InteropServices.InAttribute()] double dTemperature, [global::System.Runtime.InteropServices.InAttribute()] int lCalDate);
     }

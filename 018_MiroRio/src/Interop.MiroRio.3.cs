@@ -188,11 +188,11 @@ namespace MiroRio {
         /// object browsers and IntelliSense in type-library-aware tools, but they remain callable.
         /// </summary>
         [DispId(100)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern void CheckLookUpTable([In()] int lMask);
         
         [DispId(101)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ClearNodeStatus([In()] int lHandle, [In()] int nNode, out int lStatus);
         
         /// <summary>
@@ -201,19 +201,19 @@ namespace MiroRio {
         /// data is corrupted during marshaling.
         /// </summary>
         [DispId(102)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ComputePositionFromOriginalPacket([In()] int lHandle, [In()] int bApplyCorrections, [In()] ref PositionPacket theInRawData, out PositionPacket theOutRawData);
         
         [DispId(103)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int DebugFunc([In()] int lDeviceHandle, [In()] int nFuncIndex, [In()] int nFuncParam);
         
         [DispId(104)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int EnableEncoderCountReset([In()] int lHandle, [In()] int nNode);
         
         [DispId(105)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int EnableRawEventAngles([In()] int lHandle, [In()] int bEnable);
         
         /// <summary>
@@ -221,11 +221,11 @@ namespace MiroRio {
         /// exactly.
         /// </summary>
         [DispId(106)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int FindCircle([In()] ref FindCircleArray theData, out double lfP, out double lfA, out double lfCa, out double lfCb, out double lfR, out double lf2Sig);
         
         [DispId(107)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int FlashEraseSector([In()] int lHandle, [In()] int nSector);
         
         /// <summary>
@@ -233,50 +233,50 @@ namespace MiroRio {
         /// follow the COM convention of 0 and nonzero for false and true.
         /// </summary>
         [DispId(108)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int FlashWriteFile([In()] int lHandle, [In(), MarshalAs(UnmanagedType.BStr)] string sFileName, [In()] int bBrowse);
         
         [DispId(109)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int Get485DeviceActive([In()] int lHandle, out int lActive);
         
         [DispId(110)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetArmCalibration([In()] int lHandle, out double lfCalibrationSigma);
         
         [DispId(111)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetCurrentStatus([In()] int lHandle);
         
         [DispId(112)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetEncoderSerialNumber([In()] int lHandle, [In()] int nEncoderIndex, [Out(), MarshalAs(UnmanagedType.BStr)] out string sSerialNumber);
         
         [DispId(113)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetNodeStatus([In()] int lHandle, [In()] int nNode, out int lStatus);
         
         [DispId(114)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetProductId([In()] int lHandle, out ushort uId);
         
         [DispId(115)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetRevisionId([In()] int lHandle, out int uRevision);
         
         [DispId(116)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetTransferCaseStatus([In()] int lHandle, [In()] int bForceUpdate, [In()] int nIndex, out TransferCaseStatus ptrStatus);
         
         [DispId(117)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetVendorId([In()] int lHandle, out ushort uId);
         
         /// <summary>
         /// Returns void, so the caller gets no status code back from this call.
         /// </summary>
         [DispId(118)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern void HaveLoaderStay([In()] int lHandle);
         
         /// <summary>
@@ -284,11 +284,11 @@ namespace MiroRio {
         /// is open may be affected.
         /// </summary>
         [DispId(119)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern void KillServer();
         
         [DispId(120)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int RebootDSP([In()] int lHandle);
         
         /// <summary>
@@ -296,35 +296,35 @@ namespace MiroRio {
         /// be unpacked from the object.
         /// </summary>
         [DispId(121)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ReadDspMemoryBytes([In()] int lHandle, [Out(), MarshalAs(UnmanagedType.Struct)] out object sBuffer, [In()] int lAddress, [In()] int lSize);
         
         [DispId(122)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ReadDspMemorySingleWord([In()] int lHandle, [In()] int lAddress, out int lValue);
         
         [DispId(123)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ReadRawDevice([In()] int lHandle, out PositionPacket theRawData);
         
         [DispId(124)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int ResetNodeReference([In()] int lHandle, [In()] int nNode);
         
         [DispId(125)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int Set485DeviceActive([In()] int lHandle, [In()] int lActive);
         
         [DispId(126)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int SetHandleLed([In()] int lHandle, [In()] int nSet);
         
         [DispId(127)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int StartLoader([In()] int lHandle);
         
         [DispId(128)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int StartSerind([In()] int lHandle);
         
         /// <summary>
@@ -344,15 +344,15 @@ namespace MiroRio {
         public virtual extern object GetAvailableImageProcessingAlgorithms([In()] int lHandle);
         
         [DispId(132)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int GetAuxiliaryProbe([In()] int lHandle, out int bEnable, out int lDebounce, out double dMinimumAssertTime);
         
         [DispId(133)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int SetAuxiliaryProbe([In()] int lHandle, [In()] int bEnable, [In()] int lDebounce, [In()] double dMinimumAssertTime);
         
         [DispId(134)]
-        [TypeLibFunc(((short)(1088)))]
+        [TypeLibFunc(1088)]
         public virtual extern int WriteFlashFileNode([In()] int lHandle, [In()] int nNode, [In(), MarshalAs(UnmanagedType.BStr)] string sFileName, [In()] int bBrowse);
         
         /// <summary>
@@ -411,11 +411,11 @@ namespace MiroRio {
         /// those marked 1088.
         /// </summary>
         [DispId(148)]
-        [TypeLibFunc(((short)(64)))]
+        [TypeLibFunc(64)]
         public virtual extern int GetUsbBufferDepth([In()] int lHandle);
         
         [DispId(149)]
-        [TypeLibFunc(((short)(64)))]
+        [TypeLibFunc(64)]
         public virtual extern int SetUsbBufferDepth([In()] int lHandle, [In()] int lBufferDepth);
     }
 }

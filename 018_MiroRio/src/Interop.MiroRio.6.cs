@@ -26,8 +26,8 @@ namespace MiroRio {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("0D7F4786-9299-42DD-B696-581E3357B2B8")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4096)))]
-    [System.Runtime.InteropServices.InterfaceTypeAttribute(((short)(2)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(4096)]
+    [System.Runtime.InteropServices.InterfaceTypeAttribute(2)]
     public interface _IVelnonorDeviceManagementConnectPointEvents {
         
         /// <summary>
@@ -80,8 +80,8 @@ namespace MiroRio {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("4F7BA2AA-CCB4-4985-AB6E-60E5592C2727")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4096)))]
-    [System.Runtime.InteropServices.InterfaceTypeAttribute(((short)(2)))]
+    [System.Runtime.InteropServices.TypeLibTypeAttribute(4096)]
+    [System.Runtime.InteropServices.InterfaceTypeAttribute(2)]
     public interface _IVelnonorSettingsConnectPointEvents {
         
         /// <summary>

@@ -50,7 +50,7 @@ namespace MiroRio {
             // If the object has no connection point for this id, this throws before anything is
             // assigned, so m_ConnectionPoint stays null and the next add tries again.
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pRetVal);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pRetVal));
+            m_ConnectionPoint = pRetVal;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         
@@ -495,7 +495,7 @@ namespace MiroRio {
                         99,
                         196});
             m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pRetVal);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pRetVal));
+            m_ConnectionPoint = pRetVal;
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
         

@@ -53,7 +53,7 @@ namespace MiroRio
 			// If the container does not offer that connection point, this throws before either
 			// field is assigned, so the next add tries again.
 			this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out connectionPoint);
-			this.m_ConnectionPoint = (IConnectionPoint)connectionPoint;
+			this.m_ConnectionPoint = connectionPoint;
 			this.m_aEventSinkHelpers = new ArrayList();
 		}
 
