@@ -57,7 +57,7 @@ public class CADCurveBehavior : CADBehaviorBase, ISingleInputPlanable
             PointToy newPoint = new PointToy(sourcePoint);
             if (boundedPlane != null)
             {
-                newPoint.Point = ((Plane)boundedPlane).ProjectPointToPlane(newPoint.Point);
+                newPoint.Point = boundedPlane.ProjectPointToPlane(newPoint.Point);
             }
             newPoint.SetTargetOffsets(sourcePoint.GetTargetOffsets());
             newPoint.ProbingDirection = sourcePoint.GetProbingDirection();

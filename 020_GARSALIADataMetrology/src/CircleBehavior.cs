@@ -343,7 +343,7 @@ namespace GARSALIA.Data.Metrology
             var rsf = (CircleFit) fit;
             rsf.desiredFitType = CircleBehaviorSettings.DesiredFitAlgorithm;
             // Null means the radius is free; otherwise the fit is held to LockedRadius.
-            rsf.LockRadius = CircleBehaviorSettings.UseLockedRadius ? (double?) CircleBehaviorSettings.LockedRadius : null;
+            rsf.LockRadius = CircleBehaviorSettings.UseLockedRadius ? CircleBehaviorSettings.LockedRadius : null;
 
             // When points are projected onto a plane, the fit ignores the out-of-plane offset.
             if (projectionPlane != null)

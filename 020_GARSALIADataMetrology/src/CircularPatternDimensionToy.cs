@@ -957,30 +957,30 @@ namespace GARSALIA.Data.Metrology
             {
                 NVector3 actualPt = dim.Actual?.GetReduciblePoint() ?? NVector3.Invalid;
                 if ( actualPt.IsValid() )
-                    ((GeometryFit) actualFit).points.Add( new FitPoint { pt = actualPt } );
+                    actualFit.points.Add( new FitPoint { pt = actualPt } );
                 NVector3 nominalPt = dim.Nominal?.GetReduciblePoint() ?? NVector3.Invalid;
                 if ( nominalPt.IsValid() )
-                    ((GeometryFit) nominalFit).points.Add( new FitPoint { pt = nominalPt } );
+                    nominalFit.points.Add( new FitPoint { pt = nominalPt } );
             }
 
             Circle nominalPoint = null;
             Circle actualPoint = null;
 
-            if ( ((GeometryFit) actualFit).points.Count >= 3 )
+            if (actualFit.points.Count >= 3 )
             {
-                if ( ((GeometryFit) actualFit).Guess() )
+                if (actualFit.Guess() )
                 {
-                    if ( ((GeometryFit) actualFit).RunFit() )
-                        actualPoint = ((GeometryFit) actualFit).GetGeometryFromParams() as Circle;
+                    if (actualFit.RunFit() )
+                        actualPoint = actualFit.GetGeometryFromParams() as Circle;
                 }
             }
 
-            if ( ((GeometryFit) nominalFit).points.Count >= 3 )
+            if (nominalFit.points.Count >= 3 )
             {
-                if ( ((GeometryFit) nominalFit).Guess() )
+                if (nominalFit.Guess() )
                 {
-                    if ( ((GeometryFit) nominalFit).RunFit() )
-                        nominalPoint = ((GeometryFit) nominalFit).GetGeometryFromParams() as Circle;
+                    if (nominalFit.RunFit() )
+                        nominalPoint = nominalFit.GetGeometryFromParams() as Circle;
                 }
             }
 

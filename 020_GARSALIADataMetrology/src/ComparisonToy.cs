@@ -806,7 +806,7 @@ namespace GARSALIA.Data.Metrology
         private static object GetSourceEntityFromPointToy(IReadOnlyDictionary<PointToy, GeometryConstruction> ptsToFeatDict, PointToy ptToy)
         {
             if (ptsToFeatDict == null || ptToy == null) return null;
-            return ptsToFeatDict.TryGetValue(ptToy, out var feat) ? feat : (object)ptToy;
+            return ptsToFeatDict.TryGetValue(ptToy, out var feat) ? feat : ptToy;
         }
 
         public override Cubby MakePrescribedChild(PrescribedChild pc)
@@ -1036,7 +1036,7 @@ namespace GARSALIA.Data.Metrology
         {
             var root = GetOutputToy();
             return (root as VectorGroupToy) ?? (IHaveColorizableData)(root as Cloud) ??
-                   (IHaveColorizableData)(root as MeshToy);
+                   root as MeshToy;
         }
 
         public List<PrescribedChild> ColorizedOutputTypes

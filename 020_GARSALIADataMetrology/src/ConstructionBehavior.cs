@@ -259,7 +259,7 @@ public abstract class ConstructionBehavior : ITolerancedCriteriaSet, IOverrideCr
     /// </summary>
     private void SyncMaxFitTolWithConstructionTol(GarsaliaThreadSafeDictionary<CriteriaId, ISetHighTolerance> toleranceSet)
     {
-        toleranceSet[new CriteriaId(Criteria.MaxFitError)] = (ISetHighTolerance)parentConstruction.GetTolerance();
+        toleranceSet[new CriteriaId(Criteria.MaxFitError)] = parentConstruction.GetTolerance();
     }
 
     public virtual GarsaliaThreadSafeDictionary<CriteriaId, ISetHighTolerance> CriteriaTolerances

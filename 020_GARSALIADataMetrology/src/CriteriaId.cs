@@ -157,9 +157,9 @@ namespace GARSALIA.Data.Metrology
             // The circular-pattern subtypes are copied as their own type so their name-aware
             // equality still applies.
             CriteriaId newCriteriaId = this is CircularPatternPointsCriteriaId
-                ? (CriteriaId)new CircularPatternPointsCriteriaId(Name, Array.Empty<Guid>())
+                ? new CircularPatternPointsCriteriaId(Name, Array.Empty<Guid>())
                 : this is CircularPatternAnglesCriteriaId
-                    ? (CriteriaId)new CircularPatternAnglesCriteriaId(Name, Array.Empty<Guid>())
+                    ? new CircularPatternAnglesCriteriaId(Name, Array.Empty<Guid>())
                     : new CriteriaId(Name, Tag);
             foreach (var relation in _relatesTo.ToList())
             {

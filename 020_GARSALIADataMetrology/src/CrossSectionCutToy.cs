@@ -240,7 +240,7 @@ namespace GARSALIA.Data.Metrology
             {
                 var building = (MetrologyBuilding)computeInfo.Building;
                 var planeIntersection = ProviderStubHub.CADAnalysis.ProjectPointsToCADModels(inputNominals.Select(ct => ct.Model),
-                                                                                             (Plane)cutPlane.BoundedPlaneGeom,
+                                                                                             cutPlane.BoundedPlaneGeom,
                                                                                              new List<NVector3>(),
                                                                                              null,
                                                                                              building.Converter.BuildingUnits,
@@ -332,7 +332,7 @@ namespace GARSALIA.Data.Metrology
                                     double autoRejectionSigma, VectorGroupToy vg)
         {
             var projTask = csa.GetProjectionTask();
-            if (!projTask.DoProjection(pts, dirs, null, null, (CloudDataset)null))
+            if (!projTask.DoProjection(pts, dirs, null, null, null))
             {
                 return Strings.Point_Projection_Failed;
             }

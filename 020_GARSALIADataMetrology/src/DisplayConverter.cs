@@ -416,7 +416,7 @@ public sealed partial class DisplayConverter : IBlurSerializable, IDisposable
 		// Angles are taken in building units and only then converted, so the projection itself
 		// never sees display units.
 		NProjectedAngles displayVector = new NProjectedAngles(displayDirection, false);
-		((NAngleVector)displayVector).Convert(this.BuildingUnits, this.DisplayFormatter.UnitsProfile);
+		displayVector.Convert(this.BuildingUnits, this.DisplayFormatter.UnitsProfile);
 
 		return new DisplayProjectedAngles(displayVector, this.DisplayFormatter);
 	}

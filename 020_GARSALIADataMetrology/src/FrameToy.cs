@@ -43,7 +43,7 @@ namespace GARSALIA.Data.Metrology
             {
                 // Setting the same value again raises no event, so listeners see only real
                 // changes.
-                if (value == (bool)this.Valid)
+                if (value == Valid)
                     return;
 
                 base.Valid = value;
@@ -112,7 +112,7 @@ namespace GARSALIA.Data.Metrology
             this.frame = ((NTransform)s.ReadObject());
 
             if (schema > 0)
-                timeStamp = (DateTime)s.Read<DateTime>();
+                timeStamp = s.Read<DateTime>();
 
             if (schema == 2)
             {

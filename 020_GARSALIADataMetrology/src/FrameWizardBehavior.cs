@@ -617,7 +617,7 @@ public partial class FrameWizardBehavior : ConstructionBehavior
             string error = null;
             if (PointFactory.TryToMakePoint(new Plane(primaryVec.axis),
                 new Plane(secondaryVec.axis),
-                (Plane)planeToy.BoundedPlaneGeom, ref newPt, ref error)
+                planeToy.BoundedPlaneGeom, ref newPt, ref error)
                 )
             {
                 contributors.UnionWith(planeToy.GetContributors());

@@ -22,29 +22,29 @@ namespace GARSALIA.Data.Metrology
 		/// </summary>
 		public GDTFlatnessPerUnitAreaType PerUnitAreaType { get; set; }
 		public double? PerUnitAreaLength {
-			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.LengthWidth ? _perUnitAreaLength : (double?)null;
+			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.LengthWidth ? _perUnitAreaLength : null;
 			// Assigning null is ignored, so the stored value survives a round trip through a null
 			// getter. Set and load can pass null without wiping it.
 			set { if (value.HasValue) _perUnitAreaLength = value.Value; }
 		}
 		public double? PerUnitAreaWidth {
-			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.LengthWidth ? _perUnitAreaWidth : (double?)null;
+			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.LengthWidth ? _perUnitAreaWidth : null;
 			set { if (value.HasValue) _perUnitAreaWidth = value.Value; }
 		}
 		public double? PerUnitAreaDiameter {
-			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.Diameter ? _perUnitAreaDiameter : (double?)null;
+			get => PerUnitAreaType == GDTFlatnessPerUnitAreaType.Diameter ? _perUnitAreaDiameter : null;
 			set { if (value.HasValue) _perUnitAreaDiameter = value.Value; }
 		}
 		public double? PerUnitAreaLengthStepOverPercent
 		{
 			// Both step-over percents read back for any type other than None. They start at
 			// DefaultStepOverPercentFactor, which is 100.
-			get => PerUnitAreaType != GDTFlatnessPerUnitAreaType.None ? _perUnitAreaLengthStepOverPercent : (double?)null;
+			get => PerUnitAreaType != GDTFlatnessPerUnitAreaType.None ? _perUnitAreaLengthStepOverPercent : null;
 			set { if (value.HasValue) _perUnitAreaLengthStepOverPercent = value.Value; }
 		}
 		public double? PerUnitAreaWidthStepOverPercent
 		{
-			get => PerUnitAreaType != GDTFlatnessPerUnitAreaType.None ? _perUnitAreaWidthStepOverPercent : (double?)null;
+			get => PerUnitAreaType != GDTFlatnessPerUnitAreaType.None ? _perUnitAreaWidthStepOverPercent : null;
 			set { if (value.HasValue) _perUnitAreaWidthStepOverPercent = value.Value; }
 		}
 

@@ -1172,7 +1172,7 @@ public abstract class GeometryBehavior : ConstructionBehavior
 			return;
 		}
 
-		var nomDepGeom = (GeometryBase)nominalPhysToy.GetGeometry();
+		var nomDepGeom = nominalPhysToy.GetGeometry();
 
 		if (nomDepGeom is IDirection nomDepGeomDir)
 		{

@@ -171,7 +171,7 @@ namespace GARSALIA.Data.Metrology
         {
             var outputs = new HashSet<Toy>();
 
-            var owningFeature = GetOwningFeature() as IComputable;
+            var owningFeature = GetOwningFeature();
             if(owningFeature == null)
             {
                 return outputs;

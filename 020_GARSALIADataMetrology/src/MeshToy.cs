@@ -73,7 +73,7 @@ namespace GARSALIA.Data.Metrology
         {
             CommonInit();
 
-            int schema = (int)s.GetSavedSchema(typeof(MeshToy));
+            int schema = s.GetSavedSchema(typeof(MeshToy));
 
             _meshData = (NMesh)s.ReadObject();
 
@@ -277,7 +277,7 @@ namespace GARSALIA.Data.Metrology
                 return _meshData;
             }
             _meshLock.EnterReadLock();
-            NMesh m = (NMesh)_meshData.MakeCopy();
+            NMesh m = _meshData.MakeCopy();
             _meshLock.ExitReadLock();
             // The copy is mapped to world after the lock is released, since only this copy
             // changes.
@@ -400,7 +400,7 @@ namespace GARSALIA.Data.Metrology
             _meshLock.EnterReadLock();
             try
             {
-                points = ((List<NVector3>)_meshData.Vertices).MapPointsToWorld(this.Transform, true);
+                points = _meshData.Vertices.MapPointsToWorld(this.Transform, true);
             }
             finally
             {

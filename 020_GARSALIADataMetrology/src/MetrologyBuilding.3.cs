@@ -23,7 +23,7 @@ namespace GARSALIA.Data.Metrology
         {
             bool corruptionFound = false;
 
-            var allToys = ((Thing)Root).GetDescendentToysOfType<Toy>();
+            var allToys = Root.GetDescendentToysOfType<Toy>();
             foreach (var toy in allToys)
             {
                 //start with toy's WhoHoldsMe list
@@ -83,7 +83,7 @@ namespace GARSALIA.Data.Metrology
 
             }
 
-            var allDescendents = ((Thing)Root).GetAllDescendents(false);
+            var allDescendents = Root.GetAllDescendents(false);
 
             foreach (var descendent in allDescendents)
             {
@@ -151,7 +151,7 @@ namespace GARSALIA.Data.Metrology
             }
 
             //if a toy is in a sample, and it is also referenced in a different context it will be unopenable
-            allToys = ((Thing)Root).GetDescendentToysOfType<Toy>(); //refresh the list in case it was changed above for other issues
+            allToys = Root.GetDescendentToysOfType<Toy>(); //refresh the list in case it was changed above for other issues
 
             foreach (var toy in allToys)
             {
@@ -184,11 +184,11 @@ namespace GARSALIA.Data.Metrology
             set => settingsBucket = value;
         }
 
-        public ContextNode Context => (ContextNode)((Thing)Root).GetToy().GetPrescribedChildsToy(PrescribedChild.ControlNode);
+        public ContextNode Context => (ContextNode)Root.GetToy().GetPrescribedChildsToy(PrescribedChild.ControlNode);
 
         public bool IsControlNodeActive()
         {
-            return Context == ((Cubby)Root).Data.GetDirectChildToys().FirstOrDefault(t => t is SPCControlNode);
+            return Context == Root.Data.GetDirectChildToys().FirstOrDefault(t => t is SPCControlNode);
         }
 
         public Node DataNode => Context.DataNode;
@@ -199,17 +199,17 @@ namespace GARSALIA.Data.Metrology
         {
             var rootNode = new SPCControlNode() { Name = Strings.Control }; //engine doesn't compute the root, this is the default context
             rootNode.MakeRequiredChildren();
-            ((RootToy)((Thing)Root).GetToy()).MakePrescribedBranch(PrescribedChild.ControlNode, rootNode);
+            ((RootToy)Root.GetToy()).MakePrescribedBranch(PrescribedChild.ControlNode, rootNode);
 
             var myWorld = new WorldFrameToy() { Name = Strings.World };
             DataNode.AddChild(new Cubby(myWorld));
 
-            converter = new DisplayConverter((IDisplayFormatter)DisplayFormatter.DefaultInches, myWorld);
+            converter = new DisplayConverter(DisplayFormatter.DefaultInches, myWorld);
         }
 
         public void ChangeContext(ContextNode newContext)
         {
-            var rootNode = (RootToy)((Cubby)Root).GetToy();
+            var rootNode = (RootToy)Root.GetToy();
             rootNode.ChangePrescribedBranch(PrescribedChild.ControlNode, newContext); // will automatically mark as dirty and notify all ToyChange subscribers
 
         }

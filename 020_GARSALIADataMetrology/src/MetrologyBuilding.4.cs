@@ -685,7 +685,7 @@ public partial class MetrologyBuilding : Building
     {
         // Searches only the current context's data node unless currentContextOnly is false, in
         // which case the whole tree from the root is used.
-        var toy = currentContextOnly ? this.DataNode : ((Cubby)Root).Data;
+        var toy = currentContextOnly ? this.DataNode : Root.Data;
         HashSet<Toy> filtersToClear = new HashSet<Toy>();
         // A null list means every measurement target and alignment under the search root; a given
         // list is used as is, so alignments appended below are added to the caller's list.

@@ -165,7 +165,7 @@ namespace GARSALIA.Data.Metrology
       // Requires at least one SPC control node; First throws on a building without one.
       ChangeContext(Root.GetDescendentToysOfType<SPCControlNode>().First());
       // remove extra SPC sample nodes
-      foreach (var c in ((Thing)Root.Data).Children)
+      foreach (var c in Root.Data.Children)
       {
         if (c.GetToy() is SPCSampleNode)
         {
@@ -189,7 +189,7 @@ namespace GARSALIA.Data.Metrology
 
       metrologyBuilding.ReplaceToyKeepingExistingHolders(firstWorldFrame, newFrameToy, ToySwapChildrenAction.UseReplacementSkipOriginalHolders);
       Toy parent = parentIn.GetToy();
-      foreach (var child in ((Thing)metrologyBuilding.DataNode.GetToy()).Children)
+      foreach (var child in metrologyBuilding.DataNode.GetToy().Children)
       {
         // Each child is detached from the incoming building before being attached here, so no toy
         // is held by both buildings.

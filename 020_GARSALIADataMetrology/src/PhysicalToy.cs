@@ -665,7 +665,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
     {
         // This is a direct cast. Geometry that exists but is not an IProjectionTarget makes the
         // cast throw, while null geometry gives a null result.
-        IProjectionTarget geo = (IProjectionTarget)this.GetGeometry();
+        IProjectionTarget geo = this.GetGeometry();
         var res = geo?.ProjectPoint(measuredPt, measuredDirPartToInst);
         return res;
     }
@@ -674,7 +674,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
     {
         // Same cast rule as ProjectPoint: an existing geometry that is not an IProjectionTarget
         // throws here.
-        IProjectionTarget geo = (IProjectionTarget)this.GetGeometry();
+        IProjectionTarget geo = this.GetGeometry();
         var res = geo?.ProjectPoints(measuredPts, measuredDirsPartToInst, cancelToken);
         return res;
     }

@@ -268,7 +268,7 @@ namespace GARSALIA.Data.Metrology
             // Only actual planes are flipped; nominal planes keep the normal they were built with.
             if (!isNominal && reverseNormalDir)
             {
-                ((Plane)boundedPlane).ReverseNormalDirection();
+                boundedPlane.ReverseNormalDirection();
             }
 
             return new PlaneToy() { BoundedPlaneGeom = boundedPlane };

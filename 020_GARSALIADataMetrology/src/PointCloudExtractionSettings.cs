@@ -42,7 +42,7 @@ namespace GARSALIA.Data.Metrology
         /// field initialisers.
         /// </summary>
         public PointCloudExtractionSettings(PointCloudExtractionSettings other)
-            : base((IBaseGeometryConstructionCloudExtractionSettings)other)
+            : base(other)
         {
         }
 

@@ -43,7 +43,7 @@ namespace GARSALIA.Data.Metrology
         /// The base copy constructor calls Apply, which copies the base fields and the slot fields.
         /// </summary>
         public SlotCloudExtractionSettings(SlotCloudExtractionSettings other)
-            : base((IBaseGeometryConstructionCloudExtractionSettings)other)
+            : base(other)
         {
         }
 

@@ -205,7 +205,7 @@ namespace GARSALIA.Data.Metrology
             var sphere = (SphereFit)fit;
             // A null LockRadius leaves the radius free in the fit; with UseLockedRadius set, the
             // fit keeps DesiredRadius, for example 1.0 by default.
-            sphere.LockRadius = SphereBehaviorSettings.UseLockedRadius ? SphereBehaviorSettings.DesiredRadius : (double?)null;
+            sphere.LockRadius = SphereBehaviorSettings.UseLockedRadius ? SphereBehaviorSettings.DesiredRadius : null;
         }
 
         #endregion

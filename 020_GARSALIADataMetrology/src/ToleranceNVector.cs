@@ -91,10 +91,10 @@ public class ToleranceNVector : IBlurSerializable
     /// <param name="source">Tolerance to replicate into destination.</param>
     public void Set(ToleranceNVector source)
     {
-        ((ISetHighTolerance)XTol).Set(source.XTol);
-        ((ISetHighTolerance)YTol).Set(source.YTol);
-        ((ISetHighTolerance)ZTol).Set(source.ZTol);
-        ((ISetHighTolerance)MagTol).Set(source.MagTol);
+        XTol.Set(source.XTol);
+        YTol.Set(source.YTol);
+        ZTol.Set(source.ZTol);
+        MagTol.Set(source.MagTol);
     }
 
     /// <summary>
@@ -123,12 +123,12 @@ public class ToleranceNVector : IBlurSerializable
         // layout.
         results = new TolResult[4];
         amtOut = new double[4];
-        results[0] = ((IHighTolerance)XTol).IsOutsideTolerance(test.x, ref amtOut[0]);
-        results[1] = ((IHighTolerance)YTol).IsOutsideTolerance(test.y, ref amtOut[1]);
-        results[2] = ((IHighTolerance)ZTol).IsOutsideTolerance(test.z, ref amtOut[2]);
+        results[0] = XTol.IsOutsideTolerance(test.x, ref amtOut[0]);
+        results[1] = YTol.IsOutsideTolerance(test.y, ref amtOut[1]);
+        results[2] = ZTol.IsOutsideTolerance(test.z, ref amtOut[2]);
         // A supplied magnitude overrides the computed vector length, so a caller can test a
         // magnitude that differs from the vector's own.
-        results[3] = ((IHighTolerance)MagTol).IsOutsideTolerance(testMag ?? test.Length(), ref amtOut[3]);
+        results[3] = MagTol.IsOutsideTolerance(testMag ?? test.Length(), ref amtOut[3]);
         // Any component outside the tolerance, in either direction, makes the whole result
         // outside.
         return results.Any(tolResult => tolResult != TolResult.INSIDE);

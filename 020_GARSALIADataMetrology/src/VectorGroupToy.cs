@@ -410,7 +410,7 @@ namespace GARSALIA.Data.Metrology
 
         public StatisticsDouble ComputeRegionalValueStatistics()
         {
-            if (!CanHaveRegionalValues()) return null as StatisticsDouble;
+            if (!CanHaveRegionalValues()) return null;
 
             return new StatisticsDouble(GetSignedMagnitudes());
         }

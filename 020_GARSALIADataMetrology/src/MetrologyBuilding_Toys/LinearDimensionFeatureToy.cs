@@ -620,13 +620,13 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
                 // Min/max values are reported only for a side whose 3D line exists; otherwise that
                 // side is null.
                 var maxCriteria = new CriteriaLength(Criteria.MaxLength) {
-                    Nominal = (_nominalLine3D != null) ? _maxLength[0] : (double?)null,
-                    Actual = (_actualLine3D != null) ? _maxLength[1] : (double?)null,
+                    Nominal = (_nominalLine3D != null) ? _maxLength[0] : null,
+                    Actual = (_actualLine3D != null) ? _maxLength[1] : null,
                 };
                 var minCriteria = new CriteriaLength(Criteria.MinLength)
                 {
-                    Nominal = (_nominalLine3D != null) ? _minLength[0] : (double?)null,
-                    Actual = (_actualLine3D != null) ? _minLength[1] : (double?)null,
+                    Nominal = (_nominalLine3D != null) ? _minLength[0] : null,
+                    Actual = (_actualLine3D != null) ? _minLength[1] : null,
                 };
                 listOfCriteria.Add(maxCriteria);
                 listOfCriteria.Add(minCriteria);

@@ -77,7 +77,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     _transform = new NScalingTransform(other._transform);
     // The octree is copied as its concrete type, so a voxelized source stays voxelized in the
     // copy.
-    _octree = other._octree is VoxelOctree ? new VoxelOctree((VoxelOctree)other._octree) : new Octree((Octree)other._octree);
+    _octree = other._octree is VoxelOctree ? new VoxelOctree((VoxelOctree)other._octree) : new Octree(other._octree);
   }
 
   /// <summary>

@@ -66,7 +66,7 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
         if (s.UserInfo is not GarsaliaDuplicationUserInfo { DuplicateMeasurements: false })
             s.Write(_lastComputeInfo);
         else
-            s.Write((object)null);
+            s.Write(null);
 
         s.Write(ClippingPlaneOffset);
 

@@ -237,7 +237,7 @@ namespace GARSALIA.Data.Metrology.Projection
 			// Shifts every bit from bit 3 upward by one place and keeps bits 0 to 2, leaving bit 3
 			// clear; for example Info 0b1010 becomes 0b10010.
 			var left = (Info & (~(uint) 7)) << 1;
-			var right = Info & (uint) 7;
+			var right = Info & 7;
 			Info = left | right;
 		}
 

@@ -48,13 +48,13 @@ public static class LegacyToleranceSettingsMigrationMethods
         // throws InvalidCastException.
         var allToleranceSettings = new List<IToleranceSettings>();
 
-        allToleranceSettings.Add((IToleranceSettings)s.LinearDimensions);
-        allToleranceSettings.Add((IToleranceSettings)s.ExternalRadiusAndChamferHeights);
-        allToleranceSettings.Add((IToleranceSettings)s.AngularDimensions);
-        allToleranceSettings.Add((IToleranceSettings)s.StraightnessAndFlatness);
-        allToleranceSettings.Add((IToleranceSettings)s.Runout);
-        allToleranceSettings.Add((IToleranceSettings)s.Symmetry);
-        allToleranceSettings.Add((IToleranceSettings)s.Perpendicularity);
+        allToleranceSettings.Add(s.LinearDimensions);
+        allToleranceSettings.Add(s.ExternalRadiusAndChamferHeights);
+        allToleranceSettings.Add(s.AngularDimensions);
+        allToleranceSettings.Add(s.StraightnessAndFlatness);
+        allToleranceSettings.Add(s.Runout);
+        allToleranceSettings.Add(s.Symmetry);
+        allToleranceSettings.Add(s.Perpendicularity);
 
         // Every group, the angular one included, is switched to DeviationsTable so that migrated
         // files use the table lookup rather than a custom value.
