@@ -412,7 +412,7 @@ namespace UI.BusinessLogic
 
 			// The cast throws when the behavior view model is not an
 			// IConstructionBehaviorViewModelBase of geometry settings.
-			return ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)viewModel.ConstructionBehaviorViewModel).Settings;
+			return viewModel.ConstructionBehaviorViewModel.Settings;
 		}
 
 		public static IGeometryBehaviorSettingsViewModel GetConstructionBehaviorSettingsViewModel(this GeometryConstruction c, IFacade facade)
@@ -422,7 +422,7 @@ namespace UI.BusinessLogic
 			if (viewModel == null)
 				return null;
 
-			return ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)viewModel.ConstructionBehaviorViewModel).Settings;
+			return viewModel.ConstructionBehaviorViewModel.Settings;
 		}
 
 		public static Construction GetFrameConstruction(this Alignment alignment)

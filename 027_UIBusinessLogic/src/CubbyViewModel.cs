@@ -572,7 +572,7 @@ public class CubbyViewModel : ICubbyViewModel
       // assignment has no parent to check against.
       if (PriorToy != null)
       {
-        IsIncludedInTree = ShouldBeVisibleTypeCheck(((IExposeToy<Toy>)TreeNodeParent).GetToy().GetType(), ((IExposeToy<Toy>)value).GetToy().GetType());
+        IsIncludedInTree = ShouldBeVisibleTypeCheck(TreeNodeParent.GetToy().GetType(), value.GetToy().GetType());
       }
 
       SetFlags(Cubby, ToyViewModel.GetToy());
@@ -1077,7 +1077,7 @@ public class CubbyViewModel : ICubbyViewModel
   /// <summary>
   /// The toy of the <see cref="ToyViewModel"/>. Note that you should try to avoid using this at all costs... Instead of using a Toy in the WPF model - using the ToyViewModel is a much safer approach because the ViewModels are (generally) canonically unique for a given Toy
   /// </summary>
-  public Toy GetToy() => ((IExposeToy<Toy>)ToyViewModel).GetToy();
+  public Toy GetToy() => ToyViewModel.GetToy();
 
   private SafeObservableCollection<ICubbyViewModel> _children;
 

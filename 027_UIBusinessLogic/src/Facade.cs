@@ -175,7 +175,7 @@ namespace UI.BusinessLogic
 
             if (savedSchema < 10)
             {
-                var edgeConstructionToyVms = ViewModelManager.AllToyViewModelsOfType<GeometryConstructionToyViewModel>().Where(gcvm => ((Construction)gcvm.Toy).Behavior is GARSALIA.Data.Metrology.Constructions.GeometryConstructions.EdgePointBehavior);
+                var edgeConstructionToyVms = ViewModelManager.AllToyViewModelsOfType<GeometryConstructionToyViewModel>().Where(gcvm => gcvm.Toy.Behavior is GARSALIA.Data.Metrology.Constructions.GeometryConstructions.EdgePointBehavior);
                 foreach (var edgeFrameVm in edgeConstructionToyVms)
                     ViewModelManager.ReplaceToyViewModels(edgeFrameVm, new EdgePointViewModel(edgeFrameVm.Toy, this));
             }

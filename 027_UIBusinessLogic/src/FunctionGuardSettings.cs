@@ -10,7 +10,7 @@ namespace UI.BusinessLogic
         {
             // The write order must match the read in the protected constructor; schema 0 has just
             // this one bool.
-            s.Write((bool)HideToyLockControls);
+            s.Write(HideToyLockControls);
         }
         /// <summary>
         /// Deserialization constructor used by the Blur serializer.

@@ -99,7 +99,7 @@ namespace UI.BusinessLogic
         {
             get
             {
-                return _facade.Building.Context as ContextNode;
+                return _facade.Building.Context;
             }
         }
 
@@ -208,7 +208,7 @@ namespace UI.BusinessLogic
 
             foreach (var detail in allCriteria)
             {
-                var criteriaId = ((IHaveCriteriaId)(ICriteriaDisplaySingleFactory)detail.CriteriaDisplayFactory).Id;
+                var criteriaId = ((ICriteriaDisplaySingleFactory)detail.CriteriaDisplayFactory).Id;
                 List<double> measurements = new List<double>();
                 foreach (var sampleDetail in sampleDetails)
                 {
@@ -217,7 +217,7 @@ namespace UI.BusinessLogic
                     var sampleCriteriaId = criteriaId.GetCriteriaIdForContext(_facade.Building, referenceNode, descendeTypes, sampleDetail.Key.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>());
                     // First() throws when a sample has no detail with the mapped id, so every
                     // sample must carry each criterion of the first sample.
-                    var sampleCriteriaDetail = sampleDetail.Value.First(d => ((IHaveCriteriaId)(ICriteriaDisplaySingleFactory)d.CriteriaDisplayFactory).Id.Equals(sampleCriteriaId));
+                    var sampleCriteriaDetail = sampleDetail.Value.First(d => ((ICriteriaDisplaySingleFactory)d.CriteriaDisplayFactory).Id.Equals(sampleCriteriaId));
                     if (sampleCriteriaDetail.Actual.RawDisplayValue.HasValue)
                     {
                         measurements.Add(sampleCriteriaDetail.Actual.BuildingValue);

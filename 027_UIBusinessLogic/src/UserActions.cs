@@ -209,7 +209,7 @@ namespace UI.BusinessLogic
             // Requires the facade's building data node to be a Thing at construction time, or the
             // cast throws and no command is created. The holder is resolved once here, not when
             // the import runs. The second argument is passed as null.
-            ImportCADUserAction = new ImportCADUserAction(facade, null, ((Thing)_facade.Building.DataNode).GetToy().GetFirstHolderOfMe());
+            ImportCADUserAction = new ImportCADUserAction(facade, null, _facade.Building.DataNode.GetToy().GetFirstHolderOfMe());
             ReverseCadFacesUserAction = new ReverseCadFacesUserAction(facade);
             DeleteCadFacesUserAction = new DeleteCadFacesUserAction(facade);
             CreateCadFromFacesUserAction = new BusinessLogic.Commands.CreateCadFromFacesUserAction(facade);
@@ -361,8 +361,8 @@ namespace UI.BusinessLogic
         /// </summary>
         private void FacadeOnOnUiContextChanged()
         {
-            ((IAsyncCommand)ExtractFeaturesFromCrossSectionUserAction).RaiseCanExecuteChanged();
-            ((IAsyncCommand)ExtractFeaturesFromCrossSectionUsingPointsUserAction).RaiseCanExecuteChanged();
+            ExtractFeaturesFromCrossSectionUserAction.RaiseCanExecuteChanged();
+            ExtractFeaturesFromCrossSectionUsingPointsUserAction.RaiseCanExecuteChanged();
         }
         /// <summary>
         /// Licensing can enable or disable any command, so all of them are asked to requery
@@ -462,80 +462,80 @@ namespace UI.BusinessLogic
             // with the change.
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                ((IAsyncCommand)ImportCADUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ReverseCadFacesUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)DeleteCadFacesUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)CreateCadFromFacesUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ExtractMultipleHolesFromCadUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)MirrorCadUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddScaleBarUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCalloutUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddRegionalCalloutUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)CutToClipboardUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)CopyToClipboardUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)PasteFromClipboardUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ClearClipboardUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)SelectAllUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)DeselectAllUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)DeleteSelectedObjectsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)DeleteCloudPointsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)FreezeAllUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)GroupUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)UngroupUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)OpenFileUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)OpenSampleFileUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)OpenRecentUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)OpenImportRecentUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)PushToPropertiesPanelUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)PushToCriteriaPanelUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)CreateReportUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)CreateSPCReportUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCrossSectionUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddQuickDrawingUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddDrawingUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddTitlePageUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)LoadTitlePageUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddPageLayoutUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)LoadPageLayoutUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ExtractFromCadUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ExtractFromCloudUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ExtractFeaturesFromCrossSectionUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ExtractFeaturesFromCrossSectionUsingPointsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddQuickAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddRelationshipAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddRpsAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddFrameAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddBestFitPtsToPtsAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCloudToCADUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCloudToCloudAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddNetworkAlignUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddDatumAlignmentUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddLinearDimensionUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddAngularDimensionUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCircularPatternDimensionToyUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddComparisonUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)RemoveUnMeasuredFeaturesUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddDriftCheckUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddAutomeasureUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)MakeOffsetCopiesUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddFrameWizardUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)PointInstrumentUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)PointInstrumentAndMeasureUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)SimulateMeasurementsWithInstrumentUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddPointProjectorUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddIntersectorUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)MergeCloudsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)ForceRefreshUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)OnThingChangeSelectedToysAndSweepUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddWatchWindowUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddMeasurementTriggerUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)QuickComparisonUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddMeshMakerUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)MakeCloudFromCloudPointsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)InvertCloudSelectionUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCriteriaWindowUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)RemoveBoundaryPointsUserAction).RaiseCanExecuteChanged();
-                ((IAsyncCommand)AddCaliperUserAction).RaiseCanExecuteChanged();
+                ImportCADUserAction.RaiseCanExecuteChanged();
+                ReverseCadFacesUserAction.RaiseCanExecuteChanged();
+                DeleteCadFacesUserAction.RaiseCanExecuteChanged();
+                CreateCadFromFacesUserAction.RaiseCanExecuteChanged();
+                ExtractMultipleHolesFromCadUserAction.RaiseCanExecuteChanged();
+                MirrorCadUserAction.RaiseCanExecuteChanged();
+                AddScaleBarUserAction.RaiseCanExecuteChanged();
+                AddCalloutUserAction.RaiseCanExecuteChanged();
+                AddRegionalCalloutUserAction.RaiseCanExecuteChanged();
+                CutToClipboardUserAction.RaiseCanExecuteChanged();
+                CopyToClipboardUserAction.RaiseCanExecuteChanged();
+                PasteFromClipboardUserAction.RaiseCanExecuteChanged();
+                ClearClipboardUserAction.RaiseCanExecuteChanged();
+                SelectAllUserAction.RaiseCanExecuteChanged();
+                DeselectAllUserAction.RaiseCanExecuteChanged();
+                DeleteSelectedObjectsUserAction.RaiseCanExecuteChanged();
+                DeleteCloudPointsUserAction.RaiseCanExecuteChanged();
+                FreezeAllUserAction.RaiseCanExecuteChanged();
+                GroupUserAction.RaiseCanExecuteChanged();
+                UngroupUserAction.RaiseCanExecuteChanged();
+                OpenFileUserAction.RaiseCanExecuteChanged();
+                OpenSampleFileUserAction.RaiseCanExecuteChanged();
+                OpenRecentUserAction.RaiseCanExecuteChanged();
+                OpenImportRecentUserAction.RaiseCanExecuteChanged();
+                PushToPropertiesPanelUserAction.RaiseCanExecuteChanged();
+                PushToCriteriaPanelUserAction.RaiseCanExecuteChanged();
+                CreateReportUserAction.RaiseCanExecuteChanged();
+                CreateSPCReportUserAction.RaiseCanExecuteChanged();
+                AddCrossSectionUserAction.RaiseCanExecuteChanged();
+                AddQuickDrawingUserAction.RaiseCanExecuteChanged();
+                AddDrawingUserAction.RaiseCanExecuteChanged();
+                AddTitlePageUserAction.RaiseCanExecuteChanged();
+                LoadTitlePageUserAction.RaiseCanExecuteChanged();
+                AddPageLayoutUserAction.RaiseCanExecuteChanged();
+                LoadPageLayoutUserAction.RaiseCanExecuteChanged();
+                ExtractFromCadUserAction.RaiseCanExecuteChanged();
+                ExtractFromCloudUserAction.RaiseCanExecuteChanged();
+                ExtractFeaturesFromCrossSectionUserAction.RaiseCanExecuteChanged();
+                ExtractFeaturesFromCrossSectionUsingPointsUserAction.RaiseCanExecuteChanged();
+                AddQuickAlignUserAction.RaiseCanExecuteChanged();
+                AddRelationshipAlignUserAction.RaiseCanExecuteChanged();
+                AddRpsAlignUserAction.RaiseCanExecuteChanged();
+                AddFrameAlignUserAction.RaiseCanExecuteChanged();
+                AddBestFitPtsToPtsAlignUserAction.RaiseCanExecuteChanged();
+                AddCloudToCADUserAction.RaiseCanExecuteChanged();
+                AddCloudToCloudAlignUserAction.RaiseCanExecuteChanged();
+                AddNetworkAlignUserAction.RaiseCanExecuteChanged();
+                AddDatumAlignmentUserAction.RaiseCanExecuteChanged();
+                AddLinearDimensionUserAction.RaiseCanExecuteChanged();
+                AddAngularDimensionUserAction.RaiseCanExecuteChanged();
+                AddCircularPatternDimensionToyUserAction.RaiseCanExecuteChanged();
+                AddComparisonUserAction.RaiseCanExecuteChanged();
+                RemoveUnMeasuredFeaturesUserAction.RaiseCanExecuteChanged();
+                AddDriftCheckUserAction.RaiseCanExecuteChanged();
+                AddAutomeasureUserAction.RaiseCanExecuteChanged();
+                MakeOffsetCopiesUserAction.RaiseCanExecuteChanged();
+                AddFrameWizardUserAction.RaiseCanExecuteChanged();
+                PointInstrumentUserAction.RaiseCanExecuteChanged();
+                PointInstrumentAndMeasureUserAction.RaiseCanExecuteChanged();
+                SimulateMeasurementsWithInstrumentUserAction.RaiseCanExecuteChanged();
+                AddPointProjectorUserAction.RaiseCanExecuteChanged();
+                AddIntersectorUserAction.RaiseCanExecuteChanged();
+                MergeCloudsUserAction.RaiseCanExecuteChanged();
+                ForceRefreshUserAction.RaiseCanExecuteChanged();
+                OnThingChangeSelectedToysAndSweepUserAction.RaiseCanExecuteChanged();
+                AddWatchWindowUserAction.RaiseCanExecuteChanged();
+                AddMeasurementTriggerUserAction.RaiseCanExecuteChanged();
+                QuickComparisonUserAction.RaiseCanExecuteChanged();
+                AddMeshMakerUserAction.RaiseCanExecuteChanged();
+                MakeCloudFromCloudPointsUserAction.RaiseCanExecuteChanged();
+                InvertCloudSelectionUserAction.RaiseCanExecuteChanged();
+                AddCriteriaWindowUserAction.RaiseCanExecuteChanged();
+                RemoveBoundaryPointsUserAction.RaiseCanExecuteChanged();
+                AddCaliperUserAction.RaiseCanExecuteChanged();
             }));
         }
 

@@ -112,8 +112,8 @@ namespace UI.BusinessLogic
 
                 // The cast assumes every cubby view model also implements IExposeToy<Toy>. One
                 // that does not would throw InvalidCastException here.
-                cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => ((IExposeToy<Toy>)cvm).GetToy() is GeometryConstructionGDTCheck));
-                cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => ((IExposeToy<Toy>)cvm).GetToy() is GDTMatModToy));
+                cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => cvm.GetToy() is GeometryConstructionGDTCheck));
+                cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => cvm.GetToy() is GDTMatModToy));
 
                 // 2. We want to remove the CubbyVm's that might be in the lookup but contain GeometryConstructionGDTCheck's as some descendant. 
                 foreach (var (cubKey, cubValue) in this._cubbyLookup)
@@ -217,7 +217,7 @@ namespace UI.BusinessLogic
         public IEnumerable<IToyViewModel> AllToyViewModels
         {
             // The root toy's view model is left out of this list.
-            get { return this._toyLookup.Values.Where(tvm => ((IExposeToy<Toy>)tvm).GetToy() is not RootToy); } // don't give it the root toy
+            get { return this._toyLookup.Values.Where(tvm => tvm.GetToy() is not RootToy); } // don't give it the root toy
         }
 
 
@@ -231,7 +231,7 @@ namespace UI.BusinessLogic
 
         public IEnumerable<ICubbyViewModel> AllCubbyViewModels
         {
-            get { return this._cubbyLookup.Values.Where(cvm => ((IExposeToy<Toy>)cvm).GetToy() is not RootToy); }
+            get { return this._cubbyLookup.Values.Where(cvm => cvm.GetToy() is not RootToy); }
         }
 
         public void OnCubbyViewModelCreated(ICubbyViewModel cubbyViewModel)
@@ -261,7 +261,7 @@ namespace UI.BusinessLogic
 
         public void OnToyViewModelCreated(IToyViewModel toyViewModel)
         {
-            Toy toy = ((IExposeToy<Toy>)toyViewModel).GetToy();
+            Toy toy = toyViewModel.GetToy();
             if (toy == null)
             {
                 return;
@@ -291,7 +291,7 @@ namespace UI.BusinessLogic
 
         public void OnToyViewModelDeleted(IToyViewModel deletedToyViewModel)
         {
-            Toy toy = ((IExposeToy<Toy>)deletedToyViewModel).GetToy();
+            Toy toy = deletedToyViewModel.GetToy();
             //remove from cleanup queue if it's in there; 
             this._toyViewModelActions.SafeRemove(toy);
             // Only a view model that was actually in the lookup is fossilized, so deleting it
@@ -299,7 +299,7 @@ namespace UI.BusinessLogic
             if (this._toyLookup.SafeRemove(toy))
             {
                 //Fossilize that vm's data:
-                (this._inactiveViewModels.FossilizedLookup).Add(toy, (IExposeToy)deletedToyViewModel);
+                (this._inactiveViewModels.FossilizedLookup).Add(toy, deletedToyViewModel);
             }
             this.OnToyViewModelRemovedFromFacade?.Invoke(toy, deletedToyViewModel);
         }
@@ -323,7 +323,7 @@ namespace UI.BusinessLogic
                 if (this._cubbyLookup.SafeRemove(cubby))
                 {
                     //Fossilize that vm's data:
-                    (this._inactiveViewModels.FossilizedLookup).Add(cubby, (IExposeToy)cvm);
+                    (this._inactiveViewModels.FossilizedLookup).Add(cubby, cvm);
                 }
                 else
                 {
@@ -498,7 +498,7 @@ namespace UI.BusinessLogic
         /// </summary>
         public void ReplaceToyViewModels(IToyViewModel oldVm, IToyViewModel newVm)
         {
-            Toy toy = ((IExposeToy<Toy>)oldVm).GetToy();
+            Toy toy = oldVm.GetToy();
             if (this._toyLookup.ContainsKey(toy))
             {
                 this._toyLookup[toy] = newVm;
@@ -806,7 +806,7 @@ namespace UI.BusinessLogic
                     logger.Error($"Found a Toy ({toy}) whose toyVm had a null facade in the lookup!");
                     this.ToyLookup[toy].Facade = facade;
                 }
-                else if (!ToyViewModelFactory.ShouldWrapToy(((IExposeToy<Toy>)this.ToyLookup[toy]).GetToy()))
+                else if (!ToyViewModelFactory.ShouldWrapToy(this.ToyLookup[toy].GetToy()))
                 {
                     foundCorruption = true;
                     logger.Error($"Found a toy ({toy}) whose toyVM shouldn't be wrapped!");
@@ -877,7 +877,7 @@ namespace UI.BusinessLogic
                     }
                 }
 
-                if (!ToyViewModelFactory.ShouldWrapToy(((IExposeToy<Toy>)toyVm).GetToy()))
+                if (!ToyViewModelFactory.ShouldWrapToy(toyVm.GetToy()))
                 {
                     foundCorruption = true;
                     logger.Info($"Looking at all wrapped descendentToyVMs from root, we found a toyVM in the CubbyVM structure that shouldn't be wrapped: {toyVm}. Removing it from the hierarchy.");

@@ -146,7 +146,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowMovementX, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowMovementX",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowMovementX",
                             _allowMovementX.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };
@@ -164,7 +164,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowMovementY, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowMovementY",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowMovementY",
                             _allowMovementY.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };
@@ -182,7 +182,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowMovementZ, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowMovementZ",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowMovementZ",
                             _allowMovementZ.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };
@@ -200,7 +200,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowRotationX, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowRotationX",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowRotationX",
                             _allowRotationX.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };
@@ -218,7 +218,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowRotationY, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowRotationY",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowRotationY",
                             _allowRotationY.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };
@@ -236,7 +236,7 @@ public abstract class AlignmentSettingsBaseBindable : RefreshableVmBase
                     DataSource = () => ClrExtensions.Define(Alignments, a => a.Behavior.Settings.AllowRotationZ, false),
                     OnUserChanged = () =>
                         new SetPropertyOrFieldCommand(_facade,
-                            Alignments.Select(a => a.Behavior).Select(b => (AlignmentSettingsBase)b.Settings), "AllowRotationZ",
+                            Alignments.Select(a => a.Behavior).Select(b => b.Settings), "AllowRotationZ",
                             _allowRotationZ.BuildingValue, Alignments),
                     EnabledCheck = () => Alignments.All(a => !a.Locked)
                 };

@@ -68,7 +68,7 @@ namespace UI.BusinessLogic.Bindables
                             // change only through the command.
                             var updatedBehaviorSettings = GetSettingsForWrapper(_settingsCopy(),
                                 _axisSelection.BuildingValue);
-                            return new SetFrameSettingsCommand(_facade, _toy as Construction,
+                            return new SetFrameSettingsCommand(_facade, _toy,
                             updatedBehaviorSettings);
                         },
                         EnabledCheck = _enabled,

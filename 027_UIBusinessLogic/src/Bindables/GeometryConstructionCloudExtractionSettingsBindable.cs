@@ -123,7 +123,7 @@ namespace UI.BusinessLogic.Bindables
                             return new SetCloudExtractionToleranceCommand(_facade, Construction.Yield(), _extractionTolerance.BuildingValue);
                         },
 
-                        VisibilityCheck = () => ((Construction)Construction).Behavior is not PointBehavior,
+                        VisibilityCheck = () => Construction.Behavior is not PointBehavior,
 
                         EnabledCheck = () => !Construction.Locked
                     };
@@ -140,7 +140,7 @@ namespace UI.BusinessLogic.Bindables
         /// </summary>
         bool DoesFaceFilteringApply()
         {
-            var behavior = ((Construction)Construction).Behavior;
+            var behavior = Construction.Behavior;
             // The empty branch is entered when every pattern matches; the inverted else does the
             // early exit.
             if (behavior.MakeToy() is PhysicalToy physicalToy
@@ -263,7 +263,7 @@ namespace UI.BusinessLogic.Bindables
         public override void ProcessorRefresh()
         {
             base.ProcessorRefresh();
-            ((IRefreshable)ManageProfilesVm).ProcessorRefresh();
+            ManageProfilesVm.ProcessorRefresh();
         }
 
         protected override void OnDispose()

@@ -126,7 +126,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
     {
       // The cast is needed to reach the input bucket; a missing bucket yields null and hides the
       // button.
-      var inputs = ((DimensionFeatureToy)_toy).GetInputBucket()?.GetChildToysAndDrillContainersOrdered();
+      var inputs = _toy.GetInputBucket()?.GetChildToysAndDrillContainersOrdered();
       // Reversing only applies to exactly two inputs; zero, one or three or more inputs hide the
       // button.
       if (inputs is null || inputs.Count != 2)

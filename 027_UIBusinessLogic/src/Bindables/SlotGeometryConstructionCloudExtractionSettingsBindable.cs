@@ -33,7 +33,7 @@ namespace UI.BusinessLogic.Bindables
         {
             // The refreshable passed in is the view model found for this construction, cast
             // directly; a view model that is not IRefreshable throws here.
-            return new ManageSlotCloudExtractionSettingsViewModel(_facade, (ISettingsProfile)Settings, (IRefreshable)_facade.ViewModelManager.ViewModelForToy(Construction));
+            return new ManageSlotCloudExtractionSettingsViewModel(_facade, Settings, _facade.ViewModelManager.ViewModelForToy(Construction));
         }
 
         public SlotGeometryConstructionCloudExtractionSettingsBindable(IFacade facade, GeometryConstruction toys) : base(facade, toys)

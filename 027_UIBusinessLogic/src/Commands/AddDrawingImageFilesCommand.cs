@@ -57,7 +57,7 @@ namespace UI.BusinessLogic.Commands
                     annotation.AnnotationType = AnnotationType.Image;
                     // The item name here is the localization key itself, not its translated text.
                     var cubby = Facade.Building.AddDrawingItemToDrawing(DrawingToy, EnumHelper.GetLocalizationKey(AnnotationType.Image), annotation);
-                    ((IBuildingChangeManager)Facade).WaitForBuildingChangeQueueToCatchUp();
+                    Facade.WaitForBuildingChangeQueueToCatchUp();
 
                     // The image can only be set on the view model, so the building change queue
                     // must catch up and the toy be wrapped first; if no image view model is found,

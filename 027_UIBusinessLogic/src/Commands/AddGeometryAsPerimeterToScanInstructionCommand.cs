@@ -64,8 +64,8 @@ namespace UI.BusinessLogic.Commands
             var newCub = Building.AddToy(_scanPointsInstruction.GetPerimeterBucket(), perimName, newPerim);
             // Hidden as soon as its view model exists, so the new perimeter does not show up in
             // the graphics.
-            Facade.ViewModelManager.OnToyWrapped((newCub as Cubby).GetToy(), (newVm) => newVm.VisibilityState = VisibilityState.Hidden);
-            AddToUndo((Cubby)newCub, cancelToken, DeletionMode.Default);
+            Facade.ViewModelManager.OnToyWrapped(newCub.GetToy(), (newVm) => newVm.VisibilityState = VisibilityState.Hidden);
+            AddToUndo(newCub, cancelToken, DeletionMode.Default);
             RequestDirtSweep();
         }
 

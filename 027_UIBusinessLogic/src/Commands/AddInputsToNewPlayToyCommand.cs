@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.Commands
             DoNestedCommand(addPlayToyCmd, cancelToken);
 
             // Copy all inputs, place the Copies as InputCubbies 
-            var copyCommand = new CopyCommand(Facade, InputToys, _getParentForInputs(addPlayToyCmd.NewToy) as GARSALIA.Data.Framework.Thing); // Copy the Inputs as children of the new play toy's input bucket
+            var copyCommand = new CopyCommand(Facade, InputToys, _getParentForInputs(addPlayToyCmd.NewToy)); // Copy the Inputs as children of the new play toy's input bucket
             DoNestedCommand(copyCommand, cancelToken);
 
             // Both nested commands are recorded, so undo and redo treat the pair as one step.

@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.Commands
 
             // An index of -1 is passed through unchanged to AddToy. The cast throws if the parent
             // is not a Thing.
-            var cubby = Facade.Building.AddToy((GARSALIA.Data.Framework.Thing)_parent, _newName, freshToy, _index, _checkNameUniqueness);
+            var cubby = Facade.Building.AddToy(_parent, _newName, freshToy, _index, _checkNameUniqueness);
             AddToUndo(cubby, cancelToken);
 
             RequestDirtSweep();

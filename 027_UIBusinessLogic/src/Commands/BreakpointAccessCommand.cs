@@ -24,7 +24,7 @@ namespace UI.BusinessLogic.Commands
 
 		public override void Do(System.Threading.CancellationToken cancelToken = default)
 		{
-			var toy = ((Building)Facade.Building).Root.GetToy();
+			var toy = Facade.Building.Root.GetToy();
 			toy.GetFirstHolderOfMe().GetChildrenHierarchy(0);
 
 			Facade.ViewModelManager.AllCubbyViewModels().First().GetChildrenHierarchyFromCubbyVm(0);

@@ -63,7 +63,7 @@ namespace UI.BusinessLogic.Commands
                     // this should go before the iHub shutdown, because we might want to wait for iHub to connect again before we shutdown
                     Injector.GetInstance<IGarsaliaAnalytics>()?.ShutdownAnalytics();
 
-                    (Injector.GetInstance<ILicensingManager>() as IDisposable).Dispose(); // must always be disposed
+                    Injector.GetInstance<ILicensingManager>().Dispose(); // must always be disposed
 
                     if (!Globals.InUnitTest)
                     {

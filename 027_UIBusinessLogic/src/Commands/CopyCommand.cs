@@ -68,7 +68,7 @@ public class CopyCommand : MoveOrCopyCommandBase
 
     private void CopyAndFailIfNoSuccess()
     {
-        _copyTracker = new CopyCubbiesTracker((Building)Building, CubbiesToMoveOrCopy, NewParentToy, DestinationIndex);
+        _copyTracker = new CopyCubbiesTracker(Building, CubbiesToMoveOrCopy, NewParentToy, DestinationIndex);
 
         _copyTracker.CopyCubbies();
 

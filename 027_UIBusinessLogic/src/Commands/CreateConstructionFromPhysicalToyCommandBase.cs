@@ -58,7 +58,7 @@ public abstract class CreateConstructionFromPhysicalToyCommandBase : CommandWith
             geomSettings.AttemptAutoNominalExtract = false;
         }
         
-        var allKids = ((GARSALIA.Data.Framework.Thing)Facade.Building.DataNode).GetChildToysAndDrillContainers();
+        var allKids = Facade.Building.DataNode.GetChildToysAndDrillContainers();
         var cloud = Building.GetSoleCloud();
         var meshes = InputBucket.GetMeshesForAnalysis(allKids);
         // The cloud is copied in only when exactly one cloud exists, projection was requested, and
@@ -91,7 +91,7 @@ public abstract class CreateConstructionFromPhysicalToyCommandBase : CommandWith
         {
             if (onlyCloud)
             {
-                var cloudCubby = ((Toy)cloud).GetFirstHolderOfMe();
+                var cloudCubby = cloud.GetFirstHolderOfMe();
                 var copyCmd = new CopyCommand(Facade, cloudCubby.Yield(), NewConstruction.GetInputBucket(), false);
                 DoNestedCommand(copyCmd, cancelToken);
             }

@@ -177,7 +177,7 @@ namespace UI.BusinessLogic.Commands
                         }
                         else
                         {
-                            _removedToys.Add(swappedToy.originalToy as Toy);
+                            _removedToys.Add(swappedToy.originalToy);
                             continue;
                         }
                     }

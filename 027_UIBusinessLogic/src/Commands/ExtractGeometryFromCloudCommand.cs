@@ -349,7 +349,7 @@ namespace UI.BusinessLogic.Commands
 
                 var inputBkt = helperCon.GetInputBucketOrAdd();
                 var cloud = CloudSelections.First().Cloud;
-                inputBkt.AddChild(new Cubby((Toy)cloud, PrescribedChild.Cloud));
+                inputBkt.AddChild(new Cubby(cloud, PrescribedChild.Cloud));
                 // Recorded for undo before the nested measurement command, so undo removes the
                 // construction together with what that command adds.
                 AddToUndo(helperCubby, cancelToken);

@@ -43,7 +43,7 @@ namespace UI.BusinessLogic.Commands
 					if (viewModel != null)
 					{
 						// Only toys that already have a view model are refreshed.
-						Facade.RequestRefresh(viewModel as IRefreshable);
+						Facade.RequestRefresh(viewModel);
 					}
 				}
 			}

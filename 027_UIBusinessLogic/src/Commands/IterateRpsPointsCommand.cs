@@ -518,7 +518,7 @@ public partial class IterateRpsPointsCommand : CommandBase
                     }
                 });
 
-        IToyViewModel alignmentVm = Facade.ViewModelManager.ViewModelForToy(_alignment) as IToyViewModel;
+        IToyViewModel alignmentVm = Facade.ViewModelManager.ViewModelForToy(_alignment);
         _alignmentCleanedToken = alignmentVm.ObservePropertyChanged()
                 .Where(evt => evt.EventArgs.PropertyName == nameof(IToyViewModel.IsComputing))
                 .Subscribe(evt =>

@@ -92,7 +92,7 @@ public class MakeOffsetCopiesCommand : CommandWithCubbyResultsBase
             AddToUndo(newCubby, cancelToken);
         }
 
-        ((Building)Building).ComputeEngine.MarkDirty(destinationCubby);
+        Building.ComputeEngine.MarkDirty(destinationCubby);
         RequestDirtSweep();
     }
 }

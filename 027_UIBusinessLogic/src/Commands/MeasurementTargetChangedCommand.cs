@@ -147,7 +147,7 @@ namespace UI.BusinessLogic.Commands
                 var measTargVM = Facade.ViewModelManager.WaitForToyToBeWrapped((Toy)_newTgt);
                 // HACK: Since the view isn't model-driven yet, we have to update the criteria panel
                 if (sourceVM.LiveInstrument?.PrimaryHudModel == true && measTargVM is ICriteria measTargCriteria && !Globals.InUnitTest)
-                    ((PushToCriteriaPanelUserAction)Facade.UserActions.PushToCriteriaPanelUserAction).PushToCriteriaPanel(new List<IExposeToy> { (IExposeToy)measTargCriteria }, false);
+                    ((PushToCriteriaPanelUserAction)Facade.UserActions.PushToCriteriaPanelUserAction).PushToCriteriaPanel(new List<IExposeToy> { measTargCriteria }, false);
                 UpdateGraphicsBasedOnTargetChange(measTargVM);
             }
             else

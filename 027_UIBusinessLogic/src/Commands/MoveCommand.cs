@@ -62,7 +62,7 @@ public class MoveCommand : MoveOrCopyCommandBase, IRemoveFromBuilding
         }
 
         Facade.InstManager.OnContainerContentsChanged();
-        ((Building)Building).ComputeEngine.DemandSweep(cancelToken, this);
+        Building.ComputeEngine.DemandSweep(cancelToken, this);
 
         // The sweep can call RemoveToys; those toys' holders are deleted here and the delete is
         // kept for undo.
@@ -132,7 +132,7 @@ public class MoveCommand : MoveOrCopyCommandBase, IRemoveFromBuilding
         // Recorded compute deletions from earlier are dropped, since the sweep on redo reports its
         // own set.
         _computeDeleteCommands.Clear();
-        ((Building)Building).ComputeEngine.DemandSweep(CancellationToken.None, this);
+        Building.ComputeEngine.DemandSweep(CancellationToken.None, this);
 
         if (_additionalDeletesAfterSweep.Any())
         {
@@ -160,7 +160,7 @@ public class MoveCommand : MoveOrCopyCommandBase, IRemoveFromBuilding
         };
 
         // A new tracker is made on every move, so undo always reverses the latest move.
-        _moveTracker = new MoveCubbiesTracker((Building)Building, CubbiesToMoveOrCopy, NewParentToy, DestinationIndex, options);
+        _moveTracker = new MoveCubbiesTracker(Building, CubbiesToMoveOrCopy, NewParentToy, DestinationIndex, options);
         _moveTracker.MoveCubbies();
 
         if (!_moveTracker.Success)

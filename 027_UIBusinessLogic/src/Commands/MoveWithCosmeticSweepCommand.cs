@@ -19,21 +19,21 @@ public class MoveWithCosmeticSweepCommand : MoveCommand
     public override void Do(CancellationToken cancelToken = default)
     {
         base.Do(cancelToken);
-        ((Building)Building).OnToyUpdate(NewParentToy);
+        Building.OnToyUpdate(NewParentToy);
         RequestDirtSweep();
     }
 
     public override void Undo()
     {
         base.Undo();
-        ((Building)Building).OnToyUpdate(NewParentToy);
+        Building.OnToyUpdate(NewParentToy);
         RequestDirtSweep();
     }
 
     public override void Redo()
     {
         base.Redo();
-        ((Building)Building).OnToyUpdate(NewParentToy);
+        Building.OnToyUpdate(NewParentToy);
         RequestDirtSweep();
     }
 }

@@ -43,7 +43,7 @@ namespace UI.BusinessLogic.Commands
             else { thingsToRecompute = new HashSet<GARSALIA.Data.Framework.Thing>(ComputableToys.Cast<GARSALIA.Data.Framework.Thing>()); }
 
             Building.ComputeEngine.MarkDirty(thingsToRecompute, false);
-            ((IDirtSweepManager)Facade).DemandSweep(cancelToken);
+            Facade.DemandSweep(cancelToken);
 
             // More than ten items are summarised by a fixed text; otherwise names are joined with
             // the culture's list separator plus a space, e.g. "A, B".

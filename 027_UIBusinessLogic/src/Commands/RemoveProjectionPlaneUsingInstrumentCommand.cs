@@ -45,8 +45,8 @@ namespace UI.BusinessLogic.Commands
             {
                 // Reuses the currently selected mode and passes null where a plane would go, which
                 // clears the plane while keeping the mode.
-                var mode = ((IHaveProjectionSettings)Facade.ProjectionPlaneSelector.DataContext).ProjectionSettings.SelectedProjectionMode;
-                _setProjectionSettings = new SetProjectionModeSettingsCommand(Facade, mode, null, ((IHaveProjectionSettings)Facade.ProjectionPlaneSelector.DataContext).ProjectionSettings); 
+                var mode = Facade.ProjectionPlaneSelector.DataContext.ProjectionSettings.SelectedProjectionMode;
+                _setProjectionSettings = new SetProjectionModeSettingsCommand(Facade, mode, null, Facade.ProjectionPlaneSelector.DataContext.ProjectionSettings); 
                 _setProjectionSettings.Do(cancelToken);
                 Facade.InstManager.SoundManager?.OnInstrumentRemovedLastProjectionPlane();
             }

@@ -39,7 +39,7 @@ public class SetCriteriaNominalOverrideCommand : SetCriteriaNominalCommandBase
     {
         return overrideNominal
             ? new AddNominalOverrideCommand(facade, providers)
-            : (ICommandBase)new RemoveNominalOverrideCommand(facade, providers);
+            : new RemoveNominalOverrideCommand(facade, providers);
     }
 
     private void ModifyOverrides()

@@ -64,7 +64,7 @@ namespace UI.BusinessLogic.Commands
                             // This edits the shared new tolerance object, so every check receives
                             // the clamped value; _setProp keeps only the last command and is not
                             // undone.
-                            _setProp = new SetPropertyOrFieldCommand(Facade, _newTolerance, "Minus", newTol.Nominal * (-1), (GARSALIA.Data.Framework.Thing)null);
+                            _setProp = new SetPropertyOrFieldCommand(Facade, _newTolerance, "Minus", newTol.Nominal * (-1), null);
                             _setProp.Do(cancelToken);
                         }
                     }

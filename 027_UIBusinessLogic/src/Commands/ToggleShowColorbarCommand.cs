@@ -96,7 +96,7 @@ namespace UI.BusinessLogic.Commands
                 return;
             }
 
-            var drawingBaseViewModel = (DrawingGraphicalBaseToyViewModel)Facade.ViewModelManager.ViewModelForToy((Toy)_overlay.DrawingGraphicsItem);
+            var drawingBaseViewModel = (DrawingGraphicalBaseToyViewModel)Facade.ViewModelManager.ViewModelForToy(_overlay.DrawingGraphicsItem);
             ICommandBase add = drawingBaseViewModel.GetAddDrawingColorbarCommand(itemsAdded);
             // The drawing may return no command, for example when the list has nothing to add.
             if (add != null)

@@ -111,7 +111,7 @@ public abstract class UserAction : AsyncDelegateCommand, IUserAction, IMenuUserA
     protected List<GARSALIA.Data.Framework.Toy> ContextToys =>
         OverrideSelection is null
             ? Facade!.SelectionManager!.SelectedToys
-            : OverrideSelection.Select(c => ((GARSALIA.Data.Framework.IExposeToy<GARSALIA.Data.Framework.Toy>)c.ToyViewModel).GetToy()).ToList();
+            : OverrideSelection.Select(c => c.ToyViewModel.GetToy()).ToList();
 
     protected List<IToyViewModel> ContextToyViewModels => OverrideSelection is null
         ? Facade!.SelectionManager.SelectedToyViewModels
@@ -161,7 +161,7 @@ public abstract class UserAction : AsyncDelegateCommand, IUserAction, IMenuUserA
         var facade = cubbyVms.First().Facade;
         var contextualMenuItems = new List<IUserAction>();
         var toyVms = cubbyVms.Select(cvm => cvm.ToyViewModel).ToList();
-        var toys = toyVms.Select(tvm => ((GARSALIA.Data.Framework.IExposeToy<GARSALIA.Data.Framework.Toy>)tvm).GetToy()).ToList();
+        var toys = toyVms.Select(tvm => tvm.GetToy()).ToList();
         foreach (var type in actions)
         {
             // A static AddUserActionsForContext may add any number of items, including none;

@@ -203,7 +203,7 @@ public class ConfigureConnectionParametersUserAction(IFacade facade) : UserActio
     protected override async Task OnExecute()
     {
         Instrument instrument = ValidateSelection();
-        var vm = ((Toy)instrument).GetViewModel<InstrumentToyViewModel>(Facade);
+        var vm = instrument.GetViewModel<InstrumentToyViewModel>(Facade);
         PluginAndInst pluginId = new(instrument.PluginId, instrument.InstId);
         if (!InstrumentPluginManager.IsAvailable(pluginId))
         {

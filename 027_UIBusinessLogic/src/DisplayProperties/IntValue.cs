@@ -129,7 +129,7 @@ namespace UI.BusinessLogic.DisplayProperties
 
 				DisplayValueIsInvalid = false;
 				// Empty text stores null rather than the parsed value.
-				UpdateValue(string.IsNullOrEmpty(value) ? (int?)null : parsedValue);
+				UpdateValue(string.IsNullOrEmpty(value) ? null : parsedValue);
 			}
 		}
 

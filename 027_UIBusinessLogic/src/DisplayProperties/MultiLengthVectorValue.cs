@@ -51,12 +51,12 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                 {
                     return;
                 }
-                ((DisplayVectorBase)DisplayValue).Value = ((DisplayVectorBase)DisplayValue).Value.SetComponent(NVector3.Component.X, ((DisplayVectorBase)displayLengthVector).Value.x);
+                DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.X, displayLengthVector.Value.x);
                 // Only the X component is overwritten on each item, so items keep their own
                 // differing Y and Z values.
                 foreach (LengthVectorValue value2 in _values)
                 {
-                    ((DisplayVectorBase)value2.DisplayValue).Value = ((DisplayVectorBase)value2.DisplayValue).Value.SetComponent(NVector3.Component.X, ((DisplayVectorBase)displayLengthVector).Value.x);
+                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.X, displayLengthVector.Value.x);
                 }
                 // Every item now holds the same X, so the X flag can be cleared before the command
                 // reads the values.
@@ -94,10 +94,10 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                 {
                     return;
                 }
-                ((DisplayVectorBase)DisplayValue).Value = ((DisplayVectorBase)DisplayValue).Value.SetComponent(NVector3.Component.Y, ((DisplayVectorBase)displayLengthVector).Value.y);
+                DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.Y, displayLengthVector.Value.y);
                 foreach (LengthVectorValue value2 in _values)
                 {
-                    ((DisplayVectorBase)value2.DisplayValue).Value = ((DisplayVectorBase)value2.DisplayValue).Value.SetComponent(NVector3.Component.Y, ((DisplayVectorBase)displayLengthVector).Value.y);
+                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.Y, displayLengthVector.Value.y);
                 }
                 RepresentsDifferentValuesY = false;
                 ICommandBase commandBase = OnUserChanged();
@@ -131,10 +131,10 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                 {
                     return;
                 }
-                ((DisplayVectorBase)DisplayValue).Value = ((DisplayVectorBase)DisplayValue).Value.SetComponent(NVector3.Component.Z, ((DisplayVectorBase)displayLengthVector).Value.z);
+                DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.Z, displayLengthVector.Value.z);
                 foreach (LengthVectorValue value2 in _values)
                 {
-                    ((DisplayVectorBase)value2.DisplayValue).Value = ((DisplayVectorBase)value2.DisplayValue).Value.SetComponent(NVector3.Component.Z, ((DisplayVectorBase)displayLengthVector).Value.z);
+                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.Z, displayLengthVector.Value.z);
                 }
                 RepresentsDifferentValuesZ = false;
                 ICommandBase commandBase = OnUserChanged();
@@ -260,7 +260,7 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
             DisplayLengthVector displayAndBuilding = GetDisplayAndBuilding(vals, out NVector3 vec);
             foreach(LengthVectorValue v in _values)
             {
-                ((DisplayVectorBase)v.DisplayValue).Value = ((DisplayVectorBase)displayAndBuilding).Value;
+                v.DisplayValue.Value = displayAndBuilding.Value;
             }
             UpdateValue(displayAndBuilding, vec);
         }

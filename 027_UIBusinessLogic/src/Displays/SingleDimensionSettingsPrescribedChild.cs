@@ -8,5 +8,5 @@ namespace UI.BusinessLogic.Displays;
 public enum SingleDimensionSettingsPrescribedChild
 {
     /// <summary>A cross-section analysis's section (cut) planes, where offset copies and new cut planes go.</summary>
-    MakeOffsetCopies = (int)PrescribedChild.Planes
+    MakeOffsetCopies = PrescribedChild.Planes
 }

@@ -347,7 +347,7 @@ namespace UI.BusinessLogic.Helpers
         {
             var locationController = new LocationMarker
             {
-                ComponentSelection = (IComponentSelection)selection,
+                ComponentSelection = selection,
                 MarkerType = markerType
             };
 

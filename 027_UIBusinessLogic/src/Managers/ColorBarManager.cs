@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.Managers
         {
             lock (ActiveColorBarOverlays.GetLockObject())
                 foreach (var colorBarOverlay in ActiveColorBarOverlays)
-                    colorBarOverlay.InitializeMenuAndColorBars(colorizedVms, (IGraphicSettings)null);
+                    colorBarOverlay.InitializeMenuAndColorBars(colorizedVms, null);
         }
     }
 }

@@ -213,7 +213,7 @@ namespace UI.BusinessLogic.Managers
                         statusUpdater.Update(Strings.UpdatingSchemasMessage);
                     }
                 }
-                result.LoadedFacade = (IFacade)(Facade)BlurSerializer.Deserialize(fs, true, null, null, true);
+                result.LoadedFacade = (Facade)BlurSerializer.Deserialize(fs, true, null, null, true);
             }
             catch (Exception e)
             {
@@ -472,7 +472,7 @@ namespace UI.BusinessLogic.Managers
             await DisposeUnregisterActiveFacade();
             loadedFacade.ObtainFileLock();
             await RegisterFacadeAsActive(loadedFacade);
-            ((Building)loadedFacade.Building).PostLoadInitialize();
+            loadedFacade.Building.PostLoadInitialize();
             await Notifier.FireAppEvent(AppProjectEvent.FacadeCreatedNoFile, loadedFacade);
         }
 

@@ -295,7 +295,7 @@ namespace UI.BusinessLogic.Managers
                     // A valid probing direction uses the probing camera transform. Otherwise the
                     // camera keeps its current heading, so it does not swing around with no
                     // reason.
-                    var probeDir = ((PointToy)_activeInstrument.LastPositionUpdate).GetProbingDirection();
+                    var probeDir = _activeInstrument.LastPositionUpdate.GetProbingDirection();
                     if (probeDir.IsValid())
                     {
                         desiredViewDirection = cameraToInstrument.MultiplyRot(instrumentToWorldUnaligned.GetZAxis()).Normalize();
@@ -334,7 +334,7 @@ namespace UI.BusinessLogic.Managers
                 var cameraToInstrument = instrument.ProbingCameraTransform;
                 if (cameraToInstrument != null)
                 {
-                    var probeDir = ((PointToy) _activeInstrument.LastPositionUpdate).GetProbingDirection();
+                    var probeDir = _activeInstrument.LastPositionUpdate.GetProbingDirection();
                     if (probeDir.IsValid())
                     {
                         desiredViewDirection = cameraToInstrument.MultiplyRot(instrumentToWorldUnaligned.GetZAxis()).Normalize();
@@ -422,7 +422,7 @@ namespace UI.BusinessLogic.Managers
             // off sideways.
             if (directional != null && !(actualTarget is PointToy) && !(actualTarget is LineToy))
             {
-                var dir = (NVector3)directional.GetDirection();
+                var dir = directional.GetDirection();
                 desiredViewDirection = dir.Reverse();
                 desiredViewDirection = BackOffFromNormal(desiredViewDirection, isForcedUpdate);
             }

@@ -1729,14 +1729,14 @@ public class MeasurementController : MeasurementManager, IMeasurementController
 
                 case ProjectionPlaneProbeAction.Deselecting:
                     new SetProjectionModeSettingsCommand(_facade, ProjectionMode.Projecting, null,
-                        ((IHaveProjectionSettings)_facade.ProjectionPlaneSelector.DataContext).ProjectionSettings).Run().Wait();
+                        _facade.ProjectionPlaneSelector.DataContext.ProjectionSettings).Run().Wait();
                     UpdateProjectionPlaneProximityCapability();
                     _facade.InstManager.SoundManager?.OnInstrumentRemovedLastProjectionPlane();
                     return;
 
                 case ProjectionPlaneProbeAction.Touching:
                     new SetProjectionModeSettingsCommand(_facade, ProjectionMode.Projecting, PlaneForProbeAction,
-                        ((IHaveProjectionSettings)_facade.ProjectionPlaneSelector.DataContext).ProjectionSettings).Run().Wait();
+                        _facade.ProjectionPlaneSelector.DataContext.ProjectionSettings).Run().Wait();
                     UpdateProjectionPlaneProximityCapability();
                     _facade.InstManager.SoundManager?.OnProbeMeasurement();
                     return;

@@ -43,7 +43,7 @@ namespace UI.BusinessLogic.Managers
             _becomeHudModelEventToken = _facade.EventAggregator.GetEvent<BecomeHudModel>().Subscribe(
                 newHudModel =>
                 {
-                    IMeasurementManager measurementController = (object)newHudModel != null ? newHudModel.MeasurementController : null;
+                    IMeasurementManager measurementController = newHudModel != null ? newHudModel.MeasurementController : null;
                     DataContext = measurementController ?? _facade.MeasurementManager;
                 });
             // Any application option change re-reads HudFontSize, since the font setting can

@@ -490,7 +490,7 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
     {
         // Compile CAD nodes v. non-CAD nodes (meshes, vectors, point clouds, etc.)
         var cadNodes = toUpdate.OfType<CadComponentSelection>().ToList();
-        var facilitiesLayer = _facade.GraphicsPaneMgr as IGraphicsPaneMgr;
+        var facilitiesLayer = _facade.GraphicsPaneMgr;
         facilitiesLayer?.UpdateGraphicsForObjects(
             cadNodes.Select(c => c.ComponentInfo.SubEntity).Cast<CADModelEntityWrapper>(), 999, false);
         facilitiesLayer?.UpdateGraphicsForObjects(
@@ -597,7 +597,7 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
         foreach (var tvm in newSelectedToys.Where(tvm => tvm != null))
             tvm.IsGraphicallySelected = true;
 
-        var sharedFacilitiesLayer = _facade.GraphicsPaneMgr as IGraphicsPaneMgr;
+        var sharedFacilitiesLayer = _facade.GraphicsPaneMgr;
         sharedFacilitiesLayer.UpdateGraphicsForObjects(newSelectedToys, 999, false);
         sharedFacilitiesLayer.UpdateGraphicsForObjects(oldSelectedToys, 999, false);
     }

@@ -346,9 +346,9 @@ namespace UI.BusinessLogic.Mapping
 						if (this.RealValues.FirstOrDefault() != null)
 						{
 							var button = validationFactory.Factory(null, typeof(ContainerDetailWithButton).GetProperty(nameof(ContainerDetailWithButton.Button)), new GarsaliaThreadSafeList<object>(this.RealValues), () => Injector.GetInstance<IFacade>()?.PropertyPanelViewModel) as ButtonValue;
-							((ICommand)button!.ExecuteCommand).Execute(null);
+							button!.ExecuteCommand.Execute(null);
 						}
-					}, () => RealValues.Define(v => ((ICommand)v!.Button.ExecuteCommand).CanExecute(null)));
+					}, () => RealValues.Define(v => v!.Button.ExecuteCommand.CanExecute(null)));
 				}
 
 				return _onClicked;

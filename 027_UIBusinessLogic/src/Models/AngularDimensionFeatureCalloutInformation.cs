@@ -33,7 +33,7 @@ namespace UI.BusinessLogic.Models
         public override bool HasDeviationData
         {
             // Deviation data exists only when the feature has a nominal arc to compare against.
-            get { return ((AngularDimensionFeatureToy)((IExposeToy<Toy>)ToyVm).GetToy()).NominalArc != null; }
+            get { return ((AngularDimensionFeatureToy)ToyVm.GetToy()).NominalArc != null; }
         }
 
         public override bool CanAnchorPointBeRepositioned
@@ -89,7 +89,7 @@ namespace UI.BusinessLogic.Models
         public override List<ICalloutProvider> TargetOptions(HashSet<object> filter = null)
         {
             var f = ToyVm.Facade;
-            var afDim = (AngularDimensionFeatureToy)((IExposeToy<Toy>)ToyVm).GetToy();
+            var afDim = (AngularDimensionFeatureToy)ToyVm.GetToy();
             var toys = new List<ICalloutProvider>();
             AddOptionIfApplicable(DimensionComponent.FullCircle, toys, afDim, f, filter);
             AddOptionIfApplicable(DimensionComponent.Main, toys, afDim, f, filter);

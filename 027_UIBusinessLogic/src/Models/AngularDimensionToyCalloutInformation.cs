@@ -28,7 +28,7 @@ namespace UI.BusinessLogic.Models
                 return NVector3.Invalid;
             }
 
-            var dim = (AngularDimensionToy)((IExposeToy<Toy>)ToyVm).GetToy();
+            var dim = (AngularDimensionToy)ToyVm.GetToy();
             // The nominal is preferred so that the label stays tied to the designed geometry when
             // both exist.
             var actDim = dim.Nominal ?? dim.Actual;
@@ -65,7 +65,7 @@ namespace UI.BusinessLogic.Models
                 // dragging slides the label along the arc and clamps it to the arc's ends.
                 var assoc = new Arc() {Radius = d};
                 assoc.Frame = actDim.Transform;
-                assoc.SpanDeg = ((Arc) actDim).SpanDeg;
+                assoc.SpanDeg = actDim.SpanDeg;
                 return assoc.ProjectPointBoundedSnapToEnds(customAnchor).point;
             }
 

@@ -30,7 +30,7 @@ namespace UI.BusinessLogic.Models
 
         public override bool HasDeviationData
         {
-            get { return ((CaliperFeatureToy)((IExposeToy<Toy>)ToyVm).GetToy()).GetCaliperToy().Nominal != null; }
+            get { return ((CaliperFeatureToy)ToyVm.GetToy()).GetCaliperToy().Nominal != null; }
         }
 
         public override bool CanAnchorPointBeRepositioned
@@ -58,7 +58,7 @@ namespace UI.BusinessLogic.Models
         public override List<ICalloutProvider> TargetOptions(HashSet<object> filter = null)
         {
             var f = ToyVm.Facade;
-            var cald = (CaliperFeatureToy)((IExposeToy<Toy>)ToyVm).GetToy();
+            var cald = (CaliperFeatureToy)ToyVm.GetToy();
             return new List<ICalloutProvider>
             {
                 (CaliperToyViewModel)f.ViewModelManager.ViewModelForToy(cald.GetCaliperToy())

@@ -74,7 +74,7 @@ namespace UI.BusinessLogic.Models
         {
             var toys = new List<ICalloutProvider>();
             var f = ToyVm.Facade;
-            var cpDim = (CircularPatternDimensionToy)((IExposeToy<Toy>)ToyVm).GetToy();
+            var cpDim = (CircularPatternDimensionToy)ToyVm.GetToy();
             var fb = cpDim.GetFeaturesBucket();
 
 

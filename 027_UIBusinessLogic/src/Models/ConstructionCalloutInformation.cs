@@ -32,7 +32,7 @@ namespace UI.BusinessLogic.Models
         {
             get
             {
-                var consToy = (Construction) ((IExposeToy<Toy>) ToyVm).GetToy();
+                var consToy = (Construction)ToyVm.GetToy();
                 var neededThing = consToy.GetNominalOrComputedNominal();
 
                 // A nominal that exists but is invalid counts as no deviation data.
@@ -84,7 +84,7 @@ namespace UI.BusinessLogic.Models
         public override List<ICalloutProvider> TargetOptions(HashSet<object> filter = null)
         {
             var f = ToyVm.Facade;
-            var consToy = (Construction)((IExposeToy<Toy>)ToyVm).GetToy();
+            var consToy = (Construction)ToyVm.GetToy();
             var toys = new List<ICalloutProvider>();
 
             // The actual toy is added first, so it is the default when no custom anchor is given.

@@ -101,7 +101,7 @@ namespace UI.BusinessLogic.Models
         private void AddOptionIfApplicable(DimensionComponent component, List<ICalloutProvider> options, LinearDimensionFeatureToy dim, IFacade facade, HashSet<object> filter)
         {
             // All vm types included in the list of options are required to implement the ICalloutProvider interface
-            var d = dim.GetDimension(component) as LinearDimensionToy;
+            var d = dim.GetDimension(component);
             if (d == null)
                 return;
             var tvm = facade.ViewModelManager.ViewModelForToy(d);

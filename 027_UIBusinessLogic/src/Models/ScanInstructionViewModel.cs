@@ -132,7 +132,7 @@ namespace UI.BusinessLogic.Models
                     // this set. The step can be skipped.
                     var prompt = new List<IPromptStep>
                     {
-                        (IPromptStep)SelectInstrumentStep(facade, () => InstructionSet,
+                        SelectInstrumentStep(facade, () => InstructionSet,
                             (Instrument instrument) => SetInstrumentCommand(facade, instrument, InstructionSet))
                     };
                     _facade.PromptingManager.BeginPrompt(new PromptWorkflow(_facade, prompt, promptString, null));

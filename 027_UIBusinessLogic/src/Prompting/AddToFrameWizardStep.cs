@@ -197,9 +197,9 @@ namespace UI.BusinessLogic.Prompting
                     // the command runs synchronously first.
                     command.Run().Wait();
                     var newConstruct = command.NewConstructions.First();
-                    var featureVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct) as IToyViewModel;
-                    var nominalVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct.GetNominal()) as IToyViewModel;
-                    var actualVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct.GetActual()) as IToyViewModel;
+                    var featureVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct);
+                    var nominalVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct.GetNominal());
+                    var actualVm = Facade.ViewModelManager.WaitForToyToBeWrapped(newConstruct.GetActual());
 
                     switch (targetType)
                     {

@@ -167,7 +167,7 @@ public partial class MakeOffsetPointFromSelectionStep : SelectionStep
         // A temporary physical item built from the extracted geometry drives the preview; a CAD
         // toy's name is used as label when the view model is one, otherwise the generic CAD label.
         var cptToy = MetrologyBuilding.MakePhysicalToyFromGeometryBase(candidate.ComponentInfo.SubEntity.Entity.ExtractResults.SelectionGeometry);
-        string subEntityType = ((SelectedObInfo)candidate.ComponentInfo).Ob is CadToyViewModel tvm ? tvm.Toy.Name : UI.Localization.Strings.CAD;
+        string subEntityType = candidate.ComponentInfo.Ob is CadToyViewModel tvm ? tvm.Toy.Name : UI.Localization.Strings.CAD;
         UpdateOffsetPreviewPoint(cptToy, subEntityType + " (" + cptToy.DescriptiveName + ")");
 
         return candidate;

@@ -34,7 +34,7 @@ namespace UI.BusinessLogic.Prompting
         {
             // Candidates are counted after the optional filter, so with a filter that leaves one
             // instrument the step skips the prompt even when more exist.
-            var options = ((Thing)Facade.Building.DataNode).GetDescendentToysOfType<Instrument>().Where(i => _optionalSelectableFilter?.Invoke(i) ?? true).ToList();
+            var options = Facade.Building.DataNode.GetDescendentToysOfType<Instrument>().Where(i => _optionalSelectableFilter?.Invoke(i) ?? true).ToList();
             if (options.Count == 1)
             {
                 _instrumentHolder.Toy = options[0];
@@ -99,7 +99,7 @@ namespace UI.BusinessLogic.Prompting
         public static void AutoPickInstrumentIfApplicable(IFacade facade, ToyHolder<Instrument> instHolder, List<IPromptStep> promptSteps)
         {
             // Unlike OnBegin, this count ignores any selectable filter.
-            var doInsts = ((Thing)facade.Building.DataNode).GetDescendentToysOfType<Instrument>().ToList();
+            var doInsts = facade.Building.DataNode.GetDescendentToysOfType<Instrument>().ToList();
             if (doInsts.Count == 1)
             {
                 instHolder.Toy = doInsts[0];
@@ -148,7 +148,7 @@ namespace UI.BusinessLogic.Prompting
 
         public override IEnumerable<IPromptStep> PromptConfirmedWithNoSelection()
         {
-            var descendentInstruments = ((Thing)Facade.Building.DataNode).GetDescendentToysOfType<Instrument>();
+            var descendentInstruments = Facade.Building.DataNode.GetDescendentToysOfType<Instrument>();
             var command = new SetInstrumentForAlignmentCommand(Facade, _alignmentHolder.Alignment, descendentInstruments);
             command.Run().Wait();
             return null;
@@ -163,7 +163,7 @@ namespace UI.BusinessLogic.Prompting
 
         protected override void OnBegin()
         {
-            var validInstruments = ((Thing)Facade.Building.DataNode).GetDescendentToysOfType<Instrument>();
+            var validInstruments = Facade.Building.DataNode.GetDescendentToysOfType<Instrument>();
             // With exactly one instrument, it is assigned without prompting.
             if (validInstruments.Count == 1)
             {

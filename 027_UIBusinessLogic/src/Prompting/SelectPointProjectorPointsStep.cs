@@ -57,7 +57,7 @@ namespace UI.BusinessLogic.Prompting
             {
                 // The same selection is copied into each projector's prescribed child bucket, one
                 // projector after another.
-                var toySelected = ((InputBucket)ptGroupProjector.GetInputBucket()).GetPrescribedChildsToy(PrescribedChild.points_to_project);
+                var toySelected = ptGroupProjector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.points_to_project);
                 // Multiple selection is allowed, so every selected view model's first holder is
                 // copied in a single command.
                 var copyCommand = new CopyCommand(Facade,

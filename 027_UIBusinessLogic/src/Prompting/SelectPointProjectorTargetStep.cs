@@ -62,7 +62,7 @@ namespace UI.BusinessLogic.Prompting
             {
                 // Same copy pattern as the points step, but the selection goes into the targets
                 // bucket instead.
-                var toySelected = ((InputBucket)ptGroupProjector.GetInputBucket()).GetPrescribedChildsToy(PrescribedChild.targets_to_project_to);
+                var toySelected = ptGroupProjector.GetInputBucket().GetPrescribedChildsToy(PrescribedChild.targets_to_project_to);
                 var copyCommand = new CopyCommand(Facade,
                     selectedObjects.OfType<IToyViewModel>().Select(tvm => tvm.GetToy().GetFirstHolderOfMe()), toySelected, false);
                 copyCommand.Run().Wait();

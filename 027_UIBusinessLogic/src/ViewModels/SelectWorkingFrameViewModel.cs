@@ -39,7 +39,7 @@ namespace UI.BusinessLogic.ViewModels
 
                 // Checked on every read because the frame or its validity can change at any time;
                 // the converter events only trigger the refresh that re-reads it.
-                if (workingFrameToyViewModel is null || !((FrameToy)((IExposeToy<Toy>)workingFrameToyViewModel).GetToy()).Valid)
+                if (workingFrameToyViewModel is null || !((FrameToy)workingFrameToyViewModel.GetToy()).Valid)
                     return _invalidLabel;
                 else
                     return workingFrameToyViewModel.Name;

@@ -215,7 +215,7 @@ namespace UI.BusinessLogic.Bindables.Components
 							: checkToy.GetPrimaryAndSecondaryDatums(DatumOrder) switch
 						{
 							{ HasPrimaryAndSecondaryDatums: true } d =>
-								_secondaryWrappedDatums.FirstOrDefault(wrappedDatum => wrappedDatum.DatumToy == d.SecondaryDatum as ICanBeDatum),
+								_secondaryWrappedDatums.FirstOrDefault(wrappedDatum => wrappedDatum.DatumToy == d.SecondaryDatum),
 							_ => _secondaryWrappedDatums.First(wrappedDatum => wrappedDatum.DatumToy == null)
 						});
 				var multi = _secondaryWrappedDatums.FirstOrDefault(w => w is MultiDatumWrapperObject);

@@ -96,7 +96,7 @@ namespace UI.BusinessLogic.Bindables.Components
                     TempUnitVectorValue = new MultiUnitVectorValue(_facade, values, null, _panel);
                     // Each user change applies the edited value to every wrapped toy at once.
                     TempUnitVectorValue.OnUserChanged = () => new SetDirectionOrPointNormalCommand(this.Facade,
-                        _ptToyVms.Select(v => ((IExposeToy<Toy>)v).GetToy() as PhysicalToy).ToList()!, TempUnitVectorValue.BuildingValue);
+                        _ptToyVms.Select(v => v.GetToy() as PhysicalToy).ToList()!, TempUnitVectorValue.BuildingValue);
                     TempUnitVectorValue.HasFocus = true;
                     // Editing is disabled while any one of the toys is locked by the user.
                     TempUnitVectorValue.EnabledCheck = () => !_ptToyVms.Any(vm => vm.LockedByUser);

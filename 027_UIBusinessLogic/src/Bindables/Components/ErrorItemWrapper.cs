@@ -220,7 +220,7 @@ namespace UI.BusinessLogic.Bindables.Components
             () => PropertyStrings.Using_Overall_Weight,
            DisplayPropertyTooltip.None)
         {
-            DataSource = () => (((WeightValue) WeightToy.GetWeightValueOrDefault(_alignment)).OverallWeight > 0),
+            DataSource = () => (WeightToy.GetWeightValueOrDefault(_alignment).OverallWeight > 0),
             CommandWhenChanged = val => InsertOrUpdateWeightCommand.OverallWeight(_facade, _alignment, WeightToy, NominalCubby, NominalCubby.GetToy(),
                 val ? 1.0 : 0.0),
             EnabledCheck = () => NominalCubby?.GetToy().Locked == false

@@ -153,7 +153,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
             // Derived from the current IP value rather than stored, so it follows undo and redo.
             // It is null when the current address matches no discovered entry.
             get => DiscoverableIps.FirstOrDefault(d =>
-                ((StringConnectionParameter)d.ConnectionParams.IpConnectionParameter).Value == ((StringConnectionParameter)ConnectionAttributes.IpConnectionParameter)?.Value);
+                d.ConnectionParams.IpConnectionParameter.Value == ((StringConnectionParameter)ConnectionAttributes.IpConnectionParameter)?.Value);
             set
             {
                 // Null is ignored so that clearing the list selection never clears the address.

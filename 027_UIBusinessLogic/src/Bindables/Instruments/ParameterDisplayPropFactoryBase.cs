@@ -38,7 +38,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
 			}
 			// The cast throws if the parameter does not implement TActionParameter, which is why
 			// the lookup is keyed by interface.
-			return CreateDisplayProperty((TActionParameter)parameter) as IDisplayProperty;
+			return CreateDisplayProperty((TActionParameter)parameter);
 		}
 
 		protected ICommandBase GetCommand<TActionParam, TValueType>(TActionParam parameter, TValueType newVal) where TActionParam : IActionParameter<TValueType>

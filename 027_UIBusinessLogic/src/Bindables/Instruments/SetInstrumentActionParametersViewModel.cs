@@ -293,7 +293,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
             RaisePropertyChanged(nameof(PresetSelectorEnabled));
             foreach (var option in InstrumentActionOptions)
             {
-                ((IRefreshable)option.Name).ProcessorRefresh();
+                option.Name.ProcessorRefresh();
             }
         }
 

@@ -257,11 +257,11 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 // still gets its enable command.
                 if (highLength != null)
                 {
-                    commandList.Add(((IEditDoubleDataValue<double, double?>)highLength).CommandWhenChanged(newTolerance));
+                    commandList.Add(highLength.CommandWhenChanged(newTolerance));
                 }
                 else if (ToleranceDataContext.HighAngle != null)
                 {
-                    commandList.Add(((IEditDoubleDataValue<double, double?>)ToleranceDataContext.HighAngle).CommandWhenChanged(newTolerance));
+                    commandList.Add(ToleranceDataContext.HighAngle.CommandWhenChanged(newTolerance));
                 }
                 // Setting a limit also switches it on, so the value takes effect without a second
                 // click.
@@ -279,11 +279,11 @@ namespace UI.BusinessLogic.Bindables.Instruments
                 var lowLength = ToleranceDataContext.LowLength;
                 if (lowLength != null) 
                 {
-                    commandList.Add(((IEditDoubleDataValue<double, double?>)lowLength).CommandWhenChanged(newTolerance));
+                    commandList.Add(lowLength.CommandWhenChanged(newTolerance));
                 }
                 else if (ToleranceDataContext.LowAngle != null)
                 {
-                    commandList.Add(((IEditDoubleDataValue<double, double?>)ToleranceDataContext.LowAngle).CommandWhenChanged(newTolerance));
+                    commandList.Add(ToleranceDataContext.LowAngle.CommandWhenChanged(newTolerance));
                 }
                 // Setting a limit also switches it on, the same as for the upper limits.
                 commandList.Add(ToleranceDataContext.ShowLow.CommandWhenChanged(true));

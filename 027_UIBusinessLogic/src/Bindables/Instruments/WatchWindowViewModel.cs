@@ -1070,7 +1070,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                     UpdateResultName();
 
                     var cartPos = p.Point;
-                    var cartDisplay = ((GARSALIA.Data.Metrology.DisplayVectorBase) pf.ToDisplayCoordinate(frame.Frame, cartPos)).Value;
+                    var cartDisplay = pf.ToDisplayCoordinate(frame.Frame, cartPos).Value;
 
                     DeltaXDisplay = cartDisplay.x;
                     DeltaYDisplay = cartDisplay.y;
@@ -1144,7 +1144,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
                     // The delta is converted as a free vector, not a coordinate, so only the
                     // rotation into the reference frame applies and no frame origin is added; the
                     // no-target branch uses a coordinate because it measures a position.
-                    var diffDisplay = ((GARSALIA.Data.Metrology.DisplayVectorBase) pf.ToDisplayFreeVector(frame.Frame, cartDiff)).Value;
+                    var diffDisplay = pf.ToDisplayFreeVector(frame.Frame, cartDiff).Value;
 
                     DeltaXDisplay = diffDisplay.x;
                     DeltaYDisplay = diffDisplay.y;

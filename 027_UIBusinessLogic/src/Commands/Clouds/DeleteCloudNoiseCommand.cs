@@ -189,7 +189,7 @@ namespace UI.BusinessLogic.Commands.Clouds
         {
             // The step goes out of 101; for example, a step of 50.0 reports 50 of 101.
             // Convert.ToUInt32 throws on negative values.
-            UpdateProgress((ulong)Convert.ToUInt32(iCurrentStepi), 101);
+            UpdateProgress(Convert.ToUInt32(iCurrentStepi), 101);
 
             if (NoiseCancelToken.IsCancellationRequested)
             {

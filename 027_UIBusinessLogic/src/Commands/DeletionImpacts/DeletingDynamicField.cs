@@ -47,7 +47,7 @@ namespace UI.BusinessLogic.Commands.DeletionImpacts
         {
             //Get list of toy instances that have dynamic fields that correspond to a toy
             var toyVms = new List<SpreadsheetToyViewModel>(
-                ((Building)facade.Building).Root.GetSpecificChildToysAndDrillContainersForCubbyToyPairs<SpreadsheetToy>().Select(i =>
+                facade.Building.Root.GetSpecificChildToysAndDrillContainersForCubbyToyPairs<SpreadsheetToy>().Select(i =>
                     (SpreadsheetToyViewModel)facade.ViewModelManager.WaitForToyToBeWrapped(i.toy)));
 
             //Get the dynamic fields of each toy instance that ever occurs in the list of toys being deleted

@@ -316,7 +316,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
 
                 // The reporting frame is read on each call through the lambda; without a reporting
                 // frame, the building's working frame is used.
-                var criteriaSetProvider = new TolerancedCriteriaSetProvider(critVm, () => critVm.Toy.ReportingFrame?.Frame ?? Facade.Building.Converter.WorkingFrame, ((ICriteria) critVm).ActiveCriteria);
+                var criteriaSetProvider = new TolerancedCriteriaSetProvider(critVm, () => critVm.Toy.ReportingFrame?.Frame ?? Facade.Building.Converter.WorkingFrame, critVm.ActiveCriteria);
                 var tolCritSet = criteriaSetProvider.TolerancedCriteriaSet;
                 if (tolCritSet == null)
                     continue;
@@ -388,7 +388,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                         if (gdtCriteria.CriteriaDisplayFactory is IGdtCriteriaDisplaySingleFactory fac)
                         {
                             GDTEvalAttempt evalRes = fac.CriteriaGDT.Results;
-                            IDoubleDisplayFactory dispFac = (fac as ICriteriaDisplaySingleFactory).DoubleDisplayFactory;
+                            IDoubleDisplayFactory dispFac = fac.DoubleDisplayFactory;
                             double? genError = evalRes.HasMeasuredDeviation(out var error) ? error : null;
                             var deviationDisplay = dispFac.ConvertValueToDisplayUnit(genError);
                             var amountOutDisplay = dispFac.ConvertValueToDisplayUnit((evalRes as GDTEvalFailed)?.AmountOut);

@@ -124,7 +124,7 @@ public class AddAlignmentCommandForScripting : CommandWithToyResult<Alignment>, 
 	{
 		// The runtime type name of the behavior, not its display name, is what selects the
 		// analytics key.
-		string alignmentBehavior = ((object)AlignmentBehavior).GetType().Name;
+		string alignmentBehavior = AlignmentBehavior.GetType().Name;
 		string analyticsKey = Analytics?.GetAlignmentAnalyticsKey(alignmentBehavior);
 		SignalAnalytics(analyticsKey);
 		Cubby alignmentContainer = Building.AddAlignment(AlignmentBehavior.DescriptiveName + 1, null, AlignmentBehavior);

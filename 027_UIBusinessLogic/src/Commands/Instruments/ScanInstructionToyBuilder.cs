@@ -22,7 +22,7 @@ namespace UI.BusinessLogic.Commands.Instruments
             // Create the underlying toy
             var newInstruction = new ScanInstructionToy(
                 AreaScanActionBuilder.CreateNewRegion(areaDefaults),
-                (IScanLinesParameter)LineScanActionBuilder.CreateNewPolyLines(lineDefaults)
+                LineScanActionBuilder.CreateNewPolyLines(lineDefaults)
             );
 
             // Add it to hierarchy

@@ -59,7 +59,7 @@ namespace UI.BusinessLogic.Commands.Thing
             // sees the copied feature.
             Facade.DemandSweep(default);
             Facade.WaitForBuildingChangeQueueToCatchUp();
-            Facade.RequestRefresh((IRefreshable)Facade.ViewModelManager.ViewModelForToy(CrossSectionCut));
+            Facade.RequestRefresh(Facade.ViewModelManager.ViewModelForToy(CrossSectionCut));
         }
 
         public override void Undo()
@@ -68,7 +68,7 @@ namespace UI.BusinessLogic.Commands.Thing
             // The same sweep and wait as in Do, so the refresh shows the feature removed.
             Facade.DemandSweep(default);
             Facade.WaitForBuildingChangeQueueToCatchUp();
-            Facade.RequestRefresh((IRefreshable)Facade.ViewModelManager.ViewModelForToy(CrossSectionCut));
+            Facade.RequestRefresh(Facade.ViewModelManager.ViewModelForToy(CrossSectionCut));
         }
 
         public override string Description

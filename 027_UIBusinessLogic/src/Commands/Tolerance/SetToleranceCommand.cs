@@ -80,7 +80,7 @@ namespace UI.BusinessLogic.Commands.Tolerance
             _previousValues.Clear();
             Dictionary<ISetToleranceProvider, ISetHighTolerance> currentTolerances = ToleranceProviders.Distinct().ToDictionary(
                 eth => eth,
-                eth => ((IToleranceProvider<ISetHighTolerance>)eth).GetTolerance());
+                eth => eth.GetTolerance());
 
             // Reordering only happens for deviation values, and only when at least one current
             // tolerance is also a deviation.
@@ -118,7 +118,7 @@ namespace UI.BusinessLogic.Commands.Tolerance
                         if (_newValue is IToleranceDeviation deviation)
                         {
                             List<DynamicColorizer> colorizers = toyViewModel.GetAllColorizerSettingsViewModels()
-                                .Select(settingsVm => (DynamicColorizer)settingsVm.WorkingColorizer.DynamicColorizer)
+                                .Select(settingsVm => settingsVm.WorkingColorizer.DynamicColorizer)
                                 .ToList();
                             // Any helper that made an adjustment is kept so Undo can revert it.
                             if (colorizers.Any() && AdjustAwayFromPercentOfTolerance.NeedToAdjustBehaviors(colorizers, deviation, out AdjustAwayFromPercentOfTolerance adjustHelper))

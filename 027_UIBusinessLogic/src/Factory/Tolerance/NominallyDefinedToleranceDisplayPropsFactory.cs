@@ -59,7 +59,7 @@ namespace UI.BusinessLogic.Factory.Tolerance
         {
             // The cast assumes the general tolerance settings raise property change notifications;
             // otherwise it throws.
-            return new ToleranceChangedListener(onEventFired, (INotifyPropertyChanged)GeneralToleranceSettings);
+            return new ToleranceChangedListener(onEventFired, GeneralToleranceSettings);
         }
 
         public ISelectableValue<string> CreateToleranceClassDisplayProperty(IFacade facade)

@@ -34,7 +34,7 @@ namespace UI.BusinessLogic.Factory.Tolerance
         /// IProvideAvailableOptions&lt;string&gt;, as LengthAndAngleLocalizedKeyProvider does;
         /// otherwise it throws InvalidCastException.
         /// </summary>
-        public IEnumerable<string> GetAvailableOptions() => ((IProvideAvailableOptions<string>)_localizedKeyProvider).GetAvailableOptions();
+        public IEnumerable<string> GetAvailableOptions() => _localizedKeyProvider.GetAvailableOptions();
 
         public string GetCurrentSelected() => _generalToleranceSettings.ToleranceClass;
 

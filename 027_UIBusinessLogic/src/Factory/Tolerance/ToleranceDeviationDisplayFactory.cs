@@ -42,7 +42,7 @@ namespace UI.BusinessLogic.Factory.Tolerance
         /// The cast assumes the deviation provider also implements ISetToleranceProvider; otherwise
         /// the command creation throws.
         /// </summary>
-        public ICommandBase CreateSetToleranceCommand(IHighTolerance newTol) => new SetToleranceCommand(_facade, (ISetToleranceProvider)ToleranceProvider, newTol);
+        public ICommandBase CreateSetToleranceCommand(IHighTolerance newTol) => new SetToleranceCommand(_facade, ToleranceProvider, newTol);
         #region CreateProperty
         /// <summary>
         /// Without a lower limit the upper value may not go below 0; with one, limits may be

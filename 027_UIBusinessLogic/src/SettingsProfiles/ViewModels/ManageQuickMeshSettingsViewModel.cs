@@ -47,7 +47,7 @@ namespace UI.BusinessLogic.SettingsProfiles.ViewModels
         }
 
         public ManageQuickMeshSettingsViewModel(IManageSettingsProfilesViewModel[] viewModels)
-            : base(typeof(PreviewMeshGeneratorSettings), (IEnumerable<IManageSettingsProfilesViewModel>)viewModels) { }
+            : base(typeof(PreviewMeshGeneratorSettings), viewModels) { }
 
         /// <summary>
         /// Every DataSource and command reads this on each call, so the fields follow whichever

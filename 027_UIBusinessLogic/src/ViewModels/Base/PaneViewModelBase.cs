@@ -40,7 +40,7 @@ public abstract class PaneViewModelBase : RefreshableVmBase, IGarsaliaViewModel
         {
             var converter = Facade.Building.Converter;
             if (reactToUnitsChanged)
-                ((INotifyPropertyChanged) converter.DisplayFormatter).PropertyChanged += DisplayFormatter_UnitsChanged;
+                converter.DisplayFormatter.PropertyChanged += DisplayFormatter_UnitsChanged;
             if (reactToWorkingFrameChanged)
                 converter.OnWorkingFrameChanged += OnWorkingFrameChanged;
         }
@@ -76,7 +76,7 @@ public abstract class PaneViewModelBase : RefreshableVmBase, IGarsaliaViewModel
         if (Facade != null)
         {
             var converter = Facade.Building.Converter;
-            ((INotifyPropertyChanged) converter.DisplayFormatter).PropertyChanged -= DisplayFormatter_UnitsChanged;
+            converter.DisplayFormatter.PropertyChanged -= DisplayFormatter_UnitsChanged;
             converter.OnWorkingFrameChanged -= OnWorkingFrameChanged;
         }
         _appOptionsChangedToken?.Dispose();

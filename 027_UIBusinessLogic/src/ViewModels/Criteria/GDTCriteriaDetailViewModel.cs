@@ -15,7 +15,7 @@ public class GDTCriteriaDetailViewModel : CriteriaDetailViewModel
 	{
 		private IGdtLabelFactory _labelFactory;
 
-		public override string ToleranceString => ((IToleranceLabelFactory)_labelFactory).CreateToleranceLabel();
+		public override string ToleranceString => _labelFactory.CreateToleranceLabel();
 
 		public IGdtCriteriaDisplayFactory GdtDisplayFactory { get; }
 		[Refreshable] public IGDTViewModel GDTViewModel { get; }

@@ -31,7 +31,7 @@ public class GDTPatternCriteriaDetailViewModel : GDTCriteriaDetailViewModel, ISy
 		// The evaluations provider is set only for single display factories; with any other
 		// factory it stays null and the update below fails.
 		if (gdtCriteriaDisplayFactory is IGdtCriteriaDisplaySingleFactory displayFactory)
-			FeatureEvaluationsTCSP = new FeatureEvaluationsTolerancedCriteriaSetProvider(((ICriteriaDisplaySingleFactory)displayFactory).TolerancedCriteriaProvider);
+			FeatureEvaluationsTCSP = new FeatureEvaluationsTolerancedCriteriaSetProvider(displayFactory.TolerancedCriteriaProvider);
 		// Runs before the collection manager exists, so the first Updated event fires with no
 		// manager subscribed.
 		UpdateFeatureEvaluations();
@@ -61,13 +61,13 @@ public class GDTPatternCriteriaDetailViewModel : GDTCriteriaDetailViewModel, ISy
 	private ICriteriaDetail CreateFeatureEvaluationDetailVm(ITolerancedCriteriaDouble tolerancedCriteria)
 	{
 		var gdtCritDetailVm = (GDTCriteriaDetailViewModel)_createInnerEvalCriteriaDetail(tolerancedCriteria.Criteria, FeatureEvaluationsTCSP);
-		((IHaveVisibilityCheck)gdtCritDetailVm.ActiveDisplay).VisibilityCheck = () => false;
+		gdtCritDetailVm.ActiveDisplay.VisibilityCheck = () => false;
 		((TextValue)gdtCritDetailVm.SourceName).DataSource = () =>
 		{
 			// The name is read lazily, so it follows later changes to the pattern name and the
 			// source feature.
-			var sourceFeatureName = ((IHaveCriteriaId)((ICriteriaDisplaySingleFactory)gdtCritDetailVm.CriteriaDisplayFactory)
-				.TolerancedCriteriaProvider.Value).Id.Name;
+			var sourceFeatureName = ((ICriteriaDisplaySingleFactory)gdtCritDetailVm.CriteriaDisplayFactory)
+				.TolerancedCriteriaProvider.Value.Id.Name;
 			return SourceName.BindableText + " - " + sourceFeatureName;
 		};
 		gdtCritDetailVm.IndentFCF = true;

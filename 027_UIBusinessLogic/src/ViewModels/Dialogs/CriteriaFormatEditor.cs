@@ -167,7 +167,7 @@ public class CriteriaFormatEditorViewModel : ViewBoss
 		if (UsedFields!.Any())
 		{
             UsedFields.ForEach(uf => CriteriaWatchList.Add(uf.Value)); // Add the current select or fields to "display", ignore the unselected/removed
-            (Facade as IRefreshManager).RequestRefresh(this);
+            Facade.RequestRefresh(this);
 		}
 
         UpdateCriteriaWindow(CriteriaWatchList);
@@ -186,7 +186,7 @@ public class CriteriaFormatEditorViewModel : ViewBoss
             if (vm == null ) { return; }
             // The display filter shows only listed criteria and sorts them by their position in
             // the list, so the order of UsedFields becomes the display order.
-            _criteriaWindowVm!.CriteriaItemForDisplay = CriteriaSetViewModel.ThatFiltersCriteria((ICriteria)vm, Facade, ((IRefreshManager)Facade).RequestRefresh, _criteriaToy.WindowCriteriaList.Contains, d => _criteriaToy.WindowCriteriaList.IndexOf(d.Tag));
+            _criteriaWindowVm!.CriteriaItemForDisplay = CriteriaSetViewModel.ThatFiltersCriteria((ICriteria)vm, Facade, Facade.RequestRefresh, _criteriaToy.WindowCriteriaList.Contains, d => _criteriaToy.WindowCriteriaList.IndexOf(d.Tag));
         }
 	}
 

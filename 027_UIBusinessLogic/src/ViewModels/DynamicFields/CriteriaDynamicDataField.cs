@@ -69,7 +69,7 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
 				return DynamicDataRetrievalStatus.IncorrectType;
 			}
 
-			using var criteriaSetVm = new CriteriaSetViewModel(criteria, GetFacade(), ((IRefreshManager)GetFacade()).RequestRefresh);
+			using var criteriaSetVm = new CriteriaSetViewModel(criteria, GetFacade(), GetFacade().RequestRefresh);
 			// If no detail matches CriteriaId, NotFound is reported with a null value.
 			var criteriaDetailForGivenCriteriaId = criteriaSetVm.GetCopyOfCriteriaDetails().FirstOrDefault(c => ((IHaveCriteriaId)c.CriteriaDisplayFactory).Id.Equals(CriteriaId));
 			if (criteriaDetailForGivenCriteriaId == null)

@@ -173,7 +173,7 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
 			}
 			// The criteria set view model is disposed on return, so the group must not depend on
 			// it staying alive.
-			using var criteriaSetVm = new CriteriaSetViewModel(criteria, facade, ((IRefreshManager)facade).RequestRefresh);
+			using var criteriaSetVm = new CriteriaSetViewModel(criteria, facade, facade.RequestRefresh);
 			groupedCriteriaFields = DynamicDataGroup.CreateForCriteria(facade, criteriaSetVm);
 			return true;
 		}

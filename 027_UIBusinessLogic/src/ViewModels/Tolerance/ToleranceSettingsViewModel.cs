@@ -87,7 +87,7 @@ public class ToleranceSettingsViewModel : RefreshableVmBase, IEditToleranceViewM
         IToyWithToleranceSettingsAdapter toyWithToleranceSettings, Func<ToleranceDefinedBy, ICommandBase> getCommand)
     {
         return EnumToStringSelectableValueSettings.Create<ToleranceDefinedBy>(
-            () => ((IToleranceSettingsProvider)toyWithToleranceSettings).GetTolerance().ToleranceDefinedBy,
+            () => toyWithToleranceSettings.GetTolerance().ToleranceDefinedBy,
             LocalizedProvider,
             getCommand);
     }

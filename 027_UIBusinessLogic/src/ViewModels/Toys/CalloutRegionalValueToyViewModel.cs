@@ -405,7 +405,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         {
             // The colour scale belongs to the view model of the callout's data toy, not to this
             // callout. It exists only if that view model provides colorized output.
-            var colorProvider = ((CalloutToy)RegionalToy).GetData().GetViewModel(Facade) as IProvideValuesForColorizedOutputVm;
+            var colorProvider = RegionalToy.GetData().GetViewModel(Facade) as IProvideValuesForColorizedOutputVm;
             return colorProvider?.WorkingColorizerSettingsVm;
         }
 

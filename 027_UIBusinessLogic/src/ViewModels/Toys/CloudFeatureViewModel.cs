@@ -91,7 +91,7 @@ public class CloudFeatureViewModel : MeasurementTargetViewModel<CloudFeature>, I
     {
         var controller = Facade.InstManager.PrimaryHudModel?.MeasurementController;
         // Identity comparison, so only this exact feature instance triggers the update.
-        if (controller != null && ReferenceEquals(((IMeasurementPlacement)controller).MeasurementTarget, Toy))
+        if (controller != null && ReferenceEquals(controller.MeasurementTarget, Toy))
         {
             controller.UpdateUIForPointCountChange();
         }

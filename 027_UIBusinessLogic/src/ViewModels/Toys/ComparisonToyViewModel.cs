@@ -274,7 +274,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             // even if the selection changes during the prompt.
             var data = PickReferenceFrame.Data().OfType<ComparisonToy>().ToList();
             var pickPrompt = new SelectFrameStep(Facade,
-                cubbyVm => new SetComparisonReferenceFrameCommand(Facade, data, (FrameToy)((IExposeToy<Toy>)cubbyVm).GetToy()),
+                cubbyVm => new SetComparisonReferenceFrameCommand(Facade, data, (FrameToy)cubbyVm.GetToy()),
                 toy => toy != Toy.GetFrameOfReference());
             return new PromptWorkflow(Facade, pickPrompt, () => PromptingStrings.Select_reference_frame_, null);
         }

@@ -148,7 +148,7 @@ public class CrossSectionCutToyViewModel : ToyViewModel<CrossSectionCutToy>, IAp
     [Property(PreferedTemplate = DefaultTemplates.TextEntryLabelLeft, Intersectable = true, Order = 5)]
     public TextValue CutPlaneNameDisplay => _cutPlaneNameDisplay ??= new TextValue(() => Facade, () => PropertyStrings.Cut_Plane, DisplayPropertyTooltip.None, true)
     {
-        DataSource = () => ((PlaneToy)Toy.PlaneToyObject)?.Name,
+        DataSource = () => Toy.PlaneToyObject?.Name,
         EnabledCheck = () => !Toy.Locked,
     };
 

@@ -100,7 +100,7 @@ public class CustomFeatureToyViewModel : ToyViewModel<CustomFeature>, ICriteria
     /// </summary>
     protected override void OnDispose()
     {
-        ((IDisposable)CriteriaSetProvider).Dispose();
+        CriteriaSetProvider.Dispose();
         base.OnDispose();
     }
 

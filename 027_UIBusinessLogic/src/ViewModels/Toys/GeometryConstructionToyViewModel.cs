@@ -391,7 +391,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		{
 			// Uses the feature's reporting frame when one is set, otherwise the building's working
 			// frame.
-			return ((Construction)Toy).ReportingFrame?.Transform ?? Facade.Building.Converter.WorkingFrame;
+			return Toy.ReportingFrame?.Transform ?? Facade.Building.Converter.WorkingFrame;
 		}
 
 		[Property(Intersectable = true, Order = 20, PreferedTemplate = LocalTemplateNames.ButtonNoLabelIgnoreLock)]
@@ -399,7 +399,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
 		protected override bool InTolerance() => CriteriaSetProvider.AllActiveAreInTolerance;
 
-		protected override bool HasTolerance() => ((Construction)Toy).CriteriaTolerances?.Any() == true;
+		protected override bool HasTolerance() => Toy.CriteriaTolerances?.Any() == true;
 
 		/// <summary>
 		/// For Deviation Callouts
@@ -436,15 +436,15 @@ namespace UI.BusinessLogic.ViewModels.Toys
 			switch (method)
 			{
 				case ConstructionMethod.ExtractFromCloud:
-					var extractionCloud = ((GeometryConstruction)Toy).GetFeatureExtractionCloud();
+					var extractionCloud = Toy.GetFeatureExtractionCloud();
 					if (extractionCloud != null)
 						itemsToSelect.Add(extractionCloud);
-					var filterGeometry = ((GeometryConstruction)Toy).GetFilterGeometry();
+					var filterGeometry = Toy.GetFilterGeometry();
 					if (filterGeometry != null)
 						itemsToSelect.Add(filterGeometry);
 					break;
 				case ConstructionMethod.FitToCloud:
-					itemsToSelect.AddRange(((GeometryConstruction)Toy).GetInputBucket().GetSpecificChildToysAndDrillContainersOrdered<Cloud>());
+					itemsToSelect.AddRange(Toy.GetInputBucket().GetSpecificChildToysAndDrillContainersOrdered<Cloud>());
 					break;
 				// Input contents are read twice, once with default handling and once with false
 				// passed, and point reducibles from both are added.
@@ -456,7 +456,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 					itemsToSelect.AddRange(doublePointContents.PointReducibles.OfType<Toy>());
 					break;
 				case ConstructionMethod.Rake:
-					var filterdCloud = ((GeometryConstruction)Toy).GetFilteredCloud();
+					var filterdCloud = Toy.GetFilteredCloud();
 					if (filterdCloud != null)
 						itemsToSelect.Add(filterdCloud);
 					break;
@@ -646,10 +646,10 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				// Created once; the delegates read the toy each time they run, so results track
 				// later fits without rebuilding this object.
 				_errorStatisticsViewModel ??= new ErrorStatisticsViewModel(Facade,
-						() => ((Construction)Toy).ErrorStatistics,
-						() => ((Construction)Toy).LastErrorSet,
-						val => ((Construction)Toy).GetTolerance().IsOutsideTolerance(val),
-						val => ((IToyWithTolerancedCriteriaSet)Toy).GetOrCreateDefaultTolerance(Criteria.StandardDeviation, ApplicationSettings.Instance.DefaultTolerances).IsOutsideTolerance(val),
+						() => Toy.ErrorStatistics,
+						() => Toy.LastErrorSet,
+						val => Toy.GetTolerance().IsOutsideTolerance(val),
+						val => Toy.GetOrCreateDefaultTolerance(Criteria.StandardDeviation, ApplicationSettings.Instance.DefaultTolerances).IsOutsideTolerance(val),
 						() => !Toy.Locked,
 						() => IsRejectOutliersVisible)
 						{ FitDetails = FitDetailsBindable };

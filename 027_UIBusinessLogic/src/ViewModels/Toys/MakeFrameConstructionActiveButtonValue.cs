@@ -89,7 +89,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				list.Add((FrameToyViewModel)_facade.ViewModelManager.WaitForToyToBeWrapped(computedNominal));
 			}
 
-			return list.Where(t => ((PhysicalToy)(t.Toy)).Valid).ToList();
+			return list.Where(t => t.Toy.Valid).ToList();
 		}
 	}
 }

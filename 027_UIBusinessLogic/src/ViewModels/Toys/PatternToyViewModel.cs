@@ -120,7 +120,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		public MultiCriteriaButtonValue ShowCriteriaSet => GetShowCriteriaSetButtonValue();
 		protected override void OnDispose()
 		{
-			((IDisposable)CriteriaSetProvider).Dispose();
+			CriteriaSetProvider.Dispose();
 			base.OnDispose();
 		}
 		[UI.BusinessLogic.Mapping.Property(Group.None, true, 5, null, CompositeGroup.None, false, false, PreferedTemplate = "BoolEntryLabelLeft")]
@@ -159,7 +159,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 		{
 			get
 			{
-				Toy reportingFrame = (Toy)Toy.ReportingFrame;
+				Toy reportingFrame = Toy.ReportingFrame;
 				return reportingFrame?.Name;
 			}
 		}

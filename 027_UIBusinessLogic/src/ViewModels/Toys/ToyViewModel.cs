@@ -699,7 +699,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
             // are skipped. Only toys that are actually renamed are added to the running list.
             if (viewModelForRoute != null && !viewModelForRoute.NameChangedByUser)
             {
-                var toyForRoute = (Toy)viewModelForRoute.GetToy();
+                var toyForRoute = viewModelForRoute.GetToy();
                 Facade.Building.RenameToyAugmentIfNeeded(toyForRoute, name);
                 runningListOfRenamedToys.Add(toyForRoute);
             }

@@ -123,8 +123,8 @@ namespace UI.BusinessLogic.ViewModels.Toys
         /// the unwrapped parent implements IHaveColorizedOutput.
         /// </summary>
         [CanBeNull]
-        private IProvideColorizationSettingsViewModel ColorizationSettingsProvider => 
-            ((IToyViewModel)GetToyThatCreatesColorizedOutput().GetToyViewModel(Facade)) as IProvideColorizationSettingsViewModel;
+        private IProvideColorizationSettingsViewModel ColorizationSettingsProvider =>
+            GetToyThatCreatesColorizedOutput().GetToyViewModel(Facade) as IProvideColorizationSettingsViewModel;
 
         [Property(Order = 1000, PreferedTemplate = "ColorizerTemplate", Group = Group.Colorization)]
         public IWorkingColorizerSettingsViewModel WorkingColorizerSettingsVm => ColorizationSettingsProvider?.GetColorizerSettingsViewModel(Toy.Role);

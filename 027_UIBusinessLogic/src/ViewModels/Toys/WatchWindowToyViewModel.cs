@@ -349,7 +349,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				{
 					// The frame the toy already uses is filtered out of the choices, so picking it
 					// again is not possible.
-					var selectFrame = new SelectFrameStep(Facade, (cubbyVm) => new SetWatchWindowReferenceFrameCommand((cubbyVm as IExposeToy<Toy>).GetToy() as FrameToy, Toy, Facade), toy => toy != Toy.GetFrameOfReference());
+					var selectFrame = new SelectFrameStep(Facade, (cubbyVm) => new SetWatchWindowReferenceFrameCommand(cubbyVm.GetToy() as FrameToy, Toy, Facade), toy => toy != Toy.GetFrameOfReference());
 					var promptWF = new PromptWorkflow(Facade, selectFrame, () => PromptingStrings.Select_reference_frame_);
 					// The end callback is registered before the selector is disabled and the
 					// prompt starts, so the selector is turned back on however the prompt ends.

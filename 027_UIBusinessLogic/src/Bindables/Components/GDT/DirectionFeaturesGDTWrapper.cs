@@ -71,7 +71,7 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
                 {
                     // The cast assumes every filtered check is a GeometryConstructionGDTCheck; any
                     // other type throws here.
-                    var bucket = ((GeometryConstructionGDTCheck)checkToy).GetDirectionFeaturesBucket();
+                    var bucket = checkToy.GetDirectionFeaturesBucket();
                     var children = bucket?.Children.ToList();
                     if (children is null || !children.Any())
                     {

@@ -100,7 +100,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
             // The lambda finds this settings view model again from the toy view model, so the
             // command can reapply the value after the original instance is replaced.
             new SetViewModelPropertyCommand(_facade, this.GetPropOrField(nameof(_guidanceValue)), Toy,
-                toyVm => ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel).Settings as PointBehaviorSettingsViewModel, value)
+                toyVm => ((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel.Settings as PointBehaviorSettingsViewModel, value)
                 .Do();
         }) { StepSizeFunction = x => 0.1 * x };
 
@@ -108,7 +108,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
     public BoolValue AutoTriggerMeasurement => _autoTriggerMeasurement ??= new BoolValue(() => PropertyStrings.Auto_Trigger_Measurement, DisplayPropertyTooltip.None) {
         DataSource = () => _isAutoTriggerMeasurementEnabled,
         CommandWhenChanged = value => new SetViewModelPropertyCommand(_facade, this.GetPropOrField(nameof(_isAutoTriggerMeasurementEnabled)), Toy,
-            toyVm => ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel).Settings as PointBehaviorSettingsViewModel, value,
+            toyVm => ((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel.Settings as PointBehaviorSettingsViewModel, value,
             () => UI.Localization.Strings.Toggle_Auto_Trigger),
         EnabledCheck = () => GuidanceEnabled && !Toy.Locked,
         VisibilityCheck = () => Behavior.EvaluatesToMethod(ConstructionMethod.SinglePoint)
@@ -118,7 +118,7 @@ public class PointBehaviorSettingsViewModel : GeometryBehaviorSettingsViewModel<
     public BoolValue RestrictMeasurement => _restrictMeasurement ??= new BoolValue(null, DisplayPropertyTooltip.None) {
         DataSource = () => _isRestrictEnabled,
         CommandWhenChanged = value => new SetViewModelPropertyCommand(_facade, this.GetPropOrField(nameof(_isRestrictEnabled)), Toy,
-            toyVm => ((IConstructionBehaviorViewModelBase<IGeometryBehaviorSettingsViewModel>)((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel).Settings as PointBehaviorSettingsViewModel, value,
+            toyVm => ((GeometryConstructionToyViewModel)toyVm).ConstructionBehaviorViewModel.Settings as PointBehaviorSettingsViewModel, value,
             () => UI.Localization.Strings.Toggle_Restrict_Measurement),
         EnabledCheck = () => GuidanceEnabled && !Toy.Locked
     };

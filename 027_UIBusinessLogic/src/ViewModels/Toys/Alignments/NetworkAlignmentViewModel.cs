@@ -99,7 +99,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
             Facade,
             Toy,
             FitDetailsBindable,
-            () => ((Alignment)AlignmentNetwork).LastFitResults,
+            () => AlignmentNetwork.LastFitResults,
             IsOutsideTolerance
         );
 
@@ -135,7 +135,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Alignments
         public PromptInputsWrapper NetworkAlignmentInputBucket =>
             _networkAlignmentInputBucket ??= new PromptInputsWrapper(Facade,
                 () => AlignmentNetwork.Yield(),
-                _ => ((Alignment)AlignmentNetwork).GetInstrumentsBucket().Yield(),
+                _ => AlignmentNetwork.GetInstrumentsBucket().Yield(),
                 _ => new AddInstrumentsToNetworkAlignmentStep(Facade, () => AlignmentNetwork).Yield(),
                 () => Strings.Instruments,
                 () => PromptingStrings.SelectInstrumentsForNetworkAlignmentPrompt,

@@ -315,13 +315,13 @@ public abstract class DrawingGraphicalBaseToyViewModel : DrawingItemBaseToyViewM
         // This selects the holder cubbies of colour bars on this drawing that reference this
         // graphic and one of the given outputs. Bars whose building is already gone are skipped,
         // and null means there is nothing to delete.
-        var cubbiesToRemove = ((Thing)((Toy)Toy).FindDrawingAncestor())
+        var cubbiesToRemove = Toy.FindDrawingAncestor()
                               .GetDirectChildToys()
                               .OfType<DrawingColorBar>()
                               .Where(dcb => dcb.GetBuilding() != null
                                          && dcb.GetDrawingGraphicsItem() == Toy
                                          && dcb.GetItemsToy() is IHaveColorizableData data && colorizedOutputs.Contains(data))
-                              .Select(t => ((DrawingColorBar)t).GetFirstHolderOfMe())
+                              .Select(t => t.GetFirstHolderOfMe())
                               .ToList();
 
         return cubbiesToRemove.Any()
@@ -335,7 +335,7 @@ public abstract class DrawingGraphicalBaseToyViewModel : DrawingItemBaseToyViewM
         // Outputs that already have a colour bar for this graphic are excluded so each output gets
         // at most one. Null outputs and outputs without a toy are ignored, and null means there is
         // nothing to add.
-        var usedReferences = ((Toy)Toy).FindDrawingAncestor()
+        var usedReferences = Toy.FindDrawingAncestor()
                                        .GetDirectChildToys()
                                        .OfType<DrawingColorBar>()
                                        .Where(dcb=>dcb.GetDrawingGraphicsItem() == Toy)

@@ -51,7 +51,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
 
                     void fsx(IToyViewModel toyVm)
                     {
-                        ((IRefreshManager)Facade).RequestRefresh(this);
+                        Facade.RequestRefresh(this);
                     }
                 }
 

@@ -94,18 +94,18 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
             if (dataVm != null)
             {
                 //Register for data refresh
-                _dataRefreshToken = ((IHaveToyVmEventManager)dataVm).EventManager.Register(ToyVmEvent.RefreshCascade, () => { this.NeedsRedraw = true; ((IRefreshManager)Facade).RequestRefresh(drawingVM); });
+                _dataRefreshToken = dataVm.EventManager.Register(ToyVmEvent.RefreshCascade, () => { this.NeedsRedraw = true; Facade.RequestRefresh(drawingVM); });
             }
 
             var optionsVm = Facade.ViewModelManager.ViewModelForToy(((ReportItemToy)TypedToy.GetItemsToy()).GetReportOptions());
             if (optionsVm != null)
             {
                 //Register for options refresh
-                _optionsRefreshToken = ((IHaveToyVmEventManager)optionsVm!).EventManager.Register(ToyVmEvent.RefreshCascade, () => 
+                _optionsRefreshToken = optionsVm!.EventManager.Register(ToyVmEvent.RefreshCascade, () => 
                 { 
-                    this.NeedsRedraw = true; 
-                    ((IRefreshManager)Facade).RequestRefresh(drawingVM);
-                    ((IRefreshManager)Facade).RequestRefresh(this);  //need to refresh the details properties
+                    this.NeedsRedraw = true;
+                    Facade.RequestRefresh(drawingVM);
+                    Facade.RequestRefresh(this);  //need to refresh the details properties
                 });
             }
         }

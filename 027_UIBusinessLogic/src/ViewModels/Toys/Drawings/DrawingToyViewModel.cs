@@ -314,7 +314,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
                 RaisePropertyChanged(nameof(DisplayFactor));
 
                 //need to refresh zoom slider after mouse wheel zoom
-                ((IRefreshManager)Facade).RequestRefresh(ZoomValue);
+                Facade.RequestRefresh(ZoomValue);
 
                 // Items get the clamped factor through the getter.
                 foreach (var drawingItem in DrawingItems)

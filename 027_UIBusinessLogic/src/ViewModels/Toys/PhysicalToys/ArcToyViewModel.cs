@@ -108,7 +108,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 				{
 					var result = new AngleValue(() => Facade, () => Strings.Span, DisplayPropertyTooltip.None, true);
 					// An invalid toy shows no value instead of a stale span.
-					result.DataSource = () => Toy.Valid == false ? null : (double?)Toy.ArcGeom.SpanDeg;
+					result.DataSource = () => Toy.Valid == false ? null : Toy.ArcGeom.SpanDeg;
 					// Span can be edited only when the toy is unlocked and nothing contributes
 					// directly to it.
 					result.EnabledCheck = () => Toy.Locked == false && Toy.GetDirectContributors() == null;

@@ -108,7 +108,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             if (schema == 6)
             {
                 ColoringMode = ColoringMode - 1;
-                if (ColoringMode < 0) ColoringMode = (CloudColoringMode)0;
+                if (ColoringMode < 0) ColoringMode = 0;
             }
         }
 

@@ -198,7 +198,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
             // Finds the instrument of the last input scan pass, if any, so its measurement
             // controller can refresh point-count UI after cleaning. With no scan passes the
             // null-conditional yields null and the view-model lookup is expected to match nothing.
-            if (Facade.ViewModelManager.ViewModelForToy((Toy) ((CloudWithInputs)Toy).GetInputScanPasses().LastOrDefault()?.Instrument) is InstrumentToyViewModel instrumentToyViewModel)
+            if (Facade.ViewModelManager.ViewModelForToy(((CloudWithInputs)Toy).GetInputScanPasses().LastOrDefault()?.Instrument) is InstrumentToyViewModel instrumentToyViewModel)
             {
                 instrumentToyViewModel.MeasurementController?.UpdateUIForPointCountChange();
             }

@@ -105,7 +105,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     _minorRadius =
                         new LengthValue(() => Facade, () => Localization.PropertyStrings.Minor_Radius, readOnly: Toy.IsComputedOutput)
                         {
-                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis : (double?)null,
+                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis : null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
                                 nameof(Ellipse.MinorAxis), _minorRadius.BuildingValue, Toy),
                             EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() == null
@@ -129,7 +129,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     _minorDiameter =
                         new LengthValue(() => Facade, () => Localization.PropertyStrings.Minor_Diameter, readOnly: Toy.IsComputedOutput)
                         {
-                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis*2 : (double?)null,
+                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MinorAxis*2 : null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
                                 nameof(Ellipse.MinorAxis), _minorDiameter.BuildingValue/2, Toy),
                             EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() == null
@@ -152,7 +152,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     _majorRadius =
                         new LengthValue(() => Facade, () => Localization.PropertyStrings.Major_Radius, readOnly: Toy.IsComputedOutput)
                         {
-                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis : (double?)null,
+                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis : null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
                                 nameof(Ellipse.MajorAxis), _majorRadius.BuildingValue, Toy),
                             EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() == null
@@ -175,7 +175,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     _majorDiameter =
                         new LengthValue(() => Facade, () => Localization.PropertyStrings.Major_Diameter, readOnly: Toy.IsComputedOutput)
                         {
-                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis * 2 : (double?)null,
+                            DataSource = () => Toy.Valid ? Toy.EllipseGeom.MajorAxis * 2 : null,
                             OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy.EllipseGeom,
                                 nameof(Ellipse.MajorAxis), _majorDiameter.BuildingValue / 2, Toy),
                             EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() == null

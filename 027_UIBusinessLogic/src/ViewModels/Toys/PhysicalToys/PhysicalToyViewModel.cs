@@ -382,7 +382,7 @@ public abstract class PhysicalToyViewModel<T> : ToyViewModel<T>, IPhysicalToyVie
         // Assumes the toy implements IRadius. The radius must not be negative.
         return _radius ?? (_radius = new LengthValue(() => Facade, () => PropertyStrings.Radius, DisplayPropertyTooltip.None, Toy.IsComputedOutput)
                                        {
-                                           DataSource = () => !Toy.Valid ? null : (double?) ((IRadius) Toy).Radius,
+                                           DataSource = () => !Toy.Valid ? null : ((IRadius)Toy).Radius,
                                            MinValue = 0,
                                            OnUserChanged = () => new SetPropertyOrFieldCommand(Facade, Toy, nameof (IRadius.Radius), _radius.BuildingValue, Toy),
                                            EnabledCheck = () => !Toy.Locked && Toy.GetDirectContributors() is null

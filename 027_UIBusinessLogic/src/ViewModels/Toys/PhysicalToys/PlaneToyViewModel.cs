@@ -195,14 +195,14 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                         EnabledCheck = () => !UseDefaultDisplayScale && LockedByUser == false,
                         MinValue = 0.01,
                         MaxValue = 100,
-                        CommandWhenChanged = val => new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_displayScale"), new List<Toy>() {(Toy)Toy}, toyVm => toyVm, val, () => PropertyStrings.SetPlaneScale)
+                        CommandWhenChanged = val => new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_displayScale"), new List<Toy>() {Toy}, toyVm => toyVm, val, () => PropertyStrings.SetPlaneScale)
                     };
 
                     // Stepping runs its command at once instead of returning it; each step is 0.1,
                     // e.g. 1.0 becomes 1.1, within the 0.01 to 100 range.
                     _displaySizeValue = new ScaleIterator(() => Facade, scaleValue, value =>
                     {
-                        SetViewModelPropertyCommand cmd = new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_displayScale"), new List<Toy>() {(Toy)Toy}, toyVm => toyVm, value, () => PropertyStrings.SetPlaneScale);
+                        SetViewModelPropertyCommand cmd = new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_displayScale"), new List<Toy>() {Toy}, toyVm => toyVm, value, () => PropertyStrings.SetPlaneScale);
                         cmd.Do();
                     }){StepSizeFunction = x => 0.1};
                 }
@@ -220,7 +220,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
                     {
                         DataSource = () => UseDefaultDisplayScale,
                         CommandWhenChanged =
-                        value => new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_useDefaultDisplayScale"), new List<Toy>() {(Toy)Toy}, toyVm => toyVm, value, () => PropertyStrings.ToggleDefaultPlaneScale),
+                        value => new SetViewModelPropertyCommand(Facade, this.GetPropOrField("_useDefaultDisplayScale"), new List<Toy>() {Toy}, toyVm => toyVm, value, () => PropertyStrings.ToggleDefaultPlaneScale),
                         EnabledCheck = () => LockedByUser == false
                     };
                 return _useDefaultDisplaySizeValue;

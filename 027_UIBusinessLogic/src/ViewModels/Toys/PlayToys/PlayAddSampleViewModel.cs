@@ -88,7 +88,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                         CommandWhenChanged = (string newValue) =>
                         {
                             return new SetViewModelPropertyCommand(Facade, this.GetPropOrField(nameof(_sampleName)),
-                                Toy, (toyVm) => toyVm, (object) newValue);
+                                Toy, (toyVm) => toyVm, newValue);
                         },
                         EnabledCheck = () => !Toy.Locked,
                     };

@@ -134,7 +134,7 @@ public class PlaySaveProjectViewModel : PlayToyViewModel<PlaySaveProject>
         {
             // The selection is read when the user changes it, so the getter must be created before
             // this runs.
-            OnUserChanged = (Func<ICommandBase?>)(() => GetSetSaveBehaviorCommand(_saveBehaviorDisplay.CurrentSelection)),
+            OnUserChanged = () => GetSetSaveBehaviorCommand(_saveBehaviorDisplay.CurrentSelection),
             EnabledCheck = () => !Toy.Locked
         };
 

@@ -550,7 +550,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 						}
 
 						// Set the status dialog up...
-						var statusUpdater = new UI.BusinessLogic.Helpers.StatusUpdater((IProgressDialogStatus)behavior);
+						var statusUpdater = new UI.BusinessLogic.Helpers.StatusUpdater(behavior);
 						statusVm = new StatusDialogViewModel(behavior, statusUpdater, null, cancelDialog);
 					}
 					else

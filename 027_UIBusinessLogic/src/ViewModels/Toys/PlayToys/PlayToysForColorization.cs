@@ -248,7 +248,7 @@ public class PlaySetSettingsProfileViewModel : PlayToyWithDataViewModel<PlaySetS
         {
             new SetViewModelPropertyCommand(Facade, ReflectionExtensions.GetPropOrField(this, nameof(_selectedColorizerSource)), Toy, toyVm => toyVm, _colorizerSourceType.CurrentSelection)
             {
-                ExtraRefreshAction = () => ((IRefreshManager)Facade).RequestRefresh(this)
+                ExtraRefreshAction = () => Facade.RequestRefresh(this)
             }.Run();
             ProcessorRefresh();
             return null;
@@ -323,7 +323,7 @@ public class PlaySetSettingsProfileViewModel : PlayToyWithDataViewModel<PlaySetS
         {
             new SetViewModelPropertyCommand(Facade, ReflectionExtensions.GetPropOrField(this, nameof(SelectedProfile)), Toy, toyVm => toyVm, _availableProfiles.CurrentSelection)
             {
-                ExtraRefreshAction = () => ((IRefreshManager)Facade).RequestRefresh(this)
+                ExtraRefreshAction = () => Facade.RequestRefresh(this)
             }.Run();
             ProcessorRefresh();
             return null;

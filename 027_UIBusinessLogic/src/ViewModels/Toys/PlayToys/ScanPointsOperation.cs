@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
             // perimeters.
             if (!CanMeasurePerimeters(liveInstVm))
             {
-                operationDriverstatus.AddFailure(() => string.Format(PropertyStrings._0__cannot_measure_perimeter_, ((Toy)liveInstVm.InstrumentToy).Name));
+                operationDriverstatus.AddFailure(() => string.Format(PropertyStrings._0__cannot_measure_perimeter_, liveInstVm.InstrumentToy.Name));
             }
             return operationDriverstatus;
         }

@@ -149,7 +149,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
             return (BoolValue)(_displayProperties[(int)option] ??= new BoolValue(description)
             {
                 DataSource = () => _optionsDictionary[(int)option],
-                CommandWhenChanged = (value) => new SetReportItemOptionCommand(Facade, (bool)value, (int)option, Toy),
+                CommandWhenChanged = (value) => new SetReportItemOptionCommand(Facade, value, (int)option, Toy),
                 EnabledCheck = () => !Toy.Locked
             });
         }

@@ -103,7 +103,7 @@ namespace UI.BusinessLogic.ViewModels.Dialogs.CustomCriteria.Settings
         public ICriteriaDouble CreateNewCriteria(string name)
         {
             return CreatesLength 
-                ? (ICriteriaDouble)CriteriaLength.CreateCustom(name)
+                ? CriteriaLength.CreateCustom(name)
                 : CriteriaAngle.CreateCustom(name);
         }
     }

@@ -18,7 +18,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels
             get
             {
                 var drawingToy = AnnotationToy.FindDrawingAncestor();
-                var drawingToyViewModel = (drawingToy as Toy).GetViewModel<DrawingToyViewModel>(_facade);
+                var drawingToyViewModel = drawingToy.GetViewModel<DrawingToyViewModel>(_facade);
                 return drawingToyViewModel;
             }
         }

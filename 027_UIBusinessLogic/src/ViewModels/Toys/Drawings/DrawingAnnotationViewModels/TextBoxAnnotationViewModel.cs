@@ -118,7 +118,7 @@ public class TextBoxAnnotationViewModel : AnnotationBaseViewModel, ITextBoxAnnot
     /// </summary>
     private void Cleanup()
     {
-        ((INotifyPropertyChanged)_facade.Building.Converter.DisplayFormatter).PropertyChanged -= RefreshUnits;
+        _facade.Building.Converter.DisplayFormatter.PropertyChanged -= RefreshUnits;
         _facade.Settings.ProjectSettingsChanged -= OnProjectInfoChangedHandler;
 
         _cultureChangedToken?.Dispose();
@@ -130,7 +130,7 @@ public class TextBoxAnnotationViewModel : AnnotationBaseViewModel, ITextBoxAnnot
     /// </summary>
     private void CommonInit()
     {
-        ((INotifyPropertyChanged)_facade.Building.Converter.DisplayFormatter).PropertyChanged += RefreshUnits;
+        _facade.Building.Converter.DisplayFormatter.PropertyChanged += RefreshUnits;
         _cultureChangedToken = Globals.CultureChangedEvent.Register(CultureEvents.Normal, _ => OnCultureChanged());
         _facade.Settings.ProjectSettingsChanged += OnProjectInfoChangedHandler;
     }
@@ -240,7 +240,7 @@ public class TextBoxAnnotationViewModel : AnnotationBaseViewModel, ITextBoxAnnot
                     inDrag = true;
                 };
                 // Editing the colour is disabled while the toy is locked.
-                fillColorValue.EnabledCheck = () => { return !((Toy)AnnotationToy).Locked; };
+                fillColorValue.EnabledCheck = () => { return !AnnotationToy.Locked; };
                 fillColorValue.DragCompleted = () =>
                 {
                     // The live drag values were written straight into _backgroundColor. Restoring
@@ -275,7 +275,7 @@ public class TextBoxAnnotationViewModel : AnnotationBaseViewModel, ITextBoxAnnot
                         // building is told to redraw the toy, so the preview follows the pointer
                         // without adding undo steps.
                         _backgroundColor = fillColorValue.BuildingValue;
-                        ((Building)_facade.Building).OnToyUpdate(AnnotationToy);
+                        _facade.Building.OnToyUpdate(AnnotationToy);
                     }
                 
                     return null;

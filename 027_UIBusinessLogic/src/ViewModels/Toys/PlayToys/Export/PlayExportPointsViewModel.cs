@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 			_exportIntensitiesDisplay = new BoolValue(
 				() => PropertyStrings.Export_Intensities,
@@ -85,7 +85,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal ),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 			_exportQualitiesDisplay = new BoolValue(
 				() => PropertyStrings.Export_Qualities,
@@ -97,7 +97,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal ),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 			_exportErrorsDisplay = new BoolValue(
 				() => PropertyStrings.Export_Errors,
@@ -109,7 +109,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal ),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 			_exportBoundariesDisplay = new BoolValue(
 				() => PropertyStrings.Export_Boundaries,
@@ -121,7 +121,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal ),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 			_reverseExportDirectionDisplay = new BoolValue(
 				() => PropertyStrings.Reverse_Export_Direction,
@@ -133,7 +133,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													 Toy,
 													 vm => ((PlayExportPointsViewModel)vm).ExportPointsToCsvSettings,
 													 newVal ),
-				EnabledCheck = () => !( (Toy)Toy ).Locked
+				EnabledCheck = () => !Toy.Locked
 			};
 		}
 

@@ -136,7 +136,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													vm => ((PlayExportQDASViewModel)vm).ExportQdasSettings,
 													newVal),
 					ValidChange = stringVal => string.IsNullOrWhiteSpace(stringVal) == false ? null : Strings.Name_cannot_be_empty_,
-					EnabledCheck = () => !( (Toy)Toy ).Locked
+					EnabledCheck = () => !Toy.Locked
 				};
 			}
 		}
@@ -157,7 +157,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys.Export
 													Toy,
 													vm => ((PlayExportQDASViewModel)vm).ExportQdasSettings,
 													newVal),
-					EnabledCheck = () => !( (Toy)Toy ).Locked
+					EnabledCheck = () => !Toy.Locked
 				};
 			}
 		}
