@@ -49,10 +49,10 @@ namespace GARSALIA.Importers.Ply.BinaryParsing
                         ? littleEndian
                             ? ParseColorInt.CreateForLittleEndian(parseIntAction) 
                             : ParseColorInt.CreateForBigEndian(parseIntAction) 
-                        : (PlyVertexPropertyParser)(
-                            littleEndian 
-                            ? ParseInt.CreateForLittleEndian(ParseDoubleAction.Create(name)) 
-                            : ParseInt.CreateForBigEndian(ParseDoubleAction.Create(name)));
+                        :
+                            littleEndian
+                            ? ParseInt.CreateForLittleEndian(ParseDoubleAction.Create(name))
+                            : ParseInt.CreateForBigEndian(ParseDoubleAction.Create(name));
                 case "uint":
                     var parseUIntAction = ParseDoubleAction.Create(name);
                     return littleEndian ? ParseUInt.CreateForLittleEndian(parseUIntAction) : ParseUInt.CreateForBigEndian(parseUIntAction);
