@@ -45,7 +45,7 @@ public class UnitsOptionsViewModel : ViewModelBase
         _changeTracker = new ChangeTracker();
         ShowDefaultSettings = showDefaultSettings;
         _displayFormatter = displayFormatter;
-        _changeTracker.RegisterForChanges((INotifyPropertyChanged)_displayFormatter, new List<string>
+        _changeTracker.RegisterForChanges(_displayFormatter, new List<string>
         {
             nameof(IDisplayFormatter.LengthUnits), 
             nameof(IDisplayFormatter.AngleUnits), 

@@ -578,7 +578,7 @@ namespace UI.Navigation.ViewModels.Ribbon
                     new ShowToyPropertiesStep(Facade, () => holder.Toy.Yield()),
                     new CopyPointsToCloudStep(Facade, PromptingStrings.Select_cloud_points_to_fit)
                     {
-                        ParentCubbies = () => ((Toy)holder.Toy.GetInputBucket()).GetFirstHolderOfMe().YieldList()
+                        ParentCubbies = () => holder.Toy.GetInputBucket().GetFirstHolderOfMe().YieldList()
                     },
                 };
 
