@@ -43,7 +43,7 @@ namespace JalriLor
         private void FlushCachedData()
         {
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 JalriLor.Operations.FlushCachedData(this, cadModelImpl.MFP);
             }
@@ -75,7 +75,7 @@ namespace JalriLor
             // well as for an empty list.
             List<IntPtr> result = null;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 result = JalriLor.Operations.GetExchangeEntitiesFromPath(cadModelImpl.MFP, entityPath);
                 GC.KeepAlive(this);
@@ -102,7 +102,7 @@ namespace JalriLor
                 return false;
             }
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 // Flush first: cached boundaries and meshes would otherwise still show the old
                 // normals.
@@ -130,7 +130,7 @@ namespace JalriLor
             }
             bool result = false;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 FlushCachedData();
                 // Unlike the reversal path, this reports the engine's own success value.
@@ -162,7 +162,7 @@ namespace JalriLor
                 return;
             }
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 if (flushCachedData)
                 {
@@ -206,7 +206,7 @@ namespace JalriLor
             }
             int result = 0;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 result = JalriLor.Operations.GetNumBrepsAndPolyBreps(cadModelImpl.MFP);
                 GC.KeepAlive(this);
@@ -228,7 +228,7 @@ namespace JalriLor
             }
             int result = 0;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 result = JalriLor.Operations.GetNumRepItems(cadModelImpl.MFP);
                 GC.KeepAlive(this);
@@ -250,7 +250,7 @@ namespace JalriLor
                 return faceBoundaryData;
             }
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 // Native boundaries come back in CAD units and are scaled into the caller's
                 // profile, e.g. a 25.4 factor turns 1 inch into 25.4 when CAD is inches and the
@@ -274,7 +274,7 @@ namespace JalriLor
                 return internalEdgesForFeature;
             }
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 // Returns the native list directly; on this path no KeepAlive follows the call.
                 return JalriLor.Operations.GetInternalEdgesForFeature(this, cadModelImpl.MFP, entityPaths);
@@ -306,7 +306,7 @@ namespace JalriLor
             }
             List<GDTBase> extractedGDT = new List<GDTBase>();
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 var tempGdt = JalriLor.Operations.ExtractGDTFromCAD(this, cadModelImpl.MFP, proceedOnIgnorableError, processingFlags);
                 if (tempGdt != null && tempGdt.Count > 0)
@@ -344,7 +344,7 @@ namespace JalriLor
             pathsInOrder = null;
             pathTypes = null;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 Operations.EnumerateCADPaths(cadModelImpl.MFP, out pathsInOrder, out pathTypes, facesOnly);
                 GC.KeepAlive(this);
@@ -363,7 +363,7 @@ namespace JalriLor
             // Stays null when the model has no native handle.
             results = null;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 Operations.DumpModelTree(cadModelImpl.MFP, out results);
                 GC.KeepAlive(this);
@@ -386,7 +386,7 @@ namespace JalriLor
             }
             NMesh nMesh = null;
             ExchangeCADModelImpl cadModelImpl = CADModelImpl as ExchangeCADModelImpl;
-            if (cadModelImpl != (ExchangeCADModelImpl)null && !(cadModelImpl.MFP == (IntPtr)0))
+            if (cadModelImpl != null && !(cadModelImpl.MFP == 0))
             {
                 // Works on a copy so the caller's parameters are not changed by the unit
                 // conversion below.
