@@ -245,7 +245,7 @@ namespace UI.Graphics3D.Views
 
 			// Queued rather than run at once, so Keyboard.Modifiers is read after the key event
 			// has been processed.
-			this.Dispatcher.BeginInvoke((Action)ApplyCursorForModifiers);
+			this.Dispatcher.BeginInvoke(ApplyCursorForModifiers);
 		}
 
 		void ApplyCursorForModifiers()

@@ -454,7 +454,7 @@ namespace UI.Graphics3D.Views
             }
             // The cursor is set through the container's dispatcher because key and window events
             // may arrive on other threads.
-            Container.Dispatcher.Invoke((Action)delegate
+            Container.Dispatcher.Invoke(delegate
             {
                 Container.Cursor = (Cursor)CursorManager.GetCursor(newCursor);
             });
