@@ -548,7 +548,7 @@ namespace UI.Graphics3D.ViewModels
             _eventManager?.Dispose();
             Facade.GraphicsPaneMgr.RemovePane(GraphicsPane);
             _onPaneCreated.Clear();
-            ((IDisposable)ColorBarOverlay).Dispose();
+            ColorBarOverlay.Dispose();
             _hoopsDumpRequestToken?.Dispose();
             _colorChangeCompleteToken?.Dispose();
             _toggleHudToken?.Dispose();
@@ -831,10 +831,10 @@ namespace UI.Graphics3D.ViewModels
             if (selObInfo is SelectedObCloudPointsInfo clInfo)
             {
                 var xAxis = GraphicsPane.GetCameraState().GetCameraTransform().GetXAxis().ToNVector3f();
-                var cloudSel = new CloudSelection(((selObInfo as SelectedObInfo).Ob as IExposeToy)?.GetToy() as Cloud,
+                var cloudSel = new CloudSelection((selObInfo.Ob as IExposeToy)?.GetToy() as Cloud,
                     clInfo.PointIndices.ToList(), xAxis, selectionRays);
                 cloudSel.ReduceToBestPoint();
-                clInfo.PointIndices = new HashSet<int>(((IndexBasedComponentSelection)cloudSel).SelectedIndices);
+                clInfo.PointIndices = new HashSet<int>(cloudSel.SelectedIndices);
             }
 
             await ProcessSelect(new List<SelectedObInfo> { selObInfo }, selMethod, selectionRays);

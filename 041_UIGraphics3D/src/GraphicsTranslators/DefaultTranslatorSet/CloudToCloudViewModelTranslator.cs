@@ -53,7 +53,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         // Drawn on top so the pick number is not hidden behind the cloud surface.
         text.AlwaysOnTop = true;
         gfxCollection.Add(text);
-        ((IGraphicsEntity)text).Update();
+        text.Update();
       }
     }
   }

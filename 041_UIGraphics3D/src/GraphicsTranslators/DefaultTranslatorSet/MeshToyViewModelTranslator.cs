@@ -39,9 +39,9 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
             var gfx = (IGraphicsMesh)gfxSet.GetOrCreateEntity(gPro.AddMesh);
 
             gfx.Visible = ShowAsVisible(vm);
-            gfx.DisplayColor = ((PhysicalToy)vm.Toy).ObjectColor;
+            gfx.DisplayColor = vm.Toy.ObjectColor;
             if (gfx.Frame.IsIdentity())
-                gfx.Frame = new(((PhysicalToy)vm.Toy).Transform);
+                gfx.Frame = new(vm.Toy.Transform);
             gfx.AppendMesh(toAppend, null, 0);
             gfx.Update();
         }
@@ -190,7 +190,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
                 gfx.ZDisplacement = -2000;
             }
 
-            gfx.Frame = new(((PhysicalToy)meshToy).Transform);
+            gfx.Frame = new(meshToy.Transform);
 
             var internalArray = colors != null ? colors.GetInternalArray() : null;
             var length = colors?.Count ?? 0;

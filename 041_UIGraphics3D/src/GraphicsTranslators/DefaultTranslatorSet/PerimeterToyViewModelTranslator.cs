@@ -109,7 +109,7 @@ class PerimeterToyViewModelTranslator : ToyViewModelTranslator {
 				cylinder.DisplayColor = finalColor;
 				// Subtractive edges are wrapped so picking code can tell them apart from additive
 				// ones.
-				cylinder.UserData = isAdditive ? (object)vm : new ShapeWithUserData(vm, true);
+				cylinder.UserData = isAdditive ? vm : new ShapeWithUserData(vm, true);
 				BasicShapeData cad = GraphicsHelper.CreateCylinderMesh(start, end, radius,
 					perimToy.SubShapeBetchTipResolution, perimToy.SubShapeSlicesAlongMajorDim,
 					perimToy.SubShapeSlicesAcrossMajorDim, finalColor, false, false);
@@ -168,7 +168,7 @@ class PerimeterToyViewModelTranslator : ToyViewModelTranslator {
             cylinder.EndPointB = end;
             cylinder.EndRadiusA = cylinder.EndRadiusB = radius;
             cylinder.DisplayColor = finalColor;
-            cylinder.UserData = isAdditive ? (object)vm : new ShapeWithUserData(vm, true);
+            cylinder.UserData = isAdditive ? vm : new ShapeWithUserData(vm, true);
             BasicShapeData cad = GraphicsHelper.CreateCylinderMesh(start, end, radius,
                 perimToy.SubShapeBetchTipResolution, 
                 perimToy.SubShapeSlicesAlongMajorDim,perimToy.SubShapeSlicesAcrossMajorDim, finalColor,

@@ -259,7 +259,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         {
             // The cast assumes the view model exposes its toy. The same three exemptions as
             // GetBasicEntitySettings apply here.
-            var toy = ((IExposeToy<GARSALIA.Data.Framework.Toy>)vm).GetToy();
+            var toy = vm.GetToy();
             if (selectionStep.AllowedSelectionModes != UI.BusinessLogic.Managers.SelectionManager.SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy))
             {
                 return false;

@@ -130,7 +130,7 @@ namespace UI.Graphics3D.GraphicsTranslators.GraphicsTranslatorSets.DefaultTransl
                 {
 
                     //if a callout has an associated ID to a target point/circle on our model we need to check that it is visible to this user
-                    IToyViewModel? tVM = ((GARSALIA.Data.Framework.Toy)((CalloutToy)rvVM.RegionalToy).GetData()).GetViewModel(vm.Facade);
+                    IToyViewModel? tVM = rvVM.RegionalToy.GetData().GetViewModel(vm.Facade);
                     // A regional-value callout is hidden when its target toy has no view model or
                     // that view model is not visible.
                     if (tVM?.VisibilityState is not VisibilityState.Visible)
