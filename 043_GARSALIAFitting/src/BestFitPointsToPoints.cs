@@ -163,7 +163,7 @@ namespace GARSALIA.Fitting
 
     public double? GetRobustness()
     {
-      return isFit ? solverRobustnessFactor : (double?) null;
+      return isFit ? solverRobustnessFactor : null;
     }
 
     private (double[] x, double[] y, double[] z, double[] d) GetResiduals()

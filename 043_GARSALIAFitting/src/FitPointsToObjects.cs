@@ -207,7 +207,7 @@ namespace GARSALIA.Fitting
                 // The tangent plane through the nominal point stands in for the surface, so the
                 // distance is measured along the nominal normal.
                 Plane tempPlane = new Plane();
-                ((GeometryBase)tempPlane).Frame.SetOriginAndZAxis(fp.nominalPtAndNormal.point, fp.nominalPtAndNormal.normal);
+                tempPlane.Frame.SetOriginAndZAxis(fp.nominalPtAndNormal.point, fp.nominalPtAndNormal.normal);
                 retVal.Add(tempPlane.ProjectPoint(fp.pointTransformed));
             }
             return retVal;
