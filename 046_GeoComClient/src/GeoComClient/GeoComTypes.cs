@@ -533,7 +533,7 @@ public AUT_TIMEOUT(double[] adPosTimeout)
 // The copy always holds exactly two entries. A null argument throws, and an argument longer than
 // two throws ArgumentException from CopyTo. A shorter argument leaves the remaining entries at 0.
 this.adPosTimeout=new double[2];
-adPosTimeout.CopyTo((System.Array)this.adPosTimeout,0);
+adPosTimeout.CopyTo(this.adPosTimeout,0);
 }
 }
 
@@ -557,7 +557,7 @@ public BAP_PRISMDEF(char[] szName,double dAddConst,BAP_REFLTYPE eReflType)
 // The buffer is always 17 chars. A longer name throws from CopyTo, and a shorter one leaves
 // trailing '\0' chars.
 this.szName=new char[17];
-szName.CopyTo((System.Array)this.szName,0);
+szName.CopyTo(this.szName,0);
 this.dAddConst = dAddConst;
 this.eReflType = eReflType;
 }
@@ -699,7 +699,7 @@ public FTR_BLOCK_LARGE(byte[] FTR_BLOCK_LARGE_val,ushort FTR_BLOCK_LARGE_len)
 this.FTR_BLOCK_LARGE_val=new byte[ GeoComTypes.FTR_MAX_BLOCKSIZE_LARGE]; //1800
 // The source array must be no longer than 1800, or CopyTo throws. The length is stored as given
 // and is not checked against the data.
-FTR_BLOCK_LARGE_val.CopyTo((System.Array)this.FTR_BLOCK_LARGE_val,0);
+FTR_BLOCK_LARGE_val.CopyTo(this.FTR_BLOCK_LARGE_val,0);
 this.FTR_BLOCK_LARGE_len = FTR_BLOCK_LARGE_len;
 }
 [FieldLengthName("FTR_BLOCK_LARGE_len")]
@@ -734,7 +734,7 @@ public FTR_DIRINFO(char[] szFileName,uint ulFileSize,FTR_MODTIME ModTime,FTR_MOD
 {
 this.szFileName=new char[81];
 // A name longer than 81 chars throws. A null name throws before ModTime and ModDate are assigned.
-szFileName.CopyTo((System.Array)this.szFileName,0);
+szFileName.CopyTo(this.szFileName,0);
 this.ulFileSize = ulFileSize;
 this.ModTime = ModTime;
 this.ModDate = ModDate;
@@ -762,7 +762,7 @@ public IMG_TCC_CONFIG(uint ulImageNumber,uint ulQuality,uint ulSubFunctNumber,ch
 {
 this.szFileNamePrefix = new char[IMG_MAX_FILE_PREFIX_LEN]; //20
 // A prefix longer than 20 chars throws from CopyTo. A shorter one is padded with '\0'.
-szFileNamePrefix.CopyTo((System.Array)this.szFileNamePrefix,0);
+szFileNamePrefix.CopyTo(this.szFileNamePrefix,0);
 this.ulImageNumber = ulImageNumber;
 this.ulQuality = ulQuality;
 this.ulSubFunctNumber = ulSubFunctNumber;

@@ -10,12 +10,12 @@ namespace GeoComClient
         {
             // The cast on one branch gives the conditional a common type; without it the two
             // reader classes have no shared result type.
-            return isBinaryEncoding ? new GeoComBinaryReader(stream) : (IStreamReader)new GeoComStringReader(stream);
+            return isBinaryEncoding ? new GeoComBinaryReader(stream) : new GeoComStringReader(stream);
         }
 
         public static IStreamWriter CreateStreamWriter(this Stream stream, bool isBinaryEncoding)
         {
-            return isBinaryEncoding ? new GeoComBinaryWriter(stream) : (IStreamWriter)new GeoComStringWriter(stream);
+            return isBinaryEncoding ? new GeoComBinaryWriter(stream) : new GeoComStringWriter(stream);
         }
 
         /// <summary>

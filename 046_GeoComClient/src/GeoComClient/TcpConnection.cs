@@ -123,7 +123,7 @@ namespace GeoComClient
                 return;
             }
 
-            stream = (NetworkStream)this.tcpClient.GetStream();
+            stream = this.tcpClient.GetStream();
 
             // this is a primitive e.g. flush on the incoming stream
             byte[] buf;
@@ -158,7 +158,7 @@ namespace GeoComClient
             }
 
             bytesRead = 0;
-            stream = (NetworkStream)this.tcpClient.GetStream();
+            stream = this.tcpClient.GetStream();
             buf = new byte[length];
 
             // read exact bytes
@@ -180,7 +180,7 @@ namespace GeoComClient
 
         public virtual void Dispose()
         {
-            ((ConnectionInterface)this).Close();
+            this.Close();
         }
     }
 }
