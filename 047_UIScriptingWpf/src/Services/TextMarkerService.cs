@@ -192,10 +192,10 @@ namespace UI.Scripting.Wpf.Services
                     // The breakpoint is recreated as a fresh marker and then toggled through its
                     // click command to restore its state.
                     var m = Create(start, length, typeof(BreakpointMarker)) as BreakpointMarker;
-                    ((ITextMarker) m).IsHighlighted = false;
-                    ((ITextMarker) m).IsSelectable = shaper.IsLineExecutable(line);
-                    ((ITextMarker) m).LineNumber = lineIndex;
-                    ((ITextMarker) m).Text = line;
+                    m.IsHighlighted = false;
+                    m.IsSelectable = shaper.IsLineExecutable(line);
+                    m.LineNumber = lineIndex;
+                    m.Text = line;
                     (m)?.OnClick.Execute(null);
                 }
                 else
@@ -231,7 +231,7 @@ namespace UI.Scripting.Wpf.Services
 
             // Plain markers get Service in the initialiser; an alternate type gets it, plus the
             // "BP" tag, in the branch below.
-            var marker = altTypeMarker == null ? (TMarker)new TMarker { Service = this } : (ITextMarker)Activator.CreateInstance(altTypeMarker);
+            var marker = altTypeMarker == null ? new TMarker { Service = this } : (ITextMarker)Activator.CreateInstance(altTypeMarker);
             if (altTypeMarker != null)
             {
                 marker.Service = this;
