@@ -256,7 +256,7 @@ public partial class DWG {
         throw HPS_pinvoke_hps_sprk_dwg.HPSPendingException.Get();
       }
       using(InternalString dispose = new InternalString(__out_log_file, true)) { 
-      out_log_file = ((System.Object)dispose).ToString(); }
+      out_log_file = dispose.ToString(); }
       return ret_val;
     }
 
