@@ -146,7 +146,7 @@ namespace UI.Reporting.Wpf.Helpers
                     // The last flag is the inverse of readOnly.
                     view = new DrawingTableItemWrapper(drawingTableViewModel, AdornerType.ResizeAndRotate, true, !readOnly);
                     var stackPanel = new StackPanel();
-                    var toy = (GARSALIA.Data.Metrology.ReportItemToy)((GARSALIA.Data.Metrology.DrawingItemWithToy)drawingTableViewModel.TypedToy).GetItemsToy();
+                    var toy = (GARSALIA.Data.Metrology.ReportItemToy)drawingTableViewModel.TypedToy.GetItemsToy();
                     foreach (var item in ReportFactory.GetReportItems(toy.GetItemToReport(), drawingTableViewModel.Facade, facade.ViewModelManager.ViewModelForToy(toy.GetReportOptions()) as ReportItemOptionsToyViewModel, toy.GetFrameOfReference()))
                     {
                         stackPanel.Children.Add(item);

@@ -210,7 +210,7 @@ namespace UI.Reporting.Wpf.Helpers
         {
             if (adorner != null)
             {
-                AdornerLayer layer = AdornerLayer.GetAdornerLayer((UIElement)this);
+                AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
                 layer?.Remove(adorner);
                 adorner = null;
             }

@@ -119,7 +119,7 @@ namespace UI.Reporting.Wpf.ReportGenerator
                 // Items for which no report can be built are skipped without starting a page.
                 if (report == null) continue;
 
-                if (_newPageForEachItem || ((options is ReportItemOptionsPageBreakToyViewModel pbOptions) && (bool)pbOptions.StartNewPageValue.BuildingValue))
+                if (_newPageForEachItem || ((options is ReportItemOptionsPageBreakToyViewModel pbOptions) && pbOptions.StartNewPageValue.BuildingValue))
                 {
                     InitializeNewPage((report as TableReport)?.TableTitle() ?? itemToAdd.Name);
                     // The new page already separates this item, so the next table must not start

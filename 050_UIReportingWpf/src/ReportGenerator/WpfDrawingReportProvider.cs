@@ -59,7 +59,7 @@ public class WpfDrawingReportProvider : DrawingReportProvider
 
         // The page number is read after GetNewPage, so the view gets the number of the page it is
         // placed on.
-        DrawingView drawingView = CreateDrawingView((GARSALIA.Data.Metrology.DrawingToy)drawingToyViewModel.Toy, _reportGenerator.PageNum,
+        DrawingView drawingView = CreateDrawingView(drawingToyViewModel.Toy, _reportGenerator.PageNum,
             new Size(drawingToyViewModel.PageWidth, drawingToyViewModel.PageHeight));
         var grid = new Grid();
         page.Children.Add(grid);
@@ -118,7 +118,7 @@ public class WpfDrawingReportProvider : DrawingReportProvider
 
         // The view is created after any page break, so the page number it receives is the page the
         // figure lands on.
-        var drawingView = CreateDrawingView((GARSALIA.Data.Metrology.DrawingToy)drawingToyViewModel.Toy, _reportGenerator.PageNum, tgtSize);
+        var drawingView = CreateDrawingView(drawingToyViewModel.Toy, _reportGenerator.PageNum, tgtSize);
         AddDrawingViewForPostProcessing(drawingView);
 
         var par = new Viewbox()

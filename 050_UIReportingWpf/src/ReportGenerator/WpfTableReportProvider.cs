@@ -412,7 +412,7 @@ public class WpfTableReportProvider : TableReportProvider
 
                     stackPanel.Children.Add(fcf);
 
-                    var associatedFeature = ((GeometryConstructionGDTCheck)pattern.Check).GetOwningFeature() as GARSALIA.Data.Framework.Toy;
+                    var associatedFeature = pattern.Check.GetOwningFeature() as GARSALIA.Data.Framework.Toy;
                     var associatedFeatureLabel = $"({associatedFeature?.Name})";
                     var tb = GenerateTextBlock(associatedFeatureLabel, isFirstColumn);
                     tb.FontStyle = FontStyles.Italic;

@@ -43,7 +43,7 @@ namespace UI.Reporting.Wpf.Reports
             var vm = (IPointGroupMeasurementViewModel)Facade.ViewModelManager.ViewModelForToy(pgm);
             // One tolerance, taken from the view model, applies to every max-error row and to the
             // out-of-tolerance check on each detail vector.
-            var tol = ((IToyWithToleranceDeviation)vm).GetTolerance();
+            var tol = vm.GetTolerance();
 
 
             foreach (var cycle in cycles)

@@ -916,8 +916,8 @@ public partial class DrawingWindowView : GarsaliaWindow, IViewWithGraphics, IDra
     private void DeleteSelectedItems()
     {
         var command = new DeleteCommand(ViewModel.Facade, ViewModel.SelectionManager.SelectedItems
-            .Select(s => ((ToyViewModel<DrawingItemBase>)s).GetToy().GetFirstHolderOfMe()));
-        ((ICommandRunner)ViewModel.Facade.CommandRunner).Run(command);
+            .Select(s => s.GetToy().GetFirstHolderOfMe()));
+        ViewModel.Facade.CommandRunner.Run(command);
     }
 
     /// <summary>

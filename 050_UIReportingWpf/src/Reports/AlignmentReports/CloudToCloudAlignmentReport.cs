@@ -19,10 +19,10 @@ namespace UI.Reporting.Wpf.Reports.AlignmentReports
 
       // Throws if the view model is not a CloudToCloudAlignmentToyViewModel.
       var toyVm = (CloudToCloudAlignmentToyViewModel)ToyVmToReport;
-      var fitDetails = ((GARSALIA.Data.Metrology.Alignment)toyVm.Toy).LastFitResults;
+      var fitDetails = toyVm.Toy.LastFitResults;
 
       // Only Max Error is compared with the tolerance; RMS and average are listed without one.
-      AddLength(PropertyStrings.Max_Error, fitDetails?.Max, ((GARSALIA.Data.Metrology.Alignment)toyVm.Toy).GetTolerance());
+      AddLength(PropertyStrings.Max_Error, fitDetails?.Max, toyVm.Toy.GetTolerance());
       AddLength(PropertyStrings.RMS_Error, fitDetails?.Rms);
       AddLength(PropertyStrings.Avg_Error, fitDetails?.Avg);
       AddLong(PropertyStrings.Count, (ulong?) fitDetails?.Count, 0);

@@ -19,7 +19,7 @@ public class GeometryConstructionReport : TableReport
     /// Casts without checking, so this throws if the reported view model does not expose a
     /// GeometryConstruction.
     /// </summary>
-    protected GeometryConstruction GeometryConstruction => (GeometryConstruction)((IExposeToy<Toy>)ToyVmToReport).GetToy();
+    protected GeometryConstruction GeometryConstruction => (GeometryConstruction)ToyVmToReport.GetToy();
 
     public override void GenerateReportItems()
     {
@@ -74,7 +74,7 @@ public class GeometryConstructionReport : TableReport
     public override string TableTitle()
     {
         // Returns an empty title when the reported item is not a Construction.
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not Construction construction)
+        if (ToyVmToReport.GetToy() is not Construction construction)
         {
             return "";
         }

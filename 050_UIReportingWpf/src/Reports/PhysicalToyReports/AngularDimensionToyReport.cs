@@ -13,7 +13,7 @@ public class AngularDimensionToyReport : TableReport
     /// </summary>
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not AngularDimensionToy adt)
+        if (ToyVmToReport.GetToy() is not AngularDimensionToy adt)
         {
             return;
         }

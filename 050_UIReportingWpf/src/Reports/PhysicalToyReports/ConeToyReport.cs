@@ -16,7 +16,7 @@ public class ConeToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not ConeToy coneToy)
+        if (ToyVmToReport.GetToy() is not ConeToy coneToy)
         {
             return;
         }

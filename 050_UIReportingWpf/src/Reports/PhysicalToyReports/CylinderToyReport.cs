@@ -15,7 +15,7 @@ public class CylinderToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not CylinderToy cylToy)
+        if (ToyVmToReport.GetToy() is not CylinderToy cylToy)
         {
             return;
         }

@@ -15,7 +15,7 @@ public class EllipseToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not EllipseToy ellipseToy)
+        if (ToyVmToReport.GetToy() is not EllipseToy ellipseToy)
         {
             return;
         }

@@ -17,7 +17,7 @@ public class FrameToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not FrameToy frameToy)
+        if (ToyVmToReport.GetToy() is not FrameToy frameToy)
         {
             return;
         }

@@ -15,7 +15,7 @@ public class LineToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not LineToy lineToy)
+        if (ToyVmToReport.GetToy() is not LineToy lineToy)
         {
             return;
         }

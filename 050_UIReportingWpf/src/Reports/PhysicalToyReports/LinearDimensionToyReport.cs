@@ -13,7 +13,7 @@ public class LinearDimensionToyReport : TableReport
     /// </summary>
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not LinearDimensionToy ldt)
+        if (ToyVmToReport.GetToy() is not LinearDimensionToy ldt)
         {
             return;
         }

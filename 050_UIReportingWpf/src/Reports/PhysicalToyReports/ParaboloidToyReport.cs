@@ -15,7 +15,7 @@ public class ParaboloidToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not ParaboloidToy PAR)
+        if (ToyVmToReport.GetToy() is not ParaboloidToy PAR)
         {
             return;
         }

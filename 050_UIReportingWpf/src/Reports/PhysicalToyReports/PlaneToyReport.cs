@@ -15,7 +15,7 @@ public class PlaneToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not PlaneToy planeToy)
+        if (ToyVmToReport.GetToy() is not PlaneToy planeToy)
         {
             return;
         }

@@ -12,7 +12,7 @@ public class PointGroupToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not PointGroupToy pgt)
+        if (ToyVmToReport.GetToy() is not PointGroupToy pgt)
         {
             return;
         }

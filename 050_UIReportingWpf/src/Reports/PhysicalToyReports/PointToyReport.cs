@@ -15,7 +15,7 @@ public class PointToyReport : TableReport
 {
     public override void GenerateReportItems()
     {
-        if (((IExposeToy<Toy>)ToyVmToReport).GetToy() is not PointToy pointToyNoSearch)
+        if (ToyVmToReport.GetToy() is not PointToy pointToyNoSearch)
         {
             return;
         }
