@@ -102,7 +102,7 @@ namespace UI.Settings
             // are dropped.
             if (schema < 3)
             {
-                _allImportFormats = (Dictionary<ImportType, List<List<ImportField>>>)s.ReadDictionaryValueNestedListOfValue<ImportType, ImportField>();
+                _allImportFormats = s.ReadDictionaryValueNestedListOfValue<ImportType, ImportField>();
                 // Custom formats must be taken before the entry is overwritten; this throws if the
                 // stored dictionary has no points CSV key.
                 var customFormats = GetCustomFormats(ImportType.Points);
@@ -117,7 +117,7 @@ namespace UI.Settings
             }
             else
             {
-                _allImportFormats = (Dictionary<ImportType, List<List<ImportField>>>)s.ReadDictionaryValueNestedListOfValue<ImportType, ImportField>();
+                _allImportFormats = s.ReadDictionaryValueNestedListOfValue<ImportType, ImportField>();
                 _allImportFields = s.ReadDictionaryValueListOfValue<ImportType, ImportField>();
                 _selectedImportType = s.Read<ImportType>();
                 _selectedImportFormat = s.ReadList<ImportField>();

@@ -251,7 +251,7 @@ namespace UI.Settings.Base
             _profileNames.Clear();
             _profileIds.Clear();
             FillWithFactoryDefaults(type);
-            OnRepositoryChanged(new SettingsProfilesChangedArgs { RepositoryChanged = true, NewActive = resetActiveProfileId ? _activeProfileId : (Guid?) null});
+            OnRepositoryChanged(new SettingsProfilesChangedArgs { RepositoryChanged = true, NewActive = resetActiveProfileId ? _activeProfileId : null});
         }
 
         public string DeleteProfile(ISettingsProfile settings, string name = "")
@@ -298,7 +298,7 @@ namespace UI.Settings.Base
             _profiles.Remove(id);
             _profileIds.Remove(id);
 
-            OnRepositoryChanged(new SettingsProfilesChangedArgs { RepositoryChanged = true, NewActive = activeProfileDeleted? _activeProfileId : (Guid?) null});
+            OnRepositoryChanged(new SettingsProfilesChangedArgs { RepositoryChanged = true, NewActive = activeProfileDeleted? _activeProfileId : null});
             return name;
         }
 
@@ -393,7 +393,7 @@ namespace UI.Settings.Base
                 _activeProfileId = profileToAdd.Id;
             }
 
-            OnRepositoryChanged(new SettingsProfilesChangedArgs { NewActive = makeActive ? _activeProfileId : (Guid?) null, RepositoryChanged = true});
+            OnRepositoryChanged(new SettingsProfilesChangedArgs { NewActive = makeActive ? _activeProfileId : null, RepositoryChanged = true});
 
             return profileToAdd;
         }
