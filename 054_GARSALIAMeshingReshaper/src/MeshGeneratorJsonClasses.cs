@@ -52,7 +52,7 @@ namespace GARSALIA.Meshing.Reshaper
             InitialMeshing.SmoothingDistanceFactor = settings.SmoothingDistanceFactor;
             InitialMeshing.FillNonRegularHoles = settings.FillNonRegularHoles;
             // Ratios below 1 are written as null and so are dropped from the JSON.
-            InitialMeshing.MaximalHoleElongationRatio = settings.MaximalHoleElongationRatio >= 1 ? settings.MaximalHoleElongationRatio : (double?)null;
+            InitialMeshing.MaximalHoleElongationRatio = settings.MaximalHoleElongationRatio >= 1 ? settings.MaximalHoleElongationRatio : null;
 
             PostProcessMesh = new PostProcessMesh();
 

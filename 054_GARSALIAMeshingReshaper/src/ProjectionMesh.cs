@@ -37,7 +37,7 @@ namespace GARSALIA.Meshing.Reshaper
         {
             ProjPoly = Operations.ConvertNMeshToPoly(ProjMesh, new CancellationToken());
 
-            return ProjPoly != null && !((valradex.IWrapper)ProjPoly).IsDisposed && !(ProjPoly.GetTriangleNumber() < 1);
+            return ProjPoly != null && !ProjPoly.IsDisposed && !(ProjPoly.GetTriangleNumber() < 1);
         }
 
         public GARSALIA.Core.PointAndNormal[] MeshProjectPoints(IList<NVector3> points, CancellationToken cancelToken)

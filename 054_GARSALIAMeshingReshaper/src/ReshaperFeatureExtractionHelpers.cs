@@ -1311,7 +1311,7 @@ namespace GARSALIA.Meshing.Reshaper
             // the projected ones.
             belleLix.Algo.Projection.MProjectMultilineOnPlane.Compute(Input, InOut);
 
-            MGCloud cloudTemp = new MGCloud() as MGCloud;
+            MGCloud cloudTemp = new MGCloud();
             for (uint j = 0; j < multiline.GetPointCount(); j++)
             {
 
@@ -1320,11 +1320,11 @@ namespace GARSALIA.Meshing.Reshaper
             }
 
             {
-                uint ioMinArchLength = (uint)0;
+                uint ioMinArchLength = 0;
                 MGPointT<double> ioCircleCenter = default;
                 MGVectorT<double> ioCircleNormal = default;
-                double ioRadius = (float)0;
-                uint iMethodToBalanceWeight = (uint)0;
+                double ioRadius = 0;
+                uint iMethodToBalanceWeight = 0;
                 double oWorstPointDistanceToCircle = 0.0;
                 double oStandardDeviation = 0.0;
 
@@ -1480,22 +1480,22 @@ namespace GARSALIA.Meshing.Reshaper
 
                     belleLix.Algo.Projection.MProjectMultilineOnPlane.Compute(Input, InOut);
 
-                    MGCloud cloudTemp = new MGCloud() as MGCloud;
+                    MGCloud cloudTemp = new MGCloud();
                     for (uint j = 0; j < multiline.GetPointCount(); j++)
                     {
                         cloudTemp.AddPointInMemory(multiline.GetPoint(j));
                     }
 
 
-                    uint ioMinArchLength = (uint)0;
+                    uint ioMinArchLength = 0;
                     MGPointT<double> ioSlotCenter = default;
                     MGVectorT<double> ioSlotLengthDir = default;
                     MGVectorT<double> ioSlotWidthDir = default;
                     // Starting length 2 and width 0.5 are in/out initial values for the fit.
                     double ioSlotLength = 2;
                     double ioSlotWidth = 0.5;
-                    MGCloudBestRectangleForce ioRectFlagToRoundSlot = (MGCloudBestRectangleForce)0;
-                    MGCloudBestRoundSlotForce ioRoundSlotMethod = (MGCloudBestRoundSlotForce)0;
+                    MGCloudBestRectangleForce ioRectFlagToRoundSlot = 0;
+                    MGCloudBestRoundSlotForce ioRoundSlotMethod = 0;
                     double ioRectWorstPointDistance = 0;
                     double ioRectStandardDeviation = 0;
 

@@ -192,7 +192,7 @@ namespace GARSALIA.Meshing.Reshaper
 
             var inspectMeshPoly = Operations.ConvertNMeshToPoly(refMesh, new CancellationToken());
 
-            if (inspectMeshPoly is null || ((valradex.IWrapper)inspectMeshPoly).IsDisposed || inspectMeshPoly.GetTriangleNumber() < 1)
+            if (inspectMeshPoly is null || inspectMeshPoly.IsDisposed || inspectMeshPoly.GetTriangleNumber() < 1)
             {
                 return createMeshResult;
             }
