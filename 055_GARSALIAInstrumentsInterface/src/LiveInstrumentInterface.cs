@@ -779,7 +779,7 @@ namespace GARSALIA.Instruments.Interface
         private void OnInstDriveCompleted(InstPakDriveCompleted pak)
         {
             _lastDriveSuccessful = pak.DriveSuccessful;
-            logger.Trace((string) $"OnInstDriveCompleted value:{pak.DriveSuccessful}");
+            logger.Trace($"OnInstDriveCompleted value:{pak.DriveSuccessful}");
             _driveInProgressWaiter?.Set();
         }
 
