@@ -485,7 +485,7 @@ internal class DirtSweeper : IDisposable
 	private void OnComputed(IComputable computable, string reasonInvalid)
 	{
 		computable.InvalidComputationReason = reasonInvalid;
-		((IDirtManagement)computable).Dirty = false;
+		computable.Dirty = false;
 		lock (_sweepingDirties)
 		{
 			_sweepingDirties.Remove(computable);
