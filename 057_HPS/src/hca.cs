@@ -1666,7 +1666,7 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_0))]
     private static global::HPS.Type Director0(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       global::HPS.Type tmp = obj.ObjectType();
       return tmp;
     }
@@ -1677,7 +1677,7 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_1))]
     private static void Director1(global::System.IntPtr cPtr, global::System.IntPtr in_that)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.Assign(NewCachedObject(in_that, false));
     }
 
@@ -1689,7 +1689,7 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_2))]
     private static void Director2(global::System.IntPtr cPtr, global::System.IntPtr out_ret, long in_node_id)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       HCA.ModelTreeItem tmp = obj.AddChild(in_node_id);
       if(tmp != null)
       {
@@ -1701,35 +1701,35 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_3))]
     private static void Director3(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.Expand();
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_4))]
     private static void Director4(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.Collapse();
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_5))]
     private static void Director5(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.OnShowHide();
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_6))]
     private static void Director6(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.OnHighlightUnhighlight();
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_7))]
     private static global::HPS.Type Director7(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       global::HPS.Type tmp = obj.Type();
       return tmp;
     }
@@ -1737,7 +1737,7 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_8))]
     private static bool Director8(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       bool tmp = obj.Empty();
       return tmp;
     }
@@ -1745,7 +1745,7 @@ tmp_title.Dispose();
     [MonoPInvokeCallback(typeof(ModelTreeItemDelegate_9))]
     private static void Director9(global::System.IntPtr cPtr)
     {
-      HCA.ModelTreeItem obj = FindCachedObject(cPtr) as HCA.ModelTreeItem;
+      HCA.ModelTreeItem obj = FindCachedObject(cPtr);
       obj.Reset();
     }
   }
@@ -2165,7 +2165,7 @@ public enum ItemType : int {
     [MonoPInvokeCallback(typeof(ModelTreeDelegate_0))]
     private static global::HPS.Type Director0(global::System.IntPtr cPtr)
     {
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       global::HPS.Type tmp = obj.ObjectType();
       return tmp;
     }
@@ -2174,21 +2174,21 @@ public enum ItemType : int {
     private static void Director1(global::System.IntPtr cPtr, global::System.IntPtr in_that)
     {
       // The other tree is borrowed without ownership, or an existing cached wrapper is reused.
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       obj.Assign(NewCachedObject(in_that, false));
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeDelegate_2))]
     private static void Director2(global::System.IntPtr cPtr)
     {
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       obj.Flush();
     }
 
     [MonoPInvokeCallback(typeof(ModelTreeDelegate_3))]
     private static global::HPS.Type Director3(global::System.IntPtr cPtr)
     {
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       global::HPS.Type tmp = obj.Type();
       return tmp;
     }
@@ -2196,7 +2196,7 @@ public enum ItemType : int {
     [MonoPInvokeCallback(typeof(ModelTreeDelegate_4))]
     private static bool Director4(global::System.IntPtr cPtr)
     {
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       bool tmp = obj.Empty();
       return tmp;
     }
@@ -2204,7 +2204,7 @@ public enum ItemType : int {
     [MonoPInvokeCallback(typeof(ModelTreeDelegate_5))]
     private static void Director5(global::System.IntPtr cPtr)
     {
-      HCA.ModelTree obj = FindCachedObject(cPtr) as HCA.ModelTree;
+      HCA.ModelTree obj = FindCachedObject(cPtr);
       obj.Reset();
     }
 
@@ -2326,7 +2326,7 @@ public enum ItemType : int {
     /// therefore hash differently when their handles differ.
     /// </summary>
     public override int GetHashCode() {
-      return (int)cptr.Handle.GetHashCode();
+      return cptr.Handle.GetHashCode();
     }
     public bool Equals(HCA.Model other) {
       bool tmpRet = HPS_pinvoke_hps_sprk_hca.HPS_HCA_Model_Equals(cptr, HCA.Model.getCPtr(other));
@@ -2439,7 +2439,7 @@ unsafe
 {
     fixed (long* p_in_node_ids = in_node_ids)
     {
-      HPS_pinvoke_hps_sprk_hca.HPS_HCA_Model_Highlight_1(cptr, global::HPS.Canvas.getCPtr(in_canvas), global::HPS.HighlightOptionsKit.getCPtr(in_highlight_options), new global::System.IntPtr((void*)p_in_node_ids), in_node_ids.Length);
+      HPS_pinvoke_hps_sprk_hca.HPS_HCA_Model_Highlight_1(cptr, global::HPS.Canvas.getCPtr(in_canvas), global::HPS.HighlightOptionsKit.getCPtr(in_highlight_options), new global::System.IntPtr(p_in_node_ids), in_node_ids.Length);
       if (HPS_pinvoke_hps_sprk_hca.HPSPendingException.Pending) throw HPS_pinvoke_hps_sprk_hca.HPSPendingException.Get();
     }
 }
