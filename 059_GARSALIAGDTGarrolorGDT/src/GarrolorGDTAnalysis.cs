@@ -51,11 +51,11 @@ namespace GARSALIA.GDT.GarrolorGDT
                 string spacer = new string(' ', prefix.Length);
                 string multiSpacer = "   ";
                 logMgr.Log($"{prefix}{check}");
-                if (((GDTBase)check).Features.HasElements())
+                if (check.Features.HasElements())
                 {
-                    for (int i = 0; i < ((GDTBase)check).Features.Count; i++)
+                    for (int i = 0; i < check.Features.Count; i++)
                     {
-                        GDTFeature feat = ((GDTBase)check).Features[i];
+                        GDTFeature feat = check.Features[i];
                         logMgr.Log($"{spacer}Features[{i}] = {feat}");
                         // A feature counts as compensated when at least one of its measurements
                         // has a valid compensated point.
@@ -230,7 +230,7 @@ namespace GARSALIA.GDT.GarrolorGDT
             var allGDTChecks = relatedGDTChecks.HasElements() ? primaryGDTCheck.Yield().Concat(relatedGDTChecks) : primaryGDTCheck.Yield();
             // This query is lazy. Each later Any/All/SelectMany re-enumerates the checks and their
             // feature lists, which must not change in the meantime.
-            var allGDTFeatures = allGDTChecks.SelectMany(c => ((GDTBase)c).Features);
+            var allGDTFeatures = allGDTChecks.SelectMany(c => c.Features);
 
 
             string errorMessage;
