@@ -127,7 +127,7 @@ namespace GARSALIA.Instruments
                                     if (modelData == null) // first part of submodel
                                     {
                                         modelData =
-                                            Path.GetExtension(line).ToUpper() == ".NBX" ? (InstrumentModelData)new NbxInstrumentModelData() : new CADInstrumentModelData();
+                                            Path.GetExtension(line).ToUpper() == ".NBX" ? new NbxInstrumentModelData() : new CADInstrumentModelData();
 
                                         // The part file name is taken relative to the directory of
                                         // the list file.
