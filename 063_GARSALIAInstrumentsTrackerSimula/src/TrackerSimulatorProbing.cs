@@ -644,7 +644,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 					var b = Math.Sign(r1.NextDouble() - 0.5);
 					// Each of a and b is -1 or +1 (or 0), so points land on a few fixed directions
 					// 20 units from the center.
-					var onUnitSpherePoint = new NVector3((float)a, (float)b, 1);
+					var onUnitSpherePoint = new NVector3(a, b, 1);
 					onUnitSpherePoint.Normalize();
 					var onspherePoint = center + onUnitSpherePoint * m;
 					var spherePoint = new NVectorSpheric(onspherePoint - center);

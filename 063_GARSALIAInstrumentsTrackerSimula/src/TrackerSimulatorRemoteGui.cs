@@ -46,7 +46,7 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
 			if (_simWindow == null) return;
 			void Act() { _simWindow?.Close(); _simWindow = null; }
 			// Closing is queued asynchronously so the caller does not block on the UI thread.
-			Application.Current.Dispatcher.BeginInvoke((Action)Act);
+			Application.Current.Dispatcher.BeginInvoke(Act);
 		}
 		#endregion
 	}
