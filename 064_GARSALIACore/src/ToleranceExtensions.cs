@@ -48,7 +48,7 @@ namespace GARSALIA.Core
         public static TolResult IsOutsideTolerance(this IToleranceDeviation tolerance, double value, out double amountOut)
         {
             amountOut = 0;
-            return ((IHighTolerance)tolerance).IsOutsideTolerance(value, ref amountOut);
+            return tolerance.IsOutsideTolerance(value, ref amountOut);
         }
 
         public static bool IsOutsideTolerance(this IHighTolerance tolerance, double value)
