@@ -31,7 +31,7 @@ namespace GARSALIA.Geometry
         {
             pt = NVector3.Invalid;
             msg = null;
-            return TryToMakePoint((Plane)p1, p2, p3, ref pt, ref msg);
+            return TryToMakePoint(p1, p2, p3, ref pt, ref msg);
         }
 
         /// <summary>Point where the (unbounded) line meets the plane, and the cosine of the angle between line and normal.</summary>
@@ -53,7 +53,7 @@ namespace GARSALIA.Geometry
         /// <summary>Point where the (unbounded) line meets the bounded plane (taken as unbounded).</summary>
         public static bool TryToMakePoint(Line line, BoundedPlane plane, ref NVector3 pt, ref string msg, ref double cosAngleBetween)
         {
-            return TryToMakePoint(line, (Plane)plane, out pt, out msg, out cosAngleBetween);
+            return TryToMakePoint(line, plane, out pt, out msg, out cosAngleBetween);
         }
 
         /// <summary>Projection of a point onto the (unbounded) line.</summary>
