@@ -468,8 +468,8 @@ namespace Garrolor.MetrologyFiltering
                 out_pointWiseSensitivityToLocationErrors =       (double*)outPointWiseSensitivityToLocationErrorsHandle.AddrOfPinnedObject(),
                 out_sensitivityToLocationErrors =                        &outSensitivityToLocationErrors,
                 out_recommendShowingAWarningAboutLocationErrorSensitivity = &outRecommendShowingAWarningAboutLocationErrorSensitivity,
-                out_numberOfPointsWithNoNeighbors = &outNumberOfPointsWithNoNeighbors,
-                out_numberOfPointsWithLessThanFourNeighbors = &outNumberOfPointsWithLessThanFourNeighbors,
+                out_numberOfPointsWithNoNeighbors =                      &outNumberOfPointsWithNoNeighbors,
+                out_numberOfPointsWithLessThanFourNeighbors =            &outNumberOfPointsWithLessThanFourNeighbors,
                 out_recommendShowingAWarningAboutPointDensity =          &outRecommendShowingAWarningAboutPointDensity,
             };
 
