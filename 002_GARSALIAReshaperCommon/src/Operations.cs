@@ -167,7 +167,7 @@ namespace GARSALIA.Reshaper.Common
 
             if (values != null) 
             {
-                // The cast to List<NColor> picks the overload that has no colour list.
+                // The value mesh is built without a colour list.
                 return NValueMesh.NewMeshFromData(vertices, null, normals, faces, values);
             }
 
