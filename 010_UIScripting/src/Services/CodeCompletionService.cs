@@ -688,8 +688,6 @@ namespace UI.Scripting.Services
 
             List<ICodeCompletionItem> items = null;
 
-            // The cast assumes every matching view model implements IExposeToy<Toy>. One that does
-            // not throws InvalidCastException.
             items = facade.ViewModelManager.AllToyViewModels.Where(
                     vm => vm.GetType() == toyVmType || vm.GetType().IsAssignableTo(toyVmType))
                 .Select(vm => new
