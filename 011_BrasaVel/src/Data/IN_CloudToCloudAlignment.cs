@@ -118,7 +118,7 @@ namespace BrasaVel.Data
                 IN_FitResults fitResults = null;
                 FitResults _fitResults = null;
                 // Null is returned until the alignment has been fitted at least once.
-                _fitResults = ViewModel.Toy.LastFitResults; //Cast toy
+                _fitResults = ViewModel.Toy.LastFitResults;
                 if (_fitResults != null)
                 {
                     fitResults = new IN_FitResults(_fitResults);

@@ -51,8 +51,8 @@ public class IN_Feature : IN_ConstructionBase<UI.BusinessLogic.ViewModels.Toys.G
             // error.
             if (ViewModel != null)
             {
-                // The cast to EditableDataValue<bool, bool?> builds the change as a command, so it
-                // goes through the command path instead of writing the display value directly.
+                // CommandWhenChanged builds the change as a command, so it goes through the command
+                // path instead of writing the display value directly.
                 var commandmMakeVectorGroup = ViewModel.MakeVectorGroup.CommandWhenChanged(value);
                 RunSync(commandmMakeVectorGroup);
             }

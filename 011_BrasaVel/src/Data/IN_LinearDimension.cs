@@ -49,7 +49,7 @@ namespace BrasaVel.Data
                     return double.NaN;
 
                 // Actual is null-conditional, so a dimension with no actual result gives null,
-                // while the ViewModel cast failing also gives null.
+                // while a missing ViewModel also gives null.
                 var len = ViewModel?.Toy.Actual?.Length;
 
                 return len;

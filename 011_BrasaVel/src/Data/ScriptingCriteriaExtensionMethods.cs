@@ -10,8 +10,7 @@ namespace BrasaVel.Data
 	{
 		public static double? GetNullableRawDisplayValue(this IDoubleDisplayValue doubleDisplayValue)
 		{
-			// The cast throws InvalidCastException if the refreshed value is not a double edit
-			// value; the building value is read after the refresh.
+			// The building value is read after the refresh.
 			IEditDoubleDataValue<double, double?> editData = doubleDisplayValue.CreateRefreshableAndRefresh();
 			return editData.BuildingValue;
 		}
