@@ -15,8 +15,8 @@ public class ActionConstructionMethodVisibilityConverter : IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        // The cast chain assumes any IConstructionToyVmBase also exposes a Toy that is a
-        // Construction. Otherwise this throws instead of collapsing.
+        // The cast assumes the toy of any IConstructionToyVmBase is a Construction. Otherwise
+        // this throws instead of collapsing.
         if (value is not IConstructionToyVmBase actionVmBase
             || !((Construction)actionVmBase.GetToy()).GetActualBehavior().SelectableConstructionMethods.Any())
         {
