@@ -23,7 +23,7 @@ public class RpsAlignmentInputCustomSorter : CustomerSorterBase
             } else if (SortMemberPath == "DeltaBindable.DeltaX.Delta")
             {
                 // Ranks by magnitude and ignores sign, so -0.5 ranks above 0.2. A missing value
-                // counts as 0. A DeltaBindable of any other type fails the cast.
+                // counts as 0.
                 result = Math.Abs(input1.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()).CompareTo(
                          Math.Abs(input2.DeltaBindable.DeltaX.DeltaDataSource.GetValueOrDefault()));
             } else if (SortMemberPath == "DeltaBindable.DeltaY.Delta")
