@@ -536,8 +536,7 @@ namespace Garrolor.GDT
             byte[] managedReturnedBuffer = new byte[returnedBufferLength];
             Marshal.Copy(returnedBuffer, managedReturnedBuffer, 0, (int)returnedBufferLength);
             GarrolorGDT_freeReturnedStream(returnedBuffer);  //Free returned buffer after copying it
-            var plusMinusResult = Basics.PlusMinusResult.Parser.ParseFrom(managedReturnedBuffer);
-            return plusMinusResult;
+            return Basics.PlusMinusResult.Parser.ParseFrom(managedReturnedBuffer);
         }
 
         /// <summary>
