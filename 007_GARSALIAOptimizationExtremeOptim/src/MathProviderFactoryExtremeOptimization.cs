@@ -56,8 +56,7 @@ namespace GARSALIA.Optimization.ExtremeOptimizationMathProvider
         public double ComputeMedian(double[] values)
         {
             InitializeIfNeeded();
-            var median = Stats.Median(values);
-            return median;
+            return Stats.Median(values);
         }
 
         /// <summary>
