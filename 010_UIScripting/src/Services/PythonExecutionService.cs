@@ -126,8 +126,7 @@ namespace UI.Scripting.Services
     private string GetInspirePythonLibsPath()
     {
       var currentAssemblyDirectory = Path.GetDirectoryName( Assembly.GetAssembly( typeof( PythonExecutionService ) ).Location );
-      var pythonLibsPath = currentAssemblyDirectory + @"\PythonLibs";
-      return pythonLibsPath;
+      return currentAssemblyDirectory + @"\PythonLibs";
     }
 
     public ScriptSource Script => _scriptSource;

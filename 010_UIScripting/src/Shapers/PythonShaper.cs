@@ -743,8 +743,7 @@ namespace UI.Scripting.Shapers
 			// string List of some variety needs special formatting
 			if (argType != typeof(string) && argType == typeof(IEnumerable<string>))
 			{
-				var val = (last.Contains("[") ? "" : "[") + FormatValue(facade, value, recording, "", true) + (haveMore ? "" : "])");
-				return val;
+				return (last.Contains("[") ? "" : "[") + FormatValue(facade, value, recording, "", true) + (haveMore ? "" : "])");
 			}
 
 			return FormatValue(facade, value, recording, "", true);
