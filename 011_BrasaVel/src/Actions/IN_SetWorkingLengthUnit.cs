@@ -56,8 +56,7 @@ namespace BrasaVel.Actions
                 // that name as the readable description.
                 words.AddRange(UnitsOptionsViewModel.GetOrderedLengthUnits.Select(item => new ValueDetail { Value = item.ToString(), Description = string.Join(" ", item.ToString().SplitTitleCase()) }));
 
-                AutoCompleteItems autoComplete = new AutoCompleteItems { words };
-                return autoComplete;
+                return new AutoCompleteItems { words };
             }
             // Null means no suggestions for any other property.
             return null;

@@ -51,8 +51,7 @@ public class IN_AngularDimension : IN_DataTyped<AngularDimensionToyViewModel>
                 return double.NaN;
 
             var toy = ViewModel?.Toy;
-            var angle = toy?.Actual?.SpanDeg;
-            return angle;
+            return toy?.Actual?.SpanDeg;
         }
     }
 
@@ -68,8 +67,7 @@ public class IN_AngularDimension : IN_DataTyped<AngularDimensionToyViewModel>
                 return double.NaN;
 
             var toy = ViewModel?.Toy;
-            var angle = toy?.Nominal?.SpanDeg;
-            return angle;
+            return toy?.Nominal?.SpanDeg;
         }
     }
 

@@ -233,8 +233,7 @@ public class BucketInputAttribute : InputAttributeWithValidation
         {
             return null;
         }
-        var toyBucket = toy.GetPrescribedChildsToy(BucketTag) as InputBucket;
-        return toyBucket;
+        return toy.GetPrescribedChildsToy(BucketTag) as InputBucket;
     }
 }
 
@@ -399,8 +398,7 @@ public class ConstructionFromViewModelBucketInputAttribute : BucketInputAttribut
         }
         
         var bucket = construction.GetInputBucket();
-        var toyBucket = bucket.GetPrescribedChildsToy(BucketTag) as InputBucket;
-        return toyBucket;
+        return bucket.GetPrescribedChildsToy(BucketTag) as InputBucket;
     }
 }
 

@@ -316,8 +316,7 @@ namespace BrasaVel.Actions.GDT
                             }
                             
                         }
-                        var autoCompleteItems = new AutoCompleteItems { materialModifierAutoComplete };
-                        return autoCompleteItems;
+                        return new AutoCompleteItems { materialModifierAutoComplete };
                     }
             }
             return null;

@@ -266,8 +266,7 @@ namespace BrasaVel.Actions.GDT
 				bitems.Add(new ValueDetail() { Value = "Primary", Description = "Primary" });
 				bitems.Add(new ValueDetail() { Value = "Secondary", Description = "Secondary" });
 				bitems.Add(new ValueDetail() { Value = "Tertiary", Description = "Tertiary" });
-				var items = new AutoCompleteItems { bitems };
-				return items;
+				return new AutoCompleteItems { bitems };
 			}
 
 			return null;
