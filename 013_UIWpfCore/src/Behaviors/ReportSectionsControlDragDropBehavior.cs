@@ -24,8 +24,7 @@ namespace UI.WpfCore.Behaviors
         {
             // Throws if the data context is not a ReportSectionsBindable, because the cast result
             // is used directly.
-            var p = (this.AssociatedObject.DataContext as ReportSectionsBindable).SelectedItems.ToList();
-            return p;
+            return (this.AssociatedObject.DataContext as ReportSectionsBindable).SelectedItems.ToList();
         }
 
         /// <summary>
