@@ -523,8 +523,7 @@ namespace GARSALIA.CAD.HOOPSExchange
                 }
             }
 
-            HOOPSCADModel model = new HOOPSCADModel(fileName, modelUnits, modelResult);
-            return model;
+            return new HOOPSCADModel(fileName, modelUnits, modelResult);
         }
 
 
