@@ -103,15 +103,15 @@ namespace MiroRio
 					// count is read once, before any removal. The loop stops at the first match,
 					// so it never indexes past the shortened list.
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnServerMessageDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnServerMessageDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								// The cookie stored at add time tells the server which sink to
 								// disconnect.
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
@@ -130,8 +130,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -182,15 +182,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnEndStopChangedDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnEndStopChangedDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -203,8 +203,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -256,15 +256,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnReferenceChangedDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnReferenceChangedDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -277,8 +277,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -329,15 +329,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnEndStressChangedDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnEndStressChangedDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -350,8 +350,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -402,15 +402,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnPositionUpdate2Delegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnPositionUpdate2Delegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -423,8 +423,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -475,15 +475,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnProbeChangedDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnProbeChangedDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -496,8 +496,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -548,15 +548,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnRawDeviceUpdateDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnRawDeviceUpdateDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -569,8 +569,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
@@ -621,15 +621,15 @@ namespace MiroRio
 				if (null != this.m_aEventSinkHelpers)
 				{
 					int count = this.m_aEventSinkHelpers.Count;
-					int num = 0;
+					int index = 0;
 					if (0 < count)
 					{
 						while (true)
 						{
-							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[num];
+							_IFAROExtendedConnectPointEvents_SinkHelper _IFAROExtendedConnectPointEvents_SinkHelper = (_IFAROExtendedConnectPointEvents_SinkHelper)this.m_aEventSinkHelpers[index];
 							if (null != _IFAROExtendedConnectPointEvents_SinkHelper.m_OnUnitScaleChangedDelegate && _IFAROExtendedConnectPointEvents_SinkHelper.m_OnUnitScaleChangedDelegate.Equals(handler))
 							{
-								this.m_aEventSinkHelpers.RemoveAt(num);
+								this.m_aEventSinkHelpers.RemoveAt(index);
 								this.m_ConnectionPoint.Unadvise(_IFAROExtendedConnectPointEvents_SinkHelper.m_dwCookie);
 								if (1 >= count)
 								{
@@ -642,8 +642,8 @@ namespace MiroRio
 							}
 							else
 							{
-								num++;
-								if (num >= count)
+								index++;
+								if (index >= count)
 								{
 									break;
 								}
