@@ -142,7 +142,7 @@ namespace UI.WpfCore.Localization.Engine
 
 				// An already registered listener is not added again, so it receives one callback
 				// per event.
-				bool flag = false;
+				bool alreadyRegistered = false;
 				lock (listenersLock)
 				{
 					foreach (WeakReference wr in listeners.ToList())
@@ -155,10 +155,10 @@ namespace UI.WpfCore.Localization.Engine
 						}
 						if (target == listener)
 						{
-							flag = true;
+							alreadyRegistered = true;
 						}
 					}
-					if (!flag)
+					if (!alreadyRegistered)
 					{
 						listeners.Add(new WeakReference(listener));
 					}
