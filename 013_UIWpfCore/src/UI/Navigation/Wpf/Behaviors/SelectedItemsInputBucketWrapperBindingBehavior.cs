@@ -85,9 +85,9 @@ namespace UI.Navigation.Wpf.Behaviors
                             }
                         }
 
-                        foreach (var vm2 in removedItems.OfType<PropertyPanelInputBucketVm>())
+                        foreach (var removed in removedItems.OfType<PropertyPanelInputBucketVm>())
                         {
-                            vm.PropertyPanelInputCubbyManager.SelectedItems.Remove(vm2);
+                            vm.PropertyPanelInputCubbyManager.SelectedItems.Remove(removed);
                         }
                     });
                 }
