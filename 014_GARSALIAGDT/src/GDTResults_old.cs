@@ -38,14 +38,14 @@ public class GDTResults_old: IBlurSerializable
         {
             // With no allowed tolerance the result is a plain dimension: only the deviation, with
             // no tiers or transforms.
-            var ret2 = new GDTEvalDimension(MeasuredDeviation.Value);
+            var dimensionEval = new GDTEvalDimension(MeasuredDeviation.Value);
 
             if (OverallStatus == Status.Fail)
             {
-                return AmountOut.HasValue ? new GDTEvalFailed(ret2, AmountOut.Value) : new GDTEvalUnknown(error);
+                return AmountOut.HasValue ? new GDTEvalFailed(dimensionEval, AmountOut.Value) : new GDTEvalUnknown(error);
             }
 
-            return ret2;
+            return dimensionEval;
         }
 
         EvalTransforms? evalTrans = null;
@@ -62,9 +62,9 @@ public class GDTResults_old: IBlurSerializable
         // The four tier values must be all present or all absent; a mix is treated as inconsistent
         // data.
         bool any = all.Any(item => item.HasValue);
-        bool all2 = all.All(item => item.HasValue);
-        // any == all -> yes or no.
-        if (all2)
+        bool allPresent = all.All(item => item.HasValue);
+        // any == allPresent -> yes or no.
+        if (allPresent)
         {
             // This repeats the all-present check so the compiler knows each .Value is non-null.
             if (MeasuredDeviationUpperTier.HasValue && MeasuredDeviationLowerTier.HasValue && AllowedToleranceUpperTier.HasValue && AllowedToleranceLowerTier.HasValue)
