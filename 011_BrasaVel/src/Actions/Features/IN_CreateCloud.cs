@@ -39,9 +39,7 @@ namespace BrasaVel.Actions.Features
         {
             InputValidator.Parse(() => Parent, out Cubby parentCubby);
 
-            var cmd = new CreateCloudCommand(CurrentFacade, parentCubby, SetAsMeasurementTarget);
-
-            return cmd;
+            return new CreateCloudCommand(CurrentFacade, parentCubby, SetAsMeasurementTarget);
         }
         
         /// <summary>

@@ -197,9 +197,7 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
                 checkDetail.Sort((detail, valueDetail) =>
                                      ((string)detail.Value).CompareTo((string)valueDetail.Value));
 
-                var completeItems = new AutoCompleteItems { checkDetail };
-
-                return completeItems;
+                return new AutoCompleteItems { checkDetail };
             }
         }
 

@@ -143,9 +143,7 @@ public class IN_AddGDTDimensionCheck : IN_AddGDTCheckBase
                 checkDetail.Sort((detail, valueDetail) =>
                                      ((string)detail.Value).CompareTo((string)valueDetail.Value));
 
-                var completeItems = new AutoCompleteItems { checkDetail };
-
-                return completeItems;
+                return new AutoCompleteItems { checkDetail };
             }
         }
 

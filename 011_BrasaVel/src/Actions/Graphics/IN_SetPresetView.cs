@@ -131,9 +131,7 @@ namespace BrasaVel.Actions.Graphics
 				// new saved views appear without reloading.
 				items1.AddRange(facade.SavedCameraViews.Select(c => new ValueDetail() { Value = c.Name, Description = c.Name }));
 
-				var items = new AutoCompleteItems { items1 };
-
-				return items;
+				return new AutoCompleteItems { items1 };
 			}
 			return null;
 		}

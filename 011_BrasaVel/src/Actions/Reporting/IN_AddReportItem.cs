@@ -59,9 +59,7 @@ namespace BrasaVel.Actions.Reporting
 
             InputValidator.Parse(() => Items, out List<Toy> itemsToReport);
 
-            var command = new AddReportItemCommand(CurrentFacade, reportSectionToy, itemsToReport, Index);
-
-            return command;
+            return new AddReportItemCommand(CurrentFacade, reportSectionToy, itemsToReport, Index);
         }
     }
 }

@@ -46,9 +46,7 @@ namespace BrasaVel.Actions.Reporting
         {
             InputValidator.Parse(() => ReportName, out ReportToy report);
 
-            var cmd = new AddReportSectionCommand(this.CurrentFacade, report);
-
-            return cmd;
+            return new AddReportSectionCommand(this.CurrentFacade, report);
         }
 
         /// <inheritdoc />
