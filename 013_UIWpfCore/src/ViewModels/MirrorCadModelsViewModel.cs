@@ -54,9 +54,7 @@ namespace UI.WpfCore.ViewModels
         private PromptWorkflow GetSelectObjectWorkflow()
         {
             var selectObject = new SelectObjectForCadMirrorStep(Facade, this);
-            var selectObjectToMirrorOn = new PromptWorkflow(Facade, selectObject, () => UI.Localization.Strings.MirrorObject);
-
-            return selectObjectToMirrorOn;
+            return new PromptWorkflow(Facade, selectObject, () => UI.Localization.Strings.MirrorObject);
         }
         protected override Action PreviewShow
         {
