@@ -125,13 +125,13 @@ namespace BrasaVel.Actions.Graphics
 		{
 			if (propertyName == "ViewName")
 			{
-				var items1 = new AutoCompleteItem(typeof(string));
-				items1.AddRange(_presetViews.Keys.Select(b => new ValueDetail() { Value = b, Description = b }));
+				var items = new AutoCompleteItem(typeof(string));
+				items.AddRange(_presetViews.Keys.Select(b => new ValueDetail() { Value = b, Description = b }));
 				// Saved views are listed after the built-ins and are read fresh on each call, so
 				// new saved views appear without reloading.
-				items1.AddRange(facade.SavedCameraViews.Select(c => new ValueDetail() { Value = c.Name, Description = c.Name }));
+				items.AddRange(facade.SavedCameraViews.Select(c => new ValueDetail() { Value = c.Name, Description = c.Name }));
 
-				return new AutoCompleteItems { items1 };
+				return new AutoCompleteItems { items };
 			}
 			return null;
 		}
