@@ -864,12 +864,10 @@ namespace GARSALIA.Backplane
                                     circles = (Metrology.Node)bld.AddNode(bld.Context.DataNode, Metrology.Strings.Circles).GetToy();
                                 }
 
-                                var circlesNode = circles;
-
                                 baseTransform.SetOriginAndZAxis(v0, normal);
 
                                 var circleBehavior = new Metrology.CircleBehavior();
-                                added_cubby = bld.AddConstruction(circlesNode, circleBehavior.DescriptiveName + "1", circleBehavior);
+                                added_cubby = bld.AddConstruction(circles, circleBehavior.DescriptiveName + "1", circleBehavior);
                                 constructionToy = (Metrology.Construction)added_cubby.GetToy();
                                 var constructionCircle = new Metrology.CircleToy { Name = circleBehavior.DescriptiveName + "Geom" };
                                 geomToy = constructionCircle;
@@ -894,9 +892,8 @@ namespace GARSALIA.Backplane
                                     slots = (Metrology.Node)bld.AddNode(bld.Context.DataNode, Metrology.Strings.Slots).GetToy();
                                 }
 
-                                var slotsNode = slots;
                                 var slotBehavior = new Metrology.SlotBehavior();
-                                added_cubby = bld.AddConstruction(slotsNode, slotBehavior.DescriptiveName + "1", slotBehavior);
+                                added_cubby = bld.AddConstruction(slots, slotBehavior.DescriptiveName + "1", slotBehavior);
                                 constructionToy = (Metrology.Construction)added_cubby.GetToy();
                                 var slotSettings = ((Metrology.SlotBehaviorSettings)((Metrology.Construction)added_cubby.GetToy()).Behavior.Settings);
 
