@@ -966,20 +966,20 @@ namespace GARSALIA.Data.Metrology
             Circle nominalPoint = null;
             Circle actualPoint = null;
 
-            if (actualFit.points.Count >= 3 )
+            if ( actualFit.points.Count >= 3 )
             {
-                if (actualFit.Guess() )
+                if ( actualFit.Guess() )
                 {
-                    if (actualFit.RunFit() )
+                    if ( actualFit.RunFit() )
                         actualPoint = actualFit.GetGeometryFromParams() as Circle;
                 }
             }
 
-            if (nominalFit.points.Count >= 3 )
+            if ( nominalFit.points.Count >= 3 )
             {
-                if (nominalFit.Guess() )
+                if ( nominalFit.Guess() )
                 {
-                    if (nominalFit.RunFit() )
+                    if ( nominalFit.RunFit() )
                         nominalPoint = nominalFit.GetGeometryFromParams() as Circle;
                 }
             }

@@ -663,8 +663,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
 
     public virtual PointAndNormal ProjectPoint(NVector3 measuredPt, NVector3f measuredDirPartToInst)
     {
-        // This is a direct cast. Geometry that exists but is not an IProjectionTarget makes the
-        // cast throw, while null geometry gives a null result.
+        // Null geometry gives a null result.
         IProjectionTarget geo = this.GetGeometry();
         var res = geo?.ProjectPoint(measuredPt, measuredDirPartToInst);
         return res;
@@ -672,8 +671,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
 
     public virtual IList<PointAndNormal> ProjectPoints(List<NVector3> measuredPts, List<NVector3f> measuredDirsPartToInst, System.Threading.CancellationToken cancelToken = default)
     {
-        // Same cast rule as ProjectPoint: an existing geometry that is not an IProjectionTarget
-        // throws here.
+        // As in ProjectPoint, null geometry gives a null result.
         IProjectionTarget geo = this.GetGeometry();
         var res = geo?.ProjectPoints(measuredPts, measuredDirsPartToInst, cancelToken);
         return res;

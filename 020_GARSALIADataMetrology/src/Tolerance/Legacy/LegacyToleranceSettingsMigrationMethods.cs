@@ -44,8 +44,6 @@ public static class LegacyToleranceSettingsMigrationMethods
     /// <param name="s">The settings container holding general, form, and position settings.</param>
     private static void SetToleranceSettingsToCustomTolerance(IDefaultTolerances s)
     {
-        // The casts assume every settings object implements IToleranceSettings; any that does not
-        // throws InvalidCastException.
         var allToleranceSettings = new List<IToleranceSettings>();
 
         allToleranceSettings.Add(s.LinearDimensions);
