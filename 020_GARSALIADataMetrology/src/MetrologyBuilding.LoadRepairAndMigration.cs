@@ -1537,7 +1537,7 @@ namespace GARSALIA.Data.Metrology
 
             if (existingSchema < 61)
             {
-                // need to mark constructions that derive from center point constructions without having their own logic in place for this... (#373)
+                // need to mark constructions that derive from center point constructions without having their own logic in place for this...
                 var isPointNeedy = Root.GetDescendentToysOfType<Construction>().Where(con => con.GetActualBehavior() is PointBehavior);
                 ComputeEngine.MarkDirty(isPointNeedy);
             }
