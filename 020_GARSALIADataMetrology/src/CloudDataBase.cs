@@ -437,8 +437,7 @@ namespace GARSALIA.Data.Metrology
         public override CloudDataBase MakeClone()
         {
             using var _ = new GarsaliaInterlocker(ref _token);
-            CloudDataScanLines result = new CloudDataScanLines() { cloud = cloud.MakeClone() };
-            return result;
+            return new CloudDataScanLines() { cloud = cloud.MakeClone() };
         }
 
         public override void AddData( IEnumerable<NVector3> pts, IEnumerable<NPointFloat> probingDirections, IEnumerable<double> vals )

@@ -265,8 +265,7 @@ namespace GARSALIA.Data.Metrology
             Toy? parentNodeToy = parentIn.GetToy();
             // The frame name always gets the nominal suffix so it can be told apart from a
             // measured frame of the same name.
-            Cubby frameCubby = AddFrame(parentNodeToy, cadFrame.Name + " " + Strings.Nominal, cadFrame.Frame);
-            return frameCubby;
+            return AddFrame(parentNodeToy, cadFrame.Name + " " + Strings.Nominal, cadFrame.Frame);
         }
 
         public Cubby AddFramesFromCAD(Thing parentIn, string nodeName, List<CADFrame> cadFrames, CancellationToken cancelToken)

@@ -182,8 +182,7 @@ namespace GARSALIA.Data.Metrology
     /// </summary>
     public override List<Type> ValidGdtCheckTypesForBehavior()
     {
-      var toReturn = new List<Type>();
-      return toReturn;
+      return new List<Type>();
     }
   }
 }

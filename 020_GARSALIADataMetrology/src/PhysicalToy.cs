@@ -665,16 +665,14 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
     {
         // Null geometry gives a null result.
         IProjectionTarget geo = this.GetGeometry();
-        var res = geo?.ProjectPoint(measuredPt, measuredDirPartToInst);
-        return res;
+        return geo?.ProjectPoint(measuredPt, measuredDirPartToInst);
     }
 
     public virtual IList<PointAndNormal> ProjectPoints(List<NVector3> measuredPts, List<NVector3f> measuredDirsPartToInst, System.Threading.CancellationToken cancelToken = default)
     {
         // As in ProjectPoint, null geometry gives a null result.
         IProjectionTarget geo = this.GetGeometry();
-        var res = geo?.ProjectPoints(measuredPts, measuredDirsPartToInst, cancelToken);
-        return res;
+        return geo?.ProjectPoints(measuredPts, measuredDirsPartToInst, cancelToken);
     }
 
     /// <summary>
@@ -885,8 +883,7 @@ public abstract class PhysicalToy : MetrologyBuildingToy, IDirtManagement, IBlur
 
     public InputBucket GetContributorsBucket()
     {
-        InputBucket bucket = (InputBucket)this.GetPrescribedChildsToy(PrescribedChild.ContributorsInputBucketCubby);
-        return bucket;
+        return (InputBucket)this.GetPrescribedChildsToy(PrescribedChild.ContributorsInputBucketCubby);
     }
 
     /// <summary>

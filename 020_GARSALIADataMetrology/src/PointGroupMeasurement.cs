@@ -185,8 +185,7 @@ public abstract class PointGroupMeasurement : MetrologyBuildingToy, IComputable,
         if (allCycles == null)
             return default;
 
-        var result = allCycles.LastOrDefault();
-        return result;
+        return allCycles.LastOrDefault();
     }
     #endregion
 

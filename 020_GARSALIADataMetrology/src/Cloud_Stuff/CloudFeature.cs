@@ -556,8 +556,7 @@ namespace GARSALIA.Data.Metrology.Cloud_Stuff
 
         private List<NTransform> AccountForWedgeTransformsIfApplicable(Cloud inputCloud, Dictionary<PlaneToy, ClippingPlaneInfo> clipInfo)
         {
-            var result = new List<NTransform>();
-            return result;
+            return new List<NTransform>();
         }
 
         public HashSet<Cloud> GetInputClouds() => GetInputBucket().GetChildToysOfTypeAndDrillContainers<Cloud>();

@@ -335,8 +335,7 @@ namespace GARSALIA.Data.Metrology.Instruments
 		/// </summary>
 		public List<Cubby> GetOutputCubbies()
 		{
-			var ret = GetOutputNode().GetChildCubbies().Where( ( cub ) => (int)cub.ChildTag < 0 ).ToList();
-			return ret;
+			return GetOutputNode().GetChildCubbies().Where( ( cub ) => (int)cub.ChildTag < 0 ).ToList();
 		}
 
 		public List<Cubby> GetCurrentTriggerCubbies()

@@ -399,8 +399,7 @@ namespace GARSALIA.Data.Metrology.MetrologyBuilding_Toys
 
         public HashSet<Toy> GetInputs()
         {
-            var ret = this.DefaultInputs();
-            return ret;
+            return this.DefaultInputs();
         }
 
         /// <summary>

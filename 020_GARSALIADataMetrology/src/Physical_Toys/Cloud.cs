@@ -1680,8 +1680,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public List<byte> GetIntensitiesStartingFromIndex(int idx)
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var remainingIntensitities = _octree.GetIntensitiesStartingFromIndex(idx);
-    return remainingIntensitities;
+    return _octree.GetIntensitiesStartingFromIndex(idx);
   }
 
   /// <summary>
@@ -1713,8 +1712,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public List<double> GetErrorsStartingFromIndex(int idx)
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var remainingErrors = _octree.GetErrorsStartingFromIndex(idx);
-    return remainingErrors;
+    return _octree.GetErrorsStartingFromIndex(idx);
   }
 
   public Memory<double> GetErrorSliceStartingFromIndex(int idx)
@@ -1759,8 +1757,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public List<byte> GetQualitiesStartingFromIndex(int idx)
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var remainingQualities = _octree.GetQualitiesStartingFromIndex(idx);
-    return remainingQualities;
+    return _octree.GetQualitiesStartingFromIndex(idx);
   }
 
   /// <summary>
@@ -1805,8 +1802,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public List<NVector3> GetAllBoundaryPointsInCloudFrame()
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var boundaryIndices = _octree.GetAllBoundaryPointsAsCopy();
-    return boundaryIndices;
+    return _octree.GetAllBoundaryPointsAsCopy();
   }
 
   /// <summary>
@@ -1972,8 +1968,7 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
     }
 
     deleteEntireCloud = false;
-    var deletionInfo = DeleteIndices(indicesToDelete);
-    return deletionInfo;
+    return DeleteIndices(indicesToDelete);
   }
 
   /// <summary>

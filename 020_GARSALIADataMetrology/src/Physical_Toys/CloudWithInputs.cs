@@ -940,8 +940,7 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
                 passT.AdjustmentTransform = passT.Instrument.InstTrans * !passT.Instrument.InstTrans * !res.MultiTrans[i];
             }
 
-            var ret = new FitResults { Count = res.Count, Rms = res.Rms, Avg = res.Avg, Max = res.Max };
-            return ret;
+            return new FitResults { Count = res.Count, Rms = res.Rms, Avg = res.Avg, Max = res.Max };
         }
     }
 
