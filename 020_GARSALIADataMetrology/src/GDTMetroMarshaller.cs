@@ -605,11 +605,11 @@ namespace GARSALIA.Data.Metrology
                         var widthCriteria = geom.CriteriaTolerances.Find(Criteria.Width);
                         if (widthCriteria != null)
                         {
-                            var temp = (ISetToleranceDeviation)widthCriteria;
+                            var widthTolerance = (ISetToleranceDeviation)widthCriteria;
                             // The stored use flags are kept, so the check below rejects a
                             // one-sided width criteria.
-                            currentTol = new SetToleranceDeviation(temp.Lower, temp.Upper, temp.UseLower, temp.UseUpper);
-                            strBuilder.Append($", using width criteria {temp.Lower}-{temp.Upper}");
+                            currentTol = new SetToleranceDeviation(widthTolerance.Lower, widthTolerance.Upper, widthTolerance.UseLower, widthTolerance.UseUpper);
+                            strBuilder.Append($", using width criteria {widthTolerance.Lower}-{widthTolerance.Upper}");
                         }
                         if (currentTol == null)
                         {
@@ -651,23 +651,23 @@ namespace GARSALIA.Data.Metrology
                         var diameterCriteria = geom.CriteriaTolerances.Find(Criteria.Diameter);
                         if (diameterCriteria != null)
                         {
-                            var temp = (ISetToleranceDeviation)diameterCriteria;
+                            var diameterTolerance = (ISetToleranceDeviation)diameterCriteria;
                             // A diameter criteria is used as stored, and it takes precedence over
                             // a radius criteria.
-                            currentTol = new SetToleranceDeviation(temp.Lower, temp.Upper, temp.UseLower, temp.UseUpper);
-                            strBuilder.Append($", using diameter criteria {temp.Lower}-{temp.Upper}");
+                            currentTol = new SetToleranceDeviation(diameterTolerance.Lower, diameterTolerance.Upper, diameterTolerance.UseLower, diameterTolerance.UseUpper);
+                            strBuilder.Append($", using diameter criteria {diameterTolerance.Lower}-{diameterTolerance.Upper}");
                         }
                         else
                         {
                             var radiusCriteria = geom.CriteriaTolerances.Find(Criteria.Radius);
                             if (radiusCriteria != null)
                             {
-                                var temp = (ISetToleranceDeviation)radiusCriteria;
-                                strBuilder.Append($", using radius criteria {temp.Lower}-{temp.Upper}");
+                                var radiusTolerance = (ISetToleranceDeviation)radiusCriteria;
+                                strBuilder.Append($", using radius criteria {radiusTolerance.Lower}-{radiusTolerance.Upper}");
                                 // A radius tolerance is doubled so it applies to the diameter. For
                                 // example, a radius tolerance of -0.05/+0.1 becomes -0.1/+0.2 on
                                 // the diameter, while the use flags are kept.
-                                currentTol = new SetToleranceDeviation(2 * temp.Lower, 2 * temp.Upper, temp.UseLower, temp.UseUpper);
+                                currentTol = new SetToleranceDeviation(2 * radiusTolerance.Lower, 2 * radiusTolerance.Upper, radiusTolerance.UseLower, radiusTolerance.UseUpper);
                             }
                         }
                         if (currentTol == null)

@@ -1504,23 +1504,23 @@ namespace GARSALIA.Data.Metrology
 
                     var neue = new PerimeterFeature { Name = perim.Name };
 
-                    var nueCubby = new Cubby(neue);
+                    var newCubby = new Cubby(neue);
                     // The new feature is inserted right after the old cubby, so the old cubby can
                     // be removed while the order is kept.
-                    holder.InsertChildAugmentToyNameIfNeeded(indexOfOldCubby + 1, nueCubby, out var ignore);
+                    holder.InsertChildAugmentToyNameIfNeeded(indexOfOldCubby + 1, newCubby, out var ignore);
                     neue.MakeRequiredChildren();
 
-                    var oldPassion = neue.GetActual();
+                    var newActual = neue.GetActual();
                     RemoveCubby(oldCubby);
 
                     // The old perimeter is swapped for the new feature's actual.
-                    ReplaceToyKeepingExistingHolders(perim, oldPassion, ToySwapChildrenAction.A_New_Context_Copy);
-                    s.RegisterSwappedObject(perim, oldPassion);
+                    ReplaceToyKeepingExistingHolders(perim, newActual, ToySwapChildrenAction.A_New_Context_Copy);
+                    s.RegisterSwappedObject(perim, newActual);
 
-                    var inputMange = neue.GetInputsBucket();
+                    var inputsBucket = neue.GetInputsBucket();
                     foreach (var pt in pts)
                     {
-                        AddPoint(inputMange, "Pt1", pt);
+                        AddPoint(inputsBucket, "Pt1", pt);
                     }
                 }
             }
@@ -1882,10 +1882,10 @@ namespace GARSALIA.Data.Metrology
                 return true;
             }
 
-            Metrology.Physical_Toys.CloudWithInputs MakeCloudWithInputsFromCloudFeature(Metrology.Cloud_Stuff.CloudFeature boa)
+            Metrology.Physical_Toys.CloudWithInputs MakeCloudWithInputsFromCloudFeature(Metrology.Cloud_Stuff.CloudFeature cloudFeature)
             {
                 // remove the quickmesh toy...
-                var quickMesh = boa.GetQuickMesh();
+                var quickMesh = cloudFeature.GetQuickMesh();
 
                 // The quick mesh is removed before the swap so that it is not transferred to the
                 // new cloud along with the other children.
@@ -1896,56 +1896,56 @@ namespace GARSALIA.Data.Metrology
 
                 // A voxel size of 0.0 stands for no voxelizing when the old feature had voxelizing
                 // turned off.
-                var neue = new Metrology.Physical_Toys.CloudWithInputs(boa.Name, boa.Voxelize ? boa.VoxelSize : 0.0, SettingsBucket.PreserveRawDataOnSave);
+                var neue = new Metrology.Physical_Toys.CloudWithInputs(cloudFeature.Name, cloudFeature.Voxelize ? cloudFeature.VoxelSize : 0.0, SettingsBucket.PreserveRawDataOnSave);
 
-                neue.ClippingPlaneOffset = boa.ClippingPlaneOffset;
-                neue.Locked = boa.Locked;
-                neue.IsFrozen = boa.IsFrozen;
+                neue.ClippingPlaneOffset = cloudFeature.ClippingPlaneOffset;
+                neue.Locked = cloudFeature.Locked;
+                neue.IsFrozen = cloudFeature.IsFrozen;
 
                 // The feature is replaced first, with its children transferred. Then its output
                 // cloud is also mapped onto the same new toy. Holders of either old toy end up
                 // pointing at the one CloudWithInputs.
-                ReplaceToyKeepingExistingHolders(boa, neue, ToySwapChildrenAction.TransferThemToNew);
-                s.RegisterSwappedObject(boa, neue);
+                ReplaceToyKeepingExistingHolders(cloudFeature, neue, ToySwapChildrenAction.TransferThemToNew);
+                s.RegisterSwappedObject(cloudFeature, neue);
 
                 // The output cloud's colour is copied before the swap, so the displayed colour
                 // survives.
-                var ahs = boa.GetOutputCloud();
-                neue.ObjectColor = ahs.ObjectColor;
+                var outputCloud = cloudFeature.GetOutputCloud();
+                neue.ObjectColor = outputCloud.ObjectColor;
 
-                ReplaceToyKeepingExistingHolders(ahs, neue, ToySwapChildrenAction.A_New_Context_Copy);
-                s.RegisterSwappedObject(ahs, neue);
+                ReplaceToyKeepingExistingHolders(outputCloud, neue, ToySwapChildrenAction.A_New_Context_Copy);
+                s.RegisterSwappedObject(outputCloud, neue);
 
                 // delete the holder, no users should exist as of version earlier than 22...
-                var cub = boa.GetPrescribedChild(PrescribedChild.DataNub);
+                var cub = cloudFeature.GetPrescribedChild(PrescribedChild.DataNub);
                 RemoveCubby(cub);
 
                 return neue;
             }
 
-            Metrology.Physical_Toys.CloudWithInputs MakeCloudWithInputsFromCloudBundle(CloudBundle bod)
+            Metrology.Physical_Toys.CloudWithInputs MakeCloudWithInputsFromCloudBundle(CloudBundle cloudBundle)
             {
-                var neue = new Metrology.Physical_Toys.CloudWithInputs(bod.Name, bod.CreateVoxelizedCloud ? bod.VoxelCloudVoxelSize : 0.0, SettingsBucket.PreserveRawDataOnSave);
+                var neue = new Metrology.Physical_Toys.CloudWithInputs(cloudBundle.Name, cloudBundle.CreateVoxelizedCloud ? cloudBundle.VoxelCloudVoxelSize : 0.0, SettingsBucket.PreserveRawDataOnSave);
 
-                neue.ClippingPlaneOffset = bod.ClippingPlaneOffset;
-                neue.Locked = bod.Locked;
-                neue.IsFrozen = bod.IsFrozen;
+                neue.ClippingPlaneOffset = cloudBundle.ClippingPlaneOffset;
+                neue.Locked = cloudBundle.Locked;
+                neue.IsFrozen = cloudBundle.IsFrozen;
 
-                ReplaceToyKeepingExistingHolders(bod, neue, ToySwapChildrenAction.TransferThemToNew);
-                s.RegisterSwappedObject(bod, neue);
+                ReplaceToyKeepingExistingHolders(cloudBundle, neue, ToySwapChildrenAction.TransferThemToNew);
+                s.RegisterSwappedObject(cloudBundle, neue);
 
-                var ahs = bod.GetVoxelReducedCloud();
+                var voxelReducedCloud = cloudBundle.GetVoxelReducedCloud();
                 // Unlike a cloud feature, a bundle may have no voxel-reduced cloud. In that case
                 // only the bundle itself is replaced, and its DataNub cubby is left in place.
-                if (ahs != null)
+                if (voxelReducedCloud != null)
                 {
-                    neue.ObjectColor = ahs.ObjectColor;
+                    neue.ObjectColor = voxelReducedCloud.ObjectColor;
 
-                    ReplaceToyKeepingExistingHolders(ahs, neue, ToySwapChildrenAction.A_New_Context_Copy);
-                    s.RegisterSwappedObject(ahs, neue);
+                    ReplaceToyKeepingExistingHolders(voxelReducedCloud, neue, ToySwapChildrenAction.A_New_Context_Copy);
+                    s.RegisterSwappedObject(voxelReducedCloud, neue);
 
                     // delete the holder, no users should exist as of version earlier than 22...
-                    var cub = bod.GetPrescribedChild(PrescribedChild.DataNub);
+                    var cub = cloudBundle.GetPrescribedChild(PrescribedChild.DataNub);
                     RemoveCubby(cub);
                 }
                 return neue;
@@ -1993,7 +1993,7 @@ namespace GARSALIA.Data.Metrology
 
                 // Legacy clouds without a timestamp get the load time instead, so the scan pass
                 // always has a time.
-                var wee = mct.TimeStamp ?? DateTime.Now;
+                var timeStamp = mct.TimeStamp ?? DateTime.Now;
 
                 if (mct.CloudData is CloudDataScanLines lineData)
                 {
@@ -2006,7 +2006,7 @@ namespace GARSALIA.Data.Metrology
                     {
                         chunks.Add(new ScanChunk(true, l.scannerFrame, l.points, null, null));
                     }
-                    neue.SetChunksForLegacyUseOnly(chunks, false, wee);
+                    neue.SetChunksForLegacyUseOnly(chunks, false, timeStamp);
                 }
                 else if (mct.CloudData is CloudDataVoxel dat)
                 {
@@ -2021,7 +2021,7 @@ namespace GARSALIA.Data.Metrology
                     }
 
                     var chunk = new ScanChunk(dat.GetAllPoints(), o);
-                    neue.SetChunksForLegacyUseOnly(new() { chunk }, false, wee);
+                    neue.SetChunksForLegacyUseOnly(new() { chunk }, false, timeStamp);
                 }
                 else if (mct.CloudData is CloudDataPoints boisterous)
                 {
@@ -2039,7 +2039,7 @@ namespace GARSALIA.Data.Metrology
                     }
 
                     var chunk = new ScanChunk(boisterous.GetAllPoints(), o);
-                    neue.SetChunksForLegacyUseOnly(new() { chunk }, false, wee);
+                    neue.SetChunksForLegacyUseOnly(new() { chunk }, false, timeStamp);
                 }
 
                 // The wedge transform of the old cloud becomes the scan pass adjustment. It may be
@@ -2110,21 +2110,21 @@ namespace GARSALIA.Data.Metrology
                     hasFile = true;
                 }
 
-                var temp = Path.Combine(ScanPassToy.PassFolder, $"{measuredCloud.SerialNumber}.temp");
+                var tempFilePath = Path.Combine(ScanPassToy.PassFolder, $"{measuredCloud.SerialNumber}.temp");
 
                 var chunks = new List<ScanChunk>();
-                DateTime wee;
+                DateTime timeStamp;
 
                 // The temp file is read in a fixed order: an Int64 timestamp, then either a single
                 // double equal to double.MaxValue or 16 row-major doubles for the adjustment
                 // matrix, then a flag byte, then the chunk index lists. Reading out of this order
                 // would misread every later field. The file is opened without a guard, so a
                 // missing temp file throws out of the whole load.
-                using (var fs = new FileStream(temp, FileMode.Open))
+                using (var fs = new FileStream(tempFilePath, FileMode.Open))
                 {
                     using (var bin = new BinaryReader(fs))
                     {
-                        wee = DateTime.FromBinary(bin.ReadInt64());
+                        timeStamp = DateTime.FromBinary(bin.ReadInt64());
 
                         var firstNumber = bin.ReadDouble();
                         // double.MaxValue in the first matrix slot means no matrix was written.
@@ -2212,8 +2212,8 @@ namespace GARSALIA.Data.Metrology
 
                 // The chunks are handed over before the temp file is deleted. If reading throws,
                 // the temp file stays in place.
-                neue.SetChunksForLegacyUseOnly(chunks, hasFile, wee);
-                File.Delete(temp);
+                neue.SetChunksForLegacyUseOnly(chunks, hasFile, timeStamp);
+                File.Delete(tempFilePath);
 
                 return neue;
             }

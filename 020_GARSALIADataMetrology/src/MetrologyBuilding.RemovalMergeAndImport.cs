@@ -242,43 +242,43 @@ namespace GARSALIA.Data.Metrology
       PhysicalToy ret = null;
       switch (geom)
       {
-      case Torus tmp:
-        ret = new TorusToy { TorusGeom = tmp };
+      case Torus torus:
+        ret = new TorusToy { TorusGeom = torus };
         break;
-      case Circle tmp:
-        ret = new CircleToy { CircleGeom = tmp };
+      case Circle circle:
+        ret = new CircleToy { CircleGeom = circle };
         break;
-      case Cone tmp:
-        ret = new ConeToy { ConeGeom = tmp };
+      case Cone cone:
+        ret = new ConeToy { ConeGeom = cone };
         break;
-      case Cylinder tmp:
-        ret = new CylinderToy { CylinderGeom = tmp };
+      case Cylinder cylinder:
+        ret = new CylinderToy { CylinderGeom = cylinder };
         break;
-      case Ellipse tmp:
-        ret = new EllipseToy { EllipseGeom = tmp };
+      case Ellipse ellipse:
+        ret = new EllipseToy { EllipseGeom = ellipse };
         break;
-      case Line tmp:
-        ret = new LineToy { LineGeom = tmp };
+      case Line line:
+        ret = new LineToy { LineGeom = line };
         break;
-      case Paraboloid tmp:
-        ret = new ParaboloidToy { ParaboloidGeom = tmp };
+      case Paraboloid paraboloid:
+        ret = new ParaboloidToy { ParaboloidGeom = paraboloid };
         break;
-      case Slot tmp:
-        ret = new SlotToy { SlotGeom = tmp };
+      case Slot slot:
+        ret = new SlotToy { SlotGeom = slot };
         break;
-      case Sphere tmp:
-        ret = new SphereToy { SphereGeom = tmp };
+      case Sphere sphere:
+        ret = new SphereToy { SphereGeom = sphere };
         break;
-      case BoundedPlane tmp:
-        ret = new PlaneToy { BoundedPlaneGeom = tmp };
+      case BoundedPlane boundedPlane:
+        ret = new PlaneToy { BoundedPlaneGeom = boundedPlane };
         break;
-      case Plane tmp:
+      case Plane plane:
         // An unbounded plane is wrapped in a BoundedPlane, since PlaneToy only holds bounded
         // geometry.
-        ret = new PlaneToy { BoundedPlaneGeom = new BoundedPlane(tmp) };
+        ret = new PlaneToy { BoundedPlaneGeom = new BoundedPlane(plane) };
         break;
-      case CADFeature tmp:
-        ret = new CADFeatureToy(tmp);
+      case CADFeature cadFeature:
+        ret = new CADFeatureToy(cadFeature);
         break;
       case PointGeometry _:
         // Point geometry carries no data into the new toy; only an empty PointToy is made.
@@ -321,9 +321,9 @@ namespace GARSALIA.Data.Metrology
       case ParaboloidToy _:
         ret = new ParaboloidBehavior();
         break;
-      case SlotToy tmp:
+      case SlotToy slotToy:
         // The slot type is copied from the geometry so the behavior fits the same kind of slot.
-        ret = new SlotBehavior { SlotBehaviorSettings = { SlotType = tmp.SlotGeom.SlotType }};
+        ret = new SlotBehavior { SlotBehaviorSettings = { SlotType = slotToy.SlotGeom.SlotType }};
         break;
       case SphereToy _:
         ret = new SphereBehavior();

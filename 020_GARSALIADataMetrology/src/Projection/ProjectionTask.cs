@@ -1027,9 +1027,9 @@ namespace GARSALIA.Data.Metrology.Projection
             Parallel.For(0, Results.Count, i =>
                 {
                     ProjectionData rez = Results[i];
-                    PointAndNormal tmp = new PointAndNormal(rez.ProjectedPoint, rez.Normal);
-                    tmp.edgeProjection = rez.IsEdgeProjection();
-                    ptAndNorm[i] = tmp;
+                    PointAndNormal pointAndNormal = new PointAndNormal(rez.ProjectedPoint, rez.Normal);
+                    pointAndNormal.edgeProjection = rez.IsEdgeProjection();
+                    ptAndNorm[i] = pointAndNormal;
                 });
                 
             return ptAndNorm;

@@ -28,8 +28,8 @@ namespace GARSALIA.Data.Metrology.Import.ImportServices
             // A zero or negative radius keeps the sphere's default radius.
             if (importResult.Radius > 0)
             {
-                var tmp = (Sphere)physToy.GetGeometry();
-                tmp.Radius = importResult.Radius.Convert(fileUnits.LengthUnits, building.Converter.BuildingUnits.LengthUnits);
+                var sphere = (Sphere)physToy.GetGeometry();
+                sphere.Radius = importResult.Radius.Convert(fileUnits.LengthUnits, building.Converter.BuildingUnits.LengthUnits);
             }
             // Only the center matters for a sphere, but orientation is still set by the shared
             // placement.
