@@ -420,8 +420,7 @@ namespace GARSALIA.Data.Metrology
 				// 3) into (0, 2, 3).
 				if (!bfPoints.IgnoreWeights)
 				{
-					var tmp = bftPoint.weight.GetComponentsZeroOrOne();
-					computedDelta = computedDelta.MultiplyComponents(tmp);
+					computedDelta = computedDelta.MultiplyComponents(bftPoint.weight.GetComponentsZeroOrOne());
 				}
 
 				NVector3 origin = bfPoints.trans * bftPoint.actual;

@@ -159,8 +159,7 @@ public class LengthAndAngleToleranceRow : IToleranceRow<LengthAndAngleToleranceC
 
         var deviations = parts.Select(csv =>
         {
-            var temp = csv.Trim();
-            return ToleranceRowHelpers.GetToleranceFromCsv(temp);
+            return ToleranceRowHelpers.GetToleranceFromCsv(csv.Trim());
         }).ToArray();
 
         return new LengthAndAngleToleranceRow(
