@@ -79,7 +79,7 @@ namespace GARSALIA.Data.Metrology
         {
             // Ranked by absolute value, so large negative errors count as much as large positive
             // ones.
-            return ErrorList.OrderByDescending(foo => Math.Abs(foo.Value)).Take(desiredCount).ToList();
+            return ErrorList.OrderByDescending(error => Math.Abs(error.Value)).Take(desiredCount).ToList();
         }
 
         /// <summary>

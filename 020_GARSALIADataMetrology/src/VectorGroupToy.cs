@@ -404,7 +404,7 @@ namespace GARSALIA.Data.Metrology
         {
             // Invalid deltas are ordered as 0 so they sort last instead of throwing; the list is
             // sorted largest unsigned length first.
-            var bad = from foo in vectorList orderby !foo.Delta.IsValid() ? 0 : foo.Delta.Length() descending select foo;
+            var bad = from vector in vectorList orderby !vector.Delta.IsValid() ? 0 : vector.Delta.Length() descending select vector;
             return bad.Take(desiredCount).ToList();
         }
 
