@@ -775,9 +775,7 @@ namespace GARSALIA.Data.Metrology
         private List<Cubby> HandleScanPassExtinction(ScanPassToy scanPass, DeletionTracker tracker)
         {
             //Scan Passes are going to be the thing to delete, along with everything to which they are attached.
-            var remainingHolders = tracker.GetRemainingHoldersOfToy(scanPass);
-
-            return remainingHolders;
+            return tracker.GetRemainingHoldersOfToy(scanPass);
         }
 
         /// <summary>

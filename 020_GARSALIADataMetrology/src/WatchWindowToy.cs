@@ -96,9 +96,7 @@ public class WatchWindowToy : MetrologyBuildingToy, IDirtManagement
         // Anything not a physical toy always passes; physical toys pass only when Valid.
         bool IsValidProjectionTarget(IProjectionTarget target) => target is not PhysicalToy pt || pt.Valid;
         
-        var result = allTargets.Where(IsValidProjectionTarget).ToList();
-
-        return result;
+        return allTargets.Where(IsValidProjectionTarget).ToList();
     }
 
     #endregion
