@@ -303,11 +303,11 @@ namespace GARSALIA.Data.Metrology
          var startZAxis = startFrame.GetZAxis();
          // This is the total angle between the two Z axes, taken without regard to sign. It is
          // returned as the single third value, apart from the per-axis angles.
-         var actualHydeAngle = targetZAxis.AngleBetweenIgnoreSign(ref startZAxis);
+         var totalZAxisAngle = targetZAxis.AngleBetweenIgnoreSign(ref startZAxis);
 
          var linearErrors = new[] { translation.x, translation.y};
          var angularErrors = new[] { yAngle, zAngle, xAngle};
-         return new Tuple<double[], double[], double>(linearErrors, angularErrors, actualHydeAngle);
+         return new Tuple<double[], double[], double>(linearErrors, angularErrors, totalZAxisAngle);
       }
 
       public override List<Type> ValidGdtCheckTypesForBehavior()

@@ -55,8 +55,8 @@ namespace GARSALIA.Data.Metrology
             {
                 // A toy listed in nonShareableFeats must not be reused, so a shared hit in that
                 // list falls through to building fresh features.
-                var sht = nonShareableFeats?.Contains(featToy);
-                if (!(sht.HasValue && sht.Value == true))
+                var isNonShareable = nonShareableFeats?.Contains(featToy);
+                if (!(isNonShareable.HasValue && isNonShareable.Value == true))
                 {
                     // This one we can share
                     return featToy;
@@ -497,8 +497,8 @@ namespace GARSALIA.Data.Metrology
 
             if (featToy != null)
             {
-                var sht = nonShareableFeats?.Contains(featToy);
-                if (!(sht.HasValue && sht.Value == true))
+                var isNonShareable = nonShareableFeats?.Contains(featToy);
+                if (!(isNonShareable.HasValue && isNonShareable.Value == true))
                 {
                     // This one we can share
                     return featToy;

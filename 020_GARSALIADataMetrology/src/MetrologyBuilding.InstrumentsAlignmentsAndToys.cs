@@ -749,8 +749,8 @@ public partial class MetrologyBuilding : Building
         // checked after measured toys are collected.
         foreach (var guide in guidePoints)
         {
-            var meated = guide.GetInputBucket().GetChildToysAndDrillContainers();
-            foreach (var measToy in meated)
+            var guideInputs = guide.GetInputBucket().GetChildToysAndDrillContainers();
+            foreach (var measToy in guideInputs)
             {
                 if (filtersToClear.Contains(measToy))
                 {

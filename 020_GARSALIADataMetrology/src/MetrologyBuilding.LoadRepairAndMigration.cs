@@ -312,11 +312,11 @@ namespace GARSALIA.Data.Metrology
                     if (portalParent != null)
                     {
                         // can only be bundle and portals went in (so far) with portals...
-                        var bcolEdu = new InputBucket { Name = Strings.Contributors };
+                        var contributorsBucket = new InputBucket { Name = Strings.Contributors };
 
-                        ReplaceToyKeepingExistingHolders(portalParent, bcolEdu, ToySwapChildrenAction.TransferThemToNew);
-                        s.RegisterSwappedObject(portalParent, bcolEdu);
-                        bcolEdu.GetFirstHolderOfMe().ChildTag = PrescribedChild.Contributors;
+                        ReplaceToyKeepingExistingHolders(portalParent, contributorsBucket, ToySwapChildrenAction.TransferThemToNew);
+                        s.RegisterSwappedObject(portalParent, contributorsBucket);
+                        contributorsBucket.GetFirstHolderOfMe().ChildTag = PrescribedChild.Contributors;
                         continue;
                     }
 
@@ -398,13 +398,13 @@ namespace GARSALIA.Data.Metrology
             {
                 foreach (var bl in DataNode.GetDescendentToysOfType<GeometryConstruction>().Where(PointBehavior.IsSurfaceComparisonPoint))
                 {
-                    var cling = bl.GetNominal();
+                    var computedNominal = bl.GetNominal();
                     // the computed Nominal Toy... this is causing many issues at redisplay.
-                    if (cling is not null)
+                    if (computedNominal is not null)
                     {
                         // Clearing the computable leaves the nominal as static data, so the
                         // compute engine does not rebuild it.
-                        cling.MyComputable = null;
+                        computedNominal.MyComputable = null;
                     }
                 }
             }
@@ -413,7 +413,7 @@ namespace GARSALIA.Data.Metrology
             {
                 // moving call outs from the nominal data node to the callout data node
                 // clear all the call outs that have no data...
-                var clearMePlease = new List<Cubby>();
+                var emptyCalloutHolders = new List<Cubby>();
 
                 var targMap = new Dictionary<CalloutToy, MetrologyBuildingToy>();
 
@@ -452,7 +452,7 @@ namespace GARSALIA.Data.Metrology
                             }
                         }
                             
-                        clearMePlease.Add(holder);
+                        emptyCalloutHolders.Add(holder);
                     }
                 }
 
@@ -463,11 +463,11 @@ namespace GARSALIA.Data.Metrology
                     toCube.MoveCubbies();
                 }
 
-                if (clearMePlease.Any())
+                if (emptyCalloutHolders.Any())
                 {
                     var callouts = AddNode(DataNode, Strings.Callouts);
 
-                    var moveTracker = new MoveCubbiesTracker(this, clearMePlease, callouts.GetToy());
+                    var moveTracker = new MoveCubbiesTracker(this, emptyCalloutHolders, callouts.GetToy());
                     moveTracker.MoveCubbies();
                 }
 
@@ -511,8 +511,8 @@ namespace GARSALIA.Data.Metrology
                 }
                 if (moveCandidates.Any())
                 {
-                    var watchLadyLike = PrepareToDelete(new(), moveCandidates);
-                    PerformDeletion(watchLadyLike);
+                    var deletionTracker = PrepareToDelete(new(), moveCandidates);
+                    PerformDeletion(deletionTracker);
                 }
             }
 
@@ -611,14 +611,14 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 10)
             {
                 // schema 10 fix callouts to be defined on the holder rather than the acquiring toy...
-                foreach (var argx in DataNode.GetDescendentToysOfType<CalloutToy>())
+                foreach (var calloutToy in DataNode.GetDescendentToysOfType<CalloutToy>())
                 {
-                    var letrig = argx.GetFirstHolderOfMe();
+                    var calloutHolder = calloutToy.GetFirstHolderOfMe();
                     // A callout holder whose parent is a cubby is reattached to the toy inside
                     // that cubby.
-                    if (letrig.Parent is Cubby cub)
+                    if (calloutHolder.Parent is Cubby cub)
                     {
-                        letrig.Parent = cub.GetToy();
+                        calloutHolder.Parent = cub.GetToy();
                     }
                 }
             }
@@ -631,9 +631,9 @@ namespace GARSALIA.Data.Metrology
                 {
                     // The location point is copied into the region before the point toy's holders
                     // are deleted. Deleting first would lose the value.
-                    var dashMagic = (PointToy)region.GetPrescribedChild(PrescribedChild.CalloutDataInput).GetToy();
-                    region.LocationPoint = dashMagic.GetReduciblePoint();
-                    delTrack.AddRange(dashMagic.WhoHoldsMe);
+                    var locationPoint = (PointToy)region.GetPrescribedChild(PrescribedChild.CalloutDataInput).GetToy();
+                    region.LocationPoint = locationPoint.GetReduciblePoint();
+                    delTrack.AddRange(locationPoint.WhoHoldsMe);
                 }
                 PerformDeletion(PrepareToDelete(new(), delTrack));
             }
@@ -693,19 +693,19 @@ namespace GARSALIA.Data.Metrology
                     // Point-like inputs go to the reference bucket and everything else goes to the
                     // actual bucket. The two sets are disjoint.
                     var pointToys = inputBucket.Children.Where(c => c.GetToy() is PointToy || c.GetToy() is PointGroupToy || (c.GetToy() is Construction cc && cc.Behavior is PointBehavior)).ToList();
-                    var pnzToys = inputBucket.Children.Except(pointToys).ToList();
+                    var nonPointToys = inputBucket.Children.Except(pointToys).ToList();
 
-                    var betterPnzZ = (InputBucket)inputBucket.GetPrescribedChildsToyOrAdd(PrescribedChild.ReferencePointInputBucket);
-                    var actualfkZye = (InputBucket)inputBucket.GetPrescribedChildsToyOrAdd(PrescribedChild.ActualPointInputBucket);
+                    var referencePointBucket = (InputBucket)inputBucket.GetPrescribedChildsToyOrAdd(PrescribedChild.ReferencePointInputBucket);
+                    var actualPointBucket = (InputBucket)inputBucket.GetPrescribedChildsToyOrAdd(PrescribedChild.ActualPointInputBucket);
 
-                    MoveCubbiesTracker sis;
-                    MoveCubbiesTracker boom;
+                    MoveCubbiesTracker nonPointTracker;
+                    MoveCubbiesTracker pointTracker;
 
-                    sis = new MoveCubbiesTracker(this, pnzToys, actualfkZye);
-                    sis.MoveCubbies();
+                    nonPointTracker = new MoveCubbiesTracker(this, nonPointToys, actualPointBucket);
+                    nonPointTracker.MoveCubbies();
 
-                    boom = new MoveCubbiesTracker(this, pointToys, betterPnzZ);
-                    boom.MoveCubbies();
+                    pointTracker = new MoveCubbiesTracker(this, pointToys, referencePointBucket);
+                    pointTracker.MoveCubbies();
 
                     ComputeEngine.MarkDirty(proj);
                 }
@@ -744,7 +744,7 @@ namespace GARSALIA.Data.Metrology
 
             if (existingSchema < 18)
             {
-                var killMe = new List<Cubby>();
+                var mainPlayListsToDelete = new List<Cubby>();
                 var toChange = DataNode.GetDescendentToysOfType<Alignment>().Where(a => a.Behavior is AlignmentCloudToCloud).ToList();
                 foreach (var al in toChange)
                 {
@@ -753,13 +753,13 @@ namespace GARSALIA.Data.Metrology
                     var inputs = al.GetPrescribedChild(PrescribedChild.MainPlayList);
                     if (inputs is not null)
                     {
-                        killMe.Add(inputs);
+                        mainPlayListsToDelete.Add(inputs);
                     }
                 }
 
-                if (killMe.Any())
+                if (mainPlayListsToDelete.Any())
                 {
-                    PerformDeletion(PrepareToDelete(new DeletionTrackerSettings { forceDeletionOfLockedToys = true }, killMe));
+                    PerformDeletion(PrepareToDelete(new DeletionTrackerSettings { forceDeletionOfLockedToys = true }, mainPlayListsToDelete));
                 }
             }
 
@@ -882,13 +882,13 @@ namespace GARSALIA.Data.Metrology
                     var node = (Node)intersection.GetActual();
                     var children = node.GetDirectChildToys().ToList();
 
-                    var runTogs = children.OfType<PointToy>().Where(o => o.GetFirstHolderOfMe().ChildTag == PrescribedChild.Actual).ToList();
-                    var nomTogs = children.OfType<PointToy>().Where(o => o.GetFirstHolderOfMe().ChildTag == PrescribedChild.ConstructionDerived).ToList();
+                    var actualPointToys = children.OfType<PointToy>().Where(o => o.GetFirstHolderOfMe().ChildTag == PrescribedChild.Actual).ToList();
+                    var nominalPointToys = children.OfType<PointToy>().Where(o => o.GetFirstHolderOfMe().ChildTag == PrescribedChild.ConstructionDerived).ToList();
 
                     // Nominal points are paired with actual points by index only when the two
                     // counts match. Otherwise only the actuals move.
-                    var shiny = nomTogs.Count == runTogs.Count;
-                    for (var i = 0; i < runTogs.Count; ++i)
+                    var countsMatch = nominalPointToys.Count == actualPointToys.Count;
+                    for (var i = 0; i < actualPointToys.Count; ++i)
                     {
                         // construct a new intersection...
                         var toy = new GeometryConstruction(new PointBehavior()) { Name = $"{Strings.Intersection} {i}", MyComputable = intersection };
@@ -896,20 +896,20 @@ namespace GARSALIA.Data.Metrology
                         // and computed by the original intersector.
                         node.AddChildAugmentToyNameIfNeeded(new Cubby(toy));
 
-                        var wim = runTogs[i].GetFirstHolderOfMe();
-                        runTogs[i].MyComputable = intersection;
-                        var tracker = new MoveCubbiesTracker(this, wim.YieldList(), toy, options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
+                        var actualHolder = actualPointToys[i].GetFirstHolderOfMe();
+                        actualPointToys[i].MyComputable = intersection;
+                        var tracker = new MoveCubbiesTracker(this, actualHolder.YieldList(), toy, options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
                         tracker.MoveCubbies();
                         // The moved cubby is retagged as Actual inside its new owner.
-                        wim.ChildTag = PrescribedChild.Actual;
+                        actualHolder.ChildTag = PrescribedChild.Actual;
 
-                        if (shiny)
+                        if (countsMatch)
                         {
-                            var whyme = nomTogs[i].GetFirstHolderOfMe();
-                            whyme.ChildTag = PrescribedChild.ConstructionDerived;
-                            nomTogs[i].MyComputable = intersection;
-                            var shake = new MoveCubbiesTracker(this, whyme.YieldList(), toy, options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
-                            shake.MoveCubbies();
+                            var nominalHolder = nominalPointToys[i].GetFirstHolderOfMe();
+                            nominalHolder.ChildTag = PrescribedChild.ConstructionDerived;
+                            nominalPointToys[i].MyComputable = intersection;
+                            var nominalTracker = new MoveCubbiesTracker(this, nominalHolder.YieldList(), toy, options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
+                            nominalTracker.MoveCubbies();
                         }
 
                         ComputeEngine.MarkDirty(toy);
@@ -1171,17 +1171,17 @@ namespace GARSALIA.Data.Metrology
                 {
                     // Saved nominals on intersection outputs are deleted only when no input is a
                     // physical toy or a construction lacking a nominal.
-                    var nada = true;
+                    var canDeleteSavedNominals = true;
                     foreach (var child in inter.GetInputBucket().GetChildToysAndDrillContainers())
                     {
                         if (child is PhysicalToy)
                         {
-                            nada = false;
+                            canDeleteSavedNominals = false;
                             break;
                         }
                         else if (child is Construction k && k.GetNominalOrComputedNominal() == null)
                         {
-                            nada = false;
+                            canDeleteSavedNominals = false;
                             break;
                         }
                     }
@@ -1199,7 +1199,7 @@ namespace GARSALIA.Data.Metrology
                         koo.Name = $"{inter.Name} {Strings.Intersection}-{idx++}";
 
                         var nomp = koo.GetNominal();
-                        if (nomp != null && nada)
+                        if (nomp != null && canDeleteSavedNominals)
                         {
                             var nuke = PrepareToDelete(new(), new List<Thing> { nomp });
                             PerformDeletion(nuke);
@@ -1345,8 +1345,8 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 49)
             {
                 // recalc line features that are computed from axis features...
-                var liners = DataNode.GetDescendentToysOfType<Construction>().Where(con => con.Behavior is LineBehavior bov && bov.EvaluatesToMethod(ConstructionMethod.FromObjectAxis)).ToList();
-                ComputeEngine.MarkDirty(liners);
+                var axisLineConstructions = DataNode.GetDescendentToysOfType<Construction>().Where(con => con.Behavior is LineBehavior bov && bov.EvaluatesToMethod(ConstructionMethod.FromObjectAxis)).ToList();
+                ComputeEngine.MarkDirty(axisLineConstructions);
             }
 
             if (existingSchema < 50)
@@ -1371,8 +1371,8 @@ namespace GARSALIA.Data.Metrology
                             var m = tog.GetFirstInstanceOfTypeInFirstPathToRoot<CrossSectionCutToy>();
                             if (m != null)
                             {
-                                var fooCrusher = m.GetCloudSlice();
-                                tog.SetContributor(fooCrusher);
+                                var cloudSlice = m.GetCloudSlice();
+                                tog.SetContributor(cloudSlice);
                             }
                         }
                     }
@@ -1459,13 +1459,13 @@ namespace GARSALIA.Data.Metrology
                             {
                                 case PrescribedChild.Planes:
                                     newType = PrescribedChild.StartPoint;
-                                    var stars = (GeometryConstruction)run.Data;
-                                    if (stars.Behavior is PointBehavior pb && pb.DesiredConstructionMethod == ConstructionMethod.SinglePoint)
+                                    var startPointConstruction = (GeometryConstruction)run.Data;
+                                    if (startPointConstruction.Behavior is PointBehavior pb && pb.DesiredConstructionMethod == ConstructionMethod.SinglePoint)
                                     {
                                         // Midpoints that were single points are turned into object
                                         // midpoints and recomputed.
                                         pb.DesiredConstructionMethod = ConstructionMethod.ObjectMidPoint;
-                                        ComputeEngine.MarkDirty(stars);
+                                        ComputeEngine.MarkDirty(startPointConstruction);
                                     }
 
                                     break;
@@ -1675,13 +1675,13 @@ namespace GARSALIA.Data.Metrology
                         // side gets its own copy of that instrument.
                         if (movingInstruments.Count == 1 && fixedInstruments.Count == 1 && ReferenceEquals(movingInstruments.First(), fixedInstruments.First()))
                         {
-                            if (movingInstruments.First() is Instrument boatyard)
+                            if (movingInstruments.First() is Instrument sharedInstrument)
                             {
-                                var parent = boatyard.GetParent();
+                                var parent = sharedInstrument.GetParent();
 
                                 // this will be placed at the same DOF as the old instrument, which will leave whatever was empty empty...
-                                var copy = new Instrument(boatyard);
-                                var bathroom = (Instrument)AddInstrument(parent, boatyard.Name, copy).GetToy();
+                                var copy = new Instrument(sharedInstrument);
+                                var addedInstrument = (Instrument)AddInstrument(parent, sharedInstrument.Name, copy).GetToy();
 
                                 if (movingCloud is Metrology.Physical_Toys.CloudWithInputs withInputs)
                                 {
@@ -1689,7 +1689,7 @@ namespace GARSALIA.Data.Metrology
 
                                     foreach (var sp in scanPasses)
                                     {
-                                        sp.SetInstrument(bathroom);
+                                        sp.SetInstrument(addedInstrument);
                                         newToys.Add(sp);
                                     }
 
@@ -1716,7 +1716,7 @@ namespace GARSALIA.Data.Metrology
                                                         scanPassInput.AdjustmentTransform = new NScalingTransform(hasXform);
                                                     }
 
-                                                    scanPassInput.SetInstrument(bathroom);
+                                                    scanPassInput.SetInstrument(addedInstrument);
                                                     newToys.Add(scanPassInput);
                                                 }
                                             }
@@ -1729,7 +1729,7 @@ namespace GARSALIA.Data.Metrology
                                         {
                                             foreach (var ob in targ.GetObservations())
                                             {
-                                                ob.SetInstrument(bathroom);
+                                                ob.SetInstrument(addedInstrument);
                                                 if (hasXform != null && ob is ObservationXyz xyz)
                                                 {
                                                     // Invalid measurements and directions are left
@@ -1765,9 +1765,9 @@ namespace GARSALIA.Data.Metrology
                                         // also get the copied instrument, added once.
                                         if (alignTog.GetInputClouds().Contains(movingCloud))
                                         {
-                                            if (!alignTog.GetInstruments().Contains(bathroom))
+                                            if (!alignTog.GetInstruments().Contains(addedInstrument))
                                             {
-                                                alignTog.GetInstrumentsBucket().AddChild(new Cubby(bathroom), true, true);
+                                                alignTog.GetInstrumentsBucket().AddChild(new Cubby(addedInstrument), true, true);
                                             }
                                         }
                                     }
@@ -1806,22 +1806,22 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 69)
             {
                 // data migrated to data node with broken callbacks.
-                var allPhysPhys = Root.GetDescendentToysOfType<PhysicalToy>();
+                var allPhysicalToys = Root.GetDescendentToysOfType<PhysicalToy>();
                 var allCloudWithInputss = Root.GetDescendentToysOfType<Metrology.Physical_Toys.CloudWithInputs>();
 
-                foreach (var phys in allPhysPhys)
+                foreach (var phys in allPhysicalToys)
                 {
-                    var testy = phys.MyComputable;
+                    var oldComputable = phys.MyComputable;
 
-                    if (testy is Metrology.Cloud_Stuff.CloudFeature || testy is CloudBundle)
+                    if (oldComputable is Metrology.Cloud_Stuff.CloudFeature || oldComputable is CloudBundle)
                     {
-                        var name = ((Toy)testy).Name;
-                        var looking = allCloudWithInputss.Where(cld => cld.Name == name).ToList();
+                        var name = ((Toy)oldComputable).Name;
+                        var sameNamedClouds = allCloudWithInputss.Where(cld => cld.Name == name).ToList();
                         // A computable is relinked only when exactly one CloudWithInputs has the
                         // same name. Otherwise it is cleared.
-                        if (looking.Count == 1)
+                        if (sameNamedClouds.Count == 1)
                         {
-                            phys.MyComputable = looking[0];
+                            phys.MyComputable = sameNamedClouds[0];
                         }
                         else
                         {

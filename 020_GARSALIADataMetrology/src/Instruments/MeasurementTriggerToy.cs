@@ -548,11 +548,11 @@ namespace GARSALIA.Data.Metrology.Instruments
 		/// </summary>
 		public void DuplicationPostProcessing( MetrologyBuildingToy sourceToy, Dictionary<MetrologyBuildingToy, MetrologyBuildingToy> sourceToTargetLookup, GarsaliaDuplicationUserInfo duplicationOptions )
 		{
-			var strong = (MeasurementTriggerToy)sourceToy;
-			BucketId = strong.BucketId;
+			var sourceTrigger = (MeasurementTriggerToy)sourceToy;
+			BucketId = sourceTrigger.BucketId;
 
 			_lookup = new Dictionary<IProjectionTarget, ProjectionResult>(); // we can't copy it -- its targets don't exist in the new building
-			foreach( var item in strong._lookup )
+			foreach( var item in sourceTrigger._lookup )
 				_lookup.Add( item.Key, new ProjectionResult() );
 		}
 

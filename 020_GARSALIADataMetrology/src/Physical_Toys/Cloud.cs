@@ -1375,9 +1375,9 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   {
     using var readLock = new ScopedReadLock(_cloudLock);
     // The ray is copied before it is transformed, so the caller's ray is left unchanged.
-    var reteaVersin = new Ray(rayInWorld);
-    reteaVersin.Transform(!Transform);
-    return _octree.GetClosestIndexToStartOfRay(reteaVersin, indices);
+    var rayInCloudFrame = new Ray(rayInWorld);
+    rayInCloudFrame.Transform(!Transform);
+    return _octree.GetClosestIndexToStartOfRay(rayInCloudFrame, indices);
   }
 
   public List<NVector3> GetAllPointsInCloudFrame()
