@@ -1192,35 +1192,35 @@ namespace GARSALIA.Data.Metrology
                     var kids = actual.GetDirectChildToys().OfType<GeometryConstruction>();
                     var idx = 0;
 
-                    foreach (var koo in kids)
+                    foreach (var intersectionPoint in kids)
                     {
-                        koo.Behavior.LastConstructionMethod = ConstructionMethod.SinglePoint;
-                        koo.Behavior.DesiredConstructionMethod = ConstructionMethod.SinglePoint;
-                        koo.Name = $"{inter.Name} {Strings.Intersection}-{idx++}";
+                        intersectionPoint.Behavior.LastConstructionMethod = ConstructionMethod.SinglePoint;
+                        intersectionPoint.Behavior.DesiredConstructionMethod = ConstructionMethod.SinglePoint;
+                        intersectionPoint.Name = $"{inter.Name} {Strings.Intersection}-{idx++}";
 
-                        var nomp = koo.GetNominal();
+                        var nomp = intersectionPoint.GetNominal();
                         if (nomp != null && canDeleteSavedNominals)
                         {
                             var nuke = PrepareToDelete(new(), new List<Thing> { nomp });
                             PerformDeletion(nuke);
                         }
 
-                        var compNom = koo.GetComputedNominal();
+                        var compNom = intersectionPoint.GetComputedNominal();
                         if (compNom is not null)
                         {
-                            compNom.Name = $"{koo.Name} {Strings.Computed_Nominal}";
+                            compNom.Name = $"{intersectionPoint.Name} {Strings.Computed_Nominal}";
                             compNom.Valid = false;
                             compNom.MyComputable = inter;
                         }
 
-                        var memExt = koo.GetActualPhysicalToy();
+                        var memExt = intersectionPoint.GetActualPhysicalToy();
                         // This assumes each output already has an actual physical toy, because it
                         // is used without a null check.
-                        memExt.Name = $"{koo.Name} {Strings.Actual}";
+                        memExt.Name = $"{intersectionPoint.Name} {Strings.Actual}";
                         memExt.Valid = false;
                         memExt.MyComputable = inter;
 
-                        var inp = koo.GetInputBucket();
+                        var inp = intersectionPoint.GetInputBucket();
                         if (inp is not null)
                         {
                             inp.GetFirstHolderOfMe().ChildTag = (PrescribedChild)(-1);

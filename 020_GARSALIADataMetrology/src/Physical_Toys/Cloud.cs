@@ -804,10 +804,10 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
           int idxOffset = 0;
           foreach (var cloud in clouds)
           {
-            var cldBoundakryIndices = cloud.GetAllBoundaryIndices();
+            var cldBoundaryIndices = cloud.GetAllBoundaryIndices();
             for (int i = 0; i < cloud.PointCount; ++i)
             {
-              if (cldBoundakryIndices.Contains(i))
+              if (cldBoundaryIndices.Contains(i))
                 res.BoundaryIndices.Add(idxOffset + i);
             }
             idxOffset += cloud.PointCount;
@@ -1354,11 +1354,11 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public HashSet<int> GetBoundaryIndices(IEnumerable<int> ptIndices)
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var boundayIndices = _octree.GetAllBoundaryIndicesAsCopy();
-    if (boundayIndices == null) // Clip field
+    var boundaryIndices = _octree.GetAllBoundaryIndicesAsCopy();
+    if (boundaryIndices == null) // Clip field
       return null;
-    boundayIndices.IntersectWith(ptIndices);
-    return boundayIndices;
+    boundaryIndices.IntersectWith(ptIndices);
+    return boundaryIndices;
   }
 
   public HashSet<int> GetBoundaryIndicesStartingFromIndex(int index)
