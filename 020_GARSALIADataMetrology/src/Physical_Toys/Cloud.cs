@@ -1784,15 +1784,13 @@ public class Cloud : PhysicalToy, IRegionalValues, IExportablePoints, IToyWithTo
   public int GetNumberOfBoundaryPoints()
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var boundayIndices = _octree.GetAllBoundaryIndicesAsReference();
-    return boundayIndices?.Count ?? 0;
+    return _octree.GetAllBoundaryIndicesAsReference()?.Count ?? 0;
   }
 
   public bool HasBoundaryPoints()
   {
     using var readLock = new ScopedReadLock(_cloudLock);
-    var boundaryIndices = _octree.GetAllBoundaryIndicesAsReference();
-    return boundaryIndices?.Any() ?? false;
+    return _octree.GetAllBoundaryIndicesAsReference()?.Any() ?? false;
   }
 
   /// <summary>
