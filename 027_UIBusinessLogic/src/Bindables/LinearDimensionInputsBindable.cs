@@ -124,8 +124,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
     OnUserClicked = () => new ReverseDimensionInputCommand(Facade!, _toy),
     VisibilityCheck = () =>
     {
-      // The cast is needed to reach the input bucket; a missing bucket yields null and hides the
-      // button.
+      // A missing input bucket yields null and hides the button.
       var inputs = _toy.GetInputBucket()?.GetChildToysAndDrillContainersOrdered();
       // Reversing only applies to exactly two inputs; zero, one or three or more inputs hide the
       // button.

@@ -31,8 +31,7 @@ namespace UI.BusinessLogic.Bindables
 
         protected override IManageSettingsProfilesViewModel CreateManageCloudExtractionSettingsVm()
         {
-            // The refreshable passed in is the view model found for this construction, cast
-            // directly; a view model that is not IRefreshable throws here.
+            // The refreshable passed in is the view model found for this construction.
             return new ManageSlotCloudExtractionSettingsViewModel(_facade, Settings, _facade.ViewModelManager.ViewModelForToy(Construction));
         }
 

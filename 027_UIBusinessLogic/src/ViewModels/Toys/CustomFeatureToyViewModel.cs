@@ -95,8 +95,7 @@ public class CustomFeatureToyViewModel : ToyViewModel<CustomFeature>, ICriteria
     #endregion
 
     /// <summary>
-    /// The provider is disposed through the interface cast; accessing the property here creates one
-    /// if none existed yet.
+    /// The provider is disposed here; accessing the property creates one if none existed yet.
     /// </summary>
     protected override void OnDispose()
     {

@@ -69,8 +69,6 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
                 var featureName = string.Empty;
                 foreach (var checkToy in CheckToys)
                 {
-                    // The cast assumes every filtered check is a GeometryConstructionGDTCheck; any
-                    // other type throws here.
                     var bucket = checkToy.GetDirectionFeaturesBucket();
                     var children = bucket?.Children.ToList();
                     if (children is null || !children.Any())

@@ -336,10 +336,10 @@ public abstract class DrawingGraphicalBaseToyViewModel : DrawingItemBaseToyViewM
         // at most one. Null outputs and outputs without a toy are ignored, and null means there is
         // nothing to add.
         var usedReferences = Toy.FindDrawingAncestor()
-                                       .GetDirectChildToys()
-                                       .OfType<DrawingColorBar>()
-                                       .Where(dcb=>dcb.GetDrawingGraphicsItem() == Toy)
-                                       .Select(dcb=>dcb.GetItemsToy());
+                                .GetDirectChildToys()
+                                .OfType<DrawingColorBar>()
+                                .Where(dcb=>dcb.GetDrawingGraphicsItem() == Toy)
+                                .Select(dcb=>dcb.GetItemsToy());
 
         var toysToWorkWith = colorizedOutputs.Select(v => v?.GetToy())
                                              .Where(t => t!= null)
