@@ -23,7 +23,6 @@ namespace UI.BusinessLogic.ViewModels.Toys
 {
     using Criteria = GARSALIA.Data.Metrology.Criteria;
 
-    // TFS# 62863
     /// <summary>
     /// This class represents a Criteria Window toy view model.
     /// </summary>
@@ -158,7 +157,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
         private ButtonValue _editCriteria;
         #endregion BindingProperties
 
-        //TFS#111965 If the CriteriaWindow is opened and the associated instrument is disconnected from the pool and not the project.  i.e. Measure Units, the Criteria Window will stay displayed.  If a user opens another project, those criteria will still be used if they were added to the window.  Also, the Show Window and the DM Go No Go Icons will also still be displayed even if there isn't a display associated.  This code will to be directly called by some other logic, and will be the first processor refresh triggered after a building event.  This sets the visibility of the window and the display properties to refresh where they can be needed most.
+        //If the CriteriaWindow is opened and the associated instrument is disconnected from the pool and not the project.  i.e. Measure Units, the Criteria Window will stay displayed.  If a user opens another project, those criteria will still be used if they were added to the window.  Also, the Show Window and the DM Go No Go Icons will also still be displayed even if there isn't a display associated.  This code will to be directly called by some other logic, and will be the first processor refresh triggered after a building event.  This sets the visibility of the window and the display properties to refresh where they can be needed most.
         /// <inheritDoc/>
         public override void ProcessorRefresh()
         {
