@@ -168,8 +168,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
           {
             // The property name is taken with nameof so renaming the feature property keeps this
             // command in step.
-            var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.StartPointPlacement), _startPointPlacement.BuildingValue!, _toy.Yield());
-            return command;
+            return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.StartPointPlacement), _startPointPlacement.BuildingValue!, _toy.Yield());
           },
           NamerFunc = type => type.GetLocalizationKey().Translate(),
           EnabledCheck = () => !_toy.Locked
@@ -195,8 +194,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
         DataSource = () => _toy.StartPointOffsetOverride,
         OnUserChanged = () =>
         {
-          var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.StartPointOffsetOverride), _startPointOffsetOverride.BuildingValue, _toy.Yield());
-          return command;
+          return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.StartPointOffsetOverride), _startPointOffsetOverride.BuildingValue, _toy.Yield());
         },
         MinValue = 0,
         EnabledCheck = () => !_toy.Locked
@@ -219,8 +217,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
         DataSource = () => _toy.UseStartPointOffsetOverride,
         OnUserChanged = () =>
         {
-          var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.UseStartPointOffsetOverride), _overrideStartPointOffset.BuildingValue, _toy.Yield());
-          return command;
+          return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.UseStartPointOffsetOverride), _overrideStartPointOffset.BuildingValue, _toy.Yield());
         },
         EnabledCheck = () => !_toy.Locked
       };
@@ -247,8 +244,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
         {
           OnUserChanged = () =>
           {
-            var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.EndPointPlacement), _endPointPlacement.BuildingValue!, _toy.Yield());
-            return command;
+            return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.EndPointPlacement), _endPointPlacement.BuildingValue!, _toy.Yield());
           },
           NamerFunc = type => type.GetLocalizationKey().Translate(),
           EnabledCheck = () => !_toy.Locked
@@ -273,8 +269,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
         DataSource = () => _toy.EndPointOffsetOverride,
         OnUserChanged = () =>
         {
-          var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.EndPointOffsetOverride), _endPointOffsetOverride.BuildingValue, _toy.Yield());
-          return command;
+          return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.EndPointOffsetOverride), _endPointOffsetOverride.BuildingValue, _toy.Yield());
         },
         MinValue = 0,
         EnabledCheck = () => !_toy.Locked
@@ -297,8 +292,7 @@ public class LinearDimensionInputsBindable : DimensionInputsBindable
         DataSource = () => _toy.UseEndPointOffsetOverride,
         OnUserChanged = () =>
         {
-          var command = new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.UseEndPointOffsetOverride), _overrideEndPointOffset.BuildingValue, _toy.Yield());
-          return command;
+          return new SetPropertyOrFieldCommand(Facade!, _toy.Yield(), nameof(_toy.UseEndPointOffsetOverride), _overrideEndPointOffset.BuildingValue, _toy.Yield());
         },
         EnabledCheck = () => !_toy.Locked
       };

@@ -155,8 +155,7 @@ namespace UI.BusinessLogic.Bindables
 		{
 			get
 			{
-				var inst = Instrument;
-				return inst?.LiveInstrumentVM?.DriveToPointProfileBind != null;
+				return Instrument?.LiveInstrumentVM?.DriveToPointProfileBind != null;
 			}
 		}
 

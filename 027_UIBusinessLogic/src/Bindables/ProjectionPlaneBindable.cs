@@ -99,8 +99,7 @@ namespace UI.BusinessLogic.Bindables
                                 .Select(t => t.Behavior.Settings).Cast<CircleBehaviorSettings>().ToList();
                             // A circle set to use its nominal circle for the single-point
                             // projection plane blocks picking a plane.
-                            var allowed = stgs.All(stg => !stg.UseNominalCircleForSinglePointCircleProjectionPlane);
-                            return allowed;
+                            return stgs.All(stg => !stg.UseNominalCircleForSinglePointCircleProjectionPlane);
                         },
                         Data = () => Toys,
                     };

@@ -42,8 +42,7 @@ namespace UI.BusinessLogic.Models
             if (!frameToy.Valid)
                 return NVector3.Invalid;
 
-            var t = frameToy.Transform;
-            return t.GetTranslation();
+            return frameToy.Transform.GetTranslation();
         }
     }
 }

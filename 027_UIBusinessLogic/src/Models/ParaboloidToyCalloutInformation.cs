@@ -41,8 +41,7 @@ namespace UI.BusinessLogic.Models
                 {
                     // A custom anchor is projected onto the bounded surface and snapped to the
                     // rim.
-                    var bblah = gt.ParaboloidGeom.ProjectPointBoundedSnapToRim(customAnchor).point;
-                    return bblah;
+                    return gt.ParaboloidGeom.ProjectPointBoundedSnapToRim(customAnchor).point;
                 }
             }
         }

@@ -295,8 +295,7 @@ namespace UI.BusinessLogic.Bindables.Components
 					}
 
 					var modifierSelected = materialModifiers?.FirstOrDefault()?.Mod ?? GDTMatMod.RFS;
-					var match = _wrappedMatMods.FirstOrDefault(wrappedMatMod => wrappedMatMod.MatMod == modifierSelected);
-					return match;
+					return _wrappedMatMods.FirstOrDefault(wrappedMatMod => wrappedMatMod.MatMod == modifierSelected);
 				});
 
 				// The blank entry, with no MatMod, is only kept while the checks disagree; it is

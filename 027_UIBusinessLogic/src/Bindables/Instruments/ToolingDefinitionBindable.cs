@@ -360,8 +360,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
             get
             {
                 // Null when the stored radius matches none of the static options within tolerance.
-                var selection = RadiusWithUnits.StaticRadiusOptions.FirstOrDefault(rad => UnitOfLength.Convert(rad.Radius, rad.Unit, UnitOfLength.UnitType.Inches).IsEqualWithinTolerance(ToolingDefinition.ForProbeRadius));
-                return selection;
+                return RadiusWithUnits.StaticRadiusOptions.FirstOrDefault(rad => UnitOfLength.Convert(rad.Radius, rad.Unit, UnitOfLength.UnitType.Inches).IsEqualWithinTolerance(ToolingDefinition.ForProbeRadius));
             }
         }
 

@@ -142,11 +142,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
         {
             get
             {
-                var cycle = Toy;
-                var grp = cycle?.GetFirstInstanceOfTypeInPathsToRoot<PointGroupMeasurement>();
+                var grp = Toy?.GetFirstInstanceOfTypeInPathsToRoot<PointGroupMeasurement>();
                 if (grp == null) return null;
-                var input = grp.GetViewModel<IPointGroupMeasurementViewModel>(Facade);
-                return input;
+                return grp.GetViewModel<IPointGroupMeasurementViewModel>(Facade);
             }
         }
 

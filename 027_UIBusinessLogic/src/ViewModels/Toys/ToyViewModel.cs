@@ -273,8 +273,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
 
             };
 
-            var binder = new ColorBindable(displayProperty, useAsDefaultButton);
-            return binder;
+            return new ColorBindable(displayProperty, useAsDefaultButton);
         }
 
         #endregion Protected Methods

@@ -63,15 +63,13 @@ namespace UI.BusinessLogic.Models.QDAS.Characteristics
                     allCharKFields.AddRange(ToleranceKFields);    
                 }
                 
-                var validValues = allCharKFields.Where(c => c != null && c.IsValid).ToList();
-                return validValues;
+                return allCharKFields.Where(c => c != null && c.IsValid).ToList();
             }
         }
 
         public override string ToString()
         {
-            var sValue = string.Join(System.Environment.NewLine, CharacteristicKValues.Where(v=>v != null).Select(c => c.KString));
-            return sValue;
+            return string.Join(System.Environment.NewLine, CharacteristicKValues.Where(v=>v != null).Select(c => c.KString));
         }
     }
 }

@@ -214,8 +214,7 @@ public class CriteriaDisplayFactory : ICriteriaDisplaySingleFactory
             if (criteriaState is null or TolResult.None)
                 return null;
 
-            var tolerance = Tolerance;
-            return tolerance?.EvaluateAmountOut(delta.Value);
+            return Tolerance?.EvaluateAmountOut(delta.Value);
         };
         return displayProperty;
     }

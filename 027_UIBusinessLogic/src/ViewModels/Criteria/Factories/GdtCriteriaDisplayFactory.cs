@@ -79,23 +79,19 @@ namespace UI.BusinessLogic.ViewModels.Criteria.Factories
 
         public IBoolValue CreateDidPassDisplayProperty()
         {
-            var viewModel = new BoolValue(null, DisplayPropertyTooltip.None) {DataSource = () => CriteriaGDT.DidPass};
-            return viewModel;
+            return new BoolValue(null, DisplayPropertyTooltip.None) {DataSource = () => CriteriaGDT.DidPass};
         }
 
         public ITextValue CreateErrorMessageDisplayProperty()
         {
-            var viewModel = new TextValue(() => _facade, () => PropertyStrings.Error_Message,
+            return new TextValue(() => _facade, () => PropertyStrings.Error_Message,
                 DisplayPropertyTooltip.None) {DataSource = () => CriteriaGDT.Results is GDTEvalUnknown unknown ? unknown.ErrorMessages : string.Empty};
-            return viewModel;
         }
 
         public ITextValue CreateWarningMessagesDisplayProperty()
         {
-            var viewModel =
-                new TextValue(() => _facade, () => PropertyStrings.Warning_Message, DisplayPropertyTooltip.None)
+            return new TextValue(() => _facade, () => PropertyStrings.Warning_Message, DisplayPropertyTooltip.None)
                     {DataSource = () => CriteriaGDT.WarningMessages};
-            return viewModel;
         }
 
         /// <summary>

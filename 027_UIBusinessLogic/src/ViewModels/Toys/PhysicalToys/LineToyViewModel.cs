@@ -251,8 +251,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 		/// </summary>
 		protected override List<DimensionableCharacteristic> GetDimensionsInner()
 		{
-			var toy = Toy;
-			var line = toy.LineGeom;
+			var line = Toy.LineGeom;
 			if (line is null)
 			{
 				return null;

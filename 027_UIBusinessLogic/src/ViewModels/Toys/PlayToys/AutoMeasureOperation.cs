@@ -101,9 +101,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
         private IEnumerable<NVector3> GetReferencePoints()
         {
             // This is ridiculous and will only work in rare cases of a single output point, but the simple version of taking all descendent point points leads to duplicate high accuracy measuring runs taking place in layered scenarios, without much time and effort now this is what we have
-            var reductionPoints = _pointGroupMeasurement.GetTouchstoneBucket()
+            return _pointGroupMeasurement.GetTouchstoneBucket()
               .GetChildToysOfTypeAndDrillContainers<IPointReducible>().Select(pr => pr.GetReduciblePoint());
-            return reductionPoints;
         }
         public string GetResultMessage(OperationResult operationResult, string instrumentName)
         {

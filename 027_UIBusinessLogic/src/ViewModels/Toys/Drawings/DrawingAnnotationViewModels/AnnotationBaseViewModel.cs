@@ -18,8 +18,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings.DrawingAnnotationViewModels
             get
             {
                 var drawingToy = AnnotationToy.FindDrawingAncestor();
-                var drawingToyViewModel = drawingToy.GetViewModel<DrawingToyViewModel>(_facade);
-                return drawingToyViewModel;
+                return drawingToy.GetViewModel<DrawingToyViewModel>(_facade);
             }
         }
 
