@@ -142,15 +142,15 @@ public class WorkingColorizerSettingsViewModel : RefreshableVmBase, IWorkingColo
 
         // The lambda reads CreationMethod at call time, so the selector always shows the current
         // method rather than the one present at construction.
-        StopCreationMethodSelectorSettings settings2 = new StopCreationMethodSelectorSettings
+        StopCreationMethodSelectorSettings stopCreationSettings = new StopCreationMethodSelectorSettings
         (
             facade,
             WorkingColorizer.Settings,
             () => WorkingColorizer.Settings.CreationMethod
         );
 
-        SelectorSettings = settings2;
-        StopCreationModeSelector = SelectableValueBuilder.Create(settings2);
+        SelectorSettings = stopCreationSettings;
+        StopCreationModeSelector = SelectableValueBuilder.Create(stopCreationSettings);
 
         _stopValuesChangedSubscription = WorkingColorizer.ObserveStopValueChanges().Subscribe(_ =>
         {
@@ -195,15 +195,15 @@ public class WorkingColorizerSettingsViewModel : RefreshableVmBase, IWorkingColo
 
         ConfigureProfilesVm = CreateConfigureDefaultSettingsViewModel(settings, provider);
 
-        StopCreationMethodSelectorSettings settings2 = new StopCreationMethodSelectorSettings
+        StopCreationMethodSelectorSettings stopCreationSettings = new StopCreationMethodSelectorSettings
         (
             facade,
             WorkingColorizer.Settings,
             () => WorkingColorizer.Settings.CreationMethod
         );
 
-        SelectorSettings = settings2;
-        StopCreationModeSelector = SelectableValueBuilder.Create(settings2);
+        SelectorSettings = stopCreationSettings;
+        StopCreationModeSelector = SelectableValueBuilder.Create(stopCreationSettings);
 
         _stopValuesChangedSubscription = WorkingColorizer.ObserveStopValueChanges().Subscribe(_ =>
         {

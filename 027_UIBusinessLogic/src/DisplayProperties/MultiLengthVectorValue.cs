@@ -54,9 +54,9 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                 DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.X, displayLengthVector.Value.x);
                 // Only the X component is overwritten on each item, so items keep their own
                 // differing Y and Z values.
-                foreach (LengthVectorValue value2 in _values)
+                foreach (LengthVectorValue itemValue in _values)
                 {
-                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.X, displayLengthVector.Value.x);
+                    itemValue.DisplayValue.Value = itemValue.DisplayValue.Value.SetComponent(NVector3.Component.X, displayLengthVector.Value.x);
                 }
                 // Every item now holds the same X, so the X flag can be cleared before the command
                 // reads the values.
@@ -95,9 +95,9 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                     return;
                 }
                 DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.Y, displayLengthVector.Value.y);
-                foreach (LengthVectorValue value2 in _values)
+                foreach (LengthVectorValue itemValue in _values)
                 {
-                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.Y, displayLengthVector.Value.y);
+                    itemValue.DisplayValue.Value = itemValue.DisplayValue.Value.SetComponent(NVector3.Component.Y, displayLengthVector.Value.y);
                 }
                 RepresentsDifferentValuesY = false;
                 ICommandBase commandBase = OnUserChanged();
@@ -132,9 +132,9 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                     return;
                 }
                 DisplayValue.Value = DisplayValue.Value.SetComponent(NVector3.Component.Z, displayLengthVector.Value.z);
-                foreach (LengthVectorValue value2 in _values)
+                foreach (LengthVectorValue itemValue in _values)
                 {
-                    value2.DisplayValue.Value = value2.DisplayValue.Value.SetComponent(NVector3.Component.Z, displayLengthVector.Value.z);
+                    itemValue.DisplayValue.Value = itemValue.DisplayValue.Value.SetComponent(NVector3.Component.Z, displayLengthVector.Value.z);
                 }
                 RepresentsDifferentValuesZ = false;
                 ICommandBase commandBase = OnUserChanged();

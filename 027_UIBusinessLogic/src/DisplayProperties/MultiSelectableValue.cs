@@ -84,12 +84,12 @@ namespace UI.BusinessLogic.DisplayProperties
             // of the combined command.
             if (Values.All(v => v.CommandWhenChanged != null))
             {
-                CommandWhenChanged = val1 =>
+                CommandWhenChanged = newValue =>
                 {
                     // Picking the watermark itself is not a real choice and produces no command.
                     if (BuildingValue?.ToString() == WatermarkText) return null;
                     RepresentsDifferentValues = false;
-                    var cmds = Values.Select(v => v.CommandWhenChanged(val1)).Where(cmd => cmd != null).ToList();
+                    var cmds = Values.Select(v => v.CommandWhenChanged(newValue)).Where(cmd => cmd != null).ToList();
                     // Refreshes are suppressed before the combined command is built so the panel
                     // does not rebuild between the per-item changes.
                     Panel().SuppressMultiEditRefreshes();

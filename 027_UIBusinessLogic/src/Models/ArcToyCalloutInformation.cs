@@ -64,8 +64,8 @@ namespace UI.BusinessLogic.Models
                 var dimAngle = tvm.GetDimensions().OfType<DimensionableCharacteristicAngle>().First();
                 // A temporary arc at the dimension radius, using the toy's transform and span, so
                 // that dragging snaps onto the dimension arc rather than the geometry.
-                var a2 = new Arc {Radius = dimAngle.Radius, Frame = arcToy.Transform, SpanDeg = a.SpanDeg};
-                return a2.ProjectPointBoundedSnapToEnds(customAnchor).point;
+                var dimensionArc = new Arc {Radius = dimAngle.Radius, Frame = arcToy.Transform, SpanDeg = a.SpanDeg};
+                return dimensionArc.ProjectPointBoundedSnapToEnds(customAnchor).point;
             }
             else
             {

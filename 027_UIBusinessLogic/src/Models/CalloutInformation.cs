@@ -101,8 +101,8 @@ namespace UI.BusinessLogic.Models
                 return NVector3.Invalid;
             }
 
-            var test = customAnchorInWorld.IsValid() ? customAnchorInWorld : vertices.Avg();
-            return meshToy.ProjectPoint(test)?.point ?? NVector3.Invalid;
+            var pointToProject = customAnchorInWorld.IsValid() ? customAnchorInWorld : vertices.Avg();
+            return meshToy.ProjectPoint(pointToProject)?.point ?? NVector3.Invalid;
         }
     }
 

@@ -1011,7 +1011,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
     /// </summary>
     private void SetupProbingProfiles(InstrumentAction instrumentAction = null)
     {
-        var temp = new List<InstrumentAction>();
+        var rebuiltProfiles = new List<InstrumentAction>();
         if (LiveInstrument.CurrentProbingProfiles != null)
         {
             foreach (var profile in LiveInstrument.CurrentProbingProfiles?.acs)
@@ -1023,7 +1023,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                     if (instrumentAction?.actionType == profile.actionType)
                     {
                         UpdateActionProfile(instrumentAction);
-                        temp.Add(instrumentAction);
+                        rebuiltProfiles.Add(instrumentAction);
 
                         // Reference comparison: the current profile is only redirected when the
                         // instrument's current profile is this same object.
@@ -1031,7 +1031,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                             LiveInstrument.CurrentProfile = instrumentAction;
                     }
                     else
-                        temp.Add(profile);
+                        rebuiltProfiles.Add(profile);
                     continue;
                 }
 
@@ -1049,19 +1049,19 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                     {
                         UpdateActionProfile(parameters);
                     }
-                    temp.Add(parameters);
+                    rebuiltProfiles.Add(parameters);
 
                     if (profile == LiveInstrument.CurrentProfile && !parameters.Equals(profile))
                         LiveInstrument.CurrentProfile = parameters;
                 }
                 else
-                    temp.Add(profile);
+                    rebuiltProfiles.Add(profile);
             }
         }
 
         // The bindables are created lazily. Clear followed by AddRange enumerates them here, after
-        // temp is final.
-        var bindables = temp.Select(p => CreateInstrumentActionBindable(p, SetupProbingProfiles));
+        // rebuiltProfiles is final.
+        var bindables = rebuiltProfiles.Select(p => CreateInstrumentActionBindable(p, SetupProbingProfiles));
 
         // The collection instance is kept after the first build, so existing bindings stay
         // attached. Later rebuilds replace only its contents.
@@ -1077,7 +1077,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         RaisePropertyChanged(nameof(MyAcqProfiles));
         // The sync runs after the UI list is rebuilt, so the instrument receives the same actions
         // the list shows.
-        LiveInstrument.SyncInstrumentActions(temp, InstrumentAddInIdentifier);
+        LiveInstrument.SyncInstrumentActions(rebuiltProfiles, InstrumentAddInIdentifier);
     }
     
     /// <summary>

@@ -432,11 +432,11 @@ namespace UI.BusinessLogic.Bindables.Components
         /// <returns></returns>
         public sealed override bool Equals(object obj)
         {
-            var temp = obj as ZoneTypeWrapperItem;
-            if (temp == null) return false;
+            var other = obj as ZoneTypeWrapperItem;
+            if (other == null) return false;
             // Calls the typed Equals, so equality depends only on ZoneType. Two "multiple" items
             // therefore compare equal.
-            return temp.Equals(this);
+            return other.Equals(this);
         }
 
         /// <summary>

@@ -609,15 +609,15 @@ namespace UI.BusinessLogic.ViewModels.Toys
 				// With an Auto desired method the icon follows the method actually used, unless none
 				// could be chosen (Unknown), in which case the Automatic icon is kept.
 				var behavior = Toy.GetActualBehavior();
-				var temp = behavior.DesiredConstructionMethod;
-				switch (temp)
+				var constructionMethod = behavior.DesiredConstructionMethod;
+				switch (constructionMethod)
 				{
 					case ConstructionMethod.Auto:
-						temp = behavior.LastConstructionMethod == ConstructionMethod.Unknown ? temp : behavior.LastConstructionMethod;
+						constructionMethod = behavior.LastConstructionMethod == ConstructionMethod.Unknown ? constructionMethod : behavior.LastConstructionMethod;
 						break;
 				}
 
-				switch (temp)
+				switch (constructionMethod)
 				{
 					case ConstructionMethod.FitToCloud:
 						return LocalTemplateNames.FitToCloudIcon;
@@ -672,9 +672,9 @@ namespace UI.BusinessLogic.ViewModels.Toys
 					if (settings.LastExtractionMethod == CircleExtractionMethod.FiniteTheCenter)
 						return false;
 				}
-				else if (Toy.TypedBehavior.TypedSettings.CloudExtractionSettings is SlotCloudExtractionSettings settings1)
+				else if (Toy.TypedBehavior.TypedSettings.CloudExtractionSettings is SlotCloudExtractionSettings slotSettings)
 				{
-					if (settings1.DesiredExtractionMethod == SlotExtractionMethod.FiniteTheCenter)
+					if (slotSettings.DesiredExtractionMethod == SlotExtractionMethod.FiniteTheCenter)
 						return false;
 				}
 

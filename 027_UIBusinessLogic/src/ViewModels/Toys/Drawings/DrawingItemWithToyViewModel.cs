@@ -47,9 +47,9 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
                 // wrapped, so this item is refreshed and can read the view model on a later get.
                 if (vm == null)
                 {
-                    Facade.ViewModelManager.OnToyWrapped(toy, fsx);
+                    Facade.ViewModelManager.OnToyWrapped(toy, RefreshWhenWrapped);
 
-                    void fsx(IToyViewModel toyVm)
+                    void RefreshWhenWrapped(IToyViewModel toyVm)
                     {
                         Facade.RequestRefresh(this);
                     }

@@ -245,7 +245,7 @@ public abstract class DimensionToyViewModel<T> : ToyViewModel<T>, ICalloutProvid
       {
          if (_dimensionLabelSizeValue == null)
          {
-            var s1 = new LengthValue(() => Facade, () => PropertyStrings.Dimension_Label_Size,
+            var labelSizeValue = new LengthValue(() => Facade, () => PropertyStrings.Dimension_Label_Size,
                DisplayPropertyTooltip.None)
             {
                DataSource = () => DimensionLabelSize,
@@ -258,7 +258,7 @@ public abstract class DimensionToyViewModel<T> : ToyViewModel<T>, ICalloutProvid
 
             // This callback runs the command straight away, whereas CommandWhenChanged on the
             // inner value returns a command for the caller to run.
-            _dimensionLabelSizeValue = new LengthIterator(() => Facade, s1, (double value) =>
+            _dimensionLabelSizeValue = new LengthIterator(() => Facade, labelSizeValue, (double value) =>
             {
                // this destination gets called when the user flicks up.  We need to code a set command here:
                var command = new SetViewModelPropertyCommand(Facade, this.GetPropOrField(nameof(_dimensionLabelSize)),

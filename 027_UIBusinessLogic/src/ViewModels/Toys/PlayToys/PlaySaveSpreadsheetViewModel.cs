@@ -172,12 +172,12 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                                 return null;
                             }
 
-                            var command1 = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.Path)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, newFilePath);
-                            var command2 = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.SpreadsheetSaveFormat)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, saveFormat);
+                            var setPathCommand = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.Path)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, newFilePath);
+                            var setFormatCommand = new SetViewModelPropertyCommand(Facade, _settings.GetPropOrField(nameof(SaveSpreadsheetSettings.SpreadsheetSaveFormat)), Toy, toyVm => ((PlaySaveSpreadsheetViewModel)toyVm)._settings, saveFormat);
 
                             // Path and format are set together under one command named
                             // Set_Filename.
-                            return MultiCommand.CreateForUnexecutedCommands(new List<ICommandBase> { command1, command2 },
+                            return MultiCommand.CreateForUnexecutedCommands(new List<ICommandBase> { setPathCommand, setFormatCommand },
                                 CommandStrings.Set_Filename);
                         },
                         EnabledCheck = () => !Toy.Locked

@@ -42,8 +42,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
                 // report2.csv and so on until one is free.
                 while (File.Exists(newFilePath))
                 {
-                    string f1 = $"{filepathNoExt}{num}{ext}";
-                    newFilePath = Path.Combine(directoryName, f1);
+                    string numberedFileName = $"{filepathNoExt}{num}{ext}";
+                    newFilePath = Path.Combine(directoryName, numberedFileName);
                     num++;
                 }
             }
