@@ -36,8 +36,7 @@ namespace UI.BusinessLogic.DisplayProperties
 
         public static TType GetPropertyValue<TType>(this IMultiValue source, PropertyInfo prop, object dataSource) where TType : class
         {
-            var value3 = GetPropertyValue(prop, dataSource);
-            return value3 as TType;
+            return GetPropertyValue(prop, dataSource) as TType;
         }
     }
 }
