@@ -340,12 +340,12 @@ namespace UI.BusinessLogic.Mapping
 				{
 					_onClicked = new DelegateCommand(() =>
 					{
-						var validationFactory = IoC.Current.Container.GetInstance<IMultiWrapper>();
+						var multiWrapper = IoC.Current.Container.GetInstance<IMultiWrapper>();
 						// Runs once over a wrapper that spans all selected items' buttons, so one
 						// click executes the command for every item.
 						if (this.RealValues.FirstOrDefault() != null)
 						{
-							var button = validationFactory.Factory(null, typeof(ContainerDetailWithButton).GetProperty(nameof(ContainerDetailWithButton.Button)), new GarsaliaThreadSafeList<object>(this.RealValues), () => Injector.GetInstance<IFacade>()?.PropertyPanelViewModel) as ButtonValue;
+							var button = multiWrapper.Factory(null, typeof(ContainerDetailWithButton).GetProperty(nameof(ContainerDetailWithButton.Button)), new GarsaliaThreadSafeList<object>(this.RealValues), () => Injector.GetInstance<IFacade>()?.PropertyPanelViewModel) as ButtonValue;
 							button!.ExecuteCommand.Execute(null);
 						}
 					}, () => RealValues.Define(v => v!.Button.ExecuteCommand.CanExecute(null)));
@@ -399,12 +399,12 @@ namespace UI.BusinessLogic.Mapping
 
 			set
 			{
-				var validationFactory = IoC.Current.Container.GetInstance<IMultiWrapper>();
+				var multiWrapper = IoC.Current.Container.GetInstance<IMultiWrapper>();
 				// Builds one command covering every selected item; a null value is treated as
 				// unchecked.
 				if (this.RealValues.FirstOrDefault() != null)
 				{
-					var isChecked = validationFactory.Factory(null, typeof(ContainerDetailWithCheckBox).GetProperty(nameof(ContainerDetailWithCheckBox.IsChecked)), new GarsaliaThreadSafeList<object>(this.RealValues), () => Injector.GetInstance<IFacade>().PropertyPanelViewModel) as BoolValue;
+					var isChecked = multiWrapper.Factory(null, typeof(ContainerDetailWithCheckBox).GetProperty(nameof(ContainerDetailWithCheckBox.IsChecked)), new GarsaliaThreadSafeList<object>(this.RealValues), () => Injector.GetInstance<IFacade>().PropertyPanelViewModel) as BoolValue;
 					var cmd = isChecked!.CommandWhenChanged(value ?? false);
 					cmd.Facade = Injector.GetInstance<IFacade>();
 					// The checkbox stays disabled until the command finishes on a background task,

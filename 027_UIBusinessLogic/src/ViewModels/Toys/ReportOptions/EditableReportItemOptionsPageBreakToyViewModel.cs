@@ -36,8 +36,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.ReportOptions
             {
                 // The item to report is taken from the parent ReportItemToy. If the parent is some
                 // other type, or the item is not a DrawingToy, null is passed to ShowEditor.
-                var drawingToy = Toy.GetParent() as ReportItemToy;
-                GarsaliaLightVmBase.Injector.GetInstance<IDrawingManager>().ShowEditor(drawingToy?.GetItemToReport() as DrawingToy);
+                var reportItemToy = Toy.GetParent() as ReportItemToy;
+                GarsaliaLightVmBase.Injector.GetInstance<IDrawingManager>().ShowEditor(reportItemToy?.GetItemToReport() as DrawingToy);
                 return null;
             }
         });
