@@ -167,41 +167,41 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                 // "differs" states do not survive a refresh.
                 RepresentsDifferentValuesY = (RepresentsDifferentValuesZ = false);
                 RepresentsDifferentValuesX = false;
-                IEnumerable<NVector3> enumerable = _values.Select((LengthVectorValue v) => v.DataSource());
+                IEnumerable<NVector3> vectors = _values.Select((LengthVectorValue v) => v.DataSource());
                 // A mix of valid and invalid vectors marks all three components as differing, even
                 // if every valid vector agrees.
-                if (enumerable.Any((NVector3 v) => !v.IsValid()) && enumerable.Any((NVector3 v) => v.IsValid()))
+                if (vectors.Any((NVector3 v) => !v.IsValid()) && vectors.Any((NVector3 v) => v.IsValid()))
                 {
                     RepresentsDifferentValuesY = (RepresentsDifferentValuesZ = true);
                     RepresentsDifferentValuesX = true;
                 }
-                NVector3 nVector = first.DataSource();
+                NVector3 firstVector = first.DataSource();
                 // If the first item is invalid the combined value is invalid, even when later
                 // items are valid.
-                if (!nVector.IsValid())
+                if (!firstVector.IsValid())
                 {
                     return NVector3.Invalid;
                 }
-                double x = nVector.x;
-                double y = nVector.y;
-                double z = nVector.z;
+                double x = firstVector.x;
+                double y = firstVector.y;
+                double z = firstVector.z;
                 // Distinct raw components are collected per axis, while the flags use tolerance
                 // comparison against the first vector; for example 1.0 and 1.0000000001 can both
                 // go into the set even though neither flag is raised.
-                HashSet<double> hashSet = new HashSet<double>();
-                HashSet<double> hashSet2 = new HashSet<double>();
-                HashSet<double> hashSet3 = new HashSet<double>();
+                HashSet<double> xValues = new HashSet<double>();
+                HashSet<double> yValues = new HashSet<double>();
+                HashSet<double> zValues = new HashSet<double>();
                 foreach (LengthVectorValue value in _values)
                 {
-                    NVector3 nVector2 = value.DataSource();
-                    if (nVector2.IsValid())
+                    NVector3 itemVector = value.DataSource();
+                    if (itemVector.IsValid())
                     {
-                        double x2 = nVector2.x;
-                        double y2 = nVector2.y;
-                        double z2 = nVector2.z;
-                        hashSet.Add(x2);
-                        hashSet2.Add(y2);
-                        hashSet3.Add(z2);
+                        double x2 = itemVector.x;
+                        double y2 = itemVector.y;
+                        double z2 = itemVector.z;
+                        xValues.Add(x2);
+                        yValues.Add(y2);
+                        zValues.Add(z2);
                         if (!RepresentsDifferentValuesX)
                         {
                             RepresentsDifferentValuesX = !x2.IsEqualWithinTolerance(x);
@@ -216,11 +216,11 @@ public class MultiLengthVectorValue : LengthVectorValue, IMultiValue
                         }
                     }
                 }
-                if (hashSet.Any())
+                if (xValues.Any())
                 {
-                    double x3 = hashSet.Define((double x1) => x1);
-                    double y3 = hashSet2.Define((double y1) => y1);
-                    double z3 = hashSet3.Define((double z1) => z1);
+                    double x3 = xValues.Define((double x1) => x1);
+                    double y3 = yValues.Define((double y1) => y1);
+                    double z3 = zValues.Define((double z1) => z1);
                     return new NVector3(x3, y3, z3);
                 }
                 return NVector3.Invalid;

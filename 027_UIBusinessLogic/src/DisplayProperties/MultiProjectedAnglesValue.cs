@@ -31,37 +31,37 @@ public class MultiProjectedAnglesValue : ProjectedAnglesValue, IMultiValue
                 // All three flags are reset on every read so they reflect only the current item
                 // values.
                 RepresentsDifferentValues3 = (RepresentsDifferentValues2 = (RepresentsDifferentValues = false));
-                IEnumerable<NVector3> enumerable = values.Select((ProjectedAnglesValue v) => v.DataSource());
+                IEnumerable<NVector3> vectors = values.Select((ProjectedAnglesValue v) => v.DataSource());
                 // Mixed valid and invalid vectors mark every component as differing, regardless of
                 // agreement among the valid ones.
-                if (enumerable.Any((NVector3 v) => !v.IsValid()) && enumerable.Any((NVector3 v) => v.IsValid()))
+                if (vectors.Any((NVector3 v) => !v.IsValid()) && vectors.Any((NVector3 v) => v.IsValid()))
                 {
                     RepresentsDifferentValues3 = (RepresentsDifferentValues2 = (RepresentsDifferentValues = true));
                 }
-                NVector3 nVector = first.DataSource();
+                NVector3 firstVector = first.DataSource();
                 // An invalid first vector makes the combined value invalid, even when other items
                 // hold valid vectors.
-                if (!nVector.IsValid())
+                if (!firstVector.IsValid())
                 {
                     return NVector3.Invalid;
                 }
-                double x = nVector.x;
-                double y = nVector.y;
-                double z = nVector.z;
-                HashSet<double> hashSet = new HashSet<double>();
-                HashSet<double> hashSet2 = new HashSet<double>();
-                HashSet<double> hashSet3 = new HashSet<double>();
+                double x = firstVector.x;
+                double y = firstVector.y;
+                double z = firstVector.z;
+                HashSet<double> xValues = new HashSet<double>();
+                HashSet<double> yValues = new HashSet<double>();
+                HashSet<double> zValues = new HashSet<double>();
                 foreach (ProjectedAnglesValue value in values)
                 {
-                    NVector3 nVector2 = value.DataSource();
-                    if (nVector2.IsValid())
+                    NVector3 itemVector = value.DataSource();
+                    if (itemVector.IsValid())
                     {
-                        double x2 = nVector2.x;
-                        double y2 = nVector2.y;
-                        double z2 = nVector2.z;
-                        hashSet.Add(x2);
-                        hashSet2.Add(y2);
-                        hashSet3.Add(z2);
+                        double x2 = itemVector.x;
+                        double y2 = itemVector.y;
+                        double z2 = itemVector.z;
+                        xValues.Add(x2);
+                        yValues.Add(y2);
+                        zValues.Add(z2);
                         // Once a component is flagged as differing it stays flagged for the rest
                         // of the loop; each item is compared within tolerance to the first vector.
                         if (!RepresentsDifferentValues)
@@ -80,11 +80,11 @@ public class MultiProjectedAnglesValue : ProjectedAnglesValue, IMultiValue
                 }
                 // The sets fill together, so a non-empty X set means at least one valid vector was
                 // seen.
-                if (hashSet.Any())
+                if (xValues.Any())
                 {
-                    double x3 = hashSet.Define((double x1) => x1);
-                    double y3 = hashSet2.Define((double y1) => y1);
-                    double z3 = hashSet3.Define((double z1) => z1);
+                    double x3 = xValues.Define((double x1) => x1);
+                    double y3 = yValues.Define((double y1) => y1);
+                    double z3 = zValues.Define((double z1) => z1);
                     return new NVector3(x3, y3, z3);
                 }
                 return NVector3.Invalid;

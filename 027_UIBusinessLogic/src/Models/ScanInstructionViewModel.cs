@@ -113,10 +113,10 @@ namespace UI.BusinessLogic.Models
         /// </summary>
         private void UpdateActionDisplayVisibility()
         {
-            List<IActionParameter> params1 = InstructionSet.ScanParameters;
-            bool hasScanParams = params1 != null;
-            ActionDisplayPropertiesATS600.IsVisible = hasScanParams && params1 == InstructionSet.ScanParametersATS600;
-            ActionDisplayPropertiesATS800.IsVisible = hasScanParams && params1 == InstructionSet.ScanParametersATS800;
+            List<IActionParameter> scanParameters = InstructionSet.ScanParameters;
+            bool hasScanParams = scanParameters != null;
+            ActionDisplayPropertiesATS600.IsVisible = hasScanParams && scanParameters == InstructionSet.ScanParametersATS600;
+            ActionDisplayPropertiesATS800.IsVisible = hasScanParams && scanParameters == InstructionSet.ScanParametersATS800;
         }
 
         private ButtonValue CreateSelectInstrumentButton(IFacade facade, Func<string> label,

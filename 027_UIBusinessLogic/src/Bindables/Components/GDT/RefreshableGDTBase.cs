@@ -57,9 +57,9 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
         /// </summary>
         protected double? GetDataSourceAndCheckDiffValues(IEnumerable<double?> values, LengthValue lengthValue)
         {
-            List<double?> values2 = values.ToList();
-            double? firstValue = values2.Define(v => v);
-            if (values2.Count <= 1)
+            List<double?> valueList = values.ToList();
+            double? firstValue = valueList.Define(v => v);
+            if (valueList.Count <= 1)
                 return firstValue;
 
             lengthValue.RepresentsDifferentValues = false;
@@ -67,7 +67,7 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
             // differing values.
             if (firstValue == null)
             {
-                if (values2.All(v => v == null))
+                if (valueList.All(v => v == null))
                     return null;
 
                 lengthValue.RepresentsDifferentValues = true;
