@@ -49,8 +49,7 @@ namespace GARSALIA.Importers.Ply.BinaryParsing
                         ? littleEndian
                             ? ParseColorInt.CreateForLittleEndian(parseIntAction) 
                             : ParseColorInt.CreateForBigEndian(parseIntAction) 
-                        :
-                            littleEndian
+                        : littleEndian
                             ? ParseInt.CreateForLittleEndian(ParseDoubleAction.Create(name))
                             : ParseInt.CreateForBigEndian(ParseDoubleAction.Create(name));
                 case "uint":
