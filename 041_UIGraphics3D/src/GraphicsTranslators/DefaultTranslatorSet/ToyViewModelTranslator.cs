@@ -257,8 +257,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
         /// <returns>True of the gfx should be deemphasied based on the current application state</returns>
         private static bool DeemphasizeForPrompting(IToyViewModel vm, SelectionStep selectionStep)
         {
-            // The cast assumes the view model exposes its toy. The same three exemptions as
-            // GetBasicEntitySettings apply here.
+            // The same three exemptions as GetBasicEntitySettings apply here.
             var toy = vm.GetToy();
             if (selectionStep.AllowedSelectionModes != UI.BusinessLogic.Managers.SelectionManager.SelectionModes.Object && selectionStep.IsToyValidForComponentSelection(toy))
             {
