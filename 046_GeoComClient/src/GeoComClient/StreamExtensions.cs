@@ -8,8 +8,8 @@ namespace GeoComClient
     {
         public static IStreamReader CreateStreamReader(this Stream stream, bool isBinaryEncoding)
         {
-            // The cast on one branch gives the conditional a common type; without it the two
-            // reader classes have no shared result type.
+            // The two reader classes have no common type of their own, so the conditional takes
+            // its type from the IStreamReader return type.
             return isBinaryEncoding ? new GeoComBinaryReader(stream) : new GeoComStringReader(stream);
         }
 
