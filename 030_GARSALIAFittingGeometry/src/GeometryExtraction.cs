@@ -92,8 +92,7 @@ namespace GARSALIA.Fitting.Geometry
 		public virtual NMesh GetFilteredExtractionMesh(NMesh original)
 		{
 			var boundingBoxesInWorld = GetBoundingBoxesInWorld();
-			var tmp = original.GetMeshFilteredToBoundingBoxes(boundingBoxesInWorld);
-			return tmp;
+			return original.GetMeshFilteredToBoundingBoxes(boundingBoxesInWorld);
 		}
 
 		public virtual NVector3 FilterDirection => NVector3.Invalid;
