@@ -926,8 +926,7 @@ namespace UI.Graphics3D.ViewModels
 
                     break;
                 case VectorGroupToy group:
-                    var cSel = new VectorSelection(group, new List<int> {info.Index}, selectionRays);
-                    return cSel;
+                    return new VectorSelection(group, new List<int> {info.Index}, selectionRays);
                 case CADToy cadToy:
                     if (info is SelectedObCADModelInfo cad)
                     {
@@ -935,8 +934,7 @@ namespace UI.Graphics3D.ViewModels
                     }
                     break;
                 case CrossSectionCutToy cutToy:
-                    var css = new CrossSectionCutToySplineSelection(cutToy, info.SelectionPoint, new List<int>{info.Index}, selectionRays);
-                    return css;
+                    return new CrossSectionCutToySplineSelection(cutToy, info.SelectionPoint, new List<int>{info.Index}, selectionRays);
             }
 
             return null;
