@@ -228,8 +228,7 @@ namespace GeoComClient
 
         public bool AllBytesReceived(int requestedbBytes)
         {
-            var somethingToReturn = this.receiveQueue.Count >= requestedbBytes;
-            return somethingToReturn;
+            return this.receiveQueue.Count >= requestedbBytes;
         }
 
         public void InputStreamReader()
