@@ -800,8 +800,7 @@ namespace GARSALIA.GDT.GarrolorGDT
             // An invalid vector maps to null, which leaves the engine field unset.
             if (!gdtVec.IsValid()) { return null; }
 
-            Garrolor.FeatureCommunication.Vector3 hexVec = new Garrolor.FeatureCommunication.Vector3 { X = gdtVec.x, Y = gdtVec.y, Z = gdtVec.z };
-            return hexVec;
+            return new Garrolor.FeatureCommunication.Vector3 { X = gdtVec.x, Y = gdtVec.y, Z = gdtVec.z };
         }
 
         private double[,] GetMeasurements(List<GDTMeasurement> gdtMeas)
