@@ -52,8 +52,7 @@ namespace GARSALIA.Instruments
             {
                 // First throws InvalidOperationException when no button matches the manufacturer
                 // name and hit type. If two entries match, the earlier one in the list wins.
-                var result = Buttons.First((b) => b.ManufacturerName == manufacturerName && b.HitType == hitType);
-                return result;
+                return Buttons.First((b) => b.ManufacturerName == manufacturerName && b.HitType == hitType);
             }
         }
 
@@ -75,8 +74,7 @@ namespace GARSALIA.Instruments
         /// </summary>
         public ProgrammableButton? GetProgButtonForButtonNum(int buttonNum, eButtonHitType hitType)
         {
-            var button = Buttons.FirstOrDefault((button) => ((button.ButtonNum == buttonNum) && (button.HitType == hitType)));
-            return button;
+            return Buttons.FirstOrDefault((button) => ((button.ButtonNum == buttonNum) && (button.HitType == hitType)));
         }
 
         /// <summary>

@@ -39,8 +39,7 @@ namespace GARSALIA.Instruments
         /// </summary>
         public List<List<NVector3>> GetInstScanPoints()
         {
-            var rtn = Perimeters.Select((p) => p.GetPointsClosingIfNecessary()).ToList().Select(GetInstrumentPoints).ToList();
-            return rtn;
+            return Perimeters.Select((p) => p.GetPointsClosingIfNecessary()).ToList().Select(GetInstrumentPoints).ToList();
         }
 
         private List<NVector3> GetInstrumentPoints(List<NVector3> points)

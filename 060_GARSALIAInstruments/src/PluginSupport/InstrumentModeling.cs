@@ -41,8 +41,7 @@ namespace GARSALIA.Instruments.PluginSupport
             {
                 return _modelKinematics.GetLinkTransforms();
             }
-            IList<NTransform> emptyList = new List<NTransform>();
-            return emptyList;
+            return new List<NTransform>();
         }
         private void UpdateModelTransforms()
         {
