@@ -31,9 +31,8 @@ namespace GARSALIA.Instruments.TrackerSimulatorPlugin
         public override ConnectionAttributes GetConnectionParameters(string instId)
         {
             // Each instrument id gets the same fixed set of connection flags.
-            var conAttribs = new ConnectionAttributes(new PluginAndInst(this.PluginId, instId),
+            return new ConnectionAttributes(new PluginAndInst(this.PluginId, instId),
                 false, false, false, true, false, false);
-            return conAttribs;
         }
     }
 }
