@@ -60,11 +60,11 @@ namespace GARSALIA.Fitting
       // An initial guess is produced only when all six rigid degrees of freedom are free.
       if (!varyX || !varyY || !varyZ || !varyRx || !varyRy || !varyRz)
         return false;
-      var nTransform1 = new NTransform();
-      var nTransform2 = new NTransform();
-      var nVector3Array1 = new NVector3[3];
-      var nVector3Array2 = new NVector3[3];
-      var index1 = 0;
+      var actualFrame = new NTransform();
+      var nominalFrame = new NTransform();
+      var actualFramePoints = new NVector3[3];
+      var nominalFramePoints = new NVector3[3];
+      var framePointCount = 0;
       var nominalList = new List<NVector3>();
       var actualList = new List<NVector3>();
       foreach (var point in points)
@@ -80,54 +80,54 @@ namespace GARSALIA.Fitting
       var indices = new int[3];
       if (nominalList.Find3FarthestPoints(out indices[0], out indices[1], out indices[2]))
       {
-        foreach (var index2 in indices)
+        foreach (var index in indices)
         {
-          nVector3Array2[index1] = nominalList[index2];
-          nVector3Array1[index1++] = actualList[index2];
+          nominalFramePoints[framePointCount] = nominalList[index];
+          actualFramePoints[framePointCount++] = actualList[index];
         }
       }
       else
       {
-        for (var index2 = 0; index2 < nominalList.Count && index1 < 3; ++index2)
+        for (var index = 0; index < nominalList.Count && framePointCount < 3; ++index)
         {
-          nVector3Array2[index1] = nominalList[index2];
-          nVector3Array1[index1++] = actualList[index2];
+          nominalFramePoints[framePointCount] = nominalList[index];
+          actualFramePoints[framePointCount++] = actualList[index];
         }
       }
       // If fewer than three frame points were found, the list is topped up with points weighted on
       // two axes, then with points weighted on one.
       if (!IgnoreWeights)
       {
-        for (var index2 = 0; index2 < points.Count && index1 < 3; ++index2)
+        for (var index = 0; index < points.Count && framePointCount < 3; ++index)
         {
-          var point = points[index2];
+          var point = points[index];
           if (point.weight.GetNumberOfNonZeroComponents() == 2)
           {
-            nVector3Array2[index1] = point.nominal;
-            nVector3Array1[index1++] = point.actual;
+            nominalFramePoints[framePointCount] = point.nominal;
+            actualFramePoints[framePointCount++] = point.actual;
           }
         }
-        for (var index2 = 0; index2 < points.Count && index1 < 3; ++index2)
+        for (var index = 0; index < points.Count && framePointCount < 3; ++index)
         {
-          var point = points[index2];
+          var point = points[index];
           if (point.weight.GetNumberOfNonZeroComponents() == 1)
           {
-            nVector3Array2[index1] = point.nominal;
-            nVector3Array1[index1++] = point.actual;
+            nominalFramePoints[framePointCount] = point.nominal;
+            actualFramePoints[framePointCount++] = point.actual;
           }
         }
       }
-      if (index1 < 3)
+      if (framePointCount < 3)
       {
         logger.Error("Unable to find 3 points for use in the frame creation.");
         return false;
       }
-      nTransform2.SetOrigPtXAxisPtXYPlanePt(nVector3Array2);
-      nTransform1.SetOrigPtXAxisPtXYPlanePt(nVector3Array1);
+      nominalFrame.SetOrigPtXAxisPtXYPlanePt(nominalFramePoints);
+      actualFrame.SetOrigPtXAxisPtXYPlanePt(actualFramePoints);
       // This maps the actual-point frame onto the nominal frame, giving a starting transform that
       // takes actual points to nominal ones.
-      var nTransform3 = nTransform2 * !nTransform1;
-      trans.Set(nTransform3);
+      var actualToNominal = nominalFrame * !actualFrame;
+      trans.Set(actualToNominal);
       return true;
     }
 
@@ -156,9 +156,9 @@ namespace GARSALIA.Fitting
       if (!ignoreIsFit && !isFit)
         return null;
       // Only the total per-point residual lengths feed the RMS, maximum and average.
-      var (_, _, _, doubleList) = GetResiduals();
-      return new FitResults {Rms = doubleList.RMS(), Max = doubleList.Max(), Avg = doubleList.Avg(),
-        Count = doubleList.Length};
+      var (_, _, _, distances) = GetResiduals();
+      return new FitResults {Rms = distances.RMS(), Max = distances.Max(), Avg = distances.Avg(),
+        Count = distances.Length};
     }
 
     public double? GetRobustness()
@@ -168,27 +168,27 @@ namespace GARSALIA.Fitting
 
     private (double[] x, double[] y, double[] z, double[] d) GetResiduals()
     {
-      var numArray1 = new double[points.Count];
-      var numArray2 = new double[points.Count];
-      var numArray3 = new double[points.Count];
-      var numArray4 = new double[points.Count];
+      var distances = new double[points.Count];
+      var xResiduals = new double[points.Count];
+      var yResiduals = new double[points.Count];
+      var zResiduals = new double[points.Count];
       for (var index = 0; index < points.Count; ++index)
       {
         var point = points[index];
-        var nVector3 = point.delta;
+        var residual = point.delta;
         if (!IgnoreWeights)
         {
           // The component mask turns each non-zero weight into 1, so weights drop axes from the
           // residuals without scaling them.
           var componentMask = point.weight.GetComponentsZeroOrOne();
-          nVector3 = nVector3.MultiplyComponents(ref componentMask);
+          residual = residual.MultiplyComponents(ref componentMask);
         }
-        numArray2[index] = nVector3.x;
-        numArray3[index] = nVector3.y;
-        numArray4[index] = nVector3.z;
-        numArray1[index] = nVector3.Length();
+        xResiduals[index] = residual.x;
+        yResiduals[index] = residual.y;
+        zResiduals[index] = residual.z;
+        distances[index] = residual.Length();
       }
-      return (numArray2, numArray3, numArray4, numArray1);
+      return (xResiduals, yResiduals, zResiduals, distances);
     }
 
     public (StatisticsDouble x, StatisticsDouble y, StatisticsDouble z, StatisticsDouble d) GetStatisticsByComponent(
@@ -196,8 +196,8 @@ namespace GARSALIA.Fitting
     {
       if (!ignoreIsFit && !isFit)
         return (null, null, null, null);
-      var (doubleArray1, doubleArray2, doubleArray3, doubleArray4) = GetResiduals();
-      return (new StatisticsDouble(doubleArray1), new StatisticsDouble(doubleArray2), new StatisticsDouble(doubleArray3), new StatisticsDouble(doubleArray4));
+      var (xResiduals, yResiduals, zResiduals, distances) = GetResiduals();
+      return (new StatisticsDouble(xResiduals), new StatisticsDouble(yResiduals), new StatisticsDouble(zResiduals), new StatisticsDouble(distances));
     }
 
     private int ZeroWeightOnWorstPoint()
@@ -212,9 +212,9 @@ namespace GARSALIA.Fitting
 
     public void MapPointsToFrameOfReference(NTransform frameOfRef)
     {
-      var nTransform = !frameOfRef;
+      var toFrameOfRef = !frameOfRef;
       foreach (var point in points)
-        point.MapPoints(nTransform);
+        point.MapPoints(toFrameOfRef);
     }
 
     /// <summary>
