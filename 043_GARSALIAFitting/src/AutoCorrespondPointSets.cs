@@ -58,74 +58,74 @@ namespace GARSALIA.Fitting
 
     public List<Tuple<int, int>> MatchByProximity()
     {
-      var list = new List<Tuple<int, int, double>>();
+      var candidates = new List<Tuple<int, int, double>>();
       if (setA.Count < 1 || setB.Count < 1)
         return new List<Tuple<int, int>>();
-      for (var index1 = 0; index1 < setA.Count; ++index1)
+      for (var indexA = 0; indexA < setA.Count; ++indexA)
       {
-        // The starting best distance is 1000000. If every B point is farther than that, index2
+        // The starting best distance is 1000000. If every B point is farther than that, bestIndexB
         // stays -1 and that A point gets no candidate.
-        var num1 = 1000000.0;
-        var index2 = -1;
-        for (var index3 = 0; index3 < setB.Count; ++index3)
+        var bestDistance = 1000000.0;
+        var bestIndexB = -1;
+        for (var indexB = 0; indexB < setB.Count; ++indexB)
         {
-          var pointA = setA[index1];
-          var pointB = setB[index3];
-          var num2 = pointA.Distance(ref pointB);
-          if (num2 < num1)
+          var pointA = setA[indexA];
+          var pointB = setB[indexB];
+          var candidateDistance = pointA.Distance(ref pointB);
+          if (candidateDistance < bestDistance)
           {
-            index2 = index3;
-            num1 = num2;
+            bestIndexB = indexB;
+            bestDistance = candidateDistance;
           }
         }
-        if (index2 >= 0)
+        if (bestIndexB >= 0)
         {
-          var flag = false;
+          var bIndexTaken = false;
           // Each B index keeps only one A partner. If a later A point is strictly closer to the
           // same B point, it replaces the stored pair. A tie keeps the earlier pair, and the
           // displaced A point is not reconsidered.
-          for (var index4 = 0; index4 < list.Count; ++index4)
+          for (var matchIndex = 0; matchIndex < candidates.Count; ++matchIndex)
           {
-            var tuple = list[index4];
-            if (tuple.Item2 == index2)
+            var tuple = candidates[matchIndex];
+            if (tuple.Item2 == bestIndexB)
             {
-              flag = true;
-              if (num1 < tuple.Item3)
-                list[index4] = new Tuple<int, int, double>(index1, index2, num1);
+              bIndexTaken = true;
+              if (bestDistance < tuple.Item3)
+                candidates[matchIndex] = new Tuple<int, int, double>(indexA, bestIndexB, bestDistance);
             }
           }
-          if (!flag)
-            list.Add(new Tuple<int, int, double>(index1, index2, num1));
+          if (!bIndexTaken)
+            candidates.Add(new Tuple<int, int, double>(indexA, bestIndexB, bestDistance));
         }
       }
       // The tolerance filter runs only after each B index has settled on its closest A point.
-      return list.Where(match => IsWithinTolerance(match)).Select(match => new Tuple<int, int>(match.Item1, match.Item2)).ToList();
+      return candidates.Where(match => IsWithinTolerance(match)).Select(match => new Tuple<int, int>(match.Item1, match.Item2)).ToList();
     }
 
     public List<Tuple<int, int>> MatchByFarthest3PointsThenProximity()
     {
       var matchup = new List<Tuple<int, int>>();
-      var source1 = setA.Find3FarthestPoints();
-      var source2 = setB.Find3FarthestPoints();
-      if (source1.Count < 3 || source2.Count < 3)
+      var farthestA = setA.Find3FarthestPoints();
+      var farthestB = setB.Find3FarthestPoints();
+      if (farthestA.Count < 3 || farthestB.Count < 3)
         return matchup;
-      var nTransform1 = new NTransform();
-      var bringBtoA = new NTransform();
-      nTransform1.SetOrigPtXAxisPtXYPlanePt(source1.ToArray());
-      bringBtoA.SetOrigPtXAxisPtXYPlanePt(source2.ToArray());
+      var frameA = new NTransform();
+      var frameB = new NTransform();
+      frameA.SetOrigPtXAxisPtXYPlanePt(farthestA.ToArray());
+      frameB.SetOrigPtXAxisPtXYPlanePt(farthestB.ToArray());
       // This builds a frame from B's three farthest points and one from A's. Composing A's frame
       // with the inverse of B's carries B coordinates into A's frame. It relies on the points
       // being picked in the same order, so that the shapes correspond.
-      var scalingTransform = (nTransform1 * !bringBtoA).ToScalingTransform();
+      var scalingTransform = (frameA * !frameB).ToScalingTransform();
       return MatchByTransformingThenProximity(scalingTransform);
     }
 
     public List<Tuple<int, int>> MatchByTransformingThenProximity(NScalingTransform bringBtoA)
     {
-      var list = setB.Select(nVector => bringBtoA * nVector).ToList();
+      var transformedB = setB.Select(nVector => bringBtoA * nVector).ToList();
       // The transformed copy of setB keeps setB's indices, so the returned pairs still index the
       // original sets.
-      return new AutoCorrespondPointSets(setA, list, this).MatchByProximity();
+      return new AutoCorrespondPointSets(setA, transformedB, this).MatchByProximity();
     }
 
     public List<Tuple<int, int>> MatchByInterPointDistanceThenProximity()
@@ -144,8 +144,8 @@ namespace GARSALIA.Fitting
       bft.varyScale = varyScale;
       if (!bft.RunFit())
         return matchup;
-      var list = setB.Select(nVector => bft.trans * nVector).ToList();
-      var autoCorrespondPointSets = new AutoCorrespondPointSets(setA, list, this);
+      var fittedB = setB.Select(nVector => bft.trans * nVector).ToList();
+      var autoCorrespondPointSets = new AutoCorrespondPointSets(setA, fittedB, this);
       matchup = autoCorrespondPointSets.MatchByProximity();
       logger.Trace("IPD prox match:");
       foreach (var tuple in matchup)
@@ -160,49 +160,49 @@ namespace GARSALIA.Fitting
       // loops below are roughly cubic.
       if (setA.Count < 3 || setA.Count > 100 || setB.Count < 3 || setB.Count > 100)
         return tupleList;
-      var list1 = new List<InterPointDistanceSet>();
+      var distancesA = new List<InterPointDistanceSet>();
       for (var a1 = 0; a1 < setA.Count - 1; ++a1)
       {
         for (var a2 = a1 + 1; a2 < setA.Count; ++a2)
         {
-          var nVector3_1 = setA[a1];
-          var nVector3_2 = setA[a2];
-          var distance = nVector3_1.Distance(ref nVector3_2);
+          var pointA1 = setA[a1];
+          var pointA2 = setA[a2];
+          var distance = pointA1.Distance(ref pointA2);
           // This is step 1. A distance in A is kept only if no other A distance lies within 0.3%
           // of it. For example, for 100.0 the window is ±0.3. Ambiguous lengths mark the earlier
           // entry invalid, and the later duplicate is never added.
-          var num = distance * similarPointDistanceRatio;
-          var flag = false;
-          foreach (var ipd in list1)
+          var similarWindow = distance * similarPointDistanceRatio;
+          var similarFound = false;
+          foreach (var ipd in distancesA)
           {
-            if (Math.Abs(ipd.distance - distance) < num)
+            if (Math.Abs(ipd.distance - distance) < similarWindow)
             {
-              flag = true;
+              similarFound = true;
               ipd.valid = false;
             }
           }
-          if (!flag)
-            list1.Add(new InterPointDistanceSet {a1 = a1, a2 = a2, distance = distance});
+          if (!similarFound)
+            distancesA.Add(new InterPointDistanceSet {a1 = a1, a2 = a2, distance = distance});
         }
       }
-      var list2 = list1.Where(m => m.valid).ToList();
-      logger.Trace($"after step 1 ipd count = {list2.Count}");
-      foreach (var intarray in list2)
+      var uniqueDistancesA = distancesA.Where(m => m.valid).ToList();
+      logger.Trace($"after step 1 ipd count = {uniqueDistancesA.Count}");
+      foreach (var intarray in uniqueDistancesA)
         logger.Trace(intarray.ToString());
-      for (var index1 = 0; index1 < setB.Count - 1; ++index1)
+      for (var indexB1 = 0; indexB1 < setB.Count - 1; ++indexB1)
       {
-        for (var index2 = index1 + 1; index2 < setB.Count; ++index2)
+        for (var indexB2 = indexB1 + 1; indexB2 < setB.Count; ++indexB2)
         {
-          var nVector3_1 = setB[index1];
-          var nVector3_2 = setB[index2];
-          var distance = nVector3_1.Distance(ref nVector3_2);
+          var pointB1 = setB[indexB1];
+          var pointB2 = setB[indexB2];
+          var distance = pointB1.Distance(ref pointB2);
           // The match window is the larger of 0.1% of the distance and 0.05. For example, 20 gives
           // max(0.02, 0.05) = 0.05, and 200 gives 0.2.
-          var num1 = Math.Max(distance * isItDistanceMatchRatio, isItDistanceMatchMinimum);
-          foreach (var ipd in list2)
+          var matchWindow = Math.Max(distance * isItDistanceMatchRatio, isItDistanceMatchMinimum);
+          foreach (var ipd in uniqueDistancesA)
           {
-            var num2 = Math.Abs(ipd.distance - distance);
-            if (num2 < num1)
+            var distanceDelta = Math.Abs(ipd.distance - distance);
+            if (distanceDelta < matchWindow)
             {
               // A second B pair that fits an already-matched A distance makes that A distance
               // ambiguous, so it is invalidated.
@@ -211,51 +211,51 @@ namespace GARSALIA.Fitting
               else
               {
                 ipd.hasMatch = true;
-                ipd.b1 = index1;
-                ipd.b2 = index2;
-                ipd.delta = num2;
+                ipd.b1 = indexB1;
+                ipd.b2 = indexB2;
+                ipd.delta = distanceDelta;
               }
               break;
             }
           }
         }
       }
-      var list3 = list2.Where(m => m.valid && m.hasMatch).ToList();
+      var matchedDistances = uniqueDistancesA.Where(m => m.valid && m.hasMatch).ToList();
       logger.Trace("after step 2:");
-      foreach (var intarray in list3)
+      foreach (var intarray in matchedDistances)
         logger.Trace(intarray.ToString());
       // This is step 3. An A point shared by two or more matched distances is assigned the B
       // endpoint that appears in every one of its other matched distances. If both endpoints score
       // equally, the point is ambiguous and is skipped.
       for (var index = 0; index < setA.Count; ++index)
       {
-        var list4 = new List<int>();
-        for (var index3 = 0; index3 < list3.Count; ++index3)
+        var matchesWithPoint = new List<int>();
+        for (var matchIndex = 0; matchIndex < matchedDistances.Count; ++matchIndex)
         {
-          if (list3[index3].a1 == index || list3[index3].a2 == index)
-            list4.Add(index3);
+          if (matchedDistances[matchIndex].a1 == index || matchedDistances[matchIndex].a2 == index)
+            matchesWithPoint.Add(matchIndex);
         }
-        if (list4.Count >= 2)
+        if (matchesWithPoint.Count >= 2)
         {
-          var ipd1 = list3[list4[0]];
-          var num1 = ipd1.b1;
-          var num2 = ipd1.b2;
-          var num3 = 0;
-          var num4 = 0;
-          for (var index4 = 1; index4 < list4.Count; ++index4)
+          var ipd1 = matchedDistances[matchesWithPoint[0]];
+          var candidateB1 = ipd1.b1;
+          var candidateB2 = ipd1.b2;
+          var countB1 = 0;
+          var countB2 = 0;
+          for (var otherIndex = 1; otherIndex < matchesWithPoint.Count; ++otherIndex)
           {
-            var ipd2 = list3[list4[index4]];
-            if (num1 == ipd2.b1 || num1 == ipd2.b2)
-              ++num3;
-            if (num2 == ipd2.b1 || num2 == ipd2.b2)
-              ++num4;
+            var ipd2 = matchedDistances[matchesWithPoint[otherIndex]];
+            if (candidateB1 == ipd2.b1 || candidateB1 == ipd2.b2)
+              ++countB1;
+            if (candidateB2 == ipd2.b1 || candidateB2 == ipd2.b2)
+              ++countB2;
           }
-          if (num3 != num4)
+          if (countB1 != countB2)
           {
-            if (num3 == list4.Count - 1)
-              tupleList.Add(new Tuple<int, int>(index, num1));
-            else if (num4 == list4.Count - 1)
-              tupleList.Add(new Tuple<int, int>(index, num2));
+            if (countB1 == matchesWithPoint.Count - 1)
+              tupleList.Add(new Tuple<int, int>(index, candidateB1));
+            else if (countB2 == matchesWithPoint.Count - 1)
+              tupleList.Add(new Tuple<int, int>(index, candidateB2));
           }
         }
       }
@@ -291,36 +291,36 @@ namespace GARSALIA.Fitting
 
     private static int RemoveConflictingMatches(List<Tuple<int, int>> matches)
     {
-      var num1 = 0;
-      bool flag;
+      var removedCount = 0;
+      bool removedPair;
       do
       {
         // The loop restarts the scan after every removal because removing entries shifts the list
         // indices. Two entries are removed per conflict, so the count returned is always even.
         if (matches.Count < 2)
-          return num1;
-        flag = false;
-        for (var index1 = 0; index1 < matches.Count - 1; ++index1)
+          return removedCount;
+        removedPair = false;
+        for (var firstIndex = 0; firstIndex < matches.Count - 1; ++firstIndex)
         {
-          var match = matches[index1];
-          for (var index2 = index1 + 1; index2 < matches.Count; ++index2)
+          var match = matches[firstIndex];
+          for (var secondIndex = firstIndex + 1; secondIndex < matches.Count; ++secondIndex)
           {
-            var match2 = matches[index2];
+            var match2 = matches[secondIndex];
             if (match.Item1 == match2.Item1 || match.Item2 == match2.Item2)
             {
               matches.Remove(match);
               matches.Remove(match2);
-              num1 += 2;
-              flag = true;
+              removedCount += 2;
+              removedPair = true;
               break;
             }
           }
-          if (flag)
+          if (removedPair)
             break;
         }
       }
-      while (flag);
-      return num1;
+      while (removedPair);
+      return removedCount;
     }
 
     private class InterPointDistanceSet
