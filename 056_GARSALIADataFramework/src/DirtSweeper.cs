@@ -222,11 +222,11 @@ internal class DirtSweeper : IDisposable
 
 	private bool Sweep(CancellationToken cancelToken = default(CancellationToken), IRemoveFromBuilding toyRemover = null)
 	{
-		List<ComputeBatch> list;
+		List<ComputeBatch> batches;
 		lock (_sweepingDirties)
 		{
-			list = _engine.DequeuePendingWork();
-			if (!list.Any())
+			batches = _engine.DequeuePendingWork();
+			if (!batches.Any())
 			{
 				return false;
 			}
@@ -242,27 +242,27 @@ internal class DirtSweeper : IDisposable
 			// as one extra batch.
 			if (_sweepingDirties.Any())
 			{
-				ComputeBatch item = new ComputeBatch(_sweepingDirties.OfType<Thing>(), null, downstreamOnly: false);
-				list.Add(item);
+				ComputeBatch leftoverBatch = new ComputeBatch(_sweepingDirties.OfType<Thing>(), null, downstreamOnly: false);
+				batches.Add(leftoverBatch);
 				_sweepingDirties.Clear();
 			}
 			// Merges each batch into the one before it, walking backwards so RemoveAt never shifts
 			// an index still to be visited; with batches A, B and C, C is tried against B first,
 			// then B against A.
-			for (int num = list.Count - 1; num > 0; num--)
+			for (int index = batches.Count - 1; index > 0; index--)
 			{
-				if (list[num].TryMergeWith(list[num - 1]))
+				if (batches[index].TryMergeWith(batches[index - 1]))
 				{
-					list.RemoveAt(num);
+					batches.RemoveAt(index);
 				}
 			}
 			IsSweeping = true;
 			_bldg.AddNotificationToQueue(new BuildingSweepingChanged());
-			foreach (ComputeBatch item2 in list)
+			foreach (ComputeBatch batch in batches)
 			{
 				// Every toy of every batch counts as sweeping before any compute starts, so
 				// WaitToFinishSweeping sees them as pending.
-				_sweepingDirties.UnionWith(item2.DirtiedToys);
+				_sweepingDirties.UnionWith(batch.DirtiedToys);
 			}
 		}
 		_bldg.AddNotificationToQueue(new ToysDirtied(new HashSet<IDirtManagement>(_sweepingDirties)));
@@ -273,10 +273,10 @@ internal class DirtSweeper : IDisposable
 			{
 				toyRemover = new ToyRemover(_bldg);
 			}
-			bool flag = false;
+			bool wasCancelled = false;
 			try
 			{
-				SweepInternal(list, cancellationTokenSource.Token, toyRemover);
+				SweepInternal(batches, cancellationTokenSource.Token, toyRemover);
 				lock (_sweepingDirties)
 				{
 					foreach (IDirtManagement sweepingDirty in _sweepingDirties)
@@ -295,15 +295,15 @@ internal class DirtSweeper : IDisposable
 			{
 				if (ex2 is OperationCanceledException)
 				{
-					flag = true;
+					wasCancelled = true;
 				}
 				else if (ex2 is CircularDependencyException { CircularThings: var circularThings })
 				{
-					flag = true;
-					foreach (IDirtManagement item3 in circularThings)
+					wasCancelled = true;
+					foreach (IDirtManagement circularThing in circularThings)
 					{
-						((IComputable)item3).InvalidComputationReason = "ThisComputableIsCircular";
-						item3.Dirty = false;
+						((IComputable)circularThing).InvalidComputationReason = "ThisComputableIsCircular";
+						circularThing.Dirty = false;
 					}
 					GeneralMessage notification = new GeneralMessage("ComputationAbortedEarlyDueToCircularDependency", TimeSpan.Zero, translateOnReceipt: true);
 					_bldg.AddNotificationToQueue(notification);
@@ -312,7 +312,7 @@ internal class DirtSweeper : IDisposable
 				{
 					_bldg.AddNotificationToQueue(new ToysCancelledComputing(new HashSet<IDirtManagement>(_sweepingDirties)));
 				}
-				if (flag)
+				if (wasCancelled)
 				{
 					logger.Info("DIRT SWEEP CANCELLED!");
 				}
@@ -328,29 +328,29 @@ internal class DirtSweeper : IDisposable
 					_computeLimitReached = false;
 					// Only unstable computables that do not already have a reason are marked as
 					// aborted and reported as cancelled.
-					List<IUnstableComputable> list2 = _computeCount.Keys.ToList();
-					for (int num2 = list2.Count - 1; num2 >= 0; num2--)
+					List<IUnstableComputable> abortedComputables = _computeCount.Keys.ToList();
+					for (int index = abortedComputables.Count - 1; index >= 0; index--)
 					{
-						IUnstableComputable unstableComputable = list2[num2];
+						IUnstableComputable unstableComputable = abortedComputables[index];
 						if (unstableComputable.InvalidComputationReason != null)
 						{
-							list2.FastRemove(num2);
+							abortedComputables.FastRemove(index);
 						}
 						else
 						{
 							unstableComputable.InvalidComputationReason = "ComputationAbortedEarly";
 						}
 					}
-					if (list2.Any())
+					if (abortedComputables.Any())
 					{
-						_bldg.AddNotificationToQueue(new ToysCancelledComputing(new HashSet<IDirtManagement>(list2)));
+						_bldg.AddNotificationToQueue(new ToysCancelledComputing(new HashSet<IDirtManagement>(abortedComputables)));
 					}
 				}
 				// Compute counts last for one sweep only; the next sweep starts every unstable
 				// computable from zero.
 				_computeCount.Clear();
 				IsSweeping = false;
-				_bldg.AddNotificationToQueue(new BuildingSweepingChanged(flag));
+				_bldg.AddNotificationToQueue(new BuildingSweepingChanged(wasCancelled));
 				if (!_engine.IsBuildingDirty)
 				{
 					_bldg.AddNotificationToQueue(new BuildingDirtyChanged());
@@ -369,10 +369,10 @@ internal class DirtSweeper : IDisposable
 			for (; i < batches.Count; i++)
 			{
 				ComputeBatch computeBatch = batches[i];
-				List<IComputable> list = computeBatch.DetermineComputationOrder();
-				for (int j = 0; j < list.Count; j++)
+				List<IComputable> computationOrder = computeBatch.DetermineComputationOrder();
+				for (int j = 0; j < computationOrder.Count; j++)
 				{
-					IComputable computable = list[j];
+					IComputable computable = computationOrder[j];
 					if (computable is IUnstableComputable unstableComputable)
 					{
 						int value = 0;
@@ -405,22 +405,22 @@ internal class DirtSweeper : IDisposable
 					{
 						// Downstream computables that are removed are only dropped from the part
 						// of the order still to run, walking backwards past j.
-						for (int num = list.Count - 1; num > j; num--)
+						for (int index = computationOrder.Count - 1; index > j; index--)
 						{
-							if (computeInformation.DownstreamComputablesToRemove.Contains(list[num]))
+							if (computeInformation.DownstreamComputablesToRemove.Contains(computationOrder[index]))
 							{
-								list.RemoveAt(num);
+								computationOrder.RemoveAt(index);
 							}
 						}
 						computeInformation.DownstreamComputablesToRemove.Clear();
 					}
 					if (!_computeLimitReached && computeInformation.SpawnedBatches.Any())
 					{
-						for (int num2 = computeInformation.SpawnedBatches.Count - 1; num2 > 0; num2--)
+						for (int index = computeInformation.SpawnedBatches.Count - 1; index > 0; index--)
 						{
-							if (computeInformation.SpawnedBatches[num2].TryMergeWith(computeInformation.SpawnedBatches[num2 - 1]))
+							if (computeInformation.SpawnedBatches[index].TryMergeWith(computeInformation.SpawnedBatches[index - 1]))
 							{
-								computeInformation.SpawnedBatches.RemoveAt(num2);
+								computeInformation.SpawnedBatches.RemoveAt(index);
 							}
 						}
 						foreach (ComputeBatch spawnedBatch in computeInformation.SpawnedBatches)
