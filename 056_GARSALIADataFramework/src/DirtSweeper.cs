@@ -237,7 +237,7 @@ internal class DirtSweeper : IDisposable
 				_cancelTokenSource.Dispose();
 				_cancelTokenSource = new CancellationTokenSource();
 			}
-			_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, translateOnReceipt: true, this, killMessage: true));
+			_bldg.AddNotificationToQueue(new GeneralMessage(ComputeLimitReached, TimeSpan.Zero, translateOnReceipt: true, this, killMessage: true));
 			// Toys left dirty by a sweep that was cancelled or failed are put back into this sweep
 			// as one extra batch.
 			if (_sweepingDirties.Any())
@@ -302,10 +302,10 @@ internal class DirtSweeper : IDisposable
 					wasCancelled = true;
 					foreach (IDirtManagement circularThing in circularThings)
 					{
-						((IComputable)circularThing).InvalidComputationReason = "ThisComputableIsCircular";
+						((IComputable)circularThing).InvalidComputationReason = ThisComputableIsCircular;
 						circularThing.Dirty = false;
 					}
-					GeneralMessage notification = new GeneralMessage("ComputationAbortedEarlyDueToCircularDependency", TimeSpan.Zero, translateOnReceipt: true);
+					GeneralMessage notification = new GeneralMessage(ComputationAbortedEarlyDueToCircularDependency, TimeSpan.Zero, translateOnReceipt: true);
 					_bldg.AddNotificationToQueue(notification);
 				}
 				lock (_sweepingDirties)
@@ -324,7 +324,7 @@ internal class DirtSweeper : IDisposable
 			{
 				if (_computeLimitReached)
 				{
-					_bldg.AddNotificationToQueue(new GeneralMessage("ComputeLimitReached", TimeSpan.Zero, translateOnReceipt: true, this, killMessage: false));
+					_bldg.AddNotificationToQueue(new GeneralMessage(ComputeLimitReached, TimeSpan.Zero, translateOnReceipt: true, this, killMessage: false));
 					_computeLimitReached = false;
 					// Only unstable computables that do not already have a reason are marked as
 					// aborted and reported as cancelled.
@@ -338,7 +338,7 @@ internal class DirtSweeper : IDisposable
 						}
 						else
 						{
-							unstableComputable.InvalidComputationReason = "ComputationAbortedEarly";
+							unstableComputable.InvalidComputationReason = ComputationAbortedEarly;
 						}
 					}
 					if (abortedComputables.Any())
@@ -388,7 +388,7 @@ internal class DirtSweeper : IDisposable
 						if (computeInformation.TriggerIterationLimit)
 						{
 							_computeLimitReached = true;
-							unstableComputable.InvalidComputationReason = "ComputationAbortedEarly";
+							unstableComputable.InvalidComputationReason = ComputationAbortedEarly;
 						}
 						else
 						{
