@@ -188,22 +188,22 @@ namespace GARSALIA.Fitting.Geometry
                 return;
             }
 
-            double? num = GetOffsetRadialConcensus();
+            double? radialOffset = GetOffsetRadialConcensus();
             // A missing or zero consensus offset leaves the radius unchanged.
-            if (!num.HasValue || num == 0.0)
+            if (!radialOffset.HasValue || radialOffset == 0.0)
             {
                 return;
             }
 
             // Switching sides moves the surface by twice the probe offset; with offset 0.5 the
             // radius shrinks by 1 going outside and grows by 1 going inside.
-            double num2 = num.Value * 2.0;
+            double radiusChange = radialOffset.Value * 2.0;
             if (toMOState)
             {
-                num2 = 0.0 - num2;
+                radiusChange = 0.0 - radiusChange;
             }
 
-            radius += num2;
+            radius += radiusChange;
         }
 
         public override double? GetCoverageFactor()
