@@ -126,7 +126,7 @@ internal class DirtSweeper : IDisposable
 	{
 		lock (_sweepingDirties)
 		{
-			int num = 0;
+			int releaseCount = 0;
 			// Each waiter holds a count of how many times it still has to be released: one for a
 			// pending batch that holds the item and one for the current sweep. The event is set
 			// only after that many cleanings; with zero there is nothing to wait for and null is
@@ -138,24 +138,24 @@ internal class DirtSweeper : IDisposable
 				{
 					RequestSweep(CancellationToken.None);
 				}
-				num++;
+				releaseCount++;
 			}
 			if (_sweepingDirties.Contains(dirtyable))
 			{
-				num++;
+				releaseCount++;
 			}
-			if (num == 0)
+			if (releaseCount == 0)
 			{
 				return null;
 			}
 			ManualResetEventSlim manualResetEventSlim = new ManualResetEventSlim();
 			if (_waiters.TryGetValue(dirtyable, out var value))
 			{
-				value.Add(new Tuple<ManualResetEventSlim, int>(manualResetEventSlim, num));
+				value.Add(new Tuple<ManualResetEventSlim, int>(manualResetEventSlim, releaseCount));
 			}
 			else
 			{
-				_waiters.Add(dirtyable, [new Tuple<ManualResetEventSlim, int>(manualResetEventSlim, num)]);
+				_waiters.Add(dirtyable, [new Tuple<ManualResetEventSlim, int>(manualResetEventSlim, releaseCount)]);
 			}
 			return manualResetEventSlim;
 		}
@@ -510,23 +510,23 @@ internal class DirtSweeper : IDisposable
 		}
 		void UpdateWaiters(IDirtManagement dirtyable)
 		{
-			if (_waiters.TryGetValue(dirtyable, out var value))
+			if (_waiters.TryGetValue(dirtyable, out var waiters))
 			{
 				// The list is walked backwards because FastRemove may move the last element into
 				// the removed slot.
-				for (int num = value.Count - 1; num >= 0; num--)
+				for (int index = waiters.Count - 1; index >= 0; index--)
 				{
-					if (value[num].Item2 == 1)
+					if (waiters[index].Item2 == 1)
 					{
-						value[num].Item1.Set();
-						value.FastRemove(num);
+						waiters[index].Item1.Set();
+						waiters.FastRemove(index);
 					}
 					else
 					{
-						value[num] = new Tuple<ManualResetEventSlim, int>(value[num].Item1, value[num].Item2 - 1);
+						waiters[index] = new Tuple<ManualResetEventSlim, int>(waiters[index].Item1, waiters[index].Item2 - 1);
 					}
 				}
-				if (!value.Any())
+				if (!waiters.Any())
 				{
 					_waiters.Remove(dirtyable);
 				}
