@@ -41,10 +41,10 @@ namespace GeoComClient
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] Encode(string inArg)
 		{
-			byte[] array = Encoding.ASCII.GetBytes(inArg);
-			byte[] array2 = this.EncodeFinish(array).ToArray<byte>();
-			this.LogBytes(array2);
-			return array2;
+			byte[] asciiBytes = Encoding.ASCII.GetBytes(inArg);
+			byte[] frame = this.EncodeFinish(asciiBytes).ToArray<byte>();
+			this.LogBytes(frame);
+			return frame;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -56,22 +56,22 @@ namespace GeoComClient
 			{
 				param = encoderDecoder.EncodeArguments<T>(inArg);
 			}
-			byte[] array = encoderDecoder.EncodeHeader(rpcId, param);
+			byte[] header = encoderDecoder.EncodeHeader(rpcId, param);
 			// A missing argument block adds no bytes, so the frame is the header alone; escaping
 			// runs over header and arguments together.
-			byte[] array2 = this.EncodeFinish(array.Concat(param ?? new byte[0]).ToArray<byte>());
-			this.LogBytes(array2);
-			return array2;
+			byte[] frame = this.EncodeFinish(header.Concat(param ?? new byte[0]).ToArray<byte>());
+			this.LogBytes(frame);
+			return frame;
 		}
 		
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] Encode(RpcId rpcId)
 		{
 			IEncoderDecoder encoderDecoder = this.CreateEncoder(this.IsBinaryEncoding);
-			byte[] array = encoderDecoder.EncodeHeader(rpcId, null);
-			byte[] array2 = this.EncodeFinish(array);
-			this.LogBytes(array2);
-			return array2;
+			byte[] header = encoderDecoder.EncodeHeader(rpcId, null);
+			byte[] frame = this.EncodeFinish(header);
+			this.LogBytes(frame);
+			return frame;
 		}
 
 		

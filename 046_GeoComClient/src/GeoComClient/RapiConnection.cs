@@ -211,13 +211,13 @@ namespace GeoComClient
         /// </summary>
         public void TimeConstrainedCall(Func<bool> action)
         {
-            var flag = false;
+            var conditionMet = false;
             var timeout = false;
             var watch = new Stopwatch();
             watch.Start();
-            while (!flag && !timeout)
+            while (!conditionMet && !timeout)
             {
-                flag = action();
+                conditionMet = action();
                 if (watch.ElapsedMilliseconds > this.Timeout.TotalMilliseconds)
                 {
                     timeout = true;
