@@ -158,17 +158,17 @@ namespace UI.Reporting.Wpf.ReportGenerator
                 Dictionary<GDTCheckToy, IGDTBucket> propDic = new() { { gdtCheckToy, gdtCheckToy.GetFirstGDTBucketHolder() } };
                 GDTViewModel tvm = new GDTViewModel(_reportGenerator.Facade, propDic);
 
-                string value1 = UI.BusinessLogic.Helpers.FeatureControlFrame.CreateFeatureControlFrame(tvm).GetFCFPlainText();
+                string frameText = UI.BusinessLogic.Helpers.FeatureControlFrame.CreateFeatureControlFrame(tvm).GetFCFPlainText();
 
                 // Pattern feature criteria get their id name appended in parentheses after four
                 // spaces, e.g. "frame text    (A1)".
                 if (criteria is InternalPatternFeatureCriteriaGDT isCriteria)
                 {
                     string text = $"({isCriteria.Id.Name})";
-                    value1 = $"{value1}    {text}";
+                    frameText = $"{frameText}    {text}";
                 }
 
-                excelCell.Value = value1;
+                excelCell.Value = frameText;
             }
             else
             {
