@@ -67,7 +67,7 @@ public class PatchScanActionBuilder
 		// Half the angular width as seen from the axis, turned from radians into degrees. Example:
 		// r = 100 and patchSize = 20 give atan(0.1), about 5.71°.
 		var angle = Math.Atan(halfSize / distance);
-		angle /= 0.017453292519943295;
+		angle /= Math.PI / 180.0;
 
 		// The corners run in order: +theta/+z, -theta/+z, -theta/-z, +theta/-z.
 		for (var i = 0; i < 4; ++i)
