@@ -176,7 +176,7 @@ namespace UI.Reporting.Wpf.Thumbs
         {
             drawingItems = new List<DrawingItemBaseToyViewModel>();
             IList<DrawingItemBaseToyViewModel> items = DrawingItemCanvas.GetChildren(canvas) as IList<DrawingItemBaseToyViewModel>;
-            DrawingToyViewModel vm = (items?.FirstOrDefault())?.GetDrawingToyViewModel();
+            DrawingToyViewModel vm = items?.FirstOrDefault()?.GetDrawingToyViewModel();
             // Items are taken when the drawing is unlocked, or from any drawing under an
             // SPCSampleNode even if locked.
             if ((vm != null && !vm.Toy.Locked) || vm?.Toy.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>() is SPCSampleNode)
