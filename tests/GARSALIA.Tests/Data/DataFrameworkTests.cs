@@ -73,7 +73,7 @@ public class SumToy : Toy, IComputable
 }
 
 /// <summary>
-/// The building, cubby and toy rules the engine jobs rest on: naming and paths, shared toys, delete with
+/// The building, cubby and toy rules the engine rests on: naming and paths, shared toys, delete with
 /// undo, moves, compute sweeps and the save/load round trip.
 /// </summary>
 public class DataFrameworkTests

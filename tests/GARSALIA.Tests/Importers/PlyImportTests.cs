@@ -12,7 +12,7 @@ public class PlyImportCollection
 }
 
 /// <summary>
-/// The PLY import job as ImportPLYCommand runs it: PlyReader.TryParse on a file, then the vertices and faces; and
+/// The PLY import as ImportPLYCommand runs it: PlyReader.TryParse on a file, then the vertices and faces; and
 /// the mesh made of it exported to STL. The export sets the shared provider hub, so these run alone.
 /// </summary>
 [Collection(nameof(PlyImportTests))]
