@@ -410,8 +410,6 @@ namespace UI.BusinessLogic
 			if (viewModel == null)
 				return null;
 
-			// The cast throws when the behavior view model is not an
-			// IConstructionBehaviorViewModelBase of geometry settings.
 			return viewModel.ConstructionBehaviorViewModel.Settings;
 		}
 

@@ -206,9 +206,8 @@ namespace UI.BusinessLogic
         {
             _facade = facade;
 
-            // Requires the facade's building data node to be a Thing at construction time, or the
-            // cast throws and no command is created. The holder is resolved once here, not when
-            // the import runs. The second argument is passed as null.
+            // The holder is resolved once here, not when the import runs. The second argument is
+            // passed as null.
             ImportCADUserAction = new ImportCADUserAction(facade, null, _facade.Building.DataNode.GetToy().GetFirstHolderOfMe());
             ReverseCadFacesUserAction = new ReverseCadFacesUserAction(facade);
             DeleteCadFacesUserAction = new DeleteCadFacesUserAction(facade);

@@ -110,8 +110,6 @@ namespace UI.BusinessLogic
                 toysToRemove.UnionWith(_toyLookup.Keys.OfType<GeometryConstructionGDTCheck>());
                 toysToRemove.UnionWith(_toyLookup.Keys.OfType<GDTMatModToy>());
 
-                // The cast assumes every cubby view model also implements IExposeToy<Toy>. One
-                // that does not would throw InvalidCastException here.
                 cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => cvm.GetToy() is GeometryConstructionGDTCheck));
                 cubbyVmsToRemove.UnionWith(_cubbyLookup.Values.Where(cvm => cvm.GetToy() is GDTMatModToy));
 

@@ -54,8 +54,7 @@ namespace UI.BusinessLogic.Commands
             var freshToy = new T();
             freshToy.DisplayName = _newName;
 
-            // An index of -1 is passed through unchanged to AddToy. The cast throws if the parent
-            // is not a Thing.
+            // An index of -1 is passed through unchanged to AddToy.
             var cubby = Facade.Building.AddToy(_parent, _newName, freshToy, _index, _checkNameUniqueness);
             AddToUndo(cubby, cancelToken);
 

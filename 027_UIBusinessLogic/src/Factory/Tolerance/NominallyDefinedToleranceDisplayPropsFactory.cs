@@ -57,8 +57,6 @@ namespace UI.BusinessLogic.Factory.Tolerance
 
         public IDisposable CreateListenerForToleranceChanges(Action onEventFired)
         {
-            // The cast assumes the general tolerance settings raise property change notifications;
-            // otherwise it throws.
             return new ToleranceChangedListener(onEventFired, GeneralToleranceSettings);
         }
 

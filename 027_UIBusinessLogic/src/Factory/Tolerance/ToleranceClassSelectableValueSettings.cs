@@ -29,11 +29,6 @@ namespace UI.BusinessLogic.Factory.Tolerance
 
         public IEqualityComparer<string> EqualityComparer { get; } = EqualityComparer<string>.Default;
 
-        /// <summary>
-        /// This cast only succeeds when the chosen key provider also implements
-        /// IProvideAvailableOptions&lt;string&gt;, as LengthAndAngleLocalizedKeyProvider does;
-        /// otherwise it throws InvalidCastException.
-        /// </summary>
         public IEnumerable<string> GetAvailableOptions() => _localizedKeyProvider.GetAvailableOptions();
 
         public string GetCurrentSelected() => _generalToleranceSettings.ToleranceClass;

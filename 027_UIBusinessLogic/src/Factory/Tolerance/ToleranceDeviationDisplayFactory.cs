@@ -38,10 +38,6 @@ namespace UI.BusinessLogic.Factory.Tolerance
         /// </summary>
         public bool AllowLowTolerance => Tolerance is not SetToleranceDeviationHighOnly;
 
-        /// <summary>
-        /// The cast assumes the deviation provider also implements ISetToleranceProvider; otherwise
-        /// the command creation throws.
-        /// </summary>
         public ICommandBase CreateSetToleranceCommand(IHighTolerance newTol) => new SetToleranceCommand(_facade, ToleranceProvider, newTol);
         #region CreateProperty
         /// <summary>
