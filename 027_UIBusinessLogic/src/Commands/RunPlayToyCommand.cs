@@ -92,7 +92,7 @@ namespace UI.BusinessLogic.Commands
                     if (_playJustThisToy || currentPlayToy == null)
                         break;
 
-                    // #23048 - we want to be able to play all toys without having to manually play each toy if there is not something needing user interaction at any step.
+                    // We want to be able to play all toys without having to manually play each toy if there is not something needing user interaction at any step.
                     // Interactive play toys are specified with AutomaticallyAdvance = false
                     var exitedLoopBeforeSweeping = viewModel == null || !viewModel.AutomaticallyAdvance;
                     // The loop goes on only while playback is in progress and the toy just played
