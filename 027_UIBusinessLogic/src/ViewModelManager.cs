@@ -585,8 +585,7 @@ namespace UI.BusinessLogic
         [CanBeNull]
         public IToyViewModel? FindActiveOrInactiveToyViewModel(Toy toy)
         {
-            var result = this.ViewModelForToy(toy) ?? this.GetInactiveToyViewModel(toy);
-            return result;
+            return this.ViewModelForToy(toy) ?? this.GetInactiveToyViewModel(toy);
         }
 
         /// <summary>

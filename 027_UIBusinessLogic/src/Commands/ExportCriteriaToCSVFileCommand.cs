@@ -167,8 +167,7 @@ namespace UI.BusinessLogic.Commands
         private List<CriteriaLabelInfo> GetGdtToleranceCriteriaLabels(ICriteriaDetail detail)
         {
             double? actual = detail.CriteriaDisplayFactory.CreateActualDisplayProperty().GetCurrentRawDisplayValue();
-            var data = new List<CriteriaLabelInfo>{ new CriteriaLabelInfo(CriteriaLabel.Actual, actual) };
-            return data;
+            return new List<CriteriaLabelInfo>{ new CriteriaLabelInfo(CriteriaLabel.Actual, actual) };
         }
         
         private List<CriteriaLabelInfo> GetStandardCriteriaLabels(ICriteriaDetail detail)

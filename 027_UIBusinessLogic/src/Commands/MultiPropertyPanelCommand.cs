@@ -39,8 +39,7 @@ namespace UI.BusinessLogic.Commands
             }
 
             var one = cmds.First();
-            var multiMoveCommand = new MultiPropertyPanelCommand(one.Facade, cmds, panel, one.Description);
-            return multiMoveCommand;
+            return new MultiPropertyPanelCommand(one.Facade, cmds, panel, one.Description);
         }
 
         public override void Do(CancellationToken cancelToken = default(CancellationToken))

@@ -262,8 +262,7 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
 
         if (construction == null) return null;
 
-        var constructionVm = facade.ViewModelManager.ViewModelForCubby(construction.GetFirstHolderOfMe()); 
-        return constructionVm;
+        return facade.ViewModelManager.ViewModelForCubby(construction.GetFirstHolderOfMe());
     }
 
     private void SelectionChangedComplete(List<ICubbyViewModel> addedNodes, List<ICubbyViewModel> removedNodes,

@@ -69,8 +69,7 @@ public class FieldAccessor
         });
 
 
-        var value = del(obj);
-        return value;
+        return del(obj);
     }
 
     /// <summary>
