@@ -29,10 +29,8 @@ public class AddPlayMeasurePerimetersUserAction : AddPlayToyUserActionWithPrompt
 		List<IPromptStep> list = new List<IPromptStep>();
 		ToyHolder<ScanInstructionSetToy> instruction = new ToyHolder<ScanInstructionSetToy>();
 		list.Add(new CreateScanInstructionStep(Facade, playPerimeters, instruction));
-		IPromptStep item = SelectOrAddInstrumentStep(instruction);
-		list.Add(item);
-		IPromptStep item2 = SelectOrAddPerimeterStep(instruction);
-		list.Add(item2);
+		list.Add(SelectOrAddInstrumentStep(instruction));
+		list.Add(SelectOrAddPerimeterStep(instruction));
 		return list;
 	}
 
