@@ -113,13 +113,13 @@ namespace UI.BusinessLogic
             this._cancelling = true;
             foreach (var ph in this._propertiesWithChanges)
             {
-                var ph2 = ph.Key;
-                var type = ph2.GetType();
+                var dataObject = ph.Key;
+                var type = dataObject.GetType();
                 foreach (var changedProp in ph.Value)
                 {
                     var pInfo = type.GetProperty(changedProp);
-                    var originalValue = this._originalValues[ph2][changedProp];
-                    pInfo!.SetValue(ph2, originalValue);
+                    var originalValue = this._originalValues[dataObject][changedProp];
+                    pInfo!.SetValue(dataObject, originalValue);
                 }
             }
 

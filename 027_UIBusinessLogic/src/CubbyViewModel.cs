@@ -271,10 +271,10 @@ public class CubbyViewModel : ICubbyViewModel
     var cubbyParentThing = cubby.Parent;
     var created = new CubbyViewModel(facade, cubby);
 
-    var created1 = created.Initialize(cubbiesToy, cubbyParentThing as Toy, isCubbyFirstHolder, index, facade, parentCubbyVm);
-    if (created1) { facade.ViewModelManager.OnCubbyViewModelCreated(created); }
+    var initialized = created.Initialize(cubbiesToy, cubbyParentThing as Toy, isCubbyFirstHolder, index, facade, parentCubbyVm);
+    if (initialized) { facade.ViewModelManager.OnCubbyViewModelCreated(created); }
 
-    if (!created1)
+    if (!initialized)
     {
       return null;
     }

@@ -85,8 +85,8 @@ namespace UI.BusinessLogic.Commands
                 var drawingColorBar = new DrawingColorBar();
                 drawingColorBar.SetItemsToy(ToyToWrap.GetParentCrossSectionAnalysis());
                 drawingColorBar.SetDrawingGraphicsItem(drawingGraphics);
-                var cubby1 = Facade.Building.AddDrawingItemToDrawing(DrawingToy, UI.Localization.CommandStrings.Color_Bar, drawingColorBar);
-                AddToUndo(cubby1, cancelToken, DeletionMode.Default);
+                var colorBarCubby = Facade.Building.AddDrawingItemToDrawing(DrawingToy, UI.Localization.CommandStrings.Color_Bar, drawingColorBar);
+                AddToUndo(colorBarCubby, cancelToken, DeletionMode.Default);
                 colorBarViewModel = (DrawingColorBarToyViewModel)Facade.ViewModelManager.WaitForToyToBeWrapped(drawingColorBar);
             }
 

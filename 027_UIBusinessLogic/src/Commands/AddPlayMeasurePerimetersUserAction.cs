@@ -26,12 +26,12 @@ public class AddPlayMeasurePerimetersUserAction : AddPlayToyUserActionWithPrompt
 	/// </summary>
 	protected override List<IPromptStep> AfterPlayToyCreation(ToyHolder<PlayMeasurePerimetersToy> playPerimeters)
 	{
-		List<IPromptStep> list = new List<IPromptStep>();
+		List<IPromptStep> steps = new List<IPromptStep>();
 		ToyHolder<ScanInstructionSetToy> instruction = new ToyHolder<ScanInstructionSetToy>();
-		list.Add(new CreateScanInstructionStep(Facade, playPerimeters, instruction));
-		list.Add(SelectOrAddInstrumentStep(instruction));
-		list.Add(SelectOrAddPerimeterStep(instruction));
-		return list;
+		steps.Add(new CreateScanInstructionStep(Facade, playPerimeters, instruction));
+		steps.Add(SelectOrAddInstrumentStep(instruction));
+		steps.Add(SelectOrAddPerimeterStep(instruction));
+		return steps;
 	}
 
 	protected virtual IPromptStep SelectOrAddInstrumentStep(ToyHolder<ScanInstructionSetToy> instructionHolder)

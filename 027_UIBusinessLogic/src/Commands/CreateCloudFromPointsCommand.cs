@@ -87,9 +87,9 @@ namespace UI.BusinessLogic.Commands
                 // Every parent gets its own cubby, but all of them wrap the same cloud instance.
                 foreach (var cubby in ParentCubbies)
                 {
-                    var cubby2 = new Cubby(newCloud);
-                    cubby.Data.AddChild(cubby2);
-                    AddToUndo(cubby2, cancelToken);
+                    var cloudCubby = new Cubby(newCloud);
+                    cubby.Data.AddChild(cloudCubby);
+                    AddToUndo(cloudCubby, cancelToken);
                 }
             }
 

@@ -228,11 +228,11 @@ namespace UI.BusinessLogic.Commands
 
                     DoNestedCommand(createHoleCommand, cancelToken);
 
-                    var newConstruct1 = createHoleCommand.NewToy;
+                    var newConstruction = createHoleCommand.NewToy;
 
                     // The nominal is set after the nested command has created the construction toy
                     // that receives it.
-                    newConstruct1.SetNominal(physToy);
+                    newConstruction.SetNominal(physToy);
 
                     physToy.WasExtractedFromCad = true;
                     physToy.SetCadModelInfo(cadInfo, new List<string>{feature.EntityPath});

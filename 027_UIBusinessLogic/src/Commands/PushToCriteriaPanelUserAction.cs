@@ -34,19 +34,19 @@ public class PushToCriteriaPanelUserAction : UserAction, IMenuUserAction
 	/// </summary>
 	private HashSet<ICriteria> TransformCandidatesForCriteriaPanel(IEnumerable<IExposeToy> original)
 	{
-		HashSet<ICriteria> hashSet = new HashSet<ICriteria>();
+		HashSet<ICriteria> criteria = new HashSet<ICriteria>();
 		foreach (IExposeToy item in original)
 		{
-			if (item is ICriteria item2)
+			if (item is ICriteria itemCriteria)
 			{
-				hashSet.Add(item2);
+				criteria.Add(itemCriteria);
 				continue;
 			}
 			// A nominal or actual item is replaced by the construction it belongs to, when that
 			// construction has a criteria view model.
-			if (item.GetToy() is MetrologyBuildingToy metrologyBuildingToy && metrologyBuildingToy.GetConstructionForWhichIAmTheNominalOrActual()?.GetViewModel(Facade) is ICriteria item3)
+			if (item.GetToy() is MetrologyBuildingToy metrologyBuildingToy && metrologyBuildingToy.GetConstructionForWhichIAmTheNominalOrActual()?.GetViewModel(Facade) is ICriteria constructionCriteria)
 			{
-				hashSet.Add(item3);
+				criteria.Add(constructionCriteria);
 			}
 			// A folder adds the criteria of its direct children and drill containers as well as
 			// any match for the folder itself.
@@ -54,14 +54,14 @@ public class PushToCriteriaPanelUserAction : UserAction, IMenuUserAction
 			{
 				foreach (Toy childToysAndDrillContainer in folderToyViewModel.Toy.GetChildToysAndDrillContainers())
 				{
-					if (Facade.ViewModelManager.ViewModelForToy(childToysAndDrillContainer) is ICriteria item4)
+					if (Facade.ViewModelManager.ViewModelForToy(childToysAndDrillContainer) is ICriteria childCriteria)
 					{
-						hashSet.Add(item4);
+						criteria.Add(childCriteria);
 					}
 				}
 			}
 		}
-		return hashSet;
+		return criteria;
 	}
 
 	protected override async Task OnExecute()
@@ -82,9 +82,9 @@ public class PushToCriteriaPanelUserAction : UserAction, IMenuUserAction
 			return;
 		}
 		Injector.GetInstance<IWorkspaceManager>().OpenPanel(PaneType.Criteria);
-		HashSet<ICriteria> hashSet = TransformCandidatesForCriteriaPanel(candidatesForLoading);
+		HashSet<ICriteria> criteria = TransformCandidatesForCriteriaPanel(candidatesForLoading);
 		// The null check guards against the panel view model still being absent after OpenPanel.
-		Facade.CriteriaPanelViewModel?.LoadCriteriaItems(hashSet);
+		Facade.CriteriaPanelViewModel?.LoadCriteriaItems(criteria);
 	}
 
 	protected override bool CanExecute()

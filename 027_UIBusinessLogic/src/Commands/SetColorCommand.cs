@@ -136,10 +136,10 @@ namespace UI.BusinessLogic.Commands
                 if (changedToy is PhysicalToy pt &&
                     pt.GetConstructionForWhichIAmTheNominalOrActual() is { } tol)
                 {
-                    IToyViewModel vm1 = facade.ViewModelManager.ViewModelForToy(tol);
-                    if (vm1 != null)
+                    IToyViewModel constructionVm = facade.ViewModelManager.ViewModelForToy(tol);
+                    if (constructionVm != null)
                     {
-                        changedConstructionViewModels.Add(vm1);
+                        changedConstructionViewModels.Add(constructionVm);
                     }
                 }
                 else if (changedToy is PointGroupToy group)

@@ -24,12 +24,12 @@ namespace UI.BusinessLogic.Commands
 
         protected override bool CanExecute()
         {
-            var tmp = ContextToys.OfType<FrameToy>().ToList();
+            var selectedFrames = ContextToys.OfType<FrameToy>().ToList();
             // Exactly one frame must be selected; zero or several disable the entry.
-            if (tmp.Count != 1)
+            if (selectedFrames.Count != 1)
                 return false;
             // Cached here for OnExecute, so CanExecute must run before it.
-            _frameToy = tmp.First();
+            _frameToy = selectedFrames.First();
             if (!_frameToy.Valid)
                 return false;
 

@@ -174,11 +174,11 @@ namespace UI.BusinessLogic.Managers
             IWorkingColorizerSettingsViewModel settingsViewModel = vmWithColorizerSettings.WorkingColorizerSettingsVm;
             // Outputs sharing one settings view model are grouped in one set, so each settings
             // object gets exactly one menu item however many outputs use it.
-            foreach ((IWorkingColorizerSettingsViewModel item1, HashSet<IHaveColorizableData> item2) in _availableToBeColorized)
+            foreach ((IWorkingColorizerSettingsViewModel colorizerSettings, HashSet<IHaveColorizableData> sharedOutputs) in _availableToBeColorized)
             {
-                if (item1 == settingsVm)
+                if (colorizerSettings == settingsVm)
                 {
-                    item2.Add(colorizableData);
+                    sharedOutputs.Add(colorizableData);
                     var foundVmWithThisSettingsObject = _userRequestedColorBarVms.FirstOrDefault(u => u.WorkingColorizerSettingsVm == settingsVm);
                     // A later output sharing settings with a visible comparison output joins the
                     // shown legends in its place.
@@ -255,13 +255,13 @@ namespace UI.BusinessLogic.Managers
             }
 
             IHaveColorizableData removedItem = provideValuesForColorizedOutput.GetColorizableOutput();
-            foreach ((IWorkingColorizerSettingsViewModel item1, HashSet<IHaveColorizableData> item2) in _availableToBeColorized.ToList())
+            foreach ((IWorkingColorizerSettingsViewModel colorizerSettings, HashSet<IHaveColorizableData> sharedOutputs) in _availableToBeColorized.ToList())
             {
-                if (item1 == settingsVm)
+                if (colorizerSettings == settingsVm)
                 {
-                    item2.Remove(removedItem);
+                    sharedOutputs.Remove(removedItem);
                     _userRequestedColorBarVms.Remove(provideValuesForColorizedOutput);
-                    bool noOutputsAvailableToBeColorized = item2.Count == 0;
+                    bool noOutputsAvailableToBeColorized = sharedOutputs.Count == 0;
                     // Short-circuit matters: the output is dropped from the requested set only
                     // when it is a comparison output.
                     if (removedItem is ICanBeComputableOutput { MyComputable: ComparisonToy } toScaleOn &&
@@ -288,7 +288,7 @@ namespace UI.BusinessLogic.Managers
                     // place.
                     if (noOutputsAvailableToBeColorized)
                     {
-                        _availableToBeColorized.Remove((item1, item2));
+                        _availableToBeColorized.Remove((colorizerSettings, sharedOutputs));
                         foreach (KeyValuePair<IWorkingColorizerSettingsViewModel, ValueTuple<ToggleColorBarGraphicsMenuUserAction, IProvideValuesForColorizedOutputVm>> optionsValuePair in _colorBarOptions.ToList())
                         {
                             if (optionsValuePair.Value.Item2.WorkingColorizerSettingsVm == settingsVm)
@@ -409,9 +409,9 @@ namespace UI.BusinessLogic.Managers
                     {
                         lock (_cbMenuItemsLock)
                         {
-                            foreach ((IProvideValuesForColorizedOutputVm item1, IHaveColorizableData item2) in toMakeVisible)
+                            foreach ((IProvideValuesForColorizedOutputVm outputVm, IHaveColorizableData colorizableData) in toMakeVisible)
                             {
-                                AddUserRequestedColorBarVms(item2);
+                                AddUserRequestedColorBarVms(colorizableData);
                             }
                         }
                         waiter.Set();

@@ -523,14 +523,14 @@ namespace UI.BusinessLogic.Commands.Enterprise
 
         private void ExportCADModels(EnterpriseData dataToExport, CancellationToken cancelToken)
         {
-            string tmp = Path.GetTempPath();
+            string tempPath = Path.GetTempPath();
             // CAD models are taken from the whole building root, not only the exported context, so
             // every context in an SPC run uploads the same models.
             foreach (CADToy cadToy in Facade.Building.Root.GetDescendentToysOfType<CADToy>())
             {
                 // The file is named only after the CAD toy, so two models sharing a name write to
                 // the same temp file and the later one overwrites it.
-                string exportFilePath = tmp + cadToy.Name + ".glb";
+                string exportFilePath = tempPath + cadToy.Name + ".glb";
                 var cmdToExport = new ExportToCADFileCommand(Facade, cadToy.Name, exportFilePath, new List<Toy>() { cadToy }, UnitsProfile.Default);
                 // Toasts are suppressed so the nested export does not add its own notifications
                 // next to the upload result toast.

@@ -35,7 +35,7 @@ namespace UI.BusinessLogic.Commands.ImportPLY
             // cloud.
             var cloud = new Cloud("willBeRenamed", CloudType.Raw);
 
-            var stuff = new List<GARSALIA.Data.Metrology.Projection.ProjectionData>();
+            var projectionData = new List<GARSALIA.Data.Metrology.Projection.ProjectionData>();
             foreach (var plyVertex in plyFile.Vertices)
             {
                 var pd = new GARSALIA.Data.Metrology.Projection.ProjectionData
@@ -43,11 +43,11 @@ namespace UI.BusinessLogic.Commands.ImportPLY
                     ProjectedPoint = plyVertex.Vector,
                     Normal = plyVertex.Normal,
                 };
-                stuff.Add(pd);
+                projectionData.Add(pd);
             }
             // Each vertex becomes a projection entry carrying only its position and normal, so
             // vertex colors are not used for clouds.
-            Cloud.FillColoredCloudWithErrors(cloud, stuff, null, ComparisonSettings.ProjectionMode.ProjectToReference);
+            Cloud.FillColoredCloudWithErrors(cloud, projectionData, null, ComparisonSettings.ProjectionMode.ProjectToReference);
             return cloud;
         }
     }

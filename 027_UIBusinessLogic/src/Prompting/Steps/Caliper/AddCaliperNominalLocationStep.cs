@@ -255,14 +255,14 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
             var bucket = GetInputBucket;
 
             //Create the toy and save it
-            var command1 = new SetCaliperLocationCommand(this.Facade,bucket,new PointToyBase()
+            var setLocationCommand = new SetCaliperLocationCommand(this.Facade,bucket,new PointToyBase()
             {
                 Point = pendingPoint.GetReduciblePoint(),
                 Name = PromptingStrings.Reference_Point
             });
             // The wait makes the point land in the bucket before the copy check below reads the
             // bucket's children.
-            command1.Run().Wait();
+            setLocationCommand.Run().Wait();
 
             //copy the surface toy only if this is the first time through
             if (!bucket.GetDirectChildToys().Contains(referenceToy))
