@@ -319,7 +319,7 @@ namespace UI.BusinessLogic
                         continue;
                     }
 
-                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(tVM.Yield(), 999, false);
+                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(tVM.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
                 }
                 else if (packet is ToyRenamed renamed)
                 {
@@ -516,7 +516,7 @@ namespace UI.BusinessLogic
                     }
                 }
 
-                _facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(zombieVmsToGraphicsUpdate, 999, false);
+                _facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(zombieVmsToGraphicsUpdate, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             }
 
             // The sets are cleared only after every consumer above has read them. A refresh or

@@ -50,7 +50,7 @@ namespace UI.BusinessLogic.Commands
 			
 			Facade.WaitForRefreshesToComplete();
 			// All refreshes complete before graphics are redrawn for every toy view model.
-			Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, 999, false);
+			Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
 		}
 
 		/// <summary>

@@ -19,6 +19,7 @@ using UI.Localization;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.GraphicsPanes;
 
 namespace UI.BusinessLogic.Commands;
 
@@ -337,7 +338,7 @@ public partial class IterateRpsPointsCommand : CommandBase
                 constVm.ConstructionBehaviorViewModel.Settings.GuidanceEnabled = false;
             }
             Facade.RequestRefresh(constVm);
-            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_guidedInstrumentVm.Yield(), 999);
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_guidedInstrumentVm.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         }
         _needsGuidanceDisabledOnExit = null;
         _guidanceEnabledByIteration = false;
@@ -364,7 +365,7 @@ public partial class IterateRpsPointsCommand : CommandBase
         }
 
         Facade.RequestRefresh(constVm);
-        Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_guidedInstrumentVm.Yield(), 999);
+        Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_guidedInstrumentVm.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
     }
 
     private void DisableInstrumentCameraIfNeeded()

@@ -5,6 +5,7 @@ using System.Threading;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -141,8 +142,8 @@ namespace UI.BusinessLogic.Commands
             var sourceVM = (IInstrumentToyViewModel)Facade.ViewModelManager.ViewModelForToy(_instrument);
             if (sourceVM != null)
             {
-                // 999 and false are passed through unchanged to the graphics manager.
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(sourceVM.Yield(), 999, false);
+                // The unspecified update level and false are passed through unchanged to the graphics manager.
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(sourceVM.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
                 // Cast to Toy: the new target must be a Toy, or this throws.
                 var measTargVM = Facade.ViewModelManager.WaitForToyToBeWrapped((Toy)_newTgt);
                 // HACK: Since the view isn't model-driven yet, we have to update the criteria panel
@@ -151,7 +152,7 @@ namespace UI.BusinessLogic.Commands
                 UpdateGraphicsBasedOnTargetChange(measTargVM);
             }
             else
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, 999, false);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             Facade.InstManager.InstrumentCamera.ForceUpdate();
         }
 
@@ -161,7 +162,7 @@ namespace UI.BusinessLogic.Commands
             // redrawn.
             if (_oldTgt == null || _newTgt == null)
             {
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, 999, false);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
                 return;
             }
             // A target that is not itself computable is replaced by the first computable it feeds,
@@ -181,7 +182,7 @@ namespace UI.BusinessLogic.Commands
             if (newTgtCubby != null)
                 vmsToUpdate.AddRange(newTgtCubby.GetWrappedDescendantToyViewModels());
 
-            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(vmsToUpdate, 999, false);
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(vmsToUpdate, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
     }
 }

@@ -153,7 +153,7 @@ namespace UI.BusinessLogic.Commands
 
             // Graphics update first, then both refresh lists; construction view models are only
             // refreshed, not redrawn.
-            facade.GraphicsPaneMgr.UpdateGraphicsForObjects(changedViewModels, 999, false);
+            facade.GraphicsPaneMgr.UpdateGraphicsForObjects(changedViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             facade.RequestRefresh(changedViewModels);
             facade.RequestRefresh(changedConstructionViewModels);
         }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Graphics;
+using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.Helpers;
 using UI.Data.Data;
@@ -170,7 +171,7 @@ namespace UI.BusinessLogic.Commands
             // the cast throws.
             Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(
                 colorizationSettings.Keys.Select(regionalValue => Facade.ViewModelManager.ViewModelForToy((Toy)regionalValue)),
-                999,
+                GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED,
                 false);
         }
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
+using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -85,7 +86,7 @@ public class SetGuidanceEnabledCommand : CommandBase
             // constructions.
             if (_constructions.Contains(hudModel.MeasurementController.MeasurementTarget))
             {
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(hudModel.Yield(), 999);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(hudModel.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
             }
         }
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GARSALIA.Core;
 using GARSALIA.Data.Metrology;
+using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Base;
 using UI.BusinessLogic.ViewModels.Behaviors.Settings;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -90,7 +91,7 @@ public class SetGuidanceEnvelopeCommand : CommandBase
             if (hudModel.MeasurementController.MeasurementTarget is Construction construction
                 && _changedValues.ContainsKey(construction))
             {
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(hudModel.Yield(), 999);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(hudModel.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
             }            
         }
     }

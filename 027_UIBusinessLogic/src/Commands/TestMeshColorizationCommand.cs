@@ -60,7 +60,7 @@ namespace UI.BusinessLogic.Commands
 
 			meshToyViewModels = Facade.ViewModelManager.AllToyViewModelsOfType<MeshToyViewModel>();
 			// The view models are fetched again after the sweep before graphics are updated.
-			_gfxPaneMgr?.UpdateGraphicsForObjects(meshToyViewModels, 999);
+			_gfxPaneMgr?.UpdateGraphicsForObjects(meshToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
 		}
 
 		public override void Undo()

@@ -54,8 +54,8 @@ namespace UI.BusinessLogic.Helpers
                 {
                     _currHighlight.Highlighted = false;
                     // The old highlight is redrawn through the pane manager so every pane drops
-                    // it, using the same layer override 999 as other highlight updates.
-                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
+                    // it, using the same unspecified update level as other highlight updates.
+                    _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
                 }
 
                 _currHighlight = selCADInfo.SubEntity;
@@ -66,7 +66,7 @@ namespace UI.BusinessLogic.Helpers
                 // the filter draws it.
                 if (targetGraphicsPane.GetObjectFilter().Contains(_currHighlight))
                 {
-                    targetGraphicsPane.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
+                    targetGraphicsPane.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
                 }
                 else
                 {
@@ -83,7 +83,7 @@ namespace UI.BusinessLogic.Helpers
                     return;
 
                 _currHighlight.Highlighted = false;
-                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: 999);
+                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(_currHighlight.Yield(), updateLevel: GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
                 _currHighlight = null;
             }
         }
@@ -215,7 +215,7 @@ namespace UI.BusinessLogic.Helpers
             if (_mouseOverMarker != null)
                 removeList.Add(_mouseOverMarker);
 
-            _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(updateList, updateLevel: 999);
+            _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(updateList, updateLevel: GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
             _facade.GraphicsPaneMgr.RemoveGraphicsForObjects(removeList);
         }
 

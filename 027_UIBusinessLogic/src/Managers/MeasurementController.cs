@@ -443,7 +443,7 @@ public class MeasurementController : MeasurementManager, IMeasurementController
             if (_facade.ViewModelManager.ViewModelForToy(PlaneForProbeAction) is PlaneToyViewModel pdvm)
             {
                 pdvm.IsOutlined = false;
-                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(pdvm.Yield(), 999, false);
+                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(pdvm.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             }
 
             PlaneForProbeAction = plane;
@@ -451,7 +451,7 @@ public class MeasurementController : MeasurementManager, IMeasurementController
             if (_facade.ViewModelManager.ViewModelForToy(plane) is PlaneToyViewModel pdvmB)
             {
                 pdvmB.IsOutlined = true;
-                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(pdvmB.Yield(), 999, false);
+                _facade.GraphicsPaneMgr.UpdateGraphicsForObjects(pdvmB.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             }
         }
 

@@ -491,10 +491,10 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
         var cadNodes = toUpdate.OfType<CadComponentSelection>().ToList();
         var facilitiesLayer = _facade.GraphicsPaneMgr;
         facilitiesLayer?.UpdateGraphicsForObjects(
-            cadNodes.Select(c => c.ComponentInfo.SubEntity).Cast<CADModelEntityWrapper>(), 999, false);
+            cadNodes.Select(c => c.ComponentInfo.SubEntity).Cast<CADModelEntityWrapper>(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         facilitiesLayer?.UpdateGraphicsForObjects(
             toUpdate.Except(cadNodes)
-                .Select(c => c.Toy.GetViewModel(_facade)), 999, false);
+                .Select(c => c.Toy.GetViewModel(_facade)), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
 
     #endregion
@@ -597,8 +597,8 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
             tvm.IsGraphicallySelected = true;
 
         var sharedFacilitiesLayer = _facade.GraphicsPaneMgr;
-        sharedFacilitiesLayer.UpdateGraphicsForObjects(newSelectedToys, 999, false);
-        sharedFacilitiesLayer.UpdateGraphicsForObjects(oldSelectedToys, 999, false);
+        sharedFacilitiesLayer.UpdateGraphicsForObjects(newSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+        sharedFacilitiesLayer.UpdateGraphicsForObjects(oldSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
     
     private void Select(ICubbyViewModel node)
@@ -646,12 +646,12 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
             prevContexts.ExceptWith(overlap);
             foreach (var tvm in newContexts.Where(tvm => tvm != null))
                 tvm.IsGraphicalContext = true;
-            facilitiesLayer.UpdateGraphicsForObjects(newContexts, 999, false);
+            facilitiesLayer.UpdateGraphicsForObjects(newContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         foreach (var tvm in prevContexts.Where(tvm => tvm != null))
             tvm.IsGraphicalContext = false;
-        facilitiesLayer.UpdateGraphicsForObjects(prevContexts, 999, false);
+        facilitiesLayer.UpdateGraphicsForObjects(prevContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
     #endregion
 

@@ -5,6 +5,7 @@ using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
 using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Geometry;
+using GARSALIA.GraphicsPanes;
 using UI.BusinessLogic.Commands;
 using UI.BusinessLogic.Commands.Thing;
 using UI.BusinessLogic.ViewModels.Toys;
@@ -162,7 +163,7 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
             {
                 caliperToy.PendingEndPoint = pending;
             }
-            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), 999, false);
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         /// <summary>
@@ -241,7 +242,7 @@ namespace UI.BusinessLogic.Prompting.Steps.Caliper
                 caliperToy.PendingEndPoint = null;
             }
             // Redraws the caliper so the cleared pending point disappears from view.
-            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), 999, false);
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.ViewModelForToy(caliperToy).Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         protected override void OnBegin()
