@@ -204,7 +204,7 @@ namespace UI.BusinessLogic
             // The first sample's context node is the reference frame that every other sample's
             // criterion id is translated from.
             var referenceNode = sampleDetails.First().Key.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>();
-            HashSet<Toy> descendeTypes = referenceNode.GetDescendentToysOfType<Toy>();
+            HashSet<Toy> descendantToys = referenceNode.GetDescendentToysOfType<Toy>();
 
             foreach (var detail in allCriteria)
             {
@@ -214,7 +214,7 @@ namespace UI.BusinessLogic
                 {
                     // Maps the reference criterion id into the sample's own context, so matching
                     // criteria in different samples line up even though their ids differ.
-                    var sampleCriteriaId = criteriaId.GetCriteriaIdForContext(_facade.Building, referenceNode, descendeTypes, sampleDetail.Key.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>());
+                    var sampleCriteriaId = criteriaId.GetCriteriaIdForContext(_facade.Building, referenceNode, descendantToys, sampleDetail.Key.GetFirstInstanceOfTypeInFirstPathToRoot<ContextNode>());
                     // First() throws when a sample has no detail with the mapped id, so every
                     // sample must carry each criterion of the first sample.
                     var sampleCriteriaDetail = sampleDetail.Value.First(d => ((ICriteriaDisplaySingleFactory)d.CriteriaDisplayFactory).Id.Equals(sampleCriteriaId));

@@ -119,11 +119,11 @@ namespace UI.BusinessLogic.Commands
                     datas = datas.Where(t => t != null).Distinct().ToList();
                 }
 
-                var datumBatumAIntakeSources = datas.Where(t => t?.GetFirstHolderOfMe() != null).Select(t => t.GetFirstHolderOfMe()).Distinct().ToList();
+                var datumHolders = datas.Where(t => t?.GetFirstHolderOfMe() != null).Select(t => t.GetFirstHolderOfMe()).Distinct().ToList();
 
-                if (datumBatumAIntakeSources.Any())
+                if (datumHolders.Any())
                 {
-                    _clearOtherDatumsForFun = new DeleteCommand(Facade, datumBatumAIntakeSources)
+                    _clearOtherDatumsForFun = new DeleteCommand(Facade, datumHolders)
                     {
                         BlockSweeps = true
                     };

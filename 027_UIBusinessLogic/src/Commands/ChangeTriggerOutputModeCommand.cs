@@ -85,8 +85,8 @@ namespace UI.BusinessLogic.Commands
                     var trigger = kvp.Key;
                     var cld = trigger.GetOutputNode();
                     
-                    var gunk = trigger.GetOutputCubbies();
-                    var clouds = gunk.SelectMany<Cubby, Cubby>(cub => cub.Data.GetChildCubbies()).ToList();
+                    var outputCubbies = trigger.GetOutputCubbies();
+                    var clouds = outputCubbies.SelectMany<Cubby, Cubby>(cub => cub.Data.GetChildCubbies()).ToList();
 
                     if (clouds.Any())
                     {

@@ -61,15 +61,15 @@ namespace UI.BusinessLogic.Commands
 			//Process/Export models
 			for (int i = 0; i < cadModels.Count; i++)
 			{
-				var anAdCad = cadModels[i];
+				var cadModel = cadModels[i];
 				var modelName = modelNames[i];
-				if (ExportCADAsPRC(modelName, anAdCad))
+				if (ExportCADAsPRC(modelName, cadModel))
 				{
-					logger.Info("EXPORTED " + modelName + " (" + (i + 1).ToString() + " of " + cadModels.Count.ToString() + "): " + Path.GetFileName(anAdCad.FileName));
+					logger.Info("EXPORTED " + modelName + " (" + (i + 1).ToString() + " of " + cadModels.Count.ToString() + "): " + Path.GetFileName(cadModel.FileName));
 				}
 				else
 				{
-					logger.Info("FAILED " + modelName + " (" + (i + 1).ToString() + " of " + cadModels.Count.ToString() + "): " + Path.GetFileName(anAdCad.FileName));
+					logger.Info("FAILED " + modelName + " (" + (i + 1).ToString() + " of " + cadModels.Count.ToString() + "): " + Path.GetFileName(cadModel.FileName));
 					errorCount++;
 				}
 			}

@@ -62,8 +62,8 @@ namespace UI.BusinessLogic.Commands
             // Fails when the cut has no slice or the slice has no holder, since the construction
             // needs that holder as its input.
             var cld = CutToy.GetCloudSlice();
-            var vict = cld?.GetFirstHolderOfMe();
-            if (vict is null)
+            var sliceCubby = cld?.GetFirstHolderOfMe();
+            if (sliceCubby is null)
             {
                 throw new CommandFailureException(CommandStrings.Command_Failure);
             }
@@ -73,7 +73,7 @@ namespace UI.BusinessLogic.Commands
                 behavior,
                 false,
                 CutToy.GetFirstHolderOfMe(),
-                vict.YieldList(),
+                sliceCubby.YieldList(),
                 false,
                 null,
                 false, false, true);

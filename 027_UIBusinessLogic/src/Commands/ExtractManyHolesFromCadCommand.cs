@@ -135,8 +135,8 @@ namespace UI.BusinessLogic.Commands
             // visited. Both lists lose the same index and so stay aligned.
             for (int i = featuresResults.Count - 1; i >= 0; i--)
             {
-                var favor = featuresResults[i];
-                var circle = favor.Geometry as Circle;
+                var featureResult = featuresResults[i];
+                var circle = featureResult.Geometry as Circle;
                 if (circle != null)
                 {
                     // Circles are checked only against their radius, cylinders against both radius
@@ -149,7 +149,7 @@ namespace UI.BusinessLogic.Commands
                 }
                 else
                 {
-                    var cylinder = favor.Geometry as Cylinder;
+                    var cylinder = featureResult.Geometry as Cylinder;
                     if (cylinder != null)
                     {
                         if (cylMinRadius <= cylinder.Radius &&

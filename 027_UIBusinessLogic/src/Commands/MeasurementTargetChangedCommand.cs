@@ -40,21 +40,21 @@ namespace UI.BusinessLogic.Commands
 
         public override void Do(CancellationToken cancelToken = default)
         {
-            var perh = _oldTgt as GeometryConstruction;
+            var oldConstruction = _oldTgt as GeometryConstruction;
             Toy visTarg;
-            if (perh != null)
+            if (oldConstruction != null)
             {
                 // Changing the measurement target can clear the geometry of a surface and its derived features.
                 // Waiting for the sweep to finish makes sure the geometry isn't empty while figuring out
                 // what to set as visible; it is swept and cleared again later, but with fewer steps.
-                Building.ComputeEngine.WaitToFinishSweeping(perh);
+                Building.ComputeEngine.WaitToFinishSweeping(oldConstruction);
 
                 // A locked construction keeps its auto behavior; otherwise its currently resolved
                 // behavior is baked in as manual before the switch.
-                if (perh.Behavior is AutoFeatureBehavior && !perh.Locked)
+                if (oldConstruction.Behavior is AutoFeatureBehavior && !oldConstruction.Locked)
                 {
-                    var actual = perh.GetActualBehavior();
-                    var setManual = new BakeBehaviorCommand(Facade, perh, perh.Behavior, actual);
+                    var actual = oldConstruction.GetActualBehavior();
+                    var setManual = new BakeBehaviorCommand(Facade, oldConstruction, oldConstruction.Behavior, actual);
                     DoNestedCommand(setManual, cancelToken);
                     _commands.Add(setManual);
                     RequestDirtSweep();
@@ -62,16 +62,16 @@ namespace UI.BusinessLogic.Commands
                 visTarg = null;
                 // For a plane under an offset input bucket the plane itself is toggled; for any
                 // other plane its input bucket is toggled, if it has one.
-                if (perh.GetActualBehavior() is PlaneBehavior)
+                if (oldConstruction.GetActualBehavior() is PlaneBehavior)
                 {
-                    var inpBucket = perh.GetFirstInstanceOfTypeInFirstPathToRoot<InputBucket>();
+                    var inpBucket = oldConstruction.GetFirstInstanceOfTypeInFirstPathToRoot<InputBucket>();
                     if (inpBucket?.GetFirstHolderOfMe().ChildTag == PrescribedChild.OffsetInputBucket)
                     {
-                        visTarg = perh;
+                        visTarg = oldConstruction;
                     }
                     else
                     {
-                        var inPlane = perh.GetInputBucket();
+                        var inPlane = oldConstruction.GetInputBucket();
                         if (inPlane != null) visTarg = inPlane;
                     }
                 }

@@ -214,9 +214,9 @@ namespace UI.BusinessLogic.Commands
             // Cleared so the shared buffer is empty before the next visited toy fills it.
             renamedThisIteration.Clear();
 
-            for (int qq = startCount; qq < endCount; qq++)
+            for (int i = startCount; i < endCount; i++)
             {
-                Toy t = totalListOfRenamedToys[qq];
+                Toy t = totalListOfRenamedToys[i];
                 RecursiveChangeName(t, totalListOfRenamedToys, renamedThisIteration);
             }
         }
