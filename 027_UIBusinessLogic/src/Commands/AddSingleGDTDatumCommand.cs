@@ -37,7 +37,7 @@ namespace UI.BusinessLogic.Commands
         public ICanBeDatum SecondaryReferenceDatum { get; }
 
         #region Overrides of CommandBase
-        DeleteCommand _clearOtherDatumsForFun;
+        DeleteCommand _clearOtherDatums;
 
         private readonly PrescribedChild _datumBucket;
 
@@ -123,11 +123,11 @@ namespace UI.BusinessLogic.Commands
 
                 if (datumHolders.Any())
                 {
-                    _clearOtherDatumsForFun = new DeleteCommand(Facade, datumHolders)
+                    _clearOtherDatums = new DeleteCommand(Facade, datumHolders)
                     {
                         BlockSweeps = true
                     };
-                    DoNestedCommand(_clearOtherDatumsForFun, cancelToken);
+                    DoNestedCommand(_clearOtherDatums, cancelToken);
                 }
             }
 
@@ -159,9 +159,9 @@ namespace UI.BusinessLogic.Commands
             {
                 _removeMatModsFromDatumBucket.Undo();
             }
-            if (_clearOtherDatumsForFun != null)
+            if (_clearOtherDatums != null)
             {
-                _clearOtherDatumsForFun.Undo();
+                _clearOtherDatums.Undo();
             }
 
             if (_setLowerTierDatum != null)
