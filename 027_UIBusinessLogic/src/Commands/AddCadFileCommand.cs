@@ -244,7 +244,7 @@ namespace UI.BusinessLogic.Commands
                             if (oldRoot != null)
                             {
                                 var nodeCub = AddCADModelTree(Parent.GetToy(), oldRoot, cancelToken);
-                                // OFG-9518: After the entire tree is added, we should check to
+                                // After the entire tree is added, we should check to
                                 // see if it adds any toys of value. if it doesn't we should
                                 // delete it.
                                 if (nodeCub?.GetToy() is Node node && !node.Children.Any())

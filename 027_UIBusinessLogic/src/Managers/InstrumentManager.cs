@@ -234,7 +234,7 @@ namespace UI.BusinessLogic.Managers
         public override void ProcessorRefresh()
         {
             base.ProcessorRefresh();
-            // PC-4340: Make sure all the instruments get priority in updating measurement target - Refreshable instead
+            // Make sure all the instruments get priority in updating measurement target - Refreshable instead
             foreach (IInstrumentToyViewModel instrument in ConnectedInstruments)
             {
                 this.Facade.RequestRefresh(instrument.MeasurementController.MeasurementTargetViewModel);

@@ -94,7 +94,7 @@ namespace UI.BusinessLogic.Prompting
             }
             if (bucketHasInputTwo)
             {
-                // DE32799: Prevent selecting toys under CADs, etc. from outside of the current context.
+                // Prevent selecting toys under CADs, etc. from outside of the current context.
                 if (Facade.UIContext != null && !toy.IsToyInPathsToRoot(Facade.UIContext.GetToy()))
                 {
                     return false;

@@ -309,7 +309,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                 // criteria are exported.
                 if (toy is IComputable comp && comp.InvalidComputationReason != null)
                     continue;
-                if (toy is Construction constr && constr.GetNominalOrComputedNominal() == null) //RND-14752 Probably already handled by ^, but just incase
+                if (toy is Construction constr && constr.GetNominalOrComputedNominal() == null) //Probably already handled by ^, but just incase
                     continue;
 
                 var linked = DetermineLinkedFeatures(toy);
@@ -344,7 +344,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                     {
                         var fcf = FeatureControlFrame.CreateFeatureControlFrame((Bindables.Components.GDTViewModel)gdtCritRow.GDTViewModel);
                         newDim.Specification = fcf.GetFCFPlainText();
-                        //SA-16171: Y14.5-2009 is sent for gdts instead of specific version
+                        //Y14.5-2009 is sent for gdts instead of specific version
                         newDim.SpecificationFont = "Y14.5-2009";
                         var gdt = (gdtCritRow.GdtDisplayFactory as IGdtCriteriaDisplaySingleFactory).CriteriaGDT;
                         var gdtCheckToy = gdt.Check;
@@ -395,7 +395,7 @@ namespace UI.BusinessLogic.Commands.Enterprise
                             newDim.Nominal = fac.CreateNominalDisplayProperty().RawDisplayValue.GetValueOrDefault();
                             newDim.Measured = fac.CreateActualDisplayProperty().RawDisplayValue.GetValueOrDefault();
                             newDim.Deviation = deviationDisplay.GetValueOrDefault();
-                            newDim.AmountOut = amountOutDisplay.GetValueOrDefault(); //RND-10672 duplicated here as well
+                            newDim.AmountOut = amountOutDisplay.GetValueOrDefault(); //duplicated here as well
                         }
                     }
                     DetermineTolerance(critDetail, newDim);
