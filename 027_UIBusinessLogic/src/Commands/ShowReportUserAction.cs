@@ -203,9 +203,7 @@ namespace UI.BusinessLogic.Commands
                 return null;
             }
 
-            var reportCommand = new ShowReportCommand( facade, toyList );
-
-            return reportCommand;
+            return new ShowReportCommand( facade, toyList );
         }
         #endregion
 
