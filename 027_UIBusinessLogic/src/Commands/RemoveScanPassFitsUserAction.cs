@@ -122,17 +122,17 @@ namespace UI.BusinessLogic.Commands
                 CanUndo = false;
                 return;
             }
-            SwapTrannies();
+            SwapTransforms();
         }
 
         public override void Undo()
         {
-            SwapTrannies();
+            SwapTransforms();
         }
 
         public override void Redo()
         {
-            SwapTrannies();
+            SwapTransforms();
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace UI.BusinessLogic.Commands
         /// adjustment and null. For example, a pass with transform T ends with null after Do and
         /// gets T back after Undo.
         /// </summary>
-        private void SwapTrannies()
+        private void SwapTransforms()
         {
             // Be a list so we eval first, we don't want the tranny (query!) to change during swaping.
             var passes = _otherAdjustmentTransforms.Keys.ToList(); 
