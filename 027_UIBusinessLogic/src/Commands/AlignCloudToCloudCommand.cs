@@ -93,26 +93,26 @@ namespace UI.BusinessLogic.Commands
          {
             // Current transforms are captured before restoring, so the next Undo or Redo swaps
             // back to them.
-            var dictionary = _originalCloudTransforms.ToDictionary((cld) => cld.Key, (e) => new NScalingTransform(e.Key.Transform));
+            var currentTransforms = _originalCloudTransforms.ToDictionary((cld) => cld.Key, (e) => new NScalingTransform(e.Key.Transform));
             foreach (var item in _originalCloudTransforms)
             {
-               Cloud key = item.Key;
-               NScalingTransform value = item.Value;
-               key.Transform = value;
-               Building.ComputeEngine.MarkDirty(key);
+               Cloud cloud = item.Key;
+               NScalingTransform originalTransform = item.Value;
+               cloud.Transform = originalTransform;
+               Building.ComputeEngine.MarkDirty(cloud);
             }
-            _originalCloudTransforms = dictionary;
+            _originalCloudTransforms = currentTransforms;
          }
 
          if (_originalInstrumentTransforms != null)
          {
             // Same swap as for clouds: the live instrument transforms become the state for the
             // next call.
-            var dictionary = _originalInstrumentTransforms.ToDictionary((entry) => entry.Key, (entry) => new NScalingTransform(entry.Key.InstTrans));
+            var currentTransforms = _originalInstrumentTransforms.ToDictionary((entry) => entry.Key, (entry) => new NScalingTransform(entry.Key.InstTrans));
             var instruments = _originalInstrumentTransforms.Keys.ToList();
             var transforms = _originalInstrumentTransforms.Values.ToList();
             Building.SetInstrumentTransforms(instruments, transforms);
-            _originalInstrumentTransforms = dictionary;
+            _originalInstrumentTransforms = currentTransforms;
          }
 
          AlignmentToy.SetGuidePoints(_originalBestFitPoints);
@@ -141,12 +141,12 @@ namespace UI.BusinessLogic.Commands
          {
             return null;
          }
-         var list = new List<BestFitPoint>();
+         var copies = new List<BestFitPoint>();
          foreach (BestFitPoint item in pointsToCopy)
          {
-            list.Add(new BestFitPoint(item));
+            copies.Add(new BestFitPoint(item));
          }
-         return list;
+         return copies;
       }
    }
 

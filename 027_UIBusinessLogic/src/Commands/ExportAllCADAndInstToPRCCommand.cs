@@ -95,10 +95,10 @@ namespace UI.BusinessLogic.Commands
 			if (vm.Toy == null)
 				return;
 
-			foreach (var obj in vm.Graphics.InstModelPieces)
+			foreach (var piece in vm.Graphics.InstModelPieces)
 			{
-				if (obj is CADModel)
-					cadModels.Add((CADModel)obj);
+				if (piece is CADModel)
+					cadModels.Add((CADModel)piece);
 			}
 		}
 
