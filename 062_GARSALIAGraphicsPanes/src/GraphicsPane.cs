@@ -343,7 +343,7 @@ namespace GARSALIA.GraphicsPanes
       /// forceImmediate runs the sub-requests on the caller's thread without queuing or the
       /// processing lock, so it is meant for code already on the pane's queue thread.
       /// </summary>
-      public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = 999, bool forceImmediate = false)
+      public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, bool forceImmediate = false)
       {
          if (objs == null) { return; }          
 

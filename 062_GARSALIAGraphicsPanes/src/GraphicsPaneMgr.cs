@@ -139,7 +139,7 @@ namespace GARSALIA.GraphicsPanes
             BroadcastToAllPanes(p => { p.AddGraphicsForObjects(objs); });
         }
 
-        public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = 999, bool forceImmediate = false)
+        public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, bool forceImmediate = false)
         {
             BroadcastToAllPanes(p => { p.UpdateGraphicsForObjects(objs, updateLevel, forceImmediate); });
         }

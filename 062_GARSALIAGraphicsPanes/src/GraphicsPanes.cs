@@ -815,7 +815,7 @@ namespace GARSALIA.GraphicsPanes
         {
         }
 
-        public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = 999, bool forceImmediate = false)
+        public void UpdateGraphicsForObjects(IEnumerable<object> objs, int updateLevel = GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, bool forceImmediate = false)
         {
         }
 

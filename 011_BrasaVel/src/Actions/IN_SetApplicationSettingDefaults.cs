@@ -28,7 +28,7 @@ namespace BrasaVel.Actions
             CurrentFacade.Settings.GDTProfile.RestoreDefaults();
             var allToys = CurrentFacade.ViewModelManager.AllToyViewModelsOfType<IToyViewModel>();
             // Every toy view model is passed so graphics pick up the restored display settings.
-            CurrentFacade.GraphicsPaneMgr.UpdateGraphicsForObjects(allToys, 999, false);
+            CurrentFacade.GraphicsPaneMgr.UpdateGraphicsForObjects(allToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             // Only the application profile is saved here; the GD&T and culture profiles are
             // restored in memory but not saved by this command.
             OverwriteSettingsProfile<ApplicationSettings>.Save();

@@ -1,4 +1,5 @@
 using GARSALIA.Data.Framework;
+using GARSALIA.GraphicsPanes;
 
 namespace UI.Interfaces.Data
 {
@@ -27,7 +28,7 @@ namespace UI.Interfaces.Data
             // work on the same set.
             var toyVms = allToyVms.ToList();
             f.RequestRefresh(toyVms);
-            f.GraphicsPaneMgr.UpdateGraphicsForObjects(toyVms, 999, false);
+            f.GraphicsPaneMgr.UpdateGraphicsForObjects(toyVms, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
     }
 }

@@ -440,7 +440,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                 updateGraphics = true;
 
             if (updateGraphics)
-                InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, 999);
+                InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         }
     }
 
@@ -1470,7 +1470,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         mc.OnOffsetsChanged(PlanarOffset, RadialOffset);
         mc.OnProbeUpdate();
 
-        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, 999);
+        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         ProcessorRefresh();
     }
     
@@ -1604,7 +1604,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
                 break;
         }
 
-        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, 999);
+        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
 
         Facade.RequestRefresh(MeasurementController.NextMeasurementNameDisplay);
     }
@@ -1634,7 +1634,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         RaisePropertyChanged(nameof(ScanningIsInActive));
         RaisePropertyChanged(nameof(CanSelectAcqProfile));
 
-        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, 999);
+        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         Facade.RequestRefresh(MeasurementController.NextMeasurementNameDisplay);
     }
 
@@ -1706,7 +1706,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
             return false;
 
         _instInterfaceQueue.Dispose();
-        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, 999);
+        InstToyVM.Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(new[] { InstToyVM }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
 
         ((InstrumentToyViewModel)newInst).SetConnectionParametersOnWrapped(InstToyVM.ConnectionAttributes);
         newInst.MeasurementController = InstToyVM.MeasurementController.GetCopyForInstrument(newInst);

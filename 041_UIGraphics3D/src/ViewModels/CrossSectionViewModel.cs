@@ -182,7 +182,7 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
         // Only one vector is highlighted at a time. Each click replaces the previous highlight.
         highlightList.Clear();
         highlightList.Add(index);
-        GraphicsPane.UpdateGraphicsForObjects(CutToyVm.VectorGroupToyViewModel.Yield(), 999);
+        GraphicsPane.UpdateGraphicsForObjects(CutToyVm.VectorGroupToyViewModel.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         VectorMagnitude.ProcessorRefresh();
     }
 
@@ -193,7 +193,7 @@ public partial class CrossSectionViewModel : PaneViewModelBase, ICrossSectionVie
         if (info.Ob != CutToyVm.VectorGroupToyViewModel) { return; }
 
         CutToyVm.VectorGroupToyViewModel.VectorHighlightList.Clear();
-        GraphicsPane.UpdateGraphicsForObjects(CutToyVm.VectorGroupToyViewModel.Yield(), 999);
+        GraphicsPane.UpdateGraphicsForObjects(CutToyVm.VectorGroupToyViewModel.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
         VectorMagnitude.ProcessorRefresh();
     }
     #endregion

@@ -56,7 +56,7 @@ namespace UI.BusinessLogic.Bindables.Instruments
         {
             // With no facade there is no graphics pane manager to update.
             if (_instrument.Facade == null) { return; }
-            _gfxPaneMgr.UpdateGraphicsForObjects(_instList, 999, false);
+            _gfxPaneMgr.UpdateGraphicsForObjects(_instList, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         public string ModelKey { get; private set; }

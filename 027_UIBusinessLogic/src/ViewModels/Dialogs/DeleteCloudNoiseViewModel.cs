@@ -190,7 +190,7 @@ public class DeleteCloudNoiseViewModel : ViewBoss
 			displayOnlyCloudVm.Points = badPts;
 			displayOnlyCloudVm.Frame = new NTransform(meshCloud.Transform);
 			// Redraws the existing preview with the new points instead of creating another object.
-			_targetGraphicsPane.UpdateGraphicsForObjects(new List<Object> { displayOnlyCloudVm }, 999, false);
+			_targetGraphicsPane.UpdateGraphicsForObjects(new List<Object> { displayOnlyCloudVm }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
 		}
 	}
 	#endregion

@@ -385,7 +385,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 return;
             var vm = output.GetToyViewModel(Facade);
             if (vm != null)
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(new List<object> { vm }, 999, false);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(new List<object> { vm }, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         protected override void OnDispose()

@@ -42,6 +42,7 @@ using UI.Interfaces.Prompting;
 using UI.Localization;
 using UI.Settings;
 using UI.Settings.Base;
+using GARSALIA.GraphicsPanes;
 
 namespace UI.BusinessLogic.ViewModels.Toys
 {
@@ -243,7 +244,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                     TargetToyViewModel[] targetVms = Facade.ViewModelManager.AllToyViewModelsOfType<TargetToyViewModel>()
                                                                             .Where(vm => vm.Toy.GetContributors().Contains(Toy)).ToArray();
 
-                    Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(targetVms, 999);
+                    Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(targetVms, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
                 }
             }
         }
@@ -752,7 +753,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                         Graphics.RemoveGraphics();
                     }
 
-                    Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(this.Yield(), 999);
+                    Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED);
                 }
             }
         }

@@ -251,7 +251,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 var graphicsTranslatorSet = Facade.MainGraphicsViewModel.GraphicsPaneViewModel.GraphicsPane.TranslatorSet;
                 graphicsTranslatorSet.SelectedOverride = false;
                 graphicsTranslatorSet.HighlightedOverride = false;
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, 999, false);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             };
 
             displayProperty.PaletteClosed = () =>
@@ -260,7 +260,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 var graphicsTranslatorSet = Facade.MainGraphicsViewModel.GraphicsPaneViewModel.GraphicsPane.TranslatorSet;
                 graphicsTranslatorSet.SelectedOverride = null;
                 graphicsTranslatorSet.HighlightedOverride = null;
-                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, 999, false);
+                Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(Facade.ViewModelManager.AllToyViewModels, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             };
             
             // The default-colour toggle is shown only when a special label function was supplied.
@@ -358,7 +358,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 if (_highlightCount < 2)
                 {
                     // if it is not null, update the graphics
-                    _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), 999, false);
+                    _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
                 }
             }
         }
@@ -412,7 +412,7 @@ namespace UI.BusinessLogic.ViewModels.Toys
                 _visibilityState = value;
                 RaisePropertyChanged(nameof(VisibilityState));
                 EventManager.Fire(ToyVmEvent.VisibilityChanged);
-                _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), 999, false);
+                _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             }
         }
 

@@ -139,7 +139,7 @@ public abstract class DimensionToyViewModel<T> : ToyViewModel<T>, ICalloutProvid
                // than once, only the latest subscription is kept.
                _nominalOverridePotentiallyUpdated = csp.CriteriaSetProvider.ObservePropertyChanged().Subscribe(_ =>
                {
-                  Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(this.Yield(), 999, false);
+                  Facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
                });
                break;
             default:

@@ -121,7 +121,7 @@ public class MeshToyViewModel : PhysicalToyViewModel<MeshToy>, IProvideValuesFor
             _drawEdges = value;
             // The refresh is skipped when no graphics pane manager is present; the flag is still
             // stored.
-            _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), 999, false);
+            _gfxPaneMgr?.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
     }
 

@@ -61,8 +61,8 @@ namespace UI.BusinessLogic.ViewModels.Toys.PhysicalToys
 
         public void OnParentChanged()
         {
-            // Redraws the point when its parent changes; 999 is passed through as it stands.
-            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(this.Yield(), 999, false);
+            // Redraws the point when its parent changes, at the unspecified update level.
+            Facade.GraphicsPaneMgr.UpdateGraphicsForObjects(this.Yield(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
 
