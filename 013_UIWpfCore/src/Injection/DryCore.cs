@@ -76,12 +76,12 @@ namespace UI.WpfCore.Injection
 
                 // Both .dll and .exe files are scanned, because executables can also carry
                 // exports.
-                var rezzies = Directory.GetFiles(_settings.DefaultPath, "*.dll");
-                var execs = Directory.GetFiles(_settings.DefaultPath, "*.exe");
-                var rezList = rezzies.ToList();
-                rezList.AddRange(execs);
-                var notImplement = rezList.Where(f => !Catalogable(f)).Select(System.IO.Path.GetFileName).ToList();
-                var shis = rezList.Where(f => Catalogable(f)).Select(System.IO.Path.GetFileName).ToList();
+                var dllFiles = Directory.GetFiles(_settings.DefaultPath, "*.dll");
+                var exeFiles = Directory.GetFiles(_settings.DefaultPath, "*.exe");
+                var candidateFiles = dllFiles.ToList();
+                candidateFiles.AddRange(exeFiles);
+                var excludedFileNames = candidateFiles.Where(f => !Catalogable(f)).Select(System.IO.Path.GetFileName).ToList();
+                var catalogedFileNames = candidateFiles.Where(f => Catalogable(f)).Select(System.IO.Path.GetFileName).ToList();
 
                 // Keys are normalized full paths compared without case, so an assembly already
                 // loaded from this folder is reused instead of being loaded a second time.
@@ -100,7 +100,7 @@ namespace UI.WpfCore.Injection
                 // Inspire.exe path (could discover types / exports)
                 string inspireExePath = Path.GetFullPath(Path.Combine(_settings.DefaultPath, "Inspire.exe"));
                 var inspireEntryAsm = Assembly.GetEntryAssembly();
-                foreach (var filepath in rezList.Where(f => Catalogable(f)))
+                foreach (var filepath in candidateFiles.Where(f => Catalogable(f)))
                 {
                     Assembly assembly = null;
                     bool isExeCandidate = Path.GetFileName(filepath).EndsWith(".exe", StringComparison.OrdinalIgnoreCase);

@@ -1433,10 +1433,10 @@ namespace UI.WpfCore.ViewModels
             for (int i = 0; i < 1000; i++)
             {
                 var node = Facade.DataNode.Children.FirstOrDefault(c => c.GetToy() is Node);
-                var dumpsters = node?.Children.Where(HasBeenDisposed).ToList();
-                if (dumpsters != null && dumpsters.Any())
+                var disposedChildren = node?.Children.Where(HasBeenDisposed).ToList();
+                if (disposedChildren != null && disposedChildren.Any())
                 {
-                    logger.Fatal($"------------Failed, cubbyVm for cub: {dumpsters.First()} still hanging around..");
+                    logger.Fatal($"------------Failed, cubbyVm for cub: {disposedChildren.First()} still hanging around..");
                     break;
                 }
 
