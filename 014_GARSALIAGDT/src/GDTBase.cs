@@ -48,11 +48,10 @@ public class GDTBase
         rv.Set(this, reuseMgr);
         if (ReferenceEquals(from, to))
             return rv;
-        // The factor converts from the source units to the target units, whatever the variable
-        // name suggests.
-        double sToMetersLengths = UnitOfLength.GetConversionFactor(from.LengthUnits, to.LengthUnits);
-        double sToMetersDegs = UnitOfAngle.GetConversionFactor(from.AngleUnits, to.AngleUnits);
-        rv.Scale(sToMetersLengths, sToMetersDegs, reuseMgr);
+        // The factors convert from the source units to the target units.
+        double lengthFactor = UnitOfLength.GetConversionFactor(from.LengthUnits, to.LengthUnits);
+        double angleFactor = UnitOfAngle.GetConversionFactor(from.AngleUnits, to.AngleUnits);
+        rv.Scale(lengthFactor, angleFactor, reuseMgr);
         return rv;
     }
     public virtual void Scale(double sLength, double sAngle, GDTReuseMgr? reuseMgr = null)

@@ -65,9 +65,9 @@ public class GDTDatumUse
         rv.Set(this, reuseMgr);
         if (ReferenceEquals(from, to))
             return rv;
-        double sToMetersLengths = UnitOfLength.GetConversionFactor(from.LengthUnits, to.LengthUnits);
-        double sToMetersDegs = UnitOfAngle.GetConversionFactor( from.AngleUnits, to.AngleUnits);
-        rv.Scale(sToMetersLengths, sToMetersDegs, reuseMgr);
+        double lengthFactor = UnitOfLength.GetConversionFactor(from.LengthUnits, to.LengthUnits);
+        double angleFactor = UnitOfAngle.GetConversionFactor( from.AngleUnits, to.AngleUnits);
+        rv.Scale(lengthFactor, angleFactor, reuseMgr);
         return rv;
     }
 

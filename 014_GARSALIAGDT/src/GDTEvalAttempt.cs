@@ -354,8 +354,8 @@ namespace GARSALIA.GDT {
 
         protected internal override void AddMemberInfo(List<string> info) {
             // A disabled side shows False with NaN instead of the raw stored number.
-            info.Add($"HasAmountOutUpper: {HasAmountOut(_amountOutUpper, out double augUpper)}, {augUpper.ToString(DoubleFormatString)}");
-            info.Add($"HasAmountOutLower: {HasAmountOut(_amountOutLower, out double augLower)}, {augLower.ToString(DoubleFormatString)}");
+            info.Add($"HasAmountOutUpper: {HasAmountOut(_amountOutUpper, out double amountOutUpper)}, {amountOutUpper.ToString(DoubleFormatString)}");
+            info.Add($"HasAmountOutLower: {HasAmountOut(_amountOutLower, out double amountOutLower)}, {amountOutLower.ToString(DoubleFormatString)}");
             base.AddMemberInfo(info);
         }
 

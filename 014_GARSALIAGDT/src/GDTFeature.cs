@@ -59,9 +59,9 @@ public class GDTFeature
         rv.Set(this);
         if (ReferenceEquals(from, to))
             return rv;
-        double sToMetersLengths = UnitOfLength.GetConversionFactor( from.LengthUnits, to.LengthUnits);
-        double sToMetersDegs = UnitOfAngle.GetConversionFactor(from.AngleUnits, to.AngleUnits);
-        rv.Scale(sToMetersLengths, sToMetersDegs);
+        double lengthFactor = UnitOfLength.GetConversionFactor( from.LengthUnits, to.LengthUnits);
+        double angleFactor = UnitOfAngle.GetConversionFactor(from.AngleUnits, to.AngleUnits);
+        rv.Scale(lengthFactor, angleFactor);
         return rv;
     }
 
