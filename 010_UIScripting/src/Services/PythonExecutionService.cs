@@ -783,13 +783,13 @@ namespace UI.Scripting.Services
         Executing = false;
         EventManager.Fire( ExecutionState.Completed );
       }
-      catch ( SyntaxErrorException sex )
+      catch ( SyntaxErrorException syntaxError )
       {
-        TerminationFailure = new ScriptTerminationFailure( sex, sex.Line );
-        ScriptableObject.ScriptLogger.Log( string.Format( "Source: {0}:Line {1}:{2}", sex.SourcePath ?? $"<{Strings.Untitled}>", sex.Line, sex.Message ) );
+        TerminationFailure = new ScriptTerminationFailure( syntaxError, syntaxError.Line );
+        ScriptableObject.ScriptLogger.Log( string.Format( "Source: {0}:Line {1}:{2}", syntaxError.SourcePath ?? $"<{Strings.Untitled}>", syntaxError.Line, syntaxError.Message ) );
         Executing = false;
         EventManager.Fire( ExecutionState.Aborted );
-        logger.Error( "Script terminated forcefully", sex );
+        logger.Error( "Script terminated forcefully", syntaxError );
       }
       catch ( ScriptCommandException scee )
       {
