@@ -40,9 +40,9 @@ namespace BrasaVel.Data
         {
             // The value is read as a sequence, turned into strings, and each string is converted
             // to TType.
-            var labeledListValues = (IEnumerable)listValues;
-            var listValues2 = ConvertListValueToStringList(labeledListValues);
-            return listValues2 == null ? null : listValues2.ConvertAll(v => (TType)Convert.ChangeType(v, typeof(TType)));
+            var valueSequence = (IEnumerable)listValues;
+            var stringValues = ConvertListValueToStringList(valueSequence);
+            return stringValues == null ? null : stringValues.ConvertAll(v => (TType)Convert.ChangeType(v, typeof(TType)));
         }
 
 

@@ -33,9 +33,9 @@ public class ScriptTerminationFailure
             {
                 return scex.Message;
             }
-            if(ServiceException is System.Data.SyntaxErrorException doe)
+            if(ServiceException is System.Data.SyntaxErrorException syntaxError)
             {
-                return doe.Message;
+                return syntaxError.Message;
             }
 
             return ServiceException.Message;
