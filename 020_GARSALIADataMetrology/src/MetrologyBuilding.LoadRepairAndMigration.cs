@@ -103,13 +103,13 @@ namespace GARSALIA.Data.Metrology
                     {
                         type = CloudType.CrossSectionSlice;
                     }
-                    else if (cloud.MyComputable is Construction talleyMan)
+                    else if (cloud.MyComputable is Construction owningConstruction)
                     {
-                        if (talleyMan.GetPrescribedChildsToy(PrescribedChild.ExtractedCloud) == cloud)
+                        if (owningConstruction.GetPrescribedChildsToy(PrescribedChild.ExtractedCloud) == cloud)
                         {
                             type = CloudType.Extraction;
                         }
-                        else if (talleyMan.GetPrescribedChildsToy(PrescribedChild.FilterInputBucket) == cloud)
+                        else if (owningConstruction.GetPrescribedChildsToy(PrescribedChild.FilterInputBucket) == cloud)
                         {
                             type = CloudType.Filter;
                         }
@@ -499,14 +499,14 @@ namespace GARSALIA.Data.Metrology
                 var moveCandidates = new List<Cubby>();
                 foreach (var sl in sliceToys)
                 {
-                    var tog = sl.GetPrescribedChildsToy(PrescribedChild.Planes);
-                    if (tog is not null)
+                    var planesToy = sl.GetPrescribedChildsToy(PrescribedChild.Planes);
+                    if (planesToy is not null)
                     {
                         // Children of the Planes container move directly under the slice. The
                         // container's holders are then deleted in one batch.
-                        var tracker2 = new MoveCubbiesTracker(this, tog.GetChildCubbies(), sl);
+                        var tracker2 = new MoveCubbiesTracker(this, planesToy.GetChildCubbies(), sl);
                         tracker2.MoveCubbies();
-                        moveCandidates.AddRange(tog.WhoHoldsMe);
+                        moveCandidates.AddRange(planesToy.WhoHoldsMe);
                     }
                 }
                 if (moveCandidates.Any())
@@ -595,15 +595,15 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 9)
             {
                 // connecting all watch windows to their instrument prescribed child...
-                var wtchWin = DataNode.GetDescendentToysOfType<WatchWindowToy>();
+                var watchWindows = DataNode.GetDescendentToysOfType<WatchWindowToy>();
                 // Only the first instrument in the data node is used. Watch windows are left
                 // untouched when there is none.
                 var instr = DataNode.GetDescendentToysOfType<Instrument>().FirstOrDefault();
                 if (instr is not null)
                 {
-                    foreach (var watchBrazzi in wtchWin)
+                    foreach (var watchWindow in watchWindows)
                     {
-                        watchBrazzi.SetInstrument(instr);
+                        watchWindow.SetInstrument(instr);
                     }
                 }
             }
@@ -717,28 +717,28 @@ namespace GARSALIA.Data.Metrology
                 foreach (var intersection in DataNode.GetDescendentToysOfType<Construction>().Where(c => c.Behavior is PointBehavior pb && (pb.LastConstructionMethod == ConstructionMethod.LineConeIntersection || pb.DesiredConstructionMethod == ConstructionMethod.LineConeIntersection)))
                 {
                     // transfer over all inputs
-                    var neued = new Construction(new IntersectorBehavior()) { Name = intersection.Name };
-                    neued.Behavior.LastConstructionMethod = ConstructionMethod.LineConeIntersection;
+                    var intersector = new Construction(new IntersectorBehavior()) { Name = intersection.Name };
+                    intersector.Behavior.LastConstructionMethod = ConstructionMethod.LineConeIntersection;
 
-                    neued.MakeRequiredChildren();
+                    intersector.MakeRequiredChildren();
 
                     // The new intersector is added beside the old construction before the moves,
                     // so inputs and outputs have a destination.
-                    intersection.GetParent().AddChild(new Cubby(neued), false, true);
+                    intersection.GetParent().AddChild(new Cubby(intersector), false, true);
 
-                    var tracker = new MoveCubbiesTracker(this, intersection.GetInputBucket().GetChildCubbies(), neued.GetInputBucket(), options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
+                    var tracker = new MoveCubbiesTracker(this, intersection.GetInputBucket().GetChildCubbies(), intersector.GetInputBucket(), options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
                     tracker.MoveCubbies();
 
                     // All children except the input bucket move to the new actual, because the
                     // inputs were already moved above.
-                    var otherTracker = new MoveCubbiesTracker(this, intersection.GetChildCubbies().Except(intersection.GetPrescribedChild(PrescribedChild.Inputs).Yield()).ToList(), neued.GetActualOrAdd(), options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
+                    var otherTracker = new MoveCubbiesTracker(this, intersection.GetChildCubbies().Except(intersection.GetPrescribedChild(PrescribedChild.Inputs).Yield()).ToList(), intersector.GetActualOrAdd(), options: new MoveCubbiesOptions { AllowPrescribedChildrenToMove = true });
                     otherTracker.MoveCubbies();
 
                     // The old construction is deleted even if it is locked, along with all of its
                     // holders.
                     PerformDeletion(PrepareToDelete(new DeletionTrackerSettings { deleteAllHoldersIfAnyCubbyRemoved = true, forceDeletionOfLockedToys = true }, intersection.GetFirstHolderOfMe().Yield()));
 
-                    ComputeEngine.MarkDirty(neued);
+                    ComputeEngine.MarkDirty(intersector);
                 }
             }
 
@@ -1032,9 +1032,9 @@ namespace GARSALIA.Data.Metrology
             {
                 // schema 35 sets a new construction method (FitToPointsAndClouds) and recalcs all CAD features
                 var cadFeatures = DataNode.GetDescendentToysOfType<Construction>().Where(con => con.Behavior is CADFeatureBehavior).ToList();
-                foreach (var millerTime in cadFeatures)
+                foreach (var cadFeature in cadFeatures)
                 {
-                    millerTime.Behavior.DesiredConstructionMethod = ConstructionMethod.FitToPointsAndClouds;
+                    cadFeature.Behavior.DesiredConstructionMethod = ConstructionMethod.FitToPointsAndClouds;
                 }
 
                 ComputeEngine.MarkDirty(cadFeatures);
@@ -1160,8 +1160,8 @@ namespace GARSALIA.Data.Metrology
 
                     measActual.MyComputable = pointFeature2;
 
-                    var nuke = PrepareToDelete(new(), new List<Thing> { input, input2 });
-                    PerformDeletion(nuke);
+                    var deletionTracker = PrepareToDelete(new(), new List<Thing> { input, input2 });
+                    PerformDeletion(deletionTracker);
 
                     ComputeEngine.MarkDirty(check);
                 }
@@ -1201,8 +1201,8 @@ namespace GARSALIA.Data.Metrology
                         var nomp = intersectionPoint.GetNominal();
                         if (nomp != null && canDeleteSavedNominals)
                         {
-                            var nuke = PrepareToDelete(new(), new List<Thing> { nomp });
-                            PerformDeletion(nuke);
+                            var deletionTracker = PrepareToDelete(new(), new List<Thing> { nomp });
+                            PerformDeletion(deletionTracker);
                         }
 
                         var compNom = intersectionPoint.GetComputedNominal();
@@ -1224,8 +1224,8 @@ namespace GARSALIA.Data.Metrology
                         if (inp is not null)
                         {
                             inp.GetFirstHolderOfMe().ChildTag = (PrescribedChild)(-1);
-                            var nuke = PrepareToDelete(new(), new List<Thing> { inp });
-                            PerformDeletion(nuke);
+                            var deletionTracker = PrepareToDelete(new(), new List<Thing> { inp });
+                            PerformDeletion(deletionTracker);
                         }
 
                         ComputeEngine.MarkDirty(inter);
@@ -1362,17 +1362,17 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 51)
             {
                 // clouds inside cross sections without contributors get the cross section slice as contributor
-                foreach (var tog in Root.Data.GetDescendentToysOfType<Metrology.Physical_Toys.Cloud>())
+                foreach (var cloud in Root.Data.GetDescendentToysOfType<Metrology.Physical_Toys.Cloud>())
                 {
-                    if (!tog.IsComputedOutput && tog.GetFirstHolderOfMe().ChildTag != PrescribedChild.CrossSectionSlice)
+                    if (!cloud.IsComputedOutput && cloud.GetFirstHolderOfMe().ChildTag != PrescribedChild.CrossSectionSlice)
                     {
-                        if (!tog.GetContributors().Any())
+                        if (!cloud.GetContributors().Any())
                         {
-                            var m = tog.GetFirstInstanceOfTypeInFirstPathToRoot<CrossSectionCutToy>();
+                            var m = cloud.GetFirstInstanceOfTypeInFirstPathToRoot<CrossSectionCutToy>();
                             if (m != null)
                             {
                                 var cloudSlice = m.GetCloudSlice();
-                                tog.SetContributor(cloudSlice);
+                                cloud.SetContributor(cloudSlice);
                             }
                         }
                     }
@@ -1419,25 +1419,25 @@ namespace GARSALIA.Data.Metrology
             {
                 // set all mesh maker data based on average edge length
                 var meshMakers = Root.Data.GetDescendentToysOfType<MeshMaker>();
-                foreach (var meaker in meshMakers)
+                foreach (var meshMaker in meshMakers)
                 {
                     double edgeLength;
                     try
                     {
-                        meaker.DetermineSettingsFromData(CancellationToken.None);
+                        meshMaker.DetermineSettingsFromData(CancellationToken.None);
                     }
                     catch (Exception ex)
                     {
-                        logger.Error($"Error attempting to determine Average Edge Length for MeshMaker {meaker.Name}", ex);
+                        logger.Error($"Error attempting to determine Average Edge Length for MeshMaker {meshMaker.Name}", ex);
                         // The error is logged and then rethrown, which stops the load.
                         throw;
                     }
-                    edgeLength = meaker.Settings.GeneratorSettings.AverageEdgeLength;
-                    if (edgeLength >= meaker.Settings.GeneratorSettings.SmallestHoleDiameter)
+                    edgeLength = meshMaker.Settings.GeneratorSettings.AverageEdgeLength;
+                    if (edgeLength >= meshMaker.Settings.GeneratorSettings.SmallestHoleDiameter)
                     {
                         // The hole diameter is raised to 10% above the edge length when it is not
                         // already larger. For example, an edge of 2.0 gives 2.2.
-                        meaker.Settings.GeneratorSettings.SmallestHoleDiameter = edgeLength + edgeLength * .1;
+                        meshMaker.Settings.GeneratorSettings.SmallestHoleDiameter = edgeLength + edgeLength * .1;
                     }
                 }
                 ComputeEngine.MarkDirty(meshMakers);
@@ -1448,9 +1448,9 @@ namespace GARSALIA.Data.Metrology
                 // renaming child tags for parent features
                 foreach (var run in Root.GetAllDescendents())
                 {
-                    if (run.Parent is Node kid)
+                    if (run.Parent is Node parentNode)
                     {
-                        if (kid.GetFirstHolderOfMe().ChildTag == PrescribedChild.ParentFeatures)
+                        if (parentNode.GetFirstHolderOfMe().ChildTag == PrescribedChild.ParentFeatures)
                         {
                             PrescribedChild newType;
                             // Under parent-features nodes, each old tag maps to a new tag. Any tag
@@ -1538,8 +1538,8 @@ namespace GARSALIA.Data.Metrology
             if (existingSchema < 61)
             {
                 // need to mark constructions that derive from center point constructions without having their own logic in place for this...
-                var isPointNeedy = Root.GetDescendentToysOfType<Construction>().Where(con => con.GetActualBehavior() is PointBehavior);
-                ComputeEngine.MarkDirty(isPointNeedy);
+                var pointConstructions = Root.GetDescendentToysOfType<Construction>().Where(con => con.GetActualBehavior() is PointBehavior);
+                ComputeEngine.MarkDirty(pointConstructions);
             }
 
             if (existingSchema < 62)
@@ -1611,9 +1611,9 @@ namespace GARSALIA.Data.Metrology
                 // otherwise.
                 var holder = (SPCControlNode)Root.Data.Children.First(c => c.Data is SPCControlNode).Data;
 
-                foreach (var weightDwarf in weights)
+                foreach (var weight in weights)
                 {
-                    var oldPlace = weightDwarf.GetFirstHolderOfMe();
+                    var oldPlace = weight.GetFirstHolderOfMe();
                     var newHome = GetEquivalentCubbyForContext(oldPlace, holder);
 
                     // A weight is swapped only when a different, existing counterpart exists in
@@ -1622,8 +1622,8 @@ namespace GARSALIA.Data.Metrology
                     {
                         var newToy = newHome.GetToy();
 
-                        ReplaceToyKeepingExistingHolders(weightDwarf, newToy, ToySwapChildrenAction.A_New_Context_Copy);
-                        s.RegisterSwappedObject(weightDwarf, newToy);
+                        ReplaceToyKeepingExistingHolders(weight, newToy, ToySwapChildrenAction.A_New_Context_Copy);
+                        s.RegisterSwappedObject(weight, newToy);
                         oldPlace.MarkDirty();
                     }
                 }
@@ -1757,17 +1757,17 @@ namespace GARSALIA.Data.Metrology
                                     }
                                 }
 
-                                foreach (var alignTog in alignments)
+                                foreach (var alignment in alignments)
                                 {
-                                    if (alignTog is not CloudToCloudAlignmentToy)
+                                    if (alignment is not CloudToCloudAlignmentToy)
                                     {
                                         // Non cloud-to-cloud alignments using the moving cloud
                                         // also get the copied instrument, added once.
-                                        if (alignTog.GetInputClouds().Contains(movingCloud))
+                                        if (alignment.GetInputClouds().Contains(movingCloud))
                                         {
-                                            if (!alignTog.GetInstruments().Contains(addedInstrument))
+                                            if (!alignment.GetInstruments().Contains(addedInstrument))
                                             {
-                                                alignTog.GetInstrumentsBucket().AddChild(new Cubby(addedInstrument), true, true);
+                                                alignment.GetInstrumentsBucket().AddChild(new Cubby(addedInstrument), true, true);
                                             }
                                         }
                                     }
@@ -1850,8 +1850,8 @@ namespace GARSALIA.Data.Metrology
             #region Helpers
             static bool FeatureHasInputPointsWithSingleNonZeroPlanarOffsetValue(GeometryConstruction feat)
             {
-                var invoker = feat.GetInputBucket();
-                var toys = invoker?.GetChildToysAndDrillContainers();
+                var inputBucket = feat.GetInputBucket();
+                var toys = inputBucket?.GetChildToysAndDrillContainers();
                 // Returns false when there is no input bucket, no input toys, or no points.
                 // Otherwise it returns true only when every input point shares one offset and that
                 // offset is not zero. For example, offsets {2, 2, 2} give true, while {0, 0} or
@@ -1863,9 +1863,9 @@ namespace GARSALIA.Data.Metrology
 
                 // Only the actual side (Item2) is checked. Offsets on nominal inputs do not affect
                 // the result.
-                var allTogs = toys.GetNominalAndActualToys();
+                var nominalAndActualToys = toys.GetNominalAndActualToys();
 
-                var pointsOrClouds = allTogs.Item2.ExtractPointsOrReduciblePoints();
+                var pointsOrClouds = nominalAndActualToys.Item2.ExtractPointsOrReduciblePoints();
 
                 if (!pointsOrClouds.HasElements())
                 {
@@ -2023,9 +2023,9 @@ namespace GARSALIA.Data.Metrology
                     var chunk = new ScanChunk(dat.GetAllPoints(), o);
                     neue.SetChunksForLegacyUseOnly(new() { chunk }, false, timeStamp);
                 }
-                else if (mct.CloudData is CloudDataPoints boisterous)
+                else if (mct.CloudData is CloudDataPoints pointData)
                 {
-                    var l = boisterous.GetAllScanDirections();
+                    var l = pointData.GetAllScanDirections();
                     List<NVector3f> o = null;
                     // Point data may come without directions. In that case the chunk is built with
                     // a null direction list rather than an empty one.
@@ -2038,7 +2038,7 @@ namespace GARSALIA.Data.Metrology
                         }
                     }
 
-                    var chunk = new ScanChunk(boisterous.GetAllPoints(), o);
+                    var chunk = new ScanChunk(pointData.GetAllPoints(), o);
                     neue.SetChunksForLegacyUseOnly(new() { chunk }, false, timeStamp);
                 }
 
