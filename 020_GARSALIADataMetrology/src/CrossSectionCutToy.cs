@@ -406,10 +406,10 @@ namespace GARSALIA.Data.Metrology
                 var whiskerPoint = compensatedPoints[i].MapPointFromWorld(cutPlaneFrame);
                 whiskerPoint = whiskerPoint.ZeroZComponent();
                 NVector3 whiskerLocation = whiskerPoint.MapPointToWorld(cutPlaneFrame);
-                var whiskerLifter = result.ProjectedPoint.MapPointFromWorld(cutPlaneFrame);
-                whiskerLifter = whiskerLifter.ZeroZComponent();
-                NVector3 whiskerLocationLifter = whiskerLifter.MapPointToWorld(cutPlaneFrame);
-                lineMeasurements[i] = new VectorGroupItem(whiskerLocationLifter, whiskerLocation, result.SignedDistance);
+                var whiskerModelPoint = result.ProjectedPoint.MapPointFromWorld(cutPlaneFrame);
+                whiskerModelPoint = whiskerModelPoint.ZeroZComponent();
+                NVector3 whiskerModelLocation = whiskerModelPoint.MapPointToWorld(cutPlaneFrame);
+                lineMeasurements[i] = new VectorGroupItem(whiskerModelLocation, whiskerLocation, result.SignedDistance);
             }
 
             vg.SetVectors(lineMeasurements);

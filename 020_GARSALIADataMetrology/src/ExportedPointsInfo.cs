@@ -194,21 +194,21 @@ namespace GARSALIA.Data.Metrology
                     else
                     {
                         var reduciblePoint = pointReducible.GetReduciblePoint();
-                        var retoy = new PointToy() { Name = toy.Name, Point = reduciblePoint, Normal = direction };
-                        pointToys.Add( retoy, null );
+                        var newPointToy = new PointToy() { Name = toy.Name, Point = reduciblePoint, Normal = direction };
+                        pointToys.Add( newPointToy, null );
                     }
                 }
             }
             // Empty collections, and attributes a toy lacked, are returned as null, so callers can
             // treat null as "nothing to export" for each attribute.
-            var beifpointToys = pointToys.Any() ? pointToys : null;
-            var befcldPts = cldPts.Any() ? cldPts : null;
-            var befcldDirs = keepCldDirs && cldDirs.Any() ? cldDirs : null;
-            var befintensities = keepIntensities && intensities.Any() ? intensities : null;
-            var befquali = keepQualities && qualities.Any() ? qualities : null;
-            var befErrors = keepErrors && errors.Any() ? errors : null;
+            var exportedPointToys = pointToys.Any() ? pointToys : null;
+            var exportedCldPts = cldPts.Any() ? cldPts : null;
+            var exportedCldDirs = keepCldDirs && cldDirs.Any() ? cldDirs : null;
+            var exportedIntensities = keepIntensities && intensities.Any() ? intensities : null;
+            var exportedQualities = keepQualities && qualities.Any() ? qualities : null;
+            var exportedErrors = keepErrors && errors.Any() ? errors : null;
             BitArray resultFlags = keepBoundaryPtFlags && boundaryPtFlags.Length>0 ? boundaryPtFlags : null;
-            return new( beifpointToys, befcldPts, befcldDirs, befintensities, befquali, befErrors, resultFlags );
+            return new( exportedPointToys, exportedCldPts, exportedCldDirs, exportedIntensities, exportedQualities, exportedErrors, resultFlags );
         }
 
         #endregion static methods

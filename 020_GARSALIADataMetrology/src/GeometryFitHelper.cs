@@ -169,7 +169,7 @@ namespace GARSALIA.Data.Metrology
         /// </summary>
         public static ErrorSet GetErrorSet(GeometryFit fit)
         {
-            bool geometryHolesOrPurls = fit is CircleFit || fit is SlotFit;
+            bool isCircleOrSlotFit = fit is CircleFit || fit is SlotFit;
 
             var errorSet = new ErrorSet();
             foreach(var fitPt in fit.points)
@@ -177,7 +177,7 @@ namespace GARSALIA.Data.Metrology
                 ErrorItem error;
                
                 // for circles, save the planar and radial seperately
-                if(geometryHolesOrPurls)
+                if(isCircleOrSlotFit)
                 {
                     error = new ErrorItemRadialPlanar
                     {

@@ -448,14 +448,14 @@ namespace GARSALIA.Data.Metrology
             };
             newAngDimFeature.MakeRequiredChildren();
 
-            Cubby hyperCubby = new(newAngDimFeature);
+            Cubby newAngDimCubby = new(newAngDimFeature);
             lock (parentNodeToy)
             {
-                parentNodeToy.AddChildAugmentToyNameIfNeeded(hyperCubby);
+                parentNodeToy.AddChildAugmentToyNameIfNeeded(newAngDimCubby);
             }
             this.ComputeEngine.MarkDirty(newAngDimFeature);
 
-            return hyperCubby;
+            return newAngDimCubby;
         }
 
         public Cubby AddCaliperToy(string name)

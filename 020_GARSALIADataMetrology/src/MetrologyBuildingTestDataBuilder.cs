@@ -1145,12 +1145,12 @@ public static partial class MetrologyBuildingTestDataBuilder
 
             newToy.Name = oneToyType.Name;
             // Each toy goes into its own "<type name> Folder" node under the "All Toy Types" node.
-            var uselessContainer = new Node(true)
+            var folderNode = new Node(true)
             {
                 //Adding node to make this a gui tree instead of a flat list
                 Name = newToy.Name + " Folder"
             };
-            allToyToy.AddChild(new Cubby(uselessContainer));
+            allToyToy.AddChild(new Cubby(folderNode));
 
             //Toys like cross section analysis require detailed data structure to be valid
             if (newToy is CrossSectionCutToy xsCut)
@@ -1164,7 +1164,7 @@ public static partial class MetrologyBuildingTestDataBuilder
             // do in AddAllAlignments.
             if (newToy is MetrologyBuildingToy metBldgToy)
                 metBldgToy.MakeRequiredChildren();
-            uselessContainer.AddChild(new Cubby(newToy));
+            folderNode.AddChild(new Cubby(newToy));
         }
 
         // Returns the cubby of the node named AllToyTypesNodeName.

@@ -240,22 +240,22 @@ namespace GARSALIA.Data.Metrology
                         }
                     }
                 }
-                var nonCirTrough = (nominalPoint as SlotToy)?.SlotGeom;
-                if (nonCirTrough != null)
+                var nominalSlot = (nominalPoint as SlotToy)?.SlotGeom;
+                if (nominalSlot != null)
                 {
-                    criteriaLength.Nominal = nonCirTrough.Length;
-                    criteriaWidth.Nominal = nonCirTrough.Width;
+                    criteriaLength.Nominal = nominalSlot.Length;
+                    criteriaWidth.Nominal = nominalSlot.Width;
                 }
             }
 
             if (actualPoint != null && actualPoint.Valid)
             {
                 point.Actual = actualPoint.GetReduciblePoint();
-                var actCirTrough = (actualPoint as SlotToy)?.SlotGeom;
-                if (actCirTrough != null)
+                var actualSlot = (actualPoint as SlotToy)?.SlotGeom;
+                if (actualSlot != null)
                 {
-                    criteriaLength.Actual = actCirTrough.Length;
-                    criteriaWidth.Actual = actCirTrough.Width;
+                    criteriaLength.Actual = actualSlot.Length;
+                    criteriaWidth.Actual = actualSlot.Width;
                 }
             }
 

@@ -536,7 +536,7 @@ namespace GARSALIA.Data.Metrology
 
         public ErrorSet GetErrorSet()
         {
-            ErrorSet setToday = new ErrorSet();
+            ErrorSet errorSet = new ErrorSet();
 
             foreach (var vectorGroupItem in this.Vectors)
             {
@@ -546,11 +546,11 @@ namespace GARSALIA.Data.Metrology
                     // are skipped.
                     string val = (vectorGroupItem.SourceEntity as Toy)?.Name;
                     ErrorItem errorVec = new ErrorItem() { Name = val ?? "VG", Value = vectorGroupItem.GetSignedMagnitude(), SourceEntity = vectorGroupItem.SourceEntity };
-                    setToday.ErrorList.Add(errorVec);
+                    errorSet.ErrorList.Add(errorVec);
                 }
             }
 
-            return setToday;
+            return errorSet;
         }
 
         /// <summary>

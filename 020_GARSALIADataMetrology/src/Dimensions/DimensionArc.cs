@@ -87,14 +87,14 @@ public class DimensionArc : Arc
 
             if (extLine is not null)
             {
-                if (TryToCreateExtensionLine(extLine, arc, out Line? direplleted))
+                if (TryToCreateExtensionLine(extLine, arc, out Line? clippedLine))
                 {
-                    if (!extLine.RemoveGeometryFromExtensionLine(direplleted,
+                    if (!extLine.RemoveGeometryFromExtensionLine(clippedLine,
                         gapDistanceBetweenFeatureAndExtensionLine, extensionLineContinuationPercentage, out segmentedExtensionLine))
                     {
                         // When no geometry can be cut away, the whole clipped line becomes the
                         // after segment.
-                        segmentedExtensionLine = new SegmentedExtensionLine { AfterGeom = direplleted };
+                        segmentedExtensionLine = new SegmentedExtensionLine { AfterGeom = clippedLine };
                     }
                 }
             }

@@ -42,11 +42,11 @@ public partial class ExtensionLine : IBlurSerializable
     {
         extensionLine = null;
 
-        NVector3 direplleted = default;
-        if (!geom.FindIntersectingPoint(OriginPoint, Direction, ref direplleted))
+        NVector3 intersectionPoint = default;
+        if (!geom.FindIntersectingPoint(OriginPoint, Direction, ref intersectionPoint))
             return false;
 
-        extensionLine = new Line(OriginPoint, direplleted);
+        extensionLine = new Line(OriginPoint, intersectionPoint);
         return true;
     }
 

@@ -614,15 +614,15 @@ namespace GARSALIA.Data.Metrology.Projection
                                 }
                                 else
                                 {
-                                    var sawtoothedIndividualBB = new BoundingBox(allBB);
+                                    var combinedIndividualBB = new BoundingBox(allBB);
                                     for (int i = 1; i < boundingBoxes.Count; i++)
                                     {
                                         BoundingBox indivBB = boundingBoxes[i];
                                         indivBB.Grow(ref bbThreshVec);
-                                        sawtoothedIndividualBB.ExpandToIncludeBoundingBox(indivBB);
+                                        combinedIndividualBB.ExpandToIncludeBoundingBox(indivBB);
                                     }
 
-                                    fullBB.Add(sawtoothedIndividualBB);
+                                    fullBB.Add(combinedIndividualBB);
                                     // The individual boxes added here were already grown in place
                                     // in the loop above, because BoundingBox is copied into
                                     // indivBB only by value if it is a struct. The code relies on
@@ -1026,9 +1026,9 @@ namespace GARSALIA.Data.Metrology.Projection
             PointAndNormal[] ptAndNorm = new PointAndNormal[Results.Count];
             Parallel.For(0, Results.Count, i =>
                 {
-                    ProjectionData rez = Results[i];
-                    PointAndNormal pointAndNormal = new PointAndNormal(rez.ProjectedPoint, rez.Normal);
-                    pointAndNormal.edgeProjection = rez.IsEdgeProjection();
+                    ProjectionData result = Results[i];
+                    PointAndNormal pointAndNormal = new PointAndNormal(result.ProjectedPoint, result.Normal);
+                    pointAndNormal.edgeProjection = result.IsEdgeProjection();
                     ptAndNorm[i] = pointAndNormal;
                 });
                 
