@@ -428,9 +428,9 @@ namespace UI.BusinessLogic
             }
 
             // remove the dead from Tree
-            var zombieVmsToRefresh = _vmsToRefresh.Where(vm => vm?.GetToy().GetBuilding() != null).ToList();
-            if (zombieVmsToRefresh.Any())
-                _facade.RequestRefresh(zombieVmsToRefresh);
+            var liveVmsToRefresh = _vmsToRefresh.Where(vm => vm?.GetToy().GetBuilding() != null).ToList();
+            if (liveVmsToRefresh.Any())
+                _facade.RequestRefresh(liveVmsToRefresh);
 
             // Graphics and panel entries for deleted view models are removed once per batch, after
             // all packets are seen. A toy deleted and referenced by several packets is therefore
@@ -457,7 +457,7 @@ namespace UI.BusinessLogic
             // Deleted view models are excluded here, so the graphics pane never redraws an object
             // whose graphics were just removed above. Nulls are filtered because the sets can
             // receive null entries from lookups.
-            var zombieVmsToGraphicsUpdate =
+            var liveVmsToGraphicsUpdate =
                 _vmsToGraphicallyUpdate.Where(vm => vm != null).Except(_vmsDeleted).ToList(); // Don't care about what's about to be nuked, unless it's been re-inserted? idk.
             void UpdateToy(Toy updatedToy)
             {
@@ -487,18 +487,18 @@ namespace UI.BusinessLogic
                 }
             }
 
-            if (zombieVmsToGraphicsUpdate.Any())
+            if (liveVmsToGraphicsUpdate.Any())
             {
-                foreach (var zVm in zombieVmsToGraphicsUpdate)
+                foreach (var liveVm in liveVmsToGraphicsUpdate)
                 {
-                    var zToy = zVm.GetToy();
+                    var liveToy = liveVm.GetToy();
                     // Callouts anchored to a changed target cache their anchor positions. The
                     // caches of those callouts, and of the drawing callouts holding them, are
                     // invalidated before the graphics update below redraws them.
-                    if (zToy is ICalloutTarget ct)
+                    if (liveToy is ICalloutTarget ct)
                     {
                         var off = new HashSet<CalloutToy>();
-                        zToy.GetCalloutsThatMightDependOnMe(off);
+                        liveToy.GetCalloutsThatMightDependOnMe(off);
 
                         var dot = new List<DrawingCallout>();
                         foreach (var cot in off)
@@ -516,7 +516,7 @@ namespace UI.BusinessLogic
                     }
                 }
 
-                _facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(zombieVmsToGraphicsUpdate, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+                _facade.GraphicsPaneMgr?.UpdateGraphicsForObjects(liveVmsToGraphicsUpdate, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
             }
 
             // The sets are cleared only after every consumer above has read them. A refresh or

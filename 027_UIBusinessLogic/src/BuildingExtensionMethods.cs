@@ -341,9 +341,9 @@ namespace UI.BusinessLogic
 				spacing += "\t";
 			}
 
-			foreach (var childKid in child.Children)
+			foreach (var childVm in child.Children)
 			{
-				var temp = childKid.GetChildrenHierarchyFromCubbyVm(tabIndex + 1, circularSafety);
+				var temp = childVm.GetChildrenHierarchyFromCubbyVm(tabIndex + 1, circularSafety);
 				displayString += $"\r\n{spacing}{temp}";
 			}
 
@@ -359,7 +359,7 @@ namespace UI.BusinessLogic
 				return null;
 
 			circularSafety.Push(cubby);
-			var kiddos = cubby.Data.Children;
+			var dataChildren = cubby.Data.Children;
 
 			var displayString = $"[{cubby.GetPath(true)}]";
 
@@ -376,9 +376,9 @@ namespace UI.BusinessLogic
 				displayString += $"\r\n{spacing}**{weightChildCub}";
 			}
 
-			foreach (var childKid in kiddos)
+			foreach (var dataChild in dataChildren)
 			{
-				var temp = childKid.GetChildrenHierarchy(tabIndex + 1, circularSafety);
+				var temp = dataChild.GetChildrenHierarchy(tabIndex + 1, circularSafety);
 				displayString += $"\r\n{spacing}{temp}";
 			}
 

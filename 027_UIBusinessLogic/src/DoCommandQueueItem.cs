@@ -98,8 +98,8 @@ namespace UI.BusinessLogic
             var retValue = new List<ICommandBase>();
             foreach (var c in logInternal.CommandsToScriptRecord)
             {
-                if (c is ILogInternalCommand linner)
-                    retValue.AddRange(GetInternalCommands(linner));
+                if (c is ILogInternalCommand innerLogInternal)
+                    retValue.AddRange(GetInternalCommands(innerLogInternal));
                 else
                     retValue.Add(c);
             }

@@ -141,18 +141,18 @@ namespace UI.BusinessLogic
             // are rewrapped with their display settings carried over.
             if (savedSchema < 2)
             {
-                var cloutToys = ViewModelManager.AllToyViewModelsOfType<CloudToyViewModel>();
-                foreach (var cloutToy in cloutToys)
+                var cloudToyViewModels = ViewModelManager.AllToyViewModelsOfType<CloudToyViewModel>();
+                foreach (var cloudToyViewModel in cloudToyViewModels)
                 {
-                    if (cloutToy.Toy is MeasuredCloudToy toy)
+                    if (cloudToyViewModel.Toy is MeasuredCloudToy toy)
                     {
                         var measuredCloudToyViewModel = new MeasuredCloudToyViewModel(toy, this)
                                                         {
-                                                            CloudPointSize    = cloutToy.CloudPointSize,
-                                                            DimensionLabelSize = cloutToy.DimensionLabelSize,
-                                                            UsingSpecialColor = cloutToy.UsingSpecialColor
+                                                            CloudPointSize    = cloudToyViewModel.CloudPointSize,
+                                                            DimensionLabelSize = cloudToyViewModel.DimensionLabelSize,
+                                                            UsingSpecialColor = cloudToyViewModel.UsingSpecialColor
                                                         };
-                        ViewModelManager.ReplaceToyViewModels(cloutToy, measuredCloudToyViewModel);
+                        ViewModelManager.ReplaceToyViewModels(cloudToyViewModel, measuredCloudToyViewModel);
                     }
                 }
             }

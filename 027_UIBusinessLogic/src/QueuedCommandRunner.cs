@@ -206,8 +206,8 @@ namespace UI.BusinessLogic
                                 foreach (ICommandBase subItem in reactions)  subItem.Redo();
                             }
                         };
-                        foreach (var lollers in _reactors)
-                            lollers.AfterReactionsExecuted();
+                        foreach (var reactor in _reactors)
+                            reactor.AfterReactionsExecuted();
                         DoCommandQueueItem rectifyDo = new(_undoer, rectifyCmd, _redoer, ManipulateCommandsToProvideUserExperience);
                         // This pushes the combined entry without running the original command
                         // again. OnDo runs only the reactions.

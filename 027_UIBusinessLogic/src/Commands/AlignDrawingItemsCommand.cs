@@ -165,13 +165,13 @@ namespace UI.BusinessLogic.Commands
                         double center = 0.0;
                         if (_alignToItems)
                         {
-                            var leftOfLeftmostItem = drawingItemsVm.OrderBy(s => s.Left).FirstOrDefault();
-                            var rightOfRightMostItem = drawingItemsVm.OrderByDescending(s => s.Left + s.Width).FirstOrDefault();
+                            var leftmostItem = drawingItemsVm.OrderBy(s => s.Left).FirstOrDefault();
+                            var rightmostItem = drawingItemsVm.OrderByDescending(s => s.Left + s.Width).FirstOrDefault();
 
 
                             // Same as Middle but across the width. Example: leftmost Left 0 and
                             // rightmost Left 80 with Width 40 give 60.
-                            center = (leftOfLeftmostItem.Left + rightOfRightMostItem.Left + rightOfRightMostItem.Width) / 2.0;
+                            center = (leftmostItem.Left + rightmostItem.Left + rightmostItem.Width) / 2.0;
                         }
                         else
                         {

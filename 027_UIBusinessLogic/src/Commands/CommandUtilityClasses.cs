@@ -39,9 +39,9 @@ namespace UI.BusinessLogic.Commands
       {
          // The cycle is fetched when the step begins, not when it is built, so copies see the
          // current cycle.
-         PointGroupMeasurementCycle croycle = cycle.Invoke();
+         PointGroupMeasurementCycle currentCycle = cycle.Invoke();
          DriftCheckJumpAndAlignCommand cmd =
-            new DriftCheckJumpAndAlignCommand(Facade, croycle, croycle.GetParent().GetParent() as DriftCheck, _scaleFree);
+            new DriftCheckJumpAndAlignCommand(Facade, currentCycle, currentCycle.GetParent().GetParent() as DriftCheck, _scaleFree);
 
          // Blocks until done so the holder is set before the next step reads it.
          cmd.Run().Wait();

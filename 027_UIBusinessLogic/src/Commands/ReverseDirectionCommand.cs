@@ -52,13 +52,13 @@ namespace UI.BusinessLogic.Commands
             {
                 // A non-directional toy stops the loop; toys before it stay reversed and later
                 // ones are skipped.
-                if (toy is not IDirection cirlce)
+                if (toy is not IDirection directional)
                 {
                     logger.Warn("'ReverseDirectionCommand' was called on a non-directional toy!");
                     return;
                 }
 
-                cirlce.ReverseDirection();
+                directional.ReverseDirection();
                 PostChangesToToy(toy, true, true);
             }
         }

@@ -47,10 +47,10 @@ public class SetDrawingGraphicsVisibilityCommand : CommandBase
     public SetDrawingGraphicsVisibilityCommand(IFacade facade,
                                                 DrawingGraphicalBaseToyViewModel drawingGraphicalBaseToyViewModel,
                                                 IEnumerable<ToyViewModelWrapper> toyViewModels,
-                                                VisibilityState desiredVisbiVisibilityState) : base(facade)
+                                                VisibilityState desiredVisibilityState) : base(facade)
     {
         ToyViewModels = toyViewModels;
-        DesiredVisibilityState = desiredVisbiVisibilityState;
+        DesiredVisibilityState = desiredVisibilityState;
         _drawingGraphicalBaseToyViewModel = drawingGraphicalBaseToyViewModel;
     }
 

@@ -134,9 +134,9 @@ namespace UI.BusinessLogic.Commands
 				
 				case MeshColorizationTestMode.PerVertexColorizer:
 				{
-					var verts = meshDat.Vertices.Count;
+					var vertexCount = meshDat.Vertices.Count;
 					colorizers = new List<double>();
-					for (int i = 0; i < verts; i++)
+					for (int i = 0; i < vertexCount; i++)
 					{
 						colorizers.Add(newRandomDoubleFunc());
 					}

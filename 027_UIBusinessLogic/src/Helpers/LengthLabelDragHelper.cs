@@ -49,9 +49,8 @@ public class LengthLabelDragHelper : LabelDragHelper
     public override void UpdateOffset(NVector3 newEndPos, Ray selRay)
     {
         var length = (DimensionableCharacteristicLength)GetDimensionableCharacteristic(_facade, _toy, _obIdx);
-        // ReSharper disable once InconsistentNaming
-        var super_hackyIsAngularDimensionBeingTreatedAsLinearDimension = (DimensionableCharacteristicID)Enum.ToObject(typeof(DimensionableCharacteristicID), _obIdx) == DimensionableCharacteristicID.DimLinear;
-        LabelPositionInDimensionFrame = GetLabelIntersectionOnDimension(selRay, length, LabelPlaneRotation, super_hackyIsAngularDimensionBeingTreatedAsLinearDimension);
+        var angularDimensionBeingTreatedAsLinearDimension = (DimensionableCharacteristicID)Enum.ToObject(typeof(DimensionableCharacteristicID), _obIdx) == DimensionableCharacteristicID.DimLinear;
+        LabelPositionInDimensionFrame = GetLabelIntersectionOnDimension(selRay, length, LabelPlaneRotation, angularDimensionBeingTreatedAsLinearDimension);
     }
 
     public static NVector3 GetLabelIntersectionOnDimension(Ray selRay, DimensionableCharacteristicLength dimLength, double labelPlaneRotation, bool angularDimensionBeingTreatedAsLinearDimension)

@@ -49,11 +49,11 @@ namespace UI.BusinessLogic.Helpers
         /// <param name="onRefresh">this is a delegate or Action meant to instruct the user of the status of the procedures. This method will be invoked by all processes involved in the work done during this grouping</param>
         public static OperationGrouper CaptureAllCommands(IFacade facade, Action onRefresh = null)
         {
-            OperationGrouper regionDrawer = new OperationGrouper(facade, onRefresh);
+            OperationGrouper grouper = new OperationGrouper(facade, onRefresh);
             // The returned cleaner is the only handle Accept and CancelChanges have on the
             // captured commands. Using the constructor directly would leave it null.
-            regionDrawer._runnerCleaner = facade.AddRunner(regionDrawer.DesiredRunner);
-            return regionDrawer;
+            grouper._runnerCleaner = facade.AddRunner(grouper.DesiredRunner);
+            return grouper;
         }
 
         public async Task Do(ICommandBase cmd)

@@ -489,10 +489,10 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
     {
         // Compile CAD nodes v. non-CAD nodes (meshes, vectors, point clouds, etc.)
         var cadNodes = toUpdate.OfType<CadComponentSelection>().ToList();
-        var facilitiesLayer = _facade.GraphicsPaneMgr;
-        facilitiesLayer?.UpdateGraphicsForObjects(
+        var graphicsPaneMgr = _facade.GraphicsPaneMgr;
+        graphicsPaneMgr?.UpdateGraphicsForObjects(
             cadNodes.Select(c => c.ComponentInfo.SubEntity).Cast<CADModelEntityWrapper>(), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
-        facilitiesLayer?.UpdateGraphicsForObjects(
+        graphicsPaneMgr?.UpdateGraphicsForObjects(
             toUpdate.Except(cadNodes)
                 .Select(c => c.Toy.GetViewModel(_facade)), GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
@@ -596,9 +596,9 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
         foreach (var tvm in newSelectedToys.Where(tvm => tvm != null))
             tvm.IsGraphicallySelected = true;
 
-        var sharedFacilitiesLayer = _facade.GraphicsPaneMgr;
-        sharedFacilitiesLayer.UpdateGraphicsForObjects(newSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
-        sharedFacilitiesLayer.UpdateGraphicsForObjects(oldSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+        var graphicsPaneMgr = _facade.GraphicsPaneMgr;
+        graphicsPaneMgr.UpdateGraphicsForObjects(newSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+        graphicsPaneMgr.UpdateGraphicsForObjects(oldSelectedToys, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
     
     private void Select(ICubbyViewModel node)
@@ -634,7 +634,7 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
 
     private void UpdateGraphicsForNewContext(IEnumerable<IToyViewModel> toConsider)
     {
-        var facilitiesLayer = _facade.GraphicsPaneMgr;
+        var graphicsPaneMgr = _facade.GraphicsPaneMgr;
         var prevContexts = _facade.ViewModelManager.AllToyViewModels.Where(tvm => tvm.IsGraphicalContext).ToHashSet();
         if (toConsider != null)
         {
@@ -646,12 +646,12 @@ public class SelectionManager : GarsaliaLightVmBase, ISelectionManager
             prevContexts.ExceptWith(overlap);
             foreach (var tvm in newContexts.Where(tvm => tvm != null))
                 tvm.IsGraphicalContext = true;
-            facilitiesLayer.UpdateGraphicsForObjects(newContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+            graphicsPaneMgr.UpdateGraphicsForObjects(newContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
         }
 
         foreach (var tvm in prevContexts.Where(tvm => tvm != null))
             tvm.IsGraphicalContext = false;
-        facilitiesLayer.UpdateGraphicsForObjects(prevContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
+        graphicsPaneMgr.UpdateGraphicsForObjects(prevContexts, GraphicsPaneUpdateLevels.UPDATELEVEL_NOT_SPECIFIED, false);
     }
     #endregion
 

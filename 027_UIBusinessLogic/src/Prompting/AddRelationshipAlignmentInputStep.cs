@@ -68,13 +68,13 @@ public class AddRelationshipAlignmentInputStep : SelectionStep
     {
         get
         {
-            var pipelines = base.MouseOverSelectionFeatures;
+            var selectionModeFeatures = base.MouseOverSelectionFeatures;
 
             // For Mouse over , allow constructions to be detected on the edges
-            pipelines.GeomExtract           = true;
-            pipelines.GeomExtractSlotSearch = true;
+            selectionModeFeatures.GeomExtract           = true;
+            selectionModeFeatures.GeomExtractSlotSearch = true;
 
-            return pipelines;
+            return selectionModeFeatures;
         }
     }
 

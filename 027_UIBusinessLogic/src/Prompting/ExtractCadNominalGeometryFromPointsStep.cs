@@ -70,12 +70,12 @@ public class ExtractCadNominalGeometryFromPointsStep : CompositeSelectionStep
     {
         get
         {
-            var pipelines = base.MouseOverSelectionFeatures;
+            var selectionModeFeatures = base.MouseOverSelectionFeatures;
 
-            pipelines.PointSelection  = false;
-            pipelines.SelectedPointAndNormalOnCADModelUseExactGeometry = true;
+            selectionModeFeatures.PointSelection  = false;
+            selectionModeFeatures.SelectedPointAndNormalOnCADModelUseExactGeometry = true;
 
-            return pipelines;
+            return selectionModeFeatures;
         }
     }
 
@@ -84,7 +84,7 @@ public class ExtractCadNominalGeometryFromPointsStep : CompositeSelectionStep
         get
         {
             // Starts from the mouse-over features instead of the click features, so clicks use the
-            // hover pipelines.
+            // hover selection features.
             var selectionModeFeatures = base.MouseOverSelectionFeatures;
 
             selectionModeFeatures.PointSelection                        = false;

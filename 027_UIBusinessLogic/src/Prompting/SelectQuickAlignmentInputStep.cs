@@ -51,14 +51,14 @@ public class SelectQuickAlignmentInputStep : SelectionStep
     {
         get
         {
-            var pipelines = base.MouseOverSelectionFeatures;
+            var selectionModeFeatures = base.MouseOverSelectionFeatures;
 
             // Point selection and CAD edges are turned off so that a click resolves to a surface
             // on the CAD.
-            pipelines.PointSelection  = false;
-            pipelines.IgnoreCADEdges = true;
+            selectionModeFeatures.PointSelection  = false;
+            selectionModeFeatures.IgnoreCADEdges = true;
 
-            return pipelines;
+            return selectionModeFeatures;
         }
     }
 

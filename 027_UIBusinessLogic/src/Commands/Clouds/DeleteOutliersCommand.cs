@@ -102,9 +102,9 @@ namespace UI.BusinessLogic.Commands.Clouds
                     }
                 }
 
-                foreach (ScopedUpgradeableReadLock locky in localLocks)
+                foreach (ScopedUpgradeableReadLock readLock in localLocks)
                 {
-                    locky.Dispose();
+                    readLock.Dispose();
                 }
                
             }

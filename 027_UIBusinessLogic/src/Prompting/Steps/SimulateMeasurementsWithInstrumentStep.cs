@@ -144,9 +144,9 @@ public class SimulateMeasurementsWithInstrumentStep : SelectionStep
 			var cmd = new SimulateMeasurementsCommand(Facade, _inst(), toy, _dlgSimulationType, _dlgMeasurementSpacing, _dlgNoiseMagnitude, _dlgPlanarOffset, _dlgRadialOffset);
 			cmd.Run().Wait();
 		}
-		else if (selectedObjects[0] is IToyViewModel vmz && vmz.GetToy() is CADToy toyz)
+		else if (selectedObjects[0] is IToyViewModel cadToyVm && cadToyVm.GetToy() is CADToy wholeCadToy)
 		{
-			var cmd = new SimulateMeasurementsCommand(Facade, _inst(), toyz, _dlgSimulationType, _dlgMeasurementSpacing, _dlgNoiseMagnitude, _dlgPlanarOffset, _dlgRadialOffset);
+			var cmd = new SimulateMeasurementsCommand(Facade, _inst(), wholeCadToy, _dlgSimulationType, _dlgMeasurementSpacing, _dlgNoiseMagnitude, _dlgPlanarOffset, _dlgRadialOffset);
 			cmd.Run().Wait();
 		}
 		else if (selectedObjects.Cast<CadComponentSelection>().FirstOrDefault() is CadComponentSelection cadSelection)
