@@ -65,12 +65,12 @@ namespace UI.BusinessLogic.DisplayProperties
                 var y = rot?.rY;
                 var z = rot?.rZ;
                 // Sets collect each component's distinct values, feeding Define below.
-                var xVent = new HashSet<double>();
-                var yVent = new HashSet<double>();
-                var zVent = new HashSet<double>();
-                var rotxVent = new HashSet<double>();
-                var rotyVent = new HashSet<double>();
-                var rotzVent = new HashSet<double>();
+                var xValues = new HashSet<double>();
+                var yValues = new HashSet<double>();
+                var zValues = new HashSet<double>();
+                var rotXValues = new HashSet<double>();
+                var rotYValues = new HashSet<double>();
+                var rotZValues = new HashSet<double>();
                 foreach (var v in _values)
                 {
                     var val = v.DataSource();
@@ -84,12 +84,12 @@ namespace UI.BusinessLogic.DisplayProperties
                     var valRotY = val.GetRotation().rY;
                     var valRotZ = val.GetRotation().rZ;
 
-                    xVent.Add(valX);
-                    yVent.Add(valY);
-                    zVent.Add(valZ);
-                    rotxVent.Add(valRotX);
-                    rotyVent.Add(valRotY);
-                    rotzVent.Add(valRotZ);
+                    xValues.Add(valX);
+                    yValues.Add(valY);
+                    zValues.Add(valZ);
+                    rotXValues.Add(valRotX);
+                    rotYValues.Add(valRotY);
+                    rotZValues.Add(valRotZ);
 
                     if (!RepresentsDifferentValues)
                         RepresentsDifferentValues = !((double?)valX).IsEqualWithinTolerance(xComp);
@@ -106,18 +106,18 @@ namespace UI.BusinessLogic.DisplayProperties
                 }
 
                 // An empty set means no item had a transform, so the result is null.
-                if (xVent.Any())
+                if (xValues.Any())
                 {
                     // Works on a copy so the reference item's transform is not modified.
                     var t = transform.MakeCopy();
-                    t.SetTranslationX(xVent.Define(dList => dList));
-                    t.SetTranslationY(yVent.Define(dList => dList));
-                    t.SetTranslationZ(zVent.Define(dList => dList));
+                    t.SetTranslationX(xValues.Define(dList => dList));
+                    t.SetTranslationY(yValues.Define(dList => dList));
+                    t.SetTranslationZ(zValues.Define(dList => dList));
 
                     var r = t.GetRotation();
-                    r.rX = rotxVent.Define(dList => dList);
-                    r.rY = rotyVent.Define(dList => dList);
-                    r.rZ = rotzVent.Define(dList => dList);
+                    r.rX = rotXValues.Define(dList => dList);
+                    r.rY = rotYValues.Define(dList => dList);
+                    r.rZ = rotZValues.Define(dList => dList);
                     t.SetRotation(r);
                     return t;
                 }

@@ -218,14 +218,14 @@ namespace UI.BusinessLogic.Mapping
 				}
 			}
 
-			foreach (var kid in this._children.ToList())
+			foreach (var child in this._children.ToList())
 			{
-				kid.Cleanup(requiredSyncedProperties);
+				child.Cleanup(requiredSyncedProperties);
 				// A child survives only if it was matched in every selected item; children that
 				// matched fewer are dropped after their own cleanup.
-				if (kid.SyncedContainers.Count < requiredSyncedProperties)
+				if (child.SyncedContainers.Count < requiredSyncedProperties)
 				{
-					this._children.Remove(kid);
+					this._children.Remove(child);
 				}
 			}
 		}

@@ -53,13 +53,13 @@ namespace UI.BusinessLogic.Models
 
             // Only options whose toys can take a projection are used; if none can, there is no
             // anchor.
-            var guys = trueOptions.Select(vm => vm.GetToy()).OfType<IProjectionTarget>().ToList();
-            if (!guys.Any())
+            var projectionTargets = trueOptions.Select(vm => vm.GetToy()).OfType<IProjectionTarget>().ToList();
+            if (!projectionTargets.Any())
             {
                 return NVector3.Invalid;
             }
 
-            var task = new ProjectionTask(guys);
+            var task = new ProjectionTask(projectionTargets);
             // A failed projection or any result count other than one is treated as no anchor, so
             // ambiguous projections are never used.
             if (! task.ProjectPoint(customAnchor) || task.Results.Count != 1 )

@@ -52,8 +52,8 @@ namespace UI.BusinessLogic.ViewModels
             {
                 // The report items are materialised here so the command holds a fixed list even if
                 // the source enumerable is lazy.
-                var sack = new SetReportItemFrameCommand(Facade, _reportItemToys.ToList(), selectedToy);
-                await sack.Run();
+                var command = new SetReportItemFrameCommand(Facade, _reportItemToys.ToList(), selectedToy);
+                await command.Run();
             }
             ForceClose();
         }

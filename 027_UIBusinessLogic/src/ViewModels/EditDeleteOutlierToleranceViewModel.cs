@@ -89,8 +89,8 @@ namespace UI.BusinessLogic.ViewModels
             }
 
             // BuildingValue is the value as edited by the user, not the initial threshold.
-            var sack = new DeleteOutliersCommand(_facade, _inputs, OutlierThresholdDisplay.BuildingValue);
-            await sack.Run();
+            var command = new DeleteOutliersCommand(_facade, _inputs, OutlierThresholdDisplay.BuildingValue);
+            await command.Run();
             ForceClose();
         }, () => GetRefreshables.OfType<LengthValue>().All(d => !d.DisplayValueIsInvalid));
 

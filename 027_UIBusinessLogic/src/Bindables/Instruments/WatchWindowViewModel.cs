@@ -1119,24 +1119,24 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
                     var projdata = _projectionTask.Results[0];
                     var target = _projectionTask.GetObjectProjectedTo(projdata);
-                    IToyViewModel empViewModel;
+                    IToyViewModel targetViewModel;
 
                     // Reuses the currently highlighted view model when it already wraps the
                     // projected target, so an unchanged target skips a view model lookup and
                     // SetHighlight sees the same reference and returns early.
                     if ((_highlightedVm as GARSALIA.Data.Framework.IExposeToy<GARSALIA.Data.Framework.Toy>)?.GetToy() == target)
                     {
-                        empViewModel = _highlightedVm;
+                        targetViewModel = _highlightedVm;
                     }
                     else
                     {
-                        empViewModel = Facade.ViewModelManager.ViewModelForToy((GARSALIA.Data.Framework.Toy)target);
+                        targetViewModel = Facade.ViewModelManager.ViewModelForToy((GARSALIA.Data.Framework.Toy)target);
                     }
 
                     // Passes the method group, not a call; SetHighlight stores and compares that
                     // value as the CAD entity path, so this branch only ever unhighlights a CAD
                     // sub-item when that stored value is non-null.
-                    SetHighlight(empViewModel, _projectionTask.GetCadProjectionFeaturePathOrNull);
+                    SetHighlight(targetViewModel, _projectionTask.GetCadProjectionFeaturePathOrNull);
                     UpdateResultName(target);
 
 

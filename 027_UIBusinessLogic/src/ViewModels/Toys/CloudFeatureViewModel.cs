@@ -483,17 +483,17 @@ public class CloudFeatureViewModel : MeasurementTargetViewModel<CloudFeature>, I
     /// </summary>
     public override HashSet<IToyViewModel> GraphicItemsIAffect(RecursionSafety safety = null)
     {
-        var sorters = new HashSet<IToyViewModel>
+        var affectedItems = new HashSet<IToyViewModel>
         {
             Facade.ViewModelManager.ViewModelForToy(Toy.GetOutputCloud())
         };
 
         if (Toy.CreatePreviewMesh)
         {
-            sorters.Add(Facade.ViewModelManager.ViewModelForToy(Toy.GetQuickMesh()));
+            affectedItems.Add(Facade.ViewModelManager.ViewModelForToy(Toy.GetQuickMesh()));
         }
 
-        return sorters;
+        return affectedItems;
     }
 
     public override void ProcessorRefresh()

@@ -48,11 +48,11 @@ namespace UI.BusinessLogic.ViewModels.Toys.Drawings
             {
                 // The table shows a new report item that targets the object; the object itself is
                 // not placed on the drawing.
-                var depositTable = new DrawingTable();
+                var drawingTable = new DrawingTable();
                 var reportItem = GetReportItemToyForTarget(toyToWrap);
-                depositTable.SetItemsToy(reportItem);
+                drawingTable.SetItemsToy(reportItem);
 
-                returnCubbies.Add(facade.Building.AddDrawingItemToDrawing(drawingToy, $"{toyToWrap.Name}-{Strings.DrawingTable}1", depositTable));
+                returnCubbies.Add(facade.Building.AddDrawingItemToDrawing(drawingToy, $"{toyToWrap.Name}-{Strings.DrawingTable}1", drawingTable));
             }
 
             return returnCubbies;
