@@ -69,15 +69,15 @@ namespace UI.Graphics3D.Models
         /// </summary>
         public static HashSet<Key> GetKeyState()
         {
-            var pressedsies = new HashSet<Key>();
+            var pressedKeys = new HashSet<Key>();
             foreach (var mod in _modifierKeys)
             {
                 if (IsPhysicallyDown(mod))
                 {
-                    pressedsies.Add(mod);
+                    pressedKeys.Add(mod);
                 }
             }
-            return pressedsies;
+            return pressedKeys;
         }
 
     }

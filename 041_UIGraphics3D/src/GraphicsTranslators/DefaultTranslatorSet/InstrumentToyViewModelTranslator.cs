@@ -105,14 +105,14 @@ class InstrumentToyViewModelTranslator : ToyViewModelTranslator {
 		// transform carries.
 		mat.RemoveScale();
 		var scaledMat = mat;
-		var kine = inst.LastKinematicModel?.ToList();
-		for (int jjj = 0; vm.Graphics.InstModel != null && jjj<vm.Graphics.InstModel.Models.Count; jjj++) {
-			var model = vm.Graphics.InstModel.Models[jjj];
+		var kinematicModel = inst.LastKinematicModel?.ToList();
+		for (int modelIndex = 0; vm.Graphics.InstModel != null && modelIndex<vm.Graphics.InstModel.Models.Count; modelIndex++) {
+			var model = vm.Graphics.InstModel.Models[modelIndex];
 			// Per-model kinematic transforms apply only when their count matches the model count;
 			// otherwise every model gets the unscaled instrument transform. scaledMat stays at the
 			// last value set when the counts disagree.
-			if (kine?.Count == vm.Graphics.InstModel.Models.Count)
-				scaledMat = mat * inst.LastKinematicModel[jjj];
+			if (kinematicModel?.Count == vm.Graphics.InstModel.Models.Count)
+				scaledMat = mat * inst.LastKinematicModel[modelIndex];
 			if (model is NbxInstrumentModelData nbxInstrumentModelData
 			    && gfxPieces != null && gfxPieces.Count > ii) {
 				var gfx = gfxPieces[ii++] as IList<NMesh>;
@@ -120,7 +120,7 @@ class InstrumentToyViewModelTranslator : ToyViewModelTranslator {
 				// already advanced past it.
 				if (gfx?.Count == nbxInstrumentModelData.MeshData.Count) {
 					int kk = 0;
-					foreach (var mcr in nbxInstrumentModelData.MeshData) {
+					foreach (var mesh in nbxInstrumentModelData.MeshData) {
 						var meshGfx = gfx[kk++];
 						nbxMeshes.Add(new (meshGfx, nbxInstrumentModelData.Units, scaledMat));
 					}

@@ -494,11 +494,11 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 				}
 
 				bool showBackground = vm.ShowBackground;
-				int xxx = 0;
+				int gfxLabelIndex = 0;
 				foreach (int labelIdx in labelIndices)
 				{
 					var vec = vectors[labelIdx];
-					var label = (IGraphicsText)gfxLabels[xxx];
+					var label = (IGraphicsText)gfxLabels[gfxLabelIndex];
 
 					double magnitude = vec.Delta.Length();
 
@@ -514,7 +514,7 @@ namespace UI.Graphics3D.GraphicsTranslators.DefaultTranslatorSet
 					label.UserIndex = labelIdx;
 					label.Text = conv.ToDisplay(magnitude).DisplayValue ?? "";
 					label.Background = showBackground;
-					xxx ++;
+					gfxLabelIndex ++;
 				}
 
 			}
