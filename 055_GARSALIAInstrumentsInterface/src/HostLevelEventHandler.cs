@@ -26,14 +26,14 @@ namespace GARSALIA.Instruments.Interface
 
             // Each of the four parameters must be present with the expected type, or the cast
             // yields null and reading its value throws.
-            ActionParamInt p = levParams.GetParameterByName("warningLevel") as ActionParamInt;
-            msg.warning = p.value;
-            ActionParamInt pp = levParams.GetParameterByName("errorLevel") as ActionParamInt;
-            msg.error = pp.value;
-            ActionParamString ppp = levParams.GetParameterByName("xLabel") as ActionParamString;
-            msg.xLabel = ppp.value;
-            ActionParamString pppp = levParams.GetParameterByName("yLabel") as ActionParamString;
-            msg.yLabel = pppp.value;
+            ActionParamInt warningLevelParam = levParams.GetParameterByName("warningLevel") as ActionParamInt;
+            msg.warning = warningLevelParam.value;
+            ActionParamInt errorLevelParam = levParams.GetParameterByName("errorLevel") as ActionParamInt;
+            msg.error = errorLevelParam.value;
+            ActionParamString xLabelParam = levParams.GetParameterByName("xLabel") as ActionParamString;
+            msg.xLabel = xLabelParam.value;
+            ActionParamString yLabelParam = levParams.GetParameterByName("yLabel") as ActionParamString;
+            msg.yLabel = yLabelParam.value;
 
             _instInterface.Connector.AddToIncomingQueue(msg);
         }
