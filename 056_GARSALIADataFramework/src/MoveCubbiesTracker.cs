@@ -21,11 +21,11 @@ namespace GARSALIA.Data.Framework {
 
         private static bool CheckIfAnyToysAlreadyExistInDestination(IEnumerable<Cubby> cubbiesToMove,
             Thing destination) {
-            var destTactics = destination.Children.Select(cub => cub.GetToy()).ToList();
+            var destinationToys = destination.Children.Select(cub => cub.GetToy()).ToList();
             foreach (var cubby in cubbiesToMove) {
                 if (cubby.GetParent() != destination) {
-                    var oogle = cubby.GetToy();
-                    if (destTactics.Contains(oogle)) {
+                    var toy = cubby.GetToy();
+                    if (destinationToys.Contains(toy)) {
                         return true;
                     }
                 }
