@@ -1219,7 +1219,7 @@ namespace GARSALIA.Meshing.Reshaper
 
 
             List<IMGMultiLine> contours;
-            var planeCloudguz = closeCloud.Convert();
+            var planeCloud = closeCloud.Convert();
             try
             {
                 closeCloud.Dispose();
@@ -1229,14 +1229,14 @@ namespace GARSALIA.Meshing.Reshaper
 
                     // The 2D meshing tolerance is 1% of the plane tolerance. For example, 0.5
                     // gives 0.005.
-                    IMGPolyhedron meshPoly = new MGPolyhedronStatic().MeshIn2DWithDirection(planeCloudguz, planeNormal, (float)PlaneTolerance * 0.01f, ExtractProgressCallback);
+                    IMGPolyhedron meshPoly = new MGPolyhedronStatic().MeshIn2DWithDirection(planeCloud, planeNormal, (float)PlaneTolerance * 0.01f, ExtractProgressCallback);
 
-                    IList<IMMultiline> contourLinesGuz = belleLix.Algo.Extraction.MExtractMeshAllFreeContour.Compute(new belleLix.Algo.Extraction.ExtractMeshAllFreeContour.Input
+                    IList<IMMultiline> contourLines = belleLix.Algo.Extraction.MExtractMeshAllFreeContour.Compute(new belleLix.Algo.Extraction.ExtractMeshAllFreeContour.Input
                     {
                         Mesh = new MMesh(meshPoly)
                     }).Output.Multilines;
 
-                    contours = contourLinesGuz.Select(ml => ml.Convert()).ToList();
+                    contours = contourLines.Select(ml => ml.Convert()).ToList();
                 }
                 catch (Exception ex)
                 {
@@ -1289,7 +1289,7 @@ namespace GARSALIA.Meshing.Reshaper
             }
             finally
             {
-                planeCloudguz?.Dispose();
+                planeCloud?.Dispose();
             }
         }
 
@@ -1432,8 +1432,8 @@ namespace GARSALIA.Meshing.Reshaper
             validationResult.Successful = true;
             validationList.Add(validationResult);
 
-            var contourLinesGuz = new List<IMMultiline>();
-            var planeCloudguz = closeCloud.Convert();
+            var contourLines = new List<IMMultiline>();
+            var planeCloud = closeCloud.Convert();
 
             try
             {
@@ -1442,7 +1442,7 @@ namespace GARSALIA.Meshing.Reshaper
                 {
                     ResetProgressExtract("Mesh Formation for Slots");
 
-                    IMGPolyhedron meshPoly = new MGPolyhedronStatic().MeshIn2DWithDirection(planeCloudguz, planeNormal, (float)Tolerance * 0.01f, ExtractProgressCallback);
+                    IMGPolyhedron meshPoly = new MGPolyhedronStatic().MeshIn2DWithDirection(planeCloud, planeNormal, (float)Tolerance * 0.01f, ExtractProgressCallback);
 
                     IList<IMMultiline> contourLinesT = belleLix.Algo.Extraction.MExtractMeshAllFreeContour.Compute(new belleLix.Algo.Extraction.ExtractMeshAllFreeContour.Input
                     {
@@ -1453,7 +1453,7 @@ namespace GARSALIA.Meshing.Reshaper
 
                     for (int i = 0; i < contours.Count; ++i)
                     {
-                        contourLinesGuz.Add(new MMultiline(contours[i]));
+                        contourLines.Add(new MMultiline(contours[i]));
                     }
                 }
                 catch (Exception ex)
@@ -1462,7 +1462,7 @@ namespace GARSALIA.Meshing.Reshaper
                     return null;
                 }
 
-                int max = contourLinesGuz.Count;
+                int max = contourLines.Count;
                 for (int i = 0; i < max; ++i)
                 {
                     // The first contour from the free-contour extraction is never considered as a
@@ -1472,7 +1472,7 @@ namespace GARSALIA.Meshing.Reshaper
                         continue;
                     }
 
-                    IMMultiline multiline = contourLinesGuz[i];
+                    IMMultiline multiline = contourLines[i];
                     var Input = new belleLix.Algo.Projection.ProjectMultilineOnPlane.Input();
                     var InOut = new belleLix.Algo.Projection.ProjectMultilineOnPlane.InOut();
                     Input.Plane = new MFPlane(planeOrigin, planeNormal);
@@ -1616,7 +1616,7 @@ namespace GARSALIA.Meshing.Reshaper
             }
             finally
             {
-                planeCloudguz?.Dispose();
+                planeCloud?.Dispose();
             }
         }
     }
