@@ -152,9 +152,9 @@ unsafe partial class GetGDT_PRCWalker : PRCWalker
     {
         for (int j = 0, loopTo = finalGeomList.Count - 1; j <= loopTo; j++)
         {
-            var ejx = finalGeomList[j];
+            var extractedGeom = finalGeomList[j];
 
-            var geom = ejx.Geom;
+            var geom = extractedGeom.Geom;
             if (geom is object)
             {
                 logger.Trace(indent + indentString + "geom: " + geom.GetType().Name + ", " + geom);
@@ -164,8 +164,8 @@ unsafe partial class GetGDT_PRCWalker : PRCWalker
                 logger.Trace(indent + indentString + "geom: null");
             }
 
-            for (int k = 0, loopTo1 = ejx.FeatureIDs.Count - 1; k <= loopTo1; k++)
-                logger.Trace(indent + indentString + indentString + "path: " + ejx.FeatureIDs[k]);
+            for (int k = 0, loopTo1 = extractedGeom.FeatureIDs.Count - 1; k <= loopTo1; k++)
+                logger.Trace(indent + indentString + indentString + "path: " + extractedGeom.FeatureIDs[k]);
         }
     }
 
