@@ -131,7 +131,7 @@ namespace ICSharpCode.AvalonEdit.AddIn
         /// whose name also exists on the source object; properties missing from the source keep
         /// their defaults.
         /// </summary>
-        public T Cast<T>(TextMarker myobj)
+        public T Cast<T>(TextMarker sourceMarker)
         {
             Type target = typeof(T);
             var x = (T)Activator.CreateInstance(target, false);
@@ -144,10 +144,10 @@ namespace ICSharpCode.AvalonEdit.AddIn
                 var propertyInfo = typeof(T).GetProperty(memberInfo.Name);
                 if (propertyInfo == null || !propertyInfo.CanWrite)
                     continue;
-                var changeFromValue = myobj.GetType().GetProperty(memberInfo.Name);
+                var changeFromValue = sourceMarker.GetType().GetProperty(memberInfo.Name);
                 if (changeFromValue != null)
                 {
-                    var value = changeFromValue.GetValue(myobj, null);
+                    var value = changeFromValue.GetValue(sourceMarker, null);
                     propertyInfo.SetValue(x, value, null);
                 }
             }
