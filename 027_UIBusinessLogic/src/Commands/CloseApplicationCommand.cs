@@ -65,12 +65,12 @@ namespace UI.BusinessLogic.Commands
 
                     Injector.GetInstance<ILicensingManager>().Dispose(); // must always be disposed
 
-                    if (!Globals.InUnitTest)
+                    if (!Globals.InUnitTest && Directory.Exists(Globals.TemporaryFileDirectory))
                     {
-                        // Scans the whole user temp directory, not a folder belonging to the app,
-                        // so any *.pass or *.temp file there is deleted. Files that are locked are
+                        // Scans only the program's own temporary folder, so other programs' files
+                        // in the user temp directory are left alone. Files that are locked are
                         // skipped without notice.
-                        var tempPassFiles = Directory.GetFiles(Path.GetTempPath(), "*.pass");
+                        var tempPassFiles = Directory.GetFiles(Globals.TemporaryFileDirectory, "*.pass");
                         foreach (var passFile in tempPassFiles)
                         {
                             try
@@ -82,7 +82,7 @@ namespace UI.BusinessLogic.Commands
                             }
                         }
 
-                        var tempFiles = Directory.GetFiles(Path.GetTempPath(), "*.temp");
+                        var tempFiles = Directory.GetFiles(Globals.TemporaryFileDirectory, "*.temp");
                         foreach (var tempFile in tempFiles)
                         {
                             try
