@@ -1,10 +1,12 @@
+using System;
+using System.Security.Cryptography;
 using GARSALIA.Core;
 using UI.BusinessLogic.ViewModels.Base;
 using UI.Interfaces.Data;
 
 namespace UI.BusinessLogic
 {
-    [Blur("PasswordGuard", 0)]
+    [Blur("PasswordGuard", 1)]
     public class PasswordGuard : GarsaliaLightVmBase, IPasswordGuard, IBlurSerializable
     {
         #region Fields
@@ -24,6 +26,9 @@ namespace UI.BusinessLogic
         protected PasswordGuard(BlurSerializer s)
         {
             _password = s.ReadString();
+            // Schema 0 saved the password itself; it is hashed on load.
+            if (s.GetSavedSchema(typeof(PasswordGuard)) < 1 && _password != null)
+                _password = HashPassword(_password, RandomNumberGenerator.GetBytes(16), 100000);
         }
 
         #endregion
@@ -74,12 +79,21 @@ namespace UI.BusinessLogic
 
         public bool IsPasswordCorrect(string pwd)
         {
-            return pwd.Equals(_password);
+            if (_password == null) return false;
+            // Stored as "iterations$salt$hash", salt and hash in Base64.
+            string[] parts = _password.Split('$');
+            return HashPassword(pwd, Convert.FromBase64String(parts[1]), int.Parse(parts[0])).Equals(_password);
+        }
+
+        private static string HashPassword(string pwd, byte[] salt, int iterations)
+        {
+            byte[] hash = Rfc2898DeriveBytes.Pbkdf2(pwd, salt, iterations, HashAlgorithmName.SHA256, 32);
+            return iterations + "$" + Convert.ToBase64String(salt) + "$" + Convert.ToBase64String(hash);
         }
 
         public void SetPassword(string pwd)
         {
-            _password = pwd;
+            _password = pwd == null ? null : HashPassword(pwd, RandomNumberGenerator.GetBytes(16), 100000);
             Authenticated = true;
             // ReSharper disable ExplicitCallerInfoArgument
             RaisePropertyChanged("Enabled");
