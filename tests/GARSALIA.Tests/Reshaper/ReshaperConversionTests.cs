@@ -94,4 +94,14 @@ public class ReshaperConversionTests
         Assert.Null(Operations.ConvertSphereToReshaper(null));
         Assert.Null(Operations.ConvertSlotToReshaper(null));
     }
+
+    [Fact]
+    public void KernelCrossProductKeepsItsLengthAndIsZeroForParallelVectors()
+    {
+        var product = new valradex.Math.MGVectorT<double>(2, 0, 0).cross(new valradex.Math.MGVectorT<double>(0, 3, 0));
+        Assert.Equal((0.0, 0.0, 6.0), (product.X, product.Y, product.Z));
+
+        var parallel = new valradex.Math.MGVectorT<double>(1, 2, 3).cross(new valradex.Math.MGVectorT<double>(2, 4, 6));
+        Assert.Equal((0.0, 0.0, 0.0), (parallel.X, parallel.Y, parallel.Z));
+    }
 }

@@ -215,7 +215,7 @@ namespace valradex.Math
         }
 
         /// <summary>
-        /// Performs the cross product of this vector with another.  Returns a normalized copy without modifying the original data.
+        /// Performs the cross product of this vector with another.  Returns a new vector without modifying the original data.
         /// </summary>
         public MGVectorT<T> cross(MGVectorT<T> other)
         {
@@ -226,17 +226,14 @@ namespace valradex.Math
             crossProduct.Y = Z.Multiply(other.X).Subtract(X.Multiply(other.Z));
             crossProduct.Z = X.Multiply(other.Y).Subtract(Y.Multiply(other.X));
 
-            // For parallel inputs the raw product is zero, and Normalize turns it into (0,0,1).
-            crossProduct.Normalize();
-
             return crossProduct;
         }
 
         public MGVectorT<T> crossAndNormalize(MGVectorT<T> other)
         {
-            // The cross call already returns a unit vector.
             MGVectorT<T> crossProduct = cross(other);
             
+            // For parallel inputs the raw product is zero, and Normalize turns it into (0,0,1).
             crossProduct.Normalize();
 
             return crossProduct;

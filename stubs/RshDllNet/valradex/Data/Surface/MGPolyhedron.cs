@@ -133,7 +133,7 @@ namespace valradex.Data.Surface
             long a = Triangles[t] * 3L, b = Triangles[t + 1] * 3L, c = Triangles[t + 2] * 3L;
             var u = new MGVectorT<double>(Vertices[b] - Vertices[a], Vertices[b + 1] - Vertices[a + 1], Vertices[b + 2] - Vertices[a + 2]);
             var w = new MGVectorT<double>(Vertices[c] - Vertices[a], Vertices[c + 1] - Vertices[a + 1], Vertices[c + 2] - Vertices[a + 2]);
-            return u.cross(w);
+            return u.crossAndNormalize(w);
         }
     }
 }
