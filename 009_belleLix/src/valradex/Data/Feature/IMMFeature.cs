@@ -238,10 +238,9 @@ namespace valradex.Data.Feature
         double GetDoubleSetting(MSettingKey iKey);
         Math.MGVectorT<double> GetVectorSetting(MSettingKey iKey);
         /// <summary>
-        /// The name is passed by value, so it cannot return a new string to the caller; only the
-        /// ref fields return values.
+        /// The name and the other ref fields return the stored tolerance tuple to the caller.
         /// </summary>
-        void GetToleranceSetting(MSettingKey iKey, String oName, ref uint oType, ref double oMin, ref double oMax, ref bool oEnabledFlag);
+        void GetToleranceSetting(MSettingKey iKey, ref String oName, ref uint oType, ref double oMin, ref double oMax, ref bool oEnabledFlag);
         uint GetNumberOfSettings();
         bool IsSettingExist(MSettingKey iKey);
         /// <summary>
