@@ -760,7 +760,7 @@ internal unsafe partial class Module1
 		internal static bool PointersHoldSameValue(eastl.bbz* left, eastl.bbz* right)
 		{
 			int result;
-			if (*(IntPtr*)(void*)((IntPtr)left) == *(IntPtr*)(void*)((IntPtr)right))
+			if (*(IntPtr*)(void*)((IntPtr)left) != *(IntPtr*)(void*)((IntPtr)right))
 			{
 				result = 0;
 			}
