@@ -133,11 +133,9 @@ namespace BrasaVel.Actions.TreeOperations
                 });
 
                 promptWorkflow.BlockPromptSelection = false;
-                allDone.Set();
-
-                // Set after allDone.Set(), so the waiting thread can resume before this flag is
-                // written.
+                // Set before allDone.Set(), so the waiting thread reads this flag once it resumes.
                 if (promptWorkflow.WasCancelled) PromptWasCancelled = true;
+                allDone.Set();
             });
 
             // Set before BeginPrompt so that normal prompt handling is blocked for the whole time
