@@ -271,10 +271,12 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
         private void HighlightDropArea(
             Worksheet worksheet,
             SpreadsheetCellContext startContext,
-            IDropContext dropContext)
+            IDropContext dropContext,
+            bool clearFirst = true)
         {
             // Clear any previous highlights first
-            ClearAllHighlights(worksheet);
+            if (clearFirst)
+                ClearAllHighlights(worksheet);
 
             // Preview fills are temporary and must not land in the undo history.
             using (WorkbookHistoryHelper.DisableHistory(AssociatedObject.Workbook.History))
@@ -283,7 +285,7 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
                 {
                     foreach (var ctx in compositeCtx.Contexts)
                     {
-                        HighlightDropArea(worksheet, startContext, ctx);
+                        HighlightDropArea(worksheet, startContext, ctx, false);
                         // Each part of a composite starts diagonally after the previous one: a 2x3
                         // part at row 5, column 1 puts the next part at row 7, column 4.
                         startContext = new SpreadsheetCellContext(startContext.Row + ctx.Rows, startContext.Column + ctx.Columns, startContext.WorksheetName, startContext.WorkbookName);
