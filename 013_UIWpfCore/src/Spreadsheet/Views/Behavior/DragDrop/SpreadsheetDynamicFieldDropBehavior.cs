@@ -286,9 +286,9 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
                     foreach (var ctx in compositeCtx.Contexts)
                     {
                         HighlightDropArea(worksheet, startContext, ctx, false);
-                        // Each part of a composite starts diagonally after the previous one: a 2x3
-                        // part at row 5, column 1 puts the next part at row 7, column 4.
-                        startContext = new SpreadsheetCellContext(startContext.Row + ctx.Rows, startContext.Column + ctx.Columns, startContext.WorksheetName, startContext.WorkbookName);
+                        // Each part of a composite starts below the previous one, as the drop stacks them: a 2x3
+                        // part at row 5, column 1 puts the next part at row 7, column 1.
+                        startContext = new SpreadsheetCellContext(startContext.Row + ctx.Rows, startContext.Column, startContext.WorksheetName, startContext.WorkbookName);
                     }
                     return;
                 }
