@@ -252,13 +252,13 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
         public void ApplyParametersToInstrument()
         {
-            // Some model and action type pairs are not applied at all, neither to the instrument
-            // nor to saved presets.
-            if(InstrumentAction.ShouldSkipLocalProfilePersistence(ModelId, InstrumentAction.actionType))
-                return;
-
             var curWorking = GetParameters(InstrumentAction);
             _updateInstrumentAction.Invoke(curWorking);
+
+            // Some model and action type pairs are sent to the instrument but not stored as saved
+            // presets.
+            if(InstrumentAction.ShouldSkipLocalProfilePersistence(ModelId, InstrumentAction.actionType))
+                return;
 
             // Action type 17 is sent to the instrument but not stored as the last applied preset
             // for the model.
