@@ -323,8 +323,7 @@ namespace UI.BusinessLogic.Bindables.Components
 		}
 
 		/// <summary>
-		/// Picking the blank entry would throw on MatMod!.Value, so the command is only valid for
-		/// real modifiers.
+		/// Picking the blank entry gives no command, as it has no modifier to set.
 		/// </summary>
 		[Refreshable]
 		public ComboBoxSource<MaterialModifierWrapperObject> GDTMatModOptions
@@ -335,7 +334,7 @@ namespace UI.BusinessLogic.Bindables.Components
 					new ComboBoxSource<MaterialModifierWrapperObject>(
 						Facade, () => _wrappedMatMods,
 						() => MatModToy,
-						mod => new SetDatumsMaterialModifierCommand(Facade, mod.MatMod!.Value, GetPrescribedChild, CheckToys)
+						mod => mod.MatMod.HasValue ? new SetDatumsMaterialModifierCommand(Facade, mod.MatMod.Value, GetPrescribedChild, CheckToys) : null
 					)
 					{
 						EnabledCheck = () => SelectedPrimaryDatum?.DatumToy != null || SelectedSecondaryDatum?.DatumToy != null

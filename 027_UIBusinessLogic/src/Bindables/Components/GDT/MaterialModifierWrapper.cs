@@ -82,7 +82,7 @@ namespace UI.BusinessLogic.Bindables.Components.GDT
         [Refreshable]
         public ComboBoxSource<MaterialModifierWrapperObject> GDTMatModOptions => _gdtMatModOptions ??=
             new(Facade, () => _wrappedMatMods, () => MatModToy,
-                mod => new SetGDTCheckMaterialModifierCommand(Facade, mod.MatMod.Value, new(CheckToys), _usedForCompositeLowerTier))
+                mod => mod.MatMod.HasValue ? new SetGDTCheckMaterialModifierCommand(Facade, mod.MatMod.Value, new(CheckToys), _usedForCompositeLowerTier) : null)
             {
                 // Hidden unless every selected check supports a material modifier, and when none
                 // are selected.
