@@ -52,8 +52,7 @@ namespace UI.BusinessLogic.Bindables
 					if (payload.Added.Any() || payload.Removed.Any())
 					{
 						var addedItems = payload.Added.Select(p => p.ToyViewModel).OfType<PointToyViewModel>();
-						// When a payload both adds and removes, only the additions are applied;
-						// removals are handled only when no point was added.
+						// Additions are applied before removals, as in the main selection.
 						if (addedItems.Any())
 						{
 							// Only points shown in this list are selected, so selecting an
@@ -61,7 +60,7 @@ namespace UI.BusinessLogic.Bindables
 							var toSelect = addedItems.Intersect(TouchstonePointsDisplay.Items);
 							TouchstonePointsDisplay.SelectedItems.AddRange(toSelect);
 						}
-						else
+						if (payload.Removed.Any())
 						{
 							var rem = payload.Removed.Select(p => p.ToyViewModel).OfType<PointToyViewModel>();
 							rem.ForEach((PointToyViewModel t) => { TouchstonePointsDisplay.SelectedItems.Remove(t); });
