@@ -17,7 +17,7 @@ public class FitSummaryAlignmentBindable: FitSummaryBindable
 	private readonly IFacade _facade;
 	private readonly Alignment _alignment;
 
-	public IFitDetailsBindable FitDetails { get; }
+	public new IFitDetailsBindable FitDetails => base.FitDetails;
 	/// <summary>
 	/// The fit details are optional and may be null; views use this flag to hide the link.
 	/// </summary>
@@ -28,7 +28,7 @@ public class FitSummaryAlignmentBindable: FitSummaryBindable
 	{
 		_facade = facade;
 		_alignment = alignment;
-		FitDetails = fitDetails;
+		base.FitDetails = fitDetails;
 	}
 
 	private EditLinearToleranceButtonViewModel _editTolerance;
