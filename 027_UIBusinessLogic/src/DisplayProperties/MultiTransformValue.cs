@@ -267,7 +267,7 @@ namespace UI.BusinessLogic.DisplayProperties
             get => base.BindableText4;
             set
             {
-                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Length,
+                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Angle,
                     DisplayFormatter.UnitsProfile);
                 if (!parse.HasValue)
                 {
@@ -303,7 +303,7 @@ namespace UI.BusinessLogic.DisplayProperties
             get => base.BindableText5;
             set
             {
-                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Length,
+                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Angle,
                     DisplayFormatter.UnitsProfile);
                 if (!parse.HasValue)
                 {
@@ -333,7 +333,7 @@ namespace UI.BusinessLogic.DisplayProperties
             get => base.BindableText6;
             set
             {
-                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Length,
+                var parse = ArithmeticParser.ParseExpression(value, out var err, UnitType.Angle,
                     DisplayFormatter.UnitsProfile);
                 if (!parse.HasValue)
                 {
