@@ -184,18 +184,22 @@ namespace UI.BusinessLogic.Commands
                 new CriteriaLabelInfo(CriteriaLabel.Delta, delta)
             };
 
-            var deviation = (IToleranceDeviationDisplaySingleFactory)detail.ToleranceDisplayFactory;
+            var deviation = detail.ToleranceDisplayFactory as IToleranceDeviationDisplaySingleFactory;
             // Upper and lower limits are added only when the tolerance uses them; otherwise those
-            // cells stay blank.
-            if(deviation.ToleranceProvider.GetTolerance().UseUpper)
+            // cells stay blank. A tolerance without deviation switches has only its upper value.
+            if(deviation?.ToleranceProvider.GetTolerance().UseUpper == true)
             {
                 var upper = deviation.CreateUpperDisplayProperty().GetCurrentRawDisplayValue();
                 data.Add(new CriteriaLabelInfo(CriteriaLabel.HighTol, upper));
             }
-            if (deviation.ToleranceProvider.GetTolerance().UseLower)
+            if (deviation?.ToleranceProvider.GetTolerance().UseLower == true)
             {
                 var lower = deviation.CreateLowerDisplayProperty().GetCurrentRawDisplayValue();
                 data.Add(new CriteriaLabelInfo(CriteriaLabel.LowTol, lower));
+            }
+            if (deviation != null)
+            {
+                return data;
             }
 
             var single = (IToleranceDisplaySingleFactory)detail.ToleranceDisplayFactory;
