@@ -163,7 +163,7 @@ namespace UI.BusinessLogic.Commands
 
         public override void Undo()
         {
-            foreach (var cmd in _cmds)
+            foreach (var cmd in _cmds.AsEnumerable().Reverse())
             {
                 cmd.Undo();
             }
@@ -172,7 +172,7 @@ namespace UI.BusinessLogic.Commands
 
         public override void Redo()
         {
-            foreach (var cmd in _cmds.AsEnumerable().Reverse())
+            foreach (var cmd in _cmds)
             {
                 cmd.Redo();
             }
