@@ -36,7 +36,7 @@ namespace UI.BusinessLogic.Commands
         {
             // The name delegate runs on each build, so the new item's name and the command title
             // follow the current localisation.
-            return new AddPlayToyCommand<T>(Facade, _newPlayToyName.Invoke(), TargetParent, string.Format(Strings.Add_0_Action, _newPlayToyName.Invoke()));
+            return new AddPlayToyCommand<T>(Facade, _newPlayToyName.Invoke(), TargetParent, string.Format(Strings.Add_0_Action, _newPlayToyName.Invoke()), IndexToAdd);
         }
 
         /// <summary>
