@@ -51,9 +51,7 @@ public abstract class ConstructionBehavior : ITolerancedCriteriaSet, IOverrideCr
         {
             tolerances = other.tolerances.ToGarsaliaThreadSafeDictionary();
         }
-        // The settings object is shared with the source, not copied, unlike the other collections
-        // above.
-        CharacteristicsIdSettings = other.CharacteristicsIdSettings;
+        CharacteristicsIdSettings = other.CharacteristicsIdSettings.MakeCopy();
     }
 
     #region Shared Fields

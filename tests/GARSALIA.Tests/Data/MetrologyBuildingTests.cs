@@ -208,5 +208,22 @@ namespace GARSALIA.Tests.Data
             var target = Assert.Single(cubbies.Select(c => c.GetToy()).OfType<TargetToy>());
             Assert.True(target.Point.Distance(frame.TransformPoint(new NVector3(1, 2, 3))) < 1e-9);
         }
+
+        [Fact]
+        public void DuplicatedBehaviorRelinksItsOwnCharacteristicIdsOnly()
+        {
+            var bld = new MetrologyBuilding();
+            var points = Import(bld, "P1,0,0,0", "P2,1,0,0").Select(c => c.GetToy()).OfType<PointToy>().ToList();
+            var source = new PlaneBehavior();
+            var id = new CriteriaId(Criteria.Length, points[0].SerialNumber);
+            source.CharacteristicsIdSettings.SetId(id, "C1");
+
+            var copy = new PlaneBehavior(source);
+            copy.DuplicationPostProcessing(source, new Dictionary<MetrologyBuildingToy, MetrologyBuildingToy> { [points[0]] = points[1] }, new GarsaliaDuplicationUserInfo());
+
+            Assert.Equal("C1", Assert.Single(source.CharacteristicsIdSettings.CharacteristicIds).Value);
+            Assert.True(source.CharacteristicsIdSettings.CharacteristicIds.ContainsKey(id));
+            Assert.True(copy.CharacteristicsIdSettings.CharacteristicIds.ContainsKey(new CriteriaId(Criteria.Length, points[1].SerialNumber)));
+        }
     }
 }
