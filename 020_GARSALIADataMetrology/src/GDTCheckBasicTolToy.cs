@@ -52,9 +52,7 @@ public abstract class GDTCheckBasicTolToy : GDTCheckToy, ISetupTolerances, IToyW
         base.Set(source);
         if (source is GDTCheckBasicTolToy basicTolToySource)
         {
-            // Shares the source's tolerance object rather than copying it, so edits to one show in
-            // both.
-            this._tolerance = basicTolToySource._tolerance;
+            this._tolerance = basicTolToySource._tolerance?.MakeCopy();
         }
     }
 

@@ -87,9 +87,7 @@ namespace GARSALIA.Data.Metrology
                 return;
             }
 
-            // This copies the reference, so the copy and the source share one lower tier object
-            // and a later SetToleranceLowerTier on either one changes both.
-            _toleranceLowerTier = gdtCheckCompositeToy._toleranceLowerTier;
+            _toleranceLowerTier = gdtCheckCompositeToy._toleranceLowerTier?.MakeCopy();
             PrimaryDatums = gdtCheckCompositeToy.PrimaryDatums;
             SecondaryDatums = gdtCheckCompositeToy.SecondaryDatums;
             TertiaryDatums = gdtCheckCompositeToy.TertiaryDatums;

@@ -225,5 +225,19 @@ namespace GARSALIA.Tests.Data
             Assert.True(source.CharacteristicsIdSettings.CharacteristicIds.ContainsKey(id));
             Assert.True(copy.CharacteristicsIdSettings.CharacteristicIds.ContainsKey(new CriteriaId(Criteria.Length, points[1].SerialNumber)));
         }
+
+        [Fact]
+        public void CopiedGdtCheckKeepsItsOwnTolerance()
+        {
+            var bld = new MetrologyBuilding();
+            var check = new GDTCheckTruePositionToy();
+            check.SetTolerance(bld, 0.1);
+
+            var copy = new GDTCheckTruePositionToy(check);
+            copy.Tolerance.Upper = 0.3;
+
+            Assert.Equal(0.1, check.Tolerance.Upper, 9);
+            Assert.Equal(0.3, copy.Tolerance.Upper, 9);
+        }
     }
 }
