@@ -8,7 +8,7 @@ using GARSALIA.Data.Metrology.GDT;
 
 namespace GARSALIA.Data.Metrology
 {
-	[Blur("GdtCheckTruePositionToy")]
+	[Blur("GdtCheckTruePositionToy", 1)]
 	public class GDTCheckTruePositionToy : GDTCheckBasicTolWithMatModToy, IHaveGDTZoneType, IHaveGDTCrossSectionCriteria, IHaveProjectedZone
 	{
 		/// <summary>
@@ -25,12 +25,11 @@ namespace GARSALIA.Data.Metrology
 
 		public override void Serialize(BlurSerializer s)
 		{
-			// ProjectedZoneOffsetDistance is not written here. It survives Set and shows in
-			// ToString, but after a save and load it is null.
 			base.Serialize(s);
 			s.Write(_gdtZoneType);
 			s.Write(ProjectedZone);
 			s.Write(CrossSectionCriteria);
+			s.Write(ProjectedZoneOffsetDistance);
 		}
 
 		protected GDTCheckTruePositionToy(BlurSerializer s) : base(s)
@@ -39,6 +38,11 @@ namespace GARSALIA.Data.Metrology
 			_gdtZoneType = s.Read<GDTZoneType>();
 			ProjectedZone = s.ReadNullable<double>();
 			CrossSectionCriteria = s.ReadNullable<double>();
+			if (s.GetSavedSchema(this) >= 1)
+			{
+				// Schema 0 files have no offset distance, so it stays null.
+				ProjectedZoneOffsetDistance = s.ReadNullable<double>();
+			}
 		}
 
 		public List<GDTZoneType> AvailableZoneTypes => _availableZoneTypes;

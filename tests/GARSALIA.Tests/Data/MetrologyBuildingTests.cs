@@ -239,5 +239,16 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(0.1, check.Tolerance.Upper, 9);
             Assert.Equal(0.3, copy.Tolerance.Upper, 9);
         }
+
+        [Fact]
+        public void TruePositionProjectedZoneOffsetSurvivesSaveAndLoad()
+        {
+            var check = new GDTCheckTruePositionToy { ProjectedZone = 5, ProjectedZoneOffsetDistance = 2 };
+
+            var loaded = check.MakeCopy();
+
+            Assert.Equal(5, loaded.ProjectedZone);
+            Assert.Equal(2, loaded.ProjectedZoneOffsetDistance);
+        }
     }
 }
