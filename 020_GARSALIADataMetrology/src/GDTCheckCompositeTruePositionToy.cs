@@ -7,10 +7,10 @@ using System.Linq;
 namespace GARSALIA.Data.Metrology
 {
     /// <summary>
-    /// Schema 1 dropped a trailing nullable bool from the saved data; ProjectedZoneOffsetDistance
-    /// is never saved.
+    /// Schema 1 dropped a trailing nullable bool from the saved data; schema 2 added
+    /// ProjectedZoneOffsetDistance at the end.
     /// </summary>
-    [Blur("GDTCheckCompositeTruePositionToy", 1)]
+    [Blur("GDTCheckCompositeTruePositionToy", 2)]
     public class GDTCheckCompositeTruePositionToy : GDTCheckCompositeToy, IHaveGDTZoneType, IHaveGDTCrossSectionCriteria, IHaveProjectedZone
     {
         /// <summary>
@@ -55,13 +55,14 @@ namespace GARSALIA.Data.Metrology
         public override void Serialize(BlurSerializer s)
         {
             // The write order must match the reading constructor: zone type, criteria, mod, lower
-            // tier mod, projected zone.
+            // tier mod, projected zone, projected zone offset distance.
             base.Serialize(s);
             s.Write(_gdtZoneType);
             s.Write(CrossSectionCriteria);
             s.Write(mod);
             s.Write(modLowerTier);
             s.Write(ProjectedZone);
+            s.Write(ProjectedZoneOffsetDistance);
         }
 
         protected GDTCheckCompositeTruePositionToy(BlurSerializer s) : base(s)
@@ -77,6 +78,10 @@ namespace GARSALIA.Data.Metrology
             if (s.GetSavedSchema(this) < 1)
             {
                 s.ReadNullable<bool>();
+            }
+            if (s.GetSavedSchema(this) >= 2)
+            {
+                ProjectedZoneOffsetDistance = s.ReadNullable<double>();
             }
         }
 

@@ -5,10 +5,10 @@ using GARSALIA.GDT;
 namespace GARSALIA.Data.Metrology
 {
     /// <summary>
-    /// Schema 1 added ProjectedZone before the criteria; ProjectedZoneOffsetDistance is never
-    /// saved.
+    /// Schema 1 added ProjectedZone before the criteria; schema 2 added ProjectedZoneOffsetDistance
+    /// at the end.
     /// </summary>
-    [Blur("GDTCheckConcentricityToy", 1)]
+    [Blur("GDTCheckConcentricityToy", 2)]
     public class GDTCheckConcentricityToy : GDTCheckBasicTolWithMatModToy, IHaveGDTCrossSectionCriteria, IHaveProjectedZone
     {
         public override string DescriptiveName => Strings.Concentricity;
@@ -32,6 +32,7 @@ namespace GARSALIA.Data.Metrology
             // CrossSectionCriteria.
             s.Write(ProjectedZone);
             s.Write(CrossSectionCriteria);
+            s.Write(ProjectedZoneOffsetDistance);
         }
 
         protected GDTCheckConcentricityToy(BlurSerializer s) : base(s)
@@ -43,6 +44,10 @@ namespace GARSALIA.Data.Metrology
                 ProjectedZone = s.ReadNullable<double>();
             }
             CrossSectionCriteria = s.ReadNullable<double>();
+            if (s.GetSavedSchema(this) >= 2)
+            {
+                ProjectedZoneOffsetDistance = s.ReadNullable<double>();
+            }
         }
 
         #endregion

@@ -7,10 +7,10 @@ using GARSALIA.GDT;
 namespace GARSALIA.Data.Metrology
 {
     /// <summary>
-    /// Schema 1 added ProjectedZone after the zone type; ProjectedZoneOffsetDistance is never
-    /// saved.
+    /// Schema 1 added ProjectedZone after the zone type; schema 2 added ProjectedZoneOffsetDistance
+    /// at the end.
     /// </summary>
-    [Blur("GDTCheckOrientationToy", 1)]
+    [Blur("GDTCheckOrientationToy", 2)]
     public abstract class GDTCheckOrientationToy : GDTCheckBasicTolWithMatModToy, IHaveGDTZoneType, IHaveGDTCrossSectionCriteria, IHaveProjectedZone
     {
         #region Properties
@@ -64,6 +64,7 @@ namespace GARSALIA.Data.Metrology
             // zone type.
             s.Write(ProjectedZone);
             s.Write(CrossSectionCriteria);
+            s.Write(ProjectedZoneOffsetDistance);
         }
 
         protected GDTCheckOrientationToy(BlurSerializer s) : base(s)
@@ -76,6 +77,10 @@ namespace GARSALIA.Data.Metrology
                 ProjectedZone = s.ReadNullable<double>();
             }
             CrossSectionCriteria = s.ReadNullable<double>();
+            if (s.GetSavedSchema(this) >= 2)
+            {
+                ProjectedZoneOffsetDistance = s.ReadNullable<double>();
+            }
         }
 
         #endregion
