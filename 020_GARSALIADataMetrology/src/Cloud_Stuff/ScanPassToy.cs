@@ -893,8 +893,8 @@ public sealed class ScanPassToy : MetrologyBuildingToy, INTransform, IBlurSerial
                     if (!chunk.HasIntensities && RawMetadata.HasFlag(CloudMetadata.HasIntensities)
                         || !chunk.HasQualities && RawMetadata.HasFlag(CloudMetadata.HasQualities))
                     {
-                        // These flags are there and just missing in this cloud, so we don't count this as a difference.
-                        continue;
+                        // These flags are there and just missing in this cloud, so we don't count this as a difference
+                        // and the chunk is added below as it is.
                     }
                     else if (thisMetadata.HasFlag(CloudMetadata.HasIntensities) && !RawMetadata.HasFlag(CloudMetadata.HasIntensities)
                         || thisMetadata.HasFlag(CloudMetadata.HasQualities) && !RawMetadata.HasFlag(CloudMetadata.HasQualities))

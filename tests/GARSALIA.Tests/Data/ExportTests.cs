@@ -74,5 +74,20 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(6, data.CldPts.Count);
             Assert.Null(data.CldDirs);
         }
+
+        [Fact]
+        public void AChunkWithoutTheIntensitiesOfTheChunkBeforeItIsStillExported()
+        {
+            var bld = new MetrologyBuilding();
+            var inst = FitTestData.AddInstrument(bld);
+            var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Scan1", 0, false, true).GetToy();
+            var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + "1", inst, 0, 0).GetToy();
+            pass.AddChunk(new ScanChunk([new(0, 0, 0), new(1, 0, 0)], null, [10, 20]));
+            pass.AddChunk(new ScanChunk([new(2, 0, 0), new(3, 0, 0)], null));
+            pass.FinishReceiving();
+            bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(4, ExportedPointsInfo.GetPointsAndDirectionsForExport([cloud]).CldPts.Count);
+        }
     }
 }
