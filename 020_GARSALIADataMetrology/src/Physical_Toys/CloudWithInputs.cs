@@ -695,8 +695,8 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
         }
 
         // When the point count has not grown since the last compute the cloud is skipped. On a
-        // rebuild the offset is zero, so this returns only for a recorded count of zero.
-        if (offset == info.PointCount) // register unchanged
+        // rebuild the offset is zero, so this returns only for an input with no points.
+        if (offset == inputCloud.PointCount) // register unchanged
             return;
 
         // Counts and revisions are recorded before the points are added, so the cache reflects

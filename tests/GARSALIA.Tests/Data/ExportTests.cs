@@ -89,5 +89,36 @@ namespace GARSALIA.Tests.Data
 
             Assert.Equal(4, ExportedPointsInfo.GetPointsAndDirectionsForExport([cloud]).CldPts.Count);
         }
+
+        [Fact]
+        public void AMergedCloudExportsThePointsScannedIntoItsCloudsAfterTheMerge()
+        {
+            // As CombineCloudsCommand merges two scanned clouds: a new cloud, the clouds moved into its input, a sweep.
+            var bld = new MetrologyBuilding();
+            var inst = FitTestData.AddInstrument(bld);
+            void Scan(CloudWithInputs cloud, double y)
+            {
+                var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + "1", inst, 0, 0).GetToy();
+                pass.AddChunk(new ScanChunk([new(0, y, 0), new(1, y, 0), new(2, y, 0.1)], null));
+                pass.FinishReceiving();
+            }
+            var clouds = new List<CloudWithInputs>();
+            for (int y = 0; y < 2; y++)
+            {
+                clouds.Add((CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Scan" + y, 0, false, true).GetToy());
+                Scan(clouds[y], y);
+            }
+            bld.ComputeEngine.DemandSweep();
+            var merged = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Merged1", 0, false, true).GetToy();
+            new MoveCubbiesTracker(bld, clouds.Select(c => c.GetFirstHolderOfMe()).ToList(), merged.GetInputBucket()).MoveCubbies();
+            bld.ComputeEngine.DemandSweep();
+
+            // A further pass scanned into the first cloud grows it.
+            Scan(clouds[0], 2);
+            bld.ComputeEngine.MarkDirty(clouds[0]);
+            bld.ComputeEngine.DemandSweep();
+
+            Assert.Equal(9, ExportedPointsInfo.GetPointsAndDirectionsForExport([merged]).CldPts.Count);
+        }
     }
 }
