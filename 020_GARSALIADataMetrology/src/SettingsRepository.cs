@@ -112,14 +112,23 @@ namespace GARSALIA.Data.Metrology
             {
                 this.defaultTolerances = (IDefaultTolerances)s.ReadObject();
             }
-            // Before schema 2 none of the cloud and stripe values were saved, so fixed values are
-            // assigned instead. The stripe values work out to inch equivalents of round metric
-            // sizes, for example 0.03937007874015748 × 25.4 = 1.
+            // Before schema 2 the stripe values were not saved, and before schema 1 neither were
+            // the cloud values, so fixed values are assigned instead. The stripe values work out to
+            // inch equivalents of round metric sizes, for example 0.03937007874015748 × 25.4 = 1.
             if (savedSchema < 2)
             {
-                PreserveRawDataOnSave = false;
-                DefaultVoxelSize = 0.005;
-                VoxelizeNewClouds = true;
+                if (savedSchema == 1)
+                {//schema 1
+                    PreserveRawDataOnSave = s.ReadBool();
+                    DefaultVoxelSize = s.ReadDouble();
+                    VoxelizeNewClouds = s.ReadBool();
+                }
+                else
+                {
+                    PreserveRawDataOnSave = false;
+                    DefaultVoxelSize = 0.005;
+                    VoxelizeNewClouds = true;
+                }
                 FilterMeltaRio = true;
                 StripeMaxDeviation = 0.0009842519685039372;
                 StripeMaxPointSpacing = 0.03937007874015748;

@@ -124,6 +124,39 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(10, dim.GetActual().Length, 9);
         }
 
+        /// <summary>The settings as schema 1 wrote them: the polygon values, the tolerances, then the three cloud values.</summary>
+        [Blur("SettingsRepositorySchema1", 1)]
+        sealed class SettingsRepositorySchema1 : IBlurSerializable
+        {
+            public void Serialize(BlurSerializer s)
+            {
+                s.Write(GARSALIA.GDT.GDTEvaluationMethods.ASME1994);
+                s.Write(true);
+                s.Write(0.0);
+                s.WriteObjects(new GarsaliaThreadSafeList<object>());
+                s.Write(false);
+                s.Write(0.0);
+                s.Write(new SettingsRepository().DefaultTolerances);
+                s.Write(true);
+                s.Write(0.02);
+                s.Write(false);
+            }
+        }
+
+        [Fact]
+        public void SettingsSavedWithSchema1KeepTheirCloudValues()
+        {
+            using var ms = new MemoryStream();
+            BlurSerializer.Serialize(ms, new SettingsRepositorySchema1());
+            ms.Position = 0;
+            var loaded = (SettingsRepository)BlurSerializer.Deserialize(ms, false, null,
+                new Dictionary<string, Type> { [typeof(SettingsRepositorySchema1).FullName] = typeof(SettingsRepository) });
+
+            Assert.True(loaded.PreserveRawDataOnSave);
+            Assert.Equal(0.02, loaded.DefaultVoxelSize);
+            Assert.False(loaded.VoxelizeNewClouds);
+        }
+
         [Fact]
         public void GeneralToleranceOutsideTheTableFallsBackToItsEdgeRow()
         {
