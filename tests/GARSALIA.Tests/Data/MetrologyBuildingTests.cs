@@ -164,9 +164,9 @@ namespace GARSALIA.Tests.Data
             var medium = nameof(LengthAndAngleToleranceClass.Medium);
 
             Assert.Equal(0.2, ((IToleranceDeviation)table.GetTolerance(10, medium)).Upper, 9);
-            // Over 4000 mm and under 0.5 mm lie outside every row: the last row answers both.
+            // Over 4000 mm and under 0.5 mm lie outside every row: the last row answers the one, the first row the other.
             Assert.Equal(2.0, ((IToleranceDeviation)table.GetTolerance(5000, medium)).Upper, 9);
-            Assert.Equal(2.0, ((IToleranceDeviation)table.GetTolerance(0.1, medium)).Upper, 9);
+            Assert.Equal(0.1, ((IToleranceDeviation)table.GetTolerance(0.1, medium)).Upper, 9);
             // The fine class has no value from 2000 mm: no tolerance is in use.
             var unset = (IToleranceDeviation)table.GetTolerance(3000, nameof(LengthAndAngleToleranceClass.Fine));
             Assert.False(unset.UseLower || unset.UseUpper);

@@ -63,11 +63,11 @@ namespace GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.ToleranceTables
         
         private IHighTolerance ReturnAdjacentTableValue(double nominalValue, TToleranceClass toleranceClassEnum)
         {
-            // A value that matches no range is given the last row's tolerance, because the first
-            // row would have matched already; the check here repeats the one in
-            // WithinPermissibleRange.
+            // A value that matches no range is given the first row's tolerance when it lies below
+            // that row's low bound (the first of its CSV values), and the last row's tolerance
+            // otherwise.
             var firstRow = ToleranceRows[0];
-            return ToleranceRowHelpers.IsNominalInNominalRange(firstRow, nominalValue)
+            return nominalValue < firstRow.NominalRange.GetCSV()[0]
                 ? firstRow.GetTolerance(toleranceClassEnum) : ToleranceRows.Last().GetTolerance(toleranceClassEnum);
         }
 
