@@ -1,8 +1,9 @@
 namespace UI.BusinessLogic.Helpers {
     /// <summary>
     /// A composite check stacks a second frame row under the main symbol; UpperGlyph and LowerGlyph
-    /// are the font characters for those two rows, while MainGlyph is taken from the matching
-    /// single-row check so both stay in step.
+    /// are the font characters for those two rows, while MainGlyph is the constant of the matching
+    /// single-row check so both stay in step. Reading the constants, not the GdtGlyph fields, keeps
+    /// this class's initializer from starting GdtGlyph's, which reads these fields for Glyphs.
     /// </summary>
     public class GdtCompositeGlyph : GdtGlyph {
         private const char CompositeBlankSymbol = (char) 249; // ù
@@ -19,14 +20,14 @@ namespace UI.BusinessLogic.Helpers {
             GDTCheckCompositeSurfaceProfileToy = new GdtCompositeGlyph {
                 LowerGlyph = CompositeSurfaceProfileBottom,
                 UpperGlyph = CompositeSurfaceProfileTop,
-                MainGlyph = GdtGlyph.GDTCheckSurfaceProfileToy.MainGlyph
+                MainGlyph = SurfaceProfile
             };
 
         public static readonly GdtCompositeGlyph
             GDTCheckCompositeTruePositionToy = new GdtCompositeGlyph {
                 LowerGlyph = CompositeTruePositionBottom,
                 UpperGlyph = CompositeTruePositionTop,
-                MainGlyph = GdtGlyph.GDTCheckTruePositionToy.MainGlyph
+                MainGlyph = TruePosition
             };
 
         /// <summary>
@@ -37,7 +38,7 @@ namespace UI.BusinessLogic.Helpers {
             GDTCheckCompositeLineProfileToy = new GdtCompositeGlyph {
                 LowerGlyph = CompositeBlankSymbol,
                 UpperGlyph = LineProfile,
-                MainGlyph = GdtGlyph.GDTCheckLineProfileToy.MainGlyph
+                MainGlyph = LineProfile
             };
     }
 }

@@ -12,8 +12,8 @@ namespace UI.BusinessLogic.Helpers {
         private const char Cylindricity = '³';
         private const char Angularity = '²';
         private const char CircularRunout = '½';
-        private const char SurfaceProfile = 'º';
-        private const char TruePosition = '¿';
+        protected const char SurfaceProfile = 'º';
+        protected const char TruePosition = '¿';
         private const char Symmetry = '»';
         private const char Concentricity = 'µ';
         private const char Parallelism = '·';
