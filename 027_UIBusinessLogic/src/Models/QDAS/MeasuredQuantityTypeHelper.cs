@@ -36,7 +36,7 @@ namespace UI.BusinessLogic.Models.QDAS
                 case Criteria.FocalPointX:
                 case Criteria.HAlignX: 
                 case Criteria.UXTranslation:
-                case Criteria.ZNormal:
+                case Criteria.XNormal:
                     return MeasuredQuantityType.XCoordinate;
                 case Criteria.CenterY:
                 case Criteria.OriginY:
@@ -52,7 +52,7 @@ namespace UI.BusinessLogic.Models.QDAS
                 case Criteria.FocalPointZ:
                 case Criteria.HAlignZ: 
                 case Criteria.UZTranslation:
-                case Criteria.XNormal:
+                case Criteria.ZNormal:
                     return MeasuredQuantityType.ZCoordinate;
                 case Criteria.ApexN: 
                 case Criteria.ApexP:
