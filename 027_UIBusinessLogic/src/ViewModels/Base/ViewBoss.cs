@@ -101,39 +101,46 @@ public abstract class ViewBoss : ViewModelBase, IViewBoss, IDriveDialog
             _showRequested = new ManualResetEventSlim();
         }
 
-        PreviewShow?.Invoke();
-
-        if (_winParams != null)
+        try
         {
-            if (_winParams.Modal)
-                await Service.ShowDialog(this, _winParams.Parent, _winParams.UseDefaultParent);
-            else
-            {
-                // Non-modal windows: the task finishes only after the close callback sets this
-                // event.
-                var allDone = new System.Threading.ManualResetEvent(false);
-                Service.Show(this, () =>
-                {
-                    allDone.Set();
-                    _winParams.OnClose?.Invoke();
-                }, _winParams.Parent, _winParams.UseDefaultParent);
+            PreviewShow?.Invoke();
 
-                // Waits on a pool thread so the calling thread is not blocked until the window
-                // closes.
-                await Task.Run(() => allDone.WaitOne());
+            if (_winParams != null)
+            {
+                if (_winParams.Modal)
+                    await Service.ShowDialog(this, _winParams.Parent, _winParams.UseDefaultParent);
+                else
+                {
+                    // Non-modal windows: the task finishes only after the close callback sets this
+                    // event.
+                    var allDone = new System.Threading.ManualResetEvent(false);
+                    Service.Show(this, () =>
+                    {
+                        allDone.Set();
+                        _winParams.OnClose?.Invoke();
+                    }, _winParams.Parent, _winParams.UseDefaultParent);
+
+                    // Waits on a pool thread so the calling thread is not blocked until the window
+                    // closes.
+                    await Task.Run(() => allDone.WaitOne());
+                }
+            }
+            else if(!string.IsNullOrWhiteSpace(_regionName))
+            {
+                await Dispatcher.BeginInvoke(async () =>
+                {
+                    _view = GetView();
+                    _view.DataContext = this;
+                    await RegionManager.EmptyAndAddToRegion(_regionName, () => _view);
+                });
             }
         }
-        else if(!string.IsNullOrWhiteSpace(_regionName))
+        finally
         {
-            await Dispatcher.BeginInvoke(async () =>
-            {
-                _view = GetView();
-                _view.DataContext = this;
-                await RegionManager.EmptyAndAddToRegion(_regionName, () => _view);
-            });
+            // Releases ForceClose and OnDispose, which wait on this event while holding the lock,
+            // also when showing throws.
+            _showRequested.Set();
         }
-        // Releases ForceClose and OnDispose, which wait on this event while holding the lock.
-        _showRequested.Set();
     }
 
     private IView GetView() 
