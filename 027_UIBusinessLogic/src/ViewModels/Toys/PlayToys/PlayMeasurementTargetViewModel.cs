@@ -100,9 +100,8 @@ public class PlayMeasurementTargetViewModel
     public override bool AutomaticallyAdvance => ShouldIAutomaticallyAdvance();
 
     /// <summary>
-    /// For a constructed geometry with an enabled measurement limit, reaching the limit returns
-    /// true. Every other path returns the stored flag unchanged, so this branch can only confirm
-    /// advancing, never stop it.
+    /// For a constructed geometry with an enabled measurement limit, playback does not advance
+    /// until the limit is reached. Every other path returns the stored flag unchanged.
     /// </summary>
     private bool ShouldIAutomaticallyAdvance()
     {
@@ -114,11 +113,11 @@ public class PlayMeasurementTargetViewModel
                 {
                     var measurementLimitEnabled = gc.GetConstructionBehaviorSettingsViewModel(Facade).MeasurementLimitEnabledDisplay.BuildingValue;
                     var measurementLimit = gc.GetConstructionBehaviorSettingsViewModel(Facade).MeasurementLimit;
-                    // Example: limit 3 with 3 measurements taken returns true; with 2 taken it
+                    // Example: limit 3 with 2 measurements taken returns false; with 3 taken it
                     // falls through to the flag.
-                    if (measurementLimitEnabled && gc.GetMeasurementCount() >= measurementLimit)
+                    if (measurementLimitEnabled && gc.GetMeasurementCount() < measurementLimit)
                     {
-                        return true;
+                        return false;
                     }
                 }
             }
