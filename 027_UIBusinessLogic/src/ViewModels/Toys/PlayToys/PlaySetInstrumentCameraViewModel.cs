@@ -13,7 +13,7 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys;
 /// <summary>
 /// Step view model that turns the instrument camera on or off when played.
 /// </summary>
-[Blur("PlaySetInstrumentCameraViewModel", 0)]
+[Blur("PlaySetInstrumentCameraViewModel", 1)]
 public class PlaySetInstrumentCameraViewModel : PlayToyViewModel<PlaySetInstrumentCamera>
 {
     private bool _enable;
@@ -25,11 +25,19 @@ public class PlaySetInstrumentCameraViewModel : PlayToyViewModel<PlaySetInstrume
     }
 
     /// <summary>
-    /// Nothing is read after the base, so the on/off choice is not restored from a saved routine.
+    /// Schema 0 saved nothing after the base, so such steps load with the camera flag off.
     /// </summary>
     protected PlaySetInstrumentCameraViewModel(BlurSerializer s)
         : base(s)
     {
+        if (s.GetSavedSchema(this) > 0)
+            _enable = s.ReadBool();
+    }
+
+    public override void Serialize(BlurSerializer s)
+    {
+        base.Serialize(s);
+        s.Write(_enable);
     }
 
     /// <summary>
