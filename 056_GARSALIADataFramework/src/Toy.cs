@@ -129,9 +129,9 @@ namespace GARSALIA.Data.Framework
         /// </summary>
         public override DeleteQueryResultType CanBeDeleted(bool isParentDeletePending = false)
         {
-            // When the parent is being deleted, the whole subtree goes, so output and lock checks
-            // are skipped.
-            if (isParentDeletePending)    // @request(804667790) make sure data hierarchy delete operations throw a validation error when one of the child toys is a computable output
+            // When the parent is being deleted, the whole subtree goes, so the lock check is
+            // skipped; an output of another computable still blocks.
+            if (isParentDeletePending && !(this is ICanBeComputableOutput { MyComputable: not null } output && output.MyComputable != this))    // @request(804667790) make sure data hierarchy delete operations throw a validation error when one of the child toys is a computable output
             {
                 return DeleteQueryResultType.Allowed;
             }

@@ -182,6 +182,9 @@ public class DataFrameworkTests
         Assert.Equal(new[] { DeleteQueryResultType.BlockedToyLocked, DeleteQueryResultType.BlockComputableOutput },
             blocked.deletionBlockedResults.Select(r => r.Result));
         Assert.Equal(DeleteQueryResultType.BlockedNonDeletable, bld.Root.CanBeDeleted());
+        // A pending parent delete skips the lock but not the computable output.
+        Assert.Equal(DeleteQueryResultType.Allowed, locked.CanBeDeleted(isParentDeletePending: true));
+        Assert.Equal(DeleteQueryResultType.BlockComputableOutput, sum.Output.CanBeDeleted(isParentDeletePending: true));
 
         var forced = bld.PrepareToDelete(new DeletionTrackerSettings { forceDeletionOfLockedToys = true }, new Thing[] { locked });
         bld.PerformDeletion(forced);
