@@ -971,8 +971,8 @@ public uint request_id
     }
     /// <summary>
     /// Native code clones a subclassed event. The clone's ownership passes to native code (getCPtr
-    /// with true), the clone is cached so later callbacks can find it, and the entry for the
-    /// original pointer is removed before the clone's raw pointer is returned.
+    /// with true), the clone is cached so later callbacks can find it, and the clone's raw pointer
+    /// is returned. The original keeps its entry until its native destructor calls back.
     /// </summary>
     [MonoPInvokeCallback(typeof(RequestIdEventDelegate_0))]
     private static global::System.IntPtr Director0(global::System.IntPtr cPtr)
@@ -981,7 +981,6 @@ public uint request_id
       HCA.RequestIdEvent newObj = (HCA.RequestIdEvent)obj.Clone();
       global::System.IntPtr tmp = getCPtr(newObj,true).Handle;
       StoreCachedObject(newObj);
-      RemoveCachedObject(cPtr);
       return tmp;
     }
 
