@@ -424,7 +424,7 @@ namespace GARSALIA.GDT.PrizMetrik
 
 			// Breaks the result string onto separate comment lines, one per transform, aligned by
 			// the padding after each label.
-			string ssr = _evalResults.ToString().Replace("EvalTransform: ", "\n// EvalTransform:          ")
+			string ssr = _evalResults?.ToString().Replace("EvalTransform: ", "\n// EvalTransform:          ")
 				.Replace("EvalNominalDatum: ", "\n// EvalNominalDatum:       ")
 				.Replace("EvalFitFromActualDatum: ", "\n// EvalFitFromActualDatum: ")
 				.Replace("EvalActualDatum: ", "\n// EvalActualDatum:        ");
@@ -464,7 +464,7 @@ namespace GARSALIA.GDT.PrizMetrik
 				lines.Add("");
 				lines.Add("double md = annot.MeasuredDeviation;");
 				// The datum transform lines are added only when the results carry eval transforms.
-				if (_evalResults.HasEvalTransforms(out evalTrf))
+				if (_evalResults?.HasEvalTransforms(out evalTrf) == true)
 				{
 					lines.Add("GeoTransform nomtrf = annot.GetNominalDatum();");
 					lines.Add("GeoTransform acttrf = annot.GetActualDatum();");
@@ -491,7 +491,7 @@ namespace GARSALIA.GDT.PrizMetrik
 			Dictionary<string, List<string>> featureCompPointLines = new Dictionary<string, List<string>>();
 			// Eval points are written only when the results carry transforms, because every point
 			// is moved by the final eval transform.
-			if (_featureCompPoints.HasElements() && _evalResults.HasEvalTransforms(out compTrf))
+			if (_featureCompPoints.HasElements() && _evalResults?.HasEvalTransforms(out compTrf) == true)
 			{
 				foreach (Tuple<string, PzCompPtCollection> item in _featureCompPoints)
 				{
