@@ -51,8 +51,8 @@ namespace GARSALIA.Instruments
         }
 
         /// <summary>
-        /// Compares against a baseline that is created once at identity and never updated here, so
-        /// the result reflects distance from that identity.
+        /// Compares against the pose of the last reported move (identity on the first call). The
+        /// baseline changes only when true is returned.
         /// </summary>
         public static bool Moved6dBeyondTolerance(NTransform currentXform, double update6dTolerance)
         {
@@ -66,7 +66,10 @@ namespace GARSALIA.Instruments
                 return false;
             }
             else
+            {
+                last6dUpdate = currentXform;
                 return true;
+            }
         }
 
         public static bool MovedJointsBeyondTolerance(List<double> jointAngles, double jointAngleUpdateTolerance)

@@ -1,3 +1,4 @@
+using System.Reflection;
 using GeoComClient;
 
 namespace GARSALIA.Tests.Instruments
@@ -87,6 +88,27 @@ namespace GARSALIA.Tests.Instruments
             Assert.Equal(0, geoCom.IMG_GetTccConfig(GeoComTypes.IMG_MEM_TYPE.IMG_INTERNAL_MEMORY, out var config));
             Assert.Equal(90u, config.ulQuality);
             Assert.Equal("img", new string(config.szFileNamePrefix).TrimEnd('\0'));
+        }
+    }
+
+    /// <summary>
+    /// 060's motion checks, loaded from the program build (net10.0-windows) beside the engine.
+    /// </summary>
+    public class MeasurementUtilitiesTests
+    {
+        [Fact]
+        public void APoseThatMovedOnceAndThenStaysStillIsReportedOnce()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln")))
+                dir = dir.Parent;
+            var configuration = typeof(MeasurementUtilitiesTests).Assembly.GetCustomAttribute<AssemblyConfigurationAttribute>()?.Configuration ?? "Debug";
+            var instruments = Assembly.LoadFrom(Path.Combine(dir.FullName, "build", "SA", "bin", configuration, "net10.0-windows", "GARSALIA.Instruments.dll"));
+            var moved = instruments.GetType("GARSALIA.Instruments.MeasurementUtilities").GetMethod("Moved6dBeyondTolerance");
+            var pose = new GARSALIA.Core.NTransform(new GARSALIA.Core.NVector3(5, 0, 0));
+
+            Assert.True((bool)moved.Invoke(null, new object[] { pose, 0.01 }));
+            Assert.False((bool)moved.Invoke(null, new object[] { new GARSALIA.Core.NTransform(pose), 0.01 }));
         }
     }
 }
