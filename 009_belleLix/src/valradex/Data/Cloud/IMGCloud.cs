@@ -136,7 +136,7 @@ namespace valradex.Data.Cloud
         /// iVectorMode defaults to ScanDir, so the vector test uses scanning directions unless
         /// Normal is requested. iCosValue is compared as a cosine and so lives in [-1, 1].
         /// </summary>
-        short GetClosestPoint(valradex.Point.MGPointT<double> iInputPt, ref valradex.Point.MGPointT<double> oClosestPt, valradex.Math.MGVectorT<double> iVectorToRespect, double iCosValue = 0.0, valradex.Math.MGVectorT<double>? oPseudoNormal = null, double iDist = 0.0, valradex.MULongIndex? oIndexOfPoint = null, MGCloudVectorMode iVectorMode = MGCloudVectorMode.ScanDir);
+        short GetClosestPoint(valradex.Point.MGPointT<double> iInputPt, ref valradex.Point.MGPointT<double> oClosestPt, valradex.Math.MGVectorT<double> iVectorToRespect, double iCosValue, ref valradex.Math.MGVectorT<double>? oPseudoNormal, double iDist = 0.0, valradex.MULongIndex? oIndexOfPoint = null, MGCloudVectorMode iVectorMode = MGCloudVectorMode.ScanDir);
         short GetHighestPoint(valradex.Math.MGVectorT<double> iDirection, ref valradex.Point.MGPointT<double> oHighestPnt);
         /// <summary>
         /// iCosMinValue defaults to 2.0, which is outside the [-1, 1] range any cosine can take.
