@@ -613,13 +613,13 @@ namespace UI.Scripting.Services
                     {
                         //Iterate over all outputs in the chain and see if it exists
                         List<ScriptAttribute> attributes = null;
-                        // Every lookup searches returnList from the first level. attributes is
-                        // overwritten each pass, so only the last segment's result is shown. A
-                        // segment missing from the first level's members ends the completion with
-                        // no items.
+                        // Each lookup searches the members found for the previous segment, starting
+                        // from the first level, so only the last segment's members are shown. A
+                        // segment missing from its parent's members ends the completion with no
+                        // items.
                         for (var idx = 1; idx <= outputItems.Count - 1; idx++)
                         {
-                            if (!ObjectPropertiesForType(outputItems[idx], returnList, out attributes)) return;
+                            if (!ObjectPropertiesForType(outputItems[idx], attributes ?? returnList, out attributes)) return;
                         }
 
                         if (attributes != null && attributes.Any())
