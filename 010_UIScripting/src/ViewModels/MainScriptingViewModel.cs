@@ -401,13 +401,13 @@ namespace UI.Scripting.ViewModels
 
                 Helper.ExecutionService.FilePath = tempHelper.ExecutionService.FilePath;
 
-                //this is weird, because we are adding another CancellationTokenSource to the Helper.ExecutionService that we later dispose() of.
-                Helper.ExecutionService.CancellationTokenSource = new CancellationTokenSource();
-                Helper.ExecutionService.Executing = true;
-                // An empty or whitespace loadable script is not run, and Executing is then left
-                // set to true with the new token source undisposed.
+                // An empty or whitespace loadable script is not run, and Executing and the token
+                // source are then left as they were.
                 if (!string.IsNullOrWhiteSpace(tempHelper.ExecutionService.LoadableScript))
                 {
+                    //this is weird, because we are adding another CancellationTokenSource to the Helper.ExecutionService that we later dispose() of.
+                    Helper.ExecutionService.CancellationTokenSource = new CancellationTokenSource();
+                    Helper.ExecutionService.Executing = true;
                     try
                     {
                         // A termination request on the shared service cancels the temporary
