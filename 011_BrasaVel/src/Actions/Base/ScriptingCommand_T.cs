@@ -37,6 +37,7 @@ public abstract class
 
     protected TWrappedCommand _command;
     protected ICommandBase _mappedCommand;
+    private bool _lastResult;
 
     #endregion
 
@@ -129,8 +130,9 @@ public abstract class
         }
         finally
         {
-            // Cleared even on failure; ExecutedSuccessfully therefore reads false afterwards
-            // unless a subclass changes it.
+            // Cleared even on failure; the run command's result is kept first so
+            // ExecutedSuccessfully still reports it afterwards.
+            _lastResult = (_command ?? _mappedCommand)?.LastResult ?? false;
             _command = null;
         }
     }
@@ -143,7 +145,7 @@ public abstract class
 
     #region Public Properties
 
-    public override bool ExecutedSuccessfully => _command?.LastResult ?? false;
+    public override bool ExecutedSuccessfully => _command?.LastResult ?? (base.ExecutedSuccessfully && _lastResult);
 
     public virtual bool CommandResult { get; set; } = true;
 
