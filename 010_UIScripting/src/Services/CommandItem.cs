@@ -209,8 +209,8 @@ namespace UI.Scripting.Services
                     continue;
                 }
 
-                // CompletionString is the dotted path from the command to this member. The first
-                // level has no leading dot: "Speed.". Deeper levels get one: ".Speed.".
+                // CompletionString is the dotted path from the command to this member, with no leading
+                // dot: "Speed." at the first level, "Speed.Max." below it.
                 var childItem = new CommandItem(_service)
                 {
                     Name = attribute.ScriptAttributeName,
@@ -219,7 +219,7 @@ namespace UI.Scripting.Services
                     Description = attribute.ScriptAttributeDescription,
                     CompletionCommandString = CompletionCommandString,
                     MethodArgs = attribute.MethodArgs,
-                    CompletionString = CompletionString is null ? attribute.ScriptAttributeName + "." : "." + attribute.ScriptAttributeName + "."
+                    CompletionString = CompletionString + attribute.ScriptAttributeName + "."
                 };
 
                 //Setting the child ItemType caused recursion
