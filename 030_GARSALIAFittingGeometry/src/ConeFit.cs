@@ -204,7 +204,11 @@ namespace GARSALIA.Fitting.Geometry
 
             var cone = geomIn as Cone;
             if (cone != null)
+            {
                 coneGeom.Set(cone);
+                // RunFit starts from NominalCone, so the given cone seeds it.
+                NominalCone = (Cone)cone.MakeCopy();
+            }
         }
 
         protected override void GetGeometryFromParams(out GeometryBase geomOut)

@@ -43,6 +43,26 @@ namespace GARSALIA.Tests.Fitting
         }
 
         [Fact]
+        public void ConeExtractionStartsFromTheNominalCone()
+        {
+            // A scan of one half of a 90 degree cone, extracted against its nominal.
+            var nominal = new Cone { Frame = _frame, IncludedAngle = 90, Length = 20 };
+            var rnd = new Random(5);
+            var points = Enumerable.Range(0, 80).Select(i =>
+            {
+                double a = i % 10 * Math.PI / 10, z = 3 + i / 10;
+                return FitTestData.Jitter(_frame * new NVector3(z * Math.Cos(a), z * Math.Sin(a), z), rnd);
+            }).ToList();
+            var extraction = new ConeExtraction(nominal) { ExtractionTolerance = 0.05 };
+            extraction.SetData(points);
+
+            Assert.True(extraction.ExtractGeometry());
+            var cone = (Cone)extraction.extractedGeometryInWorld;
+            Assert.Equal(90, cone.IncludedAngle, 0.05);
+            Assert.Equal(1, cone.GetAxis().Dot(_frame.GetZAxis()), 1e-4);
+        }
+
+        [Fact]
         public void InscribedAndCircumscribedCirclesComeFromTheProvider()
         {
             var inscribed = new CircleFit { points = FitTestData.AroundAxis(_frame, 12.5, 24, [0]), desiredFitType = CircleFit.FitType.MaxInscribe };
