@@ -103,9 +103,8 @@ namespace GARSALIA.Fitting
             // after the third are ignored.
             if (double.TryParse(parts[n], out double val))
             {
-                // The value in the text is read in micrometers, unlike the millimeter default
-                // above.
-                return new NetworkAlignmentUncertaintyProfileVolumetric() { VolumetricUncertainty = val.Convert(UnitOfLength.UnitType.Microns, UnitOfLength.UnitType.Meters) };
+                // The value in the text is in millimeters, like the default above.
+                return new NetworkAlignmentUncertaintyProfileVolumetric() { VolumetricUncertainty = val.Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters) };
             }
 
             return null;

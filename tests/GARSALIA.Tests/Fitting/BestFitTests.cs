@@ -71,5 +71,12 @@ namespace GARSALIA.Tests.Fitting
             Assert.Equal(5, pairs.Count);
             Assert.All(pairs, p => Assert.Equal(4 - p.Item1, p.Item2));
         }
+
+        [Fact]
+        public void VolumetricUncertaintyProfileStringIsInMillimeters()
+        {
+            var profile = (NetworkAlignmentUncertaintyProfileVolumetric)NetworkAlignmentUncertaintyProfile.ParseFromString("Volumetric,0,0.038");
+            Assert.Equal(new NetworkAlignmentUncertaintyProfileVolumetric().VolumetricUncertainty, profile.VolumetricUncertainty, 1e-12);
+        }
     }
 }
