@@ -1,4 +1,5 @@
 using GARSALIA.Core;
+using System.Globalization;
 
 namespace GARSALIA.Fitting
 {
@@ -99,9 +100,9 @@ namespace GARSALIA.Fitting
             if (!int.TryParse(parts[n++], out int prop1) || prop1 != 0)
                 return null;
 
-            // Parsing uses the current culture, so decimal separators depend on locale. Fields
+            // Parsing uses the invariant culture, so the decimal separator is a point. Fields
             // after the third are ignored.
-            if (double.TryParse(parts[n], out double val))
+            if (double.TryParse(parts[n], CultureInfo.InvariantCulture, out double val))
             {
                 // The value in the text is in millimeters, like the default above.
                 return new NetworkAlignmentUncertaintyProfileVolumetric() { VolumetricUncertainty = val.Convert(UnitOfLength.UnitType.Millimeters, UnitOfLength.UnitType.Meters) };
@@ -188,10 +189,10 @@ namespace GARSALIA.Fitting
             if (!int.TryParse(parts[n++], out int prop1) || prop1 != 0)
                 return null;
 
-            if (!double.TryParse(parts[n++], out double val1) ||
-                !double.TryParse(parts[n++], out double val2) ||
-                !double.TryParse(parts[n++], out double val3) ||
-                !double.TryParse(parts[n], out double val4))
+            if (!double.TryParse(parts[n++], CultureInfo.InvariantCulture, out double val1) ||
+                !double.TryParse(parts[n++], CultureInfo.InvariantCulture, out double val2) ||
+                !double.TryParse(parts[n++], CultureInfo.InvariantCulture, out double val3) ||
+                !double.TryParse(parts[n], CultureInfo.InvariantCulture, out double val4))
             {
                 return null;
             }

@@ -1,5 +1,6 @@
 using GARSALIA.Core;
 using GARSALIA.Fitting;
+using System.Globalization;
 
 namespace GARSALIA.Tests.Fitting
 {
@@ -77,6 +78,22 @@ namespace GARSALIA.Tests.Fitting
         {
             var profile = (NetworkAlignmentUncertaintyProfileVolumetric)NetworkAlignmentUncertaintyProfile.ParseFromString("Volumetric,0,0.038");
             Assert.Equal(new NetworkAlignmentUncertaintyProfileVolumetric().VolumetricUncertainty, profile.VolumetricUncertainty, 1e-12);
+        }
+
+        [Fact]
+        public void SphericalUncertaintyProfileStringReadsTheSameUnderAGermanCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var profile = (NetworkAlignmentUncertaintyProfileSpherical)NetworkAlignmentUncertaintyProfile.ParseFromString("Spherical,0,10,0,15,6.0");
+                Assert.Equal(6.0, profile.XYUncertaintyPpmBasedOnZDist);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
