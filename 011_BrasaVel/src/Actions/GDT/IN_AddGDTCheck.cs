@@ -48,8 +48,8 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
     public List<string> Datums { get; set; }
 
     /// <summary>
-    /// Stored on the command but not read anywhere in this class. HarvestResults applies Tolerance
-    /// regardless of this value.
+    /// When true, the new check keeps its default tolerance and HarvestResults does not apply
+    /// Tolerance.
     /// </summary>
     [Input("Use default tolerance for new GDT check", 3, false, "True", null, -1, false, "", false,
         ExcludeFromValidation = true
@@ -121,7 +121,7 @@ public class IN_AddGDTCheck : IN_AddGDTCheckBase
         _newCheckToy = ((AddGDTCheckCommand)_mappedCommand).NewToy;
         if (_newCheckToy != null)
         {
-            if (_newCheckToy is GDTCheckBasicTolToy checkBasicTol)
+            if (_newCheckToy is GDTCheckBasicTolToy checkBasicTol && !UseDefaultTolerance)
             {
                 SetFacade(CurrentFacade);
                 
