@@ -222,42 +222,46 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 		//Bg thread to prevent potential dll dependency locking up other threads.
 		Task.Run(() => 
 		{
-			// An empty import still releases the wait and unsubscribes before throwing, so RunTask
-			// is not left blocked.
-			if (!addedCubbies.HasElements())
+			try
 			{
+				// An empty import still releases the wait and unsubscribes before throwing, so RunTask
+				// is not left blocked.
+				if (!addedCubbies.HasElements())
+				{
 
-				//Ensure return
+					//Ensure return
+					_allDone.Set();
+					CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
+					throw new ScriptCommandException($"ZGScanner data import error occurred!  Terminating script command.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
+				}
+
+				//We can track our own imported objects here.
+				foreach (var c in addedCubbies)
+				{
+					// Each cubby must be wrapped by a view model before its toy path is read.
+					CurrentFacade.ViewModelManager.WaitForCubbyToBeWrapped(c);
+					ImportedObjectPaths.Add(c.GetToy().GetPath());
+				}
+
+				/*
+	        	 * Disconnecting scanner here is optional based on if the user only wants a one-time scan import, or constant monitoring of the GeometryFolder.
+	        	 */
+				if (!KeepWatching)
+				{
+					// With KeepWatching false, the scanner is disconnected after this single import so
+					// the folder is no longer monitored.
+					var scInstVM = new IN_DisconnectInstrument(new List<string>() { zgScanner.GetPath() }, true);
+					scInstVM.SetFacade(CurrentFacade);
+					RunScriptCmdSync(scInstVM).Wait();
+				}
+			}
+			finally
+			{
+				//Ensure return, also when a step above throws
 				_allDone.Set();
+				// Unsubscribes so later imports do not call into this command after it has finished.
 				CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
-				throw new ScriptCommandException($"ZGScanner data import error occurred!  Terminating script command.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
 			}
-
-			//We can track our own imported objects here.
-			foreach (var c in addedCubbies)
-			{
-				// Each cubby must be wrapped by a view model before its toy path is read.
-				CurrentFacade.ViewModelManager.WaitForCubbyToBeWrapped(c);
-				ImportedObjectPaths.Add(c.GetToy().GetPath());
-			}
-
-			/*
-        	 * Disconnecting scanner here is optional based on if the user only wants a one-time scan import, or constant monitoring of the GeometryFolder.
-        	 */
-			if (!KeepWatching)
-			{
-				// With KeepWatching false, the scanner is disconnected after this single import so
-				// the folder is no longer monitored.
-				var scInstVM = new IN_DisconnectInstrument(new List<string>() { zgScanner.GetPath() }, true);
-				scInstVM.SetFacade(CurrentFacade);
-				RunScriptCmdSync(scInstVM).Wait();
-			}
-
-			//Ensure return
-			_allDone.Set();
-			// Unsubscribes so later imports do not call into this command after it has finished.
-			CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
-
 		});
 	}
 }
