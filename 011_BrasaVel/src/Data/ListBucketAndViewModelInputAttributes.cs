@@ -437,8 +437,7 @@ public class ConstructionFromViewModelBucketSingleInputAttribute : ConstructionF
         {
             return null;
         }
-        // An empty bucket on a property without CanBeNull is not stopped here and fails on the
-        // Children[0] access below.
+        // An empty bucket gives null with or without CanBeNull on the script property.
         var nullCheck = ScriptPropertyInfo.GetCustomAttribute<CanBeNullAttribute>();
         if (!bucket.Children.Any() && nullCheck != null)
         {
@@ -452,7 +451,7 @@ public class ConstructionFromViewModelBucketSingleInputAttribute : ConstructionF
             ValidationMessage = $"Can only have object for {BucketTag}";
             return null;
         }
-        return bucket.Children[0].Data.GetPath();
+        return bucket.Children.FirstOrDefault()?.Data.GetPath();
         #pragma warning restore IDE0060
     }
 }
