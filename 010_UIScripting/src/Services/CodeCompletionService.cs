@@ -596,13 +596,12 @@ namespace UI.Scripting.Services
                     var scriptAttribute =
                         CommandToScriptAttributes[command].FirstOrDefault(a =>
                             a.ScriptAttributeName == outputItems.First());
-                    if (scriptAttribute == null) return;
+                    if (scriptAttribute?.DataType == null) return;
 
                     // The first chain element is looked up among the command's attributes by name.
-                    // Methods and inputs can also match here, and their DataType is then used to
-                    // find a nested object map. Because the name a method carries includes the
-                    // empty-call suffix, a method matches only when the typed segment also ends
-                    // with it.
+                    // Inputs can also match here, and their DataType is then used to find a nested
+                    // object map. A command method also matches when the typed segment ends with
+                    // the empty-call suffix, but it carries no DataType, so no items are shown.
                     InObjectMapToScriptAttribute.TryGetValue(scriptAttribute.DataType, out var returnList);
 
                     //see if we found a ScriptAttribute whose data has these inputs
