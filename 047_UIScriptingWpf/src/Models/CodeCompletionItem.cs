@@ -33,9 +33,7 @@ public class CodeCompletionItem : ICompletionData, ICodeCompletionItem
 
     public void Complete(TextArea textArea, ISegment completionSegment, EventArgs insertionRequestEventArgs)
     {
-        // Only entries without custom content insert anything; entries with Content set leave the
-        // document unchanged on completion.
-        if (_content == null)
-            textArea.Document.Replace(completionSegment, Text);
+        // Text is inserted whether or not custom display content is set.
+        textArea.Document.Replace(completionSegment, Text);
     }
 }
