@@ -68,6 +68,8 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 
 	//Wait for method return
 	private ManualResetEvent _allDone;
+	// Failure raised by the import handler, rethrown by RunTask once the wait is released.
+	private Exception _importError;
 
 	/// <summary>
 	/// Order matters: the handler and wait event are set up before the scanner is added, connected
@@ -207,6 +209,8 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 
 			// Blocks and waits for completion of backplane event.  Necessary to return only when data has been imported.
 			_allDone.WaitOne();
+			if (_importError is not null)
+				throw _importError;
 		}
 		CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
 	}
@@ -224,14 +228,10 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 		{
 			try
 			{
-				// An empty import still releases the wait and unsubscribes before throwing, so RunTask
-				// is not left blocked.
+				// An empty import fails; the failure is kept before the wait is released below, so
+				// RunTask rethrows it.
 				if (!addedCubbies.HasElements())
 				{
-
-					//Ensure return
-					_allDone.Set();
-					CurrentFacade.Backplane.OnImportedGeometryComplete -= Backplane_OnImortedGeometryComplete;
 					throw new ScriptCommandException($"ZGScanner data import error occurred!  Terminating script command.", ScriptCommandException.ScriptCommandExceptionErrorLevel.Failure);
 				}
 
@@ -254,6 +254,10 @@ public class IN_ImportMeasuredGeometry : ScriptingCommand
 					scInstVM.SetFacade(CurrentFacade);
 					RunScriptCmdSync(scInstVM).Wait();
 				}
+			}
+			catch (Exception ex)
+			{
+				_importError = ex;
 			}
 			finally
 			{
