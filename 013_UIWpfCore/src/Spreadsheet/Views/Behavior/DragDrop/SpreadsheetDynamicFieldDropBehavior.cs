@@ -220,9 +220,6 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
                 if (startContext.Equals(_lastCellDraggedOver))
                     return; // Skip expensive recalculation
 
-                // Track the cell we're dragging over
-                _lastCellDraggedOver = startContext;
-
                 // Start monitoring modifier keys when drag begins
                 if (!_isDragging)
                 {
@@ -230,14 +227,17 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
                     StartModifierKeyTracking();
                 }
 
-                // A throttled move has already recorded its cell, so the Ctrl callback can still
-                // repaint the right place later.
+                // A throttled move does not record its cell, so the next drag-over on that cell
+                // still highlights it.
                 if (IsThrottled)
                 {
                     logger.Trace("Throttled..");
                     e.Handled = true;
                     return;
                 }
+
+                // Track the cell we're dragging over
+                _lastCellDraggedOver = startContext;
 
                 // DateTime.Now is also used by IsThrottled, so both sides share the same clock.
                 _lastDragProcessTime = DateTime.Now;
