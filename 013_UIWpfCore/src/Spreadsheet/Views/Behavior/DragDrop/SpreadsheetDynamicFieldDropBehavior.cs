@@ -353,8 +353,9 @@ namespace UI.WpfCore.Spreadsheet.Views.Behavior.DragDrop
                 return;
 
             // Drag-leave can also fire while the pointer is still over the sheet, so clearing only
-            // happens once it is really outside the presenter's bounds.
-            if (IsMouseOverSpreadsheet())
+            // happens once it is really outside the presenter's bounds, or when Escape cancelled
+            // the drag over it.
+            if (IsMouseOverSpreadsheet() && !Keyboard.IsKeyDown(Key.Escape))
             {
                 return;
             }
