@@ -52,8 +52,8 @@ namespace UI.Navigation.Wpf.Behaviors
                 }
             }
             
-            // only used fields can be set to blank
-            itemsToInsert = itemsToInsert.OfType<ImportFieldValue>().Where(f => f.Value != GARSALIA.Data.Metrology.Import.ImportField.Ignored);
+            // only used fields can be set to blank; blanks moved within one list go back in
+            itemsToInsert = itemsToInsert.OfType<ImportFieldValue>().Where(f => (state.IsSameControl && IsMovingItems(state)) || f.Value != GARSALIA.Data.Metrology.Import.ImportField.Ignored);
 
             InsertItems(state.DestinationItemsSource, insertIndex, itemsToInsert);
         }
