@@ -14,14 +14,15 @@ namespace UI.BusinessLogic.Bindables.Instruments
 
 		protected override IntIterator CreateDisplayProperty(IActionParamInt parameter)
 		{
-			// Sets no DataSource here. Any limits are applied only when the parameter also
-			// implements IRangedValue of int; otherwise the value has no bounds.
+			// Any limits are applied only when the parameter also implements IRangedValue of int;
+			// otherwise the value has no bounds.
 			var val = new IntValue(
 							() => Facade,
 							() => GetLabel(parameter),
 							DisplayPropertyTooltip.None,
 							parameter.isReadOnly)
 			{
+				DataSource = () => parameter.value,
 				CommandWhenChanged = (newVal) => GetCommand(parameter, newVal)
 			};
 
