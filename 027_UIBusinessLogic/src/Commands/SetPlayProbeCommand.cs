@@ -86,11 +86,10 @@ namespace UI.BusinessLogic.Commands
         private bool RadiiMatch(SelectableTargetViewModel targetVm, double radiusInInInches)
         {
             var liveInst = (InstrumentToyViewModel)Facade.ViewModelManager.WaitForToyToBeWrapped(_instrument);
-            var converter = Facade.Building.Converter;
-            // The target's offset is in instrument units and is converted to building units before
-            // comparing, so the requested radius is expected in building units.
-            var targetRadiusInBuilding = UnitOfLength.Convert(targetVm.SelectableTarget.radialOffset, liveInst.LiveInstrumentVM.InstUnits.LengthUnits, converter.BuildingUnits.LengthUnits);
-            if (radiusInInInches.IsEqualWithinTolerance(targetRadiusInBuilding, 1e-08, false)) { return true; }
+            // The target's offset is in instrument units and is converted to inches before
+            // comparing, since the requested radius is in inches.
+            var targetRadiusInInches = UnitOfLength.Convert(targetVm.SelectableTarget.radialOffset, liveInst.LiveInstrumentVM.InstUnits.LengthUnits, UnitOfLength.UnitType.Inches);
+            if (radiusInInInches.IsEqualWithinTolerance(targetRadiusInInches, 1e-08, false)) { return true; }
             return false;
         }
 

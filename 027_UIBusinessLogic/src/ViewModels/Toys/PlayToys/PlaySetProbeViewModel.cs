@@ -74,7 +74,11 @@ namespace UI.BusinessLogic.ViewModels.Toys.PlayToys
 
         protected override ICommandBase GetPlay()
         {
-            return new SetPlayProbeCommand(Facade, Toy, Settings.SelectedTargetType, Settings.GetDesiredRadii());
+            // A manual radius is held in building units, while the command takes inches.
+            var radiusInInches = Settings.RadiusIsDefinedManually
+                ? UnitOfLength.Convert(Settings.GetDesiredRadii(), Facade.Building.Converter.BuildingUnits.LengthUnits, UnitOfLength.UnitType.Inches)
+                : Settings.GetDesiredRadii();
+            return new SetPlayProbeCommand(Facade, Toy, Settings.SelectedTargetType, radiusInInches);
         }
 
         [Property(PreferedTemplate = "SelectableValueLabelLeft", Order = 30)]
