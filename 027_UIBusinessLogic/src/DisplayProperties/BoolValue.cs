@@ -226,14 +226,21 @@ namespace UI.BusinessLogic.DisplayProperties
             get => _currentSelection;
             set
             {
-                // Only a real change raises notifications and calls OnUserChanged; the returned
-                // command is not run here.
+                // Only a real change raises notifications and, outside a refresh, runs the command
+                // returned by OnUserChanged.
                 if (!EqualityComparer<TOption>.Default.Equals(_currentSelection, value))
                 {
                     _currentSelection = value;
                     RaisePropertyChanged(nameof(CurrentSelection));
                     RaisePropertyChanged(nameof(SelectedItem));
-                    OnUserChanged?.Invoke();
+                    if (InRefresh)
+                        return;
+                    var cmd = OnUserChanged?.Invoke();
+                    if (cmd != null)
+                    {
+                        UpdateCommandDescriptionIfNeeded(cmd);
+                        cmd.Run();
+                    }
                 }
             }
         }

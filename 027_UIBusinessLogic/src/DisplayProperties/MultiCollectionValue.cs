@@ -85,9 +85,13 @@ namespace UI.BusinessLogic.DisplayProperties
                 foreach (var d in data)
                 {
                     // Reads each object's property directly and writes the shared selection into
-                    // it before asking it for a command.
+                    // it before asking it for a command. InRefresh is held while the selection is
+                    // copied in, so the item does not run its own command as well.
                     var dataSource = (prop.GetValue(d) as IMultiSelectableValues);
+                    var displayProp = dataSource as DisplayProperty;
+                    if (displayProp != null) displayProp.InRefresh = true;
                     dataSource.SelectedItem = SelectedItem;
+                    if (displayProp != null) displayProp.InRefresh = false;
                     var command = dataSource.OnUserChanged?.Invoke();
                     if (command != null)
                         commands.Add(command);
