@@ -35,14 +35,15 @@ public class AutoCompleteSource<TEnum>
     }
 
     /// <summary>
-    /// Calls GetLocalizationKey on each value through dynamic binding and discards the results, so
-    /// a value lacking that method fails at run time; the return value is always empty.
+    /// Calls the EnumHelper.GetLocalizationKey overload for each value's type through dynamic
+    /// binding and discards the results, so a type without such an overload fails at run time; the
+    /// return value is always empty.
     /// </summary>
     private string GetLocalizedValue()
     {
         foreach (var item in GetTranslatedDescriptions)
         {
-            ((dynamic)item).GetLocalizationKey();
+            EnumHelper.GetLocalizationKey((dynamic)item);
         }
 
         return string.Empty;
