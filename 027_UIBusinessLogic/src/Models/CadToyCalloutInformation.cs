@@ -42,9 +42,9 @@ namespace UI.BusinessLogic.Models
             NVector3 pointInTool;
             if (customAnchor.IsValid())
             {
-                // The anchor is taken through the model transform before projection. Both branches
-                // feed ProjectPoint the same way.
-                pointInTool = cad.Transform * customAnchor;
+                // The world anchor is taken into the model's frame before projection. Both branches
+                // feed ProjectPoint a point in that frame.
+                pointInTool = cad.Transform.Inverse() * customAnchor;
             }
             else
             {
@@ -60,8 +60,9 @@ namespace UI.BusinessLogic.Models
                     return NVector3.Invalid;
                 pointInTool = vertices.Avg();
             }
-            // A null projection result becomes Invalid.
-            return cad.ProjectPoint(pointInTool)?.point ?? NVector3.Invalid;
+            // A null projection result becomes Invalid; a projected point is taken back to world.
+            var projected = cad.ProjectPoint(pointInTool);
+            return projected != null ? cad.Transform * projected.point : NVector3.Invalid;
         }
     }
 }
