@@ -51,12 +51,12 @@ namespace UI.BusinessLogic.ViewModels.DynamicFields
         public IToyViewModel Instance => ToyVm;
 
 		/// <summary>
-		/// Rebinds the same field to another toy view model; the result is always the non-chart
-		/// type, even when this instance is a chart decorator.
+		/// Rebinds the same field to another toy view model; a chart field keeps the chart
+		/// decorator.
 		/// </summary>
 		public IDynamicDataFieldWithInstance CreateNew(IToyViewModel newInstance)
 		{
-			return new AccessPropertyThroughToyVm(_objectBeingDecorated, newInstance);
+			return _objectBeingDecorated.DecorateWithToyVm(newInstance);
 		}
 
         #endregion IDynamicDataFieldWithInstance
