@@ -1389,10 +1389,10 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
         case hudStatusType.WaitingToFinishMeasurement:
             InstrumentStatusBindable.SetCurrentState(InstrumentState.WaitingToFinishMeasurement);
             break;
-        // This case sets PerformingMeasurement to true and the state to Scanning.
+        // The measurement is over: the busy flag clears and the instrument shows as ready.
         case hudStatusType.MeasurementComplete:
-            PerformingMeasurement = true;
-            InstrumentStatusBindable.SetCurrentState(InstrumentState.Scanning);
+            PerformingMeasurement = false;
+            InstrumentStatusBindable.SetCurrentState(InstrumentState.Connected);
             {
                 InstToyVM.RemoveToast(hudStatusType.Correct_Orientation);
                 InstToyVM.RemoveToast(hudStatusType.Shutdown);
