@@ -3,14 +3,24 @@ using UI.Localization;
 
 namespace UI.Settings.SettingsModels
 {
-    [Blur(nameof(RetroProbeToolingType), 0)]
+    [Blur(nameof(RetroProbeToolingType), 1)]
     public class RetroProbeToolingType : ToolingType
     {
         #region Serialization
 
+        public override void Serialize(BlurSerializer s)
+        {
+            base.Serialize(s);
+            s.Write(_retroProbe);
+        }
+
         protected RetroProbeToolingType(BlurSerializer s)
             : base(s)
-        { }
+        {
+            // Data saved before schema 1 has no tip, so it reads as Point.
+            if (s.GetSavedSchema<RetroProbeToolingType>(this) >= 1)
+                _retroProbe = s.Read<RetroProbe>();
+        }
 
         #endregion
 
