@@ -101,4 +101,10 @@ public class GDTPatternCriteriaDetailViewModel : GDTCriteriaDetailViewModel, ISy
 		UpdateFeatureEvaluations();
 		FeatureEvaluations.ForEach(c => c.ProcessorRefresh());
 	}
+
+	protected override void OnDispose()
+	{
+		FeatureEvaluationsTCSP?.Dispose();
+		base.OnDispose();
+	}
 }
