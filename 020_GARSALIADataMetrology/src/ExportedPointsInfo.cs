@@ -189,8 +189,8 @@ namespace GARSALIA.Data.Metrology
                     // flag, so all four are dropped for the whole export.
                     keepBoundaryPtFlags = keepErrors = keepQualities = keepIntensities = false;
                     //  make sure we're not duplicating.
-                    if (toy is PointToy pointToy && !pointToys.Keys.Contains( pointToy ))
-                        pointToys.Add( pointToy, null );
+                    if (toy is PointToy pointToy)
+                        _ = pointToys.TryAdd( pointToy, null );
                     else
                     {
                         var reduciblePoint = pointReducible.GetReduciblePoint();

@@ -120,5 +120,15 @@ namespace GARSALIA.Tests.Data
 
             Assert.Equal(9, ExportedPointsInfo.GetPointsAndDirectionsForExport([merged]).CldPts.Count);
         }
+
+        [Fact]
+        public void APointChosenWithItsGroupIsExportedOnce()
+        {
+            var bld = new MetrologyBuilding();
+            var group = bld.AddPointGroup("G1").GetToy();
+            var point = bld.AddPoint(group, "P1", new NVector3(1, 2, 3)).GetToy();
+
+            Assert.Single(ExportedPointsInfo.GetPointsAndDirectionsForExport([group, point]).PtDict);
+        }
     }
 }
