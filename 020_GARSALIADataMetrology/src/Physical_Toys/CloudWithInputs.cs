@@ -80,10 +80,11 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
         Voxelize = _octree is VoxelOctree;
 
         // Files saved before schema 10 hold none of the following fields; the desired size is then
-        // taken from the loaded octree. That return also skips setting MyComputable.
+        // taken from the loaded octree.
         if (s.GetSavedSchema(typeof(Cloud)) < 10)
         {
             DesiredVoxelSize = _octree.VoxelSize;
+            MyComputable = this;
             return;
         }
         else

@@ -2,8 +2,10 @@ using GARSALIA.Core;
 using GARSALIA.Core.Tolerance;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Import;
 using GARSALIA.Data.Metrology.MetrologyBuilding_Toys;
+using GARSALIA.Data.Metrology.Physical_Toys;
 using GARSALIA.Data.Metrology.Tolerance;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Data;
 using GARSALIA.Data.Metrology.Tolerance.GeneralTolerance.Settings;
@@ -155,6 +157,66 @@ namespace GARSALIA.Tests.Data
             Assert.True(loaded.PreserveRawDataOnSave);
             Assert.Equal(0.02, loaded.DefaultVoxelSize);
             Assert.False(loaded.VoxelizeNewClouds);
+        }
+
+        /// <summary>Marks the stream as written with Cloud schema 9.</summary>
+        [Blur("CloudSchema9", 9)]
+        sealed class CloudSchema9 { }
+
+        /// <summary>An empty cloud with inputs as Cloud schema 9 wrote it, with no computable stored.</summary>
+        [Blur("CloudWithInputsCloudSchema9", 0)]
+        sealed class CloudWithInputsCloudSchema9(Guid serial) : IBlurSerializable
+        {
+            public void Serialize(BlurSerializer s)
+            {
+                s.WriteObjects(new GarsaliaThreadSafeList<Cubby>());
+                s.Write("Cloud1");
+                s.WriteObjects(new GarsaliaThreadSafeList<Cubby>());
+                s.Write(false);
+                s.Write(serial);
+                s.Write(true);
+                s.Write((object)null);
+                s.Write((object)null);
+                s.Write(System.Drawing.Color.Empty);
+                s.Write((object)null);
+                s.Write((object)null);
+                s.Write((object)null);
+                s.Write((string)null);
+                s.Write((byte)0b_0000_1000);
+                s.Write(new Octree(0.004));
+                s.Write(0.0);
+                s.Write(0.0);
+                s.Write(CloudType.MeasuredCloud);
+                s.Write(DateTime.Now);
+                s.Write(new NScalingTransform());
+                s.Write((object)null);
+                s.Write((byte)0);
+                s.Write((object)null);
+            }
+        }
+
+        [Fact]
+        public void CloudWithInputsSavedWithCloudSchema9ComputesItself()
+        {
+            var serial = Guid.NewGuid();
+            using var ms = new MemoryStream();
+            BlurSerializer.Serialize(ms, new List<object> { typeof(CloudSchema9), new CloudWithInputsCloudSchema9(serial) });
+            ms.Position = 0;
+            try
+            {
+                var loaded = (List<object>)BlurSerializer.Deserialize(ms, false, null, new Dictionary<string, Type>
+                {
+                    [typeof(CloudSchema9).FullName] = typeof(Cloud),
+                    [typeof(CloudWithInputsCloudSchema9).FullName] = typeof(CloudWithInputs),
+                });
+                var cloud = (CloudWithInputs)loaded[1];
+
+                Assert.Same(cloud, cloud.MyComputable);
+            }
+            finally
+            {
+                File.Delete(Path.Combine(ScanPassToy.PassFolder, $"{serial}.temp"));
+            }
         }
 
         [Fact]
