@@ -257,18 +257,18 @@ namespace GARSALIA.Backplane
                         var xform = pm.point6d * OffsetTransform;
                         points.Add(xform.GetTranslation());
                         // The normals list is created lazily, so a batch with no direction data
-                        // gives a chunk with null normals. In a mixed batch the normals list can
-                        // be shorter than the points list.
-                        normals = normals ?? new List<NVector3f>();
+                        // gives a chunk with null normals. In a mixed batch a point without a
+                        // direction gets an invalid normal, so the lists stay parallel.
+                        normals = normals ?? Enumerable.Repeat(NVector3f.Invalid, points.Count - 1).ToList();
                         normals.Add(( xform.GetZAxis().Reverse() ).ToNVector3f());
                     }
                     else
                     {
                         points.Add(pm.point3d);
-                        if (pm.probingDirection.IsValid())
+                        if (pm.probingDirection.IsValid() || normals != null)
                         {
-                            normals = normals ?? new List<NVector3f>();
-                            normals.Add(pm.probingDirection.Reverse().ToNVector3f());
+                            normals = normals ?? Enumerable.Repeat(NVector3f.Invalid, points.Count - 1).ToList();
+                            normals.Add(pm.probingDirection.IsValid() ? pm.probingDirection.Reverse().ToNVector3f() : NVector3f.Invalid);
                         }
                     }
                 }
