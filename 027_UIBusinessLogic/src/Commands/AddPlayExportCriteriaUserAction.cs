@@ -46,7 +46,7 @@ namespace UI.BusinessLogic.Commands
         /// </summary>
         protected override ICommandBase CommandFromSelection(List<Toy> selectedToys)
         {
-            return new AddInputsToNewPlayExportPointsToyCommand(Facade, selectedToys, TargetParent, IndexToAdd);
+            return new AddInputsToNewPlayExportCriteriaToyCommand(Facade, selectedToys, TargetParent, IndexToAdd);
         }
 
         protected override SelectTargetsForPlayInputBucketStep<GARSALIA.Data.Metrology.Play_Toys.PlayExportCriteria> GetSelectTargetsStep(IFacade facade, ToyHolder<GARSALIA.Data.Metrology.Play_Toys.PlayExportCriteria> holder)
