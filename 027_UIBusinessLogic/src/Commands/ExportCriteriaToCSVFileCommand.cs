@@ -138,8 +138,8 @@ namespace UI.BusinessLogic.Commands
 
                         // Inserting at 0 and then 1 shifts the criteria values two places right,
                         // matching the Name and Geometry Type header columns.
-                        values.Insert(0, vm.GetToy().Name); //offset and insert in order.
-                        values.Insert(1, (vm.GetToy() as Construction)?.Behavior?.DescriptiveName ?? "");
+                        values.Insert(0, Quote(vm.GetToy().Name)); //offset and insert in order.
+                        values.Insert(1, Quote((vm.GetToy() as Construction)?.Behavior?.DescriptiveName ?? ""));
 
                         sw.WriteLine(string.Join(_delimeter, values));
                     }
@@ -149,6 +149,12 @@ namespace UI.BusinessLogic.Commands
             // toast appears.
             ShowToastPayload.ToastSuccessfulSave(FilePath);
         }
+
+        /// <summary>
+        /// Encloses a field holding the delimiter, a quote or a line break in quotes, doubling inner
+        /// quotes, so it stays one column.
+        /// </summary>
+        private string Quote(string text) => text != null && (text.Contains(_delimeter) || text.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0) ? "\"" + text.Replace("\"", "\"\"") + "\"" : text;
 
         /// <summary>
         /// GDT details report only an actual value; all others report nominal, actual, delta and
