@@ -620,7 +620,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
             // still returns the probe radius.
             if (ProbeRadius >= MaxRedProbeRadius && CurrentTip != null)
             {
-                var converter = Facade?.Building.Converter;
+                var converter = Facade?.Building?.Converter;
                 if (converter != null)
                 {
                     if (CurrentTooling != null)
@@ -648,7 +648,7 @@ public class LiveInstrumentViewModel : GarsaliaLightVmBase, IRefreshable, ICultu
 
             if (ProbeRadius >= MaxRedProbeRadius && CurrentTip != null)
             {
-                var converter = Facade?.Building.Converter;
+                var converter = Facade?.Building?.Converter;
                 if (converter != null)
                 {
                     if (CurrentTooling != null)
