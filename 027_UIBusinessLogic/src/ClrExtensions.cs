@@ -631,8 +631,13 @@ namespace UI.BusinessLogic
                 }
             }
 
-            // An empty list passes default to the extractor, so the result is whatever it returns
-            // for default.
+            // An empty list has no values to agree on, so it gives default without calling the
+            // extractor.
+            if (list.Count == 0)
+            {
+                return default;
+            }
+
             var firstValue = valueExtractor(list.FirstOrDefault()!);
             foreach (var item in list.Skip(1))
             {
