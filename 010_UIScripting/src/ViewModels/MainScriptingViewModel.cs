@@ -237,7 +237,10 @@ namespace UI.Scripting.ViewModels
         {
             // Unsaved changes are handled before the text is cleared, so the user still gets a
             // chance to save the old script.
-            HandleUnsavedChanges();
+            if (!HandleUnsavedChanges())
+            {
+                return;
+            }
             Helper.ExecutionService.EditableScript = "";
             CurrentFile = null;
             ScriptSourceUpdated = false;
@@ -521,8 +524,8 @@ namespace UI.Scripting.ViewModels
                         file.Close();
                     }
                     // The path and dirty flag are updated only after a successful write; if
-                    // writing throws, the exception is logged and the script stays marked as
-                    // modified.
+                    // writing throws, the exception is logged, the user is told and the script
+                    // stays marked as modified.
                     CurrentFile = currentFile;
                     ScriptSourceUpdated = false;
                 }
@@ -530,6 +533,8 @@ namespace UI.Scripting.ViewModels
             catch (Exception e)
             {
                 logger.Debug("Error saving script text for script serializer ", e);
+                GarsaliaLightVmBase.Injector.GetInstance<IGarsaliaMessageBoxService>()
+                    .ShowError(Strings.Save, string.Format(Strings.Unable_to_Save___0__, currentFile), e.Message);
             }
         }
 
@@ -553,8 +558,11 @@ namespace UI.Scripting.ViewModels
         public override bool Closing()
         {
             // The save prompt comes before the close event is published and before the logger is
-            // terminated.
-            HandleUnsavedChanges();
+            // terminated. A chosen save that did not happen keeps the editor open.
+            if (!HandleUnsavedChanges())
+            {
+                return false;
+            }
             
             //allow other tabs to dispose
             Aggregator.GetEvent<WindowClosedEvent>().Publish(this);
@@ -592,9 +600,9 @@ namespace UI.Scripting.ViewModels
         #region Private Methods
 
         /// <summary>
-        /// Handles the unsaved changes.
+        /// Handles the unsaved changes; returns false when a chosen save did not happen.
         /// </summary>
-        private void HandleUnsavedChanges()
+        private bool HandleUnsavedChanges()
         {
             // The prompt only appears when there are unsaved changes; choosing Cancel skips
             // saving.
@@ -627,13 +635,19 @@ namespace UI.Scripting.ViewModels
                         OnSaveScript.Execute(Strings.Save_As___);
                         break;
                 }
+                // A failed or cancelled save leaves the script modified, so the caller keeps it.
+                if (ScriptSourceUpdated && (response == DialogButton.Save || response == DialogButton.SaveAs))
+                {
+                    return false;
+                }
             }
-            // The flag is cleared whatever the response was, so a cancelled or failed save still
-            // discards the modified state and the caller goes on to replace or close the script.
+            // Otherwise the flag is cleared, so choosing Cancel discards the modified state and
+            // the caller goes on to replace or close the script.
             if (ScriptSourceUpdated)
             {
                 ScriptSourceUpdated = false;
             }
+            return true;
         }
 
         public bool UnderConstruction
