@@ -243,9 +243,9 @@ namespace UI.Settings.Base
 
         public void RestoreFactoryDefaults()
         {
-            // The caller is told of a new active profile only if the factory default was active;
-            // otherwise NewActive is null.
-            var resetActiveProfileId = Active.ProfileRole == SettingsProfileRole.FactoryDefaults;
+            // The caller is told of a new active profile only if the factory default was not
+            // active; otherwise NewActive is null.
+            var resetActiveProfileId = Active.ProfileRole != SettingsProfileRole.FactoryDefaults;
             var type = Active.GetType();
             _profiles.Clear();
             _profileNames.Clear();
