@@ -520,9 +520,8 @@ public class ManageResourcesViewModel : RefreshableVmBase
         foreach (var keyText in newTextWithoutComments)
         {
             ResXDataNode newEntry = new ResXDataNode(keyText.Key, keyText.Value);
-            // The indexer throws KeyNotFoundException for any key in the new file that is not in
-            // the old Strings.resx.
-            newEntry.Comment = actualComments[keyText.Key];
+            // A key in the new file that is not in the old Strings.resx gets no comment.
+            newEntry.Comment = actualComments.GetValueOrDefault(keyText.Key);
             resourceWriter.AddResource(newEntry);
         }
         resourceWriter.Generate();
