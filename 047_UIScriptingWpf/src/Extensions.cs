@@ -152,10 +152,10 @@ namespace UI.Scripting.Wpf
                             }
                             else if (customAttribute is VectorInputAttribute vecInAttr)
                             {
-                                // Vector inputs take a parenthesised number list and prefix it
-                                // with the vector type's name; any other vector type yields no
-                                // value and the input is skipped.
-                                Regex regex = new("\\(-?([0-9].+[[0-9]?(?:,\\s*[0-9].+[[0-9]?)*)\\)");
+                                // Vector inputs take the first parenthesised number list, up to
+                                // its own ")", and prefix it with the vector type's name; any
+                                // other vector type yields no value and the input is skipped.
+                                Regex regex = new("\\(-?([0-9][^)]+[[0-9]?(?:,\\s*[0-9][^)]+[[0-9]?)*)\\)");
                                 var Matches = regex.Matches(matchesToUse);
                                 if (Matches.Count > 0)
                                 {
@@ -180,6 +180,8 @@ namespace UI.Scripting.Wpf
                                         continue;
 
                                     valueDictionary.Add(constructorInPut.Name, argumentToBeAdded);
+                                    matchesToUse = matchesToUse.Substring(Matches[0].Index + Matches[0].Length + 1)
+                                        .Trim();
                                     iTypes.Add(customAttribute);
                                     iTypeNames.Add(constructorInPut.Name);
                                     continue;
