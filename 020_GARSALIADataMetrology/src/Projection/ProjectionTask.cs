@@ -1021,15 +1021,14 @@ namespace GARSALIA.Data.Metrology.Projection
                 return null;
             }
 
-            // The output is indexed by result, not by input. After filtering it can be shorter
-            // than measuredPts and shifted against it.
-            PointAndNormal[] ptAndNorm = new PointAndNormal[Results.Count];
+            // The output is indexed by input; a point filtered out or not projected stays null.
+            PointAndNormal[] ptAndNorm = new PointAndNormal[measuredPts.Count];
             Parallel.For(0, Results.Count, i =>
                 {
                     ProjectionData result = Results[i];
                     PointAndNormal pointAndNormal = new PointAndNormal(result.ProjectedPoint, result.Normal);
                     pointAndNormal.edgeProjection = result.IsEdgeProjection();
-                    ptAndNorm[i] = pointAndNormal;
+                    ptAndNorm[result.ProjectionSourceIndex] = pointAndNormal;
                 });
                 
             return ptAndNorm;

@@ -1,6 +1,8 @@
 using GARSALIA.Core;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Projection;
+using GARSALIA.Geometry;
 using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
@@ -91,6 +93,21 @@ namespace GARSALIA.Tests.Data
 
             var ends = comp.GetVectorGroup(PrescribedChild.ComparisonBucketVectorGroupChild).Vectors.Select(v => v.GetEndPoint());
             Assert.Equal(Measured.Select(p => (p.x, p.y)), ends.Select(e => (Math.Round(e.x, 9), Math.Round(e.y, 9))));
+        }
+
+        [Fact]
+        public void ATaskUsedAsATargetGivesOneProjectionPerInputPoint()
+        {
+            var plane = new PlaneToy();
+            plane.BoundedPlaneGeom.SetFromCoefficients(new NVector3(0, 0, 1));
+            // The middle point lies beyond the rejection tolerance.
+            IProjectionTarget task = new ProjectionTask([plane], new ProjectionSettings(0, 1));
+
+            var projected = task.ProjectPoints([new(0, 0, 0.5), new(1, 0, 5), new(2, 0, 0.2)]);
+
+            Assert.Equal(3, projected.Count);
+            Assert.Null(projected[1]);
+            Assert.Equal(new NVector3(2, 0, 0), projected[2].point);
         }
     }
 }
