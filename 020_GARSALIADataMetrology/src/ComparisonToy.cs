@@ -643,9 +643,16 @@ namespace GARSALIA.Data.Metrology
                     // The read lock is held only while the reference mesh is read for the
                     // comparison.
                     mesh.EnterReadLock();
-                    var referenceMeshForComparison = (NValueMesh)mesh.GetMeshDataInWorld(true);
-                    var comparisonResult = ProviderStubHub.MeshingOperations.ComparePointsAndMeshMakeColorMesh(referenceMeshForComparison, pointsToCompare, cancelToken, SignedErrorList);
-                    mesh.ExitReadLock();
+                    GARSALIA.Meshing.CreateMeshResult comparisonResult;
+                    try
+                    {
+                        var referenceMeshForComparison = (NValueMesh)mesh.GetMeshDataInWorld(true);
+                        comparisonResult = ProviderStubHub.MeshingOperations.ComparePointsAndMeshMakeColorMesh(referenceMeshForComparison, pointsToCompare, cancelToken, SignedErrorList);
+                    }
+                    finally
+                    {
+                        mesh.ExitReadLock();
+                    }
                     if (!comparisonResult.Successful)
                         mesh.Valid = false;
                     else

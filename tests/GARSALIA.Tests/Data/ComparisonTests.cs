@@ -3,6 +3,8 @@ using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
 using GARSALIA.Data.Metrology.Projection;
 using GARSALIA.Geometry;
+using GARSALIA.Meshing;
+using System.Reflection;
 using GARSALIA.Tests.Fitting;
 
 namespace GARSALIA.Tests.Data
@@ -108,6 +110,66 @@ namespace GARSALIA.Tests.Data
             Assert.Equal(3, projected.Count);
             Assert.Null(projected[1]);
             Assert.Equal(new NVector3(2, 0, 0), projected[2].point);
+        }
+    }
+
+    [CollectionDefinition(nameof(ComparisonToMeshTests), DisableParallelization = true)]
+    public class ComparisonToMeshCollection
+    {
+    }
+
+    /// <summary>
+    /// A comparison coloured onto a mesh reference. The meshing provider is swapped in the shared hub, so these run alone.
+    /// </summary>
+    [Collection(nameof(ComparisonToMeshTests))]
+    public class ComparisonToMeshTests
+    {
+        /// <summary>Projects onto the mesh's plane z = 0; the colouring is cancelled, as the kernel does when the sweep is.</summary>
+        public class CancelledWhileColouring : DispatchProxy
+        {
+            class FlatMesh : IProjectableMesh
+            {
+                public bool PrepareMesh() => true;
+                public PointAndNormal[] MeshProjectPoints(IList<NVector3> points, CancellationToken cancelToken) =>
+                    points.Select(p => new PointAndNormal(new NVector3(p.x, p.y, 0), new NVector3(0, 0, 1))).ToArray();
+                public void Dispose() { }
+            }
+
+            protected override object Invoke(MethodInfo method, object[] args) => method.Name switch
+            {
+                nameof(IMeshingOperations.CreateProjectableMesh) => new FlatMesh(),
+                nameof(IMeshingOperations.ComparePointsAndMeshMakeColorMesh) => throw new OperationCanceledException(),
+                _ => null,
+            };
+        }
+
+        [Fact]
+        public void AColouringCancelledLeavesTheErrorMeshFreeToWrite()
+        {
+            var bld = new MetrologyBuilding();
+            var comp = (ComparisonToy)bld.AddComparisonToy(bld.DataNode, "Comparison1").GetToy();
+            comp.Settings.DesiredOutput = ComparisonSettings.OutputMode.Mesh;
+            comp.Settings.DesiredOutputSetByUser = true;
+            var square = NMesh.NewMeshFromData([new(0, 0, 0), new(5, 0, 0), new(5, 5, 0), new(0, 5, 0)], [], [], [3, 0, 1, 2, 3, 0, 2, 3]);
+            var meshCubby = bld.AddToy("Mesh1", new MeshToy(square));
+            var points = new[] { new NVector3(1, 2, 0.5), new NVector3(3, 1, 0.25) }.Select((p, i) => bld.AddPoint($"P{i}", p)).ToList();
+            FitTestData.Copy(bld, new[] { meshCubby }, comp.GetReferenceBucket());
+            FitTestData.Copy(bld, points, comp.GetInputBucket());
+
+            var before = ProviderStubHub.MeshingOperations;
+            ProviderStubHub.MeshingOperations = DispatchProxy.Create<IMeshingOperations, CancelledWhileColouring>();
+            try
+            {
+                try { bld.ComputeEngine.DemandSweep(); } catch (OperationCanceledException) { }
+            }
+            finally
+            {
+                ProviderStubHub.MeshingOperations = before;
+            }
+
+            var mesh = comp.GetColoredMesh();
+            Assert.NotNull(mesh);
+            Assert.True(Task.Run(() => { mesh.EnterWriteLock(); mesh.ExitWriteLock(); }).Wait(TimeSpan.FromSeconds(10)));
         }
     }
 }
