@@ -128,7 +128,7 @@ namespace GARSALIA.Data.Metrology
                                     cldDirs.AddRange( resultPtSet.CldDirs );
                                 else
                                     resultCldPts.ForEach( cldPt => cldDirs.Add( NVector3f.Invalid ) );
-                            else if (ptDict.Count == resultPtSet.CldDirs.Count)
+                            else if ((ptDict?.Count ?? 0) == resultPtSet.CldDirs.Count)
                                 cldDirs.AddRange( resultPtSet.CldDirs );
                             else
                                 ptDict.Keys.ToList().ForEach( pk => cldDirs.Add( NVector3f.Invalid ) );

@@ -130,5 +130,20 @@ namespace GARSALIA.Tests.Data
 
             Assert.Single(ExportedPointsInfo.GetPointsAndDirectionsForExport([group, point]).PtDict);
         }
+
+        [Fact]
+        public void AScannedCloudWithAllItsPointsDeletedExportsNoPoints()
+        {
+            var bld = new MetrologyBuilding();
+            var inst = FitTestData.AddInstrument(bld);
+            var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Scan1", 0, false, true).GetToy();
+            var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + "1", inst, 0, 0).GetToy();
+            pass.AddChunk(new ScanChunk([new(0, 0, 0), new(1, 0, 0)], [new(0, 0, 1), new(0, 0, 1)], null));
+            pass.FinishReceiving();
+            bld.ComputeEngine.DemandSweep();
+            cloud.DeleteIndices(new List<int> { 0, 1 });
+
+            Assert.Null(ExportedPointsInfo.GetPointsAndDirectionsForExport([cloud]).CldPts);
+        }
     }
 }
