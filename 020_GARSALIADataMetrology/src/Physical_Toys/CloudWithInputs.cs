@@ -891,8 +891,8 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
                     if (!((NTransform)passTransformToCloud).IsIdentity() || clipInfoInProductFrame != null)
                     {
                         // Clipping coefficients are mapped to the cloud frame even when there are
-                        // none; the mapping must accept a null list in that case.
-                        clipInfoInProductFrame = Plane.MapCoefficientsToFrame(clipInfoInProductFrame, Transform);
+                        // none; the mapping gives null for none, which is taken as an empty list.
+                        clipInfoInProductFrame = Plane.MapCoefficientsToFrame(clipInfoInProductFrame, Transform) ?? [];
 
                         Parallel.For(0, thisPtList.Count, j =>
                         {

@@ -1,8 +1,11 @@
+using GARSALIA.CADAlignment;
 using GARSALIA.Core;
 using GARSALIA.Core.Octrees;
 using GARSALIA.Data.Framework;
 using GARSALIA.Data.Metrology;
+using GARSALIA.Data.Metrology.Cloud_Stuff;
 using GARSALIA.Data.Metrology.Physical_Toys;
+using GARSALIA.Fitting;
 using GARSALIA.Fitting.Geometry;
 using GARSALIA.Geometry;
 
@@ -66,6 +69,61 @@ namespace GARSALIA.Tests.Fitting
             // Five of ten points are kept: 0, 2, 4, 6 and 8, of which 2, 4 and 6 are boundary points.
             var subset = Cloud.GetSubsetFromMultipleCloudsInWorld([cloud], 5, false, true);
             Assert.Equal([2.0, 4, 6], subset.BoundaryIndices.Order().Select(i => subset.Points[i].x));
+        }
+
+        /// <summary>A multi-scan fit that keeps the first scan and moves the second by a fixed transform.</summary>
+        sealed class FixedMultiScanAlignment(NTransform second) : ICADAlignment
+        {
+            public List<NVector3>[] Scans;
+            public CADAlignmentResults DoCloudToMeshAlignment(CancellationToken cancelToken, NMesh referenceMesh, List<NVector3> cloud, List<NVector3f> directions, double offSurface, double surfaceOffset, int repeatCount, bool preciseResults, bool inertialFirst = true) => new();
+            public CADAlignmentResults DoMeshToMeshAlignment(CancellationToken cancelToken, NMesh measuredMesh, NMesh referenceMesh, double offSurface, double surfaceOffset, int repeatCount, bool inertialFirst = true) => new();
+            public CADAlignmentResults DoCloudToCloudAlignment(CancellationToken cancelToken, List<NVector3> refCloud, List<NVector3> moveCloud, double offSurface, double probeRadius) => new();
+            public CADAlignmentResults DoMultiScanAlignment(CancellationToken cancelToken, List<NVector3>[] scans, double offSurface)
+            {
+                Scans = scans;
+                return new CADAlignmentResults { Success = true, MultiTrans = [new NTransform(), second] };
+            }
+        }
+
+        /// <summary>A cloud scanned from two instruments that stand differently, one pass each over the same points.</summary>
+        static CloudWithInputs ScanFromTwoInstruments(List<NVector3> points)
+        {
+            var bld = new MetrologyBuilding();
+            var cloud = (CloudWithInputs)bld.AddCloudWithInputs(bld.DataNode.GetToy(), "Scan1", 0, false, true).GetToy();
+            for (int i = 0; i < 2; i++)
+            {
+                var inst = FitTestData.AddInstrument(bld);
+                if (i == 1)
+                    inst.InstTrans = new NTransform(90, 0, 0);
+                var pass = (ScanPassToy)bld.AddScanPass(cloud, Strings.Pass_Noun + (i + 1), inst, 0, 0).GetToy();
+                pass.AddChunk(new ScanChunk(points.ToList(), null));
+                pass.FinishReceiving();
+            }
+            bld.ComputeEngine.DemandSweep();
+            return cloud;
+        }
+
+        /// <summary>As FitScanPassesCommand fits the passes of a cloud, with the given multi-scan fit.</summary>
+        static FitResults FitPasses(CloudWithInputs cloud, ICADAlignment fit)
+        {
+            var before = ProviderStubHub.CADAlignment;
+            ProviderStubHub.CADAlignment = fit;
+            try
+            {
+                return cloud.FitPassesToEachOther(0.05);
+            }
+            finally
+            {
+                ProviderStubHub.CADAlignment = before;
+            }
+        }
+
+        [Fact]
+        public void PassesFromTwoInstrumentsInACloudWithoutClippingPlanesAreFitted()
+        {
+            var cloud = ScanFromTwoInstruments([new(0, 0, 0), new(1, 0, 0), new(0, 1, 0)]);
+
+            Assert.NotNull(FitPasses(cloud, new FixedMultiScanAlignment(new NTransform())));
         }
     }
 }
