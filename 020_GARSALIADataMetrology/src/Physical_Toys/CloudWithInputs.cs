@@ -936,9 +936,9 @@ public class CloudWithInputs : Cloud, IMeasurementTarget
             {
                 var passT = passes[i];
                 // The first pass keeps its adjustment and acts as the fixed reference. Every other
-                // pass gets the inverse of its fitted transform, wrapped by the instrument
-                // transform.
-                passT.AdjustmentTransform = passT.Instrument.InstTrans * !passT.Instrument.InstTrans * !res.MultiTrans[i];
+                // pass gets the inverse of its fitted transform, which is in this cloud's frame,
+                // wrapped by the transform from the pass's instrument to this cloud.
+                passT.AdjustmentTransform = !passT.Instrument.InstTrans * Transform * !res.MultiTrans[i] * !Transform * passT.Instrument.InstTrans;
             }
 
             return new FitResults { Count = res.Count, Rms = res.Rms, Avg = res.Avg, Max = res.Max };

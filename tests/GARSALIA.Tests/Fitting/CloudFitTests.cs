@@ -125,5 +125,20 @@ namespace GARSALIA.Tests.Fitting
 
             Assert.NotNull(FitPasses(cloud, new FixedMultiScanAlignment(new NTransform())));
         }
+
+        [Fact]
+        public void PassesFromTwoInstrumentsFittedToEachOtherLandInTheCloudWhereTheFitPutThem()
+        {
+            var points = new List<NVector3> { new(0, 0, 0), new(1, 0, 0), new(0, 1, 0) };
+            var cloud = ScanFromTwoInstruments(points);
+            var fit = new FixedMultiScanAlignment(new NTransform(new NVector3(0, 0, 1)));
+            Assert.NotNull(FitPasses(cloud, fit));
+
+            // The second scan is moved by the inverse of its fitted transform in the cloud's frame, where it was fitted.
+            var second = cloud.GetInputScanPasses().ToList()[1];
+            var moved = new NTransform(new NVector3(0, 0, -1));
+            for (int j = 0; j < points.Count; j++)
+                Assert.True((!cloud.Transform * second.Transform * points[j] - moved * fit.Scans[1][j]).Length() < 1e-9);
+        }
     }
 }
