@@ -1133,9 +1133,9 @@ namespace UI.BusinessLogic.Bindables.Instruments
                         targetViewModel = Facade.ViewModelManager.ViewModelForToy((GARSALIA.Data.Framework.Toy)target);
                     }
 
-                    // Passes the path of the CAD feature projected to, or null. SetHighlight stores and
-                    // compares that value as the CAD entity path, so this branch only ever unhighlights a
-                    // CAD sub-item when that stored value is non-null.
+                    // Passes the path of the CAD feature projected to, or null. SetHighlight stores
+                    // and compares that value as the CAD entity path, so this branch only ever
+                    // unhighlights a CAD sub-item when that stored value is non-null.
                     SetHighlight(targetViewModel, _projectionTask.GetCadProjectionFeaturePathOrNull);
                     UpdateResultName(target);
 
